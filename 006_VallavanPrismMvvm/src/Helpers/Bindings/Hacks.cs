@@ -1,0 +1,66 @@
+using System.Diagnostics;
+using System.Reflection;
+using System.Windows;
+using System.Windows.Diagnostics;
+
+namespace Vallavan.Prism.Mvvm.Helpers.Bindings {
+    public static class Hacks {
+
+        /// <summary>
+        /// Force enables <see cref="BindingDiagnostics.BindingFailed"/> events.
+        /// </summary>
+        /// <remarks>
+        /// Should be faster than setting the environment variable <c>WPF_BINDING_DIAGNOSTICS=1</c>
+        /// and avoids transpile-time warnings for AOT.
+        /// </remarks>
+        public static void BreakOnWpfDiagnosticsBindingFailed() {
+            ForceEnableWpfBindingDiagnostics_HACK();
+            // Binding failures are only traced at Error level or above, so lower-severity binding
+            // messages stay silent.
+            PresentationTraceSources.DataBindingSource.Switch.Level = SourceLevels.Error;
+
+            // Reads the environment variable and app switch once; the result is discarded and has
+            // no effect on what follows.
+            _ = AreWpfBindingDiagnosticsConditionsSatisfiedNow;
+
+            // Every binding failure stops an attached debugger; the handler is never removed, so
+            // calling this twice breaks twice per failure.
+            BindingDiagnostics.BindingFailed += delegate {
+                Debugger.Break();
+            };
+        }
+
+        /// <summary>
+        /// False when the variable is absent or not exactly "1", or when diagnostics are disabled
+        /// by the app switch.
+        /// </summary>
+        static bool AreWpfBindingDiagnosticsConditionsSatisfiedNow
+            => !IsWpfDiagnosticsDisabled.GetValueOrDefault() && WpfBindingDiagnosticsEnvironmentVariable.GetValueOrDefault();
+
+        static bool? WpfBindingDiagnosticsEnvironmentVariable => Environment.GetEnvironmentVariable("WPF_BINDING_DIAGNOSTICS") switch {
+            null => null,
+            "1" => true,
+            _ => false,
+        };
+
+        static bool? IsWpfDiagnosticsDisabled {
+            // Null when the switch was never set, which the caller treats as not disabled.
+            get => AppContext.TryGetSwitch("Switch.System.Windows.Diagnostics.DisableDiagnostics", out var disabled) ? disabled : null;
+        }
+
+        static bool IsWpfInternalBindingDiagnosticsEnabled_HACK
+            => typeof(BindingDiagnostics).GetProperty("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(default) as bool? ?? false;
+
+        /// <summary>
+        /// Each field is set by reflection and skipped silently if its name is not found, so this
+        /// may do nothing without any error.
+        /// </summary>
+        static void ForceEnableWpfBindingDiagnostics_HACK() {
+            var type = typeof(BindingDiagnostics);
+            type.GetField("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, true);
+            // The pending list and its lock are replaced together so both start fresh.
+            type.GetField("s_pendingEvents", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, new List<BindingFailedEventArgs>());
+            type.GetField("s_pendingEventsLock", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, new object());
+        }
+    }
+}

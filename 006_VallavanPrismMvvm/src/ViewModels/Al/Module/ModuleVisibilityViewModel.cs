@@ -1,0 +1,13 @@
+namespace Vallavan.Prism.Mvvm.ViewModels.Al.Module;
+
+using System;
+using System.Diagnostics.CodeAnalysis;
+using Vallavan.Prism.Mvvm.Common;
+
+[ExcludeFromCodeCoverage(Justification = "<Pending>")]
+public sealed class ModuleVisibilityViewModel : ViewModel
+{
+    public required Guid Id { get; init; }
+    public required string Name { get; init; }
+    public required string Publisher { get; init; }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Immutable;
+
+namespace Vallavan.Prism.Mvvm.ViewModels.Al.NodePath;
+
+/// <summary>
+/// Step for a changed field group and the fields it lists.
+/// </summary>
+public sealed class FieldGroupModificationStepViewModel : NodePathStepViewModel
+{
+	public required string Name { get; init; }
+	public required ImmutableArray<string> FieldNames { get; init; }
+}

@@ -1,0 +1,8 @@
+namespace Vallavan.Prism.Mvvm.ViewModels.Al.NodePath;
+
+/// <summary>
+/// Property step that carries no data beyond the base.
+/// </summary>
+public sealed class LinkPropertyStepViewModel : PropertyStepViewModelBase
+{
+}

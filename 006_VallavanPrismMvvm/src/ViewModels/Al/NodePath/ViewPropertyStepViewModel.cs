@@ -1,0 +1,5 @@
+namespace Vallavan.Prism.Mvvm.ViewModels.Al.NodePath;
+
+public sealed class ViewPropertyStepViewModel : PropertyStepViewModelBase
+{
+}

@@ -1,0 +1,60 @@
+namespace Vallavan.Prism.Mvvm.ViewModels.Al.Object;
+
+using System;
+
+using CommunityToolkit.Mvvm.ComponentModel;
+
+using Vallavan.Syntax;
+
+public sealed partial class ObjectTypeCountViewModel : ObjectTypeViewModel
+{
+    [ObservableProperty]
+    public partial int Count { get; set; }
+
+    /// <summary>
+    /// HasCount and Name only change when crossing zero, e.g. 0 to 3 or 2 to 0, so notifications
+    /// are skipped otherwise.
+    /// </summary>
+    partial void OnCountChanged(int oldValue, int newValue)
+    {
+        if (oldValue == 0 || newValue == 0)
+        {
+            OnPropertyChanged(nameof(HasCount));
+            // Name depends on Count == 1, so moving between 1 and other nonzero values does not
+            // raise a Name change here.
+            OnPropertyChanged(nameof(Name));
+        }
+    }
+
+    public bool HasCount
+      => Count > 0;
+
+    /// <summary>
+    /// Singular name only for exactly one; zero and many use the plural.
+    /// </summary>
+    public override string Name => ObjectType switch
+    {
+        var _ when Count == 1                => base.Name,
+        ObjectType.Table                     => "Tables",
+        ObjectType.TableExtension            => "TableExtensions",
+        ObjectType.Page                      => "Pages",
+        ObjectType.PageExtension             => "PageExtensions",
+        ObjectType.Report                    => "Reports",
+        ObjectType.ReportExtension           => "ReportExtensions",
+        ObjectType.Codeunit                  => "Codeunits",
+        ObjectType.XmlPort                   => "XmlPorts",
+        ObjectType.Query                     => "Queries",
+        ObjectType.ControlAddIn              => "ControlAddIns",
+        ObjectType.Enum                      => "Enums",
+        ObjectType.EnumExtension             => "EnumExtensions",
+        ObjectType.PageCustomization         => "PageCustomizations",
+        ObjectType.Profile                   => "Profiles",
+        ObjectType.ProfileExtension          => "ProfileExtensions",
+        ObjectType.DotNet                    => "DotNet",
+        ObjectType.Interface                 => "Interfaces",
+        ObjectType.PermissionSet             => "PermissionSets",
+        ObjectType.PermissionSetExtension    => "PermissionSetExtensions",
+        ObjectType.Entitlement               => "Entitlements",
+        _                                    => throw new ArgumentOutOfRangeException(),
+    };
+}

@@ -1,0 +1,148 @@
+using System;
+using Microsoft.FSharp.Core;
+using Vallavan.Basis;
+using Vallavan.Workspace;
+using static Vallavan.Index.Symbol;
+
+namespace App.NameResolution;
+
+/// <summary>
+/// Closures that print the details of index failures to an ILogWriter, one class per nested block
+/// of output.
+/// </summary>
+static class ReportWriters
+{
+    /// <summary>
+    /// Invoked with unit; prints a "Details:" heading, then hands the module fields to ModuleWriter
+    /// as a nested block.
+    /// </summary>
+    [Serializable]
+    internal sealed class DetailsWriter : FSharpFunc<Unit, Unit>
+    {
+        public ModuleSymbolIndexingException @this;
+        public ILogWriter writer;
+
+        /// <summary>
+        /// Returns null because F# represents the unit value as null.
+        /// </summary>
+        public override Unit Invoke(Unit unitVar0)
+        {
+            Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "Details:");
+            Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new ModuleWriter(@this, writer));
+            return null;
+        }
+    }
+    [Serializable]
+    internal sealed class ModuleWriter : FSharpFunc<Unit, Unit>
+    {
+        public ModuleSymbolIndexingException @this;
+        public ILogWriter writer;
+
+        internal ModuleWriter(ModuleSymbolIndexingException @this, ILogWriter writer)
+        {
+            this.@this = @this;
+            this.writer = writer;
+        }
+
+        /// <summary>
+        /// Prints Id, Description and ShowMyCode on their own lines, and Application and
+        /// PropagateDependencies only when present or set.
+        /// </summary>
+        public override Unit Invoke(Unit unitVar0)
+        {
+            writer.Eq("Id", @this.definition.Id);
+            writer.Newline();
+            writer.Eq("Description", @this.definition.Description);
+            writer.Newline();
+            if (@this.definition.Application is not null)
+            {
+                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "Application", @this.definition.Application);
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+            }
+            else { }
+            if (Typex_Module.__na8ac75c86a00300a236233d9(@this.definition))
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "PropagateDependencies");
+            else { }
+            writer.Eq("ShowMyCode", Typex_Module.__n275fcd50678ae1f362693ccd(@this.definition));
+            writer.Newline();
+
+            // The policy block is written only when the option holds a value; with None the method
+            // returns before writing anything.
+            if (
+                @this.definition.ResourceExposurePolicy is FSharpOption<ResourceExposurePolicy> {Value: var policy1}
+            )
+            {
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "ResourceExposurePolicy");
+                Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new ResourceExposurePolicyWriter(writer, policy1));
+            }
+            else return null;
+
+            return null;
+        }
+    }
+
+    [Serializable]
+    internal sealed class ResourceExposurePolicyWriter : FSharpFunc<Unit, Unit>
+    {
+        public ILogWriter writer;
+        public ResourceExposurePolicy policy;
+
+        internal ResourceExposurePolicyWriter(ILogWriter writer, ResourceExposurePolicy policy)
+        {
+            this.writer = writer;
+            this.policy = policy;
+        }
+
+        /// <summary>
+        /// Each flag is printed only when its option is Some, so a policy with all three unset
+        /// writes nothing.
+        /// </summary>
+        public override Unit Invoke(Unit unitVar0)
+        {
+            if (policy.AllowDebugging is FSharpOption<bool> {Value: var value1})
+            {
+                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "AllowDebugging", value1);
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+            }
+            else { }
+            if (policy.AllowDownloadingSource is FSharpOption<bool> {Value: var value2})
+            {
+                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "AllowDownloadingSource", value2);
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+            }
+            else { }
+            if (policy.IncludeSourceInSymbolFile is FSharpOption<bool> {Value: var value3})
+            {
+                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "IncludeSourceInSymbolFile", value3);
+                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+            }
+            else return null;
+            return null;
+        }
+    }
+
+    /// <summary>
+    /// Prints the already indexed path with its start...stop positions, then the duplicate path,
+    /// for a redundant object file.
+    /// </summary>
+    [Serializable]
+    internal sealed class RedundantPathWriter : FSharpFunc<Unit, Unit>
+    {
+        public RedundantObjectSymbolIndexingException @this;
+        public ILogWriter writer;
+
+        public override Unit Invoke(Unit unitVar0)
+        {
+            writer.Eq("Path1", @this.alObjectInfo.Filestamp.Path.Name);
+            writer.Newline();
+            writer.Text("Position=");
+            writer.Var("start", @this.alObjectInfo.StartPosition);
+            writer.Text("...");
+            writer.Var("stop", @this.alObjectInfo.StopPosition);
+            writer.Newline();
+            writer.Eq("Path2", @this.redundantPath.Name);
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,511 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
+using App.Comparison;
+using App.NameResolution;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Serilog;
+using Vallavan.ALParser.Common;
+using Vallavan.Basis;
+using Vallavan.Basis.Graph;
+using Vallavan.FileSystem;
+using Vallavan.Index.Snapshot;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Index.Symbol;
+
+/// <summary>The builder for a symbol index created internally from a client workspace or a mutable
+/// <see cref="Workspace.Module"/>.</summary>
+[Serializable]
+[Resource(ResourceOptions.Api)]
+public sealed partial class WorkspaceSymbolIndexBuilder
+{
+    /// <summary>Allows detection of server requests against a hydrated index while another request
+    /// is in progress.</summary>
+    internal NonInterleavingScope mutationScope = new();
+    internal static Trace<WorkspaceSymbolIndexBuilder> trace = new();
+    internal readonly WorkspaceSymbolIndexBuilderOptions options;
+    internal readonly string descriptor;
+    internal readonly ILogger logger;
+    internal bool isMutable = true;
+    /// <summary>
+    /// Comparer for file-path keys; null until set, so it must be assigned before any path
+    /// comparison relies on it.
+    /// </summary>
+    internal IEqualityComparer<FilePath> filePathEqComparer;
+    internal HashSet<
+      WorkspaceSymbolIndexResolutionPhase
+    > resolutionCompletions = [];
+    /// <summary>Count of workspace files visited during indexing. Zero indicates the index
+    /// construction did not go through the expected route, fatal for index queries.</summary>
+    internal int tryAddWorkspaceFileCount;
+    /// <summary>
+    /// Count of compilation units whose file path was empty; surfaced through
+    /// EmptyFilePathCompilationUnitCount.
+    /// </summary>
+    internal int emptyFilePathCompilationUnitCount;
+    internal int compilationUnitCount;
+    internal int failedCompilationUnitCount;
+    /// <summary>
+    /// Upper bound on how many failures are kept by name in namedFailedCompilationUnits;
+    /// failedCompilationUnitCount can exceed it.
+    /// </summary>
+    internal int maxNamedFailedCompilationUnits;
+    internal List<(FileStamp, Exception)> namedFailedCompilationUnits;
+    /// <summary>
+    /// Maximum length of a parse or error message in a log entry; longer messages are truncated.
+    /// </summary>
+    internal int maxErrorMessageLength;
+    internal List<ObjectSymbolIndexNode> objectNodes;
+    internal Dictionary<FilePath, Guid> compilationUnitModuleRelationship;
+    internal Dictionary<FilePath, CompilationUnitInfo> compilationUnitsByFilePath;
+    internal Dictionary<FilePath, Exception> indexFileErrorByFilePath;
+    internal Dictionary<Guid, Module> modulesByGuid;
+    internal Dictionary<int, int> objectTopologyMap;
+    internal MutableDirectedLabeledGraph<Guid, DependsOn> moduleDependencyGraph;
+    internal IMultiMap<
+      QualifiableObjectReference, int
+    > objectNodesByQualifiableRef;
+    internal IMultiMap<
+      QualifiedObjectReference, int
+    > objectNodesByQualifiedRef;
+    internal IMultiMap<
+      string, DotNetTypeSymbolNode<SymbolContext>
+    > dotNetTypesByName;
+    internal Dictionary<string, string> objectNameByTranslationHash;
+    internal Dictionary<FilePath, CompilationUnitFile> compilationUnitFilesByFilePath;
+    internal Dictionary<int, CompilationUnitFile> compilationUnitFilesByObject;
+    internal Dictionary<Guid, ModuleFile> moduleFilesByGuid;
+    internal Dictionary<Guid, ModuleSymbolIndexBuilder> moduleScopes;
+    internal NamespaceSymbolIndexBuilder namespaces;
+    /// <summary>
+    /// Holds objects whose dependency resolved to more than one candidate, keyed by object id,
+    /// until resolution settles them.
+    /// </summary>
+    internal Dictionary<
+      int, ImmutableArray<ObjectDependencyResult>
+    > ambiguousObjectDependencyResultsTemp;
+    internal ObjectDependencyGraphBuilder objectGraphBuilder;
+    internal Dictionary<int, CompilationUnitInfo> compilationUnitsByObject;
+    internal Dictionary<int, AlObjectInfo> objectInfoBySymbol;
+    internal Dictionary<Guid, int> moduleTopologyMap;
+    internal Dictionary<int, HashSet<int>> incomingPotentialTwoStepUsages;
+    internal Dictionary<int, HashSet<int>> lookupPageIdUsage;
+    internal HashSet<int> objectsUsingPageRun0;
+    internal Dictionary<
+      int, FSharpList<FieldDependency>
+    > databaseFieldTriggerEvents;
+    internal Dictionary<int, FSharpList<FieldDependency>> pageFieldTriggerEvents;
+    internal Dictionary<string, HashSet<int>> objectsWithPotentialEnumReferences;
+    public int ObjectCount =>
+      this.objectNodes.Count;
+    /// <summary>
+    /// Empties the per-object, per-file and per-module maps. The counters, resolutionCompletions,
+    /// namespaces, dotNetTypesByName and the reference multimaps are left untouched.
+    /// </summary>
+    public void Clear()
+    {
+      this.objectNodes.Clear();
+      this.compilationUnitModuleRelationship.Clear();
+      this.compilationUnitsByFilePath.Clear();
+      this.indexFileErrorByFilePath.Clear();
+      this.namedFailedCompilationUnits.Clear();
+      this.modulesByGuid.Clear();
+      this.objectTopologyMap.Clear();
+      this.compilationUnitFilesByFilePath.Clear();
+      this.compilationUnitFilesByObject.Clear();
+      this.moduleFilesByGuid.Clear();
+      this.moduleScopes.Clear();
+      this.ambiguousObjectDependencyResultsTemp.Clear();
+      this.compilationUnitsByObject.Clear();
+      this.objectInfoBySymbol.Clear();
+      this.moduleTopologyMap.Clear();
+      this.incomingPotentialTwoStepUsages.Clear();
+      this.lookupPageIdUsage.Clear();
+      this.objectsUsingPageRun0.Clear();
+      this.databaseFieldTriggerEvents.Clear();
+      this.pageFieldTriggerEvents.Clear();
+      this.objectsWithPotentialEnumReferences.Clear();
+      this.objectNameByTranslationHash.Clear();
+    }
+    public Task AddAsync(WorkspaceFile file,
+                         FSharpList<AlObject> bodies) =>
+      this.IndexWorkspaceFileAsync(file, bodies);
+    /// <summary>Starts the work inline when no synchronization context or custom scheduler is
+    /// active, otherwise on the thread pool.</summary>
+    static Task<Unit> StartInBackground(Func<Task<Unit>> start) =>
+      SynchronizationContext.Current is null &&
+      ReferenceEquals(TaskScheduler.Current, TaskScheduler.Default)
+        ? start()
+        : Task.Run(start);
+    internal Task IndexWorkspaceFileAsync(WorkspaceFile file,
+                                          FSharpList<AlObject> bodies)
+    {
+      return StartInBackground(Async);
+
+      async Task<Unit> Async()
+      {
+        var filePath = file.File.PhysicalOrVirtualPath;
+        var navObjectInfo =
+          Schema.alObjectInfoSource(this.descriptor,
+                                    file);
+        var cu = WorkspaceSymbolIndexBuilder.compilationUnitFileFromMutableState(
+          this, file);
+        this.compilationUnitFilesByFilePath[filePath] = cu;
+        // Select is lazy, so each IndexObjectAsync starts only when the loop reaches it. The
+        // objects of one file are indexed one after another, never concurrently.
+        var actions =
+          bodies.Select(body =>
+                          IndexObjectAsync(body, navObjectInfo, cu.info, cu));
+        foreach (var action in actions)
+        {
+          await action;
+        }
+        // Returning null for Unit is the F# convention for the unit value.
+        return null;
+      }
+    }
+    internal Task IndexObjectAsync(AlObject body,
+                                   AlObjectInfo navObjectInfo,
+                                   CompilationUnitInfo compilationUnit,
+                                   CompilationUnitFile compilationUnitFile)
+    {
+      return StartInBackground(Async);
+
+      async Task<Unit> Async()
+      {
+        var source = ObjectSymbolIndexNode.SourceBody(body);
+        var storedObject =
+          storedObjectInfoWithInvokedCodeActions(this, compilationUnit, body,
+                                                 navObjectInfo.Code);
+        var objectNode = new ObjectSymbolIndexNode(
+          source: source,
+          navigationInfo: navObjectInfo,
+          storedObject: storedObject,
+          invokedActions: storedObject.CodeActionsAtPosition);
+        // Path and ModuleId are assumed present here; an object without a module id throws before
+        // anything is recorded.
+        await IndexObjectDeclarationsAndUsagesAsync(source, objectNode.navigationInfo,
+                                                    compilationUnit, navObjectInfo.Path!,
+                                                    navObjectInfo.ModuleId!.Value,
+                                                    compilationUnitFile);
+        return null;
+      }
+    }
+    internal Task IndexObjectDeclarationsAndUsagesAsync(
+      AlObject source, AlObjectInfo navObjectInfo, CompilationUnitInfo compilationUnit,
+      FilePath location, Guid moduleId, CompilationUnitFile compilationUnitFile)
+    {
+      return StartInBackground(Async);
+
+      async Task<Unit> Async()
+      {
+        // Registered first, so the loaders started below can already find this object's
+        // compilation unit file.
+        this.compilationUnitFilesByObject[source.Id] = compilationUnitFile;
+        var symbolTables = new SymbolIndexBuilder(location);
+        Func<string, SymbolIndexBuilder> getPerCuSymbolTable = _ => symbolTables;
+        // All seven loads are started before any is awaited, so they may run concurrently. They
+        // are awaited in a fixed order, and the first one that fails ends the method before the
+        // others' results are observed.
+        var load = objectLoadSymbolNodesAsync(source, navObjectInfo,
+                                              getPerCuSymbolTable);
+        var load2 = StatementSymbolNodesIndex.loadAsyncObjectHeader(this, source);
+        var load3 = referencesFromTags(this, compilationUnitFile, source, navObjectInfo);
+        var load4 = script(this, compilationUnitFile, source);
+        var load5 = trigger(this, compilationUnitFile, source);
+        var load6 = pageTriggerOrReportColumn(this, compilationUnitFile, source);
+        var load7 = codeActionInvocationsFromWorkspaceFileComparison(compilationUnitFile,
+                                                                     source);
+        await load;
+        await load2;
+        await load3;
+        await load4;
+        await load5;
+        await load6;
+        await load7;
+        // These steps run only after every load has finished, because they depend on what the
+        // loads recorded.
+        await loadPageNestedMemberOrFieldLinkageAsync(this, source);
+        await Schema.withFieldDependentConstraints(this, source);
+        // Ordered by start position. At equal positions, outstanding-error annotations,
+        // application object elements and XmlPort elements each sort after other lenses. For
+        // example, at offset 10 a plain lens comes before an XmlPort element lens.
+        symbolTables.CodeLensesOrdered =
+          symbolTables.CodeLenses
+                      .OrderBy(c => c.@base.Position.StartIndex)
+                      .ThenBy(c => c is AnnotationCodeLensIndexNode<SymbolContext>
+                                       a &&
+                                       a.IsOutstandingError
+                                ? 1
+                                : 0)
+                      .ThenBy(c => c is ApplicationObjectElementCodeLensIndexNode<SymbolContext>
+                                ? 1
+                                : 0)
+                      .ThenBy(c => c is XmlPortElementCodeLensIndexNode<SymbolContext>
+                                ? 1
+                                : 0)
+                      .ToImmutableArray();
+        // The new table receives only the root of the per-object table, and that root is what gets
+        // shared with the namespace and module scopes.
+        var newTable = new SymbolIndexBuilder(location);
+        newTable.Add(symbolTables.symbolRoot);
+        this.compilationUnitModuleRelationship[location] = moduleId;
+        Start();
+        return null;
+
+        void Start()
+        {
+          {
+            var parentDirectory =
+              Schema.parentDirectoryFromFile(options.workspaceFileScope.FileProvider,
+                                             location);
+            // The first object in a directory creates the namespace builder; later objects are
+            // merged into it through save.
+            if (!this.namespaces.ContainsKey(parentDirectory))
+            {
+              this.namespaces[parentDirectory] =
+                new NamespaceSymbolIndexBuilder(symbolTable: newTable);
+            }
+            else
+            {
+              this.namespaces[parentDirectory].save(newTable);
+            }
+          }
+          // The module must already be registered in moduleFilesByGuid; the indexer throws
+          // KeyNotFoundException if it is not.
+          var preCollatedOrNavObjectByGuid =
+            ((IReadOnlyDictionary<Guid, ModuleFile>)
+             this.moduleFilesByGuid)[moduleId].NavObjectsById;
+          // A record already collated for this object is kept; the source and navigation pair is
+          // added only when none exists.
+          if (!preCollatedOrNavObjectByGuid.TryGetValue(source.Id,
+                                                        out var preCollatedRecord))
+          {
+            preCollatedRecord = (SourceObjectInfo: source, navObjectInfo);
+            preCollatedOrNavObjectByGuid[source.Id] = preCollatedRecord!;
+          }
+          try
+          {
+            ((ModuleSymbolIndexBuilder)this.moduleScopes[moduleId])
+              .save(source.Id, navObjectInfo, newTable);
+          }
+          catch (Exception e)
+          {
+            // The wrapper puts the file location and the inner stack trace into the message, while
+            // keeping the original exception as the inner exception.
+            throw new
+              Exception($"Exception indexing declarations from {location} \n\n{e.Message} \n\n{e.StackTrace}",
+                        e);
+          }
+        }
+      }
+    }
+    public int TryAddWorkspaceFileCount
+    {
+      get
+      {
+        return this.tryAddWorkspaceFileCount;
+      }
+    }
+    public int EmptyFilePathCompilationUnitCount =>
+        this.emptyFilePathCompilationUnitCount;
+    public
+    void AssertNonZeroTryAddWorkspaceFileCount()
+    {
+      // Zero means no workspace file went through the add path, so any index built from here would
+      // be empty or incomplete.
+      if (this.TryAddWorkspaceFileCount == 0)
+      {
+        throw new Exception(
+          $"Zero attempts to add workspace files to the workspace symbol index");
+      }
+    }
+    /// <summary>
+    /// Complete only when every case of the phase union has been recorded; adding a new phase makes
+    /// previously complete indexes report incomplete.
+    /// </summary>
+    public bool IsResolutionCompleted =>
+      Basis.Reflection.getAllUnionCases<WorkspaceSymbolIndexResolutionPhase>()
+           .All(phase => this.resolutionCompletions.Contains(phase));
+    internal void AddDotNetType(DotNetTypeSymbolNode<SymbolContext> node)
+    {
+      FSharpOption<Identifier> typeId = DotNetTypeSymbolNode<SymbolContext>.
+        TryReferenceId(identifier: node.identifier,
+                       alias: node.alias,
+                       typeExpression: node.typeExpression);
+      // Types with no resolvable reference id are not indexed by name and cannot be found by name
+      // lookup.
+      if (typeId is not { } nonNullTypeId) return;
+      this.dotNetTypesByName.Add(key: nonNullTypeId.Value.Name, value: node);
+    }
+    internal void AddDatabaseFieldTriggerEvent(int table, string field,
+                                               ObjectDependencyKind dependencyType)
+    {
+      // A table's list is created with its first dependency; after that, a repeated field and kind
+      // pair is ignored, so every pair appears once per table.
+      if (!databaseFieldTriggerEvents.TryGetValue(
+           table, out FSharpList<FieldDependency> eventsForTable))
+      {
+        databaseFieldTriggerEvents[table] =
+          FSharpList<FieldDependency>.Cons(
+            new FieldDependency(dependencyType, field),
+            FSharpList<FieldDependency>.Empty);
+        return;
+      }
+      if (SymbolResolutionHelpers.HasFieldDependency(
+            field, dependencyType, eventsForTable))
+      {
+        return;
+      }
+      // New entries are consed onto the front, so each list runs from newest to oldest.
+      databaseFieldTriggerEvents[table] =
+        FSharpList<FieldDependency>.Cons(
+          new FieldDependency(dependencyType, field),
+          eventsForTable);
+    }
+    internal void AddPageFieldTriggerEvent(int page, string field,
+                                           ObjectDependencyKind dependencyType)
+    {
+      // Same deduplication as for tables, but the check uses ContainsFieldDependency instead of
+      // HasFieldDependency.
+      if (!pageFieldTriggerEvents.TryGetValue(page,
+                                              out FSharpList<FieldDependency> fieldEvents))
+      {
+        pageFieldTriggerEvents[page] =
+          FSharpList<FieldDependency>.Cons(
+            new FieldDependency(dependencyType, field),
+            FSharpList<FieldDependency>.Empty);
+        return;
+      }
+      if (SymbolResolutionHelpers.ContainsFieldDependency(
+            field, dependencyType, fieldEvents))
+      {
+        return;
+      }
+      pageFieldTriggerEvents[page] =
+        FSharpList<FieldDependency>.Cons(
+          new FieldDependency(dependencyType, field), fieldEvents);
+    }
+    internal FSharpOption<Module> TryGetModule(Guid moduleId)
+    {
+      if (this.modulesByGuid.TryGetValue(moduleId, out Module? module))
+        return FSharpOption<Module>.Some(module);
+      return null;
+    }
+    internal FSharpOption<ObjectSymbolIndexNode> TryExactlyOneObjectNode(
+      QualifiableObjectReference qualifiableObjectRef)
+    {
+      // Returns none both when the reference has no node and when it has several.
+      if (this.objectNodesByQualifiableRef.TryExactlyOneValue(qualifiableObjectRef) is not
+          { } objectNodeId)
+      {
+        return null;
+      }
+      return FSharpOption<ObjectSymbolIndexNode>.Some(this.objectNodes[objectNodeId.Value]);
+    }
+    internal FSharpOption<IFormattableModuleReference> Formattable(Guid moduleId)
+    {
+      FSharpOption<Module> optionalModule = TryGetModule(moduleId);
+      if (optionalModule is not { } module) return null;
+      return FSharpOption<IFormattableModuleReference>.Some(
+        new IndexSupport.ModuleReferenceFormatter(module.Value));
+    }
+    internal IFormattableObjectReference Formattable(ObjectGraphNode node,
+      [Microsoft.FSharp.Core.OptionalArgument] FSharpOption<bool> precise)
+    {
+      switch (node)
+      {
+        case ObjectGraphNode.Symbolic symbolic:
+          return SymbolResolutionHelpers.CreateFormattableObjectReference(this, precise,
+                                                                          symbolic.item);
+        default:
+          // Any node that is not Symbolic is assumed to be Syntactic; any other case would fail
+          // the cast.
+          return SymbolResolutionHelpers.CreateFormattableReference(
+            precise, ((ObjectGraphNode.Syntactic)node).item);
+      }
+    }
+    internal ImmutableHashSet<Guid> ModuleDependencies(Guid moduleId)
+    {
+      // Item1 of each search result is the reached module id. Whether moduleId itself is included
+      // depends on SearchFrom.
+      var result = this.moduleDependencyGraph.SearchFrom(moduleId);
+      var ids = result.Select(triple => triple.Item1);
+      return ImmutableHashSet.CreateRange(ids);
+    }
+    internal void assertMutable()
+    {
+      if (isMutable) return;
+      throw new
+        Exception("Builder has completed work and is now immutable.");
+    }
+    /// <summary>
+    /// Converts a character offset to a 1-based line and column, counting only '\n' as a line
+    /// break. An offset past the end is clamped to the text length. For example, in "ab\ncd" offset
+    /// 4 gives line 2, column 2.
+    /// </summary>
+    internal (int line, int column) lineAndColumn(string text, int offset)
+    {
+      var position = offset < text.Length ? offset : text.Length;
+      int lineNum = 1;
+      int startOfLineOffset = 0;
+      for (int i = 0; i < position; i = i + 1)
+      {
+        if (text[i] is '\n')
+        {
+          lineNum = lineNum + 1;
+          startOfLineOffset = i + 1;
+        }
+      }
+      return (lineNum, position - startOfLineOffset + 1);
+    }
+    internal void logFailedCompilationUnit(FileStamp filestamp, Exception error)
+    {
+      FilePath path = filestamp.PhysicalOrVirtualPath;
+      string file = path.Name;
+      // Only a parse exception whose error list is non-empty gets a position; the error at its
+      // head is the one reported.
+      if (error is AlParseException { ParseErrors: { TailOrNull: { }, Head: { } head } parseException })
+      {
+        int offset = head.Position();
+        string location;
+        try
+        {
+          var fileProvider = options.workspaceFileScope.FileProvider;
+          // When the file no longer exists, the offset refers to an older text and cannot be
+          // mapped to a line, so only the raw character offset is logged.
+          location = fileProvider.IfFileExists(filestamp) switch
+          {
+            true => lineAndColumn(text: fileProvider.TextOf(filestamp.Path),
+                                  offset: offset) is (var line, var column) ?
+              $"line {line.ToString(CultureInfo.InvariantCulture)}, column {column.ToString(CultureInfo.InvariantCulture)}" :
+              null!,
+            false => $"character {offset.ToString(CultureInfo.InvariantCulture)} of a version that has changed since"
+          };
+        }
+        catch (Exception)
+        {
+          // If reading the text fails, the entry falls back to the bare offset rather than losing
+          // the warning.
+          location = $"character {offset.ToString(CultureInfo.InvariantCulture)}";
+        }
+        // The doubled braces make the interpolated string emit literal Serilog placeholders, so
+        // the values are logged as structured properties.
+        logger.Warning(messageTemplate:
+                       $"Left {{Path}} out of the workspace: it does not parse at {{Position}}: {{ParseError}}. The parsed file had {{Length}} bytes, last written {{LastWritten:o}}.",
+                       file,
+                       location, head.ShortMessage().TruncateTo(maxErrorMessageLength),
+                       filestamp.Length, filestamp.LastModified);
+        return;
+      }
+      logger.Warning(messageTemplate: $"Left {{Path}} out of the workspace: {{Error}}",
+                     file, error.Message.TruncateTo(maxErrorMessageLength));
+    }
+}

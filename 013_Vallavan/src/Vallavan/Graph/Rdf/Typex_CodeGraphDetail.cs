@@ -1,0 +1,23 @@
+using System;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using Vallavan.Basis;
+using Microsoft.FSharp.Core;
+
+
+namespace Vallavan.Graph.Rdf
+{
+    [AutoOpen]
+    public static class Typex_CodeGraphDetail
+    {
+        public static System.Uri ToEdgeUri(CodeGraphDetail a)
+        {
+            // Tag 1 selects the full-detail edge label; every other tag falls back to the
+            // basic-detail label.
+            var label = a.Tag == 1 ? EdgeLabel.FullDetail : EdgeLabel.BasicDetail;
+            // The address is the al namespace URI with the edge label's literal appended, the same
+            // form AlNamespace.ofEdge builds.
+            return new System.Uri($@"{RdfNamespaces.al.uri}{SemanticMeta.edgeLabels.Literal(label)}");
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Text.Json;
+
+namespace g.q
+{
+    internal static class ICodeGraphService
+    {
+        /// <summary>
+        /// Web defaults, shared by all callers.
+        /// </summary>
+        internal static readonly JsonSerializerOptions JsonOptions = new(JsonSerializerDefaults.Web);
+
+        /// <summary>
+        /// Plain static field, not updated atomically.
+        /// </summary>
+        internal static int Counter = 0;
+    }
+}

@@ -1,0 +1,104 @@
+using System.Collections.Immutable;
+
+namespace Vallavan.Syntax {
+  /// <summary>
+  /// Helpers over the two cases of Reference. Tag 0 holds a numeric id in _id. Tag 1 holds a
+  /// QualifiedName in _qname.
+  /// </summary>
+  public static class Typex_Reference {
+    /// <summary>
+    /// Returns the id boxed as an int for tag 0, or the QualifiedName for tag 1. Callers must
+    /// type-test the result.
+    /// </summary>
+    public static object GetIdOrName(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return a._id;
+      }
+      return a._qname;
+    }
+    /// <summary>
+    /// IsId tests for tag other than 1, and IsName tests for tag other than 0. With only the two
+    /// tags they are exact opposites.
+    /// </summary>
+    public static bool IsId(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return true;
+      }
+      return false;
+    }
+    public static bool IsName(Reference a) {
+      if (a.Tag == 0) {
+      } else {
+        return true;
+      }
+      return false;
+    }
+    public static Microsoft.FSharp.Core.FSharpValueOption<int> TryGetId(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return Microsoft.FSharp.Core.FSharpValueOption<int>.NewValueSome(a._id);
+      }
+      return Microsoft.FSharp.Core.FSharpValueOption<int>.ValueNone;
+    }
+    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> TryGetQualifiedName(Reference a) {
+      if (a.Tag == 0) {
+      } else {
+        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(a._qname);
+      }
+      return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
+    }
+    /// <summary>
+    /// Gives the text of the last part only. For a name with parts A, B and C it gives "C". It
+    /// assumes Parts is non-empty; an empty Parts would index at -1 and throw.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<string> TryGetName(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return Microsoft.FSharp.Core.FSharpValueOption<string>.ValueNone;
+      }
+      var b = a._qname;
+      return Microsoft.FSharp.Core.FSharpValueOption<string>.NewValueSome(b.Parts[b.Parts.Length - 1].Text);
+    }
+    /// <summary>
+    /// Keeps the last part wrapped as a one-part QualifiedName rather than as text. It has the same
+    /// non-empty requirement as TryGetName.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> TryGetLastSegment(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
+      }
+      var b = a._qname;
+      return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Parts.Slice(b.Parts.Length - 1, 1)));
+    }
+    /// <summary>
+    /// An id reference is returned unchanged. A name reference is rebuilt from its last part only,
+    /// so the parts A, B and C become a reference to C alone.
+    /// </summary>
+    public static Reference ToUnqualifiedReference(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return a;
+      }
+      var b = a._qname;
+      return Reference.NewNameReference(new QualifiedName(b.Parts.Slice(b.Parts.Length - 1, 1)));
+    }
+    /// <summary>
+    /// Gives every part but the last. A single-part name has no parent and yields ValueNone, as an
+    /// id reference does. The parts A, B and C give A and B.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> TryGetParent(Reference a) {
+      if (a.Tag == 1) {
+      } else {
+        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
+      }
+      var b = a._qname;
+      if (b.Parts.Length > 1) {
+        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Parts.Slice(0, b.Parts.Length - 1)));
+      }
+      return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
+    }
+  }
+}

@@ -1,0 +1,20 @@
+using System.Collections.Generic;
+using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Reflection;
+using static Microsoft.FSharp.Core.ByRefKinds;
+using static Microsoft.FSharp.Core.OptimizedClosures;
+using static Microsoft.FSharp.Core.Operators;
+using static Microsoft.FSharp.Collections.SetModule;
+using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
+using System;
+using Vallavan;
+using Vallavan.Basis;
+
+namespace Vallavan.Syntax;
+
+public partial class UnqualifiedNameReferenceEqualityComparer: IEqualityComparer<Reference> {
+    /// <summary>The shared comparer instance, created on first use.</summary>
+    public static Lazy<IEqualityComparer<Reference>> instance = LazyExtensions.Create(FuncConvert.FromFunc<Unit, IEqualityComparer<Reference>>(_ => new UnqualifiedNameReferenceEqualityComparer()));
+}

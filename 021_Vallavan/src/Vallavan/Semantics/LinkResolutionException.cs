@@ -1,0 +1,16 @@
+using Vallavan.Syntax;
+using System;
+
+namespace Vallavan.Semantics;
+
+/// <summary>
+/// Describes an error encountered while trying to resolve a link.
+/// </summary>
+[Serializable]
+public sealed class LinkResolutionException : Exception
+{
+    /// <summary>
+    /// The link at which the lookup failed.
+    /// </summary>
+    internal Link searchLink;
+}

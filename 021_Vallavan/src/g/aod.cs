@@ -1,0 +1,488 @@
+namespace g
+{
+  using System;
+  using System.CodeDom.Compiler;
+  using System.Collections.Generic;
+  using System.Collections.Immutable;
+  using System.Diagnostics;
+  using System.Diagnostics.CodeAnalysis;
+  using System.Linq;
+
+  internal static partial class aod
+  {
+    internal sealed partial class asz : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.CalcMethod, bool, Vallavan.Folder.Folded<Vallavan.Syntax.QualifiedName, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.CalcMethod cm, bool neg, Vallavan.Folder.Folded<Vallavan.Syntax.QualifiedName, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> destinationacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> conditionsacc)
+      {
+        // The result lists the captured initial nodes first, then the destination name's nodes,
+        // then the condition nodes. Callers that read positions in order see that sequence. The
+        // sign flag and the calc method add nothing of their own here. SeqModule.Append is lazy,
+        // so neither the captured initial sequence nor either sub-result is enumerated until the
+        // result is enumerated.
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(this.initial, destinationacc.Result), conditionsacc.Result);
+      }
+    }
+
+
+
+    /// <summary>
+    /// This combines two sort-order results, the head expression's nodes and then the rest of the
+    /// list's nodes. That keeps the source order of the sort expressions.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ata : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.OrderByExpression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.OrderByExpression>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal ata() { }
+
+      /// <summary>
+      /// If either result is empty, the output is simply the other result. Append neither copies
+      /// nor enumerates until the output is read.
+      /// </summary>
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.OrderByExpression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> cacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.OrderByExpression>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> csacc)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(cacc.Result, csacc.Result);
+      }
+      /// <summary>
+      /// These steps capture no state, so one shared instance is enough for every fold.
+      /// </summary>
+      internal static readonly ata dpc = new aod.ata();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for a sorted field list. Only the folded field identifiers contribute
+    /// nodes. The sort direction is ignored because it carries no reference.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atb : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.SortDirection, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atb() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.SortDirection sd, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> fieldsacc)
+      {
+        return fieldsacc.Result;
+      }
+      internal static readonly atb dpd = new aod.atb();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for a sort specification with conditions. It returns the field nodes
+    /// followed by the condition nodes. The optional sort direction has no position of its own, so
+    /// it adds nothing whether it is present or absent.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atc : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.SortDirection>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atc() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> fieldsacc, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.SortDirection> sd, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> conditionsacc)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(fieldsacc.Result, conditionsacc.Result);
+      }
+      internal static readonly atc dpe = new aod.atc();
+    }
+
+
+
+    /// <summary>
+    /// This is a leaf step. It ignores the node path and returns the sequence captured at
+    /// construction. Each distinct initial sequence needs its own instance, which is why there is
+    /// no shared static instance like the one in the combining steps.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atd : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Semantics.NodePath, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+      public System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial;
+      [DebuggerNonUserCode]
+      internal atd(System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial) { this.initial = initial;}
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx)
+      {
+        return initial;
+      }
+    }
+
+
+
+    /// <summary>
+    /// This combines two page-control results in source order, the first control's nodes and then
+    /// the second control's nodes.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ate : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal ate() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pc1acc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pc2acc)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pc1acc.Result, pc2acc.Result);
+      }
+      internal static readonly ate dpf = new aod.ate();
+    }
+
+
+
+    /// <summary>
+    /// This wraps a concrete page control. The position array is dropped, so this step adds no
+    /// positioned node; only the nested control's nodes are passed on.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atf : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.ConcretePageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atf() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.ConcretePageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> cpcacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
+      {
+        return cpcacc.Result;
+      }
+      internal static readonly atf dpg = new aod.atf();
+    }
+
+
+
+    /// <summary>
+    /// This wraps a page control together with a position array. The positions are dropped, and
+    /// only the nested control's nodes pass through.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atg : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atg() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
+      {
+        return pcacc.Result;
+      }
+      internal static readonly atg dph = new aod.atg();
+    }
+
+
+
+    /// <summary>
+    /// Only the folded properties contribute here; the identifier is ignored.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ath : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal ath() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier lid, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly ath dpi = new aod.ath();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for a field with an expression. It returns the expression's nodes
+    /// followed by the property nodes. The field identifier and the expression position are not
+    /// emitted here.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ati : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Expression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Syntax.Position, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal ati() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier fid, Vallavan.Folder.Folded<Vallavan.Syntax.Expression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> eacc, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Syntax.Position epos)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(eacc.Result, pacc.Result);
+      }
+      internal static readonly ati dpj = new aod.ati();
+    }
+
+
+
+    /// <summary>
+    /// Both identifiers are ignored, so the output is exactly the property nodes.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atj : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atj() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier pid, Vallavan.Syntax.Identifier typ, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly atj dpk = new aod.atj();
+    }
+
+
+
+    [System.Serializable]
+    internal sealed class atk : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atk() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier pid, Vallavan.Syntax.Identifier typ, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly atk dpl = new aod.atk();
+    }
+
+
+
+    /// <summary>
+    /// The object reference is not turned into a node at this step; only the property nodes are
+    /// returned.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atl : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Syntax.ObjectReference, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atl() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier pid, Vallavan.Syntax.ObjectReference poref, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly atl dpm = new aod.atl();
+    }
+
+
+
+    /// <summary>
+    /// Like atl, this ignores both the identifier and the object reference and returns only the
+    /// property nodes.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atm : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Syntax.ObjectReference, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atm() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier uid, Vallavan.Syntax.ObjectReference cid, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly atm dpn = new aod.atm();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for a page group. It is curried: the first five arguments produce a
+    /// function that still waits for the page-action result. The group kind and the identifier are
+    /// only carried along; they add no nodes themselves.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atn : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.PageGroupKind, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>>
+    {
+      [DebuggerNonUserCode]
+      internal atn() { }
+
+      [DebuggerNonUserCode]
+      public override Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
+      {
+        // A page group needs a sixth folded argument, the page actions. That is one more than this
+        // closure base takes, so the remaining argument is taken by a separate closure, ato,
+        // instead of being folded here.
+        return new aod.ato(this, ctx, kind, id, pacc, pcacc);
+      }
+      internal static readonly atn dpo = new aod.atn();
+    }
+
+
+
+    /// <summary>
+    /// This is the second stage of the curried fold for a page group. It holds the five arguments
+    /// that atn received until the page-action result arrives. Each call to atn creates a new
+    /// instance, so these captured fields belong to that single group visit.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ato : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+      public aod.atn owner;
+      public Vallavan.Semantics.NodePath ctx;
+      public Vallavan.Syntax.PageGroupKind kind;
+      public Vallavan.Syntax.Identifier id;
+      public Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc;
+      public Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc;
+      [DebuggerNonUserCode]
+      internal ato(aod.atn owner, Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
+      {
+        this.owner = owner;
+        this.ctx = ctx;
+        this.kind = kind;
+        this.id = id;
+        this.pacc = pacc;
+        this.pcacc = pcacc;
+      }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> paacc)
+      {
+        // The captured fields are copied to locals before use. The combination below therefore
+        // reads one consistent pair, even though the fields are public and could be reassigned.
+        var pacc = this.pacc;
+        var pcacc = this.pcacc;
+        // The nodes come out in a fixed order: properties first, then the group's page controls,
+        // then the page actions. Every appended sequence is lazy, so nothing in pacc, pcacc or
+        // paacc is enumerated until the caller enumerates the combined result.
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pacc.Result, pcacc.Result), paacc.Result);
+      }
+    }
+
+
+
+    /// <summary>
+    /// This is a leaf step with the same shape as atd. It returns the captured sequence unchanged
+    /// for any node path.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atp : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Semantics.NodePath, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+      public System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial;
+      [DebuggerNonUserCode]
+      internal atp(System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial) { this.initial = initial;}
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx)
+      {
+        return initial;
+      }
+    }
+
+
+
+    /// <summary>
+    /// This combines two page-control area results in source order.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atq : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atq() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pca1acc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pca2acc)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pca1acc.Result, pca2acc.Result);
+      }
+      internal static readonly atq dpq = new aod.atq();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for an area. It returns the nested control nodes and then the property
+    /// nodes. The area identifier and the positions are discarded.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atr : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atr() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier aid, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> _p)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pcacc.Result, pacc.Result);
+      }
+      internal static readonly atr dpr = new aod.atr();
+    }
+
+
+
+    /// <summary>
+    /// This is a leaf step with the same shape as atd. It returns the captured sequence unchanged
+    /// for any node path.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class ats : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Semantics.NodePath, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+      public System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial;
+      [DebuggerNonUserCode]
+      internal ats(System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial) { this.initial = initial;}
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx)
+      {
+        return initial;
+      }
+    }
+
+
+
+    /// <summary>
+    /// This combines two page-action results in source order, the first action's nodes and then the
+    /// second action's nodes.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class att : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal att() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pa1cc, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pa2cc)
+      {
+        return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pa1cc.Result, pa2cc.Result);
+      }
+      internal static readonly att dps = new aod.att();
+    }
+
+
+
+    /// <summary>
+    /// This is the fold step for an action. The action identifier is ignored and only the property
+    /// nodes are returned.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atu : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atu() { }
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier aid, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
+      {
+        return pacc.Result;
+      }
+      internal static readonly atu dpt = new aod.atu();
+    }
+
+
+
+    /// <summary>
+    /// This is a leaf step for an identifier-only node. The identifier and the path are ignored and
+    /// the captured sequence is returned. Any nodes for the identifier must already be in that
+    /// captured sequence.
+    /// </summary>
+    [System.Serializable]
+    internal sealed class atv : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
+      public System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial;
+      [DebuggerNonUserCode]
+      internal atv(System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> initial) { this.initial = initial;}
+
+      public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier aid)
+      {
+        return initial;
+      }
+    }
+
+
+
+    [System.Serializable]
+    internal sealed partial class atw : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    {
+      [DebuggerNonUserCode]
+      internal atw() { }
+    }
+  };
+};
