@@ -427,6 +427,14 @@ namespace AgentRuntime
 
             internal Microsoft.FSharp.Collections.FSharpSet<Vallavan.Basis.AccessControl> revoked;
 
+            internal AccessChangeLogger(Vallavan.Basis.AccessControlTokenSource @this, Microsoft.FSharp.Collections.FSharpSet<Vallavan.Basis.AccessControl> currentAccess, Microsoft.FSharp.Collections.FSharpSet<Vallavan.Basis.AccessControl> granted, Microsoft.FSharp.Collections.FSharpSet<Vallavan.Basis.AccessControl> revoked)
+            {
+                this.@this = @this;
+                this.currentAccess = currentAccess;
+                this.granted = granted;
+                this.revoked = revoked;
+            }
+
             public override Microsoft.FSharp.Core.Unit Invoke(Vallavan.Basis.ILogCommitter writer)
             {
                 // The committer is cast to a writer, which throws if the object passed in does not
@@ -481,6 +489,13 @@ namespace AgentRuntime
             internal AccessControlSourceThunk(Vallavan.Basis.AccessControlTokenSource source)
             {
                 this.Source = source;
+            }
+
+            public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar)
+            {
+                // On disposal every access is taken away, past the tracker that is being disposed.
+                Source.revokeUnguarded(Vallavan.Basis.AccessControl.All);
+                return null;
             }
         }
     }

@@ -30,7 +30,7 @@ public static class TelemetryHost
 }
 
 [AutoOpen]
-public static class Typex_OTel
+public static partial class Typex_OTel
 {
     /// <summary>
     /// Later duplicate keys overwrite earlier ones, since ActivityTagsCollection sets keys rather

@@ -11,5 +11,7 @@ namespace Vallavan.Basis;
 public enum Quoting: byte {
     None = 0,
     WhenNotQuoted,
-    WhenRequired
+    WhenRequired,
+    /// <summary>The short name the compiled callers use for <see cref="WhenRequired"/>.</summary>
+    Qu = WhenRequired
 }

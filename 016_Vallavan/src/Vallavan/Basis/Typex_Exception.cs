@@ -8,7 +8,7 @@ namespace Vallavan.Basis;
 
 [global::Microsoft.FSharp.Core.AutoOpen()]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class Typex_Exception {
+public static partial class Typex_Exception {
 	
 	[global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 0 })]
 	public static IEnumerable<Exception> ToExceptionTree(Exception a) { return EnumerateTree(a); }

@@ -5,7 +5,7 @@ using Microsoft.FSharp.Core;
 
 [global::Microsoft.FSharp.Core.AutoOpen()]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class Typex_ILogWriter {
+public static partial class Typex_ILogWriter {
 	#nullable disable
 	[global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 1 })]
 	public static void Indented(ILogWriter @this, global::Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> handler) {

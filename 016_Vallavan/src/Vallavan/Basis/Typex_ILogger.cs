@@ -10,7 +10,7 @@ using Tababular;
 
 [global::Microsoft.FSharp.Core.AutoOpen()]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class Typex_ILogger {
+public static partial class Typex_ILogger {
 	public static string FormatTable(IEnumerable<object> items, [global::Microsoft.FSharp.Core.OptionalArgument] FSharpOption<int> maxWidth) {
 		// Width defaults to 180 characters.
 		var width = maxWidth == null ? 180 : maxWidth.Value;

@@ -1,0 +1,10 @@
+namespace Vallavan.Basis;
+
+public static partial class Typex_Object
+{
+    /// <summary>The value's ToString; the empty string for null.</summary>
+    public static string SafeOut<a>(a x) => x is null ? "" : x.ToString() ?? "";
+
+    /// <summary><see cref="SafeOut"/> under its compiled name.</summary>
+    public static string __n7212102d2c51be219729f2b3<a>(a value) => SafeOut(value);
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.FSharp.Core;
+using Serilog;
+using Serilog.Events;
+
+namespace Vallavan.Basis;
+
+public static partial class Typex_ILogger
+{
+    /// <summary><see cref="ErrorSafely"/> under its compiled name.</summary>
+    public static void __n53029882100f748671efe218(ILogger @this, Exception ex, string messageTemplate, params object[] parameters) => ErrorSafely(@this, ex, messageTemplate, parameters);
+
+    /// <summary><see cref="WriteTable"/> under its compiled name.</summary>
+    public static void __ne64897aff21f292e04ff2191(ILogger @this, IEnumerable<object> items, FSharpOption<int> maxWidth, FSharpOption<LogEventLevel> level) => WriteTable(@this, items, maxWidth, level);
+}
