@@ -10,6 +10,7 @@ using Microsoft.FSharp.Core.CompilerServices;
 using Microsoft.FSharp.Linq;
 using Vallavan.FileSystem;
 using ITask = System.Threading.Tasks.Task;
+using FileSystemInfo = Vallavan.FileSystem.FileSystemInfo;
 namespace FileQueries
 {
     internal static partial class ClosureHolder

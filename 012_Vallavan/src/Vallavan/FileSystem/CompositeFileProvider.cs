@@ -27,7 +27,7 @@ namespace Vallavan.FileSystem
   /// Merges several providers into one view; every operation first checks the name against the
   /// filter, and reads return the first provider that has the file.
   /// </summary>
-  public sealed class CompositeFileProvider : IFileProvider, IAsyncDisposable, IFileProviderOwner
+  public sealed partial class CompositeFileProvider : IFileProvider, IAsyncDisposable, IFileProviderOwner
   {
     internal FileNameFilter filter;
     internal Uri address;

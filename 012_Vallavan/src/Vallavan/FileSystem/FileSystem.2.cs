@@ -126,7 +126,7 @@ namespace Vallavan.FileSystem {
   }
   [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
   [System.Serializable()]
-  public class PhysicalFileAccessor : FileSystem.IFileAccessor {
+  public partial class PhysicalFileAccessor : FileSystem.IFileAccessor {
     internal FileSystem.FilePath path;
     internal Vallavan.Basis.IAccessControlToken accessToken;
     Microsoft.FSharp.Core.FSharpOption<FileSystem.FileInfo> FileSystem.IFileAccessor.Info {
@@ -166,7 +166,7 @@ namespace Vallavan.FileSystem {
   }
   [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
   [System.Serializable()]
-  public class FileProviderFileAccessor : FileSystem.IFileAccessor {
+  public partial class FileProviderFileAccessor : FileSystem.IFileAccessor {
     internal FileSystem.IFileProvider provider;
     internal FileSystem.FilePath path;
     Microsoft.FSharp.Core.FSharpOption<FileSystem.FileInfo> FileSystem.IFileAccessor.Info {

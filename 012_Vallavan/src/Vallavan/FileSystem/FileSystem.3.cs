@@ -13,7 +13,7 @@ using Vallavan.Basis.Cleanup;
 namespace Vallavan.FileSystem;
 
 [Serializable]
-internal sealed class UpFileProvider : IFileProvider
+internal sealed partial class UpFileProvider : IFileProvider
 {
     internal IFileProvider fileProvider;
 

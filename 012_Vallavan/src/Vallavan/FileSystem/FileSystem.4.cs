@@ -234,7 +234,7 @@ public sealed class PathRestrictedFileProvider : IFileProvider
             impl.Delete(fileName, recursion);
             return;
         }
-        throw new AccessViolationException(String.Concat("File access denied: \"", fileName.Name, "\"; file provider restricted to: \"", restrictedPath.item, "\"."));
+        throw new AccessViolationException(string.Concat("File access denied: \"", fileName.Name, "\"; file provider restricted to: \"", restrictedPath.item, "\"."));
     }
 
     /// <summary>
@@ -283,7 +283,7 @@ public sealed class PathRestrictedFileProvider : IFileProvider
     {
        var _ = this;
         if (_.isAccessibleFileName(fileName)) return;
-        throw new AccessViolationException(String.Concat("File access denied: \"", fileName.Name, "\"; file provider restricted to: \"", restrictedPath.item, "\"."));
+        throw new AccessViolationException(string.Concat("File access denied: \"", fileName.Name, "\"; file provider restricted to: \"", restrictedPath.item, "\"."));
     }
 }
 
@@ -360,7 +360,7 @@ public sealed class MemoryCachedFileProviderOptions
         this.logger = logger;
     }
 
-    public override String ToString()
+    public override string ToString()
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<MemoryCachedFileProviderOptions, string>>(new PrintfFormat<FSharpFunc<MemoryCachedFileProviderOptions, string>, Unit, string, string, MemoryCachedFileProviderOptions>("%+A")).Invoke(this);
     }
@@ -435,7 +435,7 @@ public sealed class MemoryCachedFileInfo : IEquatable<MemoryCachedFileInfo>, ISt
         this.timestamp = timestamp;
     }
 
-    public override String ToString()
+    public override string ToString()
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<MemoryCachedFileInfo, string>>(new PrintfFormat<FSharpFunc<MemoryCachedFileInfo, string>, Unit, string, string, MemoryCachedFileInfo>("%+A")).Invoke(this);
     }

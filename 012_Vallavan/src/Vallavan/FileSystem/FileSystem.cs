@@ -16,7 +16,6 @@ using global::Microsoft.FSharp.Collections;
 using global::Vallavan.Basis;
 using static Vallavan.Basis.OperatorPrelude;
 using static Vallavan.Basis.String;
-using static Vallavan.Basis.FileSystem;
 
 /// <summary>
 /// A logical physical path. Uses OS syntax with canonical path separator.

@@ -14,7 +14,7 @@ namespace Vallavan.FileSystem
   /// <summary>
   /// Wraps another provider so stored bytes are LZ4-compressed on write and decompressed on read.
   /// </summary>
-  public sealed class LZ4FileProvider : IFileProvider
+  public sealed partial class LZ4FileProvider : IFileProvider
   {
     internal IFileProvider fs;
     internal LZ4Level level;

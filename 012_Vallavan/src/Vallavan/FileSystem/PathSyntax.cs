@@ -211,6 +211,9 @@ namespace Vallavan.FileSystem
 
         internal static char[] SeparatorChars => SeparatorConstants.SeparatorCharArray;
 
+        /// <summary>True for the directory separator and the alternate one.</summary>
+        public static bool IsPathSeparatorChar(char ch) => ch == Path.DirectorySeparatorChar || ch == Path.AltDirectorySeparatorChar;
+
         internal static SearchValues<char> SeparatorCharValues => SeparatorConstants.SeparatorSearchValues;
 
         internal sealed class PathSeparatorNormalizer : FSharpFunc<char, char>

@@ -51,7 +51,7 @@ public static partial class Typex_Exception {
 	}
 	
 	
-	[global::Serializable()]
+	[global::System.Serializable()]
 	internal sealed class TypeFilter<T> : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<T>>
 		where T: global::System.Exception {
 		internal TypeFilter() {

@@ -1,4 +1,6 @@
+using System;
 using System.IO;
+using System.Threading.Tasks;
 
 namespace Vallavan.Basis;
 
@@ -6,4 +8,18 @@ public static partial class Typex_IO_Types
 {
     /// <summary><see cref="OpenWriteTruncated"/> under its compiled name.</summary>
     public static Stream __nc7d2ffc679c51665947c4a58(string path) => OpenWriteTruncated(path);
+
+    /// <summary>Disposes the resource when there is one; errors are logged when a logger is given, else raised.</summary>
+    internal static async ValueTask DisposeResourceAsync(IAsyncDisposable resource, Serilog.ILogger logger)
+    {
+        if (resource is null) return;
+        try
+        {
+            await resource.DisposeAsync();
+        }
+        catch (Exception ex) when (logger is not null)
+        {
+            logger.Warning(ex, "Disposing {Resource} failed", resource);
+        }
+    }
 }

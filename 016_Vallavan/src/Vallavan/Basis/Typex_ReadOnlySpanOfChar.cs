@@ -3,7 +3,7 @@ using System;
 namespace Vallavan.Basis
 {
     [Serializable]
-    public sealed class Typex_ReadOnlySpanOfChar
+    public sealed partial class Typex_ReadOnlySpanOfChar
     {
         private Typex_ReadOnlySpanOfChar()
         {

@@ -1,0 +1,29 @@
+using System.IO;
+using Microsoft.FSharp.Core;
+
+namespace Vallavan.FileSystem
+{
+    public static partial class Typex_IFileProvider
+    {
+        /// <summary>All the bytes of the file at the path.</summary>
+        internal static byte[] rn(IFileProvider provider, FilePath path)
+        {
+            using var stream = provider.OpenRead(FileName.NewFile(path));
+            using var buffer = new MemoryStream();
+            stream.CopyTo(buffer);
+            return buffer.ToArray();
+        }
+
+        /// <summary>
+        /// The name the provider resolves the given one to (its physical path, or the path an alias
+        /// stands for); none when the provider does not know the name or has no such path for it.
+        /// </summary>
+        internal static FSharpOption<FileName> rs(IFileProvider provider, FileName fileName)
+        {
+            var info = provider.TryGet(fileName);
+            if (info is null) return null;
+            var alias = info.Value is FileSystemInfo.File f ? f.item.Alias : ((FileSystemInfo.Directory)info.Value).item.Alias;
+            return alias is null ? null : FSharpOption<FileName>.Some(fileName.With(alias.Value));
+        }
+    }
+}

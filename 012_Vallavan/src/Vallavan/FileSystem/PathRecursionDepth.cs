@@ -1,0 +1,45 @@
+using System;
+using Microsoft.FSharp.Core;
+
+namespace Vallavan.FileSystem;
+
+/// <summary>
+/// How deep a listing goes: DownTo n goes n directory levels below the one listed (DownTo 0:
+/// its direct entries only); Infinity, also called Bottom, goes all the way down.
+/// </summary>
+[Serializable]
+[CompilationMapping(SourceConstructFlags.SumType)]
+public readonly struct PathRecursionDepth : IEquatable<PathRecursionDepth>
+{
+    public static class Tags
+    {
+        public const int DownTo = 0;
+        public const int Infinity = 1;
+    }
+
+    internal readonly int _tag;
+    internal readonly uint item;
+
+    private PathRecursionDepth(int tag, uint item)
+    {
+        _tag = tag;
+        this.item = item;
+    }
+
+    public int Tag => _tag;
+    public uint Item => item;
+    public bool IsDownTo => _tag == Tags.DownTo;
+    public bool IsInfinity => _tag == Tags.Infinity;
+
+    public static PathRecursionDepth NewDownTo(uint item) => new PathRecursionDepth(Tags.DownTo, item);
+    public static PathRecursionDepth Infinity => new PathRecursionDepth(Tags.Infinity, 0u);
+    public static PathRecursionDepth Bottom => Infinity;
+
+    /// <summary>One level less to go below the next directory down.</summary>
+    public PathRecursionDepth Up => _tag == Tags.Infinity || item == 0u ? this : NewDownTo(item - 1u);
+
+    public bool Equals(PathRecursionDepth obj) => _tag == obj._tag && item == obj.item;
+    public override bool Equals(object obj) => obj is PathRecursionDepth other && Equals(other);
+    public override int GetHashCode() => HashCode.Combine(_tag, item);
+    public override string ToString() => _tag == Tags.Infinity ? "Bottom" : $"DownTo {item}";
+}
