@@ -9,6 +9,7 @@ using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using IcedTasks;
+using AsyncEx = IcedTasks.AsyncEx;
 using Meziantou.Framework.Win32;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;

@@ -9,6 +9,7 @@ using System.Text.Json;
 using System.Threading;
 using App.Comparison;
 using FSharp.Control;
+using AsyncSeq = FSharp.Control.AsyncSeq;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Serilog.Events;

@@ -1,4 +1,5 @@
 using FSharp.Control;
+using AsyncSeq = FSharp.Control.AsyncSeq;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Serilog.Events;

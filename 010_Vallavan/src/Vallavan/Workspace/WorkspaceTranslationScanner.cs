@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using FSharp.Control;
+using AsyncSeq = FSharp.Control.AsyncSeq;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.IO;

@@ -140,7 +140,7 @@ public static class Channel
                         // they describe the full transfer; reading ends when the source channel is
                         // completed.
                         var completion =
-                            ChannelWriter.withCompletion(writer, AsyncSeq.iterAsync(handler, reader.ReadAllAsync()));
+                            ChannelWriter.withCompletion(writer, FSharp.Control.AsyncSeq.iterAsync(handler, reader.ReadAllAsync()));
 
                         return builder.Bind(
                             completion,

@@ -3,6 +3,7 @@ using System.Collections.Frozen;
 using System.Collections.Generic;
 using System.Collections.Immutable;
 using FSharp.Control;
+using AsyncSeq = FSharp.Control.AsyncSeq;
 using GraphServerAsync;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
