@@ -6,6 +6,7 @@ using System.Threading.Channels;
 using App.Comparison;
 using FSharp.Control;
 using IcedTasks;
+using AsyncEx = IcedTasks.AsyncEx;
 using Microsoft.Extensions.ObjectPool;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
