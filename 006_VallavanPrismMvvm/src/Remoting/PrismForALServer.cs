@@ -152,10 +152,11 @@ public sealed class PrismForALServer(
     public Task<PrismForALStatus> TracingFailFastAsync(RpcTracingFailFastRequest tracingFailFastRequest, CancellationToken cancellationToken)
     {
         var request = new TracingFailFastRequest(tracingFailFastRequest);
-        var source = typeof(PresentationTraceSources).GetProperties(BindingFlags.Public | BindingFlags.Static)
-                                                     .Where(property => property.PropertyType == typeof(TraceSource))
-                                                     .Select(property => (TraceSource)property.GetValue(null)!)
-                                                     .FirstOrDefault(traceSource => traceSource.Name == request.Source)
+        var sources = typeof(PresentationTraceSources).GetProperties(BindingFlags.Public | BindingFlags.Static)
+                                                      .Where(property => property.PropertyType == typeof(TraceSource))
+                                                      .Select(property => (TraceSource)property.GetValue(null)!)
+                                                      .ToList();
+        var source = sources.FirstOrDefault(traceSource => traceSource.Name == request.Source)
                      ?? throw new ArgumentException($"Unknown trace source: {request.Source}");
 
         foreach (var listener in source.Listeners.OfType<FailFastTraceListener>().ToList())
@@ -163,7 +164,11 @@ public sealed class PrismForALServer(
 
         if (request.Enabled)
         {
+            // Refresh turns WPF tracing on but reloads every source's level, so the levels in force
+            // are put back.
+            var levels = sources.Select(traceSource => traceSource.Switch.Level).ToList();
             PresentationTraceSources.Refresh();
+            for (var i = 0; i < sources.Count; i++) sources[i].Switch.Level = levels[i];
             source.Switch.Level |= request.SourceLevels;
             source.Listeners.Add(new FailFastTraceListener(request.SourceLevels));
         }
