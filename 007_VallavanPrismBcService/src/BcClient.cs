@@ -656,7 +656,7 @@ public abstract partial class ServiceError : global::System.IEquatable<global::V
 			// compared with ConnectionError (0) gives 3, so NotFound sorts after ConnectionError.
 			return thisTag - otherTag;
 		}
-		return global::Vallavan.Prism.BcService.BcServiceClient.CompareServiceErrorsGeneric(this, obj, null);
+		return global::Vallavan.Prism.BcService.BcServiceClient.CompareServiceErrorsGeneric(this, obj);
 	}
 
 	/// <summary>
@@ -689,7 +689,7 @@ public abstract partial class ServiceError : global::System.IEquatable<global::V
 		{
 			return thisTag - otherTag;
 		}
-		return global::Vallavan.Prism.BcService.BcServiceClient.CompareServiceErrorsOrdinal(this, other, null);
+		return global::Vallavan.Prism.BcService.BcServiceClient.CompareServiceErrorsOrdinal(this, other);
 	}
 
 	/// <summary>
@@ -701,7 +701,7 @@ public abstract partial class ServiceError : global::System.IEquatable<global::V
 		{
 			return 0;
 		}
-		return global::Vallavan.Prism.BcService.BcServiceClient.HashServiceError(this, null);
+		return global::Vallavan.Prism.BcService.BcServiceClient.HashServiceError(this);
 	}
 
 	public sealed override int GetHashCode()
@@ -719,7 +719,7 @@ public abstract partial class ServiceError : global::System.IEquatable<global::V
 		{
 			return obj == null;
 		}
-		return global::Vallavan.Prism.BcService.BcServiceClient.ServiceErrorsEqual(this, obj, null);
+		return global::Vallavan.Prism.BcService.BcServiceClient.ServiceErrorsEqual(this, obj);
 	}
 }
     }

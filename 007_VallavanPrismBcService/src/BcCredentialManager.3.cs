@@ -303,7 +303,7 @@ namespace Vallavan.Prism.BcService
                 // Set when at least one key was removed, so a batch costs at most one save, and
                 // none when no name matched or the list is empty.
                 var flag = false;
-                using (var enumerator = identifiers.GetEnumerator())
+                using (var enumerator = ((IEnumerable<string>)identifiers).GetEnumerator())
                 {
                     while (enumerator.MoveNext())
                     {
@@ -459,9 +459,7 @@ namespace Vallavan.Prism.BcService
                 // example a UI thread).
                 if (SynchronizationContext.Current is null && object.ReferenceEquals(TaskScheduler.Current, TaskScheduler.Default))
                 {
-                    reference.Data.MethodBuilder = AsyncTaskMethodBuilder<IPublicClientApplication>.Create();
-                    reference.Data.MethodBuilder.Start(ref reference);
-                    return reference.Data.MethodBuilder.Task;
+                    return reference.Run();
                 }
                 stateMachine = reference;
                 return Task.Run<IPublicClientApplication>(new PublicClientAppRunner(stateMachine).Invoke);

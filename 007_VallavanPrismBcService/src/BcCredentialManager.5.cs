@@ -451,6 +451,18 @@ namespace Vallavan.Prism.BcService
 
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsync<FSharpOption<AuthenticationResult>> computation;
+
+            internal AcquireTokenWorkflow(CredentialManager manager, FSharpAsync<FSharpOption<AuthenticationResult>> computation)
+            {
+                this.Manager = manager;
+                this.computation = computation;
+            }
+
+            public override AsyncReturn Invoke(AsyncActivation<FSharpOption<AuthenticationResult>> ctxt)
+            {
+                // A failure of the cached-token path is handled by CacheFailureFallback.
+                return AsyncPrimitives.TryWith(ctxt, computation, new CacheFailureFallback(Manager));
+            }
         }
     }
 }

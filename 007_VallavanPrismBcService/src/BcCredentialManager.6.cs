@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 
+using Microsoft.FSharp.Core;
 using Microsoft.Identity.Client;
 
 namespace Vallavan.Prism.BcService;
@@ -26,7 +27,7 @@ public static partial class BcCredentialManager
             }
         }
 
-        private async Task<EntraIdCredentialsResult> CompleteLoginAsync(
+        internal async Task<EntraIdCredentialsResult> CompleteLoginAsync(
             string tenant,
             Action<DeviceCodeResult> deviceCodeCallback,
             CancellationToken cancellationToken,
@@ -51,7 +52,7 @@ public static partial class BcCredentialManager
             }
         }
 
-        private async Task<AuthenticationResult?> SilentTryAcquireAsync(
+        internal async Task<AuthenticationResult?> SilentTryAcquireAsync(
             string tenant,
             CancellationToken cancellationToken,
             IPublicClientApplication idClient,
@@ -86,7 +87,7 @@ public static partial class BcCredentialManager
 
                 var builder = idClient.AcquireTokenWithDeviceCode(
                     scopes,
-                    z => HandleDeviceCodeCallback(this, deviceCodeCallback, z));
+                    z => HandleDeviceCodeCallback(this, FuncConvert.FromAction(deviceCodeCallback), z));
 
                 // An empty tenant leaves the client's configured tenant in place.
                 if (tenant.Length > 0)

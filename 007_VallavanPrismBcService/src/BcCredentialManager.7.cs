@@ -195,7 +195,7 @@ namespace Vallavan.Prism.BcService
             CredentialIdentifier.EntraId entraId = (CredentialIdentifier.EntraId)identifier;
             // A directory account is keyed by its AccountId alone. Two accounts with the same id
             // give equal records.
-            return new SerIdentifier("EntraId", entraId.AccountId);
+            return new SerIdentifier("EntraId", entraId.accountId);
           }
 
           CredentialIdentifier.Basic basic = (CredentialIdentifier.Basic)identifier;

@@ -10,7 +10,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Serilog;
-using Basis.Core;
 using IcedTasks;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
@@ -112,8 +111,7 @@ public static partial class BcCredentialManager
             get { return _tag; }
         }
 
-        [CompilerGenerated
-        , DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        [CompilerGenerated]
         internal object __DebugDisplay()
         {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AuthType, string>>(new PrintfFormat<FSharpFunc<AuthType, string>, Unit, string, string, string
@@ -230,8 +228,7 @@ public static partial class BcCredentialManager
             }
         }
 
-        [CompilerGenerated
-        , DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        [CompilerGenerated]
         internal object __DebugDisplay()
         {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CredentialIdentifier, string>>(new PrintfFormat<FSharpFunc<CredentialIdentifier, string>, Unit, string, string, string

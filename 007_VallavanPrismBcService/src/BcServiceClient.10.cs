@@ -30,8 +30,8 @@ namespace Vallavan.Prism.BcService
                     MColl.SeqModule.Map(QueryPairFormatter.Instance,
                         MColl.ListModule.OfArray(new Tuple<string, string>[]
                         {
-                            new Tuple<string, string>("appId", extension.AppId.ToString()),
-                            new Tuple<string, string>("appName", extension.AppName),
+                            new Tuple<string, string>("appId", extension.Id.ToString()),
+                            new Tuple<string, string>("appName", extension.DisplayName),
                             new Tuple<string, string>("publisher", extension.Publisher)
                         })));
                 // UriBuilder.Query may already hold parameters from DevPackagesUrl; appending with
@@ -365,6 +365,13 @@ namespace Vallavan.Prism.BcService
             internal StreamCloser(System.IO.Stream outStream)
             {
                 this.outStream = outStream;
+            }
+
+            public override MControl.FSharpAsync<MFSharp.Unit> Invoke(MFSharp.Unit unitVar)
+            {
+                // Runs whatever way the download ended; closing an already closed stream is a no-op.
+                outStream.Dispose();
+                return MCExt.DefaultAsyncBuilder.Zero();
             }
         }
 

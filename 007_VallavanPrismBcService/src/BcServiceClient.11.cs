@@ -432,5 +432,12 @@ public static partial class BcServiceClient
 
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public Microsoft.FSharp.Control.FSharpAsync<string> computation;
+
+        public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Collections.FSharpList<BcServiceClient.ALExtension>> ctxt)
+        {
+            // The company lookup yields the company id; the extensions of that company are then
+            // fetched and downloaded.
+            return Microsoft.FSharp.Control.AsyncPrimitives.Bind(ctxt, this.computation, new BcServiceClient.FetchExtensionsForCompany(this.@this, this.serviceInfo, this.fileProvider, this.progress, this.client));
+        }
     }
 }

@@ -50,7 +50,7 @@ namespace Vallavan.Prism.BcService {
     /// </summary>
     [global::Microsoft.FSharp.Core.RequireQualifiedAccessAttribute]
     [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-    public static class Serialization {
+    public static partial class Serialization {
       [global::System.Serializable]
       [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
       [global::Microsoft.FSharp.Core.StructAttribute]

@@ -158,7 +158,7 @@ namespace Vallavan.Prism.BcService
                 {
                     // A non-null value is hashed by BcServiceClient.HashAuthorizeOutcome with the
                     // supplied comparer, and a null receiver gives 0.
-                    return BcServiceClient.HashAuthorizeOutcome(comp, this, null);
+                    return BcServiceClient.HashAuthorizeOutcome(comp, this);
                 }
                 return 0;
             }

@@ -353,11 +353,17 @@ namespace Vallavan.Prism.BcService
     public class Context
     {
       /// <summary>
-      /// The logger and credential manager are set outside this file. Every operation below assumes
+      /// The logger and credential manager are given at construction. Every operation below assumes
       /// both are non-null when it runs.
       /// </summary>
       internal Serilog.ILogger logger;
       internal BcCredentialManager.CredentialManager credentialManager;
+      public Context(Serilog.ILogger logger, BcCredentialManager.CredentialManager credentialManager)
+      {
+        this.logger = logger;
+        this.credentialManager = credentialManager;
+      }
+
       internal FSharpAsync<MessageResponse> GetAsync(HttpClient client, Uri url)
       {
         // Delay means no request is made until the async is started. Starting the same value twice
@@ -524,6 +530,22 @@ namespace Vallavan.Prism.BcService
     {
       public Context @this;
       public Uri url;
+      public override FSharpOption<FSharpAsync<MessageResponse>> Invoke(Exception ex)
+      {
+        // A timed-out or unreachable request becomes a failure value; any other exception is
+        // not handled here and propagates.
+        switch (ex)
+        {
+          case TaskCanceledException timeout:
+            @this.logger.Warning<string, Uri>("{descriptor} Request timed out: {url}", descriptor, url);
+            return FSharpOption<FSharpAsync<MessageResponse>>.Some(ExtraTopLevelOperators.DefaultAsyncBuilder.Return(MessageResponse.NewTimeoutFailure(timeout)));
+          case HttpRequestException connection:
+            @this.logger.Warning<string, Uri, string>("{descriptor} Unable to connect to {url}: {message}", descriptor, url, connection.Message);
+            return FSharpOption<FSharpAsync<MessageResponse>>.Some(ExtraTopLevelOperators.DefaultAsyncBuilder.Return(MessageResponse.NewConnectionFailure(connection)));
+          default:
+            return null;
+        }
+      }
     }
   }
 }

@@ -11,7 +11,7 @@ using System.Net.Sockets;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
 
-using BcServiceInfo;
+using static Vallavan.Prism.BcService.BcServiceInfo;
 
 using Microsoft.FSharp.Collections;
 
@@ -94,7 +94,7 @@ namespace Vallavan.Prism.BcService
         /// Receives the workflow's cancellation token and only then starts the GET. The GET
         /// therefore begins when this async runs, not when the chain is built.
         /// </summary>
-        internal sealed class GetMessageThenStream : FSharpFunc<CancellationToken, FSharpAsync<StreamResponse>>
+        internal sealed partial class GetMessageThenStream : FSharpFunc<CancellationToken, FSharpAsync<StreamResponse>>
         {
             public Context @this;
             public HttpClient client;
@@ -109,7 +109,7 @@ namespace Vallavan.Prism.BcService
             }
         }
 
-        internal sealed class BindCancellationForStream : FSharpFunc<AsyncActivation<StreamResponse>, AsyncReturn>
+        internal sealed partial class BindCancellationForStream : FSharpFunc<AsyncActivation<StreamResponse>, AsyncReturn>
         {
             public Context @this;
             public HttpClient client;
@@ -126,7 +126,7 @@ namespace Vallavan.Prism.BcService
         /// Entry point of the stream chain. It first asks the running async for its
         /// CancellationToken, then hands it down so that both the request and the body read use it.
         /// </summary>
-        internal sealed class GetStreamWithCancellation : FSharpFunc<Unit, FSharpAsync<StreamResponse>>
+        internal sealed partial class GetStreamWithCancellation : FSharpFunc<Unit, FSharpAsync<StreamResponse>>
         {
             public Context @this;
             public HttpClient client;
@@ -305,7 +305,7 @@ namespace Vallavan.Prism.BcService
             }
         }
 
-        internal sealed class GetMessageForString : FSharpFunc<CancellationToken, FSharpAsync<StringResponse>>
+        internal sealed partial class GetMessageForString : FSharpFunc<CancellationToken, FSharpAsync<StringResponse>>
         {
             public Context @this;
             public HttpClient client;
@@ -318,7 +318,7 @@ namespace Vallavan.Prism.BcService
             }
         }
 
-        internal sealed class BindCancellationForString : FSharpFunc<AsyncActivation<StringResponse>, AsyncReturn>
+        internal sealed partial class BindCancellationForString : FSharpFunc<AsyncActivation<StringResponse>, AsyncReturn>
         {
             public Context @this;
             public HttpClient client;
@@ -335,7 +335,7 @@ namespace Vallavan.Prism.BcService
         /// Entry point of the string chain. It reads the workflow's cancellation token first and
         /// then issues the GET through GetMessageForString.
         /// </summary>
-        internal sealed class GetStringWithCancellation : FSharpFunc<Unit, FSharpAsync<StringResponse>>
+        internal sealed partial class GetStringWithCancellation : FSharpFunc<Unit, FSharpAsync<StringResponse>>
         {
             public Context @this;
             public HttpClient client;
@@ -452,6 +452,14 @@ namespace Vallavan.Prism.BcService
             public Context @this;
             public ServiceInfo serviceInfo;
             public Credentials credentials;
+            public override FSharpAsync<FSharpResult<Credentials, Tuple<ServiceEndPoint, ServiceError>>> Invoke(Unit unitVar)
+            {
+                // The endpoints are checked with a client authorized by the given credentials; the
+                // first endpoint that refuses turns the result into an error.
+                HttpClient client = @this.authorizedClient(credentials);
+                FSharpAsync<FSharpOption<Tuple<ServiceEndPoint, ServiceError>>> computation = AuthorizeServiceEndPointsAsync(@this, serviceInfo, client);
+                return AsyncPrimitives.MakeAsync(new BindAuthenticationResult(credentials, computation));
+            }
         }
     }
 }

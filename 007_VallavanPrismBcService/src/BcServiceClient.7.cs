@@ -270,7 +270,7 @@ public static partial class BcServiceClient
     /// appears even if the check later fails or throws.
     /// </summary>
     [Serializable]
-    internal sealed class AuthenticateAndCheckAccess : FSharpFunc<Unit,FSharpAsync<FSharpResult<BcServiceInfo.Credentials,Tuple<BcServiceInfo.ServiceEndPoint,ServiceError>>>>
+    internal sealed partial class AuthenticateAndCheckAccess : FSharpFunc<Unit,FSharpAsync<FSharpResult<BcServiceInfo.Credentials,Tuple<BcServiceInfo.ServiceEndPoint,ServiceError>>>>
     {
         public Context @this;
         public BcServiceInfo.ServiceInfo serviceInfo;

@@ -16,7 +16,7 @@ public static partial class BcServiceClient
     /// Binds the credentials check computation to a continuation holding the context, service info
     /// and credentials, so the check result can be combined with them once it completes.
     /// </summary>
-    internal sealed class CredentialsWorkflow : FSharpFunc<AsyncActivation<CredentialsCheck>, AsyncReturn>
+    internal sealed partial class CredentialsWorkflow : FSharpFunc<AsyncActivation<CredentialsCheck>, AsyncReturn>
     {
         public Context @this;
         public BcServiceInfo.ServiceInfo serviceInfo;
@@ -68,7 +68,7 @@ public static partial class BcServiceClient
     /// Starts Entra ID sign-in for one account and tenant; the device code callback is passed
     /// through so the user can be shown the code when interactive sign-in is needed.
     /// </summary>
-    internal sealed class EntraIdAuthentication : FSharpFunc<Unit, FSharpAsync<EntraIdResult>>
+    internal sealed partial class EntraIdAuthentication : FSharpFunc<Unit, FSharpAsync<EntraIdResult>>
     {
         public Context @this;
         public BcServiceInfo.CloudServiceInfo serviceInfo;
@@ -246,7 +246,7 @@ public static partial class BcServiceClient
     /// Downloads symbol files using one authorized client, which is reused for the company lookup
     /// and the downloads that follow.
     /// </summary>
-    internal sealed class LoadAlExtensions : FSharpFunc<Unit, FSharpAsync<Microsoft.FSharp.Collections.FSharpList<ALExtension>>>
+    internal sealed partial class LoadAlExtensions : FSharpFunc<Unit, FSharpAsync<Microsoft.FSharp.Collections.FSharpList<ALExtension>>>
     {
         public Context @this;
         public BcServiceInfo.ServiceInfo serviceInfo;
@@ -261,14 +261,14 @@ public static partial class BcServiceClient
             @this.logger.Information("{descriptor} Downloading symbol files", descriptor);
 
             // Company information is fetched first because the symbol downloads depend on it.
-            var companies = FetchAccessTokenAsync(@this, serviceInfo, client, null);
+            var companies = FetchAccessTokenAsync(@this, serviceInfo, client);
 
             return AsyncPrimitives.MakeAsync<Microsoft.FSharp.Collections.FSharpList<ALExtension>>(
                 new DownloadSymbolFiles2(@this, serviceInfo, fileProvider, progress, client, companies));
         }
     }
 
-    internal sealed class AccessTokenFetcher : FSharpFunc<Unit, FSharpAsync<string>>
+    internal sealed partial class AccessTokenFetcher : FSharpFunc<Unit, FSharpAsync<string>>
     {
         public Context @this;
         public BcServiceInfo.ServiceInfo serviceInfo;
@@ -288,7 +288,7 @@ public static partial class BcServiceClient
         }
     }
 
-    internal sealed class InterpretStringResponse : FSharpFunc<StringResponse, FSharpAsync<string>>
+    internal sealed partial class InterpretStringResponse : FSharpFunc<StringResponse, FSharpAsync<string>>
     {
         public Context @this;
 

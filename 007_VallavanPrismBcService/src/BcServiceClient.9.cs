@@ -18,8 +18,8 @@ namespace Vallavan.Prism.BcService
             var str = $"{companiesUrl}?$select=id,name&$top=1";
             try
             {
-                var response = await context.GetStringAsync(client, new Uri(str));
-                return await InterpretStringResponse(context, response);
+                var response = await FSharpAsync.StartAsTask(context.GetStringAsync(client, new Uri(str)), null, null);
+                return await FSharpAsync.StartAsTask(new InterpretStringResponse(context).Invoke(response), null, null);
             }
             catch (Exception ex)
             {
@@ -46,7 +46,7 @@ namespace Vallavan.Prism.BcService
         public static async Task<List<ALExtension>> getExtensionList(Context context, HttpClient client, Uri extensionsUrl)
         {
             context.logger.Debug("{descriptor} Retrieving extension list", descriptor);
-            var res = await context.GetStringAsync(client, extensionsUrl);
+            var res = await FSharpAsync.StartAsTask(context.GetStringAsync(client, extensionsUrl), null, null);
             switch (res)
             {
                 case StringResponse.HttpFailure httpFailure:
@@ -88,7 +88,7 @@ namespace Vallavan.Prism.BcService
         [Serializable]
         internal sealed partial class ExtensionInstaller : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
-            public Context context;
+            public Context @this;
             public BcServiceInfo.ServiceInfo serviceInfo;
             public Vallavan.FileSystem.IFileProvider fileProvider;
             public HttpClient client;
