@@ -51,7 +51,7 @@ namespace Vallavan.Syntax {
     }
     /// <summary>
     /// Gives the text of the last part only. For a name with parts A, B and C it gives "C". It
-    /// assumes Parts is non-empty; an empty Parts would index at -1 and throw.
+    /// assumes Identifiers is non-empty; an empty Identifiers would index at -1 and throw.
     /// </summary>
     public static Microsoft.FSharp.Core.FSharpValueOption<string> TryGetName(Reference a) {
       if (a.Tag == 1) {
@@ -59,7 +59,7 @@ namespace Vallavan.Syntax {
         return Microsoft.FSharp.Core.FSharpValueOption<string>.ValueNone;
       }
       var b = a._qname;
-      return Microsoft.FSharp.Core.FSharpValueOption<string>.NewValueSome(b.Parts[b.Parts.Length - 1].Text);
+      return Microsoft.FSharp.Core.FSharpValueOption<string>.NewValueSome(b.Identifiers[b.Identifiers.Length - 1].Name);
     }
     /// <summary>
     /// Keeps the last part wrapped as a one-part QualifiedName rather than as text. It has the same
@@ -71,7 +71,7 @@ namespace Vallavan.Syntax {
         return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
       }
       var b = a._qname;
-      return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Parts.Slice(b.Parts.Length - 1, 1)));
+      return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Identifiers.Slice(b.Identifiers.Length - 1, 1)));
     }
     /// <summary>
     /// An id reference is returned unchanged. A name reference is rebuilt from its last part only,
@@ -83,7 +83,7 @@ namespace Vallavan.Syntax {
         return a;
       }
       var b = a._qname;
-      return Reference.NewNameReference(new QualifiedName(b.Parts.Slice(b.Parts.Length - 1, 1)));
+      return Reference.NewNameReference(new QualifiedName(b.Identifiers.Slice(b.Identifiers.Length - 1, 1)));
     }
     /// <summary>
     /// Gives every part but the last. A single-part name has no parent and yields ValueNone, as an
@@ -95,8 +95,8 @@ namespace Vallavan.Syntax {
         return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
       }
       var b = a._qname;
-      if (b.Parts.Length > 1) {
-        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Parts.Slice(0, b.Parts.Length - 1)));
+      if (b.Identifiers.Length > 1) {
+        return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(b.Identifiers.Slice(0, b.Identifiers.Length - 1)));
       }
       return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
     }
