@@ -60,13 +60,12 @@ namespace FSharp.Text.Parsing
         public const ushort NoImmediateAction = 0xFFFF;
         public const int ShiftKind = 0, ReduceKind = 1, ErrorKind = 2, AcceptKind = 3;
 
-        public Tables(FSharpFunc<IParseState, object>[] reductions, int endOfInputTag, FSharpFunc<tok, int> tagOfToken,
+        public Tables(FSharpFunc<IParseState, object>[] reductions, FSharpFunc<tok, int> tagOfToken,
             FSharpFunc<tok, object> dataOfToken, ushort[] actionTableElements, ushort[] actionTableRowOffsets,
             ushort[] reductionSymbolCounts, ushort[] immediateActions, ushort[] gotos, ushort[] sparseGotoTableRowOffsets,
             ushort[] productionToNonTerminalTable, FSharpFunc<ParseErrorContext<tok>, Unit> parseError)
         {
             this.reductions = reductions;
-            this.endOfInputTag = endOfInputTag;
             this.tagOfToken = tagOfToken;
             this.dataOfToken = dataOfToken;
             this.actionTableElements = actionTableElements;
@@ -80,7 +79,6 @@ namespace FSharp.Text.Parsing
         }
 
         private readonly FSharpFunc<IParseState, object>[] reductions;
-        private readonly int endOfInputTag;
         private readonly FSharpFunc<tok, int> tagOfToken;
         private readonly FSharpFunc<tok, object> dataOfToken;
         private readonly ushort[] actionTableElements, actionTableRowOffsets, reductionSymbolCounts, immediateActions,
