@@ -18,6 +18,14 @@ public sealed partial class ProductVersionClient
 {
     internal ILogger logger;
 
+    public ProductVersionClient(ILogger logger) => this.logger = logger;
+
+    /// <summary>The version document, relative to the version service address.</summary>
+    public const string VersionCheckUri = "ProductVersion.xml";
+
+    /// <summary>Seconds one download may take.</summary>
+    public const double Timeout = 30;
+
     /// <summary>
     /// Never throws for download or parse failures; every exception becomes a check error result.
     /// </summary>
@@ -69,7 +77,7 @@ public sealed partial class ProductVersionClient
         }
     }
 
-    internal async Task<String> DownloadAsync(Uri serviceUri, Microsoft.FSharp.Core.FSharpOption<CancellationToken> cancellationToken = default)
+    internal async Task<string> DownloadAsync(Uri serviceUri, Microsoft.FSharp.Core.FSharpOption<CancellationToken> cancellationToken = default)
     {
         // The trailing slash keeps the version check path appended to the service path instead of
         // replacing its last segment.
@@ -156,6 +164,8 @@ public sealed partial class ProductVersionClient
             return null;
         }
     }
+
+    internal string childText(XElement element, string name) => HttpHelpers.GetChildText(element, name);
 
     internal FSharpOption<SiteNotice> tryReadNotice(Uri service, XElement root)
     {

@@ -38,7 +38,7 @@ public static partial class ReleaseStateLogic
             return ReleaseState.StableUpdateAvailable;
 
         // Preview-channel users are compared against the active preview.
-        if (channel.Tag == PrismReleaseChannel.Tags.Preview)
+        if (channel.IsPreview)
         {
             // Without a preview, matching stable counts as up to date, and being ahead of stable
             // counts as a pre-release.

@@ -35,6 +35,9 @@ internal static class HttpHelpers
         return value.Value;
     }
 
+    /// <summary>Returns <paramref name="text"/> ending in <paramref name="suffix"/>, appending it when missing</summary>
+    internal static string EnsureSuffix(this string text, char suffix) => text.EndsWith(suffix) ? text : text + suffix;
+
     /// <summary>Returns true if the url uses http or https and has the same host as the service, ignoring case</summary>
     internal static bool IsSameHost(Uri service, Uri url)
     {

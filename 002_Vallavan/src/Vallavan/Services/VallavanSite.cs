@@ -3,7 +3,7 @@ namespace Vallavan.Services;
 using Basis;
 using Basis.Net;
 using CommunityToolkit.Mvvm.Messaging;
-using License;
+using Vallavan.License;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;

@@ -3,6 +3,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Control;
+using Vallavan.License;
 
 namespace Vallavan.PrismCmd
 {
