@@ -103,6 +103,9 @@ public sealed partial class CompositeFileProvider
 
 internal sealed partial class UpFileProvider
 {
+    /// <summary>The provider seen one or more directories down, under the context path.</summary>
+    internal static IFileProvider New(IFileProvider fileProvider, FilePath contextPath) => new UpFileProvider(fileProvider, contextPath);
+
     internal UpFileProvider(IFileProvider fileProvider, FilePath contextPath)
     {
         this.fileProvider = fileProvider;

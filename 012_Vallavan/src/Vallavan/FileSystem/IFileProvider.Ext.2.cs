@@ -14,6 +14,9 @@ namespace Vallavan.FileSystem
             return buffer.ToArray();
         }
 
+        /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="rs"/>).</summary>
+        internal static FSharpOption<FileName> TryGetAbsoluteName(IFileProvider provider, FileName fileName) => rs(provider, fileName);
+
         /// <summary>
         /// The name the provider resolves the given one to (its physical path, or the path an alias
         /// stands for); none when the provider does not know the name or has no such path for it.

@@ -211,6 +211,10 @@ namespace Vallavan.FileSystem
 
         internal static char[] SeparatorChars => SeparatorConstants.SeparatorCharArray;
 
+        /// <summary>The names of a path, split at either separator, empty names dropped.</summary>
+        public static string[] PathSegments(string path) =>
+            path.Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
+
         /// <summary>True for the directory separator and the alternate one.</summary>
         public static bool IsPathSeparatorChar(char ch) => ch == Path.DirectorySeparatorChar || ch == Path.AltDirectorySeparatorChar;
 
