@@ -29,6 +29,7 @@ public sealed class FileInfo : IEquatable<FileInfo>
     public FilePath Path => path;
     public FSharpOption<FilePath> Alias => target;
     public long Length => fileBytes;
+    public long Size => fileBytes;
     public DateTimeOffset LastWriteTime => fileModified;
     public FSharpOption<VersionInfo> IncludedInGitRepository => versionInfo;
 
