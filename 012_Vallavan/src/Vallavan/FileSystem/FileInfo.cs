@@ -31,6 +31,7 @@ public sealed class FileInfo : IEquatable<FileInfo>
     public long Length => fileBytes;
     public long Size => fileBytes;
     public DateTimeOffset LastWriteTime => fileModified;
+    public DateTimeOffset LastWriteTimeUtc => fileModified.ToUniversalTime();
     public FSharpOption<VersionInfo> IncludedInGitRepository => versionInfo;
 
     public bool Equals(FileInfo obj) => obj is not null && Comparisons.VersionInfoComparers.CompareFileInfo(this, obj, null) == 0;

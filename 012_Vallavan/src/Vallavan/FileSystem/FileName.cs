@@ -64,11 +64,13 @@ public readonly struct FileName : IEquatable<FileName>, IComparable<FileName>, I
     public bool Equals(FileName obj) => _tag == obj._tag && Path.Equals(obj.Path);
     public override bool Equals(object obj) => obj is FileName other && Equals(other);
     public override int GetHashCode() => HashCode.Combine(_tag, Path);
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
     public int CompareTo(FileName obj)
     {
         int c = _tag.CompareTo(obj._tag);
         return c != 0 ? c : Path.CompareTo(obj.Path);
     }
     public int CompareTo(object obj) => CompareTo((FileName)obj);
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((FileName)obj);
     public override string ToString() => (_tag == Tags.File ? "File " : "Directory ") + Name;
 }

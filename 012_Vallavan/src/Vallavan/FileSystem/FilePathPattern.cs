@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Text.RegularExpressions;
+using Comparisons;
 using FileQueries;
 using Microsoft.FSharp.Core;
 

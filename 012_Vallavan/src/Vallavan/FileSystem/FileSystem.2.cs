@@ -220,7 +220,7 @@ namespace Vallavan.FileSystem {
     FileSystem.PathComparison FileSystem.IFileProvider.Comparison {
       get {
         {
-          ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+          (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
           return (this).fileProvider.Comparison;
         }
       }
@@ -252,7 +252,7 @@ namespace Vallavan.FileSystem {
       }
     }
     System.Collections.Generic.IEnumerable<FileSystem.FileName> FileSystem.IFileProvider.List(FileSystem.FilePath path, FileSystem.PathRecursionDepth depth) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       // The listing maps each name the inner store returns back out of the subfolder, so callers
       // never see the down path.
       Microsoft.FSharp.Core.FSharpFunc<FileSystem.FilePath, FileSystem.FilePath> resolveOutput = new FileQueries.DownFileProviderMappers.InputPathMapper(this);
@@ -260,11 +260,11 @@ namespace Vallavan.FileSystem {
       return Microsoft.FSharp.Collections.SeqModule.Map<FileSystem.FileName, FileSystem.FileName>(((Microsoft.FSharp.Core.FSharpFunc<FileSystem.FileName, FileSystem.FileName>)(new FileQueries.DownFileProviderMappers.InputListMapper(resolveOutput))), (this).fileProvider.List((this.resolveInput(path)), depth));
     }
     bool FileSystem.IFileProvider.Exists(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       return (this).fileProvider.Exists(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.ExistsNameMapper(this), fileName));
     }
     Microsoft.FSharp.Core.FSharpOption<FileSystem.FileSystemInfo> FileSystem.IFileProvider.TryGet(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       {
         var found = ((this).fileProvider.TryGet(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.TryGetNameMapper(this), fileName)));
         if (found != null) {
@@ -284,31 +284,31 @@ namespace Vallavan.FileSystem {
       }
     }
     System.IO.Stream FileSystem.IFileProvider.OpenRead(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       return (this).fileProvider.OpenRead(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.OpenReadNameMapper(this), fileName));
     }
     System.IO.Stream FileSystem.IFileProvider.OpenWrite(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       return (this).fileProvider.OpenWrite(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.OpenWriteNameMapper(this), fileName));
     }
     void FileSystem.IFileProvider.Create(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
-      ((this).fileProvider.Create(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.CreateNameMapper(this), fileName)));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
+      (this).fileProvider.Create(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.CreateNameMapper(this), fileName));
     }
     void FileSystem.IFileProvider.Move(FileSystem.FileName sourceFileName, FileSystem.FilePath targetFilePath) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
-      ((this).fileProvider.Move(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.MoveSourceNameMapper(this), sourceFileName), (this.resolveInput(targetFilePath))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
+      (this).fileProvider.Move(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.MoveSourceNameMapper(this), sourceFileName), (this.resolveInput(targetFilePath)));
     }
     void FileSystem.IFileProvider.Delete(FileSystem.FileName fileName, FileSystem.PathRecursionDepth recursion) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
-      ((this).fileProvider.Delete(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.DeleteNameMapper(this), fileName), recursion));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
+      (this).fileProvider.Delete(FileSystem.FileNameModule.Map(new FileQueries.DownFileProviderMappers.DeleteNameMapper(this), fileName), recursion);
     }
     /// <summary>
     /// Only a directory can become an alias. The new store nests inside this one, so its own paths
     /// stack on top of this store's down path.
     /// </summary>
     Microsoft.FSharp.Core.FSharpOption<FileSystem.IFileProvider> FileSystem.IFileProvider.TryAlias(FileSystem.FileName fileName) {
-      ((this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor))));
+      (this).usage.Guard(Microsoft.FSharp.Core.FSharpOption<string>.Some(((this).descriptor)));
       {
         if (fileName.Tag == FileSystem.FileName.Tags.Directory) {
           return Microsoft.FSharp.Core.FSharpOption<FileSystem.IFileProvider>.Some(((FileSystem.IFileProvider)(new FileSystem.DownFileProvider(this, fileName._directoryPath))));

@@ -291,7 +291,7 @@ public readonly struct FilePath
     /// "c:\x" becomes "C:\x", so drive letters compare equal in ordinal comparisons. An empty full
     /// path would throw on t[0].
     /// </summary>
-    public static FilePath New(Uri uri) => uri.LocalPath.Apply(s => new FileInfo(s)).FullName.Apply(t => new[] { char.ToUpper(t[0]) + t[1..] }).Apply(New);
+    public static FilePath New(Uri uri) => uri.LocalPath.Apply(s => new System.IO.FileInfo(s)).FullName.Apply(t => new[] { char.ToUpper(t[0]) + t[1..] }).Apply(New);
     /// <summary>
     /// None maps to the empty path rather than throwing.
     /// </summary>

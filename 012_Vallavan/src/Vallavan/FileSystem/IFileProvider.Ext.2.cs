@@ -14,6 +14,16 @@ namespace Vallavan.FileSystem
             return buffer.ToArray();
         }
 
+        /// <summary>Logs the tree the settings describe as one message: the header, then the names, indented by depth.</summary>
+        internal static void LogFileLayout(IFileProvider provider, Serilog.ILogger logger, Serilog.Events.LogEventLevel level, FileLayoutSettings settings)
+        {
+            Vallavan.Basis.Typex_Serilog.LogWith(logger, level, FuncConvert.FromAction<Vallavan.Basis.ILogCommitter>(writer =>
+            {
+                if (settings.header is not null) Vallavan.Basis.Typex_ILogWriter.WriteLine(writer, settings.header);
+                LogDirectoryTree(provider, writer, settings, settings.filePath, settings.recursionDepth);
+            }));
+        }
+
         /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="rs"/>).</summary>
         internal static FSharpOption<FileName> TryGetAbsoluteName(IFileProvider provider, FileName fileName) => rs(provider, fileName);
 

@@ -39,7 +39,9 @@ public readonly struct PathRecursionDepth : IEquatable<PathRecursionDepth>
     public PathRecursionDepth Up => _tag == Tags.Infinity || item == 0u ? this : NewDownTo(item - 1u);
 
     public bool Equals(PathRecursionDepth obj) => _tag == obj._tag && item == obj.item;
+    public bool Equals(PathRecursionDepth obj, System.Collections.IEqualityComparer comp) => Equals(obj);
     public override bool Equals(object obj) => obj is PathRecursionDepth other && Equals(other);
     public override int GetHashCode() => HashCode.Combine(_tag, item);
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
     public override string ToString() => _tag == Tags.Infinity ? "Bottom" : $"DownTo {item}";
 }

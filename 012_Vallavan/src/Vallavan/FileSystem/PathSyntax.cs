@@ -211,6 +211,9 @@ namespace Vallavan.FileSystem
 
         internal static char[] SeparatorChars => SeparatorConstants.SeparatorCharArray;
 
+        /// <summary>True when the text holds no character that paths may not contain.</summary>
+        public static bool IsValidPath(ReadOnlySpan<char> path) => path.IndexOfAny(Path.GetInvalidPathChars()) < 0;
+
         /// <summary>The names of a path, split at either separator, empty names dropped.</summary>
         public static string[] PathSegments(string path) =>
             path.Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar }, StringSplitOptions.RemoveEmptyEntries);
