@@ -214,7 +214,7 @@ namespace Vallavan.Index {
     /// A qualified name is written using only its last identifier.
     /// </summary>
     internal static string ReferenceToString(Vallavan.Syntax.Reference r) {
-      if (r.Tag != Vallavan.Syntax.Reference.Tags.QualifiedName) {
+      if (r.Tag != Vallavan.Syntax.Reference.Tags.NameReference) {
         int symbolID = r.id;
         return symbolID.ToString(CultureInfo.InvariantCulture);
       }

@@ -48,7 +48,7 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
     public bool IsTextElement => _tag == 1;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-    public static AbstractXmlPortNode NewFieldElement(Identifier item1, Expression item2, Position item3, XmlPortNode item4, Property item5) => new FieldElement(item1, item2, item3, item4, item5);
+    public static AbstractXmlPortNode NewFieldElement(Identifier name, Expression sourceExpression, Position sourcePosition, XmlPortNode children, Property properties) => new FieldElement(name, sourceExpression, sourcePosition, children, properties);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsFieldElement => _tag == 2;
@@ -60,7 +60,7 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
     public bool IsTextAttribute => _tag == 3;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
-    public static AbstractXmlPortNode NewFieldAttribute(Identifier item1, Expression item2, Position item3, Property item4) => new FieldAttribute(item1, item2, item3, item4);
+    public static AbstractXmlPortNode NewFieldAttribute(Identifier name, Expression sourceExpression, Position sourcePosition, Property properties) => new FieldAttribute(name, sourceExpression, sourcePosition, properties);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsFieldAttribute => _tag == 4;
@@ -102,39 +102,39 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
     public sealed class FieldElement : AbstractXmlPortNode
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Identifier item1;
+        internal readonly Identifier name;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item2;
+        internal readonly Expression sourceExpression;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Position item3;
+        internal readonly Position sourcePosition;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly XmlPortNode item4;
+        internal readonly XmlPortNode children;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Property item5;
+        internal readonly Property properties;
 
-        internal FieldElement(Identifier item1, Expression item2, Position item3, XmlPortNode item4, Property item5) : base(2)
+        internal FieldElement(Identifier name, Expression sourceExpression, Position sourcePosition, XmlPortNode children, Property properties) : base(2)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
-            this.item4 = item4;
-            this.item5 = item5;
+            this.name = name;
+            this.sourceExpression = sourceExpression;
+            this.sourcePosition = sourcePosition;
+            this.children = children;
+            this.properties = properties;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-        public Identifier Item1 => item1;
+        public Identifier Name => name;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 1)]
-        public Expression Item2 => item2;
+        public Expression SourceExpression => sourceExpression;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 2)]
-        public Position Item3 => item3;
+        public Position SourcePosition => sourcePosition;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 3)]
-        public XmlPortNode Item4 => item4;
+        public XmlPortNode Children => children;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 4)]
-        public Property Item5 => item5;
+        public Property Properties => properties;
     }
 
     [Serializable]
@@ -158,33 +158,33 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
     public sealed class FieldAttribute : AbstractXmlPortNode
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Identifier item1;
+        internal readonly Identifier name;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item2;
+        internal readonly Expression sourceExpression;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Position item3;
+        internal readonly Position sourcePosition;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Property item4;
+        internal readonly Property properties;
 
-        internal FieldAttribute(Identifier item1, Expression item2, Position item3, Property item4) : base(4)
+        internal FieldAttribute(Identifier name, Expression sourceExpression, Position sourcePosition, Property properties) : base(4)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
-            this.item4 = item4;
+            this.name = name;
+            this.sourceExpression = sourceExpression;
+            this.sourcePosition = sourcePosition;
+            this.properties = properties;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 0)]
-        public Identifier Item1 => item1;
+        public Identifier Name => name;
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 1)]
-        public Expression Item2 => item2;
+        public Expression SourceExpression => sourceExpression;
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 2)]
-        public Position Item3 => item3;
+        public Position SourcePosition => sourcePosition;
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 3)]
-        public Property Item4 => item4;
+        public Property Properties => properties;
     }
 
     public bool Equals(AbstractXmlPortNode obj, IEqualityComparer comp)
@@ -209,7 +209,7 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
             {
                 var a = (FieldElement)this;
                 var b = (FieldElement)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Position>(comp, a.item3, b.item3) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortNode>(comp, a.item4, b.item4) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a.item5, b.item5);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.name, b.name) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.sourceExpression, b.sourceExpression) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Position>(comp, a.sourcePosition, b.sourcePosition) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortNode>(comp, a.children, b.children) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a.properties, b.properties);
             }
             case 3:
             {
@@ -221,7 +221,7 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
             {
                 var a = (FieldAttribute)this;
                 var b = (FieldAttribute)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Position>(comp, a.item3, b.item3) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a.item4, b.item4);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.name, b.name) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.sourceExpression, b.sourceExpression) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Position>(comp, a.sourcePosition, b.sourcePosition) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a.properties, b.properties);
             }
             default:
                 return true;
@@ -257,11 +257,11 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
             {
                 var a = (FieldElement)this;
                 num = 2;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a.item5) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<XmlPortNode>(comp, a.item4) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Position>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a.properties) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<XmlPortNode>(comp, a.children) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Position>(comp, a.sourcePosition) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.sourceExpression) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.name) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 3:
@@ -275,10 +275,10 @@ public abstract class AbstractXmlPortNode : IEquatable<AbstractXmlPortNode>, ISt
             {
                 var a = (FieldAttribute)this;
                 num = 4;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a.item4) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Position>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a.properties) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Position>(comp, a.sourcePosition) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.sourceExpression) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.name) + ((num << 6) + (num >> 2)));
                 return num;
             }
             default:

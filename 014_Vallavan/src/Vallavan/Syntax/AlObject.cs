@@ -1240,4 +1240,88 @@ public abstract class AlObject : IEquatable<AlObject>, IStructuralEquatable
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AlObject, string>>(new PrintfFormat<FSharpFunc<AlObject, string>, Unit, string, string, AlObject>("%+A")).Invoke(this);
     }
+
+    /// <summary>The kind of object this declaration is.</summary>
+    public ObjectType ObjectType => _tag switch
+    {
+        Tags.Codeunit => ObjectType.Codeunit,
+        Tags.Table => ObjectType.Table,
+        Tags.TableExtension => ObjectType.TableExtension,
+        Tags.Page => ObjectType.Page,
+        Tags.PageExtension => ObjectType.PageExtension,
+        Tags.PageCustomization => ObjectType.PageCustomization,
+        Tags.Report => ObjectType.Report,
+        Tags.ReportExtension => ObjectType.ReportExtension,
+        Tags.Query => ObjectType.Query,
+        Tags.XmlPort => ObjectType.XmlPort,
+        Tags.Enum => ObjectType.Enum,
+        Tags.EnumExtension => ObjectType.EnumExtension,
+        Tags.Profile => ObjectType.Profile,
+        Tags.ProfileExtension => ObjectType.ProfileExtension,
+        Tags.PermissionSet => ObjectType.PermissionSet,
+        Tags.PermissionSetExtension => ObjectType.PermissionSetExtension,
+        Tags.DotNet => ObjectType.DotNet,
+        Tags.ControlAddIn => ObjectType.ControlAddIn,
+        Tags.Entitlement => ObjectType.Entitlement,
+        _ => ObjectType.Interface,
+    };
+
+    /// <summary>The object's name as declared.</summary>
+    public string Name => this switch
+    {
+        Codeunit o => o.item2,
+        Table o => o.item2,
+        TableExtension o => o.item2,
+        Page o => o.item2,
+        PageExtension o => o.item2,
+        PageCustomization o => o.item1,
+        Report o => o.item2,
+        ReportExtension o => o.item2,
+        Query o => o.item2,
+        XmlPort o => o.item2,
+        Enum o => o.item2,
+        EnumExtension o => o.item2,
+        Profile o => o.item1,
+        ProfileExtension o => o.item1,
+        PermissionSet o => o.item2,
+        PermissionSetExtension o => o.item2,
+        DotNet o => o.item1,
+        ControlAddIn o => o.item1,
+        Entitlement o => o.item1,
+        Interface o => o.item1,
+        _ => throw new InvalidOperationException(),
+    };
+
+    /// <summary>The object's id, for the kinds that have one.</summary>
+    public FSharpValueOption<int> Id => this switch
+    {
+        Codeunit o => FSharpValueOption<int>.NewValueSome(o.item1),
+        Table o => FSharpValueOption<int>.NewValueSome(o.item1),
+        TableExtension o => FSharpValueOption<int>.NewValueSome(o.item1),
+        Page o => FSharpValueOption<int>.NewValueSome(o.item1),
+        PageExtension o => FSharpValueOption<int>.NewValueSome(o.item1),
+        Report o => FSharpValueOption<int>.NewValueSome(o.item1),
+        ReportExtension o => FSharpValueOption<int>.NewValueSome(o.item1),
+        Query o => FSharpValueOption<int>.NewValueSome(o.item1),
+        XmlPort o => FSharpValueOption<int>.NewValueSome(o.item1),
+        Enum o => FSharpValueOption<int>.NewValueSome(o.item1),
+        EnumExtension o => FSharpValueOption<int>.NewValueSome(o.item1),
+        PermissionSet o => FSharpValueOption<int>.NewValueSome(o.item1),
+        PermissionSetExtension o => FSharpValueOption<int>.NewValueSome(o.item1),
+        _ => FSharpValueOption<int>.ValueNone,
+    };
+
+    /// <summary>A reference to this object by its name.</summary>
+    public global::Vallavan.Syntax.ObjectReference NameReference =>
+        new global::Vallavan.Syntax.ObjectReference(ObjectType, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(new Identifier(Name, new Position(0, 0, 0, 0))))));
+
+    /// <summary>A reference to this object by its id, for the kinds that have one.</summary>
+    public FSharpOption<global::Vallavan.Syntax.ObjectReference> IdReference
+    {
+        get
+        {
+            var id = Id;
+            return id.IsSome ? FSharpOption<global::Vallavan.Syntax.ObjectReference>.Some(new global::Vallavan.Syntax.ObjectReference(ObjectType, Reference.NewIdReference(id.Item))) : null;
+        }
+    }
 }

@@ -34,19 +34,19 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
     public int Tag => _tag;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static ConcreteViewChange NewAdd(Positioning item1, FSharpOption<Identifier> item2, FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> item3, Identifier item4) => new Add(item1, item2, item3, item4);
+    public static ConcreteViewChange NewAdd(Positioning positioning, FSharpOption<Identifier> anchor, FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> views, Identifier keyword) => new Add(positioning, anchor, views, keyword);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsAdd => _tag == 0;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-    public static ConcreteViewChange NewModify(Identifier item1, Property item2) => new Modify(item1, item2);
+    public static ConcreteViewChange NewModify(Identifier anchor, Property modification) => new Modify(anchor, modification);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsModify => _tag == 1;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-    public static ConcreteViewChange NewMove(Positioning item1, FSharpOption<Identifier> item2, FSharpList<Identifier> item3, Identifier item4) => new Move(item1, item2, item3, item4);
+    public static ConcreteViewChange NewMove(Positioning positioning, FSharpOption<Identifier> anchor, FSharpList<Identifier> subjects, Identifier keyword) => new Move(positioning, anchor, subjects, keyword);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsMove => _tag == 2;
@@ -56,33 +56,33 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
     public sealed class Add : ConcreteViewChange
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Positioning item1;
+        internal readonly Positioning _positioning;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FSharpOption<Identifier> item2;
+        internal readonly FSharpOption<Identifier> _anchor;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> item3;
+        internal readonly FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> _views;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Identifier item4;
+        internal readonly Identifier _keyword;
 
-        internal Add(Positioning item1, FSharpOption<Identifier> item2, FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> item3, Identifier item4) : base(0)
+        internal Add(Positioning positioning, FSharpOption<Identifier> anchor, FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> views, Identifier keyword) : base(0)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
-            this.item4 = item4;
+            this._positioning = positioning;
+            this._anchor = anchor;
+            this._views = views;
+            this._keyword = keyword;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-        public Positioning Item1 => item1;
+        public Positioning positioning => _positioning;
 
         [CompilationMapping(SourceConstructFlags.Field, 0, 1)]
-        public FSharpOption<Identifier> Item2 => item2;
+        public FSharpOption<Identifier> anchor => _anchor;
 
         [CompilationMapping(SourceConstructFlags.Field, 0, 2)]
-        public FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> Item3 => item3;
+        public FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>> views => _views;
 
         [CompilationMapping(SourceConstructFlags.Field, 0, 3)]
-        public Identifier Item4 => item4;
+        public Identifier keyword => _keyword;
     }
 
     [Serializable]
@@ -90,21 +90,21 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
     public sealed class Modify : ConcreteViewChange
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Identifier item1;
+        internal readonly Identifier _anchor;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Property item2;
+        internal readonly Property _modification;
 
-        internal Modify(Identifier item1, Property item2) : base(1)
+        internal Modify(Identifier anchor, Property modification) : base(1)
         {
-            this.item1 = item1;
-            this.item2 = item2;
+            this._anchor = anchor;
+            this._modification = modification;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
-        public Identifier Item1 => item1;
+        public Identifier anchor => _anchor;
 
         [CompilationMapping(SourceConstructFlags.Field, 1, 1)]
-        public Property Item2 => item2;
+        public Property modification => _modification;
     }
 
     [Serializable]
@@ -112,33 +112,33 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
     public sealed class Move : ConcreteViewChange
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Positioning item1;
+        internal readonly Positioning _positioning;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FSharpOption<Identifier> item2;
+        internal readonly FSharpOption<Identifier> _anchor;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FSharpList<Identifier> item3;
+        internal readonly FSharpList<Identifier> _subjects;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Identifier item4;
+        internal readonly Identifier _keyword;
 
-        internal Move(Positioning item1, FSharpOption<Identifier> item2, FSharpList<Identifier> item3, Identifier item4) : base(2)
+        internal Move(Positioning positioning, FSharpOption<Identifier> anchor, FSharpList<Identifier> subjects, Identifier keyword) : base(2)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
-            this.item4 = item4;
+            this._positioning = positioning;
+            this._anchor = anchor;
+            this._subjects = subjects;
+            this._keyword = keyword;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-        public Positioning Item1 => item1;
+        public Positioning positioning => _positioning;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 1)]
-        public FSharpOption<Identifier> Item2 => item2;
+        public FSharpOption<Identifier> anchor => _anchor;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 2)]
-        public FSharpList<Identifier> Item3 => item3;
+        public FSharpList<Identifier> subjects => _subjects;
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 3)]
-        public Identifier Item4 => item4;
+        public Identifier keyword => _keyword;
     }
 
     public bool Equals(ConcreteViewChange obj, IEqualityComparer comp)
@@ -151,19 +151,19 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
             {
                 var a = (Add)this;
                 var b = (Add)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Positioning>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>>(comp, a.item3, b.item3) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.item4, b.item4);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Positioning>(comp, a._positioning, b._positioning) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a._anchor, b._anchor) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>>(comp, a._views, b._views) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a._keyword, b._keyword);
             }
             case 1:
             {
                 var a = (Modify)this;
                 var b = (Modify)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a.item2, b.item2);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a._anchor, b._anchor) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, a._modification, b._modification);
             }
             case 2:
             {
                 var a = (Move)this;
                 var b = (Move)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Positioning>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Identifier>>(comp, a.item3, b.item3) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a.item4, b.item4);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Positioning>(comp, a._positioning, b._positioning) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a._anchor, b._anchor) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<Identifier>>(comp, a._subjects, b._subjects) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, a._keyword, b._keyword);
             }
             default:
                 return true;
@@ -185,28 +185,28 @@ public abstract class ConcreteViewChange : IEquatable<ConcreteViewChange>, IStru
             {
                 var a = (Add)this;
                 num = 0;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.item4) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Positioning>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a._keyword) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>>(comp, a._views) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a._anchor) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Positioning>(comp, a._positioning) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 1:
             {
                 var a = (Modify)this;
                 num = 1;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, a._modification) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a._anchor) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 2:
             {
                 var a = (Move)this;
                 num = 2;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a.item4) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Identifier>>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Positioning>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, a._keyword) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<Identifier>>(comp, a._subjects) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<Identifier>>(comp, a._anchor) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Positioning>(comp, a._positioning) + ((num << 6) + (num >> 2)));
                 return num;
             }
             default:

@@ -4,6 +4,7 @@ using System.Collections.Immutable;
 using System.Diagnostics;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using System.Linq;
 
 namespace Vallavan.Syntax;
 
@@ -731,4 +732,54 @@ public abstract class Expression : IEquatable<Expression>, IStructuralEquatable
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Expression, string>>(new PrintfFormat<FSharpFunc<Expression, string>, Unit, string, string, Expression>("%+A")).Invoke(this);
     }
+
+    /// <summary>The literal false.</summary>
+    public bool IsFalseExpression => _tag == Tags.False;
+
+    /// <summary>The literal true.</summary>
+    public bool IsTrueExpression => _tag == Tags.True;
+
+    /// <summary>A boolean literal, either value.</summary>
+    public bool IsBoolean => _tag == Tags.True || _tag == Tags.False;
+
+    /// <summary>The literal true (AL also spells it Yes in property values).</summary>
+    public bool IsYes => _tag == Tags.True;
+
+    /// <summary>The expression as AL text.</summary>
+    public string DebuggerDisplay => AlCode.formatExpression(this);
+
+    /// <summary>The arguments of an argument list: the items of an ExpressionSequence tree, none for ExpressionEmpty.</summary>
+    public IEnumerable<Expression> EnumerateArguments()
+    {
+        var pending = new Stack<Expression>();
+        pending.Push(this);
+        while (pending.Count > 0)
+        {
+            var e = pending.Pop();
+            if (e is ExpressionSequence s)
+            {
+                pending.Push(s.item.Item2);
+                pending.Push(s.item.Item1);
+            }
+            else if (e._tag != Tags.ExpressionEmpty)
+            {
+                yield return e;
+            }
+        }
+    }
+
+    /// <summary>The arguments that are plain names, as identifiers.</summary>
+    public IEnumerable<global::Vallavan.Syntax.Identifier> EnumerateSimpleArguments()
+    {
+        foreach (var e in EnumerateArguments())
+        {
+            if (e is Identifier i)
+            {
+                yield return i.item;
+            }
+        }
+    }
+
+    /// <summary>The arguments as AL text, separated by commas.</summary>
+    public string FormatArguments() => string.Join(", ", EnumerateArguments().Select(AlCode.formatExpression));
 }

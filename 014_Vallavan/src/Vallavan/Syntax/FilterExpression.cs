@@ -37,31 +37,31 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public int Tag => _tag;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
-    public static FilterExpression NewAtomicFilterExpression(Expression item) => new AtomicFilterExpression(item);
+    public static FilterExpression NewAtomicFilterExpression(Expression expression) => new AtomicFilterExpression(expression);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsAtomicFilterExpression => _tag == 0;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-    public static FilterExpression NewUnaryFilterExpression(string item1, Expression item2) => new UnaryFilterExpression(item1, item2);
+    public static FilterExpression NewUnaryFilterExpression(string @operator, Expression expression) => new UnaryFilterExpression(@operator, expression);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsUnaryFilterExpression => _tag == 1;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
-    public static FilterExpression NewRangeFromFilterExpression(Expression item) => new RangeFromFilterExpression(item);
+    public static FilterExpression NewRangeFromFilterExpression(Expression expression) => new RangeFromFilterExpression(expression);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsRangeFromFilterExpression => _tag == 2;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
-    public static FilterExpression NewSimpleBinaryFilterExpression(Expression item1, string item2, Expression item3) => new SimpleBinaryFilterExpression(item1, item2, item3);
+    public static FilterExpression NewSimpleBinaryFilterExpression(Expression left, string @operator, Expression right) => new SimpleBinaryFilterExpression(left, @operator, right);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsSimpleBinaryFilterExpression => _tag == 3;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
-    public static FilterExpression NewCompositeBinaryFilterExpression(FilterExpression item1, string item2, FilterExpression item3) => new CompositeBinaryFilterExpression(item1, item2, item3);
+    public static FilterExpression NewCompositeBinaryFilterExpression(FilterExpression left, string @operator, FilterExpression right) => new CompositeBinaryFilterExpression(left, @operator, right);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsCompositeBinaryFilterExpression => _tag == 4;
@@ -77,15 +77,15 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public sealed class AtomicFilterExpression : FilterExpression
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item;
+        internal readonly Expression expression;
 
-        internal AtomicFilterExpression(Expression item) : base(0)
+        internal AtomicFilterExpression(Expression expression) : base(0)
         {
-            this.item = item;
+            this.expression = expression;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
-        public Expression Item => item;
+        public Expression Expression => expression;
     }
 
     [Serializable]
@@ -93,21 +93,21 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public sealed class UnaryFilterExpression : FilterExpression
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly string item1;
+        internal readonly string @operator;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item2;
+        internal readonly Expression expression;
 
-        internal UnaryFilterExpression(string item1, Expression item2) : base(1)
+        internal UnaryFilterExpression(string @operator, Expression expression) : base(1)
         {
-            this.item1 = item1;
-            this.item2 = item2;
+            this.@operator = @operator;
+            this.expression = expression;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
-        public string Item1 => item1;
+        public string Operator => @operator;
 
         [CompilationMapping(SourceConstructFlags.Field, 1, 1)]
-        public Expression Item2 => item2;
+        public Expression Expression => expression;
     }
 
     [Serializable]
@@ -115,15 +115,15 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public sealed class RangeFromFilterExpression : FilterExpression
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item;
+        internal readonly Expression expression;
 
-        internal RangeFromFilterExpression(Expression item) : base(2)
+        internal RangeFromFilterExpression(Expression expression) : base(2)
         {
-            this.item = item;
+            this.expression = expression;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 2, 0)]
-        public Expression Item => item;
+        public Expression Expression => expression;
     }
 
     [Serializable]
@@ -131,27 +131,27 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public sealed class SimpleBinaryFilterExpression : FilterExpression
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item1;
+        internal readonly Expression left;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly string item2;
+        internal readonly string @operator;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Expression item3;
+        internal readonly Expression right;
 
-        internal SimpleBinaryFilterExpression(Expression item1, string item2, Expression item3) : base(3)
+        internal SimpleBinaryFilterExpression(Expression left, string @operator, Expression right) : base(3)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
+            this.left = left;
+            this.@operator = @operator;
+            this.right = right;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 3, 0)]
-        public Expression Item1 => item1;
+        public Expression Left => left;
 
         [CompilationMapping(SourceConstructFlags.Field, 3, 1)]
-        public string Item2 => item2;
+        public string Operator => @operator;
 
         [CompilationMapping(SourceConstructFlags.Field, 3, 2)]
-        public Expression Item3 => item3;
+        public Expression Right => right;
     }
 
     [Serializable]
@@ -159,27 +159,27 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
     public sealed class CompositeBinaryFilterExpression : FilterExpression
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FilterExpression item1;
+        internal readonly FilterExpression left;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly string item2;
+        internal readonly string @operator;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly FilterExpression item3;
+        internal readonly FilterExpression right;
 
-        internal CompositeBinaryFilterExpression(FilterExpression item1, string item2, FilterExpression item3) : base(4)
+        internal CompositeBinaryFilterExpression(FilterExpression left, string @operator, FilterExpression right) : base(4)
         {
-            this.item1 = item1;
-            this.item2 = item2;
-            this.item3 = item3;
+            this.left = left;
+            this.@operator = @operator;
+            this.right = right;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 0)]
-        public FilterExpression Item1 => item1;
+        public FilterExpression Left => left;
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 1)]
-        public string Item2 => item2;
+        public string Operator => @operator;
 
         [CompilationMapping(SourceConstructFlags.Field, 4, 2)]
-        public FilterExpression Item3 => item3;
+        public FilterExpression Right => right;
     }
 
     [Serializable]
@@ -208,31 +208,31 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
             {
                 var a = (AtomicFilterExpression)this;
                 var b = (AtomicFilterExpression)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item, b.item);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.expression, b.expression);
             }
             case 1:
             {
                 var a = (UnaryFilterExpression)this;
                 var b = (UnaryFilterExpression)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item2, b.item2);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.@operator, b.@operator) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.expression, b.expression);
             }
             case 2:
             {
                 var a = (RangeFromFilterExpression)this;
                 var b = (RangeFromFilterExpression)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item, b.item);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.expression, b.expression);
             }
             case 3:
             {
                 var a = (SimpleBinaryFilterExpression)this;
                 var b = (SimpleBinaryFilterExpression)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.item3, b.item3);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.left, b.left) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.@operator, b.@operator) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Expression>(comp, a.right, b.right);
             }
             case 4:
             {
                 var a = (CompositeBinaryFilterExpression)this;
                 var b = (CompositeBinaryFilterExpression)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FilterExpression>(comp, a.item1, b.item1) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.item2, b.item2) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FilterExpression>(comp, a.item3, b.item3);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FilterExpression>(comp, a.left, b.left) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<string>(comp, a.@operator, b.@operator) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FilterExpression>(comp, a.right, b.right);
             }
             case 5:
             {
@@ -260,40 +260,40 @@ public abstract class FilterExpression : IEquatable<FilterExpression>, IStructur
             {
                 var a = (AtomicFilterExpression)this;
                 num = 0;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.expression) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 1:
             {
                 var a = (UnaryFilterExpression)this;
                 num = 1;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.expression) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.@operator) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 2:
             {
                 var a = (RangeFromFilterExpression)this;
                 num = 2;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.expression) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 3:
             {
                 var a = (SimpleBinaryFilterExpression)this;
                 num = 3;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.right) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.@operator) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Expression>(comp, a.left) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 4:
             {
                 var a = (CompositeBinaryFilterExpression)this;
                 num = 4;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FilterExpression>(comp, a.item3) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.item2) + ((num << 6) + (num >> 2)));
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FilterExpression>(comp, a.item1) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FilterExpression>(comp, a.right) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<string>(comp, a.@operator) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FilterExpression>(comp, a.left) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 5:

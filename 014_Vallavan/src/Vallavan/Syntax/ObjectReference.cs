@@ -81,4 +81,7 @@ public sealed class ObjectReference : IEquatable<ObjectReference>, IStructuralEq
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectReference, string>>(new PrintfFormat<FSharpFunc<ObjectReference, string>, Unit, string, string, ObjectReference>("%+A")).Invoke(this);
     }
+
+    /// <summary>The type and the id or name, as AL text.</summary>
+    public string DebuggerDisplay => Typex_ObjectType.GetObjectTypeName(type) + " " + reference.DebuggerDisplay;
 }

@@ -948,4 +948,104 @@ public abstract class Property : IEquatable<Property>, IStructuralEquatable
     {
         return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Property, string>>(new PrintfFormat<FSharpFunc<Property, string>, Unit, string, string, Property>("%+A")).Invoke(this);
     }
+
+    /// <summary>The name of a single property; none for the empty, sequence and null cases.</summary>
+    internal global::Vallavan.Syntax.Identifier PropertyName => this switch
+    {
+        StringProperty p => p.item.Item1,
+        EnumLiteralProperty p => p.item.Item1,
+        EnumLiteralsProperty p => p.item.Item1,
+        LabelProperty p => p.item.Item1,
+        OptionValuesProperty p => p.item.Item1,
+        MultiLanguageProperty p => p.item.Item1,
+        InterfaceImplementationsProperty p => p.item.Item1,
+        IntProperty p => p.item.Item1,
+        BooleanProperty p => p.item.Item1,
+        ExpressionProperty p => p.item.Item1,
+        LiteralOrEnumLiteralProperty p => p.item.Item1,
+        TableRelationProperty p => p.item.Item1,
+        ViewProperty p => p.item.Item1,
+        OrderByProperty p => p.item.Item1,
+        LinkProperty p => p.item.Item1,
+        CalcFormulaProperty p => p.item.Item1,
+        FieldListProperty p => p.item.Item1,
+        PageFieldReferenceProperty p => p.item.Item1,
+        ObjectReferenceProperty p => p.item.Item1,
+        ObjectReferencesProperty p => p.item.Item1,
+        PermissionProperty p => p.item.Item1,
+        _ => null,
+    };
+
+    /// <summary>
+    /// The first property of this sequence with the given name (names compare without regard to
+    /// case); triggers are not properties here.
+    /// </summary>
+    public FSharpOption<Property> TryFind(string name)
+    {
+        var pending = new Stack<Property>();
+        pending.Push(this);
+        while (pending.Count > 0)
+        {
+            var p = pending.Pop();
+            if (p is PropertySequence s)
+            {
+                pending.Push(s.item.Item2);
+                pending.Push(s.item.Item1);
+                continue;
+            }
+            var id = p.PropertyName;
+            if (id != null && string.Equals(id.Name, name, StringComparison.OrdinalIgnoreCase))
+            {
+                return FSharpOption<Property>.Some(p);
+            }
+        }
+        return null;
+    }
+
+    /// <summary>The text of the named string or label property.</summary>
+    public FSharpOption<string> TryStringValue(string name)
+    {
+        var found = TryFind(name);
+        return found?.Value switch
+        {
+            StringProperty p => FSharpOption<string>.Some(p.item.Item2),
+            LabelProperty p => FSharpOption<string>.Some(p.item.Item2),
+            _ => null,
+        };
+    }
+
+    /// <summary>The value of the named enum literal property.</summary>
+    public FSharpOption<string> TryEnumValue(string name)
+    {
+        var found = TryFind(name);
+        return found?.Value switch
+        {
+            EnumLiteralProperty p => FSharpOption<string>.Some(p.item.Item2),
+            LiteralOrEnumLiteralProperty { item.Item2: Expression.Identifier e } => FSharpOption<string>.Some(e.item.Name),
+            _ => null,
+        };
+    }
+
+    /// <summary>The members of the named option values property.</summary>
+    public FSharpOption<FSharpList<FSharpOption<global::Vallavan.Syntax.Identifier>>> TryIdentifierList(string name)
+    {
+        var found = TryFind(name);
+        return found?.Value is OptionValuesProperty p ? FSharpOption<FSharpList<FSharpOption<global::Vallavan.Syntax.Identifier>>>.Some(p.item.Item2) : null;
+    }
+
+    /// <summary>The ObsoleteState property, when it is set to a known state.</summary>
+    public FSharpValueOption<global::Vallavan.Syntax.ObsoleteState> ObsoleteState
+    {
+        get
+        {
+            var value = TryEnumValue("ObsoleteState");
+            return value == null ? FSharpValueOption<global::Vallavan.Syntax.ObsoleteState>.ValueNone : global::Vallavan.Syntax.ObsoleteState.TryParse(value.Value);
+        }
+    }
+
+    /// <summary>The branches of the TableRelation property; empty when there is none.</summary>
+    public FSharpList<TableRelation> TableRelations => TryFind("TableRelation")?.Value is TableRelationProperty p ? p.item.Item2 : FSharpList<TableRelation>.Empty;
+
+    /// <summary>The CalcFormula property, if any.</summary>
+    public FSharpOption<global::Vallavan.Syntax.CalcFormula> CalcFormula => TryFind("CalcFormula")?.Value is CalcFormulaProperty p ? FSharpOption<global::Vallavan.Syntax.CalcFormula>.Some(p.item.Item2) : null;
 }

@@ -11,8 +11,8 @@ namespace Vallavan.Semantics {
     /// ProcedureDeclaration case.
     /// </summary>
     public static Identifier ProcedureName(global::Vallavan.Syntax.ProcedureDeclaration declaration) {
-      if (declaration is Vallavan.Syntax.ProcedureDeclaration.ProcedureDeclaration) {
-        var procedure = ((Vallavan.Syntax.ProcedureDeclaration.ProcedureDeclaration)declaration).Item;
+      if (declaration is Vallavan.Syntax.ProcedureDeclaration._ProcedureDeclaration) {
+        var procedure = ((Vallavan.Syntax.ProcedureDeclaration._ProcedureDeclaration)declaration).Item;
         // The name is the third element of the first tuple component. Reordering the syntax tuple
         // would silently change what is returned here.
         return procedure.Item1.Item3;
@@ -25,8 +25,8 @@ namespace Vallavan.Semantics {
     /// same way as ProcedureName.
     /// </summary>
     public static Identifier VariableName(global::Vallavan.Syntax.VariableDeclaration declaration) {
-      if (declaration is Vallavan.Syntax.VariableDeclaration.VariableDeclaration) {
-        var variable = ((Vallavan.Syntax.VariableDeclaration.VariableDeclaration)declaration).Item;
+      if (declaration is Vallavan.Syntax.VariableDeclaration._VariableDeclaration) {
+        var variable = ((Vallavan.Syntax.VariableDeclaration._VariableDeclaration)declaration).Item;
         return variable.Item2;
       }
       var format = new PrintfFormat<Identifier, Unit, string, Identifier, global::Vallavan.Syntax.VariableDeclaration>("Unexpected discriminator: %A%P()", new object[] {declaration}, new[] {typeof(global::Vallavan.Syntax.VariableDeclaration)});
@@ -37,8 +37,8 @@ namespace Vallavan.Semantics {
     /// non-VariableDeclaration case.
     /// </summary>
     public static global::Vallavan.Syntax.TypeDefinition VariableType(global::Vallavan.Syntax.VariableDeclaration declaration) {
-      if (declaration is Vallavan.Syntax.VariableDeclaration.VariableDeclaration) {
-        var variable = ((Vallavan.Syntax.VariableDeclaration.VariableDeclaration)declaration).Item;
+      if (declaration is Vallavan.Syntax.VariableDeclaration._VariableDeclaration) {
+        var variable = ((Vallavan.Syntax.VariableDeclaration._VariableDeclaration)declaration).Item;
         return variable.Item3;
       }
       var format = new PrintfFormat<global::Vallavan.Syntax.TypeDefinition, Unit, string, global::Vallavan.Syntax.TypeDefinition, global::Vallavan.Syntax.VariableDeclaration>("Unexpected discriminator: %A%P()", new object[] {declaration}, new[] {typeof(global::Vallavan.Syntax.VariableDeclaration)});
@@ -49,8 +49,8 @@ namespace Vallavan.Semantics {
     /// case.
     /// </summary>
     public static Identifier ParameterName(global::Vallavan.Syntax.ParameterDeclaration declaration) {
-      if (declaration is Vallavan.Syntax.ParameterDeclaration.ParameterDeclaration) {
-        var parameter = ((Vallavan.Syntax.ParameterDeclaration.ParameterDeclaration)declaration).Item;
+      if (declaration is Vallavan.Syntax.ParameterDeclaration._ParameterDeclaration) {
+        var parameter = ((Vallavan.Syntax.ParameterDeclaration._ParameterDeclaration)declaration).Item;
         return parameter.Item2;
       }
       var format = new PrintfFormat<Identifier, Unit, string, Identifier, global::Vallavan.Syntax.ParameterDeclaration>("Unexpected discriminator: %A%P()", new object[] {declaration}, new[] {typeof(global::Vallavan.Syntax.ParameterDeclaration)});
@@ -61,8 +61,8 @@ namespace Vallavan.Semantics {
     /// other case.
     /// </summary>
     public static global::Vallavan.Syntax.TypeDefinition ParameterType(global::Vallavan.Syntax.ParameterDeclaration declaration) {
-      if (declaration is Vallavan.Syntax.ParameterDeclaration.ParameterDeclaration) {
-        var parameter = ((Vallavan.Syntax.ParameterDeclaration.ParameterDeclaration)declaration).Item;
+      if (declaration is Vallavan.Syntax.ParameterDeclaration._ParameterDeclaration) {
+        var parameter = ((Vallavan.Syntax.ParameterDeclaration._ParameterDeclaration)declaration).Item;
         return parameter.Item3;
       }
       var format = new PrintfFormat<global::Vallavan.Syntax.TypeDefinition, Unit, string, global::Vallavan.Syntax.TypeDefinition, global::Vallavan.Syntax.ParameterDeclaration>("Unexpected discriminator: %A%P()", new object[] {declaration}, new[] {typeof(global::Vallavan.Syntax.ParameterDeclaration)});

@@ -32,8 +32,8 @@ internal static FSharpList<Tuple<string, FSharpList<OutlinePropertyPatch>>> walk
                 // the front, a's entries end up ahead of b's, which keeps source order.
                 work.Push(a);
                 work.Push(b);
-            } else if (matchValue is ViewChange.ViewChange) {
-                ViewChange.ViewChange v = (ViewChange.ViewChange)current;
+            } else if (matchValue is ViewChange._ViewChange) {
+                ViewChange._ViewChange v = (ViewChange._ViewChange)current;
                 var item = v.Item;
                 var concrete = item.Item1;
                 if (concrete is ConcreteViewChange.Modify) {
@@ -96,8 +96,8 @@ internal static FSharpList<OutlineKeyInfo> walkKeys(Key root, FSharpOption<int> 
                 // source order ends up at the head.
                 work.Push(a);
                 work.Push(b);
-            } else if (matchValue is Key.Key) {
-                Key.Key kd = (Key.Key)current;
+            } else if (matchValue is Key._Key) {
+                Key._Key kd = (Key._Key)current;
                 var item = kd.Item;
                 var props = item.Item4;
                 var name = item.Item2;
@@ -166,8 +166,8 @@ internal static FSharpList<OutlineEventInfo> walkEvents(EventDeclaration root, F
                 (EventDeclaration a, EventDeclaration b) = es.Item;
                 work.Push(a);
                 work.Push(b);
-            } else if (matchValue is EventDeclaration.EventDeclaration) {
-                EventDeclaration.EventDeclaration ed = (EventDeclaration.EventDeclaration)current;
+            } else if (matchValue is EventDeclaration._EventDeclaration) {
+                EventDeclaration._EventDeclaration ed = (EventDeclaration._EventDeclaration)current;
                 var item = ed.Item;
                 var annotations = item.Item1;
                 var nameIdentifier = item.Item2;
@@ -194,8 +194,8 @@ internal static FSharpList<OutlineEnumValueInfo> walkEnumValues(EnumValue root, 
                 (EnumValue a, EnumValue b) = vs.Item;
                 work.Push(a);
                 work.Push(b);
-            } else if (matchValue is EnumValue.EnumValue) {
-                EnumValue.EnumValue val = (EnumValue.EnumValue)current;
+            } else if (matchValue is EnumValue._EnumValue) {
+                EnumValue._EnumValue val = (EnumValue._EnumValue)current;
                 var item = val.Item;
                 var props = item.Item3;
                 var index = item.Item1;
@@ -228,8 +228,8 @@ internal static FSharpList<Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>> wal
                     work.Push(a);
                     break;
                 }
-                case Field.Field: {
-                    Field.Field f = (Field.Field)current;
+                case Field._Field: {
+                    Field._Field f = (Field._Field)current;
                     var item = f.Item;
                     var ident = item.Item1.Item2;
                     var props = item.Item2;

@@ -25,7 +25,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     // A sequence node contributes no node of its own. Its two halves are spliced
                     // together, so a chain of sequences flattens into sibling nodes.
                     return ListModule.Append(walkPageActions(tuple.Item1, src), walkPageActions(tuple.Item2, src));
-                case global::Vallavan.Syntax.PageAction.PageAction pageActionPageAction:
+                case global::Vallavan.Syntax.PageAction._PageAction pageActionPageAction:
                     global::Vallavan.Syntax.ConcretePageAction concretePageAction = pageActionPageAction.Item.Item1;
                     switch (concretePageAction.Tag)
                     {
@@ -95,7 +95,7 @@ namespace Vallavan.Services.WorkspaceQuery
                         stack.Push(tuple.Item1);
                         stack.Push(tuple.Item2);
                         break;
-                    case global::Vallavan.Syntax.PageActionArea.PageActionArea pageActionAreaPageActionArea:
+                    case global::Vallavan.Syntax.PageActionArea._PageActionArea pageActionAreaPageActionArea:
                         var item = pageActionAreaPageActionArea.Item;
                         Identifier ident = item.Item1;
                         Microsoft.FSharp.Collections.FSharpList<OutlineTree> children = walkPageActions(item.Item2, src);
@@ -177,7 +177,7 @@ namespace Vallavan.Services.WorkspaceQuery
                         stack.Push(tuple.Item1);
                         stack.Push(tuple.Item2);
                         break;
-                    case global::Vallavan.Syntax.ActionChange.ActionChange actionChangeActionChange:
+                    case global::Vallavan.Syntax.ActionChange._ActionChange actionChangeActionChange:
                         // The continue statements in this switch move on to the next popped item
                         // of the while loop. They do not leave an inner loop.
                         switch (actionChangeActionChange.Item.Item1)
@@ -282,7 +282,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     // Sequences flatten the same way as in walkPageActions. The recursion depth
                     // grows with the length of the chain.
                     return ListModule.Append(walkPageControls(tuple.Item1, src), walkPageControls(tuple.Item2, src));
-                case global::Vallavan.Syntax.PageControl.PageControl pageControlPageControl:
+                case global::Vallavan.Syntax.PageControl._PageControl pageControlPageControl:
                     var concretePageControl = pageControlPageControl.Item.Item1;
                     switch (concretePageControl.Tag)
                     {

@@ -34,7 +34,7 @@ public static partial class OutlineQuery
                     stack.Push(pair.Item1);
                     stack.Push(pair.Item2);
                     break;
-                case ControlChange.ControlChange single:
+                case ControlChange._ControlChange single:
                     var (concrete, _) = single.Item;
                     switch (concrete)
                     {
@@ -129,7 +129,7 @@ public static partial class OutlineQuery
                     stack.Push(pair.Item1);
                     stack.Push(pair.Item2);
                     break;
-                case ViewChange.ViewChange single:
+                case ViewChange._ViewChange single:
                     var (concrete, _) = single.Item;
                     switch (concrete)
                     {
@@ -214,7 +214,7 @@ public static partial class OutlineQuery
                 return ListModule.Append(
                     walkQueryElements(pair.Item1, src),
                     walkQueryElements(pair.Item2, src));
-            case QueryElement.QueryElement single:
+            case QueryElement._QueryElement single:
                 var (absElem, _) = single.Item;
                 switch (absElem)
                 {
@@ -264,7 +264,7 @@ public static partial class OutlineQuery
                 return ListModule.Append(
                     walkXmlPortNodes(pair.Item1, src),
                     walkXmlPortNodes(pair.Item2, src));
-            case XmlPortNode.XmlPortNode single:
+            case XmlPortNode._XmlPortNode single:
                 var (absNode, _) = single.Item;
                 switch (absNode)
                 {
@@ -373,7 +373,7 @@ public static partial class OutlineQuery
                     stack.Push(pair.Item1);
                     stack.Push(pair.Item2);
                     break;
-                case FieldGroup.FieldGroup fieldGroup:
+                case FieldGroup._FieldGroup fieldGroup:
                     // Each group keeps only its field names, mapped in their declared order.
                     result = FSharpList<OutlineTree>.Cons(
                         OutlineTree.NewFieldGroup(new OutlineFieldGroupInfo(

@@ -35,9 +35,9 @@ public static partial class OutlineQuery
                 stack.Push(item2);
                 stack.Push(item);
             }
-            else if (perms is Permission.Permission permission)
+            else if (perms is Permission._Permission permission)
             {
-                Permission.Permission perm = permission;
+                Permission._Permission perm = permission;
                 PermissionInfo permissionInfo = perm.Item.Item1;
                 string text;
                 // A permission with no reference is shown under the name "*".
@@ -200,7 +200,7 @@ public static partial class OutlineQuery
                 stack.Push(item2);
                 stack.Push(item);
             }
-            else if (change is DataSetChange.DataSetChange datasetChange)
+            else if (change is DataSetChange._DataSetChange datasetChange)
             {
                 var fsharpOptionConc = datasetChange.Item;
                 ConcreteDataSetChange ch = fsharpOptionConc.Item1;

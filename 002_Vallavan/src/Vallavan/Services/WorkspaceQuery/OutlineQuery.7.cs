@@ -71,7 +71,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       while (true) {
         Case fSharpValue = _arg1;
         if (!(fSharpValue is Case.CaseSequence)) {
-          if (fSharpValue is Case.Case _case) {
+          if (fSharpValue is Case._Case _case) {
             Statement s = _case.Item.Item2;
             int val = acc.contents + 1;
             acc.contents = val;
@@ -289,10 +289,10 @@ namespace Vallavan.Services.WorkspaceQuery {
     internal static global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> CollectPageControlSections(Microsoft.FSharp.Core.FSharpOption<int> src, PageControlArea a) {
       PageControlArea pageControlArea = a;
       if (!(pageControlArea is PageControlArea.PageControlAreaSequence)) {
-        if (!(pageControlArea is PageControlArea.PageControlArea)) {
+        if (!(pageControlArea is PageControlArea._PageControlArea)) {
           return global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
         }
-        PageControlArea.PageControlArea pageControlArea2 = (PageControlArea.PageControlArea)a;
+        PageControlArea._PageControlArea pageControlArea2 = (PageControlArea._PageControlArea)a;
         PageControl item = pageControlArea2.Item.Item2;
         Identifier item2 = pageControlArea2.Item.Item1;
         global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> fSharpList = walkPageControls(item, src);

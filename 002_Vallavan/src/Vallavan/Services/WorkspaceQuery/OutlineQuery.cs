@@ -16,7 +16,7 @@ public static partial class OutlineQuery
         switch (r)
         {
             // A qualified name renders as its last identifier only.
-            case Reference.QName qualified:
+            case Reference qualified when qualified.IsNameReference:
                 ImmutableArray<Identifier> identifiers = qualified.qname.Identifiers;
                 string last = identifiers[identifiers.Length - 1].Name;
 
@@ -29,9 +29,8 @@ public static partial class OutlineQuery
 
                 return last;
             default:
-                // Every other reference is cast to Reference.Id. Any other case would throw
-                // InvalidCastException here.
-                return ((Reference.Id)r).id.ToString(null, CultureInfo.InvariantCulture);
+                // Every other reference is an id reference.
+                return r.id.ToString(null, CultureInfo.InvariantCulture);
         }
     }
 
@@ -351,7 +350,7 @@ public static partial class OutlineQuery
                     stack.Push(sequence.Item.Item1);
                     stack.Push(sequence.Item.Item2);
                     break;
-                case ControlChange.ControlChange change:
+                case ControlChange._ControlChange change:
                     // Only Modify changes carry property overrides. Every other control change is
                     // ignored.
                     if (!(change.Item.Item1 is ConcreteControlChange.Modify modify))

@@ -73,7 +73,7 @@ namespace Vallavan.Services.WorkspaceQuery
         /// Quotes the name when it contains spaces.
         /// </summary>
         internal static string refName(Reference r) {
-            if (r.IsNamed) {
+            if (r.IsNameReference) {
                 var qn = r.qname;
                 var idents = qn.Identifiers;
                 // The last identifier of a qualified name is used. A name with a space is wrapped

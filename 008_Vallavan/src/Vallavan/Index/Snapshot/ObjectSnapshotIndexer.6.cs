@@ -200,7 +200,7 @@ namespace Vallavan.Index.Snapshot
                 @case = sequence.Item.Item2;
             }
 
-            if (@case is Case.Case single)
+            if (@case is Case._Case single)
             {
                 collectExpressionIdentifiers(false, single.Item.Item1, acc);
                 collectStatementIdentifiers(single.Item.Item2, acc);

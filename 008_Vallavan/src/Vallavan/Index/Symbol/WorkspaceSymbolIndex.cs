@@ -137,7 +137,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// returns the shared noCandidates list rather than null.
     /// </summary>
     IReadOnlyList<int> IObjectSymbolizerContext.CandidateSymbols(ObjectReference referredObject) =>
-        referredObject.Reference is { IsId: false } reference
+        referredObject.Reference is { IsIdReference: false } reference
             ? candidatesByName[(int)referredObject.Type].TryGetValue(
                 reference.qname.Identifiers[^1].Name,
                 out int[]? nameCandidates)

@@ -213,7 +213,7 @@ internal static partial class AlOutlineWriter
                         p = rest;
                         continue;
                     }
-                case ParameterDeclaration.ParameterDeclaration declaration:
+                case ParameterDeclaration._ParameterDeclaration declaration:
                     {
                         var (evaluation, name, typeDefinition, _) = declaration.Item;
                         // Only by-reference parameters get the var prefix.

@@ -2765,7 +2765,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                         {
                             Vallavan.Syntax.ObjectReference idRefV = srcIds.Value;
                             Vallavan.Syntax.Reference refObject = idRefV.Reference;
-                            if (refObject.IsObjectId)
+                            if (refObject.IsIdReference)
                             {
                                 oidOpt = new Nullable<int>(refObject.id);
                             }
