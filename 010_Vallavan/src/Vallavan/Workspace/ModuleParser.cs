@@ -119,7 +119,7 @@ namespace Vallavan.Workspace
 							FuncFromFunc(
 								(Activity span) =>
 								{
-									Typex_OTel.SetTag(span, "file.name", sourceFileInfo.fileNameAndExtension.FileName.Name);
+									Typex_OTel.SetTag(span, "file.name", sourceFileInfo.fileNameAndExtension.Path.Name);
 									FSharpAsync<ModuleFile> computation =
 										ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
 											FuncFromFunc(
@@ -142,7 +142,7 @@ namespace Vallavan.Workspace
 																	// dependency on it added; skipping the check would
 																	// make the system module depend on itself.
 																	var moduleMigrated =
-																		module.moduleGuid.Equals(Modules.System.id)
+																		module.moduleGuid.Equals(Modules.System.Id)
 																			? module
 																			: Typex_Module.WithSystemDependency(module);
 																	var moduleFile = new ModuleFile(
@@ -170,7 +170,7 @@ namespace Vallavan.Workspace
 													// extension alone; anything not ending in json is
 													// reported as an XML manifest, even a file with an
 													// unknown extension.
-													var moduleFormat = sourceFileInfo.fileNameAndExtension.FileName.Matches(
+													var moduleFormat = sourceFileInfo.fileNameAndExtension.Path.Matches(
 														FilePathPattern.HasExtension("json")) switch
 														{
 															true => ModuleFileType.AppJson,
@@ -193,7 +193,7 @@ namespace Vallavan.Workspace
 		{
 			// The extension alone picks the parser; the JSON test runs first, and anything neither
 			// JSON nor XML throws, which parseAsync turns into an error result.
-			if (sourceFileInfo.fileNameAndExtension.FileName.Matches(FilePathPattern.HasExtension("json")))
+			if (sourceFileInfo.fileNameAndExtension.Path.Matches(FilePathPattern.HasExtension("json")))
 			{
 				JsonDocumentOptions jsonDocumentOptions = new JsonDocumentOptions
 				{
@@ -220,7 +220,7 @@ namespace Vallavan.Workspace
 											{
 												// A file without a full path, such as one held only
 												// in memory, gets no shared properties.
-												var fileOption = sourceFileInfo.fileNameAndExtension.FullName;
+												var fileOption = sourceFileInfo.fileNameAndExtension.PhysicalPath;
 												if (fileOption == null)
 												{
 													return MakeAsync<FSharpOption<DirectoryAppPropsFile>>(
@@ -292,7 +292,7 @@ namespace Vallavan.Workspace
 											})));
 							}));
 			}
-			else if (sourceFileInfo.fileNameAndExtension.FileName.Matches(FilePathPattern.HasExtension("xml")))
+			else if (sourceFileInfo.fileNameAndExtension.Path.Matches(FilePathPattern.HasExtension("xml")))
 			{
 				var navxmanifestStringComputation = sourceFileInfo.fileContent.ReadTextAsync();
 				return

@@ -55,7 +55,7 @@ public static partial class ResolutionExplanation
             // Any case other than Application and Intrinsic is cast as Dependency. A new union
             // case would fail this cast at run time.
             var m = (TraceableVersionConstraint.Dependency)c;
-            r = m.Item3.name;
+            r = m.Item3.dependencyName;
         }
 
         string name = r;
@@ -135,7 +135,7 @@ public static partial class ResolutionExplanation
             // A resolution exists but falls outside the breaking constraint, so the version that
             // is present is reported.
             var resolution = __target0.Value;
-            return module + " requires " + failure.Module + " " + requirement + ", but the workspace has " + failure.Module + " " + resolution.module.versionText + ".";
+            return module + " requires " + failure.Module + " " + requirement + ", but the workspace has " + failure.Module + " " + resolution.moduleDefinition.versionText + ".";
         }
     }
 
@@ -176,7 +176,7 @@ public static partial class ResolutionExplanation
         // The advice splits first on whether the version the workspace has is itself a workspace
         // module. Only then can its version be raised in an app.json. Otherwise the remedy is
         // symbols or packages.
-        if (resolution != null && resolution.Value.source.Equals(ModuleSource.Workspace, LanguagePrimitives.GenericEqualityComparer))
+        if (resolution != null && resolution.Value.moduleSource.Equals(ModuleSource.Workspace, LanguagePrimitives.GenericEqualityComparer))
         {
             if (isWorkspace)
             {
@@ -184,7 +184,7 @@ public static partial class ResolutionExplanation
             }
             else
             {
-                return "Raise the version of " + failure.Module + " in its app.json, or use a " + module.moduleName + " package built against version " + resolution.Value.module.versionText + ".";
+                return "Raise the version of " + failure.Module + " in its app.json, or use a " + module.moduleName + " package built against version " + resolution.Value.moduleDefinition.versionText + ".";
             }
         }
 
@@ -330,7 +330,7 @@ public static partial class ResolutionExplanation
     internal static bool IsNotSatisfied(VersionConstraint vc, ResolvedModule resolution)
     {
         // The second argument to IsSatisfiedBy is always false here.
-        return !vc.IsSatisfiedBy(resolution.version, false);
+        return !vc.IsSatisfiedBy(resolution.resolvedVersion, false);
     }
 
     /// <summary>How a constraint's source module is reached; an intrinsic constraint has no path.</summary>

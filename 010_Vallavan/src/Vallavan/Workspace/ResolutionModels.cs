@@ -8,8 +8,6 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Serilog;
 using IcedTasks;
-using ALParser;
-using SymbolReference;
 using Vallavan.FileSystem;
 
 namespace Vallavan.Workspace;
@@ -24,10 +22,10 @@ namespace Vallavan.Workspace;
 /// <param name="PhysicalPath">The file path to the original source for this module, if any.</param>
 /// <param name="Commit">The commit metadata of the module.</param>
 public sealed record PackageCacheEntry (
-    Module Module,
-    FilePath LocalPath,
-    FSharpOption<FilePath> PhysicalPath,
-    PackageCommit Commit);
+    Module owningModule,
+    FilePath localFilePath,
+    FSharpOption<FilePath> physicalFilePath,
+    PackageCommit commitInfo);
 
 /// <summary>
 /// Everything one resolution run reads and never changes. KeyComparer must match the comparer
@@ -38,13 +36,13 @@ public sealed record PackageCacheEntry (
 /// the same one.
 /// </summary>
 public sealed record ResolutionInput (
-    WorkspaceDiscoveryOptions Options,
-    FSharpList<WorkspaceDiscovery> Discoveries,
-    IReadOnlyDictionary<FilePath, WorkspaceDiscovery> DiscoveryMap,
-    IEqualityComparer<FilePath> KeyComparer,
-    FSharpFunc<ModuleRef, FSharpList<PackageCacheEntry>> PackageCacheLookup,
-    CancellationToken CancellationToken,
-    FSharpOption<IProgress<LoadProgress>> Progress);
+    WorkspaceDiscoveryOptions workspaceOptions,
+    FSharpList<WorkspaceDiscovery> discoveryList,
+    IReadOnlyDictionary<FilePath, WorkspaceDiscovery> discoveryMap,
+    IEqualityComparer<FilePath> keyComparer,
+    FSharpFunc<ModuleRef, FSharpList<PackageCacheEntry>> packageCacheLookup,
+    CancellationToken cancelToken,
+    FSharpOption<IProgress<LoadProgress>> progressReporter);
 
 /// <summary>
 /// Represents the state of module resolution, including both the progress of resolving individual required modules and
@@ -55,22 +53,22 @@ public sealed record ResolutionInput (
 /// <see cref="ModuleError"/>
 /// <see cref="CriticalModuleError"/>
 public sealed record ResolutionState (
-    FSharpMap<ModuleRef, RequiredModuleStatus> RequiredModules,
+    FSharpMap<ModuleRef, RequiredModuleStatus> requiredModuleMap,
 
-    FSharpList<ModuleError> ModuleErrors,
-    FSharpList<CriticalModuleError> CriticalModuleErrors,
-    FSharpList<WorkspaceResolutionStep> ReverseCausalChain,
-    ImmutableDictionary<FilePath, bool> DiscoveryUsageMap,
-    int LastResolvedOrder)
+    FSharpList<ModuleError> moduleErrorList,
+    FSharpList<CriticalModuleError> criticalErrorList,
+    FSharpList<WorkspaceResolutionStep> causalChainSteps,
+    ImmutableDictionary<FilePath, bool> discoveryUsage,
+    int lastOrder)
 {
     /// <summary>
     /// An empty initial resolution state
     /// </summary>
     public static ResolutionState Empty ( IEqualityComparer<FilePath> keyComparer ) =>
-       new( RequiredModules: MapModule.Empty<ModuleRef, RequiredModuleStatus>(),
-            ModuleErrors: FSharpList<ModuleError>.Empty,
-            CriticalModuleErrors: FSharpList<CriticalModuleError>.Empty,
-            ReverseCausalChain: FSharpList<WorkspaceResolutionStep>.Empty,
+       new( requiredModuleMap: MapModule.Empty<ModuleRef, RequiredModuleStatus>(),
+            moduleErrorList: FSharpList<ModuleError>.Empty,
+            criticalErrorList: FSharpList<CriticalModuleError>.Empty,
+            causalChainSteps: FSharpList<WorkspaceResolutionStep>.Empty,
             ImmutableDictionary<FilePath, bool>.Empty.WithComparers ( keyComparer ),
-            LastResolvedOrder: 0 );
+            lastOrder: 0 );
 }

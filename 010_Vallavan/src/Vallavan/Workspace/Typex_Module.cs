@@ -38,7 +38,7 @@ namespace Vallavan.Workspace
       // would compile and silently corrupt the manifest.
       return new Module(@this.moduleGuid, @this.moduleName, @this.publisherName, @this.briefText, @this.descriptionText, @this.versionText, @this.eulaUrl, @this.privacyStatementUrl, @this.helpUrl, @this.homeUrl, @this.logoPath, @this.dependencySet.Add(dependency), @this.screenshotSet, @this.platformName, @this.idRangeSet, @this.showMyCodeFlag, @this.resourceExposurePolicyValue, @this.targetValue, @this.contextHelpUrl, @this.helpBaseAddress, @this.supportedLocaleSet, @this.runtimeName, @this.featureList, @this.internalsVisibleSet, @this.compatibilityKey, @this.applicationName, @this.propagateDependenciesFlag, @this.preprocessorSymbolSet, @this.insightsKey, @this.insightsConnectionText, @this.keyVaultUrlSet, @this.suppressedWarningSet, @this.testCommand, @this.sourceInfo, @this.buildInfo, @this.alternateIdList, @this.extensionData);
     }
-    public static bool DependsOnSystemModule(Module module) => SetModule.Exists<ModuleDependency>(FuncConvert.FromFunc<ModuleDependency, bool>(dep => dep.dependencyId.Equals(Modules.System.moduleId)), module.dependencySet);
+    public static bool DependsOnSystemModule(Module module) => SetModule.Exists<ModuleDependency>(FuncConvert.FromFunc<ModuleDependency, bool>(dep => dep.dependencyId.Equals(Modules.System.Id)), module.dependencySet);
     /// <summary>
     /// The system module itself never reports a constraint. Every other module reports one whenever
     /// a platform name is set, even if it does not parse as a version.
@@ -46,7 +46,7 @@ namespace Vallavan.Workspace
     public static bool HasVersionConstraintExceptSystem(Module module)
     {
       var ownId=module.moduleGuid;
-      var systemId=Modules.System.moduleId;
+      var systemId=Modules.System.Id;
       var comparedId=ownId;
       if(comparedId.Equals(systemId))
         return false;
@@ -68,7 +68,7 @@ namespace Vallavan.Workspace
     public static Module WithSystemDependency(Module module)
     {
       var ownId=module.moduleGuid;
-      var systemId=Modules.System.moduleId;
+      var systemId=Modules.System.Id;
       var comparedId=ownId;
       // Returns early here so that WithDependency never throws for a self-dependency on the system
       // module.

@@ -6,7 +6,7 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Workspace;
 [AutoOpen]
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class Typex_IFileProvider{[CompilationArgumentCounts(new int[]{1, 3})]public static SourceFileInfo CreateSourceFileInfo(Vallavan.FileSystem.IFileProvider @this, Vallavan.FileSystem.FilePath path, Guid moduleId, [OptionalArgument] FSharpOption<bool> isLazy){
+public static partial class Typex_IFileProvider{[CompilationArgumentCounts(new int[]{1, 3})]public static SourceFileInfo CreateSourceFileInfo(Vallavan.FileSystem.IFileProvider @this, Vallavan.FileSystem.FilePath path, Guid moduleId, [OptionalArgument] FSharpOption<bool> isLazy){
 var makeAccess = isLazy != null && isLazy.Value;
 var pair = makeAccess
     ? Source.NewAccess(new Vallavan.FileSystem.FileProviderFileAccessor(@this, path))

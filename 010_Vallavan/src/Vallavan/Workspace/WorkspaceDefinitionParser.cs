@@ -21,7 +21,7 @@ public static class WorkspaceDefinitionParser
     {
         // Folder paths resolve against the directory that holds the workspace file, not against
         // the process working directory.
-        FilePath currentDirectoryPath = filestamp.path.Parent;
+        FilePath currentDirectoryPath = filestamp.Path.Parent;
 
         FSharpFunc<JsonElement, WorkspaceFolder> folderFromJson =
             FSharpFunc<JsonElement, WorkspaceFolder>.FromConverter(elem =>
@@ -38,7 +38,7 @@ public static class WorkspaceDefinitionParser
         FSharpResult<WorkspaceDefinition, Exception> result;
         try
         {
-            FilePath workspacePath = filestamp.path;
+            FilePath workspacePath = filestamp.Path;
             FSharpList<WorkspaceFolder> folders =
                 SeqModule.ToList(Typex_Json.MapArrayField(workspaceJson, "folders", folderFromJson));
             FSharpValueOption<JsonElement> settingsJsonOpt = Typex_Json.TryGetField(workspaceJson, "settings");

@@ -239,7 +239,7 @@ namespace Vallavan.Workspace
                     // The constraints left over after removing the conflicting minimum. The
                     // exception reports that minimum separately from the remaining constraints.
                     ResolvableVersionConstraints remaining = status.Constraints.Difference(ResolvableVersionConstraints.Unconstrained.Add(FSharpOption<TraceableVersionConstraint>.Some(minimum)));
-                    throw new ModuleResolutionException(moduleId, new RequiredModuleStatus(remaining, status.Requesters), minimum, result.RequiredModuleMap, new Exception(message));
+                    throw new ModuleResolutionException(moduleId, new RequiredModuleStatus(remaining, status.resolution), minimum, result.RequiredModuleMap, new Exception(message));
                 }
                 throw new Exception(message);
             }
@@ -928,7 +928,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<Unit> Invoke(ModuleFile moduleFile)
             {
-                FSharpResult<Module, Exception> parseResult = moduleFile.ParseResult;
+                FSharpResult<Module, Exception> parseResult = moduleFile.Module;
                 FSharpAsync<Unit> logParseError;
                 // A parse error carried inside the result is only logged here. The module is still
                 // recorded below with that error as its parse result.
@@ -1058,7 +1058,7 @@ namespace Vallavan.Workspace
             {
                 // The timestamp comes from the loaded source file, not a separate stat, unlike
                 // packages.
-                WorkspaceDiscovery discovery = WorkspaceDiscovery.NewWorkspaceModule(path, len, parsed.SourceFile.Timestamp, settingResolutions, parsed.ParseResult, parsed.AppFileStream);
+                WorkspaceDiscovery discovery = WorkspaceDiscovery.NewWorkspaceModule(path, len, parsed.Filestamp.Timestamp, settingResolutions, parsed.Module, parsed.Provenance);
                 // The indexer overwrites, so the map keeps the last entry per path, while the bag
                 // keeps every entry that was added.
                 discoveryMap[path] = discovery;

@@ -188,7 +188,7 @@ namespace Vallavan.Workspace
                     // The guard receives the base application id. If the target already resolved
                     // to that module, or already depends on it as its application, the constraint
                     // is not added.
-                    AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, Modules.BaseApplication.applicationGuid, new ApplicationMagicUpdate(change.versionConstraint)), true);
+                    AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, Modules.BaseApplication.Id, new ApplicationMagicUpdate(change.versionConstraint)), true);
                     break;
                 case ChangeModuleStatus.AddApplicationMagicVersionContraint2 change:
                     AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, change.application.moduleGuid, new ApplicationMagicWithModuleUpdate(change.versionConstraint, change.application)), true);
@@ -601,7 +601,7 @@ namespace Vallavan.Workspace
                     entry.localFilePath,
                     entry.physicalFilePath,
                     entry.owningModule,
-                    FSharpOption<PackageSignature>.Some(entry.commitInfo.signature),
+                    FSharpOption<PackageSignature>.Some(entry.commitInfo.Signature),
                     FSharpOption<PackageCommit>.Some(entry.commitInfo),
                     ModuleSource.PackageCacheModule,
                     null,
@@ -1010,7 +1010,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleDependency dep)
             {
-                return object.Equals(dep.magic, FSharpOption<DependencyMagic>.Some(DependencyMagic.Application));
+                return object.Equals(dep.dependencyMagic, FSharpOption<DependencyMagic>.Some(DependencyMagic.Application));
             }
 
             internal static readonly IsApplicationMagicDependency Instance = new IsApplicationMagicDependency();
@@ -1094,7 +1094,7 @@ namespace Vallavan.Workspace
             /// </summary>
             public override bool Invoke(ModuleDependency dep)
             {
-                ModuleRef dependencyRef = ModuleRef.NewModuleId(dep.moduleId);
+                ModuleRef dependencyRef = ModuleRef.NewModuleId(dep.dependencyId);
                 FSharpOption<RequiredModuleStatus> found = state.requiredModuleMap.TryFind(dependencyRef);
                 if (found == null)
                 {
@@ -1122,7 +1122,7 @@ namespace Vallavan.Workspace
                 {
                     return true;
                 }
-                return IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(dep.moduleId), constraint.Value);
+                return IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(dep.dependencyId), constraint.Value);
             }
         }
 
@@ -1322,7 +1322,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleDependency dep)
             {
-                return object.Equals(dep.magic, propagatedDependency.magic);
+                return object.Equals(dep.dependencyMagic, propagatedDependency.dependencyMagic);
             }
         }
 

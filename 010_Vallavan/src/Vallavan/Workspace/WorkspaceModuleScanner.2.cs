@@ -5,19 +5,13 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Channels;
 using System.Threading.Tasks;
-using ALParser.LexYacc.SyntaxTree;
-using Basis;
-using Basis.Core;
-using Basis.Core.Regex;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Serilog;
-using Vallavan.CompilerService;
 using Vallavan.FileSystem;
 using Vallavan.Syntax;
 using IcedTasks;
-using TranslationFileMetadata = CompilerException.TranslationFileMetadata;
 namespace Vallavan.Workspace;
 public static partial class WorkspaceModuleScanner
 {

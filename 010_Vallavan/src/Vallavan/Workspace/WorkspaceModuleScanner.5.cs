@@ -14,7 +14,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
 using IcedTasks;
 using Serilog;
-using Vallavan.Base;
 using Vallavan.FileSystem;
 using Vallavan.Syntax;
 

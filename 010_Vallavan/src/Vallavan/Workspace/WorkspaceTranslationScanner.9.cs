@@ -160,7 +160,7 @@ namespace Vallavan.Workspace {
                 // metadata is returned as Some either way.
                 if (!c.Equals(b)) {
                     // Only the file name is logged, not the full contents path.
-                    logger.Error<Guid, Guid, string>("Unexpected different module id (expected = {ExpectedModuleId}; actual = {ActualModuleId}) for file {File}", moduleId, result.ModuleId, result.ContentsUri.Name);
+                    logger.Error<Guid, Guid, string>("Unexpected different module id (expected = {ExpectedModuleId}; actual = {ActualModuleId}) for file {File}", moduleId, result.ModuleId, result.File.Name);
                     f = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 } else {
                     f = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();

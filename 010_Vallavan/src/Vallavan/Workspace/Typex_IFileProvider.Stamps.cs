@@ -1,0 +1,14 @@
+using Microsoft.FSharp.Core;
+using Vallavan.FileSystem;
+
+namespace Vallavan.Workspace;
+
+public static partial class Typex_IFileProvider
+{
+    /// <summary>The stamp of a file through the provider (see GetFileStamp).</summary>
+    [CompilationArgumentCounts(new int[] { 1, 1 })]
+    public static FileStamp ComputeStamp(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
+
+    [CompilationArgumentCounts(new int[] { 1, 1 })]
+    internal static FileStamp eru(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
+}
