@@ -18,6 +18,8 @@ using System.Windows.Threading;
 
 namespace Vallavan.Prism.Mvvm
 {
+  using Graph = Microsoft.Msagl.Drawing.Graph;
+
   public partial class PrismGraphControl : ScrollViewer
   {
     public static readonly DependencyProperty GraphProperty =

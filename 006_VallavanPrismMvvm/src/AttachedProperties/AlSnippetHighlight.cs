@@ -68,7 +68,7 @@ public static class AlSnippetHighlight
 
         // Order matters: plain fill, then lexical kinds, then caller spans. Each later pass
         // overwrites the earlier ones where they overlap.
-        Array.Fill(styles, CodeStyles.Key(CodeKind.Plain));
+        Array.Fill(styles, CodeStyles.Key(CodeKind.Default));
         foreach (var span in LexicalColoring.ofText(text))
             Paint(span.Line, span.Column, span.Length, CodeStyles.Key(span.Kind));
         if (spans is not null)

@@ -30,7 +30,7 @@ public static class CodeStyles
         var keys = new string[byte.MaxValue + 1];
         foreach (var kind in Enum.GetValues<CodeKind>())
             keys[(int)kind] = (byte)kind >= FirstIdentifierKind
-                ? kind is CodeKind.NamespaceIdentifier
+                ? kind is CodeKind.NamespaceName
                     ? "CodeNamespaceIdentifierTextElementStyle"
                     : $"Code{kind}IdentifierTextElementStyle"
                 : $"Code{kind}TextElementStyle";

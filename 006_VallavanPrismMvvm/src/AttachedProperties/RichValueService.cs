@@ -88,21 +88,21 @@ public static class RichValueService
         }
 
         var resources = new FormatResources(
-            Foreground: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
-            Fallback: textBlock.TryFindResource("TextFillColorDisabledBrush") as Brush,
-            PropertyNameDropdown: textBlock.TryFindResource("CodeMemberIdentifierBrush") as Brush,
-            StringDropdown: textBlock.TryFindResource("CodeTextLiteralBrush") as Brush,
-            PropertyName: textBlock.TryFindResource("CodeMemberIdentifierBrush") as Brush,
-            String: textBlock.TryFindResource("CodeTextLiteralBrush") as Brush,
-            Number: textBlock.TryFindResource("CodeNumericLiteralBrush") as Brush,
-            Boolean: textBlock.TryFindResource("CodeBooleanLiteralBrush") as Brush,
-            Punctuation: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
-            Bracket: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
-            BracketRainbow: BracketPairBrushKeys
+            accentBrush: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
+            mutedBrush: textBlock.TryFindResource("TextFillColorDisabledBrush") as Brush,
+            varNameBrush: textBlock.TryFindResource("CodeMemberIdentifierBrush") as Brush,
+            stringBrush: textBlock.TryFindResource("CodeTextLiteralBrush") as Brush,
+            jsonKeyBrush: textBlock.TryFindResource("CodeMemberIdentifierBrush") as Brush,
+            jsonStringBrush: textBlock.TryFindResource("CodeTextLiteralBrush") as Brush,
+            jsonNumberBrush: textBlock.TryFindResource("CodeNumericLiteralBrush") as Brush,
+            jsonKeywordBrush: textBlock.TryFindResource("CodeBooleanLiteralBrush") as Brush,
+            jsonPunctuationBrush: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
+            jsonBracketBrush: textBlock.TryFindResource("CodeDefaultBrush") as Brush,
+            jsonBracketPairBrushes: BracketPairBrushKeys
                 .Select(key => textBlock.TryFindResource(key) as Brush)
                 .OfType<Brush>()
                 .ToArray(),
-            FontFamily: textBlock.TryFindResource("CodeFontFamily") as FontFamily);
+            codeFontFamily: textBlock.TryFindResource("CodeFontFamily") as FontFamily);
 
         var inlines = SettingValueFormatter.FormatValue(text, mode, propertyName, resources);
         // A single run carrying no local values other than Text is shown through the Text property

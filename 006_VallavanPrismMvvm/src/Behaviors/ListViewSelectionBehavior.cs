@@ -1,4 +1,3 @@
-using Vallavan.Prism.Mvvm.Additions.SharedByPlatforms;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -44,7 +44,7 @@ public static class ListViewHelper
     /// <summary>
     /// Retrieves the internal <see cref="Panel"/> host of an <see cref="ItemsControl"/>.
     /// </summary>
-    public static Panel ItemsHostOf(ItemsControl itemsControl) => ItemsHost(itemsControl);
+    public static Panel ItemsHostOf(this ItemsControl itemsControl) => ItemsHost(itemsControl);
 
     /// <summary>
     /// Materializes and returns the <see cref="ListViewItem"/> container that
@@ -60,7 +60,7 @@ public static class ListViewHelper
     /// <see langword="true"/> if the container was found and realized;
     /// otherwise <see langword="false"/>.
     /// </returns>
-    public static bool TryGetListViewItemFromItem(ListView listView, object viewModel, [NotNullWhen(true)] out ListViewItem? result)
+    public static bool TryGetListViewItemFromItem(this ListView listView, object viewModel, [NotNullWhen(true)] out ListViewItem? result)
     {
         // The fast path returns a container that is already realized and skips the layout work
         // below.
@@ -153,7 +153,7 @@ public static class ListViewHelper
     /// <paramref name="position"/> from the viewport height, the current offset and
     /// the item's position in the viewport.
     /// </summary>
-    public static async Task VerticalScrollToAsync(ListView listView, ListViewItem listViewItem, Func<double, double, double, double> position)
+    public static async Task VerticalScrollToAsync(this ListView listView, ListViewItem listViewItem, Func<double, double, double, double> position)
     {
         ArgumentNullException.ThrowIfNull(listView);
         ArgumentNullException.ThrowIfNull(listViewItem);

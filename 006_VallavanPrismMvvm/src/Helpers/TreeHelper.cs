@@ -33,7 +33,7 @@ public static class TreeHelper
     /// <param name="dependencyObject">A dependency object residing somewhere in the
     /// visual tree.
     /// </param>
-    public static TResult? VisualAncestorOrSelf<TResult>(DependencyObject dependencyObject) where TResult : class
+    public static TResult? VisualAncestorOrSelf<TResult>(this DependencyObject dependencyObject) where TResult : class
     {
         // Checks the start node itself before walking up.
         return (dependencyObject as TResult) ?? VisualAncestor<TResult>(dependencyObject);

@@ -262,9 +262,9 @@ public static class HolographicRenderer
 
         var iconText = new TextBlock
         {
-            Text = c.IsPk ? "🔑" : c.IsFk ? "🔗" : "•",
+            Text = c.IsPrimaryKey ? "🔑" : c.IsForeignKey ? "🔗" : "•",
             FontSize = 10,
-            Foreground = B(c.IsPk ? pkColor : c.IsFk ? fkColor : "#999999"),
+            Foreground = B(c.IsPrimaryKey ? pkColor : c.IsForeignKey ? fkColor : "#999999"),
             VerticalAlignment = VerticalAlignment.Center,
         };
         Grid.SetColumn(iconText, 0);
@@ -275,7 +275,7 @@ public static class HolographicRenderer
             Text = c.Name,
             FontSize = 11,
             Foreground = B(fg),
-            FontWeight = c.IsPk ? FontWeights.SemiBold : FontWeights.Normal,
+            FontWeight = c.IsPrimaryKey ? FontWeights.SemiBold : FontWeights.Normal,
             Margin = new Thickness(2, 0, 8, 0),
             FontFamily = UiFont,
             VerticalAlignment = VerticalAlignment.Center,

@@ -3,9 +3,9 @@ namespace Vallavan.Prism.Mvvm.Holographic;
 /// <summary>Minimal column metadata for schema rendering.</summary>
 /// <param name="Name">Column name.</param>
 /// <param name="Type">SQL type (e.g. "int", "varchar", "datetime2").</param>
-/// <param name="IsPk">True if part of the primary key.</param>
-/// <param name="IsFk">True if referenced by a FK relation.</param>
-public sealed record HolographicColumn(string Name, string Type, bool IsPk = false, bool IsFk = false);
+/// <param name="IsPrimaryKey">True if part of the primary key.</param>
+/// <param name="IsForeignKey">True if referenced by a FK relation.</param>
+public sealed record HolographicColumn(string Name, string Type, bool IsPrimaryKey = false, bool IsForeignKey = false);
 
 /// <summary>A table node in the holographic schema graph.</summary>
 /// <param name="Name">Bare table name (no schema prefix).</param>

@@ -1,6 +1,6 @@
 namespace Vallavan.Prism.Mvvm.ViewModels.Async;
 
-public sealed class LazyViewModel : ViewModel, IComputationViewModel
+public sealed class LazyViewModel : ViewModel, IComputationViewModel<object?>
 {
   /// <summary>
   /// Set to null after the first evaluation so the generator can be released.

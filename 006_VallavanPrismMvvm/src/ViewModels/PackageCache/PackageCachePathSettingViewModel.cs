@@ -1,5 +1,6 @@
 using CommunityToolkit.Mvvm.Input;
 using Vallavan.Basis;
+using String = System.String;
 using Vallavan.Workspace;
 using System;
 

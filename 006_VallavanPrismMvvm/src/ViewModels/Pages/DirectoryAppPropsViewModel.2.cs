@@ -7,6 +7,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Array = System.Array;
 using Vallavan.Workspace;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Pages;

@@ -88,7 +88,7 @@ public abstract class SettingNode
         var omitted = obj.EnumerateObject().Count() - entries.Count;
         // The table is tried first, and a plain map is the fallback when the entries are not
         // record-shaped.
-        return TryTable(entries, omitted) ?? new SettingMap(entries, HeadCount, CollapseThreshold, omitted);
+        return (SettingNode?)TryTable(entries, omitted) ?? new SettingMap(entries, HeadCount, CollapseThreshold, omitted);
     }
 
     // The record-shaped map: most values records. The records' keys become columns, the entries rows.

@@ -20,7 +20,7 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Pages
             // Known settings keep the predefined group and setting order, including settings no
             // layer sets; Rows hides those.
             var groups = AlSettingDefinitions.AlSettingGroups.Select(g =>
-                new WorkspaceSettingGroup(g.GroupName,
+                new WorkspaceSettingGroup(g.Category,
                     g.SettingNames.Select(name => WorkspaceSettingEntry.FromLayers(name, user, workspace, module)).ToList())).ToList();
 
             // Unknown names from all layers are merged once each and sorted, so a setting set in

@@ -1,5 +1,3 @@
-using Vallavan.Prism.Mvvm.ViewModels.Windows.Settings;
-
 using static System.FormattableString;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Windows;

@@ -1,5 +1,3 @@
-using Vallavan.Prism.Mvvm.ViewModels.Gui.Interfaces;
-
 namespace Vallavan.Prism.Mvvm.ViewModels.Windows;
 
 /// <summary>
@@ -33,10 +31,10 @@ public static class TelemetryConsentDialog
             dialogs.ContentDialog(
                 Title,
                 Message,
-                parentWindow: null,
-                primaryButton: "Allow",
-                secondaryButton: "Don't allow",
-                closeButton: null,
+                detail: null,
+                primaryText: "Allow",
+                secondaryText: "Don't allow",
+                closeText: null,
                 defaultButton: ContentDialogButton.None
             )
         )

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.Input;
-using Vallavan.Prism.Api;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Windows;
 

@@ -1,4 +1,3 @@
-using Basis.Utils.Exceptions;
 using Vallavan.Prism.Mvvm.ViewModels.Git;
 using Vallavan.Prism.Mvvm.ViewModels.Recent;
 using Vallavan.Workspace;

@@ -1,5 +1,3 @@
-using Basis.Utils.Exceptions;
-using Vallavan.Abstractions;
 using Vallavan.Workspace;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Al.Module;

@@ -7,9 +7,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using Vallavan.Prism.Mvvm.Common;
 using Vallavan.Prism.Mvvm.Interfaces;
-using Vallavan.Prism.Mvvm.Models.Al.Module;
 using Vallavan.Prism.Mvvm.ViewModels.Al.Object;
 using Vallavan.Workspace;
 

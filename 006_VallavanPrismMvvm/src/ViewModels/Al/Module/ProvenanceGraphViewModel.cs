@@ -5,7 +5,6 @@ using Microsoft.Msagl.Core.Layout;
 using Microsoft.Msagl.Core.Routing;
 using Microsoft.Msagl.Drawing;
 using Microsoft.Msagl.Layout.Layered;
-using Vallavan.Prism.Mvvm.ViewModels.Shared;
 
 /// <summary>
 /// Builds a layered diagram of a setting's provenance tree, with the root on top and edges pointing

@@ -2,7 +2,6 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Al.Module;
 
 using System.Collections.ObjectModel;
 using System.Diagnostics.CodeAnalysis;
-using Vallavan.Prism.Mvvm.Common;
 
 [ExcludeFromCodeCoverage(Justification = "<Pending>")]
 public sealed class ResolutionFailureViewModel : ViewModel

@@ -4,8 +4,6 @@ using CommunityToolkit.Mvvm.Input;
 using Serilog;
 using Vallavan.FileSystem;
 using Vallavan.Prism.Mvvm.ViewModels.Al.Module;
-using Vallavan.Prism.Mvvm.Views.Al.Outline.Deconstruct;
-using Vallavan.Prism.Mvvm.Views.Al.Outline.Reconstruct;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Al.Object;
 

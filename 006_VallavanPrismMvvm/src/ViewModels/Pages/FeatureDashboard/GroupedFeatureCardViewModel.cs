@@ -1,5 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using Vallavan.Basis;
+using String = System.String;
 using Vallavan.Services.FeatureTelemetry;
 using System;
 

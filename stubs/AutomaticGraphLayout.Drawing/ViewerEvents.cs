@@ -1,0 +1,45 @@
+// Stand-in for AutomaticGraphLayout.Drawing (not served here): what a graph viewer reports about the
+// mouse: the object under the cursor and mouse events in viewer coordinates.
+using System;
+
+namespace Microsoft.Msagl.Drawing;
+
+/// <summary>A drawing object (node or edge) that a viewer shows.</summary>
+public interface IDrawingObject
+{
+}
+
+/// <summary>A viewer's visual of a drawing object.</summary>
+public interface IViewerObject
+{
+    IDrawingObject DrawingObject { get; }
+}
+
+public sealed class ObjectUnderMouseCursorChangedEventArgs : EventArgs
+{
+    public ObjectUnderMouseCursorChangedEventArgs(IViewerObject oldObject, IViewerObject newObject)
+    {
+        OldObject = oldObject;
+        NewObject = newObject;
+    }
+
+    public IViewerObject OldObject { get; }
+    public IViewerObject NewObject { get; }
+}
+
+/// <summary>A mouse event at (X, Y) in the viewer's pixels, with the button state.</summary>
+public sealed class MsaglMouseEventArgs : EventArgs
+{
+    public MsaglMouseEventArgs(int x, int y, bool leftButtonIsPressed, bool rightButtonIsPressed)
+    {
+        X = x;
+        Y = y;
+        LeftButtonIsPressed = leftButtonIsPressed;
+        RightButtonIsPressed = rightButtonIsPressed;
+    }
+
+    public int X { get; }
+    public int Y { get; }
+    public bool LeftButtonIsPressed { get; }
+    public bool RightButtonIsPressed { get; }
+}
