@@ -357,9 +357,11 @@ namespace ParserRuntime
                 {
                     int p = kv.Key >> 5, dot = kv.Key & 31;
                     if (dot != rhs[p].Length) continue;
-                    for (int t = 0; t < nTerm; t++)
+                    for (int w = 0; w < Words; w++)
+                    for (ulong bits = kv.Value[w]; bits != 0; bits &= bits - 1)
                     {
-                        if (!Has(kv.Value, t)) continue;
+                        int t = w * 64 + System.Numerics.BitOperations.TrailingZeroCount(bits);
+                        if (t >= nTerm) continue;
                         reduces.Add(p);
                         if (!actions.TryGetValue(t, out int existing)) { actions[t] = Encode(ReduceKind, p); continue; }
                         int kind = existing >> 14, arg = existing & 0x3FFF;

@@ -525,9 +525,9 @@ ConditionExpression: T_CONST T_LPAR T_RPAR
   | T_CONST T_LPAR AnyIdentifier T_RPAR
   | T_FILTER T_LPAR FilterExpression T_RPAR
   | T_FIELD T_LPAR AnyIdentifier T_RPAR
-  | T_UPPERLIMIT T_LPAR T_FIELD T_LPAR AnyIdentifier T_RPAR T_RPAR
-  | T_FILTER T_LPAR T_FIELD T_LPAR AnyIdentifier T_RPAR T_RPAR
-  | T_UPPERLIMIT T_LPAR T_FILTER T_LPAR T_FIELD T_LPAR AnyIdentifier T_RPAR T_RPAR T_RPAR
+  | T_FIELD T_LPAR T_UPPERLIMIT T_LPAR AnyIdentifier T_RPAR T_RPAR
+  | T_FIELD T_LPAR T_FILTER T_LPAR AnyIdentifier T_RPAR T_RPAR
+  | T_FIELD T_LPAR T_UPPERLIMIT T_LPAR T_FILTER T_LPAR AnyIdentifier T_RPAR T_RPAR T_RPAR
   | AnyIdentifier T_DOT AnyIdentifier
 FilterExpression: UnaryFilterOperator AtomicFilterValue
   | UnaryFilterOperator ScopeDotExpression
