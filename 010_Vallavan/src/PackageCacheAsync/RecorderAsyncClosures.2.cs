@@ -78,7 +78,7 @@ internal static partial class RecorderAsyncClosures {
       if (this.fileKind.Tag != 1 || !(this.context is DirectoryContext.Workspace context))
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
       WorkspaceBinding<bool, FSharpOption<VsCodeSettings>, WorkspaceDefinition> workspaceDefinition = context.Item;
-      FSharpOption<AlPackageCachePathSetting> alPackageCachePath = workspaceDefinition.Workspace.AlPackageCachePath;
+      FSharpOption<AlPackageCachePathSetting> alPackageCachePath = workspaceDefinition.Workspace.PackageCachePaths;
       // A package cache path set in the workspace definition takes precedence; the settings from
       // context are consulted only when the workspace sets none, so at most one source is recorded
       // per file.

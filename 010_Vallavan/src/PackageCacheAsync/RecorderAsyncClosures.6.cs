@@ -267,7 +267,7 @@ namespace PackageCacheAsync {
         // An empty folder list writes no Folders element at all, not an empty one.
         if (codeWorkspace.Folders.Length > 0)
           recorder.writeElement("Folders", new WriteFoldersElement(recorder, codeWorkspace));
-        FSharpOption<AlPackageCachePathSetting> alPackageCachePaths = codeWorkspace.AlPackageCachePaths;
+        FSharpOption<AlPackageCachePathSetting> alPackageCachePaths = codeWorkspace.PackageCachePaths;
         // None is represented as null for FSharpOption. A workspace without AlPackageCachePaths
         // stops here and writes nothing more.
         if (alPackageCachePaths == null) {

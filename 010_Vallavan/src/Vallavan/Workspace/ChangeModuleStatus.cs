@@ -28,6 +28,8 @@ public abstract partial class ChangeModuleStatus : IEquatable<ChangeModuleStatus
         public const int AddResolution = 3;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static ChangeModuleStatus NewAddVersionConstraint(TraceableVersionConstraint _versionConstraint, ModuleRef _targetModuleRef) => new AddVersionConstraint(_versionConstraint, _targetModuleRef);
     public bool IsAddVersionConstraint => _tag == 0;
 
@@ -45,6 +47,8 @@ public abstract partial class ChangeModuleStatus : IEquatable<ChangeModuleStatus
         public ModuleRef targetModuleRef => _targetModuleRef;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
+
     public static ChangeModuleStatus NewAddApplicationMagicVersionContraint(VersionConstraint _versionConstraint, ModuleRef _targetModuleRef) => new AddApplicationMagicVersionContraint(_versionConstraint, _targetModuleRef);
     public bool IsAddApplicationMagicVersionContraint => _tag == 1;
 
@@ -61,6 +65,8 @@ public abstract partial class ChangeModuleStatus : IEquatable<ChangeModuleStatus
         public VersionConstraint versionConstraint => _versionConstraint;
         public ModuleRef targetModuleRef => _targetModuleRef;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
 
     public static ChangeModuleStatus NewAddApplicationMagicVersionContraint2(VersionConstraint _versionConstraint, Module _application, ModuleRef _targetModuleRef) => new AddApplicationMagicVersionContraint2(_versionConstraint, _application, _targetModuleRef);
     public bool IsAddApplicationMagicVersionContraint2 => _tag == 2;
@@ -81,6 +87,8 @@ public abstract partial class ChangeModuleStatus : IEquatable<ChangeModuleStatus
         public Module application => _application;
         public ModuleRef targetModuleRef => _targetModuleRef;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
 
     public static ChangeModuleStatus NewAddResolution(ResolvedModule item) => new AddResolution(item);
     public bool IsAddResolution => _tag == 3;

@@ -27,6 +27,8 @@ public abstract partial class CriticalModuleError
         public const int DependencyVersionConflict = 1;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static CriticalModuleError NewUnusableWorkspace(FSharpList<Exception> item) => new UnusableWorkspace(item);
     public bool IsUnusableWorkspace => _tag == 0;
 
@@ -40,6 +42,8 @@ public abstract partial class CriticalModuleError
         }
         public FSharpList<Exception> Item => item;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static CriticalModuleError NewDependencyVersionConflict(ModuleRef _dependencyModuleId, VersionConstraintsConflict _conflict) => new DependencyVersionConflict(_dependencyModuleId, _conflict);
     public bool IsDependencyVersionConflict => _tag == 1;

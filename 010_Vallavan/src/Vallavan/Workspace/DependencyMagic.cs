@@ -19,12 +19,15 @@ public sealed class DependencyMagic : IEquatable<DependencyMagic>, IStructuralEq
     }
 
     internal static readonly DependencyMagic _unique_System = new DependencyMagic(0);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static DependencyMagic System => _unique_System;
     public bool IsSystem => _tag == 0;
     internal static readonly DependencyMagic _unique_Application = new DependencyMagic(1);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static DependencyMagic Application => _unique_Application;
     public bool IsApplication => _tag == 1;
     internal static readonly DependencyMagic _unique_Propagated = new DependencyMagic(2);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static DependencyMagic Propagated => _unique_Propagated;
     public bool IsPropagated => _tag == 2;
 

@@ -13,7 +13,7 @@ namespace Vallavan.Workspace;
 [Serializable]
 [Sealed]
 [CompilationMapping(SourceConstructFlags.ObjectType)]
-public sealed class JsonIndex<T>
+public sealed partial class JsonIndex<T>
 {
     internal FrozenDictionary<string, T> index;
 

@@ -25,6 +25,8 @@ public abstract partial class ModuleError
         public const int ModuleNotResolved = 0;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static ModuleError NewModuleNotResolved(ModuleRef item1, RequiredModuleStatus item2) => new ModuleNotResolved(item1, item2);
     public bool IsModuleNotResolved => _tag == 0;
 

@@ -27,6 +27,7 @@ public abstract partial class ModuleRef : IEquatable<ModuleRef>, IStructuralEqua
     }
 
     internal static readonly ModuleRef _unique_Application = new _Application();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static ModuleRef Application => _unique_Application;
     public bool IsApplication => _tag == 0;
 
@@ -35,6 +36,8 @@ public abstract partial class ModuleRef : IEquatable<ModuleRef>, IStructuralEqua
     {
         internal _Application() : base(0) { }
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static ModuleRef NewModuleId(Guid item) => new ModuleId(item);
     public bool IsModuleId => _tag == 1;

@@ -19,12 +19,15 @@ public sealed class ModuleSource : IEquatable<ModuleSource>, IStructuralEquatabl
     }
 
     internal static readonly ModuleSource _unique_Workspace = new ModuleSource(0);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static ModuleSource Workspace => _unique_Workspace;
     public bool IsWorkspace => _tag == 0;
     internal static readonly ModuleSource _unique_PackageModule = new ModuleSource(1);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static ModuleSource PackageModule => _unique_PackageModule;
     public bool IsPackageModule => _tag == 1;
     internal static readonly ModuleSource _unique_PackageCacheModule = new ModuleSource(2);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static ModuleSource PackageCacheModule => _unique_PackageCacheModule;
     public bool IsPackageCacheModule => _tag == 2;
 

@@ -28,6 +28,7 @@ public abstract partial class ModuleTarget : IEquatable<ModuleTarget>, IStructur
     }
 
     internal static readonly ModuleTarget _unique_Cloud = new _Cloud();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static ModuleTarget Cloud => _unique_Cloud;
     public bool IsCloud => _tag == 0;
 
@@ -38,6 +39,7 @@ public abstract partial class ModuleTarget : IEquatable<ModuleTarget>, IStructur
     }
 
     internal static readonly ModuleTarget _unique_OnPremise = new _OnPremise();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static ModuleTarget OnPremise => _unique_OnPremise;
     public bool IsOnPremise => _tag == 1;
 
@@ -46,6 +48,8 @@ public abstract partial class ModuleTarget : IEquatable<ModuleTarget>, IStructur
     {
         internal _OnPremise() : base(1) { }
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
 
     public static ModuleTarget NewOther(string item) => new Other(item);
     public bool IsOther => _tag == 2;

@@ -25,6 +25,8 @@ public abstract partial class NavxManifestSource : IEquatable<NavxManifestSource
         public const int XmlString = 0;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static NavxManifestSource NewXmlString(string item) => new XmlString(item);
     public bool IsXmlString => _tag == 0;
 

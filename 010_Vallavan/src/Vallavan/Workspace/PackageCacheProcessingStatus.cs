@@ -32,6 +32,8 @@ public abstract partial class PackageCacheProcessingStatus
         public const int MountedPackage = 5;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static PackageCacheProcessingStatus NewPackageProcessing(PackageProcessingStatus item) => new PackageProcessing(item);
     public bool IsPackageProcessing => _tag == 0;
 
@@ -45,6 +47,8 @@ public abstract partial class PackageCacheProcessingStatus
         }
         public PackageProcessingStatus Item => item;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static PackageCacheProcessingStatus NewPackageTransactionCommit(FSharpResult<PackageCommit, Exception> item) => new PackageTransactionCommit(item);
     public bool IsPackageTransactionCommit => _tag == 1;
@@ -60,6 +64,8 @@ public abstract partial class PackageCacheProcessingStatus
         public FSharpResult<PackageCommit, Exception> Item => item;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
+
     public static PackageCacheProcessingStatus NewExtractingPackageFiles(int item) => new ExtractingPackageFiles(item);
     public bool IsExtractingPackageFiles => _tag == 2;
 
@@ -73,6 +79,8 @@ public abstract partial class PackageCacheProcessingStatus
         }
         public int Item => item;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
 
     public static PackageCacheProcessingStatus NewExtractingPackageFile(FilePath item1, ProgressIndex item2) => new ExtractingPackageFile(item1, item2);
     public bool IsExtractingPackageFile => _tag == 3;
@@ -90,6 +98,8 @@ public abstract partial class PackageCacheProcessingStatus
         public FilePath Item1 => item1;
         public ProgressIndex Item2 => item2;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
 
     public static PackageCacheProcessingStatus NewPartitioningSymbolFile(FilePath _objectPath, ProgressIndex item2) => new PartitioningSymbolFile(_objectPath, item2);
     public bool IsPartitioningSymbolFile => _tag == 4;
@@ -109,6 +119,7 @@ public abstract partial class PackageCacheProcessingStatus
     }
 
     internal static readonly PackageCacheProcessingStatus _unique_MountedPackage = new _MountedPackage();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 5)]
     public static PackageCacheProcessingStatus MountedPackage => _unique_MountedPackage;
     public bool IsMountedPackage => _tag == 5;
 

@@ -31,6 +31,7 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     }
 
     internal static readonly PackageProcessingStatus _unique_Starting = new _Starting();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static PackageProcessingStatus Starting => _unique_Starting;
     public bool IsStarting => _tag == 0;
 
@@ -41,6 +42,7 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     }
 
     internal static readonly PackageProcessingStatus _unique_SeekingZipHeader = new _SeekingZipHeader();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static PackageProcessingStatus SeekingZipHeader => _unique_SeekingZipHeader;
     public bool IsSeekingZipHeader => _tag == 1;
 
@@ -51,6 +53,7 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     }
 
     internal static readonly PackageProcessingStatus _unique_SearchingForPackageManifestFile = new _SearchingForPackageManifestFile();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static PackageProcessingStatus SearchingForPackageManifestFile => _unique_SearchingForPackageManifestFile;
     public bool IsSearchingForPackageManifestFile => _tag == 2;
 
@@ -61,6 +64,7 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     }
 
     internal static readonly PackageProcessingStatus _unique_ExtracingPackageManifestFile = new _ExtracingPackageManifestFile();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
     public static PackageProcessingStatus ExtracingPackageManifestFile => _unique_ExtracingPackageManifestFile;
     public bool IsExtracingPackageManifestFile => _tag == 3;
 
@@ -71,6 +75,7 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     }
 
     internal static readonly PackageProcessingStatus _unique_ParsingPackageManifest = new _ParsingPackageManifest();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
     public static PackageProcessingStatus ParsingPackageManifest => _unique_ParsingPackageManifest;
     public bool IsParsingPackageManifest => _tag == 4;
 
@@ -79,6 +84,8 @@ public abstract partial class PackageProcessingStatus : IEquatable<PackageProces
     {
         internal _ParsingPackageManifest() : base(4) { }
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 5)]
 
     public static PackageProcessingStatus NewParsingPackageManifestResult(FSharpResult<Module, Exception> item) => new ParsingPackageManifestResult(item);
     public bool IsParsingPackageManifestResult => _tag == 5;

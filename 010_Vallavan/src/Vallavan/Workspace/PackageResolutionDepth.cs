@@ -19,15 +19,19 @@ public sealed class PackageResolutionDepth : IEquatable<PackageResolutionDepth>,
     }
 
     internal static readonly PackageResolutionDepth _unique_WorkspaceOnly = new PackageResolutionDepth(0);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static PackageResolutionDepth WorkspaceOnly => _unique_WorkspaceOnly;
     public bool IsWorkspaceOnly => _tag == 0;
     internal static readonly PackageResolutionDepth _unique_DirectDependencies = new PackageResolutionDepth(1);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static PackageResolutionDepth DirectDependencies => _unique_DirectDependencies;
     public bool IsDirectDependencies => _tag == 1;
     internal static readonly PackageResolutionDepth _unique_PropagatedDependencies = new PackageResolutionDepth(2);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static PackageResolutionDepth PropagatedDependencies => _unique_PropagatedDependencies;
     public bool IsPropagatedDependencies => _tag == 2;
     internal static readonly PackageResolutionDepth _unique_Transitive = new PackageResolutionDepth(3);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
     public static PackageResolutionDepth Transitive => _unique_Transitive;
     public bool IsTransitive => _tag == 3;
 

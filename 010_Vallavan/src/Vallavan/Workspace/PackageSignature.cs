@@ -25,6 +25,8 @@ public abstract partial class PackageSignature : IEquatable<PackageSignature>, I
         public const int Hash = 0;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static PackageSignature NewHash(string item) => new Hash(item);
     public bool IsHash => _tag == 0;
 

@@ -19,9 +19,11 @@ public sealed class Strictness : IEquatable<Strictness>, IStructuralEquatable
     }
 
     internal static readonly Strictness _unique_Strict = new Strictness(0);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static Strictness Strict => _unique_Strict;
     public bool IsStrict => _tag == 0;
     internal static readonly Strictness _unique_Relaxed = new Strictness(1);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static Strictness Relaxed => _unique_Relaxed;
     public bool IsRelaxed => _tag == 1;
 

@@ -26,6 +26,8 @@ public abstract partial class SymbolRef : IEquatable<SymbolRef>, IStructuralEqua
         public const int Object = 0;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static SymbolRef NewObject(ObjectReference item) => new Object(item);
     public bool IsObject => _tag == 0;
 

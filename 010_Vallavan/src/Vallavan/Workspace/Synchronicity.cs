@@ -20,9 +20,11 @@ public sealed class Synchronicity : IEquatable<Synchronicity>, IStructuralEquata
     }
 
     internal static readonly Synchronicity _unique_Synchronous = new Synchronicity(0);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static Synchronicity Synchronous => _unique_Synchronous;
     public bool IsSynchronous => _tag == 0;
     internal static readonly Synchronicity _unique_Asynchronous = new Synchronicity(1);
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
     public static Synchronicity Asynchronous => _unique_Asynchronous;
     public bool IsAsynchronous => _tag == 1;
 
@@ -68,6 +70,8 @@ public abstract partial class Synchronicity<T>
         public const int Async = 1;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static Synchronicity<T> NewSync(T item) => new Sync(item);
     public bool IsSync => _tag == 0;
 
@@ -81,6 +85,8 @@ public abstract partial class Synchronicity<T>
         }
         public T Item => item;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static Synchronicity<T> NewAsync(FSharpAsync<T> item) => new Async(item);
     public bool IsAsync => _tag == 1;

@@ -31,6 +31,8 @@ public abstract partial class WorkspaceDiscovery
         public const int Stopped = 4;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static WorkspaceDiscovery NewWorkspaceModule(FilePath item1, long item2, DateTimeOffset item3, FSharpList<PackagePathSettingResolution> item4, FSharpResult<Module, Exception> item5, FSharpOption<ModuleProvenance> item6) => new WorkspaceModule(item1, item2, item3, item4, item5, item6);
     public bool IsWorkspaceModule => _tag == 0;
 
@@ -59,6 +61,8 @@ public abstract partial class WorkspaceDiscovery
         public FSharpResult<Module, Exception> Item5 => item5;
         public FSharpOption<ModuleProvenance> Item6 => item6;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static WorkspaceDiscovery NewPackageModule(FilePath item1, long item2, DateTimeOffset item3, FSharpOption<NavxManifestSource> item4, FSharpOption<PackageSignature> item5, PackagePathSettingResolution item6, FSharpResult<Module, Exception> item7) => new PackageModule(item1, item2, item3, item4, item5, item6, item7);
     public bool IsPackageModule => _tag == 1;
@@ -93,6 +97,7 @@ public abstract partial class WorkspaceDiscovery
     }
 
     internal static readonly WorkspaceDiscovery _unique_ModuleDiscoveryCompleted = new _ModuleDiscoveryCompleted();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static WorkspaceDiscovery ModuleDiscoveryCompleted => _unique_ModuleDiscoveryCompleted;
     public bool IsModuleDiscoveryCompleted => _tag == 2;
 
@@ -103,6 +108,7 @@ public abstract partial class WorkspaceDiscovery
     }
 
     internal static readonly WorkspaceDiscovery _unique_ModuleResolutionCompleted = new _ModuleResolutionCompleted();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
     public static WorkspaceDiscovery ModuleResolutionCompleted => _unique_ModuleResolutionCompleted;
     public bool IsModuleResolutionCompleted => _tag == 3;
 
@@ -113,6 +119,7 @@ public abstract partial class WorkspaceDiscovery
     }
 
     internal static readonly WorkspaceDiscovery _unique_Stopped = new _Stopped();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 4)]
     public static WorkspaceDiscovery Stopped => _unique_Stopped;
     public bool IsStopped => _tag == 4;
 

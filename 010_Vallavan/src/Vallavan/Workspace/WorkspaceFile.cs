@@ -26,6 +26,8 @@ public abstract partial class WorkspaceFile : IEquatable<WorkspaceFile>, IStruct
         public const int CompilationUnitFile = 1;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static WorkspaceFile NewModuleFile(global::Vallavan.Workspace.ModuleFile item) => new ModuleFile(item);
     public bool IsModuleFile => _tag == 0;
 
@@ -39,6 +41,8 @@ public abstract partial class WorkspaceFile : IEquatable<WorkspaceFile>, IStruct
         }
         public global::Vallavan.Workspace.ModuleFile Item => item;
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static WorkspaceFile NewCompilationUnitFile(global::Vallavan.Workspace.CompilationUnitFile item) => new CompilationUnitFile(item);
     public bool IsCompilationUnitFile => _tag == 1;

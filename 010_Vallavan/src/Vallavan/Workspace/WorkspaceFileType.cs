@@ -27,6 +27,7 @@ public abstract partial class WorkspaceFileType : IEquatable<WorkspaceFileType>,
     }
 
     internal static readonly WorkspaceFileType _unique_Module = new _Module();
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     public static WorkspaceFileType Module => _unique_Module;
     public bool IsModule => _tag == 0;
 
@@ -35,6 +36,8 @@ public abstract partial class WorkspaceFileType : IEquatable<WorkspaceFileType>,
     {
         internal _Module() : base(0) { }
     }
+
+    [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
 
     public static WorkspaceFileType NewCompilationUnit(CompilationUnitType item) => new CompilationUnit(item);
     public bool IsCompilationUnit => _tag == 1;

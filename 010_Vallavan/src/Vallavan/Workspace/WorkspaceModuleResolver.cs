@@ -175,7 +175,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static ResolutionState changeRequiredModuleStatus(ResolutionInput input, ResolutionState state, ChangeModuleStatus statusChange)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             // This is a mutable cell because AddOrUpdateModuleStatus can write the map twice: once
             // for the ref it was given and once for the mirrored ref.
             FSharpRef<FSharpMap<ModuleRef, RequiredModuleStatus>> requiredModules = new FSharpRef<FSharpMap<ModuleRef, RequiredModuleStatus>>(state.requiredModuleMap);
@@ -275,7 +275,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static ResolutionState checkDiscoveries(ResolutionInput input, ResolutionState state)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             foreach (WorkspaceDiscovery discovery in input.discoveryList)
             {
                 FSharpOption<Module> module = discovery.TryGetModule;
@@ -302,7 +302,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static FSharpOption<ResolvedModule> resolveRequiredModule(ResolutionInput input, DiscoveryIndex index, ResolutionState state, ModuleRef requiredModuleRef, RequiredModuleStatus requiredModuleStatus)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             FSharpList<WorkspaceDiscovery> candidateDiscoveries;
             if (requiredModuleRef is ModuleRef.ModuleId moduleId)
             {
@@ -331,7 +331,7 @@ namespace Vallavan.Workspace
             while (true)
             {
                 input.cancelToken.ThrowIfCancellationRequested();
-                ILogger logger = input.workspaceOptions.logger;
+                ILogger logger = input.workspaceOptions.diagnosticLog;
                 int unresolvedCount = SeqModule.Length<KeyValuePair<ModuleRef, RequiredModuleStatus>>(
                     SeqModule.Filter<KeyValuePair<ModuleRef, RequiredModuleStatus>>(UnresolvedStatusPredicate.Instance, state.requiredModuleMap));
                 int requiredCount = state.requiredModuleMap.Count;
@@ -621,7 +621,7 @@ namespace Vallavan.Workspace
             {
                 return best;
             }
-            if (!input.workspaceOptions.allowPackageCache)
+            if (!input.workspaceOptions.usesPackageCache)
             {
                 return null;
             }

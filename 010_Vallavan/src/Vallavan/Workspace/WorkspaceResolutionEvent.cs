@@ -25,6 +25,8 @@ public abstract partial class WorkspaceResolutionEvent : IEquatable<WorkspaceRes
         public const int Dependency = 0;
     }
 
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
+
     public static WorkspaceResolutionEvent NewDependency(ResolvedModule item) => new Dependency(item);
     public bool IsDependency => _tag == 0;
 
