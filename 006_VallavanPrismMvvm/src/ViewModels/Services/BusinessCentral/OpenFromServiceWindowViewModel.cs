@@ -65,7 +65,7 @@ public sealed partial class OpenFromServiceWindowViewModel : WindowViewModel, ID
         ConnectResult = FSharpResult<Tuple<
             BcServiceInfo.ServiceInfo,
             BcServiceInfo.Credentials,
-            FileSystem.FilePath
+            global::Vallavan.FileSystem.FilePath
         >, Unit>.NewError(null);
     }
     public IEnumerable<BcServiceType> BcServiceTypes { get; }
@@ -347,7 +347,7 @@ public sealed partial class OpenFromServiceWindowViewModel : WindowViewModel, ID
     public FSharpResult<Tuple<
         BcServiceInfo.ServiceInfo,
         BcServiceInfo.Credentials,
-        FileSystem.FilePath
+        global::Vallavan.FileSystem.FilePath
     >, Unit> ConnectResult { get; set; }
 
     /// <summary>
