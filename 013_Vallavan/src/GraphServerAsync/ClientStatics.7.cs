@@ -165,7 +165,7 @@ namespace GraphServerAsync
                                 UrisModule.op_AmpEquals(
                                     new Uri(serverInfo.baseUri, Path.Combine(serverInfo.basePath, "insightEvidence")),
                                     "startNodeId", (object)originId),
-                                "predicateUri", (object)new Uri(string.Concat(RdfNamespaces.labels.uri, SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow)))),
+                                "predicateUri", (object)new Uri(string.Concat(RdfNamespaces.al.uri, SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow)))),
                             "insightKind", (object)0),
                         "commitNodeId", (object)commitNode);
                 // The HTTP GET runs only when the sequence is enumerated, not when this request is

@@ -32,7 +32,7 @@ namespace GraphServerAsync
                 // namespace joined with the ProceduralFlow edge label literal, so it only asks for
                 // insights along that edge kind. The base object's node id goes out under the name
                 // "alObjectId".
-                uri = UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(new Uri(graphServerInfo.baseUri, Path.Combine(graphServerInfo.basePath, "insights")), "predicateUri", new Uri(string.Concat(RdfNamespaces.predicate.uri, SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow)))), "commitNodeId", this.commitNodeId), "alObjectId", this.baseObjectNodeId);
+                uri = UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(new Uri(graphServerInfo.baseUri, Path.Combine(graphServerInfo.basePath, "insights")), "predicateUri", new Uri(string.Concat(RdfNamespaces.al.uri, SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow)))), "commitNodeId", this.commitNodeId), "alObjectId", this.baseObjectNodeId);
                 // The full URI, including the ids, is recorded on the trace span so that a failed
                 // fetch can be matched to its request.
                 Typex_OTel.SetTag(this.span, "request_uri", uri);

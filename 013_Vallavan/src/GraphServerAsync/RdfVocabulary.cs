@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Immutable;
 using System.Text;
 
@@ -41,4 +42,22 @@ internal static class RdfVocabulary
     /// Unlike the other fields, this one is not readonly.
     /// </summary>
     internal static int NamespaceCount;
+
+    static RdfVocabulary()
+    {
+        CoreNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.rdf, "http://www.w3.org/1999/02/22-rdf-syntax-ns#");
+        SchemaNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.rdfs, "http://www.w3.org/2000/01/rdf-schema#");
+        OntologyNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.xsd, "http://www.w3.org/2001/XMLSchema#");
+        TypeNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.al, "https://codegraph.example/ontology/al/");
+        ValueNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.aln, "https://codegraph.example/ontology/al/bnode/");
+        LinkNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.moduleNode, "https://codegraph.example/ontology/al/module/");
+        ExtraNamespace = new Vallavan.Graph.Rdf.RdfNamespace(Vallavan.Graph.Rdf.RdfNamespaces.Prefixes.tool, "https://codegraph.example/ontology/tool/");
+        AllNamespaces = ImmutableArray.Create(CoreNamespace, SchemaNamespace, OntologyNamespace, TypeNamespace, ValueNamespace, LinkNamespace, ExtraNamespace);
+        NamespaceList = ListModule.OfSeq(AllNamespaces);
+        NamespaceByPrefix = MapModule.OfList(ListModule.Map(Vallavan.Graph.Rdf.RdfNamespaces.PrefixPairFunction.Instance, NamespaceList));
+        PrefixBuilder = new StringBuilder();
+        foreach (var ns in AllNamespaces)
+            Vallavan.Graph.Rdf.RdfNamespaces.PrefixLineAppender.Instance.Invoke(ns);
+        CurrentPrefix = PrefixBuilder.ToString();
+    }
 }

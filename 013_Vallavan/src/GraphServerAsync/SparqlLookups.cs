@@ -61,4 +61,18 @@ internal static class SparqlLookups
     /// Unlike the other fields, this one is not readonly.
     /// </summary>
     internal static int QueryCount;
+
+    static SparqlLookups()
+    {
+        var all = Vallavan.Graph.Sparql.XsType.All;
+        XsTypeSetOne = all.ToFrozenSet();
+        TypeToNameOne = Vallavan.Graph.Sparql.XmlSchemaMetadata.StandardNameProjection.Instance;
+        NameSetOne = all.Select(TypeToNameOne.Invoke).ToFrozenSet();
+        XsTypeSetTwo = XsTypeSetOne;
+        TypeToNameTwo = Vallavan.Graph.Sparql.XmlSchemaMetadata.QualifiedNameProjection.Instance;
+        NameSetTwo = all.Select(TypeToNameTwo.Invoke).ToFrozenSet();
+        XsTypeSetThree = XsTypeSetOne;
+        NameToXsTypeOne = all.ToFrozenDictionary(TypeToNameTwo.Invoke);
+        NameToXsTypeTwo = all.ToFrozenDictionary(t => "http://www.w3.org/2001/XMLSchema#" + TypeToNameOne.Invoke(t));
+    }
 }

@@ -13,4 +13,26 @@ public class CodeGraphServiceStatusAssertionException : CodeGraphServiceExceptio
 	internal CodeGraphStatus expected;
 
 	internal CodeGraphStatus actual;
+
+	public CodeGraphServiceStatusAssertionException(CodeGraphStatus expected, CodeGraphStatus actual)
+		: base($"The code graph service is {actual}; the operation needs it {expected}", null)
+	{
+		this.expected = expected;
+		this.actual = actual;
+	}
+
+	/// <summary>
+	/// The failure a disposed service reports for the operations still waiting on it.
+	/// </summary>
+	public static FSharpOption<Exception> DisposeCalled =>
+		FSharpOption<Exception>.Some(new ObjectDisposedException("The code graph service was disposed"));
+
+	/// <summary>
+	/// Throws unless the actual status is the expected one.
+	/// </summary>
+	public static void Assert(CodeGraphStatus expected, CodeGraphStatus actual)
+	{
+		if (!expected.Equals(actual))
+			throw new CodeGraphServiceStatusAssertionException(expected, actual);
+	}
 }

@@ -353,7 +353,7 @@ namespace Vallavan.Graph
             // Runtime node names are mapped to labels first. An unknown name yields ValueNone
             // before any index is touched, so callers cannot tell an unknown name from a known
             // name with no node.
-            FSharpOption<NodeLabel> found = SemanticMeta.nodeLabels.byRuntimeName.TryFind(runtimeNodeName);
+            FSharpOption<NodeLabel> found = SemanticMeta.nodeLabels.ByName.TryFind(runtimeNodeName);
             if (found == null)
             {
                 return FSharpValueOption<int>.ValueNone;

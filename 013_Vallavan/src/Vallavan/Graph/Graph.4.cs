@@ -328,6 +328,16 @@ namespace Vallavan.Graph
     /// Holds a combination of SuperEdge flags; None (0) means no edges.
     /// </summary>
     internal SuperEdge superEdges;
+
+    public SemanticLiteralAttribute(string literal) => this.literal = literal;
+
+    public string Literal => literal;
+
+    public PropertyType PropertyType { get => propertyType; set => propertyType = value; }
+
+    public PropertyType ElementType { get => elementType; set => elementType = value; }
+
+    public SuperEdge SuperEdges { get => superEdges; set => superEdges = value; }
   }
 
   /// <summary>
@@ -341,6 +351,9 @@ namespace Vallavan.Graph
     String = 1,
     Integer = 2,
     Array = 3,
-    Boolean = 4
+    Boolean = 4,
+    Flag = 5,
+    Hint = 6,
+    NonNegativeInt = 7
   }
 }
