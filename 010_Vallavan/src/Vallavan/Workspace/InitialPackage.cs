@@ -3,7 +3,6 @@ using System.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
 using Serilog;
-using Module = Vallavan.Syntax.Module;
 
 namespace Vallavan.Workspace
 {

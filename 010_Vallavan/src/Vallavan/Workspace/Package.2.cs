@@ -19,9 +19,9 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static void StartWithCompensation<TResult, TError, TCancel>(FSharpAsync<Unit> compensation, FSharpChoice<TResult, TError, TCancel> compResult, FSharpFunc<TResult, Unit> onSuccess, FSharpFunc<Exception, Unit> onError, FSharpFunc<TCancel, Unit> onCancel) where TError : Exception
         {
-            FSharpFunc<Unit, Unit> onCompleted = new CompletionRunner<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
-            FSharpFunc<Exception, Unit> continuation = new ExceptionCompletionHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
-            FSharpFunc<OperationCanceledException, Unit> cancellationContinuation = new CancellationCompletionHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
+            FSharpFunc<Unit, Unit> onCompleted = new CompensationSuccessHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
+            FSharpFunc<Exception, Unit> continuation = new CompensationFailureHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
+            FSharpFunc<OperationCanceledException, Unit> cancellationContinuation = new CancelContinuation<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel);
             // A null option means no explicit token, so the cleanup runs under the default
             // cancellation token rather than the caller's.
             FSharpOption<CancellationToken> cancellationToken = null;
@@ -33,7 +33,7 @@ namespace Vallavan.Workspace
         /// (success, error, cancellation) and starts the workflow. The token is captured here, not
         /// passed per call.
         /// </summary>
-        internal static FSharpFunc<Tuple<FSharpFunc<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> CreateLoadWorkflow(FSharpAsync<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>> computation, FSharpAsync<Unit> compensation, CancellationToken ct) => new ComputationStarter(computation, compensation, ct);
+        internal static FSharpFunc<Tuple<FSharpFunc<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> CreateLoadWorkflow(FSharpAsync<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>> computation, FSharpAsync<Unit> compensation, CancellationToken ct) => new StartWithContinuationsHandler(computation, compensation, ct);
 
         /// <summary>
         /// Combines the main step's outcome with the cleanup's outcome into exactly one callback
@@ -244,6 +244,7 @@ namespace Vallavan.Workspace
             public System.IO.Stream manifestStream;
             [System.Diagnostics.DebuggerNonUserCodeAttribute()]
             internal ManifestStreamHolder(System.IO.Stream manifestStream) => this.manifestStream = manifestStream;
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { manifestStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         [Serializable]

@@ -27,32 +27,8 @@ namespace Vallavan.Workspace
             return FSharpAsync.StartImmediateAsTask(computation, FSharpOption<CancellationToken>.Some(cancellationToken));
         }
 
-        // Parsing
-
-        static FSharpAsync<FSharpResult<Tuple<Module, string>, Exception>>
-            parsePackageManifestFromArchiveAsync(ZipArchive archive, FSharpFunc<PackageProcessingStatus, FSharpAsync<Unit>> progress)
-        {
-            return ofTask<FSharpResult<Tuple<Module, string>, Exception>>(async cancellationToken => {
-                using var _activity = trace.Verbose("parsePackageManifestFromArchiveAsync");
-
-                // Progress is awaited before the search, so a slow or failing reporter delays or
-                // stops parsing.
-                await runAsync(progress.Invoke(PackageProcessingStatus.SearchingForPackageManifestFile), cancellationToken);
-
-                // Matches on the file name only, so a manifest in any folder counts, and the first
-                // one found wins.
-                var entry = archive.Entries.Where(e => e.Name == "module.manifest").FirstOrDefault();
-
-                if (entry == null)
-                {
-                    return FSharpResult<Tuple<Module, string>, Exception>.NewError(new Exception("Package manifest file not found in zip archive."));
-                }
-
-                await runAsync(progress.Invoke(PackageProcessingStatus.ExtracingPackageManifestFile), cancellationToken);
-
-                return await extractPackageManifestEntryAsync(entry, progress, cancellationToken);
-            });
-        }
+        // Parsing: parsePackageManifestFromArchiveAsync is built from Package.cs (NavxManifest.xml,
+        // found by ManifestEntryFilter); the version that stood here looked for "module.manifest".
 
         // Opening
 

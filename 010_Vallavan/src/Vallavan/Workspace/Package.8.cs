@@ -23,9 +23,9 @@ public static partial class Package
       // The token is taken from the running async context, not captured here. The computation
       // therefore observes whatever token it is eventually started with.
       FSharpAsync<CancellationToken> cancellationToken = FSharpAsync.CancellationToken;
-      var cancellableComputation = new CancellableComputation2(computation, compensation);
+      var cancellableComputation = new ResultFromContinuations(computation, compensation);
       return AsyncPrimitives.MakeAsync<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>>(
-        new BindCancellationToken2(cancellationToken, cancellableComputation));
+        new BindCancellationToken(cancellationToken, cancellableComputation));
     }
   }
 

@@ -11,7 +11,7 @@ using Vallavan.FileSystem;
 
 namespace Vallavan.Workspace
 {
-    using ScanResult = FSharpResult<PackageCacheScanResult, Exception>;
+    using CacheScanResult = FSharpResult<PackageCacheScanResult, Exception>;
     using UnitFiles = Tuple<FSharpList<FilePath>, FSharpOption<CompilationUnitTypeUsage>>;
 
     public static partial class PackageCache
@@ -328,7 +328,7 @@ namespace Vallavan.Workspace
         }
 
         [Serializable]
-        internal sealed class TryCreatePackageCacheResultFunc : FSharpFunc<Unit, FSharpAsync<ScanResult>>
+        internal sealed class TryCreatePackageCacheResultFunc : FSharpFunc<Unit, FSharpAsync<CacheScanResult>>
         {
             public IFileProvider cacheProvider;
             public FilePath manifestPath;
@@ -341,19 +341,19 @@ namespace Vallavan.Workspace
                 this.logger = logger;
             }
 
-            public override FSharpAsync<ScanResult> Invoke(Unit unit)
+            public override FSharpAsync<CacheScanResult> Invoke(Unit unit)
             {
                 // The span wraps both the manifest load and the error handler, because the handler
                 // records failure status on this same span before Using disposes it.
                 Activity span = trace.Info("tryCreatePackageCacheResultAsync");
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<Activity, ScanResult>(
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Using<Activity, CacheScanResult>(
                     span,
                     new TryCreatePackageCacheResultBody(cacheProvider, manifestPath, logger));
             }
         }
 
         [Serializable]
-        internal sealed class TryCreatePackageCacheResultBody : FSharpFunc<Activity, FSharpAsync<ScanResult>>
+        internal sealed class TryCreatePackageCacheResultBody : FSharpFunc<Activity, FSharpAsync<CacheScanResult>>
         {
             public IFileProvider cacheProvider;
             public FilePath manifestPath;
@@ -366,25 +366,25 @@ namespace Vallavan.Workspace
                 this.logger = logger;
             }
 
-            public override FSharpAsync<ScanResult> Invoke(Activity span)
+            public override FSharpAsync<CacheScanResult> Invoke(Activity span)
             {
                 Vallavan.Basis.Typex_OTel.SetTagg(span, "manifest.file.path", manifestPath.Name);
 
                 // Delay defers the file read until the computation runs inside TryWith, so
                 // exceptions raised while the read starts are caught too, not thrown at
                 // construction.
-                FSharpAsync<ScanResult> body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<ScanResult>(
+                FSharpAsync<CacheScanResult> body = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<CacheScanResult>(
                     new LoadManifestDelayed(cacheProvider, manifestPath, logger));
 
                 // Any exception from reading or parsing the manifest is turned into an Error
                 // result and does not propagate, so one bad cache entry does not abort a scan over
                 // many entries.
-                return AsyncPrimitives.MakeAsync<ScanResult>(new TryLoadManifestWithHandler(manifestPath, logger, span, body));
+                return AsyncPrimitives.MakeAsync<CacheScanResult>(new TryLoadManifestWithHandler(manifestPath, logger, span, body));
             }
         }
 
         [Serializable]
-        internal sealed class ManifestLoadErrorHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<ScanResult>>>
+        internal sealed class ManifestLoadErrorHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<CacheScanResult>>>
         {
             public FilePath manifestPath;
             public ILogger logger;
@@ -401,7 +401,7 @@ namespace Vallavan.Workspace
             /// The handler always returns Some, so every exception is handled here and none is
             /// rethrown to the caller.
             /// </summary>
-            public override FSharpOption<FSharpAsync<ScanResult>> Invoke(Exception ex)
+            public override FSharpOption<FSharpAsync<CacheScanResult>> Invoke(Exception ex)
             {
                 // The status is set on the span before logging, while the span is still open under
                 // the enclosing Using.
@@ -413,21 +413,21 @@ namespace Vallavan.Workspace
                     "Error loading or parsing package manifest from package cache: {path}",
                     new object[] { manifestPath.Name });
 
-                ScanResult error = ScanResult.NewError(ex);
-                return FSharpOption<FSharpAsync<ScanResult>>.Some(
-                    AsyncPrimitives.MakeAsync<ScanResult>(new ReturnStoredScanResult(error)));
+                CacheScanResult error = CacheScanResult.NewError(ex);
+                return FSharpOption<FSharpAsync<CacheScanResult>>.Some(
+                    AsyncPrimitives.MakeAsync<CacheScanResult>(new ReturnStoredScanResult(error)));
             }
         }
 
         [Serializable]
-        internal sealed class TryLoadManifestWithHandler : FSharpFunc<AsyncActivation<ScanResult>, AsyncReturn>
+        internal sealed class TryLoadManifestWithHandler : FSharpFunc<AsyncActivation<CacheScanResult>, AsyncReturn>
         {
             public FilePath manifestPath;
             public ILogger logger;
             public Activity span;
-            public FSharpAsync<ScanResult> computation;
+            public FSharpAsync<CacheScanResult> computation;
 
-            internal TryLoadManifestWithHandler(FilePath manifestPath, ILogger logger, Activity span, FSharpAsync<ScanResult> computation)
+            internal TryLoadManifestWithHandler(FilePath manifestPath, ILogger logger, Activity span, FSharpAsync<CacheScanResult> computation)
             {
                 this.manifestPath = manifestPath;
                 this.logger = logger;
@@ -435,14 +435,14 @@ namespace Vallavan.Workspace
                 this.computation = computation;
             }
 
-            public override AsyncReturn Invoke(AsyncActivation<ScanResult> ctxt)
+            public override AsyncReturn Invoke(AsyncActivation<CacheScanResult> ctxt)
             {
-                return AsyncPrimitives.TryWith<ScanResult>(ctxt, computation, new ManifestLoadErrorHandler(manifestPath, logger, span));
+                return AsyncPrimitives.TryWith<CacheScanResult>(ctxt, computation, new ManifestLoadErrorHandler(manifestPath, logger, span));
             }
         }
 
         [Serializable]
-        internal sealed class LoadManifestDelayed : FSharpFunc<Unit, FSharpAsync<ScanResult>>
+        internal sealed class LoadManifestDelayed : FSharpFunc<Unit, FSharpAsync<CacheScanResult>>
         {
             public IFileProvider cacheProvider;
             public FilePath manifestPath;
@@ -455,7 +455,7 @@ namespace Vallavan.Workspace
                 this.logger = logger;
             }
 
-            public override FSharpAsync<ScanResult> Invoke(Unit unit)
+            public override FSharpAsync<CacheScanResult> Invoke(Unit unit)
             {
                 // The manifest's parent directory is the package's cache folder, and the commit
                 // file is looked for there, matching how manifest paths are derived from commit
@@ -467,13 +467,13 @@ namespace Vallavan.Workspace
                 // name and the text.
                 FSharpAsync<string> manifestText = Vallavan.FileSystem.Typex_IFileProvider.ReadTextFileAsync(cacheProvider, manifestPath);
 
-                return AsyncPrimitives.MakeAsync<ScanResult>(
+                return AsyncPrimitives.MakeAsync<CacheScanResult>(
                     new ManifestTextBindStep(cacheProvider, manifestPath, logger, commitFileName, manifestText));
             }
         }
 
         [Serializable]
-        internal sealed partial class CommitFileContinuation : FSharpFunc<string, FSharpAsync<ScanResult>>
+        internal sealed partial class CommitFileContinuation : FSharpFunc<string, FSharpAsync<CacheScanResult>>
         {
             public IFileProvider cacheProvider;
             public FilePath manifestPath;
