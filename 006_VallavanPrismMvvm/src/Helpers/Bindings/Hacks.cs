@@ -7,7 +7,7 @@ namespace Vallavan.Prism.Mvvm.Helpers.Bindings {
     public static class Hacks {
 
         /// <summary>
-        /// Force enables <see cref="BindingDiagnostics.BindingFailed"/> events.
+        /// Force enables <see cref="System.Windows.Diagnostics.BindingDiagnostics.BindingFailed"/> events.
         /// </summary>
         /// <remarks>
         /// Should be faster than setting the environment variable <c>WPF_BINDING_DIAGNOSTICS=1</c>
@@ -25,7 +25,7 @@ namespace Vallavan.Prism.Mvvm.Helpers.Bindings {
 
             // Every binding failure stops an attached debugger; the handler is never removed, so
             // calling this twice breaks twice per failure.
-            BindingDiagnostics.BindingFailed += delegate {
+            System.Windows.Diagnostics.BindingDiagnostics.BindingFailed += delegate {
                 Debugger.Break();
             };
         }
@@ -49,14 +49,14 @@ namespace Vallavan.Prism.Mvvm.Helpers.Bindings {
         }
 
         static bool IsWpfInternalBindingDiagnosticsEnabled_HACK
-            => typeof(BindingDiagnostics).GetProperty("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(default) as bool? ?? false;
+            => typeof(System.Windows.Diagnostics.BindingDiagnostics).GetProperty("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(default) as bool? ?? false;
 
         /// <summary>
         /// Each field is set by reflection and skipped silently if its name is not found, so this
         /// may do nothing without any error.
         /// </summary>
         static void ForceEnableWpfBindingDiagnostics_HACK() {
-            var type = typeof(BindingDiagnostics);
+            var type = typeof(System.Windows.Diagnostics.BindingDiagnostics);
             type.GetField("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, true);
             // The pending list and its lock are replaced together so both start fresh.
             type.GetField("s_pendingEvents", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, new List<BindingFailedEventArgs>());

@@ -25,9 +25,9 @@ public class ObjectTypeViewModel : ViewModel
             );
 
     public required ObjectType ObjectType { get; init; }
-    public virtual string Name => ObjectType.Name();
+    public virtual string Name => Typex_ObjectType.GetObjectTypeName(ObjectType);
 
-    public string GroupName => ObjectType.Name();
+    public string GroupName => Typex_ObjectType.GetObjectTypeName(ObjectType);
 
     public int TypeSortOrder => ObjectType.SortOrder();
 
