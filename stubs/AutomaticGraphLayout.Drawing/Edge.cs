@@ -15,8 +15,6 @@ public class Edge : IDrawingObject
 
     /// <summary>The layout edge, set by the viewer; its Curve is what is drawn.</summary>
     public Microsoft.Msagl.Core.Layout.Edge GeometryEdge { get; set; }
-
-    public override string ToString() => SourceNode.Id + " -> " + TargetNode.Id;
 }
 
 public sealed class EdgeAttr

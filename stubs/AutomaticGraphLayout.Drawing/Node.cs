@@ -21,8 +21,6 @@ public class Node : IDrawingObject
 
     /// <summary>The layout node, set by the viewer.</summary>
     public Microsoft.Msagl.Core.Layout.Node GeometryNode { get; set; }
-
-    public override string ToString() => Id;
 }
 
 public sealed class NodeAttr

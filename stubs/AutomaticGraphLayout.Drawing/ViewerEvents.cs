@@ -15,31 +15,22 @@ public interface IViewerObject
     IDrawingObject DrawingObject { get; }
 }
 
+/// <summary>Raised when the object under the cursor changes; the viewer holds the new one.</summary>
 public sealed class ObjectUnderMouseCursorChangedEventArgs : EventArgs
 {
-    public ObjectUnderMouseCursorChangedEventArgs(IViewerObject oldObject, IViewerObject newObject)
-    {
-        OldObject = oldObject;
-        NewObject = newObject;
-    }
-
-    public IViewerObject OldObject { get; }
-    public IViewerObject NewObject { get; }
 }
 
-/// <summary>A mouse event at (X, Y) in the viewer's pixels, with the button state.</summary>
+/// <summary>A mouse event at (X, Y) in the viewer's pixels, with the right button's state.</summary>
 public sealed class MsaglMouseEventArgs : EventArgs
 {
-    public MsaglMouseEventArgs(int x, int y, bool leftButtonIsPressed, bool rightButtonIsPressed)
+    public MsaglMouseEventArgs(int x, int y, bool rightButtonIsPressed)
     {
         X = x;
         Y = y;
-        LeftButtonIsPressed = leftButtonIsPressed;
         RightButtonIsPressed = rightButtonIsPressed;
     }
 
     public int X { get; }
     public int Y { get; }
-    public bool LeftButtonIsPressed { get; }
     public bool RightButtonIsPressed { get; }
 }

@@ -366,9 +366,7 @@ public class GraphViewer
     private MsaglMouseEventArgs ToMsaglArgs(MouseEventArgs e)
     {
         var position = e.GetPosition(panel);
-        return new MsaglMouseEventArgs((int)position.X, (int)position.Y,
-                                       e.LeftButton == MouseButtonState.Pressed,
-                                       e.RightButton == MouseButtonState.Pressed);
+        return new MsaglMouseEventArgs((int)position.X, (int)position.Y, e.RightButton == MouseButtonState.Pressed);
     }
 
     private void OnPanelMouseDown(object sender, MouseButtonEventArgs e)
@@ -424,9 +422,8 @@ public class GraphViewer
             return;
         }
 
-        var old = ObjectUnderMouseCursor;
         ObjectUnderMouseCursor = viewerObject;
-        ObjectUnderMouseCursorChanged?.Invoke(this, new ObjectUnderMouseCursorChangedEventArgs(old, viewerObject));
+        ObjectUnderMouseCursorChanged?.Invoke(this, new ObjectUnderMouseCursorChangedEventArgs());
     }
 
     private sealed class ViewerObject : IViewerObject
