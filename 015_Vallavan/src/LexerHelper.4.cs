@@ -1,6 +1,6 @@
 using System;
 using Microsoft.FSharp.Core;
-using Vallavan.Syntax.Parser;
+using static Vallavan.Syntax.Parser;
 
 public static partial class LexerHelper
 {

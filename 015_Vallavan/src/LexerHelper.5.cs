@@ -1,5 +1,5 @@
 using System.Diagnostics.CodeAnalysis;
-using ALParser.Common;
+using Vallavan.ALParser.Common;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Reflection;
 using Vallavan.Syntax;

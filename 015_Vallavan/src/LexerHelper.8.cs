@@ -7,7 +7,7 @@ using Vallavan.Syntax;
 /// token pool.
 /// </summary>
 [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class LexerHelper {
+public static partial class LexerHelper {
   /// <summary>
   /// Each converter turns a property value string into a single token case, passing the string
   /// through unchanged. The converters hold no state, so one shared Instance can be used by any

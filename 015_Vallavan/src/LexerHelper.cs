@@ -4,7 +4,7 @@ using System.Collections.Frozen;
 using System.Collections.Immutable;
 using System.Diagnostics;
 using System.Threading;
-using ALParser.Common;
+using Vallavan.ALParser.Common;
 using ALParser.Utils;
 using FSharp.Text.Lexing;
 using Microsoft.FSharp.Collections;
@@ -16,9 +16,13 @@ using Vallavan.ALLexYacc;
 using Vallavan.Basis;
 using Vallavan.Syntax;
 using static Vallavan.Syntax.Parser;
+using Position = FSharp.Text.Lexing.Position;
 
 public static partial class LexerHelper
 {
+    /// <summary>The current lexeme as a string.</summary>
+    public static string Lexeme(LexBuffer<char> lexbuf) => LexBuffer<char>.LexemeString(lexbuf);
+
     /// <summary>
     /// Returns a zero-copy span of the current lexeme's characters.
     /// Reads directly from the source text via start/end positions, avoiding

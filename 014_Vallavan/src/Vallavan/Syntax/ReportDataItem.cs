@@ -16,19 +16,19 @@ namespace Vallavan.Syntax;
 public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEquatable
 {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal readonly Identifier identifier;
+    internal readonly Identifier name;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly ObjectReference table;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal readonly FSharpList<ReportElement> elements;
+    internal readonly ReportDataItemElement elements;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly Property properties;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly ImmutableArray<Position> positions;
 
-    public ReportDataItem(Identifier identifier, ObjectReference table, FSharpList<ReportElement> elements, Property properties, ImmutableArray<Position> positions)
+    public ReportDataItem(Identifier name, ObjectReference table, ReportDataItemElement elements, Property properties, ImmutableArray<Position> positions)
     {
-        this.identifier = identifier;
+        this.name = name;
         this.table = table;
         this.elements = elements;
         this.properties = properties;
@@ -36,13 +36,13 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
     }
 
     [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public Identifier Identifier => identifier;
+    public Identifier Name => name;
 
     [CompilationMapping(SourceConstructFlags.Field, 1)]
     public ObjectReference Table => table;
 
     [CompilationMapping(SourceConstructFlags.Field, 2)]
-    public FSharpList<ReportElement> Elements => elements;
+    public ReportDataItemElement Elements => elements;
 
     [CompilationMapping(SourceConstructFlags.Field, 3)]
     public Property Properties => properties;
@@ -53,7 +53,7 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
     public bool Equals(ReportDataItem obj, IEqualityComparer comp)
     {
         if (obj is null) return false;
-        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, identifier, obj.identifier) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ObjectReference>(comp, table, obj.table) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<ReportElement>>(comp, elements, obj.elements) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, properties, obj.properties) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ImmutableArray<Position>>(comp, positions, obj.positions);
+        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, name, obj.name) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ObjectReference>(comp, table, obj.table) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportDataItemElement>(comp, elements, obj.elements) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, properties, obj.properties) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ImmutableArray<Position>>(comp, positions, obj.positions);
     }
 
     public bool Equals(ReportDataItem obj) => Equals(obj, LanguagePrimitives.GenericEqualityComparer);
@@ -67,9 +67,9 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
         var num = 0;
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ImmutableArray<Position>>(comp, positions) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, properties) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<ReportElement>>(comp, elements) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ReportDataItemElement>(comp, elements) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ObjectReference>(comp, table) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, identifier) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, name) + ((num << 6) + (num >> 2)));
         return num;
     }
 

@@ -207,6 +207,9 @@ namespace Vallavan.ALLexYacc
             get { return ParserRuntime.ExpectedTokenTables.SymbolPairCache; }
         }
 
+        /// <summary>Whether the name is one of the names covered by an identifier family.</summary>
+        internal static bool car(FSharpSet<string> covered, string name) => covered.Contains(name);
+
         internal static FSharpOption<string> literalPhrase(string name)
         {
             // Literal token names map to a kind phrase; any other name returns None and is

@@ -19,7 +19,7 @@ namespace Vallavan.ALLexYacc
         /// = value", after a leading blank line.
         /// </summary>
         [global::System.Serializable]
-        public class LexYaccParseError : ALParser.Common.IParseError
+        public partial class LexYaccParseError : ALParser.Common.IParseError
         {
             internal FSharpOption<string> Token;
 

@@ -74,7 +74,7 @@ namespace Vallavan.Syntax
             {
                 // T_FOR and T_FOREACH are separate cases. Choosing which one a word becomes
                 // happens before this factory is called; the factory only wraps the text.
-                return new token.T_FOR(item);
+                return new token.ForToken(item);
             }
 
             [DebuggerNonUserCode]
@@ -481,7 +481,7 @@ namespace Vallavan.Syntax
             [DebuggerNonUserCode]
             public static token NewT_DO(string item)
             {
-                return new token.T_DO(item);
+                return new token.DoToken(item);
             }
 
             [DebuggerNonUserCode]

@@ -101,7 +101,7 @@ public static partial class Parser {
     [global::System.Diagnostics.DebuggerNonUserCode]
     public static Parser.token NewT_TO(string item)
     {
-      return new Parser.token.T_TO(item);
+      return new Parser.token.ToToken(item);
     }
 
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]

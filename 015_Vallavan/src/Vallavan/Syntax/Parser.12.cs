@@ -59,7 +59,7 @@ namespace Vallavan.Syntax
                 int otherTag = obj._tag;
                 if (thisTag == otherTag)
                 {
-                    return CompareTokens(this, obj, null);
+                    return CompareTokens2(this, obj, null);
                 }
                 // The result is a difference, not -1/0/1. For example, tag 31 against tag 35 gives
                 // -4. Tags must stay small enough that this subtraction fits in an int.
@@ -121,7 +121,7 @@ namespace Vallavan.Syntax
                 }
                 if (_tag == obj._tag)
                 {
-                    return TokenEquals(this, obj, null);
+                    return TokenEquals2(this, obj, null);
                 }
                 return false;
             }
@@ -483,15 +483,6 @@ namespace Vallavan.Syntax
                 {
                     get { return item; }
                 }
-            }
-
-            [Serializable]
-            [DebuggerTypeProxy(typeof(token.LabelOrEnumLiteralProxy))]
-            [DebuggerDisplay("{__DebugDisplay(),nq}")]
-            public partial class T_PROPERTYTYPE_LABELORENUMLITERAL : token
-            {
-                [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-                internal readonly string item;
             }
         }
     }

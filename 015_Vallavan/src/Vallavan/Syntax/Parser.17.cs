@@ -4,7 +4,7 @@ using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using ALParser.Common;
+using Vallavan.ALParser.Common;
 namespace Vallavan.Syntax
 {
 #pragma warning disable 219

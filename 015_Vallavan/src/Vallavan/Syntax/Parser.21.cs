@@ -4,15 +4,6 @@ public static partial class Parser
 {
     public sealed partial class tokenId : global::System.IEquatable<Parser.tokenId>, global::System.Collections.IStructuralEquatable, global::System.IComparable<Parser.tokenId>, global::System.IComparable, global::System.Collections.IStructuralComparable {
         /// <summary>
-        /// Tag is the only state the Is... checks read, so two tokenId values with the same Tag
-        /// count as the same case no matter which instance they are. Each case owns one integer,
-        /// and in this part the integers run without a gap from 72 to 97.
-        /// </summary>
-        public int Tag {
-            get;
-        }
-
-        /// <summary>
         /// This check has no shared-instance property next to it here. The matching TOKEN_T_VIEW
         /// accessor and its field sit in another part of this partial class, and 72 must stay the
         /// tag that property's mapping attribute states.
@@ -29,8 +20,6 @@ public static partial class Parser
         /// The getter below hands back this field and never allocates, which means every
         /// TOKEN_T_VAR that is handed out is the same object.
         /// </summary>
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_VAR;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -53,8 +42,6 @@ public static partial class Parser
             get => Tag == 73;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_VALUE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -73,8 +60,6 @@ public static partial class Parser
             get => Tag == 74;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_USING;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -93,8 +78,6 @@ public static partial class Parser
             get => Tag == 75;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_USERCONTROL;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -114,8 +97,6 @@ public static partial class Parser
             get => Tag == 76;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_UPPERLIMIT;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -133,8 +114,6 @@ public static partial class Parser
             get => Tag == 77;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_UNTIL;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -153,8 +132,6 @@ public static partial class Parser
             get => Tag == 78;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TYPE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -173,8 +150,6 @@ public static partial class Parser
             get => Tag == 79;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TRUE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -193,8 +168,6 @@ public static partial class Parser
             get => Tag == 80;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TRIGGER;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -213,8 +186,6 @@ public static partial class Parser
             get => Tag == 81;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TO;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -233,8 +204,6 @@ public static partial class Parser
             get => Tag == 82;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_THEN;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -253,8 +222,6 @@ public static partial class Parser
             get => Tag == 83;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TEXTELEMENT;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -273,8 +240,6 @@ public static partial class Parser
             get => Tag == 84;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TEXTCONST;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -293,8 +258,6 @@ public static partial class Parser
             get => Tag == 85;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TEXTATTRIBUTE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -313,8 +276,6 @@ public static partial class Parser
             get => Tag == 86;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TESTREQUESTPAGE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -333,8 +294,6 @@ public static partial class Parser
             get => Tag == 87;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TESTPAGE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -353,8 +312,6 @@ public static partial class Parser
             get => Tag == 88;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TEMPORARY;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -373,8 +330,6 @@ public static partial class Parser
             get => Tag == 89;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TABLEEXTENSION;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -394,8 +349,6 @@ public static partial class Parser
             get => Tag == 90;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TABLEELEMENT;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -414,8 +367,6 @@ public static partial class Parser
             get => Tag == 91;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TABLEDATA;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -434,8 +385,6 @@ public static partial class Parser
             get => Tag == 92;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_TABLE;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -455,8 +404,6 @@ public static partial class Parser
             get => Tag == 93;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_SYSTEMPART;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -475,8 +422,6 @@ public static partial class Parser
             get => Tag == 94;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_SYSTEMACTION;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -495,8 +440,6 @@ public static partial class Parser
             get => Tag == 95;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_SYSTEM;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
@@ -515,8 +458,6 @@ public static partial class Parser
             get => Tag == 96;
         }
 
-        [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
-        internal static readonly Parser.tokenId _unique_TOKEN_T_SUM;
 
         [global::System.Diagnostics.DebuggerBrowsableAttribute((global::System.Diagnostics.DebuggerBrowsableState)0)]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute]

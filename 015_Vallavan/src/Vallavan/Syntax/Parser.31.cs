@@ -338,17 +338,17 @@ namespace Vallavan.Syntax{
     }
 
     /// <summary>
-    /// This maps one parsed Reference to an ObjectReference, always with type Certificate.
+    /// This maps one parsed Reference to an ObjectReference, always with type Interface.
     /// </summary>
     [System.Serializable]
     internal class ReferenceToObjectReferenceMapperA : FSharpFunc<Reference,ObjectReference>{
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal ReferenceToObjectReferenceMapperA() : base(){}
         public override ObjectReference Invoke (Reference r){
-          // Every reference after this keyword is tagged Certificate. Map keeps count and order:
+          // Every reference after this keyword is tagged Interface. Map keeps count and order:
           // three references give three ObjectReference values in the same order, and an empty
           // list gives an empty list.
-          return new ObjectReference(ObjectType.Certificate,
+          return new ObjectReference(ObjectType.Interface,
        r);;
       }
 
@@ -390,9 +390,9 @@ namespace Vallavan.Syntax{
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         internal ReferenceToObjectReferenceMapperB() : base(){}
         public override ObjectReference Invoke (Reference r){
-          // This tags with Certificate exactly as mapper A does. The two are separate instances,
+          // This tags with Interface exactly as mapper A does. The two are separate instances,
           // so a change to one does not reach the other.
-          return new ObjectReference(ObjectType.Certificate,
+          return new ObjectReference(ObjectType.Interface,
        r);;
       }
 

@@ -375,7 +375,7 @@ namespace Vallavan.Syntax
                 // Position 9, after the property block at 8, holds the nested elements. This
                 // allows data items to contain further data items, columns and filters.
                 QueryElement children = UnboxGeneric<QueryElement>(parseState.GetInput(9));
-                ObjectReference table = new ObjectReference(ObjectType.TABLE, tableReference);
+                ObjectReference table = new ObjectReference(ObjectType.Table, tableReference);
                 return AbstractQueryElement.NewQueryDataItem((name, table, children, properties));
             }
 

@@ -490,7 +490,7 @@ namespace Vallavan.Syntax
                 var properties = LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<Property>>(parseState.GetInput(5));
                 // The raw property list is turned into LabelAttributes here, while parsing,
                 // instead of being stored as properties.
-                var labelAttributes = Extensions.Labels(properties);
+                var labelAttributes = Extensions.ToLabelAttributes(properties);
                 var positions = TokenPositions.Of(1, "CodeIdentifier", 6, "T_SEMICOLON", parseState);
                 return ReportLabel.NewReportLabel((name, caption, labelAttributes, positions));
             }

@@ -9,8 +9,6 @@ namespace Vallavan.Syntax
     using IParseState = FSharp.Text.Parsing.IParseState;
 
     using System.Collections.Immutable;
-    using Position = Vallavan.Syntax.Position;
-    using Positioning = Vallavan.Syntax.Positioning;
 
     public static partial class Parser
     {

@@ -475,7 +475,6 @@ public static partial class Parser
     }
     internal static readonly ToProtectedMemberListAction Instance = new ToProtectedMemberListAction();
   }
-  [Serializable]
   internal sealed partial class PlaceholderParseAction : FSharpFunc<IParseState, object>
   {
     internal PlaceholderParseAction()

@@ -1,7 +1,7 @@
 namespace Vallavan.Syntax;
 
 using global::Vallavan.Basis;
-using global::ParserHelper;
+using static global::ParserHelper;
 using System.Collections.Immutable;
 using FSharp.Text.Parsing;
 
@@ -16,8 +16,8 @@ public static partial class Parser
         /// </summary>
         public override object Invoke(IParseState parseState)
         {
-            Identifier item = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(1));
-            return global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>.Some(item);
+            Identifier item = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(1));
+            return global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>.Some(item);
         }
 
         /// <summary>
@@ -39,8 +39,8 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier> lhs = (global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>)(object)parseState.GetInput(1);
-            return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>>.Cons(lhs, global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>>.Empty);
+            global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier> lhs = (global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>)(object)parseState.GetInput(1);
+            return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>>.Cons(lhs, global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>>.Empty);
         }
 
         internal static readonly SingleOptionalIdentifierList SharedSingleOptionalIdentifierList = new SingleOptionalIdentifierList();
@@ -62,9 +62,9 @@ public static partial class Parser
         {
             // This is a plain cast to the option type, not an unbox. A None option is represented
             // as null, so it passes through the cast unchanged.
-            global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier> lhs = (global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>)(object)parseState.GetInput(1);
-            global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>>>(parseState.GetInput(3));
-            return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>>.Cons(lhs, lhs2);
+            global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier> lhs = (global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>)(object)parseState.GetInput(1);
+            global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>>>(parseState.GetInput(3));
+            return global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>>.Cons(lhs, lhs2);
         }
 
         internal static readonly PrependOptionalIdentifier SharedPrependOptionalIdentifier = new PrependOptionalIdentifier();
@@ -135,11 +135,11 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Vallavan.Identifier identifier = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(1));
+            global::Vallavan.Syntax.Identifier identifier = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(1));
             // The string at position 3 is stored as the lexer produced it, with no further
             // conversion here.
             string v = (string)(object)parseState.GetInput(3);
-            return new IdentifierEqualsString(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Identifier>.Some(identifier), v, TokenPositions.Of(2, "T_EQ", 3, "T_STRING", parseState));
+            return new IdentifierEqualsString(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>.Some(identifier), v, TokenPositions.Of(2, "T_EQ", 3, "T_STRING", parseState));
         }
 
         internal static readonly IdentifierEqualsStringWithIdentifier SharedIdentifierEqualsStringWithIdentifier = new IdentifierEqualsStringWithIdentifier();
@@ -226,8 +226,8 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier> lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>>(parseState.GetInput(1));
-            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>>(parseState.GetInput(3));
+            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier> lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>>(parseState.GetInput(1));
+            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>>(parseState.GetInput(3));
             return new QualifiedNameEqualsQualifiedName(new QualifiedName(ImmutableArray.CreateRange(lhs)), new QualifiedName(ImmutableArray.CreateRange(lhs2)), TokenPositions.Of(2, "T_EQ", parseState));
         }
 
@@ -312,8 +312,8 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Vallavan.Identifier lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(1));
-            return global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>.Cons(lhs, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>.Empty);
+            global::Vallavan.Syntax.Identifier lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(1));
+            return global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Cons(lhs, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Empty);
         }
 
         internal static readonly SingleIdentifierList SharedSingleIdentifierList = new SingleIdentifierList();
@@ -331,9 +331,9 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Vallavan.Identifier lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(1));
-            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>>(parseState.GetInput(3));
-            return global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>.Cons(lhs, lhs2);
+            global::Vallavan.Syntax.Identifier lhs = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(1));
+            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier> lhs2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>>(parseState.GetInput(3));
+            return global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Cons(lhs, lhs2);
         }
 
         internal static readonly PrependIdentifierList SharedPrependIdentifierList = new PrependIdentifierList();
@@ -370,7 +370,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier> identifiers = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Identifier>>(parseState.GetInput(1));
+            global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier> identifiers = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>>(parseState.GetInput(1));
             return Reference.NewNameReference(new QualifiedName(ImmutableArray.CreateRange(identifiers)));
         }
 
@@ -520,7 +520,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(2));
+            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(2));
         }
 
         internal static readonly PropertyFromInputTwo SharedPropertyFromInputTwo = new PropertyFromInputTwo();
@@ -538,7 +538,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Vallavan.Property.PropertyEmpty;
+            return global::Vallavan.Syntax.Property.PropertyEmpty;
         }
 
         internal static readonly EmptyPropertyAction SharedEmptyPropertyAction = new EmptyPropertyAction();
@@ -552,7 +552,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(1));
+            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(1));
         }
 
         internal static readonly PropertyPassThrough2 SharedPropertyPassThrough = new PropertyPassThrough2();
@@ -571,9 +571,9 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Vallavan.Property prop = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(1));
-            global::Vallavan.Property prop2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(3));
-            return global::Vallavan.Property.NewPropertySequence((prop, prop2, TokenPositions.Of(2, "T_SEMICOLON", parseState)));
+            global::Vallavan.Syntax.Property prop = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(1));
+            global::Vallavan.Syntax.Property prop2 = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(3));
+            return global::Vallavan.Syntax.Property.NewPropertySequence((prop, prop2, TokenPositions.Of(2, "T_SEMICOLON", parseState)));
         }
 
         internal static readonly PropertySequenceSemicolon SharedPropertySequenceSemicolon = new PropertySequenceSemicolon();
@@ -592,8 +592,8 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            global::Vallavan.Property prop = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(2));
-            return global::Vallavan.Property.NewPropertySequence((global::Vallavan.Property.PropertyEmpty, prop, TokenPositions.Of(1, "T_SEMICOLON", parseState)));
+            global::Vallavan.Syntax.Property prop = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(2));
+            return global::Vallavan.Syntax.Property.NewPropertySequence((global::Vallavan.Syntax.Property.PropertyEmpty, prop, TokenPositions.Of(1, "T_SEMICOLON", parseState)));
         }
 
         internal static readonly LeadingPropertySequence SharedLeadingPropertySequence = new LeadingPropertySequence();
@@ -607,7 +607,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(1));
+            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(1));
         }
 
         internal static readonly PropertyPassThroughFirst SharedPropertyPassThroughFirst = new PropertyPassThroughFirst();
@@ -627,14 +627,14 @@ public static partial class Parser
         public override object Invoke(IParseState parseState)
         {
             string typeName = (string)(object)parseState.GetInput(1);
-            global::Vallavan.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(3));
+            global::Vallavan.Syntax.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(3));
             // The type name and the value name both go through the same Typex_String call, so both
             // parts of the literal are handled alike.
             Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(typeName), TokenPosition.Of(1, "T_TYPE", parseState));
             // The position array holds three entries, in order: the name symbol, the '=' token,
             // and the value symbol. Anything that reads it by index depends on this order.
             ImmutableArray<Position> t = TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-            return global::Vallavan.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
+            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
         }
 
         internal static readonly EnumLiteralPropertyType SharedEnumLiteralPropertyType = new EnumLiteralPropertyType();
@@ -648,7 +648,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Property>(parseState.GetInput(1));
+            return global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Property>(parseState.GetInput(1));
         }
 
         internal static readonly PropertyPassThroughTwo SharedPropertyPassThroughTwo = new PropertyPassThroughTwo();
@@ -667,10 +667,10 @@ public static partial class Parser
         public override object Invoke(IParseState parseState)
         {
             string typeName = (string)(object)parseState.GetInput(1);
-            global::Vallavan.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Identifier>(parseState.GetInput(3));
+            global::Vallavan.Syntax.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(3));
             Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(typeName), TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
             ImmutableArray<Position> t = TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-            return global::Vallavan.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
+            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
         }
 
         internal static readonly EnumLiteralFileUploadAction SharedEnumLiteralFileUploadAction = new EnumLiteralFileUploadAction();
@@ -688,7 +688,7 @@ public static partial class Parser
 
         public override object Invoke(IParseState parseState)
         {
-            return global::Vallavan.Property.PropertyEmpty;
+            return global::Vallavan.Syntax.Property.PropertyEmpty;
         }
 
         internal static readonly EmptyPropertyRule SharedEmptyPropertyRule = new EmptyPropertyRule();

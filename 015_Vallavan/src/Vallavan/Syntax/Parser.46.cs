@@ -9,8 +9,7 @@ namespace Vallavan.Syntax
 
     public static partial class Parser
     {
-        [Serializable]
-        internal sealed class CalcFormulaBuilder : FSharpFunc<IParseState, object>
+        internal sealed partial class CalcFormulaBuilder : FSharpFunc<IParseState, object>
         {
             internal static readonly CalcFormulaBuilder Instance = new CalcFormulaBuilder();
 

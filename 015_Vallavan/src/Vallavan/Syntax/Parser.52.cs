@@ -1,4 +1,4 @@
-using ParserHelper;
+using static ParserHelper;
 
 namespace Vallavan.Syntax;
 
@@ -10,7 +10,6 @@ using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Collections;
 using Serilog;
-using Vallavan.Common;
 using Vallavan.Basis;
 
 public static partial class Parser

@@ -512,7 +512,7 @@ namespace Vallavan.Syntax {
                 hash = seed81 + itemHash81 + ((hash << 6) + (hash >> 2));
                 return hash;
             case 82:
-                Parser.token.T_TO t_TO = (Parser.token.T_TO)current;
+                Parser.token.ToToken t_TO = (Parser.token.ToToken)current;
                 hash = 82;
                 int seed82 = -1640531527;
                 text = t_TO.item;

@@ -15,7 +15,6 @@ namespace Vallavan.Syntax
     {
         public sealed partial class nonTerminalId : IEquatable<Parser.nonTerminalId>, IStructuralEquatable, IComparable<Parser.nonTerminalId>, IComparable, IStructuralComparable
         {
-            [DebuggerBrowsable(state: DebuggerBrowsableState.Never)]
             internal object __DebugDisplay()
             {
                 return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Parser.nonTerminalId, string>>(new PrintfFormat<FSharpFunc<Parser.nonTerminalId, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);

@@ -63,9 +63,9 @@ namespace Vallavan.Syntax
                 Identifier id = tuple.Item2;
                 int num = tuple.Item1;
                 Position position2 = ParserHelper.TokenPosition.OfAbsolute(4, "LastTokenAbsolute", parseState);
-                // The extended target is always recorded as a TableDataType reference, whatever
+                // The extended target is always recorded as a PermissionSet reference, whatever
                 // the reference names.
-                return AlObject.NewPermissionSetExtension(num, id.Name, new ObjectReference(ObjectType.TableDataType, reference), property, AlPositions.Of(pos, position2));
+                return AlObject.NewPermissionSetExtension(num, id.Name, new ObjectReference(ObjectType.PermissionSet, reference), property, AlPositions.Of(pos, position2));
             }
 
             internal static readonly PermissionSetExtensionRule Instance = new PermissionSetExtensionRule();
@@ -160,7 +160,7 @@ namespace Vallavan.Syntax
                 // The cast still runs, so slot 1 must hold a string or the reduction throws.
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.CodeunitDataType, reference);
+                return new ObjectReference(ObjectType.Codeunit, reference);
             }
 
             internal static readonly ObjectReferenceRule1 Instance = new ObjectReferenceRule1();
@@ -178,7 +178,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.FormDataType, reference);
+                return new ObjectReference(ObjectType.Page, reference);
             }
 
             internal static readonly ObjectReferenceRule3 Instance = new ObjectReferenceRule3();
@@ -196,7 +196,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.ReportDataType, reference);
+                return new ObjectReference(ObjectType.Report, reference);
             }
 
             internal static readonly ObjectReferenceRule5 Instance = new ObjectReferenceRule5();
@@ -214,7 +214,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.XmlPortDataType, reference);
+                return new ObjectReference(ObjectType.XmlPort, reference);
             }
 
             internal static readonly ObjectReferenceRule7 Instance = new ObjectReferenceRule7();
@@ -232,7 +232,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.QueryDataType, reference);
+                return new ObjectReference(ObjectType.Query, reference);
             }
 
             internal static readonly ObjectReferenceRule8 Instance = new ObjectReferenceRule8();
@@ -250,7 +250,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.PageDataType, reference);
+                return new ObjectReference(ObjectType.Page, reference);
             }
 
             internal static readonly ObjectReferenceRule9 Instance = new ObjectReferenceRule9();
@@ -268,7 +268,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.PageXmlPartDataType, reference);
+                return new ObjectReference(ObjectType.Report, reference);
             }
 
             internal static readonly ObjectReferenceRule11 Instance = new ObjectReferenceRule11();
@@ -286,7 +286,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 Reference reference = (Reference)parseState.GetInput(2);
-                return new ObjectReference(ObjectType.PageExtensionDataType, reference);
+                return new ObjectReference(ObjectType.PageExtension, reference);
             }
 
             internal static readonly ObjectReferenceRule17 Instance = new ObjectReferenceRule17();

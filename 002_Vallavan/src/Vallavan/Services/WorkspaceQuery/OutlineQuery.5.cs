@@ -132,7 +132,7 @@ public static partial class OutlineQuery
             FSharpList<OutlineTree> first = walkReportDataItemElements(f, src), second = walkReportDataItemElements(s, src);
             return Operators.op_Append<OutlineTree>(first, second);
         }
-        else if (elements is ReportDataItemElement.ReportDataItemElement single)
+        else if (elements is ReportDataItemElement.ReportElementCase single)
         {
             if (single.Item is ReportElement.Column col)
             {
