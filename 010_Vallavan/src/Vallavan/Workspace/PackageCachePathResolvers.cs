@@ -5,7 +5,7 @@ using Vallavan.FileSystem;
 namespace Vallavan.Workspace;
 
 [RequireQualifiedAccess]
-public static class PackageCachePathResolvers
+public static partial class PackageCachePathResolvers
 {
     /// <summary>
     /// Lazily evaluated: the setting is resolved and the span opened only when enumeration starts.

@@ -131,6 +131,17 @@ public abstract partial class PackagePathSettingResolution : IEquatable<PackageP
     public override string ToString() => Payload.Length == 0 ? caseNames[_tag] : caseNames[_tag] + " " + string.Join(" ", System.Linq.Enumerable.Select(Payload, p => p?.ToString()));
 
 
+    /// <summary>The package cache paths the setting names, in setting order.</summary>
+    public FSharpList<string> Result => this switch
+    {
+        PrismSpecial p => FSharpList<string>.Cons(p.item1, FSharpList<string>.Empty),
+        ModuleVSCodeSettings m => m.item,
+        WorkspaceFile w => w.item,
+        VSCodeUserSettings u => u.item,
+        Default d => FSharpList<string>.Cons(d.item, FSharpList<string>.Empty),
+        _ => FSharpList<string>.Empty,
+    };
+
     /// <summary>The kind of setting, as the view models show it.</summary>
     public PackagePathSettingResolutionKind Kind => (PackagePathSettingResolutionKind)_tag;
 

@@ -11,4 +11,8 @@ public static partial class Typex_IFileProvider
 
     [CompilationArgumentCounts(new int[] { 1, 1 })]
     internal static FileStamp eru(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
+
+    /// <summary>The physical path of a file the provider holds; None when it has none or no such file.</summary>
+    public static FSharpOption<FilePath> TryGetPhysicalPath(IFileProvider @this, FilePath filePath) =>
+        @this.TryGet(FileName.NewFile(filePath)) is { Value: Vallavan.FileSystem.FileSystemInfo.File f } ? f.Item.PhysicalPath : null;
 }
