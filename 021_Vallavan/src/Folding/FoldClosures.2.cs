@@ -6,6 +6,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan;
 using Vallavan.Semantics;
+using Folder = Vallavan.Folder;
 using Vallavan.Syntax;
 
 namespace Folding

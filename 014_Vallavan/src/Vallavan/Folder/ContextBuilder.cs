@@ -34,8 +34,8 @@ public interface ContextBuilder<C>
     C Property(Property node, C ctx) => ctx;
     C TableRelation(TableRelation node, C ctx) => ctx;
     C Condition(Condition node, C ctx) => ctx;
-    C RequestPage(Identifier name, Property properties, C ctx) => ctx;
-    C ReportDataItem(Identifier name, ObjectReference table, C ctx) => ctx;
+    C RequestPage(Identifier keyword, FSharpList<VariableDeclarations> variables, Property properties, C ctx) => ctx;
+    C ReportDataItem(Identifier name, ObjectReference table, Property properties, C ctx) => ctx;
     C ReportColumn(Identifier name, C ctx) => ctx;
     C ReportLayout(Identifier name, C ctx) => ctx;
     C ReportLabel(Identifier name, C ctx) => ctx;

@@ -744,13 +744,13 @@ public static class Folder
 
         Folded<Tuple<Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>, A> RequestPage(Tuple<Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>> page, C parent)
         {
-            var c = b.RequestPage(page.Item5, page.Item1, parent);
+            var c = b.RequestPage(page.Item5, page.Item4.Item1, page.Item1, parent);
             return F(page, invoke(pg.fRequestPage, c, Prop(page.Item1, c), Map(page.Item2, l => Layout(l, c)), Map(page.Item3, a => ActionAreas(a, c)), Members(page.Item4, c), page.Item5, page.Item6));
         }
 
         Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>, A> RequestPageExtension(Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>> page, C parent)
         {
-            var c = b.RequestPage(page.Item5, page.Item1, parent);
+            var c = b.RequestPage(page.Item5, page.Item4.Item1, page.Item1, parent);
             return F(page, invoke(pg.fRequestPageExtension, c, Prop(page.Item1, c), Map(page.Item2, l => ExtensionLayout(l, c)), Map(page.Item3, a => ExtensionActions(a, c)), Members(page.Item4, c), page.Item5, page.Item6));
         }
 
@@ -767,7 +767,7 @@ public static class Folder
 
         A DataItem(ReportDataItem item, C parent)
         {
-            var c = b.ReportDataItem(item.Identifier, item.Table, parent);
+            var c = b.ReportDataItem(item.Identifier, item.Table, item.Properties, parent);
             return invoke(rp.fReportDataItem, c, item.Identifier, item.Table, Elements(item.Elements, c), Prop(item.Properties, c), item.Positions);
         }
 

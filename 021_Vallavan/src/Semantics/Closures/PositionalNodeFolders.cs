@@ -8,7 +8,7 @@ using Vallavan.Folder;
 using Vallavan.Syntax;
 using Vallavan.Semantics;
 
-namespace Semantics.Closures
+namespace Vallavan.Semantics.Closures
 {
     internal static partial class PositionalNodeFolders
     {

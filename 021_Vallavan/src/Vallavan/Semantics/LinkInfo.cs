@@ -5,7 +5,7 @@ using Vallavan.Workspace;
 namespace Vallavan.Semantics
 {
 	[Serializable]
-	public readonly struct LinkInfo
+	public readonly partial struct LinkInfo
 	{
 		public LinkInfo(QualifiedObjectReference @object, Link local, System.Collections.Immutable.ImmutableArray<DeclarationReference> resolution, LinkView view, bool showInBaseObject, FSharpValueOption<QualifiedObjectReference> shownIn, FSharpValueOption<int> lineNo, FSharpValueOption<bool> isSkipped, FSharpValueOption<string> source)
 		{

@@ -21,18 +21,18 @@ public abstract partial class NodePath
         /// the same value, and the DebuggerDisplay string on the class summarises the step.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Property> item;
+        internal readonly Step<Property> item;
 
         /// <summary>
         /// The constructor is internal, so only code in this assembly can create steps; the wrapped
         /// step is stored as given, with no check for a default or null value.
         /// </summary>
-        internal FieldListPropertyStep(Folding.Step<Property> item) : base(31)
+        internal FieldListPropertyStep(Step<Property> item) : base(31)
         {
             this.item = item;
         }
 
-        public Folding.Step<Property> Item => item;
+        public Step<Property> Item => item;
     }
 
     /// <summary>
@@ -43,14 +43,14 @@ public abstract partial class NodePath
     public class TableRelationStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<TableRelation> item;
+        internal readonly Step<TableRelation> item;
 
-        internal TableRelationStep(Folding.Step<TableRelation> item) : base(32)
+        internal TableRelationStep(Step<TableRelation> item) : base(32)
         {
             this.item = item;
         }
 
-        public Folding.Step<TableRelation> Item => item;
+        public Step<TableRelation> Item => item;
     }
 
     /// <summary>
@@ -61,14 +61,14 @@ public abstract partial class NodePath
     public class ConditionStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Condition> item;
+        internal readonly Step<Condition> item;
 
-        internal ConditionStep(Folding.Step<Condition> item) : base(33)
+        internal ConditionStep(Step<Condition> item) : base(33)
         {
             this.item = item;
         }
 
-        public Folding.Step<Condition> Item => item;
+        public Step<Condition> Item => item;
     }
 
     [Serializable]
@@ -81,17 +81,17 @@ public abstract partial class NodePath
         /// itself.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.RequestPageStep> item;
+        internal readonly Step<global::Vallavan.Semantics.RequestPageStep> item;
 
         /// <summary>
         /// Tag 34; the argument type is the namespace-level RequestPageStep, not this nested class.
         /// </summary>
-        internal RequestPageStep(Folding.Step<global::Vallavan.Semantics.RequestPageStep> item) : base(34)
+        internal RequestPageStep(Step<global::Vallavan.Semantics.RequestPageStep> item) : base(34)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.RequestPageStep> Item => item;
+        public Step<global::Vallavan.Semantics.RequestPageStep> Item => item;
     }
 
     [Serializable]
@@ -102,14 +102,14 @@ public abstract partial class NodePath
         /// Same name clash as RequestPageStep, so the wrapped type is qualified with global.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.ReportDataItemStep> item;
+        internal readonly Step<global::Vallavan.Semantics.ReportDataItemStep> item;
 
-        internal ReportDataItemStep(Folding.Step<global::Vallavan.Semantics.ReportDataItemStep> item) : base(35)
+        internal ReportDataItemStep(Step<global::Vallavan.Semantics.ReportDataItemStep> item) : base(35)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.ReportDataItemStep> Item => item;
+        public Step<global::Vallavan.Semantics.ReportDataItemStep> Item => item;
     }
 
     [Serializable]
@@ -121,18 +121,18 @@ public abstract partial class NodePath
         /// tag is the only thing that tells them apart.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
         /// <summary>
         /// Tag 36 marks a column; tags 37, 38 and 41 hold the same payload type for layouts, labels
         /// and element edits.
         /// </summary>
-        internal ReportColumnStep(Folding.Step<Syntax.Identifier> item) : base(36)
+        internal ReportColumnStep(Step<Syntax.Identifier> item) : base(36)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -140,14 +140,14 @@ public abstract partial class NodePath
     public class ReportLayoutStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal ReportLayoutStep(Folding.Step<Syntax.Identifier> item) : base(37)
+        internal ReportLayoutStep(Step<Syntax.Identifier> item) : base(37)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -155,14 +155,14 @@ public abstract partial class NodePath
     public class ReportLabelStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal ReportLabelStep(Folding.Step<Syntax.Identifier> item) : base(38)
+        internal ReportLabelStep(Step<Syntax.Identifier> item) : base(38)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -174,14 +174,14 @@ public abstract partial class NodePath
         /// class.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.ReportAddColumnsStep> item;
+        internal readonly Step<global::Vallavan.Semantics.ReportAddColumnsStep> item;
 
-        internal ReportAddColumnsStep(Folding.Step<global::Vallavan.Semantics.ReportAddColumnsStep> item) : base(39)
+        internal ReportAddColumnsStep(Step<global::Vallavan.Semantics.ReportAddColumnsStep> item) : base(39)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.ReportAddColumnsStep> Item => item;
+        public Step<global::Vallavan.Semantics.ReportAddColumnsStep> Item => item;
     }
 
     [Serializable]
@@ -192,14 +192,14 @@ public abstract partial class NodePath
         /// Qualified with global for the same reason as the other same-named steps.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.ReportAddDataItemsStep> item;
+        internal readonly Step<global::Vallavan.Semantics.ReportAddDataItemsStep> item;
 
-        internal ReportAddDataItemsStep(Folding.Step<global::Vallavan.Semantics.ReportAddDataItemsStep> item) : base(40)
+        internal ReportAddDataItemsStep(Step<global::Vallavan.Semantics.ReportAddDataItemsStep> item) : base(40)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.ReportAddDataItemsStep> Item => item;
+        public Step<global::Vallavan.Semantics.ReportAddDataItemsStep> Item => item;
     }
 
     [Serializable]
@@ -207,14 +207,14 @@ public abstract partial class NodePath
     public class ReportModifyElementStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal ReportModifyElementStep(Folding.Step<Syntax.Identifier> item) : base(41)
+        internal ReportModifyElementStep(Step<Syntax.Identifier> item) : base(41)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -226,14 +226,14 @@ public abstract partial class NodePath
         /// only an identifier.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.QueryDataItemStep> item;
+        internal readonly Step<global::Vallavan.Semantics.QueryDataItemStep> item;
 
-        internal QueryDataItemStep(Folding.Step<global::Vallavan.Semantics.QueryDataItemStep> item) : base(42)
+        internal QueryDataItemStep(Step<global::Vallavan.Semantics.QueryDataItemStep> item) : base(42)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.QueryDataItemStep> Item => item;
+        public Step<global::Vallavan.Semantics.QueryDataItemStep> Item => item;
     }
 
     [Serializable]
@@ -245,14 +245,14 @@ public abstract partial class NodePath
         /// QueryColumnStep.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.QueryColumnStep> item;
+        internal readonly Step<global::Vallavan.Semantics.QueryColumnStep> item;
 
-        internal QueryColumnStep(Folding.Step<global::Vallavan.Semantics.QueryColumnStep> item) : base(43)
+        internal QueryColumnStep(Step<global::Vallavan.Semantics.QueryColumnStep> item) : base(43)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.QueryColumnStep> Item => item;
+        public Step<global::Vallavan.Semantics.QueryColumnStep> Item => item;
     }
 
     [Serializable]
@@ -260,17 +260,17 @@ public abstract partial class NodePath
     public class QueryFilterStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
         /// <summary>
         /// Tag 44 separates a query filter from the other identifier-based steps.
         /// </summary>
-        internal QueryFilterStep(Folding.Step<Syntax.Identifier> item) : base(44)
+        internal QueryFilterStep(Step<Syntax.Identifier> item) : base(44)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -282,14 +282,14 @@ public abstract partial class NodePath
         /// attributes wrap identifiers only.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.XmlPortTableElementStep> item;
+        internal readonly Step<global::Vallavan.Semantics.XmlPortTableElementStep> item;
 
-        internal XmlPortTableElementStep(Folding.Step<global::Vallavan.Semantics.XmlPortTableElementStep> item) : base(45)
+        internal XmlPortTableElementStep(Step<global::Vallavan.Semantics.XmlPortTableElementStep> item) : base(45)
         {
             this.item = item;
         }
 
-        public Folding.Step<global::Vallavan.Semantics.XmlPortTableElementStep> Item => item;
+        public Step<global::Vallavan.Semantics.XmlPortTableElementStep> Item => item;
     }
 
     [Serializable]
@@ -301,14 +301,14 @@ public abstract partial class NodePath
         /// payload and differ only by tags 46 to 49.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal XmlPortTextElementStep(Folding.Step<Syntax.Identifier> item) : base(46)
+        internal XmlPortTextElementStep(Step<Syntax.Identifier> item) : base(46)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -316,14 +316,14 @@ public abstract partial class NodePath
     public class XmlPortTextAttributeStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal XmlPortTextAttributeStep(Folding.Step<Syntax.Identifier> item) : base(47)
+        internal XmlPortTextAttributeStep(Step<Syntax.Identifier> item) : base(47)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -331,14 +331,14 @@ public abstract partial class NodePath
     public class XmlPortFieldElementStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal XmlPortFieldElementStep(Folding.Step<Syntax.Identifier> item) : base(48)
+        internal XmlPortFieldElementStep(Step<Syntax.Identifier> item) : base(48)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -346,14 +346,14 @@ public abstract partial class NodePath
     public class XmlPortFieldAttributeStep : NodePath
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<Syntax.Identifier> item;
+        internal readonly Step<Syntax.Identifier> item;
 
-        internal XmlPortFieldAttributeStep(Folding.Step<Syntax.Identifier> item) : base(49)
+        internal XmlPortFieldAttributeStep(Step<Syntax.Identifier> item) : base(49)
         {
             this.item = item;
         }
 
-        public Folding.Step<Syntax.Identifier> Item => item;
+        public Step<Syntax.Identifier> Item => item;
     }
 
     [Serializable]
@@ -365,12 +365,12 @@ public abstract partial class NodePath
         /// this internal field.
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly Folding.Step<global::Vallavan.Semantics.PageControlStep> item;
+        internal readonly Step<global::Vallavan.Semantics.PageControlStep> item;
 
         /// <summary>
         /// Tag 50 is the highest value used in this file.
         /// </summary>
-        internal PageControlStep(Folding.Step<global::Vallavan.Semantics.PageControlStep> item) : base(50)
+        internal PageControlStep(Step<global::Vallavan.Semantics.PageControlStep> item) : base(50)
         {
             this.item = item;
         }

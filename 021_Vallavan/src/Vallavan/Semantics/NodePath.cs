@@ -7,7 +7,7 @@ namespace Vallavan.Semantics
   [global::System.Serializable]
   [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
   [global::System.Diagnostics.DebuggerDisplayAttribute("{DebuggerDisplay}")]
-  [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.SumType)]
+  [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.SumType)]
   public abstract partial class NodePath
   {
     /// <summary>

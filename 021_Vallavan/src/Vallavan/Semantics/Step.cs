@@ -12,6 +12,8 @@ public readonly struct Step<T>
 {
     /// <summary>The node</summary>
     public T Node { [DebuggerNonUserCode] get => node; }
+    /// <summary>The node, as the path readers name it</summary>
+    public T Syntax { [DebuggerNonUserCode] get => node; }
     /// <summary>
     /// Hidden so debugger views show this value once, through Node; the field stays internal so
     /// code in this assembly can read it without the property getter.

@@ -117,7 +117,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a data item node in a query.</summary>
     [Serializable]
-    public sealed class QueryDataItemSymbolNode<c> : AbstractContainerSymbolNode<c>, IAbstractQueryElementSymbolNode<c>
+    public sealed partial class QueryDataItemSymbolNode<c> : AbstractContainerSymbolNode<c>, IAbstractQueryElementSymbolNode<c>
     {
         /// <summary>The subitems of the data item.</summary>
         internal FSharpList<IAbstractQueryElementSymbolNode<c>> subitems;
@@ -149,7 +149,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a column node in a query.</summary>
     [Serializable]
-    public sealed class QueryColumnSymbolNode<c> : AbstractContainerSymbolNode<c>, IAbstractQueryElementSymbolNode<c>
+    public sealed partial class QueryColumnSymbolNode<c> : AbstractContainerSymbolNode<c>, IAbstractQueryElementSymbolNode<c>
     {
         /// <summary>The properties of the column.</summary>
         internal FSharpList<PropertySymbolNode<c>> properties;
@@ -179,7 +179,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a field node in a table with properties and context.</summary>
     [Serializable]
-    public sealed class FieldSymbolNode<c> : AbstractContainerSymbolNode<c>
+    public sealed partial class FieldSymbolNode<c> : AbstractContainerSymbolNode<c>
     {
         /// <summary>The type definition of the field.</summary>
         internal TypeDefinitionSymbolNode<c> typeDefinition;
@@ -230,7 +230,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a .NET assembly with its types.</summary>
     [Serializable]
-    public sealed class DotNetAssemblySymbolNode<c> : AbstractContainerSymbolNode<c>
+    public sealed partial class DotNetAssemblySymbolNode<c> : AbstractContainerSymbolNode<c>
     {
         /// <summary>The .NET types this assembly declares.</summary>
         internal FSharpList<DotNetTypeSymbolNode<c>> dotNetTypes;
@@ -241,7 +241,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a .NET type within a .NET assembly.</summary>
     [Serializable]
-    public sealed class DotNetTypeSymbolNode<c> : AbstractContainerSymbolNode<c>
+    public sealed partial class DotNetTypeSymbolNode<c> : AbstractContainerSymbolNode<c>
     {
         /// <summary>The type expresion of this type. Main usage for it is to direct user to type location in a lookup.</summary>
         internal Expression typeExpression;
@@ -310,7 +310,7 @@ namespace Vallavan.Index.Symbol
     /// Represents a node whose view declaration should be changed.
     /// </summary>
     [Serializable]
-    public sealed class ModifyControlSymbolNode<c> : AbstractContainerSymbolNode<c>
+    public sealed partial class ModifyControlSymbolNode<c> : AbstractContainerSymbolNode<c>
     {
         /// <summary>
         /// A missing view range is held as ValueNone rather than a default pair, so "no range" is
@@ -333,7 +333,7 @@ namespace Vallavan.Index.Symbol
 
     /// <summary>Represents a request page with triggers, properties, and procedures.</summary>
     [Serializable]
-    public sealed class RequestPageSymbolNode<c> : IContainerSymbolNode<c>, IPropertyContainerSymbolNode<c>
+    public sealed partial class RequestPageSymbolNode<c> : IContainerSymbolNode<c>, IPropertyContainerSymbolNode<c>
     {
         /// <summary>The triggers of the page.</summary>
         internal FSharpList<TriggerSymbolNode<c>> triggers;

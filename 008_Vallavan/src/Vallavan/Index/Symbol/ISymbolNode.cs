@@ -128,7 +128,7 @@ public interface IAbstractQueryElementSymbolNode<c> {
 }
 
 [Serializable]
-public sealed class PropertySymbolNode<c> : AbstractDeclarationSymbolNode<c> {
+public sealed partial class PropertySymbolNode<c> : AbstractDeclarationSymbolNode<c> {
   internal Property node;
 }
 
@@ -166,7 +166,7 @@ public abstract partial class AbstractContainerSymbolNode<c> : AbstractPropertyC
 /// </summary>
 [Serializable]
 [AbstractClass]
-public abstract class AbstractPageControlSymbolNode<c> : AbstractContainerSymbolNode<c>, IPageControlSymbolNode<c> {
+public abstract partial class AbstractPageControlSymbolNode<c> : AbstractContainerSymbolNode<c>, IPageControlSymbolNode<c> {
   public abstract FSharpOption<ObjectReference> TryGetContentObject { get; }
 }
 
@@ -188,7 +188,7 @@ public sealed partial class PagePartControlSymbolNode<c> : AbstractPageControlSy
 /// A page view holds only properties and the control changes it applies.
 /// </summary>
 [Serializable]
-public sealed class PageViewSymbolNode<c> : AbstractPropertyContainerSymbolNode<c> {
+public sealed partial class PageViewSymbolNode<c> : AbstractPropertyContainerSymbolNode<c> {
   internal FSharpList<ModifyControlSymbolNode<c>> controlModifications;
 }
 
@@ -196,13 +196,13 @@ public sealed class PageViewSymbolNode<c> : AbstractPropertyContainerSymbolNode<
 /// Parameter with its declared type and evaluation mode.
 /// </summary>
 [Serializable]
-public sealed class ParameterSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
+public sealed partial class ParameterSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
   internal TypeDefinitionSymbolNode<c> typ;
   internal ParameterEvaluation eval;
 }
 
 [Serializable]
-public sealed class EnumValueSymbolNode<c> : AbstractContainerSymbolNode<c> {
+public sealed partial class EnumValueSymbolNode<c> : AbstractContainerSymbolNode<c> {
   /// <summary>
   /// The declared ordinal of the enum value, which can differ from its position in the list.
   /// </summary>
@@ -210,7 +210,7 @@ public sealed class EnumValueSymbolNode<c> : AbstractContainerSymbolNode<c> {
 }
 
 [Serializable]
-public sealed class KeySymbolNode<c> : AbstractContainerSymbolNode<c> {
+public sealed partial class KeySymbolNode<c> : AbstractContainerSymbolNode<c> {
   /// <summary>
   /// Fields making up the key, in key order; enabled records whether the key is active.
   /// </summary>

@@ -61,21 +61,6 @@ public static partial class ObjectSymbolIndexer {
     }
 
     [Serializable]
-    internal sealed class TriggerNodeSelector6 : FSharpFunc<Tuple<TriggerSymbolNode<SymbolContext>, (int start, int stop)>, TriggerSymbolNode<SymbolContext>> {
-        [DebuggerNonUserCode]
-        internal TriggerNodeSelector6() {
-        }
-
-        /// <summary>
-        /// Drops the range and keeps only the trigger node. This is used to build a symbol node's
-        /// trigger list.
-        /// </summary>
-        public override TriggerSymbolNode<SymbolContext> Invoke(Tuple<TriggerSymbolNode<SymbolContext>, (int start, int stop)> tupledArg) => tupledArg.Item1;
-
-        internal static readonly TriggerNodeSelector6 Instance = new TriggerNodeSelector6();
-    }
-
-    [Serializable]
     internal sealed class PageControlIdentifierSearch : OptimizedClosures.FSharpFunc<ContainerLevel, Identifier, Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> {
         public Options options;
         public FSharpTypeFunc findTriggersWithRanges;

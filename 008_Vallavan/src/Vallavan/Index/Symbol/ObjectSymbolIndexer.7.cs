@@ -12,14 +12,14 @@ namespace Vallavan.Index.Symbol
         /// <summary>
         /// Index a field group declaration by its range
         /// </summary>
-        internal sealed partial class FieldGroupPositionSearch : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>
+        internal sealed partial class FieldGroupPositionSearch : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>
         {
             /// <summary>
             /// Builds the single field group entry for a declaration. The positions must be
             /// non-empty and in source order, because the range takes its start from the first
             /// position and its stop from the last.
             /// </summary>
-            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> Invoke(global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p)
+            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> Invoke(global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p)
             {
                 global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange;
                 global::Microsoft.FSharp.Core.FSharpValueOption<global::System.ValueTuple<global::System.Int32, global::System.Int32>> range;
@@ -53,7 +53,7 @@ namespace Vallavan.Index.Symbol
                 // The node is built with the default context, this.id, and empty identifier and
                 // property lists, so no nested entries are produced for a field group. The
                 // sequence always yields exactly one item.
-                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>(global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewFieldGroupIndex((new global::Vallavan.Workspace.Index.IndexOperations.FieldGroupSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.EditorServices.Symbol.SymbolContext>.Some(this.Parent.options.DefaultContext), this.id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Empty, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.PropertySymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>.Empty)), declarationRange));
+                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewFieldGroupIndex((new global::Vallavan.Index.Symbol.FieldGroupSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.Parent.options.DefaultContext), this.id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Empty, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
             }
         }
 
@@ -61,7 +61,7 @@ namespace Vallavan.Index.Symbol
         /// Fold over a contained field declaration
         /// </summary>
         [global::System.Serializable]
-        internal sealed class ModifyFieldSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Syntax.ContainerLevel, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>
+        internal sealed class ModifyFieldSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Index.ContainerLevel, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
@@ -80,17 +80,17 @@ namespace Vallavan.Index.Symbol
             /// when the search is invoked, so a bad position throws at that point and not later
             /// during enumeration.
             /// </summary>
-            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> Invoke(global::Vallavan.Syntax.ContainerLevel ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> idacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p)
+            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> Invoke(global::Vallavan.Index.ContainerLevel ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> idacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p)
             {
                 global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange;
                 global::Microsoft.FSharp.Core.FSharpValueOption<global::System.ValueTuple<global::System.Int32, global::System.Int32>> range;
                 // Reading pacc.Result collects the folded property results. Triggers are taken
                 // from these results, not from the positions.
-                global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> propertyResults = pacc.Result;
-                global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges = global::Vallavan.Index.Symbol.ObjectSymbolIndexer.CollectTriggerSpans<global::Vallavan.EditorServices.Symbol.SymbolContext>(propertyResults);
+                global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> propertyResults = pacc.Result;
+                global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges = global::Vallavan.Index.Symbol.ObjectSymbolIndexer.CollectTriggerSpans<global::Vallavan.Index.Symbol.SymbolContext>(propertyResults);
                 // ListModule.Map keeps the element order, so the triggers stored on the node match
                 // triggersWithRanges one for one.
-                global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>> triggers = global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeSelector.Instance, triggersWithRanges);
+                global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>> triggers = global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeSelector.Instance, triggersWithRanges);
                 // The range is derived in the same way as for field groups: the first StartIndex
                 // and the last StopIndex. It must be non-empty with start < stop.
                 if (p.Length == 0)
@@ -124,14 +124,14 @@ namespace Vallavan.Index.Symbol
         /// without their ranges.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class TriggerNodeSelector : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>
+        internal sealed class TriggerNodeSelector : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>
         {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
             internal TriggerNodeSelector() : base()
             {
             }
 
-            public override global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext> Invoke(global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> tupledArg)
+            public override global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext> Invoke(global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> tupledArg)
             {
                 return tupledArg.Item1;
             }
@@ -150,28 +150,28 @@ namespace Vallavan.Index.Symbol
         [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
         [global::System.Runtime.CompilerServices.SpecialName]
         [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-        internal sealed class ModifyFieldResultSequence : global::Microsoft.FSharp.Core.CompilerServices.GeneratedSequenceBase<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>
+        internal sealed class ModifyFieldResultSequence : global::Microsoft.FSharp.Core.CompilerServices.GeneratedSequenceBase<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
-            public global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> idacc;
+            public global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> idacc;
 
-            public global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges;
+            public global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges;
 
-            public global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>> triggers;
+            public global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>> triggers;
 
             public global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum;
+            public global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::System.Int32 state;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> current;
+            public global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> current;
 
-            public ModifyFieldResultSequence(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> idacc, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>> triggers, global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange, global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum, global::System.Int32 state, global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> current) : base()
+            public ModifyFieldResultSequence(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> idacc, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>> triggers, global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange, global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum, global::System.Int32 state, global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> current) : base()
             {
                 this.@options = options;
                 this.@idacc = idacc;
@@ -188,7 +188,7 @@ namespace Vallavan.Index.Symbol
             /// next trigger; 4 is finished. A return of 1 means current holds an item, and a return
             /// of 0 means the sequence has ended.
             /// </summary>
-            public override global::System.Int32 GenerateNext(ref global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> next)
+            public override global::System.Int32 GenerateNext(ref global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> next)
             {
                 global::System.Boolean advance;
                 switch (this.@state)
@@ -197,7 +197,7 @@ namespace Vallavan.Index.Symbol
                     // consumer that stops after the first item therefore never holds an open
                     // enumerator.
                     case 1:
-                        this.@enum = ((global::System.Collections.Generic.IEnumerable<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>)this.@triggersWithRanges).GetEnumerator();
+                        this.@enum = ((global::System.Collections.Generic.IEnumerable<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>)this.@triggersWithRanges).GetEnumerator();
                         this.@state = 2;
                         advance = true;
                         break;
@@ -219,22 +219,22 @@ namespace Vallavan.Index.Symbol
                     // themselves go into the separate nested entries.
                     default:
                         this.@state = 1;
-                        this.@current = global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewModifyFieldIndex((new global::Vallavan.Workspace.Index.IndexOperations.ModifyFieldSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.EditorServices.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@idacc.@Source, this.@triggers)), this.@declarationRange);
+                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewModifyFieldIndex((new global::Vallavan.Index.Symbol.ModifyFieldSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@idacc.@Source, this.@triggers)), this.@declarationRange);
                         return 1;
                 }
                 // Each trigger becomes its own entry with its own range, so editors can navigate
                 // to it apart from the field.
                 if (advance && this.@enum.MoveNext())
                 {
-                    global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> trigger = this.@enum.Current;
+                    global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> trigger = this.@enum.Current;
                     this.@state = 3;
-                    this.@current = global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
+                    this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
                     return 1;
                 }
                 // Once the triggers are exhausted, the enumerator is disposed and its references
                 // are dropped, so the sequence holds nothing after it ends.
                 this.@state = 4;
-                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
+                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
                 this.@enum = null!;
                 this.@current = null!;
                 return 0;
@@ -260,7 +260,7 @@ namespace Vallavan.Index.Symbol
                                 // The state is set to 4 before Dispose, so if Dispose throws the
                                 // loop does not try to dispose the enumerator again.
                                 this.@state = 4;
-                                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
+                                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
                                 break;
                         }
                         this.@state = 4;
@@ -300,7 +300,7 @@ namespace Vallavan.Index.Symbol
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            public override global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> LastGenerated
+            public override global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> LastGenerated
             {
                 get
                 {
@@ -309,7 +309,7 @@ namespace Vallavan.Index.Symbol
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            public override global::System.Collections.Generic.IEnumerator<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> GetFreshEnumerator()
+            public override global::System.Collections.Generic.IEnumerator<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> GetFreshEnumerator()
             {
                 // Copies only the inputs and resets the state to 0. Each enumeration therefore
                 // yields the field entry again and opens its own trigger enumerator.
@@ -321,7 +321,7 @@ namespace Vallavan.Index.Symbol
         /// Search an enum value declaration identified by its range
         /// </summary>
         [global::System.Serializable]
-        internal sealed class EnumValueSearch2 : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Syntax.ContainerLevel, global::System.Int32, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>
+        internal sealed class EnumValueSearch2 : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Index.ContainerLevel, global::System.Int32, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
@@ -336,7 +336,7 @@ namespace Vallavan.Index.Symbol
             /// triggers. The range comes from the first StartIndex and the last StopIndex of P,
             /// which must be non-empty with start &lt; stop.
             /// </summary>
-            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> Invoke(global::Vallavan.Syntax.ContainerLevel ctx, global::System.Int32 num, global::Vallavan.Syntax.Identifier id, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> P)
+            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> Invoke(global::Vallavan.Index.ContainerLevel ctx, global::System.Int32 num, global::Vallavan.Syntax.Identifier id, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> P)
             {
                 global::System.ValueTuple<global::System.Int32, global::System.Int32> declarationRange;
                 global::Microsoft.FSharp.Core.FSharpValueOption<global::System.ValueTuple<global::System.Int32, global::System.Int32>> range;
@@ -361,7 +361,7 @@ namespace Vallavan.Index.Symbol
                     throw new global::System.Exception("Unexpected empty positions");
                 }
                 declarationRange = range.Item;
-                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>(global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewEnumValueIndex((new global::Vallavan.Workspace.Index.IndexOperations.EnumValueSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.EditorServices.Symbol.SymbolContext>.Some(this.@options.DefaultContext), num, id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.PropertySymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>.Empty)), declarationRange));
+                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewEnumValueIndex((new global::Vallavan.Index.Symbol.EnumValueSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), num, id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
             }
         }
 
@@ -369,7 +369,7 @@ namespace Vallavan.Index.Symbol
         /// Fold over a contained label control
         /// </summary>
         [global::System.Serializable]
-        internal sealed class LabelControlSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Syntax.ContainerLevel, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>
+        internal sealed class LabelControlSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Index.ContainerLevel, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
@@ -386,7 +386,7 @@ namespace Vallavan.Index.Symbol
             /// Returns a lazy sequence. Nothing, not even pacc.Result, is evaluated until it is
             /// enumerated.
             /// </summary>
-            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> Invoke(global::Vallavan.Syntax.ContainerLevel ctx, global::Vallavan.Syntax.Identifier lid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc)
+            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> Invoke(global::Vallavan.Index.ContainerLevel ctx, global::Vallavan.Syntax.Identifier lid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc)
             {
                 return new global::Vallavan.Index.Symbol.ObjectSymbolIndexer.LabelControlResultSequence(this.@options, this.@findTriggersWithRanges, lid, pacc, null!, null!, 0, null!);
             }
@@ -401,7 +401,7 @@ namespace Vallavan.Index.Symbol
         [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
         [global::System.Runtime.CompilerServices.SpecialName]
         [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-        internal sealed class LabelControlResultSequence : global::Microsoft.FSharp.Core.CompilerServices.GeneratedSequenceBase<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>
+        internal sealed class LabelControlResultSequence : global::Microsoft.FSharp.Core.CompilerServices.GeneratedSequenceBase<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
@@ -409,20 +409,20 @@ namespace Vallavan.Index.Symbol
 
             public global::Vallavan.Syntax.Identifier lid;
 
-            public global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc;
+            public global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc;
 
-            public global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges;
+            public global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum;
+            public global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::System.Int32 state;
 
             [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> current;
+            public global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> current;
 
-            public LabelControlResultSequence(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options, global::Microsoft.FSharp.Core.FSharpTypeFunc findTriggersWithRanges, global::Vallavan.Syntax.Identifier lid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges, global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum, global::System.Int32 state, global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> current) : base()
+            public LabelControlResultSequence(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options, global::Microsoft.FSharp.Core.FSharpTypeFunc findTriggersWithRanges, global::Vallavan.Syntax.Identifier lid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> triggersWithRanges, global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>> @enum, global::System.Int32 state, global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> current) : base()
             {
                 this.@options = options;
                 this.@findTriggersWithRanges = findTriggersWithRanges;
@@ -439,13 +439,13 @@ namespace Vallavan.Index.Symbol
             /// enumerator, 3 moves to the next trigger, and 4 is finished. The difference is that
             /// triggers are collected here, in state 0, rather than when the search is invoked.
             /// </summary>
-            public override global::System.Int32 GenerateNext(ref global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> next)
+            public override global::System.Int32 GenerateNext(ref global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> next)
             {
                 global::System.Boolean advance;
                 switch (this.@state)
                 {
                     case 1:
-                        this.@enum = ((global::System.Collections.Generic.IEnumerable<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>)this.@triggersWithRanges).GetEnumerator();
+                        this.@enum = ((global::System.Collections.Generic.IEnumerable<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>)this.@triggersWithRanges).GetEnumerator();
                         this.@state = 2;
                         advance = true;
                         break;
@@ -461,29 +461,29 @@ namespace Vallavan.Index.Symbol
                     default:
                         // Because this runs on each fresh enumeration, pacc.Result and the trigger
                         // collection are evaluated again every time the sequence is enumerated.
-                        global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> propertyResults = this.@pacc.Result;
+                        global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> propertyResults = this.@pacc.Result;
                         // This is stored on the instance because state 1 enumerates it on the next
                         // call. It is a local only for the triggers list placed on the node.
-                        this.@triggersWithRanges = global::Vallavan.Index.Symbol.ObjectSymbolIndexer.CollectTriggerSpans<global::Vallavan.EditorServices.Symbol.SymbolContext>(propertyResults);
-                        global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>> triggers = global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeProjector.Instance, this.@triggersWithRanges);
+                        this.@triggersWithRanges = global::Vallavan.Index.Symbol.ObjectSymbolIndexer.CollectTriggerSpans<global::Vallavan.Index.Symbol.SymbolContext>(propertyResults);
+                        global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>> triggers = global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeProjector.Instance, this.@triggersWithRanges);
                         this.@state = 1;
                         // The node holds the label identifier, an empty property list and the
                         // triggers without their ranges.
-                        this.@current = global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewConcretePageControlIndex((new global::Vallavan.Workspace.Index.IndexOperations.LabelControlSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.EditorServices.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@lid, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Workspace.Index.IndexOperations.PropertySymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>.Empty, triggers)));
+                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewConcretePageControlIndex((new global::Vallavan.Index.Symbol.LabelControlSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@lid, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty, triggers)));
                         return 1;
                 }
                 // Each trigger is yielded with the range it was collected with.
                 if (advance && this.@enum.MoveNext())
                 {
-                    global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> trigger = this.@enum.Current;
+                    global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> trigger = this.@enum.Current;
                     this.@state = 3;
-                    this.@current = global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
+                    this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
                     return 1;
                 }
                 // At the end, the enumerator is disposed and both the enumerator and the collected
                 // triggers are released.
                 this.@state = 4;
-                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
+                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
                 this.@enum = null!;
                 this.@triggersWithRanges = null!;
                 this.@current = null!;
@@ -510,7 +510,7 @@ namespace Vallavan.Index.Symbol
                                 // Moving to state 4 before Dispose keeps a throwing Dispose from
                                 // being retried by the loop.
                                 this.@state = 4;
-                                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
+                                global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>>>(this.@enum);
                                 break;
                         }
                         this.@state = 4;
@@ -549,7 +549,7 @@ namespace Vallavan.Index.Symbol
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            public override global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext> LastGenerated
+            public override global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext> LastGenerated
             {
                 get
                 {
@@ -558,7 +558,7 @@ namespace Vallavan.Index.Symbol
             }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            public override global::System.Collections.Generic.IEnumerator<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> GetFreshEnumerator()
+            public override global::System.Collections.Generic.IEnumerator<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> GetFreshEnumerator()
             {
                 // triggersWithRanges and the enumerator are reset to null, so the new enumerator
                 // collects triggers again from pacc.
@@ -571,14 +571,14 @@ namespace Vallavan.Index.Symbol
         /// through Instance.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class TriggerNodeProjector : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>>
+        internal sealed class TriggerNodeProjector : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>>, global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>
         {
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
             internal TriggerNodeProjector() : base()
             {
             }
 
-            public override global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext> Invoke(global::System.Tuple<global::Vallavan.Workspace.Index.IndexOperations.TriggerSymbolNode<global::Vallavan.EditorServices.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> tupledArg)
+            public override global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext> Invoke(global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>, global::System.ValueTuple<global::System.Int32, global::System.Int32>> tupledArg)
             {
                 return tupledArg.Item1;
             }
@@ -590,7 +590,7 @@ namespace Vallavan.Index.Symbol
         /// Fold over a nested field declaration
         /// </summary>
         [global::System.Serializable]
-        internal sealed class FieldExpressionSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Syntax.ContainerLevel, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Expression, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>, global::Vallavan.Syntax.Position, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>>
+        internal sealed class FieldExpressionSearch : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Index.ContainerLevel, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Expression, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>, global::Vallavan.Syntax.Position, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>>
         {
             public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
 
@@ -607,7 +607,7 @@ namespace Vallavan.Index.Symbol
             /// Builds a lazy sequence for a nested field from fid and pacc. eacc and epos are not
             /// passed on, so they do not affect the result.
             /// </summary>
-            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>> Invoke(global::Vallavan.Syntax.ContainerLevel ctx, global::Vallavan.Syntax.Identifier fid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Expression, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> eacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Workspace.Index.IndexOperations.ObjectIndexSearchResult<global::Vallavan.EditorServices.Symbol.SymbolContext>>> pacc, global::Vallavan.Syntax.Position epos)
+            public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>> Invoke(global::Vallavan.Index.ContainerLevel ctx, global::Vallavan.Syntax.Identifier fid, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Expression, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> eacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>> pacc, global::Vallavan.Syntax.Position epos)
             {
                 return new global::Vallavan.Index.Symbol.ObjectSymbolIndexer.FieldSearchSequence(this.@options, this.@findTriggersWithRanges, fid, pacc, null!, null!, 0, null!);
             }

@@ -21,7 +21,7 @@ public sealed partial class TypeDefinitionSymbolNode<c> : ISymbolNode<c> {
 /// A request page added by a report extension, holding its own variables, triggers and procedures.
 /// </summary>
 [Serializable]
-public sealed class ReportExtensionRequestPageSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
+public sealed partial class ReportExtensionRequestPageSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
   internal FSharpList<VariableSymbolNode<c>> variables;
   internal FSharpList<TriggerSymbolNode<c>> triggers;
   internal FSharpList<ProcedureSymbolNode<c>> procedures;
@@ -35,7 +35,7 @@ public sealed class ReportExtensionRequestPageSymbolNode<c> : AbstractDeclaratio
 /// A report data item; oref is the source table as written, not yet resolved.
 /// </summary>
 [Serializable]
-public sealed class ReportDataItemSymbolNode<c> : AbstractContainerSymbolNode<c> {
+public sealed partial class ReportDataItemSymbolNode<c> : AbstractContainerSymbolNode<c> {
   internal ObjectReference oref;
 }
 
@@ -44,7 +44,7 @@ public sealed class ReportDataItemSymbolNode<c> : AbstractContainerSymbolNode<c>
 /// absent.
 /// </summary>
 [Serializable]
-public sealed class ReportLabelSymbolNode<c> : AbstractContainerSymbolNode<c> {
+public sealed partial class ReportLabelSymbolNode<c> : AbstractContainerSymbolNode<c> {
   internal FSharpList<IdentifierEqualsString> translations;
   internal FSharpOption<string> text;
   internal FSharpOption<LabelAttributes> attrs;
@@ -65,7 +65,7 @@ public partial class ReturnTypeSymbolNode<c> : ISymbolNode<c>
 /// Symbol-tree counterpart of the snapshot variable node with the same three fields.
 /// </summary>
 [Serializable]
-public sealed class VariableSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
+public sealed partial class VariableSymbolNode<c> : AbstractDeclarationSymbolNode<c> {
   internal VariableScope variableScope;
   internal TypeDefinitionSymbolNode<c> typ;
   internal FSharpList<AnnotationSymbolNode<c>> annos;
@@ -112,6 +112,6 @@ public sealed partial class XmlPortTextElementSymbolNode<c> : AbstractContainerS
 /// Symbol for a built-in table field, holding only the syntax node.
 /// </summary>
 [Serializable]
-public sealed class SystemFieldSymbolNode<c> : AbstractContainerSymbolNode<c> {
+public sealed partial class SystemFieldSymbolNode<c> : AbstractContainerSymbolNode<c> {
   internal SystemField sf;
 }

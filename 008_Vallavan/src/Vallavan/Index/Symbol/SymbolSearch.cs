@@ -94,7 +94,7 @@ public static partial class SymbolSearch
                 IEnumerable<Vallavan.Syntax.SystemField> systemFields = SeqModule.Filter<Vallavan.Syntax.SystemField>(new SystemFieldNameFilter(search), search.SymbolIndex.SystemFields(objectNode.options.Version));
                 foreach (Vallavan.Syntax.SystemField systemField in systemFields)
                 {
-                    SymbolContext context = SymbolContext.NewObject(objectNode.options.ObjectId);
+                    SymbolContext context = SymbolContext.NewObject(objectNode.options.QualifiedNameRef);
                     SystemFieldSymbolNode<SymbolContext> systemFieldNode = new SystemFieldSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(context), systemField);
                     yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(ObjectIndexSearchResult<SymbolContext>.NewSystemFieldIndex(systemFieldNode), cee(PrismPathStepKind.SystemField, systemField.Name));
                 }

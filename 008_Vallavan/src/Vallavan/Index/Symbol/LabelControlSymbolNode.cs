@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Immutable;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index.Symbol;
+
+/// <summary>A label control.</summary>
+[Serializable]
+public sealed partial class LabelControlSymbolNode<c> : AbstractPageControlSymbolNode<c>
+{
+    public LabelControlSymbolNode(FSharpOption<c> context, Identifier identifier, FSharpList<PropertySymbolNode<c>> properties, FSharpList<TriggerSymbolNode<c>> triggers)
+        : base(context, identifier, properties, triggers)
+    {
+    }
+
+    public override FSharpOption<ObjectReference> TryGetContentObject => null;
+}
