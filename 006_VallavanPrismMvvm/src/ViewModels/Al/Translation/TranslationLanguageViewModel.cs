@@ -1,6 +1,7 @@
 using System.Globalization;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Vallavan.Basis;
+using String = System.String;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Al.Translation;
 
