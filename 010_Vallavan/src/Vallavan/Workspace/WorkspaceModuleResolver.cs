@@ -175,7 +175,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static ResolutionState changeRequiredModuleStatus(ResolutionInput input, ResolutionState state, ChangeModuleStatus statusChange)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             // This is a mutable cell because AddOrUpdateModuleStatus can write the map twice: once
             // for the ref it was given and once for the mirrored ref.
             FSharpRef<FSharpMap<ModuleRef, RequiredModuleStatus>> requiredModules = new FSharpRef<FSharpMap<ModuleRef, RequiredModuleStatus>>(state.requiredModuleMap);
@@ -188,7 +188,7 @@ namespace Vallavan.Workspace
                     // The guard receives the base application id. If the target already resolved
                     // to that module, or already depends on it as its application, the constraint
                     // is not added.
-                    AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, Modules.BaseApplication.applicationGuid, new ApplicationMagicUpdate(change.versionConstraint)), true);
+                    AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, Modules.BaseApplication.Id, new ApplicationMagicUpdate(change.versionConstraint)), true);
                     break;
                 case ChangeModuleStatus.AddApplicationMagicVersionContraint2 change:
                     AddOrUpdateModuleStatus(logger, requiredModules, change.targetModuleRef, CreateApplicationDependencyGuard(logger, change.application.moduleGuid, new ApplicationMagicWithModuleUpdate(change.versionConstraint, change.application)), true);
@@ -275,7 +275,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static ResolutionState checkDiscoveries(ResolutionInput input, ResolutionState state)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             foreach (WorkspaceDiscovery discovery in input.discoveryList)
             {
                 FSharpOption<Module> module = discovery.TryGetModule;
@@ -302,7 +302,7 @@ namespace Vallavan.Workspace
         /// </summary>
         internal static FSharpOption<ResolvedModule> resolveRequiredModule(ResolutionInput input, DiscoveryIndex index, ResolutionState state, ModuleRef requiredModuleRef, RequiredModuleStatus requiredModuleStatus)
         {
-            ILogger logger = input.workspaceOptions.logger;
+            ILogger logger = input.workspaceOptions.diagnosticLog;
             FSharpList<WorkspaceDiscovery> candidateDiscoveries;
             if (requiredModuleRef is ModuleRef.ModuleId moduleId)
             {
@@ -331,7 +331,7 @@ namespace Vallavan.Workspace
             while (true)
             {
                 input.cancelToken.ThrowIfCancellationRequested();
-                ILogger logger = input.workspaceOptions.logger;
+                ILogger logger = input.workspaceOptions.diagnosticLog;
                 int unresolvedCount = SeqModule.Length<KeyValuePair<ModuleRef, RequiredModuleStatus>>(
                     SeqModule.Filter<KeyValuePair<ModuleRef, RequiredModuleStatus>>(UnresolvedStatusPredicate.Instance, state.requiredModuleMap));
                 int requiredCount = state.requiredModuleMap.Count;
@@ -601,7 +601,7 @@ namespace Vallavan.Workspace
                     entry.localFilePath,
                     entry.physicalFilePath,
                     entry.owningModule,
-                    FSharpOption<PackageSignature>.Some(entry.commitInfo.signature),
+                    FSharpOption<PackageSignature>.Some(entry.commitInfo.Signature),
                     FSharpOption<PackageCommit>.Some(entry.commitInfo),
                     ModuleSource.PackageCacheModule,
                     null,
@@ -621,7 +621,7 @@ namespace Vallavan.Workspace
             {
                 return best;
             }
-            if (!input.workspaceOptions.allowPackageCache)
+            if (!input.workspaceOptions.usesPackageCache)
             {
                 return null;
             }
@@ -1010,7 +1010,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleDependency dep)
             {
-                return object.Equals(dep.magic, FSharpOption<DependencyMagic>.Some(DependencyMagic.Application));
+                return object.Equals(dep.dependencyMagic, FSharpOption<DependencyMagic>.Some(DependencyMagic.Application));
             }
 
             internal static readonly IsApplicationMagicDependency Instance = new IsApplicationMagicDependency();
@@ -1094,7 +1094,7 @@ namespace Vallavan.Workspace
             /// </summary>
             public override bool Invoke(ModuleDependency dep)
             {
-                ModuleRef dependencyRef = ModuleRef.NewModuleId(dep.moduleId);
+                ModuleRef dependencyRef = ModuleRef.NewModuleId(dep.dependencyId);
                 FSharpOption<RequiredModuleStatus> found = state.requiredModuleMap.TryFind(dependencyRef);
                 if (found == null)
                 {
@@ -1122,7 +1122,7 @@ namespace Vallavan.Workspace
                 {
                     return true;
                 }
-                return IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(dep.moduleId), constraint.Value);
+                return IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(dep.dependencyId), constraint.Value);
             }
         }
 
@@ -1322,7 +1322,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleDependency dep)
             {
-                return object.Equals(dep.magic, propagatedDependency.magic);
+                return object.Equals(dep.dependencyMagic, propagatedDependency.dependencyMagic);
             }
         }
 
