@@ -410,19 +410,19 @@ namespace PackageCacheAsync {
     }
 
     [global::System.Serializable]
-    internal sealed partial class ChoiceResultHandler<a, b, c> : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit>
-      where b : global::System.Exception {
+    internal sealed partial class ChoiceResultHandler<TResult, TError, TCancel> : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit>
+      where TError : global::System.Exception {
       [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      public global::Microsoft.FSharp.Core.FSharpChoice<a, b, c> compResult;
+      public global::Microsoft.FSharp.Core.FSharpChoice<TResult, TError, TCancel> compResult;
 
       [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      public global::Microsoft.FSharp.Core.FSharpFunc<a, global::Microsoft.FSharp.Core.Unit> tupledArg0;
+      public global::Microsoft.FSharp.Core.FSharpFunc<TResult, global::Microsoft.FSharp.Core.Unit> tupledArg0;
 
       [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
       public global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.Unit> tupledArg1;
 
       [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-      public global::Microsoft.FSharp.Core.FSharpFunc<c, global::Microsoft.FSharp.Core.Unit> tupledArg2;
+      public global::Microsoft.FSharp.Core.FSharpFunc<TCancel, global::Microsoft.FSharp.Core.Unit> tupledArg2;
     }
   }
 }

@@ -11,51 +11,9 @@ namespace Vallavan.Workspace
 {
     public static partial class PackageCache
     {
-        /// <summary>
-        /// Open the package archive at <paramref name="packageStream"/> and
-        /// extract it under <paramref name="targetDirectory"/> of
-        /// <paramref name="targetFileProvider"/>.
-        /// </summary>
-        public static FSharpAsync<Unit> extractPackageStreamAsync(
-            Stream packageStream,
-            IFileProvider targetFileProvider,
-            FilePath targetDirectory,
-            FSharpFunc<PackageCacheProcessingStatus, FSharpAsync<Unit>> progress,
-            ILogger logger)
-        {
-            FSharpAsyncBuilder builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
-            // Delay defers the trace span and the archive opening until the workflow runs, not
-            // when it is built.
-            return builder.Delay(FuncConvert.FromFunc((Unit unitVar) =>
-            {
-                Activity span = trace.Info("extractPackageStreamAsync");
-                return builder.Using(span, FuncConvert.FromFunc((Activity activeSpan) =>
-                {
-                    // Each package-level status is wrapped as a cache status before reaching the
-                    // caller's progress callback.
-                    FSharpFunc<PackageProcessingStatus, FSharpAsync<Unit>> packageProgress = FuncConvert.FromFunc((PackageProcessingStatus status) =>
-                        builder.Delay(FuncConvert.FromFunc((Unit unitArg) =>
-                            builder.Bind(
-                                progress.Invoke(PackageCacheProcessingStatus.NewPackageProcessing(status)),
-                                FuncConvert.FromFunc((Unit reported) => builder.Zero())))));
-
-                    FSharpAsync<FSharpResult<PackageArchive, Exception>> packageArchiveResult = Package.openPackageAsync(packageStream, packageProgress);
-
-                    return builder.Bind(packageArchiveResult, FuncConvert.FromFunc((FSharpResult<PackageArchive, Exception> result) =>
-                    {
-                        // A package that fails to open is logged as a warning and the workflow
-                        // completes without error, so callers see no exception and nothing is
-                        // extracted.
-                        if (result.IsOk)
-                        {
-                            return Package.extractPackageArchiveAsync(result.ResultValue, targetFileProvider, targetDirectory);
-                        }
-                        logger.Warning("Exception occurred initializing package: {e}", result.ErrorValue);
-                        return builder.Zero();
-                    }));
-                }));
-            }));
-        }
+        // extractPackageStreamAsync is built from PackageCache.cs and its closures
+        // (PackageCache.17.cs); the version that stood here called a Package.extractPackageArchiveAsync
+        // that exists nowhere.
 
         /// <summary>
         /// Extract the package archive into the staging provider, try to

@@ -144,7 +144,7 @@ namespace Vallavan.Workspace {
         /// Same as StartResultCompensation, using its own handler types.
         /// </summary>
         internal static void StartPairCompensation<TValue, TError, TCancel>(Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> compensation, Microsoft.FSharp.Core.FSharpChoice<TValue, TError, TCancel> compResult, Microsoft.FSharp.Core.FSharpFunc<TValue, Microsoft.FSharp.Core.Unit> onSuccess, Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.Unit> onError, Microsoft.FSharp.Core.FSharpFunc<TCancel, Microsoft.FSharp.Core.Unit> onCancel) where TError : System.Exception {
-            Microsoft.FSharp.Control.FSharpAsync.StartWithContinuations<Microsoft.FSharp.Core.Unit>(compensation, new PackageCache.ChoiceContinuationOk<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.ChoiceContinuationError<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.CancelChoiceContinuation<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), null);
+            Microsoft.FSharp.Control.FSharpAsync.StartWithContinuations<Microsoft.FSharp.Core.Unit>(compensation, new PackageCache.ChoiceCompletionHandler<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.ChoiceErrorHandler<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.CancelChoiceContinuation<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), null);
         }
         /// <summary>
         /// Same shape as BuildContinuations, but the operation yields a bool and the success
@@ -209,13 +209,13 @@ namespace Vallavan.Workspace {
         /// Same as StartResultCompensation, using its own handler types.
         /// </summary>
         internal static void StartUnitCompensation<TValue, TError, TCancel>(Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> compensation, Microsoft.FSharp.Core.FSharpChoice<TValue, TError, TCancel> compResult, Microsoft.FSharp.Core.FSharpFunc<TValue, Microsoft.FSharp.Core.Unit> onSuccess, Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.Unit> onError, Microsoft.FSharp.Core.FSharpFunc<TCancel, Microsoft.FSharp.Core.Unit> onCancel) where TError : System.Exception {
-            Microsoft.FSharp.Control.FSharpAsync.StartWithContinuations<Microsoft.FSharp.Core.Unit>(compensation, new PackageCache.ChainResultHandler<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.ChainErrorHandler<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.CancellationChoiceHandler<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), null);
+            Microsoft.FSharp.Control.FSharpAsync.StartWithContinuations<Microsoft.FSharp.Core.Unit>(compensation, new PackageCache.ChoiceOneContinuation<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.ChoiceTwoContinuation<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), new PackageCache.ChoiceThreeContinuation<TValue, TError, TCancel>(compResult, onSuccess, onError, onCancel), null);
         }
         /// <summary>
         /// Same shape as BuildContinuations, built with ChainContinuationBundle.
         /// </summary>
         internal static Microsoft.FSharp.Core.FSharpFunc<System.Tuple<Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Core.FSharpFunc<System.OperationCanceledException, Microsoft.FSharp.Core.Unit>>, Microsoft.FSharp.Core.Unit> BuildCancelableContinuations(Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> compensation, System.Threading.CancellationToken ct) {
-            return new PackageCache.ChainContinuationBundle(computation, compensation, ct);
+            return new PackageCache.ContinuationBundle(computation, compensation, ct);
         }
     }
 }

@@ -73,9 +73,9 @@ public static partial class PackageCache
     // started without the caller's token.
     FSharpAsync.StartWithContinuations<Unit>(
       compensation,
-      new ChoiceSuccessContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
-      new ChoiceErrorContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
-      new ChoiceCancelContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+      new OnSuccessContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+      new OnErrorContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+      new OnCancelContinuation<T, TError, TCancel>(compResult, onSuccess, onError, onCancel),
       null);
   }
 

@@ -19,13 +19,13 @@ namespace Vallavan.Workspace;
 
 public static partial class PackageCache
 {
-    internal sealed partial class ChoiceExceptionHandler<TResult, TError, TCancel> : FSharpFunc<Exception, Unit> where TError : Exception
+    internal sealed partial class ChoiceExceptionHandler<TResult, TException, TCancel> : FSharpFunc<Exception, Unit> where TException : Exception
     {
         public override Unit Invoke(Exception exn)
         {
             // An error raised while settling the outcome is passed on as the second choice
             // together with the original result, so the combined outcome can be resolved.
-            RouteUnitOutcome<TResult, TError, TCancel, Exception, Exception>(compResult, FSharpChoice<Unit, Exception, Exception>.NewChoice2Of3(exn), tupledArg0, tupledArg1, tupledArg2);
+            RouteUnitOutcome<TResult, TException, TCancel, Exception, Exception>(compResult, FSharpChoice<Unit, Exception, Exception>.NewChoice2Of3(exn), tupledArg0, tupledArg1, tupledArg2);
             return null;
         }
     }

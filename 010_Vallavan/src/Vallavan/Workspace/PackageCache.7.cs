@@ -112,7 +112,7 @@ public static partial class PackageCache
         }
     }
 
-    [Serializable] internal sealed class CharFilter : FSharpFunc<char, bool>
+    [Serializable] internal sealed partial class CharFilter : FSharpFunc<char, bool>
     {
         [System.Diagnostics.DebuggerNonUserCode]
         internal CharFilter() { }
@@ -121,7 +121,7 @@ public static partial class PackageCache
     }
 
     // Processes a single SymbolStructure.
-    [Serializable] internal sealed class SymbolObjectWriter : FSharpFunc<SymbolStructure, FSharpAsync<Unit>>
+    [Serializable] internal sealed partial class SymbolObjectWriter : FSharpFunc<SymbolStructure, FSharpAsync<Unit>>
     {
         public IFileProvider localFileProvider;
         public FilePath globalScope;
@@ -238,7 +238,7 @@ public static partial class PackageCache
     }
 
     // Inner callback capturing the partition segment stream.
-    [Serializable] internal sealed class PartitionStreamDelay : FSharpFunc<Unit, FSharpAsync<Unit>>
+    [Serializable] internal sealed partial class PartitionStreamDelay : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public System.IO.Stream partitionSegmentStream;
 

@@ -133,7 +133,7 @@ namespace Vallavan.Workspace
             }
             else if (resolution.packageCommit != null)
             {
-                timestamp = resolution.packageCommit.Value.commitTime;
+                timestamp = resolution.packageCommit.Value.CommittedAt;
             }
             else
             {
