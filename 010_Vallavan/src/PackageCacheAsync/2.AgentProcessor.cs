@@ -192,6 +192,7 @@ namespace PackageCacheAsync {
       internal StreamResourceClosure(System.IO.Stream resource) {
         this.resource = resource;
       }
+      public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) { resource?.Dispose(); return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
     /// <summary>
     /// Called after the compensation finishes normally. It passes on the original computation

@@ -99,6 +99,7 @@ internal static partial class AsyncClosures {
 
         [DebuggerNonUserCode]
         internal PackageStreamStep(Stream packageStream) => this.packageStream = packageStream;
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) { packageStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
 
     [Serializable]

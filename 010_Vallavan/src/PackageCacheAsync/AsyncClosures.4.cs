@@ -283,6 +283,7 @@ namespace PackageCacheAsync
             {
                 this.packageArchive = packageArchive;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { new PackageDiagnostics.PackageArchiveDisposer(packageArchive).Invoke(null); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
         /// <summary>
         /// Routes a compensated computation's success to the dispatcher as the first choice, with

@@ -407,6 +407,7 @@ namespace PackageCacheAsync {
       internal OpenPackageStream(global::System.IO.Stream stream) {
         this.stream = stream;
       }
+      public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) { stream?.Dispose(); return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
 
     [global::System.Serializable]

@@ -879,6 +879,7 @@ namespace PackageCacheAsync
             {
                 this.memoryStream = memoryStream;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { memoryStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         /// <summary>
@@ -1306,6 +1307,7 @@ namespace PackageCacheAsync
             {
                 this.inputStream = inputStream;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { inputStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         [System.Serializable()]
@@ -1800,6 +1802,7 @@ namespace PackageCacheAsync
             {
                 this.outputStream = outputStream;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { outputStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         [System.Serializable()]

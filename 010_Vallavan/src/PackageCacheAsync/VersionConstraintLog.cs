@@ -497,6 +497,7 @@ namespace PackageCacheAsync
                 this.writer = writer;
                 this.versions = versions;
             }
+            public override Unit Invoke(Unit unitVar0) { foreach (TraceableVersionConstraint version in versions) { writer.Eq("Version:l", version); writer.Newline(); } return null; }
         }
 
         [Serializable]

@@ -91,7 +91,8 @@ internal sealed class StreamHolder:global::Microsoft.FSharp.Core.FSharpFunc<glob
 {public global::System.IO.FileStream stream;
 [global::System.Runtime.CompilerServices.CompilerGenerated]
 [global::System.Diagnostics.DebuggerNonUserCode]
-internal StreamHolder(global::System.IO.FileStream stream){this.stream=stream;}}[global::System.Runtime.CompilerServices.CompilerGenerated]
+internal StreamHolder(global::System.IO.FileStream stream){this.stream=stream;}
+public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar){stream?.Dispose();return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();}}[global::System.Runtime.CompilerServices.CompilerGenerated]
 [global::System.Serializable]
 internal sealed class UnitCompletionContinuation<TValue, TError, TCancel> : global::Microsoft.FSharp
 .Core

@@ -94,7 +94,7 @@ namespace Vallavan.Workspace.Recorder
                         events.Add(new RedactionEvent(childPath, "explicitDenyPath", valueLength(value), false));
                         obj[key] = JsonValue.Create(RedactedValue);
                     }
-                    else if (value is JsonValue && !suffixExceptions.Contains(lowerKey) && nameMatchesSuffix(lowerKey))
+                    else if (value is JsonValue && !endsWithAny(lowerKey, suffixExceptions) && nameMatchesSuffix(lowerKey))
                     {
                         events.Add(new RedactionEvent(childPath, "nameSuffix", valueLength(value), false));
                         obj[key] = JsonValue.Create(RedactedValue);
@@ -133,7 +133,7 @@ namespace Vallavan.Workspace.Recorder
                 {
                     events.Add(new RedactionEvent(childPath, "explicitDenyPath", valueLength(property.Value), false));
                 }
-                else if (property.Value is JsonValue && !suffixExceptions.Contains(lowerKey) && nameMatchesSuffix(lowerKey))
+                else if (property.Value is JsonValue && !endsWithAny(lowerKey, suffixExceptions) && nameMatchesSuffix(lowerKey))
                 {
                     events.Add(new RedactionEvent(childPath, "nameSuffix", valueLength(property.Value), false));
                 }
