@@ -83,7 +83,7 @@ public static class McpCacheHintFilter
             cacheable.TimeToLive = McpResourceCaching.CacheTtl;
             // Shared scope lets one cached copy serve every caller, which holds only because the
             // content is declared unchanging.
-            cacheable.CacheScope = CacheScope.Shared;
+            cacheable.CacheScope = CacheScope.Public;
             return r;
          }
       }
@@ -113,7 +113,7 @@ public static class McpCacheHintFilter
          var r = await next.Invoke(ctx, ct);
          ICacheableResult cacheable = r;
          cacheable.TimeToLive = McpResourceCaching.CacheTtl;
-         cacheable.CacheScope = CacheScope.Shared;
+         cacheable.CacheScope = CacheScope.Public;
          return r;
       }
    }
@@ -143,7 +143,7 @@ public static class McpCacheHintFilter
          var r = await next.Invoke(ctx, ct);
          ICacheableResult cacheable = r;
          cacheable.TimeToLive = McpResourceCaching.CacheTtl;
-         cacheable.CacheScope = CacheScope.Shared;
+         cacheable.CacheScope = CacheScope.Public;
          return r;
       }
    }

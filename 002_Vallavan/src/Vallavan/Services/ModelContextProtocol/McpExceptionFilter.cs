@@ -35,7 +35,7 @@ namespace Vallavan.Services.ModelContextProtocol;
 ///     <c>UnknownError</c> result.
 /// </summary>
 public static partial class McpExceptionFilter {
-    internal static JsonSerializerOptions serializerOptions => Telemetry.McpToolOptions.JsonOptions;
+    internal static JsonSerializerOptions serializerOptions => Telemetry.ToolJsonOptionsHolder.ToolOptions;
 
     // Resolve the logger registered in the request's service provider when one is
     // available, falling back to the ambient Serilog static logger.

@@ -25,7 +25,7 @@ public static partial class McpHost {
 
   /// The serializer options used for tool parameter binding.
   internal static JsonSerializerOptions toolSerializerOptions =>
-    AnswerCacheHost.ToolJsonOptionsHolder.ToolOptions;
+    global::Telemetry.ToolJsonOptionsHolder.ToolOptions;
 
   /// Registers the MCP tools discoverable at start-up. The free tools are
   /// registered first; each gated group that has tools is then added in its

@@ -360,7 +360,7 @@ public static partial class McpSchemaValidation
             : formatFailures(tool.ProtocolTool.OutputSchema.Value, collected);
         // Either the result is replaced by an error envelope, or it is returned unchanged after a
         // warning is logged.
-        if (config.outputThrows)
+        if (config.OutputThrows)
         {
             return McpFailureEnvelope.build(
                 McpError.UnknownError,
@@ -393,7 +393,7 @@ public static partial class McpSchemaValidation
 
         // input
         FSharpOption<CallToolResult> rejected =
-            config.inputEnabled && cached.Input != null
+            config.InputEnabled && cached.Input != null
                 ? validateInput(tool, cached.Input.Value, ctx)
                 : null;
         // A rejected input short-circuits, so the tool handler never runs on arguments that do not
@@ -405,7 +405,7 @@ public static partial class McpSchemaValidation
 
         // output
         CallToolResult result = await next(ctx, ct);
-        if (config.outputEnabled && cached.Output != null)
+        if (config.OutputEnabled && cached.Output != null)
         {
             return validateOutput(config, tool, cached.Output.Value, ctx, result);
         }
@@ -417,7 +417,7 @@ public static partial class McpSchemaValidation
     public static IMcpServerBuilder apply(McpSchemaValidationConfig config, IMcpServerBuilder b)
     {
         // With both directions off, no filter is registered and calls pay no validation cost.
-        if (config.inputEnabled || config.outputEnabled)
+        if (config.InputEnabled || config.OutputEnabled)
         {
             return b.WithRequestFilters(f => f.AddCallToolFilter(buildCallToolFilter(config)));
         }

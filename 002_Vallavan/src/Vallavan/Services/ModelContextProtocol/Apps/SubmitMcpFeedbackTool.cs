@@ -1,8 +1,11 @@
+using System.Collections.Immutable;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using ModelContextProtocol.Server;
+using Microsoft.FSharp.Control;
 using Serilog;
+using Vallavan.Basis;
 using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Services.ModelContextProtocol.Tools;
 using static Vallavan.Services.ModelContextProtocol.Data.McpData;
@@ -47,36 +50,31 @@ public sealed class SubmitMcpFeedbackTool
         // Cancellation before registering means a cancelled call never uses up a throttle slot.
         ct.ThrowIfCancellationRequested();
 
+        // The subject must name a tool or resource of this server.
+        var subject = SubmitMcpFeedbackHelpers.validateSubject(request.SubjectKind, request.SubjectName);
+        if (subject.IsError)
+            return McpErrorModule.failureWith<string>(subject.ErrorValue, McpError.InvalidRequest);
+
         // Registration happens before sending, so a submission that later fails to send has still
         // been counted against the rate limit and duplicate check.
-        var fingerprint = throttle.Register(request);
-        if (fingerprint.IsError)
-            return Result<string>.NewError(fingerprint.ErrorValue);
+        var registered = throttle.CheckAndRecord(request);
+        if (registered.IsError)
+            return McpErrorModule.failureWith<string>(registered.ErrorValue, McpError.InvalidRequest);
 
-        // The envelope carries the fingerprint produced by the throttle together with the licence
-        // hash, so both travel with every accepted submission.
-        var envelope = new FeedbackEnvelope(request, fingerprint.ResultValue, license.LicenceHash);
+        // The feedback carries the licence hash, so it travels with every accepted submission.
+        var feedback = new Feedback.Feedback(
+            PrismEnv.ProductName, PrismEnv.ProductVersion, SubmitMcpFeedbackHelpers.formatPayload(request),
+            ImmutableArray<byte>.Empty, null, ImmutableArray<byte>.Empty, ImmutableArray<byte>.Empty,
+            request.Email?.Value, license.LicenseHash?.Value);
 
-        // A send error is returned as a result value rather than thrown, and nothing is logged for
-        // it here.
-        var ack = await sender.Send(envelope, ct);
-        if (ack.IsError)
-            return Result<string>.NewError(ack.ErrorValue);
+        // A failed send throws; the exception filter turns it into the tool's error result.
+        await FSharpAsync.StartAsTask(sender.SendAsync(feedback), null, ct);
 
         logger.Information(
-            "MCP App 'submit_mcp_feedback' sent ({Kind}/{Sentiment}) -> feedback service says {Status}. {Message}",
-            envelope.Feedback.Feedback.Kind,
-            envelope.Feedback.Feedback.Sentiment,
-            ack.ResultValue.Status,
-            ack.ResultValue.Message);
+            "MCP App 'submit_mcp_feedback' sent ({Kind}/{Outcome}) -> feedback service says ok.",
+            request.SubjectKind,
+            request.Outcome);
 
-        // The service's message is appended only when non-empty, so an empty message leaves the
-        // summary at just the status.
-        var summary =
-            string.IsNullOrEmpty(ack.ResultValue.Message)
-                ? $"Feedback submitted (feedback service: {ack.ResultValue.Status})."
-                : $"Feedback submitted (feedback service: {ack.ResultValue.Status}): {ack.ResultValue.Message}";
-
-        return admit(summary);
+        return Result<string>.NewSuccess("Feedback submitted (feedback service: ok).");
     }
 }

@@ -15,6 +15,12 @@ public sealed class McpLicenseProvider
     internal FSharpFunc<Unit, FSharpOption<string>> licenseHash;
     internal FSharpFunc<PrismFeature, bool> isEnabled;
 
+    public McpLicenseProvider(FSharpFunc<Unit, FSharpOption<string>> licenseHash, FSharpFunc<PrismFeature, bool> isEnabled)
+    {
+        this.licenseHash = licenseHash;
+        this.isEnabled = isEnabled;
+    }
+
     public bool IsEnabled(PrismFeature feature)
     {
         // The Any request compares tags only. It is true only when every feature in
