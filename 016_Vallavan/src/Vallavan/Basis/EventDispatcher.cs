@@ -11,7 +11,7 @@ using Microsoft.FSharp.Control;
 namespace Vallavan.Basis {
 
     [CompilationMapping(SourceConstructFlags.Module)]
-    public static class EventDispatcher {
+    public static partial class EventDispatcher {
 
         [Serializable]
         [DebuggerDisplay("{__DebugDisplay(),nq}")]
@@ -337,7 +337,7 @@ namespace Vallavan.Basis {
         [Serializable]
         [CompilationMapping(SourceConstructFlags.ObjectType)]
         [Microsoft.FSharp.Core.Sealed]
-        public sealed class DispatchAgent<TEvent> : Agent.ChannelAgent<Message<TEvent>>, Agent.IAgentProtocol<Message<TEvent>> {
+        public sealed partial class DispatchAgent<TEvent> : Agent.ChannelAgent<Message<TEvent>>, Agent.IAgentProtocol<Message<TEvent>> {
             internal Microsoft.FSharp.Control.FSharpEvent<TEvent> eventSource;
 
             internal int initializationCount;
@@ -442,7 +442,7 @@ namespace Vallavan.Basis {
         }
 
         [Serializable]
-        internal sealed class MessageProcessor<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+        internal sealed partial class MessageProcessor<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> {
             public DispatchAgent<TEvent> @this;
 
             public Message<TEvent> msg;
@@ -527,7 +527,7 @@ namespace Vallavan.Basis {
         }
 
         [Serializable]
-        internal sealed class DeferredTriggerContinuation<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+        internal sealed partial class DeferredTriggerContinuation<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>> {
             public DispatchAgent<TEvent> @this;
 
             public TEvent eventToDispatch;
@@ -542,7 +542,7 @@ namespace Vallavan.Basis {
         }
 
         [Serializable]
-        internal sealed class ReplyTriggerContinuation<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> {
+        internal sealed partial class ReplyTriggerContinuation<TEvent> : FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> {
             public DispatchAgent<TEvent> @this;
 
             public TEvent eventToDispatch;

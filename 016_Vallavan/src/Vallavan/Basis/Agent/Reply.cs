@@ -14,6 +14,8 @@ public sealed class Reply<Result> : IReply {
 	/// </summary>
 	internal TaskCompletionSource<Result> completion;
 
+	internal Reply(TaskCompletionSource<Result> completion) => this.completion = completion;
+
 	/// <summary>
 	/// The underlying completion
 	/// </summary>
