@@ -20,7 +20,7 @@ static partial class DisposeHelpers
 	/// </summary>
 	[Serializable][StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
 	[CompilationMapping(SourceConstructFlags.Closure)]
-	internal sealed class ActionDisposable : IDisposable
+	internal sealed partial class ActionDisposable : IDisposable
 	{
 		public FSharpFunc<Unit,Unit> action;
 		public FSharpRef<int> disposed;
@@ -176,7 +176,7 @@ static partial class DisposeHelpers
 	}
 
 	[Serializable]
-	internal sealed class ResetActionsFunc : FSharpFunc<Unit,Unit>
+	internal sealed partial class ResetActionsFunc : FSharpFunc<Unit,Unit>
 	{
 		public AdHocCleanup @this;
 
@@ -189,7 +189,7 @@ static partial class DisposeHelpers
 	}
 
 	[Serializable]
-	internal sealed class RunCleanupAsyncFunc : FSharpFunc<Unit,Task<Unit>>
+	internal sealed partial class RunCleanupAsyncFunc : FSharpFunc<Unit,Task<Unit>>
 	{
 		public AdHocCleanup @this;
 		public FSharpOption<bool> ensureSuccess;
@@ -233,7 +233,7 @@ static partial class DisposeHelpers
 	}
 
 	[Serializable]
-	internal sealed class ClearActionsFunc : FSharpFunc<Unit,Unit>
+	internal sealed partial class ClearActionsFunc : FSharpFunc<Unit,Unit>
 	{
 		public AdHocCleanup @this;
 

@@ -15,7 +15,7 @@ namespace Vallavan.Basis.Cleanup {
   [Serializable]
   [CompilationMapping (SourceConstructFlags.ObjectType)]
   [Sealed]
-  public sealed class AdHocCleanup {
+  public sealed partial class AdHocCleanup {
 
     internal FSharpOption<SynchronizationContext> synchronizationContext;
 

@@ -6,16 +6,16 @@ using System.Threading.Tasks;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 
-public partial class CleanupQueue<TTag> : IAsyncDisposable
+public partial class CleanupQueue<T> : IAsyncDisposable
 {
     internal sealed class TaggedQueueAdapter : ITaglessCleanupQueue
     {
-        internal CleanupQueue<TTag> Queue;
-        internal TTag Tag;
+        internal CleanupQueue<T> Queue;
+        internal T Tag;
 
         void ITaglessCleanupQueue.Add(DisposeAction action)
         {
-            Queue.Add(new TaggedDisposeAction<TTag>(Tag, action, SynchronizationContext.Current));
+            Queue.Add(new TaggedDisposeAction<T>(Tag, action, SynchronizationContext.Current));
         }
     }
 
@@ -44,10 +44,10 @@ public partial class CleanupQueue<TTag> : IAsyncDisposable
 
         return builder.Bind(
             execution,
-            FSharpFunc<CleanupResult<TTag>, FSharpAsync<Unit>>.FromConverter(CompleteDispose));
+            FSharpFunc<CleanupResult<T>, FSharpAsync<Unit>>.FromConverter(CompleteDispose));
     }
 
-    private FSharpAsync<Unit> CompleteDispose(CleanupResult<TTag> result)
+    private FSharpAsync<Unit> CompleteDispose(CleanupResult<T> result)
     {
         var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
 

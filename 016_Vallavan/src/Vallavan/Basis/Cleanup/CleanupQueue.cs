@@ -18,7 +18,7 @@ namespace Vallavan.Basis.Cleanup {
   [Serializable]
   [CompilationMapping (SourceConstructFlags.ObjectType)]
   [Sealed]
-  public sealed class CleanupQueue<T> :
+  public sealed partial class CleanupQueue<T> :
     IDisposable, IAsyncDisposable {
 
     internal FSharpOption<SynchronizationContext> synchronizationContext;
@@ -63,15 +63,8 @@ namespace Vallavan.Basis.Cleanup {
         actions.Enqueue(action);
     }
 
-    public FSharpAsync<Unit> DisposeAsync () {
-      FSharpAsync<Unit> action = DefaultAsyncBuilder.Delay<Unit> (new CleanupAsync.QueueDisposer<T> (this));
-      // Starts on a task with no cancellation and awaits that task, so the whole disposal runs
-      // once even if the caller's token is cancelled.
-      return FSharpAsync.AwaitTask (FSharpAsync.StartAsTask (action, null, FSharpOption<System.Threading.CancellationToken>.Some (System.Threading.CancellationToken.None)));
-    }
-
     public ITaglessCleanupQueue WithTag (T tag) {
-      return new CleanupAsync.TaggedQueueAdapter<T> (this, tag);
+      return new TaggedQueueAdapter { Queue = this, Tag = tag };
     }
 
         void IDisposable.Dispose () {
@@ -81,18 +74,5 @@ namespace Vallavan.Basis.Cleanup {
             // captured context's thread can deadlock.
             FSharpAsync.RunSynchronously<Unit>(action, null, null);
         }
-
-    ValueTask IAsyncDisposable.DisposeAsync () {
-      CleanupAsync.DisposeAsyncStateMachine<T> stateMachine = default (CleanupAsync.DisposeAsyncStateMachine<T>);
-
-      stateMachine.@this = this;
-      stateMachine.Data.MethodBuilder = AsyncValueTaskMethodBuilder.Create ();
-
-      // Starts the state machine by hand; the returned task completes when the queued disposal
-      // ends.
-      stateMachine.Data.MethodBuilder.Start <CleanupAsync.DisposeAsyncStateMachine<T>>(ref stateMachine);
-
-      return stateMachine.Data.MethodBuilder.Task;
-    }
   }
 }

@@ -1,0 +1,33 @@
+using System;
+using System.Threading;
+using Microsoft.FSharp.Core;
+
+namespace Vallavan.Basis.Cleanup;
+
+/// <summary>
+/// A clean-up step with the tag that names it in logs and errors, and the synchronization context
+/// it must run on (null: any thread).
+/// </summary>
+[Serializable]
+[CompilationMapping(SourceConstructFlags.RecordType)]
+public sealed class TaggedDisposeAction<T>
+{
+    internal readonly T amc;
+
+    internal readonly DisposeAction amd;
+
+    internal readonly SynchronizationContext originalContext;
+
+    public TaggedDisposeAction(T tag, DisposeAction action, SynchronizationContext context)
+    {
+        this.amc = tag;
+        this.amd = action;
+        this.originalContext = context;
+    }
+
+    [CompilationMapping(SourceConstructFlags.Field, 1)]
+    public DisposeAction Action => amd;
+
+    [CompilationMapping(SourceConstructFlags.Field, 2)]
+    public SynchronizationContext Context => originalContext;
+}
