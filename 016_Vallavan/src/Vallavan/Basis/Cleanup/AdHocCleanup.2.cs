@@ -16,5 +16,13 @@ namespace Vallavan.Basis.Cleanup {
       this.usage = new ResourceTracker<AdHocCleanup> ();
       this.actions = FSharpList<TaggedDisposeAction<string>>.Empty;
     }
+
+    /// <summary>One step per resource, in the sequence's order.</summary>
+    public AdHocCleanup AddAsyncDisposables<T> (System.Collections.Generic.IEnumerable<T> resources) where T : System.IAsyncDisposable {
+      foreach (T resource in resources) {
+        AddAsyncDisposable (resource);
+      }
+      return this;
+    }
   }
 }
