@@ -658,7 +658,7 @@ namespace Vallavan.Basis
             }
             else
             {
-                result = Array.Empty<int>();
+                result = System.Array.Empty<int>();
             }
 
             return result;

@@ -17,8 +17,8 @@ public sealed partial class FuzzyQuery
     public static FuzzyQuery Parse(string text)
     {
         var term = string.IsNullOrWhiteSpace(text)
-            ? Array.Empty<string>()
-            : Array.ConvertAll(
+            ? System.Array.Empty<string>()
+            : System.Array.ConvertAll(
                 text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries),
                 x => x.ToLowerInvariant());
 

@@ -32,7 +32,7 @@ namespace Vallavan.Basis
                 // With the marker in place a zero is always found, at most at num; a zero at index
                 // 0 gives a return of 0, which callers read as end of stream.
                 int value = firstNulIndex != null ? firstNulIndex.Value : num;
-                Array.Copy(array, 0, buffer, offset, value);
+                System.Array.Copy(array, 0, buffer, offset, value);
                 // Only the bytes handed back are counted; bytes after the zero are dropped and not
                 // seen by later reads.
                 position += value;

@@ -20,6 +20,21 @@ public static partial class Typex_String
     /// <summary>A string value given as a quoted name, without its quotes (<see cref="UnwrapDoubleQuotes"/>).</summary>
     public static string __n6d78d1ff2b121dbe4a57a109(string a) => UnwrapDoubleQuotes(a);
 
+    /// <summary>
+    /// The indentation common to the lines: the least count over the lines that hold more than
+    /// indentation (blank lines do not count), 0 when there is none.
+    /// </summary>
+    internal static int atb(FSharpFunc<string, int> indentation, IEnumerable<string> lines)
+    {
+        int? least = null;
+        foreach (var line in lines)
+        {
+            int n = indentation.Invoke(line);
+            if (n < line.Length && (least is null || n < least)) least = n;
+        }
+        return least ?? 0;
+    }
+
     /// <summary>A text block without its common indentation (<see cref="Dedent"/>).</summary>
     public static string __n5e813e1ca4b3d04864abd0f7(string a) => Dedent(a);
 }

@@ -86,7 +86,7 @@ public static partial class Typex_String
         var count = CountNewlines(a);
         switch (count)
         {
-            case 0: return Array.Empty<string>();
+            case 0: return System.Array.Empty<string>();
             // With one newline the whole input, newline included, is the single element.
             case 1: return new[] { a };
         }
