@@ -411,5 +411,15 @@ namespace Vallavan.ALParser.Common
                             : string.Equals("controladdin", typ, StringComparison.OrdinalIgnoreCase)
                                 ? FSharpOption<TypeDefinition>.Some(TypeDefinition.NewTypeControlAddIn(reference, ImmutableArray<Position>.Empty))
                                 : null;
+
+        /// <summary>A permission entry (object kind, object, permission letters) as a one-entry permission list.</summary>
+        public static Permission CreatePermission(Vallavan.Syntax.Identifier objectKind, FSharpOption<Vallavan.Syntax.Reference> reference, string permissions) =>
+            Permission.NewPermission((new PermissionInfo(objectKind, reference, permissions), ImmutableArray<Position>.Empty));
+
+        /// <summary>A Record type, temporary when the flag says so; positions are empty.</summary>
+        public static TypeDefinition ParseRecordReferenceType(Vallavan.Syntax.Reference reference, bool isTemporary) =>
+            isTemporary
+                ? TypeDefinition.NewTypeTemporaryRecord(reference, ImmutableArray<Position>.Empty)
+                : TypeDefinition.NewTypeRecord(reference, ImmutableArray<Position>.Empty);
     }
 }

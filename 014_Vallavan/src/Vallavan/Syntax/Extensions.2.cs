@@ -36,5 +36,8 @@ namespace Vallavan.Syntax
             }
             return FSharpOption<LabelAttributes>.Some(new LabelAttributes(comment, locked, maxLength));
         }
+
+        /// <summary>The expression as AL source text.</summary>
+        public static string ToSourceText(Expression expression) => AlCode.formatExpression(expression);
     }
 }

@@ -19,7 +19,7 @@ public sealed class ParsedCompilationUnit : IEquatable<ParsedCompilationUnit>, I
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly FSharpList<AlObject> objects;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal readonly FSharpOption<QualifiedName> namespace;
+    internal readonly FSharpOption<QualifiedName> @namespace;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly FSharpList<QualifiedName> usings;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -27,10 +27,10 @@ public sealed class ParsedCompilationUnit : IEquatable<ParsedCompilationUnit>, I
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly FSharpList<SkippedCode> skippedCode;
 
-    public ParsedCompilationUnit(FSharpList<AlObject> objects, FSharpOption<QualifiedName> namespace, FSharpList<QualifiedName> usings, FSharpList<CompilerDirective> compilerDirectives, FSharpList<SkippedCode> skippedCode)
+    public ParsedCompilationUnit(FSharpList<AlObject> objects, FSharpOption<QualifiedName> @namespace, FSharpList<QualifiedName> usings, FSharpList<CompilerDirective> compilerDirectives, FSharpList<SkippedCode> skippedCode)
     {
         this.objects = objects;
-        this.namespace = namespace;
+        this.@namespace = @namespace;
         this.usings = usings;
         this.compilerDirectives = compilerDirectives;
         this.skippedCode = skippedCode;
@@ -40,7 +40,7 @@ public sealed class ParsedCompilationUnit : IEquatable<ParsedCompilationUnit>, I
     public FSharpList<AlObject> Objects => objects;
 
     [CompilationMapping(SourceConstructFlags.Field, 1)]
-    public FSharpOption<QualifiedName> Namespace => namespace;
+    public FSharpOption<QualifiedName> Namespace => @namespace;
 
     [CompilationMapping(SourceConstructFlags.Field, 2)]
     public FSharpList<QualifiedName> Usings => usings;
@@ -54,7 +54,7 @@ public sealed class ParsedCompilationUnit : IEquatable<ParsedCompilationUnit>, I
     public bool Equals(ParsedCompilationUnit obj, IEqualityComparer comp)
     {
         if (obj is null) return false;
-        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<AlObject>>(comp, objects, obj.objects) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<QualifiedName>>(comp, namespace, obj.namespace) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<QualifiedName>>(comp, usings, obj.usings) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<CompilerDirective>>(comp, compilerDirectives, obj.compilerDirectives) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<SkippedCode>>(comp, skippedCode, obj.skippedCode);
+        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<AlObject>>(comp, objects, obj.objects) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpOption<QualifiedName>>(comp, @namespace, obj.@namespace) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<QualifiedName>>(comp, usings, obj.usings) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<CompilerDirective>>(comp, compilerDirectives, obj.compilerDirectives) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FSharpList<SkippedCode>>(comp, skippedCode, obj.skippedCode);
     }
 
     public bool Equals(ParsedCompilationUnit obj) => Equals(obj, LanguagePrimitives.GenericEqualityComparer);
@@ -69,7 +69,7 @@ public sealed class ParsedCompilationUnit : IEquatable<ParsedCompilationUnit>, I
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<SkippedCode>>(comp, skippedCode) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<CompilerDirective>>(comp, compilerDirectives) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<QualifiedName>>(comp, usings) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<QualifiedName>>(comp, namespace) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpOption<QualifiedName>>(comp, @namespace) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<FSharpList<AlObject>>(comp, objects) + ((num << 6) + (num >> 2)));
         return num;
     }
