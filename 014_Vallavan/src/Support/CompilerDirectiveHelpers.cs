@@ -20,7 +20,7 @@ internal static class CompilerDirectiveHelpers {
         /// <summary>
         /// Only the offset is used, so directives sort by where they sit in the unit.
         /// </summary>
-        public override int Invoke(CompilerDirective directive) => directive.CompilationUnitPosition.Offset;
+        public override int Invoke(CompilerDirective directive) => directive.CompilationUnitPosition.StartOffset;
     }
 
     /// <summary>Folds a define or undefine directive into the set of defined

@@ -10,8 +10,7 @@ using Support;
 namespace Vallavan.Syntax {
 [Serializable]
 [DebuggerDisplay("{__DebugDisplay(),nq}")]
-public class ModuleSearchFilter : IEquatable<ModuleSearchFilter>, System.Collections.IStructuralEquatable {
-	internal static Regex versionIntervalPattern;
+public partial class ModuleSearchFilter : IEquatable<ModuleSearchFilter>, System.Collections.IStructuralEquatable {
 
 	internal static int initState;
 

@@ -1,0 +1,11 @@
+namespace Vallavan.Syntax;
+
+/// <summary>Orders object references by object type, then by reference (see ReferenceComparer).</summary>
+public partial class ObjectReferenceComparer
+{
+    public int Compare(ObjectReference x, ObjectReference y)
+    {
+        int c = x.Type.CompareTo(y.Type);
+        return c != 0 ? c : ReferenceComparer.instance.Compare(x.Reference, y.Reference);
+    }
+}
