@@ -20,6 +20,11 @@ public sealed class WorkspaceSymbolsStatusResource
     /// </summary>
     internal IMcpWorkspaceProvider workspaceProvider = null!;
 
+    public WorkspaceSymbolsStatusResource(IMcpWorkspaceProvider workspaceProvider)
+    {
+        this.workspaceProvider = workspaceProvider;
+    }
+
     /// <summary>
     /// The status values are the readiness set shared with the code graph status resource; keep the
     /// two in step when changing them.
