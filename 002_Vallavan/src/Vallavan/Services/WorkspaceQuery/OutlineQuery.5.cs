@@ -112,7 +112,7 @@ public static partial class OutlineQuery
             var value = reportDataItem.Item;
             FSharpList<OutlineTree> triggers = walkTriggers(value.Properties, src);
             FSharpList<OutlineTree> branch = walkReportDataItemElements(value.Elements, src);
-            string name = value.Name.Name;
+            string name = value.Identifier.Name;
             ObjectReference table = value.Table;
             // A data item's children list its triggers first, then its nested columns and data
             // items.
@@ -132,7 +132,7 @@ public static partial class OutlineQuery
             FSharpList<OutlineTree> first = walkReportDataItemElements(f, src), second = walkReportDataItemElements(s, src);
             return Operators.op_Append<OutlineTree>(first, second);
         }
-        else if (elements is ReportDataItemElement.ReportDataItemElement single)
+        else if (elements is ReportDataItemElement.ReportElementCase single)
         {
             if (single.Item is ReportElement.Column col)
             {
@@ -144,7 +144,7 @@ public static partial class OutlineQuery
                 var value = dataItem.Item;
                 FSharpList<OutlineTree> triggers = walkTriggers(value.Properties, src);
                 FSharpList<OutlineTree> branch = walkReportDataItemElements(value.Elements, src);
-                string name = value.Name.Name;
+                string name = value.Identifier.Name;
                 ObjectReference table = value.Table;
                 return FSharpList<OutlineTree>.Cons(OutlineTree.NewDataItem(name, FSharpOption<string>.Some(refName(table.Reference)), Operators.op_Append<OutlineTree>(triggers, branch), src), FSharpList<OutlineTree>.Empty);
             }
