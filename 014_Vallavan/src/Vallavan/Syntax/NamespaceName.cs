@@ -40,6 +40,8 @@ public sealed class NamespaceName : IEquatable<NamespaceName>, IStructuralEquata
     /// <summary>This namespace with one more segment at the end.</summary>
     public NamespaceName Append(NamespaceNameSegment segment) => new NamespaceName(segments.Add(segment));
 
+    public NamespaceName Append(string segment) => Append(new NamespaceNameSegment(segment));
+
     /// <summary>The enclosing namespace; none for the global namespace.</summary>
     public FSharpValueOption<NamespaceName> TryParent =>
         segments.Length == 0

@@ -72,8 +72,7 @@ namespace Vallavan.SymbolReference.Parser;
         }
 
   private static readonly ATrace traceValue =
-    new ATrace(
-               FSharpOption<FSharpType>.Some(FSharpType.Of(typeof(JsonSymbolStructureParser))));
+    Tracers.atrace(nameof(JsonSymbolStructureParser));
 
   private static readonly FSharpList<string> objectTypeNamesValue =
     SeqModule.ToList<string>(JsonSymbolStructureParser.objectTypes);
