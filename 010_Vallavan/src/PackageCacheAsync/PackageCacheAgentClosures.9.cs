@@ -390,7 +390,6 @@ namespace PackageCacheAsync {
             }
         }
 
-        [Serializable]
         internal sealed partial class EmptyAsyncContinuation : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
             [DebuggerNonUserCode]
             internal EmptyAsyncContinuation() {

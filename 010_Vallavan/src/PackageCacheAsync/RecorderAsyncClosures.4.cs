@@ -12,7 +12,6 @@ namespace PackageCacheAsync
     using Vallavan.Workspace;
     internal static partial class RecorderAsyncClosures
     {
-        [global::System.Serializable]
         internal sealed partial class DeferredUnitAsyncFunc : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public override FSharpAsync<Unit> Invoke(Unit _arg21)

@@ -12,7 +12,7 @@ namespace Vallavan.Workspace{
     [Serializable]
     [DebuggerDisplay("{NameReference} at {Filestamp}")]
     [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
-    public sealed class AlObjectInfo{
+    public sealed partial class AlObjectInfo{
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpOption<Vallavan.Syntax.ObjectReference> idReference;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

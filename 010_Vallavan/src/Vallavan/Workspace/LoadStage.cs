@@ -224,7 +224,7 @@ public class LoadStage : IEquatable<LoadStage>, System.Collections.IStructuralEq
         if (thisTag == otherTag) {
             // Equal tags mean the same case, so the field-by-field comparison here only ever sees
             // two values of one case.
-            return App.PackageCacheMessages.AsyncSupport.LoadStageComparers.CompareLoadStages(this, obj, null);
+            return App.PackageCacheMessages.LoadStageComparers.CompareLoadStages(this, obj, null);
         }
         // Tags run 0 to 8, so the difference stays within -8 to 8 and cannot overflow. For
         // example, Resolving (3) against Scanning (5) gives -2.
@@ -251,7 +251,7 @@ public class LoadStage : IEquatable<LoadStage>, System.Collections.IStructuralEq
         int thisTag = _tag;
         int otherTag = other._tag;
         if (thisTag == otherTag) {
-            return App.PackageCacheMessages.AsyncSupport.LoadStageComparers.CompareLoadStagesWithComparer(comp, this, other, null);
+            return App.PackageCacheMessages.LoadStageComparers.CompareLoadStagesWithComparer(comp, this, other, null);
         }
         return thisTag - otherTag;
     }
@@ -261,7 +261,7 @@ public class LoadStage : IEquatable<LoadStage>, System.Collections.IStructuralEq
     /// comparer, because hashed collections rely on equal values hashing alike.
     /// </summary>
     public int GetHashCode(IEqualityComparer comp) {
-        return App.PackageCacheMessages.AsyncSupport.LoadStageComparers.GetLoadStageHash(comp, this, null);
+        return App.PackageCacheMessages.LoadStageComparers.GetLoadStageHash(comp, this, null);
     }
 
     /// <summary>
@@ -284,7 +284,7 @@ public class LoadStage : IEquatable<LoadStage>, System.Collections.IStructuralEq
             return false;
         }
         // Equal tags reach here, so both values share one case and the same field layout.
-        return App.PackageCacheMessages.AsyncSupport.LoadStageComparers.LoadStageEqualsWithComparer(this, obj, comp, null);
+        return App.PackageCacheMessages.LoadStageComparers.LoadStageEqualsWithComparer(this, obj, comp, null);
     }
 
     /// <summary>
@@ -310,7 +310,7 @@ public class LoadStage : IEquatable<LoadStage>, System.Collections.IStructuralEq
         if (_tag != obj._tag) {
             return false;
         }
-        return App.PackageCacheMessages.AsyncSupport.LoadStageComparers.LoadStageEquals(this, obj, null);
+        return App.PackageCacheMessages.LoadStageComparers.LoadStageEquals(this, obj, null);
     }
 
     /// <summary>

@@ -16,7 +16,7 @@ namespace Vallavan.Workspace;
 [Serializable]
 [NoComparison]
 [DebuggerDisplay("{Publisher} › {Name} › {Version}")]
-public sealed class Module : IEquatable<Module>, IStructuralEquatable
+public sealed partial class Module : IEquatable<Module>, IStructuralEquatable
 {
   [DebuggerBrowsable(DebuggerBrowsableState.Never)]
   internal Guid moduleGuid;

@@ -227,6 +227,13 @@ public static partial class Package
         }
     }
 
+    internal sealed partial class AwaitCancellationToken
+    {
+        public ZipArchive archive;
+        public FSharpFunc<PackageProcessingStatus, FSharpAsync<Unit>> progress;
+        public FSharpAsync<CancellationToken> computation;
+    }
+
     internal sealed partial class CancellableAsyncStep
     {
         public FSharpAsync<FSharpResult<Tuple<Module, FSharpOption<PackageSignature>, string>, Exception>> computation;
@@ -290,7 +297,7 @@ public static partial class Package
             resume2:
                 ImmutableArray<byte> header = awaiter0.GetResult();
                 awaiter0 = default;
-                if (header.Length == PackageZipHeaderOffset + 4L && header.AsSpan((int)PackageZipHeaderOffset, 4).SequenceEqual(ZipLocalHeaderMagic))
+                if (header.Length == PackageZipHeaderOffset + 4L && header.AsSpan().Slice((int)PackageZipHeaderOffset, 4).SequenceEqual(ZipLocalHeaderMagic))
                 {
                     result = PackageFormatAnalysisResult.Navx;
                     goto done;
@@ -305,7 +312,7 @@ public static partial class Package
             resume3:
                 ImmutableArray<byte> window = awaiter1.GetResult();
                 awaiter1 = default;
-                result = window.AsSpan(NavxMagic.Length).IndexOf(ZipLocalHeaderMagic) >= 0
+                result = window.AsSpan().Slice(NavxMagic.Length).IndexOf(ZipLocalHeaderMagic) >= 0
                     ? PackageFormatAnalysisResult.Navx
                     : PackageFormatAnalysisResult.NavxNea;
             done:

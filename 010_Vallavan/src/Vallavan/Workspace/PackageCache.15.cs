@@ -415,7 +415,7 @@ using Vallavan.FileSystem;
 
                 // Returning Some marks the exception as handled, so the caller gets a completed
                 // async instead of a fault.
-                return FSharpOption<FSharpAsync<bool>>.Some(AsyncPrimitives.MakeAsync<bool>(ConfirmFalse.ConfirmFalseInstance));
+                return FSharpOption<FSharpAsync<bool>>.Some(AsyncPrimitives.MakeAsync<bool>(ReturnFalseAsync.Instance));
             }
         }
     }

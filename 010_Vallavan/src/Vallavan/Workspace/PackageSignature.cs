@@ -49,6 +49,9 @@ public abstract partial class PackageSignature : IEquatable<PackageSignature>, I
 
     private static readonly string[] caseNames = { "Hash" };
 
+    /// <summary>The hash text (the only case's field).</summary>
+    public string Item => ((Hash)this).item;
+
     public override string ToString() => Payload.Length == 0 ? caseNames[_tag] : caseNames[_tag] + " " + string.Join(" ", System.Linq.Enumerable.Select(Payload, p => p?.ToString()));
 
     public bool Equals(PackageSignature obj, IEqualityComparer comp)

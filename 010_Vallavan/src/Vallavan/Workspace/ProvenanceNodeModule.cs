@@ -157,7 +157,7 @@ public static class ProvenanceNodeModule {
         switch (kind) {
           // The branch source is labelled with the shared settings file name. Every other source
           // is labelled with the project file name.
-          case { IsBranch: true }: {
+          case { IsDirectoryAppProps: true }: {
             kindLabel = "Directory.App.Props.json";
             break;
           }

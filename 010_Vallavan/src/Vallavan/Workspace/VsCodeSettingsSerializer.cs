@@ -42,7 +42,7 @@ public sealed class VsCodeSettingsSerializer
         {
             JsonValueKind.String => new[] { value.GetString() },
             JsonValueKind.Array => value.EnumerateArray().Where(e => e.ValueKind == JsonValueKind.String).Select(e => e.GetString()).ToArray(),
-            _ => Array.Empty<string>(),
+            _ => System.Array.Empty<string>(),
         };
         FSharpList<string> paths = ListModule.Choose(SettingsLoaderClosures.ValidPathOrDefault.ValidPathOrDefaultInstance, ListModule.OfArray(texts));
         return FSharpOption<AlPackageCachePathSetting>.Some(new AlPackageCachePathSetting(paths));

@@ -224,6 +224,7 @@ public static partial class WorkspaceTranslationScanner
         {
             this.indexStream = indexStream;
         }
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) { indexStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
 
     [Serializable]

@@ -74,6 +74,7 @@ public static partial class WorkspaceTranslationScanner {
         internal StreamHolder(Stream stream) {
             this.stream = stream;
         }
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) { stream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
 
     /// <summary>

@@ -243,6 +243,7 @@ namespace Vallavan.Workspace {
                 this.locationKind = locationKind;
                 this.indexFileName = indexFileName;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { if (fileProvider.Exists(indexFileName)) { fileProvider.Delete(indexFileName, PathRecursionDepth.Bottom); } return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
     }
 }

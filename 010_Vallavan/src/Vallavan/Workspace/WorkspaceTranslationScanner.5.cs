@@ -426,6 +426,7 @@ public static partial class WorkspaceTranslationScanner
         {
             this.stream = stream;
         }
+        public override FSharpAsync<Unit> Invoke(Unit unitVar) { stream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
     }
 
     [Serializable]

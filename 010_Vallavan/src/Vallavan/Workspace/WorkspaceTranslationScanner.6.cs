@@ -436,6 +436,7 @@ namespace Vallavan.Workspace
             {
                 this.memoryStream = memoryStream;
             }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) { memoryStream?.Dispose(); return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         [Serializable]

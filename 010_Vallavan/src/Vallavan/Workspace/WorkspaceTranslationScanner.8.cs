@@ -107,6 +107,7 @@ namespace Vallavan.Workspace {
             {
                 this.indexStream = indexStream;
             }
+            public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) { indexStream?.Dispose(); return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(); }
         }
 
         /// <summary>
@@ -457,7 +458,6 @@ namespace Vallavan.Workspace {
             }
         }
 
-        [global::System.Serializable]
         internal sealed partial class AsyncUnitStart : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
         {
             /// <summary>

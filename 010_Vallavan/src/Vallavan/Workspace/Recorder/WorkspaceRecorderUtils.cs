@@ -115,7 +115,7 @@ public static partial class WorkspaceRecorderUtils
 
 		catch (Exception ex)
 		{
-			return FSharpValueOption<WorkspaceFileEntryIssue>.NewValueSome(WorkspaceFileEntryIssue.NewInvalidJson(ex));
+			return FSharpValueOption<WorkspaceFileEntryIssue>.NewValueSome(new WorkspaceFileEntryIssue.InvalidJson(ex));
 		}
 	}
 

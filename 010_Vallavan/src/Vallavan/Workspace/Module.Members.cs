@@ -1,0 +1,11 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+
+namespace Vallavan.Workspace{
+    public sealed partial class Module{
+        /// <summary>The source commit, read under this short name where modules are copied field by field.</summary>
+        internal FSharpOption<ModuleCommit> css => sourceCommit;
+        /// <summary>The resource folders, read under this short name where modules are copied field by field.</summary>
+        internal FSharpList<string> csv => resourceFolderList;
+    }
+}
