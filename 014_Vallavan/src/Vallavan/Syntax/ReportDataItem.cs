@@ -16,7 +16,7 @@ namespace Vallavan.Syntax;
 public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEquatable
 {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-    internal readonly Identifier name;
+    internal readonly Identifier identifier;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly ObjectReference table;
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -26,9 +26,9 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal readonly ImmutableArray<Position> positions;
 
-    public ReportDataItem(Identifier name, ObjectReference table, ReportDataItemElement elements, Property properties, ImmutableArray<Position> positions)
+    public ReportDataItem(Identifier identifier, ObjectReference table, ReportDataItemElement elements, Property properties, ImmutableArray<Position> positions)
     {
-        this.name = name;
+        this.identifier = identifier;
         this.table = table;
         this.elements = elements;
         this.properties = properties;
@@ -36,7 +36,7 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
     }
 
     [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public Identifier Name => name;
+    public Identifier Identifier => identifier;
 
     [CompilationMapping(SourceConstructFlags.Field, 1)]
     public ObjectReference Table => table;
@@ -53,7 +53,7 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
     public bool Equals(ReportDataItem obj, IEqualityComparer comp)
     {
         if (obj is null) return false;
-        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, name, obj.name) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ObjectReference>(comp, table, obj.table) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportDataItemElement>(comp, elements, obj.elements) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, properties, obj.properties) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ImmutableArray<Position>>(comp, positions, obj.positions);
+        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Identifier>(comp, identifier, obj.identifier) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ObjectReference>(comp, table, obj.table) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportDataItemElement>(comp, elements, obj.elements) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<Property>(comp, properties, obj.properties) && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ImmutableArray<Position>>(comp, positions, obj.positions);
     }
 
     public bool Equals(ReportDataItem obj) => Equals(obj, LanguagePrimitives.GenericEqualityComparer);
@@ -69,7 +69,7 @@ public sealed class ReportDataItem : IEquatable<ReportDataItem>, IStructuralEqua
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Property>(comp, properties) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ReportDataItemElement>(comp, elements) + ((num << 6) + (num >> 2)));
         num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ObjectReference>(comp, table) + ((num << 6) + (num >> 2)));
-        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, name) + ((num << 6) + (num >> 2)));
+        num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Identifier>(comp, identifier) + ((num << 6) + (num >> 2)));
         return num;
     }
 

@@ -112,7 +112,7 @@ public static partial class OutlineQuery
             var value = reportDataItem.Item;
             FSharpList<OutlineTree> triggers = walkTriggers(value.Properties, src);
             FSharpList<OutlineTree> branch = walkReportDataItemElements(value.Elements, src);
-            string name = value.Name.Name;
+            string name = value.Identifier.Name;
             ObjectReference table = value.Table;
             // A data item's children list its triggers first, then its nested columns and data
             // items.
@@ -144,7 +144,7 @@ public static partial class OutlineQuery
                 var value = dataItem.Item;
                 FSharpList<OutlineTree> triggers = walkTriggers(value.Properties, src);
                 FSharpList<OutlineTree> branch = walkReportDataItemElements(value.Elements, src);
-                string name = value.Name.Name;
+                string name = value.Identifier.Name;
                 ObjectReference table = value.Table;
                 return FSharpList<OutlineTree>.Cons(OutlineTree.NewDataItem(name, FSharpOption<string>.Some(refName(table.Reference)), Operators.op_Append<OutlineTree>(triggers, branch), src), FSharpList<OutlineTree>.Empty);
             }
