@@ -1,12 +1,10 @@
 using static Vallavan.FSharpRuntimeHelpers;
 using Aether;
-using Basis;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Basis.Agent;
 using Vallavan.Syntax;
-using Vallavan.WorkspaceRuntime;
 
 #nullable disable
 

@@ -1,11 +1,9 @@
 using System.Collections.Immutable;
 using static Vallavan.FSharpRuntimeHelpers;
-using Basis;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
-using Vallavan.Filesystem;
 using Vallavan.Syntax;
 using Vallavan.Syntax.Extensions;
 

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Immutable;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
-using Vallavan.Base;
 using Vallavan.Folder;
 using Vallavan.Syntax;
 using static Vallavan.Folder.Common;
-using static Vallavan.Base.Common;
 
 namespace Vallavan.Semantics
 {

@@ -5,7 +5,6 @@ using System.Collections.Immutable;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
-using Vallavan.Folding;
 using Vallavan.Index;
 using Vallavan.Syntax;
 using Vallavan.Workspace;

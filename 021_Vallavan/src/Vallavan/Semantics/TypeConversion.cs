@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
-using Vallavan.Folding;
 using Vallavan.Index.Symbol;
 using Vallavan.Syntax;
 using Vallavan.Workspace;

@@ -5,7 +5,6 @@ using System.Diagnostics;
 using App.NameResolution;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Vallavan.Index.IndexingRules;
 using Vallavan.Syntax;
 
 namespace Vallavan.Index.Symbol

@@ -8,7 +8,6 @@ using Vallavan.Folder;
 using FSharp.Control;
 using Vallavan.Syntax;
 using System;
-using Vallavan.Common;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;

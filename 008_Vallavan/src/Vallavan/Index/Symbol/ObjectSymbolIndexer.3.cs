@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ALParser.Common;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;

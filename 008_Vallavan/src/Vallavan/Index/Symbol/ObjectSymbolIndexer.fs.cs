@@ -10,7 +10,6 @@ using Microsoft.FSharp.Core.CompilerServices;
 using Vallavan;
 using Vallavan.Folder;
 using Vallavan.Syntax;
-using Vallavan.Utils;
 
 namespace Vallavan.Index.Symbol;
 

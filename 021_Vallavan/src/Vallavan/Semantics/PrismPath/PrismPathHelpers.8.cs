@@ -4,10 +4,8 @@ using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Vallavan.Base;
 using Vallavan.Syntax;
 using Vallavan.Folder;
-using Vallavan.Semantics.Indexer;
 
 
 namespace Vallavan.Semantics.PrismPath

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Immutable;
-using Vallavan.Core;
-using Vallavan.Events;
 using Vallavan.Folder;
-using Vallavan.Semantics.SymbolResolution;
-using Vallavan.Semantics.TypeResolution;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 using Microsoft.FSharp.Core;
