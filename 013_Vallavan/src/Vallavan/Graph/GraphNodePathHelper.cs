@@ -27,7 +27,7 @@ namespace Vallavan.Graph
             // overload.
             FSharpRef<FSharpValueOption<int>> objectSymbolOpt = new FSharpRef<FSharpValueOption<int>>(FSharpValueOption<int>.ValueNone);
             // Holds an overload index until the step for its procedure has been added. The
-            // AtSymbol step then follows directly after that step, and the cell is cleared.
+            // Overload step then follows directly after that step, and the cell is cleared.
             FSharpRef<FSharpValueOption<int>> overloadIndex = new FSharpRef<FSharpValueOption<int>>(FSharpValueOption<int>.ValueNone);
             
             if (graphNodePath is GraphNodePath.BottomUp bu)
@@ -86,7 +86,7 @@ namespace Vallavan.Graph
                             {
                                 // Only procedure declarations look up an overload index. This
                                 // needs an enclosing object resolved earlier in the walk plus both
-                                // a name and a local key. If any of these is missing, no AtSymbol
+                                // a name and a local key. If any of these is missing, no Overload
                                 // step follows.
                                 if (d.item == PrismPathStepKind.Procedure)
                                 {
@@ -96,7 +96,7 @@ namespace Vallavan.Graph
                                         var symbol = symbols.Object(symIdxOpt.Value);
                                         // TryProcedureOverloadIndex may return ValueNone, for
                                         // example when the procedure is not overloaded. In that
-                                        // case no AtSymbol step is added.
+                                        // case no Overload step is added.
                                         overloadIndex.contents = symbol.TryProcedureOverloadIndex(nameOpt.Value, localKey.Value);
                                     }
                                 }
@@ -137,7 +137,7 @@ namespace Vallavan.Graph
                         // step.
                         if (overloadIndexOpt.IsSome)
                         {
-                            steps.Add(new PrismPathStep(PrismPathStepKind.AtSymbol, 
+                            steps.Add(new PrismPathStep(PrismPathStepKind.Overload, 
                                 PrismPathStepValue.NewIndex(overloadIndexOpt.Value)));
                             overloadIndex.contents = FSharpValueOption<int>.ValueNone;
                         }
@@ -205,7 +205,7 @@ namespace Vallavan.Graph
             }
 
             /// <summary>
-            /// Appends zero, one or two steps for the node. The second step is the AtSymbol
+            /// Appends zero, one or two steps for the node. The second step is the
             /// overload index, which follows a step only when a procedure lookup has set it.
             /// </summary>
             public override Unit Invoke(GraphNode graphNode)
@@ -287,7 +287,7 @@ namespace Vallavan.Graph
                     FSharpValueOption<int> overloadIndexOpt = overloadIndex.contents;
                     if (overloadIndexOpt.IsSome)
                     {
-                        steps.Add(new PrismPathStep(PrismPathStepKind.AtSymbol, 
+                        steps.Add(new PrismPathStep(PrismPathStepKind.Overload, 
                             PrismPathStepValue.NewIndex(overloadIndexOpt.Value)));
                         overloadIndex.contents = FSharpValueOption<int>.ValueNone;
                     }

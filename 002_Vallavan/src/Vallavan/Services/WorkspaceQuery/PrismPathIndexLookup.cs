@@ -369,7 +369,7 @@ namespace Vallavan.Services.WorkspaceQuery
       // name.
       if (_unique_first_step_kind == PrismPathStepKind.DataType && _unique_first_step_val is PrismPathStepValue.Name) {
         PrismPathStepValue.Name _unique_name = (PrismPathStepValue.Name)_unique_first_step_val;
-        string text = _unique_name.Name;
+        string text = _unique_name.Text;
         FSharpOption<FSharpResult<PrismPathIndexLookup.TmpResult, string>> _unique_tryDataType;
         FSharpOption<DataType> _unique_dataType = Vallavan.Syntax.DataTypeIndex.Instance.TryDataType(text);
         if (_unique_dataType != null) {
@@ -396,7 +396,7 @@ namespace Vallavan.Services.WorkspaceQuery
         }
         else {
           _unique_firstResult = FSharpResult<PrismPathIndexLookup.TmpResult, string>.NewError(
-            "Unexpected first step: " + ((prismPathStep is IFormattable formattable_1 ? formattable_1.ToString(null, CultureInfo.InvariantCulture) : prismPathStep.ToString()) ?? ""));
+            "Unexpected first step: " + (((object)prismPathStep is IFormattable formattable_1 ? formattable_1.ToString(null, CultureInfo.InvariantCulture) : prismPathStep.ToString()) ?? ""));
         }
       }
       firstResult = _unique_firstResult;
@@ -518,11 +518,11 @@ namespace Vallavan.Services.WorkspaceQuery
       switch (_unique_match.Tag) {
         case Ambiguity<int>.Tags.None: {
           return FSharpResult<PrismPathIndexLookup.TmpResult, string>.NewError(
-            "No such object: " + ((_unique_this is IFormattable formattable_2 ? formattable_2.ToString(null, CultureInfo.InvariantCulture) : _unique_this.ToString()) ?? ""));
+            "No such object: " + (((object)_unique_this is IFormattable formattable_2 ? formattable_2.ToString(null, CultureInfo.InvariantCulture) : _unique_this.ToString()) ?? ""));
         }
         case Ambiguity<int>.Tags.Many: {
           return FSharpResult<PrismPathIndexLookup.TmpResult, string>.NewError(
-            "Ambiguous object reference: " + ((_unique_this is IFormattable formattable_1 ? formattable_1.ToString(null, CultureInfo.InvariantCulture) : _unique_this.ToString()) ?? ""));
+            "Ambiguous object reference: " + (((object)_unique_this is IFormattable formattable_1 ? formattable_1.ToString(null, CultureInfo.InvariantCulture) : _unique_this.ToString()) ?? ""));
         }
       }
       // Reached only in the single-match case, so Item holds the one object symbol id.

@@ -74,6 +74,8 @@ public abstract class PrismPathStepValue : IEquatable<PrismPathStepValue> {
     /// <summary>
     /// Values of different cases are never equal, so Name "1" and Index 1 differ.
     /// </summary>
+    public override bool Equals(object? obj) => obj is PrismPathStepValue y && ((IEquatable<PrismPathStepValue>)this).Equals(y);
+
     bool IEquatable<PrismPathStepValue>.Equals(PrismPathStepValue y) => this switch {
         Name { name: string x } when y is Name { name: string yname } => string.Equals(x, yname, StringComparison.OrdinalIgnoreCase),
         Index { index: int x } when y is Index { index: int yindex } => x == yindex,
@@ -159,7 +161,7 @@ public abstract class PrismPathStepValue : IEquatable<PrismPathStepValue> {
     }
 }
 
-[CompilationMapping(SourceConstructFlags.RecordType, TypeArgumentCount = 0)]
+[CompilationMapping(SourceConstructFlags.RecordType)]
 [CustomEquality]
 [NoComparison]
 [DebuggerDisplay("{DebuggerDisplay}")]
@@ -226,7 +228,7 @@ public readonly partial struct PrismPathStep: IEquatable<PrismPathStep> {
     }
 }
 
-[CompilationMapping(SourceConstructFlags.RecordType, TypeArgumentCount = 0)]
+[CompilationMapping(SourceConstructFlags.RecordType)]
 [DebuggerDisplay("{DebuggerDisplay}")]
 public readonly partial struct PrismPath: IEquatable<PrismPath>, IStructuralEquatable {
     /// <summary>

@@ -51,7 +51,7 @@ public static partial class PrismPathModule
     internal static bool IsFirstOverloadStep(PrismPathStep step)
     {
         var k = step.kind;
-        var v = step.value;
+        var v = step.Value;
         if (k == PrismPathStepKind.Overload)
         {
             if (v is PrismPathStepValue.Index idx)
@@ -121,7 +121,7 @@ public static partial class PrismPathModule
             if (!Typex_PrismPathStepKind.IsValidInitialKind(first.kind))
                 errors.Add(PrismPathValidationError.IllegalInitialStepKind);
 
-            if (first.value is PrismPathStepValue.Index)
+            if (first.Value is PrismPathStepValue.Index)
                 errors.Add(PrismPathValidationError.InitialStepMustHaveNameValue);
 
             errors.AddMany(validateLocal(new PrismPath(steps.TailOrNull)));

@@ -59,12 +59,12 @@ public static partial class PrismPathResolution
                         case NodePath.NodeTags.Variable:
                             item2 = ((NodePath.VariableStep)subpath).item;
                             pc = 2;
-                            current = NamedStep(PrismPathStepKind.VarDeclVariable, item2.Syntax.Variable.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Variable, item2.Syntax.Variable.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Parameter:
                             item3 = ((NodePath.ParameterStep)subpath).item;
                             pc = 3;
-                            current = NamedStep(PrismPathStepKind.ParamDeclVariable, item3.Syntax.Parameter.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Parameter, item3.Syntax.Parameter.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Procedure:
                             procedure = ((NodePath.ProcedureStep)subpath).item.Syntax;
@@ -74,7 +74,7 @@ public static partial class PrismPathResolution
                             pc = 4;
                             // The procedure name comes first. The overload index, when there is
                             // one, follows as a separate ProcIndex step.
-                            current = NamedStep(PrismPathStepKind.ProcDeclProcedure, identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Procedure, identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Event:
                             pc = 6;
@@ -83,33 +83,33 @@ public static partial class PrismPathResolution
                         // Triggers map to the Code step kind.
                         case NodePath.NodeTags.Trigger:
                             pc = 7;
-                            current = NamedStep(PrismPathStepKind.Code, ((NodePath.TriggerStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Trigger, ((NodePath.TriggerStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Field:
                             pc = 8;
-                            current = NamedStep(PrismPathStepKind.FieldDeclField, ((NodePath.FieldStep)subpath).item.Syntax.Item2.Name);
+                            current = NamedStep(PrismPathStepKind.Field, ((NodePath.FieldStep)subpath).item.Syntax.Item2.Name);
                             return 1;
                         case NodePath.NodeTags.SystemField:
                             pc = 9;
-                            current = NamedStep(PrismPathStepKind.FieldDeclSystemField, ((NodePath.SystemFieldStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.SystemField, ((NodePath.SystemFieldStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.FieldModification:
                             pc = 10;
-                            current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, ((NodePath.FieldModificationStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.FieldModificationStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.Key:
                             pc = 11;
-                            current = NamedStep(PrismPathStepKind.KeyDeclKey, ((NodePath.KeyStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Key, ((NodePath.KeyStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.FieldGroup:
                             pc = 12;
-                            current = NamedStep(PrismPathStepKind.FieldGroupDeclFieldGroup, ((NodePath.FieldGroupStep)subpath).item.Syntax.FieldGroup.Name);
+                            current = NamedStep(PrismPathStepKind.FieldGroup, ((NodePath.FieldGroupStep)subpath).item.Syntax.FieldGroup.Name);
                             return 1;
                         // Field group modifications also share FieldDeclAddChanges with field
                         // modifications.
                         case NodePath.NodeTags.FieldGroupModification:
                             pc = 13;
-                            current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, ((NodePath.FieldGroupModificationStep)subpath).item.Syntax.FieldGroupName.Name);
+                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.FieldGroupModificationStep)subpath).item.Syntax.FieldGroupName.Name);
                             return 1;
                         // All of these property variants produce the same PropertyDatum step,
                         // named by the property's identifier. The variant only decides where the
@@ -136,46 +136,46 @@ public static partial class PrismPathResolution
                                 _ => ((NodePath.PropertyStep)subpath).item
                             };
                             pc = 14;
-                            current = NamedStep(PrismPathStepKind.PropertyDatum, Vallavan.Syntax.Extensions.PropertyIdentifier(property.Syntax).Name);
+                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(property.Syntax).Name);
                             return 1;
                         }
                         // The calc formula, enum literal and option literal variants wrap a
                         // Property, so the name is read from their inner Property.
                         case NodePath.NodeTags.CalcFormulaProperty:
                             pc = 15;
-                            current = NamedStep(PrismPathStepKind.PropertyDatum, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.CalcFormulaPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.CalcFormulaPropertyStep)subpath).item.Syntax.Property).Name);
                             return 1;
                         case NodePath.NodeTags.EnumLiteralProperty:
                             pc = 16;
-                            current = NamedStep(PrismPathStepKind.PropertyDatum, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.EnumLiteralPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.EnumLiteralPropertyStep)subpath).item.Syntax.Property).Name);
                             return 1;
                         case NodePath.NodeTags.OptionLiteralProperty:
                             pc = 17;
-                            current = NamedStep(PrismPathStepKind.PropertyDatum, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.OptionLiteralPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.OptionLiteralPropertyStep)subpath).item.Syntax.Property).Name);
                             return 1;
                         case NodePath.NodeTags.RequestPage:
                             pc = 18;
-                            current = NamedStep(PrismPathStepKind.PageDeclPage, ((NodePath.RequestPageStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.RequestPage, ((NodePath.RequestPageStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.ReportDataItem:
                             pc = 19;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclDataItem, ((NodePath.ReportDataItemStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.ReportDataItemStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.ReportColumn:
                             pc = 20;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclColumn, ((NodePath.ReportColumnStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Column, ((NodePath.ReportColumnStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.ReportLayout:
                             pc = 21;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclLayout, ((NodePath.ReportLayoutStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Layout, ((NodePath.ReportLayoutStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.ReportLabel:
                             pc = 22;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclLabel, ((NodePath.ReportLabelStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Label, ((NodePath.ReportLabelStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.ReportAddColumns:
                             pc = 23;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclColumn, ((NodePath.ReportAddColumnsStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Add, ((NodePath.ReportAddColumnsStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.ReportAddDataItems:
                             pc = 24;
@@ -187,73 +187,73 @@ public static partial class PrismPathResolution
                             pc = 25;
                             // Report modifications reuse FieldDeclAddChanges, the kind used for
                             // every modify step in this method.
-                            current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, ((NodePath.ReportModifyElementStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.ReportModifyElementStep)subpath).item.Syntax.Name);
                             return 1;
                         // Query data items and columns reuse the report kinds
                         // ReportPageDeclDataItem and ReportPageDeclColumn.
                         case NodePath.NodeTags.QueryDataItem:
                             pc = 26;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclDataItem, ((NodePath.QueryDataItemStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.QueryDataItemStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.QueryColumn:
                             pc = 27;
-                            current = NamedStep(PrismPathStepKind.ReportPageDeclColumn, ((NodePath.QueryColumnStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Column, ((NodePath.QueryColumnStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.QueryFilter:
                             pc = 28;
-                            current = NamedStep(PrismPathStepKind.QueryDeclFilter, ((NodePath.QueryFilterStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Filter, ((NodePath.QueryFilterStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortTableElement:
                             pc = 29;
-                            current = NamedStep(PrismPathStepKind.XmlPortDeclNode, ((NodePath.XmlPortTableElementStep)subpath).item.Syntax.Element.Name);
+                            current = NamedStep(PrismPathStepKind.TableElement, ((NodePath.XmlPortTableElementStep)subpath).item.Syntax.Element.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortTextElement:
                             pc = 30;
-                            current = NamedStep(PrismPathStepKind.XmlPortDeclElementText, ((NodePath.XmlPortTextElementStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.TextElement, ((NodePath.XmlPortTextElementStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortTextAttribute:
                             pc = 31;
-                            current = NamedStep(PrismPathStepKind.XmlPortDeclAttributeText, ((NodePath.XmlPortTextAttributeStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.TextAttribute, ((NodePath.XmlPortTextAttributeStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortFieldElement:
                             pc = 32;
-                            current = NamedStep(PrismPathStepKind.XmlPortDeclElementField, ((NodePath.XmlPortFieldElementStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.FieldElement, ((NodePath.XmlPortFieldElementStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortFieldAttribute:
                             pc = 33;
-                            current = NamedStep(PrismPathStepKind.XmlPortDeclAttributeField, ((NodePath.XmlPortFieldAttributeStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.FieldAttribute, ((NodePath.XmlPortFieldAttributeStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.PageControl:
                             pc = 34;
-                            current = NamedStep(PrismPathStepKind.PageDeclControl, Vallavan.Syntax.Extensions.ControlIdentifier(((NodePath.PageControlStep)subpath).item.Syntax.Control).Name);
+                            current = NamedStep(PrismPathStepKind.Control, Vallavan.Syntax.Extensions.ControlIdentifier(((NodePath.PageControlStep)subpath).item.Syntax.Control).Name);
                             return 1;
                         case NodePath.NodeTags.PageControlArea:
                             pc = 35;
-                            current = NamedStep(PrismPathStepKind.PageDeclArea, ((NodePath.PageControlAreaStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Area, ((NodePath.PageControlAreaStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.PageAction:
                             pc = 36;
-                            current = NamedStep(PrismPathStepKind.PageDeclAction, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionStep)subpath).item.Syntax.Action).Name);
+                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionStep)subpath).item.Syntax.Action).Name);
                             return 1;
                         // Action references share PageDeclAction with actions and are named
                         // through ActionIdentifier in the same way.
                         case NodePath.NodeTags.PageActionRef:
                             pc = 37;
-                            current = NamedStep(PrismPathStepKind.PageDeclAction, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionRefStep)subpath).item.Syntax.Action).Name);
+                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionRefStep)subpath).item.Syntax.Action).Name);
                             return 1;
                         // Page action areas share PageDeclArea with page control areas.
                         case NodePath.NodeTags.PageActionArea:
                             pc = 38;
-                            current = NamedStep(PrismPathStepKind.PageDeclArea, ((NodePath.PageActionAreaStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.Area, ((NodePath.PageActionAreaStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.PageView:
                             pc = 39;
-                            current = NamedStep(PrismPathStepKind.PageDeclView, ((NodePath.PageViewStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.View, ((NodePath.PageViewStep)subpath).item.Syntax.Name);
                             return 1;
                         // Analysis views use the PageDeclColumnLayout kind.
                         case NodePath.NodeTags.AnalysisView:
                             pc = 40;
-                            current = NamedStep(PrismPathStepKind.PageDeclColumnLayout, ((NodePath.AnalysisViewStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.AnalysisView, ((NodePath.AnalysisViewStep)subpath).item.Syntax.Name);
                             return 1;
                         // A modify produces FieldDeclAddChanges. A move or an add takes its step
                         // kind from the positioning, so the same control can produce different
@@ -264,7 +264,7 @@ public static partial class PrismPathResolution
                                 if (change.IsModify)
                                 {
                                     pc = 41;
-                                    current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, Vallavan.Syntax.Extensions.ControlChangeIdentifier(change).Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ControlChangeIdentifier(change).Name);
                                     return 1;
                                 }
                                 if (change.IsMove)
@@ -289,7 +289,7 @@ public static partial class PrismPathResolution
                                 if (change3.IsModify)
                                 {
                                     pc = 44;
-                                    current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, Vallavan.Syntax.Extensions.ActionChangeIdentifier(change3).Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ActionChangeIdentifier(change3).Name);
                                     return 1;
                                 }
                                 if (change3.IsMove)
@@ -313,7 +313,7 @@ public static partial class PrismPathResolution
                                 if (change2.IsModify)
                                 {
                                     pc = 47;
-                                    current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, item4.Syntax.Identifier.Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, item4.Syntax.Identifier.Name);
                                     return 1;
                                 }
                                 if (change2.IsMove)
@@ -336,7 +336,7 @@ public static partial class PrismPathResolution
                                 if (change4.IsModify)
                                 {
                                     pc = 50;
-                                    current = NamedStep(PrismPathStepKind.FieldDeclAddChanges, item5.Syntax.Identifier.Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, item5.Syntax.Identifier.Name);
                                     return 1;
                                 }
                                 if (change4.IsMove)
@@ -353,7 +353,7 @@ public static partial class PrismPathResolution
                             }
                         case NodePath.NodeTags.EnumValue:
                             pc = 53;
-                            current = NamedStep(PrismPathStepKind.EnumDeclEnumValue, ((NodePath.EnumValueStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.EnumValue, ((NodePath.EnumValueStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.OptionValue:
                         {
@@ -364,14 +364,14 @@ public static partial class PrismPathResolution
                             {
                                 pc = 54;
                                 // Option values share EnumDeclEnumValue with enum values.
-                                current = NamedStep(PrismPathStepKind.EnumDeclEnumValue, item6.Syntax.Identifier.Value.Name);
+                                current = NamedStep(PrismPathStepKind.EnumValue, item6.Syntax.Identifier.Value.Name);
                                 return 1;
                             }
                             break;
                         }
                         case NodePath.NodeTags.DotNetAssembly:
                             pc = 55;
-                            current = NamedStep(PrismPathStepKind.DotNetDeclDotNet, ((NodePath.DotNetAssemblyStep)subpath).item.Syntax.Name);
+                            current = NamedStep(PrismPathStepKind.DotNetAssembly, ((NodePath.DotNetAssemblyStep)subpath).item.Syntax.Name);
                             return 1;
                         case NodePath.NodeTags.DotNetType:
                         {
@@ -380,7 +380,7 @@ public static partial class PrismPathResolution
                             // type is referred to by in source.
                             Identifier value2 = (item7.Syntax.NameAlias == null) ? item7.Syntax.Name : item7.Syntax.NameAlias.Value;
                             pc = 56;
-                            current = NamedStep(PrismPathStepKind.TypeDeclType, value2.Name);
+                            current = NamedStep(PrismPathStepKind.DotNetType, value2.Name);
                             return 1;
                         }
                     }
@@ -400,7 +400,7 @@ public static partial class PrismPathResolution
                         // Setting pc to 5 makes the next call enter case 4, which clears the
                         // identifier and ends the sequence.
                         pc = 5;
-                        current = new PrismPathStep(PrismPathStepKind.ProcIndex, PrismPathStepValue.NewIndex(overloadIndex.Value));
+                        current = new PrismPathStep(PrismPathStepKind.Overload, PrismPathStepValue.NewIndex(overloadIndex.Value));
                         return 1;
                     }
                     // The stored identifier is cleared on both ending paths, so the finished

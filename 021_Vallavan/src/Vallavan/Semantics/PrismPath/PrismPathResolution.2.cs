@@ -36,7 +36,7 @@ public static partial class PrismPathResolution
     public static PrismStep appendRuntimeStep(string dispatchName, PrismStep basePath)
     {
         PrismPathStep runtimeStep = 
-            new PrismPathStep(PrismPathStepKind.Methodname,
+            new PrismPathStep(PrismPathStepKind.Lambda,
                 PrismPathStepValue.NewName(dispatchName));
         // Append walks and copies basePath.Steps. The cost is linear in the path length, and the
         // new step is always last.

@@ -248,7 +248,7 @@ internal static partial class AlOutlineWriter
         // has its own path; a non-overloaded procedure gets only the name step.
         FSharpOption<PrismPathStep>? segStep =
           overloadIndex != null
-            ? FSharpOption<PrismPathStep>.Some(new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.ObjectTypeIndex, PrismPathStepValue.NewIndex(overloadIndex.Value)))
+            ? FSharpOption<PrismPathStep>.Some(new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Overload, PrismPathStepValue.NewIndex(overloadIndex.Value)))
             : null;
         FSharpList<PrismPathStep> segSteps =
           segStep is FSharpOption<PrismPathStep> segSome
@@ -260,7 +260,7 @@ internal static partial class AlOutlineWriter
           symbols,
           basePath,
           p.SourceLine,
-          Operators.op_Append(ListModule.OfArray(new PrismPathStep[] { new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.ProcedureName, PrismPathStepValue.NewName(p.ProcName)) }), segSteps),
+          Operators.op_Append(ListModule.OfArray(new PrismPathStep[] { new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Procedure, PrismPathStepValue.NewName(p.ProcName)) }), segSteps),
           s);
 
         // Mark interface procedures that carry an implementation block.
@@ -387,7 +387,7 @@ internal static partial class AlOutlineWriter
         symbols,
         basePath,
         e.EventSource,
-        ListModule.OfArray(new PrismPathStep[] { new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.EventName, PrismPathStepValue.NewName(e.EventName)) }),
+        ListModule.OfArray(new PrismPathStep[] { new PrismPathStep(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Event, PrismPathStepValue.NewName(e.EventName)) }),
         s);
     }
 

@@ -573,7 +573,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                                             var childBasePath = kind.Equals(Vallavan.Services.WorkspaceQuery.SectionKind.Requestpage)
                                                 ? (basePath == null
                                                     ? (FSharpOption<Vallavan.Syntax.PrismPath.PrismPath>)null
-                                                    : FSharpOption<Vallavan.Syntax.PrismPath.PrismPath>.Some(new Vallavan.Syntax.PrismPath.PrismPath(Microsoft.FSharp.Core.Operators.op_Append<Vallavan.Syntax.PrismPath.PrismPathStep>(basePath.Value.Steps, FSharpList<Vallavan.Syntax.PrismPath.PrismPathStep>.Cons(new Vallavan.Syntax.PrismPath.PrismPathStep(Vallavan.Syntax.PrismPath.PrismPathStepKind.Requestpage, Vallavan.Syntax.PrismPath.PrismPathStepValue.NewName("requestpage")), FSharpList<Vallavan.Syntax.PrismPath.PrismPathStep>.Empty)))))
+                                                    : FSharpOption<Vallavan.Syntax.PrismPath.PrismPath>.Some(new Vallavan.Syntax.PrismPath.PrismPath(Microsoft.FSharp.Core.Operators.op_Append<Vallavan.Syntax.PrismPath.PrismPathStep>(basePath.Value.Steps, FSharpList<Vallavan.Syntax.PrismPath.PrismPathStep>.Cons(new Vallavan.Syntax.PrismPath.PrismPathStep(Vallavan.Syntax.PrismPath.PrismPathStepKind.RequestPage, Vallavan.Syntax.PrismPath.PrismPathStepValue.NewName("requestpage")), FSharpList<Vallavan.Syntax.PrismPath.PrismPathStep>.Empty)))))
                                                 : basePath;
                                             var part = ch;
                                             while (part.TailOrNull != null)

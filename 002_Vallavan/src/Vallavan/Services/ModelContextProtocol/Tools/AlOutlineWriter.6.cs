@@ -116,7 +116,7 @@ static partial class AlOutlineWriter {
             new PrismPath(
               Microsoft.FSharp.Collections.ListModule.Append(b.Value.Steps,
                 Microsoft.FSharp.Collections.ListModule.Singleton(
-                  new PrismPathStep(PrismPathStepKind.FieldPropertyLevel,
+                  new PrismPathStep(PrismPathStepKind.Field,
                     PrismPathStepValue.NewName(f.fieldName))))));
     emitTriggerEvents(inner, fp, ownTriggers);
     // Only Procedure children are rendered here. Child nodes of any other kind produce no output

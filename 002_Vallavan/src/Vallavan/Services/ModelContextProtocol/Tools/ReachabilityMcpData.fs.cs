@@ -145,12 +145,12 @@ namespace Vallavan.Services.ModelContextProtocol.Tools {
     }
 
     [global::System.Serializable]
-    internal sealed class ValidationErrorFormatter : FSharpFunc<PrismPath.PrismPathValidationError, string> {
+    internal sealed class ValidationErrorFormatter : FSharpFunc<Vallavan.Syntax.PrismPath.PrismPathValidationError, string> {
       [global::System.Diagnostics.DebuggerNonUserCode]
       internal ValidationErrorFormatter() {
       }
 
-      public override string Invoke(PrismPath.PrismPathValidationError _arg4) {
+      public override string Invoke(Vallavan.Syntax.PrismPath.PrismPathValidationError _arg4) {
         return ((object)_arg4).ToString();
       }
 
