@@ -1007,8 +1007,6 @@ public abstract partial class Link : IEquatable<Link>, IStructuralEquatable
     /// <summary>The kind of usage, named after the case (e.g. "Procedure" for a procedure call).</summary>
     public string Group => this is ExternalReferenceLink e ? e.item.Local.Group : GetType().Name.EndsWith("Link") ? GetType().Name.Substring(0, GetType().Name.Length - 4) : GetType().Name;
 
-    public bool IsExternalReferenceLink => _tag == Tags.ExternalReferenceLink;
-
     /// <summary>The link within its object: an external reference link's local link.</summary>
     public Link Localize => this is ExternalReferenceLink e ? e.item.Local.Localize : this;
 
