@@ -9,6 +9,7 @@ using Microsoft.FSharp.Core.CompilerServices;
 using Vallavan.Basis;
 using Vallavan.PrismCmd;
 using Vallavan.Services.FeatureTelemetry;
+using AsyncBuilder = Microsoft.FSharp.Control.FSharpAsyncBuilder;
 
 namespace CommandDefinitions
 {

@@ -8,7 +8,7 @@ using Vallavan.Services.FeatureTelemetry;
 /// Holds per-invocation state: the settings-file path and the logger.
 /// </summary>
 [Serializable]
-public sealed class CliFeatureTelemetryContext : IFeatureTelemetryContext
+public sealed partial class CliFeatureTelemetryContext : IFeatureTelemetryContext
 {
     internal string settingsFile;
     internal ILogger logger;

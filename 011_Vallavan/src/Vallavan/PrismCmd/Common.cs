@@ -3,6 +3,7 @@ using System.IO;
 using System.CommandLine;
 using System.CommandLine.Parsing;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 using System.Reflection;
 using System.Threading.Tasks;
 using Microsoft.FSharp.Core;
@@ -281,6 +282,12 @@ public static class Common
     [RequireQualifiedAccess]
     public static class Options
     {
+        /// <summary>
+        /// A new output-file option (--output, -o); each command that writes a file adds its own.
+        /// </summary>
+        public static Option<string> outputFile() =>
+            new Option<string>("--output", "-o") { Description = "Output file" };
+
         internal static class LogLevelParser
         {
             /// <summary>

@@ -162,7 +162,7 @@ namespace Vallavan.PrismCmd
         /// </summary>
         internal static FSharpResult<Unit, string> verifySide(string label, string root)
         {
-            Verify.VerifyResult result = Verify.verify(root);
+            global::Vallavan.Services.Dump.Canonical.Verify.VerifyResult result = global::Vallavan.Services.Dump.Canonical.Verify.verify(root);
             if (result.AllOk)
             {
                 return FSharpResult<Unit, string>.NewOk(null);

@@ -321,7 +321,7 @@ namespace Vallavan.PrismCmd
         /// </summary>
         public static CliTelemetryShipper Start(Serilog.ILogger logger)
         {
-            var context = new CliFeatureTelemetryContext(logger, TelemetryConsent.mirroredSettingsFile);
+            var context = new CliFeatureTelemetryContext(TelemetryConsent.mirroredSettingsFile, logger);
             FeatureTelemetryCollector collector = FeatureTelemetryCollector.New(context, logger);
             var cancellation = new CancellationTokenSource();
 

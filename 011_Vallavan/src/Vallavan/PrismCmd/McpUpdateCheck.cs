@@ -59,6 +59,14 @@ namespace Vallavan.PrismCmd
         }
 
         /// <summary>
+        /// The line announcing a published release to the operator: its version, the running
+        /// version, and where to get it.
+        /// </summary>
+        public static string notice(Version current, PublishedRelease release) =>
+            "Prism for AL " + release.Version + " is available (running " + current + "). Download: " + release.DownloadLink
+            + (string.IsNullOrEmpty(release.ReleaseNotesLink) ? "" : " Release notes: " + release.ReleaseNotesLink);
+
+        /// <summary>
         /// Runs one check, bounded by the timeout. A failure is logged and
         /// returned as a check error; the caller's cancellation goes on up.
         /// </summary>

@@ -2,6 +2,8 @@ using System;
 using System.CommandLine;
 using System.CommandLine.Parsing;
 using System.IO;
+using DirectoryInfo = System.IO.DirectoryInfo;
+using String = System.String;
 using Microsoft.FSharp.Collections;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -14,7 +16,6 @@ using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Index;
 using Vallavan.Index.Symbol;
-using Vallavan.Reporting;
 using Vallavan.Workspace;
 using CommandDefinitions;
 

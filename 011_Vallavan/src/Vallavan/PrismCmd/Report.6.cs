@@ -426,7 +426,7 @@ public static partial class Report
     }
 
     [Serializable]
-    internal sealed class IndexedSymbolsContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class IndexedSymbolsContinuation : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public LoadedSymbolIndex symbolsTemp;
 

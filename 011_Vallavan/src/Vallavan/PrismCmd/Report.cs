@@ -40,7 +40,7 @@ namespace Vallavan.PrismCmd
                 || kind.IsObjectDependencies
                 || kind.IsCategorizedObjectUsages
                 || kind.IsUnreferencedObjects
-                || kind.IsOnpremUsages
+                || kind.IsOnPremUsages
                 || kind.IsNameResolution
                 || kind.IsUnresolvedNames
                 || kind.IsParseErrors;
@@ -63,7 +63,7 @@ namespace Vallavan.PrismCmd
             _ when kind.IsObjectDependencies => "object-dependencies",
             _ when kind.IsCategorizedObjectUsages => "categorized-object-usages",
             _ when kind.IsUnreferencedObjects => "unreferenced-objects",
-            _ when kind.IsOnpremUsages => "onprem-usages",
+            _ when kind.IsOnPremUsages => "onprem-usages",
             _ when kind.IsDeclarationUsages => "declaration-usages",
             _ when kind.IsNameResolution => "name-resolution",
             _ when kind.IsUnresolvedNames => "unresolved-names",
@@ -78,7 +78,7 @@ namespace Vallavan.PrismCmd
             _ when kind.IsObjectDependencies => ReportOutputKind.Csv,
             _ when kind.IsCategorizedObjectUsages => ReportOutputKind.Csv,
             _ when kind.IsUnreferencedObjects => ReportOutputKind.Csv,
-            _ when kind.IsOnpremUsages => ReportOutputKind.Csv,
+            _ when kind.IsOnPremUsages => ReportOutputKind.Csv,
             _ when kind.IsDeclarationUsages => ReportOutputKind.Csv,
             _ when kind.IsNameResolution => ReportOutputKind.Csv,
             _ when kind.IsUnresolvedNames => ReportOutputKind.Csv,
