@@ -654,7 +654,7 @@ public static class ParserHelper
         Tuple.Create(PropertiesAndTriggers(properties, triggers), layout, actions, procedures, name, positions);
 
     public static Field CreateField(int id, Identifier name, TypeDefinition type, Property properties, FSharpList<Trigger> triggers, ImmutableArray<Position> positions) =>
-        Field.NewField((id, name, type, PropertiesAndTriggers(properties, triggers), positions));
+        Field.NewField((Tuple.Create(id, name, type), PropertiesAndTriggers(properties, triggers), positions));
 
     public static Field CreateFieldModification(Identifier name, Property properties, FSharpList<Trigger> triggers, ImmutableArray<Position> positions) =>
         Field.NewFieldModification((name, PropertiesAndTriggers(properties, triggers), positions));

@@ -17,7 +17,7 @@ public class SyntaxEqualityTests
     private static AlObject Table(string fieldName)
     {
         var caption = Property.NewStringProperty((Id("Caption", 20), "Customer", Span(20, 38)));
-        var field = Field.NewField((1, Id(fieldName, 60), TypeDefinition.NewTypeCode(20, Span(70, 77)), Property.PropertyEmpty, Span(50, 90)));
+        var field = Field.NewField((System.Tuple.Create(1, Id(fieldName, 60), TypeDefinition.NewTypeCode(20, Span(70, 77))), Property.PropertyEmpty, Span(50, 90)));
         var members = System.Tuple.Create(FSharpList<VariableDeclarations>.Empty, ProcedureDeclaration.ProcedureDeclarationEmpty, EventDeclaration.EventDeclarationEmpty, ImmutableArray<Position>.Empty);
         var body = System.Tuple.Create(Property.NewPropertySequence((Property.PropertyEmpty, caption, ImmutableArray<Position>.Empty)),
             Fields.NewFields((field, Span(45, 95))), Keys.NewKeys((Key.KeyEmpty, ImmutableArray<Position>.Empty)), (FSharpOption<FieldGroups>)null, members);

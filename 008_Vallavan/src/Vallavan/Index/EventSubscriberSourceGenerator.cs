@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Filesystem;
 using Vallavan.Syntax;
-using Vallavan.Syntax.Extensions;
+using static Vallavan.Syntax.Extensions;
 
 #nullable disable
 

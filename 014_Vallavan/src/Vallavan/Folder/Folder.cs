@@ -485,8 +485,8 @@ public static class Folder
             {
                 case Syntax.Field._Field x:
                     {
-                        var (no, name, type, properties, p) = x.Item;
-                        var field = Tuple.Create(no, name, type);
+                        var (field, properties, p) = x.Item;
+                        var type = field.Item3;
                         var c = b.Field(field, parent);
                         return F(f, invoke(tb.fField, c, field, Type(type, c), Prop(properties, c), p));
                     }

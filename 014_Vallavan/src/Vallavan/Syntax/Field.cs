@@ -8,7 +8,8 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Syntax;
 
 /// <summary>
-/// The fields of a table (with id, name and type) or the field changes of a table extension.
+/// The fields of a table (the header: id, name and type; then properties and positions) or the
+/// field changes of a table extension.
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.SumType)]
@@ -42,7 +43,7 @@ public abstract class Field : IEquatable<Field>, IStructuralEquatable
     public bool IsFieldEmpty => _tag == 0;
 
     [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
-    public static Field NewField(ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>> item) => new _Field(item);
+    public static Field NewField(ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>> item) => new _Field(item);
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public bool IsField => _tag == 1;
@@ -70,15 +71,15 @@ public abstract class Field : IEquatable<Field>, IStructuralEquatable
     public sealed class _Field : Field
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        internal readonly ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>> item;
+        internal readonly ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>> item;
 
-        internal _Field(ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>> item) : base(1)
+        internal _Field(ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>> item) : base(1)
         {
             this.item = item;
         }
 
         [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
-        public ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>> Item => item;
+        public ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>> Item => item;
     }
 
     [Serializable]
@@ -123,7 +124,7 @@ public abstract class Field : IEquatable<Field>, IStructuralEquatable
             {
                 var a = (_Field)this;
                 var b = (_Field)obj;
-                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>>>(comp, a.item, b.item);
+                return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>>>(comp, a.item, b.item);
             }
             case 2:
             {
@@ -157,7 +158,7 @@ public abstract class Field : IEquatable<Field>, IStructuralEquatable
             {
                 var a = (_Field)this;
                 num = 1;
-                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ValueTuple<int, Identifier, TypeDefinition, Property, ImmutableArray<Position>>>(comp, a.item) + ((num << 6) + (num >> 2)));
+                num = -1640531527 + (LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<ValueTuple<Tuple<int, Identifier, TypeDefinition>, Property, ImmutableArray<Position>>>(comp, a.item) + ((num << 6) + (num >> 2)));
                 return num;
             }
             case 2:

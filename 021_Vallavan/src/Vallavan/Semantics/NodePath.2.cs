@@ -1,6 +1,6 @@
 using Vallavan.Semantics;
 using Vallavan.Syntax;
-using Vallavan.Syntax.Extensions;
+using static Vallavan.Syntax.Extensions;
 using System.Diagnostics;
 
 namespace Vallavan.Semantics;

@@ -5,7 +5,7 @@ namespace Vallavan.Semantics {
   using System.Runtime.CompilerServices;
   using Microsoft.FSharp.Core;
   using Vallavan.Syntax;
-  using Vallavan.Syntax.Extensions;
+  using static Vallavan.Syntax.Extensions;
   
   /// <summary>
   /// A reference that identifies a node within a tree. Root paths are represented by the union case `Top`.

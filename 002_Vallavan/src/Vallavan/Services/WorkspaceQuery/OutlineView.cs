@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Reflection;
 using Vallavan.Syntax;
-using Vallavan.Syntax.Extensions;
+using static Vallavan.Syntax.Extensions;
 
 namespace Vallavan.Services.WorkspaceQuery
 {

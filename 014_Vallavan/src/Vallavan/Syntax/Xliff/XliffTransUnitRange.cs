@@ -8,7 +8,7 @@ namespace Vallavan.Syntax.Xliff;
 /// Immutable F# record describing one run of translation units; F# code cannot compare or equate it
 /// because equality and comparison are switched off.
 /// </summary>
-[CompilationMapping(SourceConstructFlags.RecordType, TypeArgumentCount = 0)]
+[CompilationMapping(SourceConstructFlags.RecordType)]
 [NoEquality]
 [NoComparison]
 public readonly struct XliffTransUnitRange {

@@ -8,7 +8,7 @@ namespace Vallavan.Syntax.Xliff;
 /// Immutable record pairing an XML namespace prefix with its URI; equality and comparison are
 /// disabled for F# callers.
 /// </summary>
-[CompilationMapping(SourceConstructFlags.RecordType, TypeArgumentCount = 0)]
+[CompilationMapping(SourceConstructFlags.RecordType)]
 [NoEquality]
 [NoComparison]
 public readonly struct XmlNamespaceBinding {
