@@ -8,7 +8,7 @@ namespace Vallavan.PrismCmd
     public static partial class Play
     {
         internal static ValueTask disposeContextAsync(WorkspaceStartupContext resource, Unit unitVar0) =>
-            resource.DisposeAsync();
+            ((IAsyncDisposable)resource).DisposeAsync();
 
         /// <summary>
         /// Writes the exception chain to stderr, each inner exception one level further indented,

@@ -60,7 +60,7 @@ namespace Vallavan.PrismCmd
             // Printing comes before Console.failure so the detail tables appear above the summary
             // line.
             printParseErrors(ex.symbols, logger);
-            Console.failure(new Report.StrictSymbolIndexingFailureWriter(ex));
+            PrismConsole.failure(new Report.StrictSymbolIndexingFailureWriter(ex));
             return PrismCmdExit.CompilationUnitParseError;
         }
 
@@ -75,7 +75,7 @@ namespace Vallavan.PrismCmd
             // output is compared or read in sequence.
             printSyntaxGraphTranslationErrors(ex.symbols, ex.graphIndex, logger);
             printNameResolutionGraphTranslationErrors(ex.symbols, ex.graphIndex, logger);
-            Console.failure(new Report.StrictGraphTranslationFailureWriter(ex));
+            PrismConsole.failure(new Report.StrictGraphTranslationFailureWriter(ex));
             return PrismCmdExit.GraphTranslationError;
         }
 
@@ -612,7 +612,7 @@ namespace Vallavan.PrismCmd
                 // StartAsync only builds the start computation here. It is handed to the setup
                 // step, so the agent starts when that step binds it, not at this point.
                 FSharpAsync<Unit> agentStart = cacheHandle.Agent.StartAsync();
-                return AsyncPrimitives.MakeAsync<LoadedSymbolIndex>(new Report.BindSetupStep(sourceRef, logger, isStrict, onProgress, cacheHandle, agentStart));
+                return AsyncPrimitives.MakeAsync<LoadedSymbolIndex>(new Report.LoadSymbolIndexActivation(sourceRef, logger, isStrict, onProgress, cacheHandle, agentStart));
             }
         }
 

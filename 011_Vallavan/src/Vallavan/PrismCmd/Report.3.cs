@@ -276,7 +276,7 @@ namespace Vallavan.PrismCmd
                 // ProgressColumns.
                 var progress = AnsiConsole
                     .Progress()
-                    .Columns(ProgressColumns());
+                    .Columns(System.Linq.Enumerable.ToArray(ProgressColumns()));
                 // The Spectre progress task is converted to an F# async so the index it yields can
                 // feed SymbolIndexLoader along with the strict flag and cache handle.
                 FSharpAsync<ResetRef> indexAsync = FSharpAsync.AwaitTask<ResetRef>(

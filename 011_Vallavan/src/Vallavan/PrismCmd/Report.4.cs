@@ -14,19 +14,6 @@ using System.Threading.Tasks;
 namespace Vallavan.PrismCmd;
 
 public static partial class Report {
-    internal sealed partial class StateMachineBox {
-        /// <summary>
-        /// The machine is copied out of the box before Start, so each call runs its own copy and
-        /// the stored Machine is never advanced.
-        /// </summary>
-        internal Task<ResetRef<WorkspaceSymbolIndex>> Invoke() {
-            IndexingStateMachine machine = Machine;
-            machine.Data.MethodBuilder = AsyncTaskMethodBuilder<ResetRef<WorkspaceSymbolIndex>>.Create();
-            machine.Data.MethodBuilder.Start(ref machine);
-            return machine.Data.MethodBuilder.Task;
-        }
-    }
-
     internal sealed class AsyncThunk : FSharpFunc<Unit, FSharpAsync<LoadedSymbolIndex>> {
         public FSharpAsync<LoadedSymbolIndex> computation2;
 
@@ -165,7 +152,7 @@ public static partial class Report {
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             // The progress display runs inside Spectre.Console's live rendering. Its task
             // completes only after the graph service start finishes or fails.
-            Progress progress = AnsiConsole.Progress().Columns(ProgressColumns());
+            Progress progress = AnsiConsole.Progress().Columns(System.Linq.Enumerable.ToArray(ProgressColumns()));
             FSharpAsync<Unit> computation = FSharpAsync.AwaitTask(
                 progress.StartAsync<Unit>(new ProgressTaskRunner(graphService, taskTitle, onProgress).Invoke)
             );

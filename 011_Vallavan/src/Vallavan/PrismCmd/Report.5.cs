@@ -4,22 +4,17 @@ using Serilog;
 using Spectre.Console;
 using Vallavan.Basis;
 using Vallavan.Basis.Cleanup;
-using Vallavan.Compiler;
-using Vallavan.Endor.Rpc;
 using Vallavan.FileSystem;
 using Vallavan.Graph;
 using Vallavan.Graph.Server;
 using Vallavan.Index.Symbol;
-using Vallavan.Reporting.Supervision;
 using Vallavan.Semantics;
-using Vallavan.Semantics.Rules;
 using Vallavan.Workspace;
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using static Vallavan.Endor.Rpc.Commands;
 
 namespace Vallavan.PrismCmd
 {

@@ -14,7 +14,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Spectre.Console;
 using Vallavan.Basis;
-using Vallavan.Basis.Cs;
 using Vallavan.FileSystem;
 using Vallavan.Graph;
 using Vallavan.Index.Symbol;
@@ -134,7 +133,7 @@ namespace Vallavan.PrismCmd
                 // Plural suffix for the summary message, empty for exactly one error.
                 var s = es.Count == 1 ? "" : "s";
 
-                Console.failure(new SyntaxErrorMessage(es, s));
+                PrismConsole.failure(new SyntaxErrorMessage(es, s));
 
                 var objects = ImmutableArray.CreateRange(
                     new SyntaxErrorRows(symbols, es, null, 0, null));
@@ -163,7 +162,7 @@ namespace Vallavan.PrismCmd
                 var es = graphIndex.NameResolutionTranslationErrors;
                 var s = es.Count == 1 ? "" : "s";
 
-                Console.failure(new NameResolutionErrorMessage(es, s));
+                PrismConsole.failure(new NameResolutionErrorMessage(es, s));
 
                 var objects = ImmutableArray.CreateRange(
                     new NameResolutionErrorRows(symbols, es, null, 0, null));
@@ -230,6 +229,7 @@ namespace Vallavan.PrismCmd
             global::Serilog.ILogger logger)
         {
             var supervisor = global::Vallavan.Graph.Server.CodeGraphServiceSupervisor.New();
+            configureGraphServerEvents(supervisor, logger);
 
             ObservableExtensions.Subscribe(
                 global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<FSharpHandler<CodeGraphServiceSupervisorEvent>, CodeGraphServiceSupervisorEvent>(
