@@ -17,9 +17,9 @@ public sealed class CommandLineTests : IDisposable
 
         Assert.Equal(0, run.Exit);
         foreach (var command in new[] { "report", "license", "mcp-server", "mcp-server-stdio", "mcp-schema", "package-cache", "open" })
-            Assert.Contains("  " + command + " ", run.Out);
+            Assert.Matches(@"(?m)^\s+" + command + "[ ,]", run.Out);
         foreach (var command in new[] { "play", "record", "dump", "diff", "verify", "sweep", "goto-prism-path", "close-prism" })
-            Assert.DoesNotContain("  " + command + " ", run.Out);
+            Assert.DoesNotMatch(@"(?m)^\s+" + command + "[ ,]", run.Out);
         Assert.Contains("-33  License key rejected", run.Out);
     }
 
