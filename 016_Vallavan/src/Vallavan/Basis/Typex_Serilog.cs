@@ -6,7 +6,7 @@ namespace Vallavan.Basis;
 
 [global::Microsoft.FSharp.Core.AutoOpen()]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class Typex_Serilog {
+public static partial class Typex_Serilog {
 	
 	#nullable disable
 	[global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 2 })]
