@@ -37,6 +37,25 @@ public class ExtensionsTests
     }
 
     [Fact]
+    public void EventPublisherAnnotationsAreRead()
+    {
+        var integration = new Annotation(new Identifier("integrationevent", At),
+            Extensions.__n33b58a44e3c2127bae3c9f11(new[] { Expression.NewFalse(Ps), Expression.NewTrue(Ps) }), Ps);
+        var read = AnnotationActivePatterns.TryGetIntegrationEvent(integration).Value;
+        Assert.Equal(new IntegrationEventAnnotation(false, true, null), read);
+        Assert.Null(AnnotationActivePatterns.TryGetBusinessEvent(integration));
+        Assert.True(Extensions.__nc800552ce54e35e86cc0d780(integration));
+
+        var external = new Annotation(new Identifier("ExternalBusinessEvent", At),
+            Extensions.__n33b58a44e3c2127bae3c9f11(new[]
+            {
+                Expression.NewString(("OrderPosted", Ps)), Expression.NewString(("Order posted", Ps)),
+                Expression.NewString(("Raised after posting", Ps)), Scoped("EventCategory", "Sales"),
+            }), Ps);
+        Assert.Equal("Sales", AnnotationActivePatterns.TryGetExternalBusinessEvent(external).Value.Category);
+    }
+
+    [Fact]
     public void SequenceTreesKeepTheirOrder()
     {
         var names = new[] { "A", "B", "C" };

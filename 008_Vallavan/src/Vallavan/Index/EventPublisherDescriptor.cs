@@ -142,22 +142,22 @@ public abstract class EventPublisherDescriptor : IEquatable<EventPublisherDescri
     /// </summary>
     public static FSharpOption<EventPublisherDescriptor> OfAnnotation(Syntax.Annotation annotation)
     {
-        FSharpOption<Syntax.BusinessEventAnnotation> businessEvent = Syntax.AnnotationActivePatterns.MatchBusinessEvent(annotation);
+        FSharpOption<Syntax.BusinessEventAnnotation> businessEvent = Syntax.AnnotationActivePatterns.TryGetBusinessEvent(annotation);
         if (businessEvent != null)
         {
             return FSharpOption<EventPublisherDescriptor>.Some(NewBusinessEvent(businessEvent.Value));
         }
-        FSharpOption<Syntax.ExternalBusinessEventAnnotation> externalBusinessEvent = Syntax.AnnotationActivePatterns.MatchExternalBusinessEvent(annotation);
+        FSharpOption<Syntax.ExternalBusinessEventAnnotation> externalBusinessEvent = Syntax.AnnotationActivePatterns.TryGetExternalBusinessEvent(annotation);
         if (externalBusinessEvent != null)
         {
             return FSharpOption<EventPublisherDescriptor>.Some(NewExternalBusinessEvent(externalBusinessEvent.Value));
         }
-        FSharpOption<Syntax.IntegrationEventAnnotation> integrationEvent = Syntax.AnnotationActivePatterns.MatchIntegrationEvent(annotation);
+        FSharpOption<Syntax.IntegrationEventAnnotation> integrationEvent = Syntax.AnnotationActivePatterns.TryGetIntegrationEvent(annotation);
         if (integrationEvent != null)
         {
             return FSharpOption<EventPublisherDescriptor>.Some(NewIntegrationEvent(integrationEvent.Value));
         }
-        FSharpOption<Syntax.InternalEventAnnotation> internalEvent = Syntax.AnnotationActivePatterns.MatchInternalEvent(annotation);
+        FSharpOption<Syntax.InternalEventAnnotation> internalEvent = Syntax.AnnotationActivePatterns.TryGetInternalEvent(annotation);
         if (internalEvent != null)
         {
             return FSharpOption<EventPublisherDescriptor>.Some(NewInternalEvent(internalEvent.Value));

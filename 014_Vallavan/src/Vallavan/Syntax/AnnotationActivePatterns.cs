@@ -24,9 +24,8 @@ public static partial class AnnotationActivePatterns
 
     private static bool isKind(Annotation annotation, AnnotationKind expected)
     {
-        // Unknown annotation names give None and so never match any kind.
-        var kind = AnnotationKinds.TryParse(annotation.identifier.name);
-        return kind.IsSome && kind.Value == expected;
+        // Unknown annotation names never match any kind; case is ignored, as AL does.
+        return Enum.TryParse<AnnotationKind>(annotation.identifier.name, true, out var kind) && kind == expected;
     }
 
     public static FSharpOption<BusinessEventAnnotation> TryGetBusinessEvent(Annotation annotation)
