@@ -113,6 +113,17 @@ namespace Vallavan.Prism.BcService
         public partial class IdentityManager
         {
             /// <summary>
+            /// The store is read from the provider at once; a missing or unreadable file gives an
+            /// empty store (LoadIdentityStore logs the error).
+            /// </summary>
+            public IdentityManager(Vallavan.FileSystem.IFileProvider provider, Serilog.ILogger logger)
+            {
+                this.provider = provider;
+                this.logger = logger;
+                identityStore = IdentitySerializer.LoadIdentityStore(provider, logger);
+            }
+
+            /// <summary>
             /// Removes every Entra ID identifier from the store.
             /// </summary>
             public void PruneEntraIdentifiers()
@@ -135,6 +146,12 @@ namespace Vallavan.Prism.BcService
 
         public partial class CredentialManager
         {
+            public CredentialManager(Serilog.ILogger logger, IdentityManager identityManager)
+            {
+                this.logger = logger;
+                this.identityManager = identityManager;
+            }
+
             /// <summary>
             /// The vault name of stored Basic credentials: the prefix, then the service address
             /// with the user, e.g. "VallavanPrism:https://user@host:7048/".
