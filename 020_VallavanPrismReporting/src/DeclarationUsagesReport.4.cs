@@ -10,12 +10,9 @@ using Microsoft.FSharp.Core;
 
 using Serilog;
 
-using Vallavan.Base;
 using Vallavan.Basis;
-using Vallavan.Data;
 using Vallavan.Index;
 using Vallavan.Index.Symbol;
-using Vallavan.SEMTEXT;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using FindUsageOptions = Vallavan.Semantics.FindUsages.FindUsageOptions;
@@ -25,19 +22,6 @@ namespace Vallavan.Prism.Reporting
 {
     public static partial class DeclarationUsagesReport
     {
-        public class Options {
-
-            public Workspace.IAltWorkspace SymbolIndex { get; init; }
-            public bool uncompress { get; init; }
-            public ProgressTextWriter WriterSink { get; init; }
-            /// <summary>
-            /// This gate is awaited before each declaration is reported, which lets the caller
-            /// pause the report between declarations.
-            /// </summary>
-            public FSharpAsync<Unit> ResumeGate { get; init; }
-
-        }
-
         /// <summary>
         /// Runs the first unit computation and then the continuation with its result. It is a
         /// sequential bind of two unit steps.

@@ -16,7 +16,7 @@ namespace Vallavan.Prism.Reporting
     /// </summary>
     [RequireQualifiedAccess]
     [CompilationMapping(SourceConstructFlags.Module)]
-    public static class ObjectDependenciesReport
+    public static partial class ObjectDependenciesReport
     {
         /// <summary>
         /// Settings for writing the report to a supplied writer under a header. The header is part

@@ -369,5 +369,65 @@ public static partial class Report
             this.outputFile = outputFile;
             this.symbols = symbols;
         }
+
+        /// <summary>
+        /// Runs the save function of the chosen report kind on the loaded symbol index, into the
+        /// output file, then prints where the report was saved. The on-prem usages report needs
+        /// the code graph: it holds the graph server's clean-up lock while the graph is loaded and
+        /// the report written.
+        /// </summary>
+        public override FSharpAsync<Unit> Invoke(Unit unitVar)
+        {
+            global::Vallavan.Prism.Reporting.ReportKind kind = options.Report;
+            string reportName = Report.commandName(kind);
+            string fileName = outputFile.FullName;
+            FSharpAsync<Unit> save;
+            if (kind.IsOnPremUsages)
+            {
+                IDisposable graphLock;
+                try
+                {
+                    graphLock = global::Vallavan.Basis.LockFile.aquire(global::Vallavan.Graph.Server.GraphServerEnv.tempDataPath + ".cleanup");
+                }
+                catch (global::Vallavan.Basis.FileLockedException)
+                {
+                    throw new Exception(fileLockedMessage);
+                }
+                save = ExtraTopLevelOperators.DefaultAsyncBuilder.Using<IDisposable, Unit>(graphLock, new Report.ReportRunner(options, logger, outputFile, symbols, reportName));
+            }
+            else
+            {
+                Console.WriteLine($"Generating {reportName} report...");
+                string profileName = global::Vallavan.License.LicenseManager.Instance.CurrentLicenseStatus.ActiveApplicationProfile.Name;
+                var progress = new Progress<global::Vallavan.Basis.ProgressInfo>();
+                if (kind.IsSolutionMetrics)
+                {
+                    global::Vallavan.Prism.Reporting.SolutionMetricsReport.saveExcelFile(new global::Vallavan.Prism.Reporting.SolutionMetricsReport.Options(fileName, symbols, progress));
+                    save = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+                }
+                else if (kind.IsObjectDependencies)
+                    save = AsyncPrimitives.MakeAsync<Unit>(new Report.ChainedUnitAsync(global::Vallavan.Prism.Reporting.ObjectDependenciesReport.saveCsvFileAsync(new global::Vallavan.Prism.Reporting.ObjectDependenciesReport.CsvOptions(fileName, profileName, wsSrcRef, symbols))));
+                else if (kind.IsCategorizedObjectUsages)
+                    save = AsyncPrimitives.MakeAsync<Unit>(new Report.ChainedUnitAsync(global::Vallavan.Prism.Reporting.CategorizedObjectUsagesReport.saveCsvFileAsync(new global::Vallavan.Prism.Reporting.CategorizedObjectUsagesReport.Options(fileName, symbols, progress))));
+                else if (kind.IsUnreferencedObjects)
+                    save = AsyncPrimitives.MakeAsync<Unit>(new Report.ChainedUnitAsync(global::Vallavan.Prism.Reporting.UnreferencedObjectsReport.saveCsvFileAsync(new global::Vallavan.Prism.Reporting.UnreferencedObjectsReport.Options(fileName, symbols, progress))));
+                else if (kind.IsNameResolution || kind.IsUnresolvedNames)
+                {
+                    // Unresolved names keeps only the references that did not resolve.
+                    var csvOptions = kind.IsNameResolution
+                        ? new global::Vallavan.Prism.Reporting.NameResolutionReport.CsvFileOptions(fileName, profileName, wsSrcRef, symbols, Report.AlwaysTruePredicate.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(Report.EmptyAsyncFactory.Instance), progress)
+                        : new global::Vallavan.Prism.Reporting.NameResolutionReport.CsvFileOptions(fileName, profileName, wsSrcRef, symbols, Report.IsSpecificDeclarationKind.Instance, ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(Report.EmptyAsyncFactoryTwo.Instance), progress);
+                    FSharpAsync<Unit> computation = options.IsSorted
+                        ? global::Vallavan.Prism.Reporting.NameResolutionReport.saveSortedCsvFileAsync(csvOptions)
+                        : global::Vallavan.Prism.Reporting.NameResolutionReport.saveCsvFileAsync(csvOptions);
+                    save = AsyncPrimitives.MakeAsync<Unit>(new Report.NameResolutionSaveAltStep(computation));
+                }
+                else if (kind.IsParseErrors)
+                    save = AsyncPrimitives.MakeAsync<Unit>(new Report.ParseErrorsSaveStep(global::Vallavan.Prism.Reporting.ParseErrorsReport.saveTextFileAsync(new global::Vallavan.Prism.Reporting.ParseErrorsReport.Options(fileName, symbols, progress))));
+                else
+                    throw new NotSupportedException($"The {reportName} report is not implemented.");
+            }
+            return AsyncPrimitives.MakeAsync<Unit>(new Report.SequentialAsync(save, new Report.OutputFileCleanupStep(outputFile)));
+        }
     }
 }

@@ -91,6 +91,11 @@ namespace Reporting.Defaults
 		{
 			public ReportKind @this;
 
+			internal ReportKindSpec(ReportKind @this)
+			{
+				this.@this = @this;
+			}
+
 			/// <summary>
 			/// Keeps the first two output settings and takes the third from the report kind's
 			/// RequiresGraph.
