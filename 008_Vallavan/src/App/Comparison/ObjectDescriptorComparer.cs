@@ -9,7 +9,7 @@ namespace App.Comparison;
 internal static class ObjectDescriptorComparer
 {
 	/// <summary>
-	/// Compares in this order: Id, then Type, then ObjectName, then ObjectId. The first field that
+	/// Compares in this order: Id, then Type, then Name, then ObjectId. The first field that
 	/// differs decides the result. A positive n that is passed in is returned as it is, and no
 	/// field is compared.
 	/// </summary>
@@ -43,8 +43,8 @@ internal static class ObjectDescriptorComparer
 			return num2;
 		}
 		c = LanguagePrimitives.GenericComparer;
-		FSharpValueOption<string> objectName = @this.ObjectName;
-		FSharpValueOption<string> objectName2 = obj.ObjectName;
+		FSharpValueOption<string> objectName = @this.Name;
+		FSharpValueOption<string> objectName2 = obj.Name;
 		// The ValueOption comparison decides where ValueNone sorts relative to ValueSome.
 		int num3 = objectName.CompareTo((object)objectName2, c);
 		if (num3 < 0)
@@ -91,8 +91,8 @@ internal static class ObjectDescriptorComparer
 		{
 			return num2;
 		}
-		FSharpValueOption<string> objectName = @this.ObjectName;
-		FSharpValueOption<string> objectName2 = objTemp.ObjectName;
+		FSharpValueOption<string> objectName = @this.Name;
+		FSharpValueOption<string> objectName2 = objTemp.Name;
 		int num3 = objectName.CompareTo((object)objectName2, comp);
 		if (num3 < 0)
 		{

@@ -178,13 +178,16 @@ namespace Vallavan.Index.Symbol
   {
     internal WorkspaceSymbolIndex symbols;
     internal IEqualityComparer<QualifiedObjectReference> qorefComparer;
+    /// <summary>Two references are equal when they resolve to the same object, or, unresolved, when they are equal themselves.</summary>
+    public override bool Equals(QualifiedObjectReference x, QualifiedObjectReference y) =>
+      this.qorefComparer.Equals(this.symbols.ConvertExactlyOneOrInput(x, ReferenceBias.ByName), this.symbols.ConvertExactlyOneOrInput(y, ReferenceBias.ByName));
     public override int GetHashCode(QualifiedObjectReference qoref)
     {
       IEqualityComparer<QualifiedObjectReference> item = this.qorefComparer;
       WorkspaceSymbolIndex item2 = this.symbols;
       // ReferenceBias is fixed to Name here, so only the name-based resolution path is taken; the
       // id-based branch is reached only if this local changes.
-      ReferenceBias item3 = ReferenceBias.Name;
+      ReferenceBias item3 = ReferenceBias.ByName;
       FSharpOption<QualifiedObjectReference> fsharpOption;
       if (item3.Tag == 1)
       {

@@ -112,5 +112,14 @@ namespace Vallavan.Index
         internal System.Collections.Generic.IComparer<Prop> propertyComparer;
 
         internal System.Collections.Generic.IComparer<Node> nodeComparer;
+
+        /// <summary>Dump order: by subject, then property, then object.</summary>
+        public override int Compare(Triple<Node, Prop> x, Triple<Node, Prop> y)
+        {
+            int c = nodeComparer.Compare(x.Subject, y.Subject);
+            if (c != 0) return c;
+            c = propertyComparer.Compare(x.Property, y.Property);
+            return c != 0 ? c : nodeComparer.Compare(x.Object, y.Object);
+        }
     }
 }

@@ -9,7 +9,7 @@ using Vallavan.Workspace;
 
 namespace Vallavan.Semantics.PrismPath
 {
-    public static class PrismPathHelpers
+    public static partial class PrismPathHelpers
     {
         /// <summary>
         /// Takes the first match in the fixed order properties, fields, keys, field groups, code

@@ -4,7 +4,7 @@ using System;
 using System.Diagnostics;
 using Ast = global::Vallavan.Syntax;
 using Microsoft.FSharp.Core;
-using Microsoft.FSharp.Core.OptimizedClosures;
+using static Microsoft.FSharp.Core.OptimizedClosures;
 using System.Collections.Immutable;
 using Microsoft.FSharp.Collections;
 
