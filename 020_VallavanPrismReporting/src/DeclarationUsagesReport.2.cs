@@ -13,6 +13,7 @@ using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
+using String = System.String;
 
 namespace Vallavan.Prism.Reporting;
 

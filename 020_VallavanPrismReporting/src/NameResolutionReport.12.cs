@@ -7,7 +7,7 @@ using Microsoft.FSharp.Collections;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 
-using static Vallavan.Folder;
+using Vallavan.Folder;
 
 namespace Vallavan.Prism.Reporting;
 

@@ -19,6 +19,8 @@ using Graph;
 using Syntax;
 
 using FindResult = System.Tuple<System.Collections.Immutable.ImmutableArray<Vallavan.Prism.Reporting.OnPremUsagesReport.ContextualizedGraphUsage>, Vallavan.Basis.Forest<int, Vallavan.Graph.GraphNode>>;
+using String = System.String;
+using Channel = System.Threading.Channels.Channel;
 
 public static partial class OnPremUsagesReport
 {
