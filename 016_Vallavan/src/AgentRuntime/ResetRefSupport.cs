@@ -16,6 +16,7 @@ internal static class ResetRefSupport {
 		/// reading the same reference afterwards sees it empty.
 		/// </summary>
 		public global::Vallavan.Basis.ResetRef<T> @this;
+		internal ResetOnDispose(global::Vallavan.Basis.ResetRef<T> @this) => this.@this = @this;
 		void global::System.IDisposable.Dispose() {
 			var @this = this.@this; {
 				T a; a = default!;

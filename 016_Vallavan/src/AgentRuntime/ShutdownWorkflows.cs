@@ -16,7 +16,7 @@ namespace AgentRuntime
     /// for it to exit, waits for its completion task, and reports Normal or Killed.
     /// </summary>
     [Serializable]
-    internal sealed class ShutdownAfterTimeout : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Vallavan.Basis.ProcessShutdownKind>>
+    internal sealed partial class ShutdownAfterTimeout : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Vallavan.Basis.ProcessShutdownKind>>
     {
       public Vallavan.Basis.ProcessToken @this;
 

@@ -163,7 +163,7 @@ public readonly struct BitVector192 : IEquatable<BitVector192>, IStructuralEquat
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public FSharpValueOption<bool> TryItem(Index index)
+    public FSharpValueOption<bool> TryItem(System.Index index)
     {
         // A from-end Index resolves against 192, so ^1 is bit 191.
         return TryItem(index.GetOffset(TOTAL_BITS));
@@ -184,7 +184,7 @@ public readonly struct BitVector192 : IEquatable<BitVector192>, IStructuralEquat
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public bool Item(Index index)
+    public bool Item(System.Index index)
     {
         return Item(index.GetOffset(TOTAL_BITS));
     }
@@ -226,7 +226,7 @@ public readonly struct BitVector192 : IEquatable<BitVector192>, IStructuralEquat
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public FSharpValueOption<BitVector192> TrySet(Index index, bool value)
+    public FSharpValueOption<BitVector192> TrySet(System.Index index, bool value)
     {
         return TrySet(index.GetOffset(TOTAL_BITS), value);
     }
@@ -244,7 +244,7 @@ public readonly struct BitVector192 : IEquatable<BitVector192>, IStructuralEquat
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public BitVector192 Set(Index index, bool value)
+    public BitVector192 Set(System.Index index, bool value)
     {
         return Set(index.GetOffset(TOTAL_BITS), value);
     }
@@ -262,13 +262,13 @@ public readonly struct BitVector192 : IEquatable<BitVector192>, IStructuralEquat
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public BitVector192 On(Index index)
+    public BitVector192 On(System.Index index)
     {
         return Set(index, value: true);
     }
 
     [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public BitVector192 Off(Index index)
+    public BitVector192 Off(System.Index index)
     {
         return Set(index, value: false);
     }

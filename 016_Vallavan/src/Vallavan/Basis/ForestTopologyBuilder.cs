@@ -15,7 +15,7 @@ namespace Vallavan.Basis;
 /// </summary>
 [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
 [global::System.Serializable]
-public sealed class ForestTopologyBuilder<TKey>
+public sealed partial class ForestTopologyBuilder<TKey>
 {
     internal bool maintainUniqueLinks;
     internal FSharpOption<IEqualityComparer<TKey>> keyComparer;
@@ -178,6 +178,7 @@ public sealed class ForestTopologyBuilder<TKey>
 
         var nodeTreeMapImmutable =
             nodeTreeMap
+                .Where(kv => kv.Value)
                 .Select(kv => kv.Key)
                 .ToImmutableArray();
 

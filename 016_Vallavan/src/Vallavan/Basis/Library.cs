@@ -6,6 +6,7 @@ using System.Threading.Channels;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Unit = Microsoft.FSharp.Core.Unit;
+using AsyncBuilder = Microsoft.FSharp.Control.FSharpAsyncBuilder;
 using System.Collections.Immutable;
 
 [CompilationMapping(SourceConstructFlags.Module)]

@@ -27,7 +27,7 @@ public static class PrismEnv {
 
     public static PrismReleaseChannel ReleaseChannel {
         get {
-            var matcher = DeviceRegistration.IdentityValues.ReleaseChannelMatcher.Instance;
+            var matcher = AgentRuntime.IdentityValues.ReleaseChannelMatcher.Instance;
             // Takes the first metadata attribute the matcher accepts. Only the value "Preview", in
             // any case, selects Preview; a missing attribute or any other value gives Stable.
             var channel = typeof(PrismEnv).Assembly

@@ -1,7 +1,7 @@
 using System;
 
 using System.Diagnostics;
-using System.Reactive;
+
 using System.Reactive.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
@@ -11,7 +11,7 @@ using Microsoft.FSharp.Control;
 
 namespace Vallavan.Basis
 {
-	public static class Process
+	public static partial class Process
 	{
 		/// Wait for the process with the specified PID to exit.
 		/// If an account does not have permissions on the specified process, this operation will return early throwing exception.

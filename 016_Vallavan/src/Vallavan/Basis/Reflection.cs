@@ -55,7 +55,7 @@ namespace Vallavan.Basis
             /// when several are present.
             /// </summary>
             internal static readonly FSharpOption<TAttr>[] byTag =
-                Array.ConvertAll(FSharpType.GetUnionCases(typeof(T), null), unionCase =>
+                System.Array.ConvertAll(FSharpType.GetUnionCases(typeof(T), null), unionCase =>
                 {
                     object[] attributes = unionCase.GetCustomAttributes(typeof(TAttr));
                     return attributes.Length == 0 ? null : FSharpOption<TAttr>.Some((TAttr)attributes[0]);

@@ -55,16 +55,16 @@ public static partial class Shell
             var fileNameWithoutEx = Path.GetFileNameWithoutExtension(fileNameOnly);
             var ext = Path.GetExtension(fileNameOnly);
             // A name without extension gets the bare counter, e.g. "notes" becomes "notes_1".
-            var newFileName = String.IsNullOrEmpty(ext)
+            var newFileName = string.IsNullOrEmpty(ext)
                 ? fileNameWithoutEx + @"_" + count.ToString(CultureInfo.InvariantCulture)
                 : fileNameWithoutEx + @"_" + count.ToString(CultureInfo.InvariantCulture) + ext;
             fullPath = Path.Combine(fileDirectory, newFileName);
         }
         return fullPath;
     }
-    public static FSharpAsync<Process> openTemporaryTextFileProcessAsync(string text)
+    public static FSharpAsync<System.Diagnostics.Process> openTemporaryTextFileProcessAsync(string text)
     {
-        async Task<Process> run()
+        async Task<System.Diagnostics.Process> run()
         {
             using var span = trace.Info("OpenTemporaryTextFileProcessAsync");
             if (text != null)

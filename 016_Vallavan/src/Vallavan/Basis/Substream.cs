@@ -7,7 +7,7 @@ namespace Vallavan.Basis
     /// position is relative to that start.
     /// </summary>
     [Serializable]
-    public sealed class Substream : Stream
+    public sealed partial class Substream : Stream
     {
         internal long length;
 

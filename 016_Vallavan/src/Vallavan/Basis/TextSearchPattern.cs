@@ -20,11 +20,11 @@ public sealed class TextSearchPattern
         [OptionalArgument] FSharpOption<bool> compiled)
     {
         string normalized;
-        if (kind.IsContains)
+        if (kind.IsSubstringWithWildcards)
         {
             normalized = $"*{pattern}*";
         }
-        else if (kind.IsFuzzy)
+        else if (kind.IsCharacterSequence)
         {
             // Fuzzy example: "abc" gives a 7-char array "*a*b*c*", so the letters must appear in
             // order with anything between them.

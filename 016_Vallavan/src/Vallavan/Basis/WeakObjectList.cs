@@ -14,7 +14,7 @@ namespace Vallavan.Basis;
 [Serializable]
 [CompilationMapping(SourceConstructFlags.ObjectType)]
 [Sealed]
-public sealed class WeakObjectList<T> where T : class
+public sealed partial class WeakObjectList<T> where T : class
 {
     internal FSharpList<WeakReference<T>> refs;
     internal int count;

@@ -8,7 +8,7 @@ using System.Runtime.CompilerServices;
 namespace Vallavan.Time;
 
 [RequireQualifiedAccess]
-public static class DateTimeHelper
+public static partial class DateTimeHelper
 {
     /// <summary>
     /// These nested types each hold one text choice for the duration phrase.
