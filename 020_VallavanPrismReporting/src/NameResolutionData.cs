@@ -95,49 +95,36 @@ namespace Vallavan.Prism.Reporting
             };
             if (wholeObject != null)
                 (targetModule, targetType, targetName) = (moduleName(index, wholeObject.Module), Typex_ObjectReference.GetTypeName(wholeObject.Object), objectName(wholeObject.Object));
-            Identifier targetId = null;
-            string dataType = null, eventName = null, reasonName = null, reasonMessage = null;
-            switch (declaration)
+            (Identifier targetId, string dataType, string eventName) = declarationTarget(declaration);
+            string reasonName = null, reasonMessage = null;
+            if (declaration is DeclarationReference.ErrorReference error)
             {
-                case DeclarationReference.VariableDeclarationReference v:
-                    (targetId, dataType) = (v.Item1.Identifier, v.Item1.Type.ToString());
-                    break;
-                case DeclarationReference.ParameterDeclarationReference p:
-                    (targetId, dataType) = (p.Item1.Identifier, p.Item1.Type.ToString());
-                    break;
-                case DeclarationReference.ReturnDeclarationReference r:
-                    (targetId, dataType) = (r.Item1.Identifier, r.Item1.Type.ToString());
-                    break;
-                case DeclarationReference.FieldDeclarationReference f:
-                    (targetId, dataType) = (f.Item.Identifier, f.Item.Type.ToString());
-                    break;
-                case DeclarationReference.ProcedureDeclarationReference procedure:
-                    targetId = procedure.Item.Item3;
-                    break;
-                case DeclarationReference.TriggerDeclarationReference trigger:
-                    targetId = trigger.Item2;
-                    break;
-                case DeclarationReference.EventDeclarationReference e:
-                    (targetId, eventName) = (e.Item, e.Item.Name);
-                    break;
-                case DeclarationReference.ConstantReference c:
-                    targetId = c.Item;
-                    break;
-                case DeclarationReference.KeyDeclarationReference k:
-                    targetId = k.Item;
-                    break;
-                case DeclarationReference.EnumValueDeclarationReference ev:
-                    targetId = ev.Item;
-                    break;
-                case DeclarationReference.ErrorReference error:
-                    (targetModule, targetType, targetName) = (null, null, null);
-                    (reasonName, reasonMessage) = (error.Item.Name, error.Item.ToString());
-                    break;
+                (targetModule, targetType, targetName) = (null, null, null);
+                (reasonName, reasonMessage) = (error.Item.Name, error.Item.ToString());
             }
             string declRefType = declaration.GetType().Name;
             return new NameResolutionData(sourceModule, sourceType, sourceName, result.Identifier.Name, result.Identifier.Position.StartIndex,
                 targetModule, targetType, targetName, declRefType, targetId?.Name, targetId?.Position.StartIndex, dataType, eventName, reasonName, reasonMessage);
         }
+
+        /// <summary>
+        /// The identifier a declaration is named by, with its data type (variables, parameters,
+        /// return values, fields) or event name (events); all null for whole objects and errors.
+        /// </summary>
+        internal static (Identifier, string, string) declarationTarget(DeclarationReference declaration) => declaration switch
+        {
+            DeclarationReference.VariableDeclarationReference v => (v.Item1.Identifier, v.Item1.Type.ToString(), null),
+            DeclarationReference.ParameterDeclarationReference p => (p.Item1.Identifier, p.Item1.Type.ToString(), null),
+            DeclarationReference.ReturnDeclarationReference r => (r.Item1.Identifier, r.Item1.Type.ToString(), null),
+            DeclarationReference.FieldDeclarationReference f => (f.Item.Identifier, f.Item.Type.ToString(), null),
+            DeclarationReference.ProcedureDeclarationReference procedure => (procedure.Item.Item3, null, null),
+            DeclarationReference.TriggerDeclarationReference trigger => (trigger.Item2, null, null),
+            DeclarationReference.EventDeclarationReference e => (e.Item, null, e.Item.Name),
+            DeclarationReference.ConstantReference c => (c.Item, null, null),
+            DeclarationReference.KeyDeclarationReference k => (k.Item, null, null),
+            DeclarationReference.EnumValueDeclarationReference ev => (ev.Item, null, null),
+            _ => (null, null, null),
+        };
     }
 
     public static partial class SortedNameResolutionRow

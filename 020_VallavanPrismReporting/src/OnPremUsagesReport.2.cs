@@ -50,7 +50,7 @@ public static partial class OnPremUsagesReport
                             if (String.Equals(this.Name, obj.Name))
                                 if (String.Equals(this.FilePath, obj.FilePath))
                                     if (String.Equals(this.Container, obj.Container))
-                                        if (this.age == obj.age)
+                                        if (this.ObjectTypeValue == obj.ObjectTypeValue)
                                             return OnPremUsagesReport.FlatNodeEqualsWith(this, obj, comp, null);
                                         else
                                             return false;

@@ -336,7 +336,7 @@ namespace Vallavan.Prism.Reporting {
 				// This builds the sort key from the usage-side node and the flag. The order of the
 				// tuple elements is the sort priority, so reordering them changes the report
 				// order.
-				return new Tuple<bool, int, string, string, ObjectType, string, FSharpValueOption<int>>(b, a.Index, a.Name, a.FilePath, a.Kind, a.SymbolName, a.ContextId);
+				return new Tuple<bool, int, string, string, ObjectType, string, FSharpValueOption<int>>(b, a.Index, a.Name, a.FilePath, a.ObjectTypeValue, a.ObjectNameValue, a.NodePositionOption);
 			}
 		}
 
@@ -430,7 +430,7 @@ namespace Vallavan.Prism.Reporting {
 			public override Unit Invoke (Unit unitVar0) {
 				// The first choice slot is always passed a unit value here, whichever case
 				// compResult holds.
-				RunChoiceContinuation<TResult, TError, TCancel, System.Exception, System.Exception>(this.compResult, FSharpChoice<Unit, System.Exception, System.Exception>.NewChoice1Of3(null), this.tupledArg0, this.tupledArg1, this.tupledArg2);
+				ReportCompensationOutcome<TResult, TError, TCancel, System.Exception, System.Exception>(this.compResult, FSharpChoice<Unit, System.Exception, System.Exception>.NewChoice1Of3(null), this.tupledArg0, this.tupledArg1, this.tupledArg2);
 				return null;
 			}
 		}

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Graph;
+using Vallavan.Graph;
 using Vallavan.Basis;
 
 namespace Vallavan.Prism.Reporting

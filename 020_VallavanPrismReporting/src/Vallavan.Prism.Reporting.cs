@@ -544,7 +544,7 @@ public static partial class OnPremUsagesReport
     /// A single instance, and with it a single forest, is shared by every usage in one run.
     /// </summary>
     [Serializable]
-    internal sealed class UsageContextualizer
+    internal sealed partial class UsageContextualizer
         : FSharpFunc<OnPremProcedureUsage, ContextualizedGraphUsage>
     {
         public Forest<int, GraphNode> forest;

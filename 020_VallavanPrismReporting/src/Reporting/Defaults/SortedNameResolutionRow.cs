@@ -233,6 +233,23 @@ namespace Reporting.Internals
 	internal static class UsageLinkWriter
 	{
 		/// <summary>
+		/// Fills the target declaration fields of a usage: the kind of declaration, the identifier
+		/// it is named by and its position, its data type or event, and for an error reference the
+		/// reason. A reference into another object describes the declaration it holds.
+		/// </summary>
+		internal static void ApplyDeclarationReferenceToUsage(UsageData usage, DeclarationReference declRef)
+		{
+			DeclarationReference declaration = declRef is DeclarationReference.ExternalReference external ? external.Item2 : declRef;
+			(Identifier targetId, string dataType, string eventName) = NameResolutionData.declarationTarget(declaration);
+			usage.TargetDeclRefType = declaration.GetType().Name;
+			usage.TargetId = targetId?.Name;
+			usage.TargetIdKey = targetId?.Position.StartIndex;
+			usage.TargetDataType = dataType;
+			usage.TargetEvent = eventName;
+			usage.TargetDeclRefTypeReason = declaration is DeclarationReference.ErrorReference error ? error.Item.Name : null;
+		}
+
+		/// <summary>
 		/// Fills the source fields of a usage from a link. The loop runs once per link: an
 		/// ExternalReferenceLink records its object and then goes round again with its local link,
 		/// so the rest of the fields come from that inner link.
