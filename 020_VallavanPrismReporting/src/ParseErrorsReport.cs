@@ -111,7 +111,7 @@ namespace Vallavan.Prism.Reporting
                         output.WriteLine("Module: " + module.Value.Name);
                     else
                         output.WriteLine("Module: " + cuf.ModuleId.ToString(null, CultureInfo.InvariantCulture));
-                    output.WriteLine("FilePath: " + ((cuf.Filestamp.Path is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : cuf.Filestamp.Path.ToString()) ?? ""));
+                    output.WriteLine("FilePath: " + (((object)cuf.Filestamp.Path is IFormattable f ? f.ToString(null, CultureInfo.InvariantCulture) : cuf.Filestamp.Path.ToString()) ?? ""));
 
                     foreach (string line in describeError(ex))
                     {
