@@ -27,16 +27,16 @@ namespace Vallavan.Prism.Reporting
 		{
 			switch (typ)
 			{
-				case ObjectDependencyKind.ObjectReference:
-				case ObjectDependencyKind.SourceTable:
-				case ObjectDependencyKind.InterfaceImplementation:
-				case ObjectDependencyKind.PageCustomization:
-				case ObjectDependencyKind.Permission:
-				case ObjectDependencyKind.CalcFormula:
+				case ObjectDependencyKind.ObjectReferenceProperty:
+				case ObjectDependencyKind.SourceTableProperty:
+				case ObjectDependencyKind.InterfaceImplementationProperty:
+				case ObjectDependencyKind.PageCustomizationProperty:
+				case ObjectDependencyKind.PermissionProperty:
+				case ObjectDependencyKind.CalcFormulaProperty:
 					// These property-like kinds all collapse to "Property". They are told apart
 					// only by the subtype column.
 					return "Property";
-				case ObjectDependencyKind.TableRelation:
+				case ObjectDependencyKind.TableRelationProperty:
 					return "TableRelation";
 				case ObjectDependencyKind.Variable:
 					return "Variable";
@@ -55,22 +55,22 @@ namespace Vallavan.Prism.Reporting
 				case ObjectDependencyKind.CodeObjectName:
 				case ObjectDependencyKind.CodeObjectId:
 					return "Code";
-				case ObjectDependencyKind.OnBeforeInsert:
-				case ObjectDependencyKind.OnBeforeModify:
-				case ObjectDependencyKind.OnBeforeDelete:
-				case ObjectDependencyKind.OnBeforeRename:
-				case ObjectDependencyKind.OnBeforeValidate:
-				case ObjectDependencyKind.OnAfterInsert:
-				case ObjectDependencyKind.OnAfterModify:
-				case ObjectDependencyKind.OnAfterDelete:
-				case ObjectDependencyKind.OnAfterRename:
-				case ObjectDependencyKind.OnAfterValidate:
+				case ObjectDependencyKind.OnBeforeInsertEventSubscription:
+				case ObjectDependencyKind.OnBeforeModifyEventSubscription:
+				case ObjectDependencyKind.OnBeforeDeleteEventSubscription:
+				case ObjectDependencyKind.OnBeforeRenameEventSubscription:
+				case ObjectDependencyKind.OnBeforeValidateEventSubscription:
+				case ObjectDependencyKind.OnAfterInsertEventSubscription:
+				case ObjectDependencyKind.OnAfterModifyEventSubscription:
+				case ObjectDependencyKind.OnAfterDeleteEventSubscription:
+				case ObjectDependencyKind.OnAfterRenameEventSubscription:
+				case ObjectDependencyKind.OnAfterValidateEventSubscription:
 					return "EventSubscription";
-				case ObjectDependencyKind.Extends:
+				case ObjectDependencyKind.Extension:
 					return "Extends";
-				case ObjectDependencyKind.Customizes:
+				case ObjectDependencyKind.Customization:
 					return "Customizes";
-				case ObjectDependencyKind.Implements:
+				case ObjectDependencyKind.Implementation:
 					return "Implements";
 				case ObjectDependencyKind.ReportDataItem:
 					return "Report Data Item";
@@ -82,25 +82,25 @@ namespace Vallavan.Prism.Reporting
 					return "Page Part";
 				case ObjectDependencyKind.ControlAddIn:
 					return "Control AddIn";
-				case ObjectDependencyKind.OnOpenPage:
-				case ObjectDependencyKind.OnClosePage:
-				case ObjectDependencyKind.OnAfterGetCurrRecord:
-				case ObjectDependencyKind.OnAfterGetRecord:
-				case ObjectDependencyKind.OnNewRecord:
-				case ObjectDependencyKind.OnInsertRecord:
-				case ObjectDependencyKind.OnModifyRecord:
-				case ObjectDependencyKind.OnDeleteRecord:
-				case ObjectDependencyKind.OnQueryClosePage:
-				case ObjectDependencyKind.OnBeforeAction:
-				case ObjectDependencyKind.OnAfterAction:
+				case ObjectDependencyKind.OnOpenPageEventSubscription:
+				case ObjectDependencyKind.OnClosePageEventSubscription:
+				case ObjectDependencyKind.OnAfterGetCurrRecordEventSubscription:
+				case ObjectDependencyKind.OnAfterGetRecordEventSubscription:
+				case ObjectDependencyKind.OnNewRecordEventSubscription:
+				case ObjectDependencyKind.OnInsertRecordEventSubscription:
+				case ObjectDependencyKind.OnModifyRecordEventSubscription:
+				case ObjectDependencyKind.OnDeleteRecordEventSubscription:
+				case ObjectDependencyKind.OnQueryClosePageEventSubscription:
+				case ObjectDependencyKind.OnBeforeActionEventSubscription:
+				case ObjectDependencyKind.OnAfterActionEventSubscription:
 					return "EventSubscription";
-				case ObjectDependencyKind.ReturnType:
+				case ObjectDependencyKind.AnyReturnType:
 					return "Return Type";
-				case ObjectDependencyKind.EventSubscription:
+				case ObjectDependencyKind.AnyEventSubscription:
 					// The plain EventSubscription kind is reported as "Subscription", unlike the
 					// trigger kinds above, which use "EventSubscription".
 					return "Subscription";
-				case ObjectDependencyKind.ExtendsInterface:
+				case ObjectDependencyKind.InterfaceExtension:
 					// ExtendsInterface shares the "Extends" category with Extends. Its subtype
 					// "Interface" is what separates the two.
 					return "Extends";
@@ -118,19 +118,19 @@ namespace Vallavan.Prism.Reporting
 		{
 			switch (typ)
 			{
-				case ObjectDependencyKind.ObjectReference:
+				case ObjectDependencyKind.ObjectReferenceProperty:
 					return "ObjectReference";
-				case ObjectDependencyKind.SourceTable:
+				case ObjectDependencyKind.SourceTableProperty:
 					return "SourceTable";
-				case ObjectDependencyKind.InterfaceImplementation:
+				case ObjectDependencyKind.InterfaceImplementationProperty:
 					return "InterfaceImplementation";
-				case ObjectDependencyKind.PageCustomization:
+				case ObjectDependencyKind.PageCustomizationProperty:
 					return "PageCustomization";
-				case ObjectDependencyKind.TableRelation:
+				case ObjectDependencyKind.TableRelationProperty:
 					return "";
-				case ObjectDependencyKind.Permission:
+				case ObjectDependencyKind.PermissionProperty:
 					return "Permission";
-				case ObjectDependencyKind.CalcFormula:
+				case ObjectDependencyKind.CalcFormulaProperty:
 					return "CalcFormula";
 				case ObjectDependencyKind.Variable:
 				case ObjectDependencyKind.Parameter:
@@ -144,62 +144,62 @@ namespace Vallavan.Prism.Reporting
 					return "ObjectName";
 				case ObjectDependencyKind.CodeObjectId:
 					return "ObjectId";
-				case ObjectDependencyKind.OnBeforeInsert:
+				case ObjectDependencyKind.OnBeforeInsertEventSubscription:
 					return "OnBeforeInsertEventSubscription";
-				case ObjectDependencyKind.OnBeforeModify:
+				case ObjectDependencyKind.OnBeforeModifyEventSubscription:
 					return "OnBeforeModifyEventSubscription";
-				case ObjectDependencyKind.OnBeforeDelete:
+				case ObjectDependencyKind.OnBeforeDeleteEventSubscription:
 					return "OnBeforeDeleteEventSubscription";
-				case ObjectDependencyKind.OnBeforeRename:
+				case ObjectDependencyKind.OnBeforeRenameEventSubscription:
 					return "OnBeforeRenameEventSubscription";
-				case ObjectDependencyKind.OnBeforeValidate:
+				case ObjectDependencyKind.OnBeforeValidateEventSubscription:
 					return "OnBeforeValidateEventSubscription";
-				case ObjectDependencyKind.OnAfterInsert:
+				case ObjectDependencyKind.OnAfterInsertEventSubscription:
 					return "OnAfterInsertEventSubscription";
-				case ObjectDependencyKind.OnAfterModify:
+				case ObjectDependencyKind.OnAfterModifyEventSubscription:
 					return "OnAfterModifyEventSubscription";
-				case ObjectDependencyKind.OnAfterDelete:
+				case ObjectDependencyKind.OnAfterDeleteEventSubscription:
 					return "OnAfterDeleteEventSubscription";
-				case ObjectDependencyKind.OnAfterRename:
+				case ObjectDependencyKind.OnAfterRenameEventSubscription:
 					return "OnAfterRenameEventSubscription";
-				case ObjectDependencyKind.OnAfterValidate:
+				case ObjectDependencyKind.OnAfterValidateEventSubscription:
 					return "OnAfterValidateEventSubscription";
-				case ObjectDependencyKind.Extends:
-				case ObjectDependencyKind.Customizes:
-				case ObjectDependencyKind.Implements:
+				case ObjectDependencyKind.Extension:
+				case ObjectDependencyKind.Customization:
+				case ObjectDependencyKind.Implementation:
 				case ObjectDependencyKind.ReportDataItem:
 				case ObjectDependencyKind.QueryDataItem:
 				case ObjectDependencyKind.XmlPortTableElement:
 				case ObjectDependencyKind.PagePart:
 				case ObjectDependencyKind.ControlAddIn:
 					return "";
-				case ObjectDependencyKind.OnOpenPage:
+				case ObjectDependencyKind.OnOpenPageEventSubscription:
 					return "OnOpenPageEventSubscription";
-				case ObjectDependencyKind.OnClosePage:
+				case ObjectDependencyKind.OnClosePageEventSubscription:
 					return "OnClosePageEventSubscription";
-				case ObjectDependencyKind.OnAfterGetCurrRecord:
+				case ObjectDependencyKind.OnAfterGetCurrRecordEventSubscription:
 					return "OnAfterGetCurrRecordEventSubscription";
-				case ObjectDependencyKind.OnAfterGetRecord:
+				case ObjectDependencyKind.OnAfterGetRecordEventSubscription:
 					return "OnAfterGetRecordEventSubscription";
-				case ObjectDependencyKind.OnNewRecord:
+				case ObjectDependencyKind.OnNewRecordEventSubscription:
 					return "OnNewRecordEventSubscription";
-				case ObjectDependencyKind.OnInsertRecord:
+				case ObjectDependencyKind.OnInsertRecordEventSubscription:
 					return "OnInsertRecordEventSubscription";
-				case ObjectDependencyKind.OnModifyRecord:
+				case ObjectDependencyKind.OnModifyRecordEventSubscription:
 					return "OnModifyRecordEventSubscription";
-				case ObjectDependencyKind.OnDeleteRecord:
+				case ObjectDependencyKind.OnDeleteRecordEventSubscription:
 					return "OnDeleteRecordEventSubscription";
-				case ObjectDependencyKind.OnQueryClosePage:
+				case ObjectDependencyKind.OnQueryClosePageEventSubscription:
 					return "OnQueryClosePageEventSubscription";
-				case ObjectDependencyKind.OnBeforeAction:
+				case ObjectDependencyKind.OnBeforeActionEventSubscription:
 					return "OnBeforeActionEventSubscription";
-				case ObjectDependencyKind.OnAfterAction:
+				case ObjectDependencyKind.OnAfterActionEventSubscription:
 					return "OnAfterActionEventSubscription";
-				case ObjectDependencyKind.ReturnType:
+				case ObjectDependencyKind.AnyReturnType:
 					return "";
-				case ObjectDependencyKind.EventSubscription:
+				case ObjectDependencyKind.AnyEventSubscription:
 					return "EventSubscription";
-				case ObjectDependencyKind.ExtendsInterface:
+				case ObjectDependencyKind.InterfaceExtension:
 					return "Interface";
 				default:
 					throw new MatchFailureException("PrismForAL\\src\\Reporting\\CategorizedObjectUsagesReport.fs", 69, 14);

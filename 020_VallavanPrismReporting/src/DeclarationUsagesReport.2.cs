@@ -234,7 +234,7 @@ public static partial class DeclarationUsagesReport
     /// Returns a function that takes the success, error and cancellation continuations as one tuple
     /// and runs the computation followed by the compensation under the given token.
     /// </summary>
-    internal static FSharpFunc<Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> CreateCompensatedTask(FSharpAsync<Unit> computation, FSharpAsync<Unit> compensation, CancellationToken ct) => new CompensatedRun(computation, compensation, ct);
+    internal static FSharpFunc<Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> CreateCompensatedTask(FSharpAsync<Unit> computation, FSharpAsync<Unit> compensation, CancellationToken ct) => new CompensatedAsync(computation, compensation, ct);
 
     internal static void RunWithCompensation2<a, b, c>(FSharpAsync<Unit> compensation, FSharpChoice<a, b, c> compResult, FSharpFunc<a, Unit> tupledArg0, FSharpFunc<Exception, Unit> tupledArg1, FSharpFunc<c, Unit> tupledArg2)
         where b : Exception
@@ -243,7 +243,7 @@ public static partial class DeclarationUsagesReport
         // stored outcome so it can be combined with how the compensation itself ended. A null
         // cancellation token means the default token is used, so this step is not tied to the
         // caller's token.
-        FSharpAsync.StartWithContinuations(compensation, new CompensationSuccessHandler2<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), new CompensationFailureHandler<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), new CompensationCancelHandler2<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), null);
+        FSharpAsync.StartWithContinuations(compensation, new CompensationSuccessHandler<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), new CompensationErrorHandler<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), new CompensationCancelHandler<a, b, c>(compResult, tupledArg0, tupledArg1, tupledArg2), null);
     }
 
     internal static FSharpFunc<Tuple<FSharpFunc<Unit, Unit>, FSharpFunc<Exception, Unit>, FSharpFunc<OperationCanceledException, Unit>>, Unit> CreateCompensatedComputation2(FSharpAsync<Unit> computation, FSharpAsync<Unit> compensation, CancellationToken ct) => new CompensatedAsync(computation, compensation, ct);

@@ -205,9 +205,9 @@ namespace Vallavan.Prism.Reporting {
       where TError : Exception {
       FSharpAsync.StartWithContinuations<Unit>(
         compensation,
-        new ChoiceDispatchUnit<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
-        new CompensatedErrorContinuation<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
-        new CancelChoiceContinuation<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+        new CompensationSuccessHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+        new CompensationErrorHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
+        new CompensationCancelHandler<TResult, TError, TCancel>(compResult, onSuccess, onError, onCancel),
         null);
     }
 
@@ -215,7 +215,7 @@ namespace Vallavan.Prism.Reporting {
       FSharpAsync<Unit> computation,
       FSharpAsync<Unit> compensation,
       CancellationToken ct)
-      => new CompensatedComputation(computation, compensation, ct);
+      => new CompensatedAsync(computation, compensation, ct);
 
     /// <summary>
     /// Same decision table as DispatchOutcome; both must stay in step, since a change to one alone
