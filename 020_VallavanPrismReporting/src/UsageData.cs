@@ -187,13 +187,13 @@ public sealed class UsageData
   /// </summary>
   public void SetTargetObject(Workspace.QualifiedObjectReference qoref)
   {
-    TargetObjectType = Syntax.Typex_ObjectReference.ObjectTypeName(qoref.Object);
+    TargetObjectType = Syntax.Typex_ObjectReference.GetTypeName(qoref.Object);
     // TryName gives an option. Name and id are set to null when it has no value, so a previous
     // object's name never lingers.
-    TargetObjectName = Syntax.Typex_Reference.TryName(qoref.Object.Reference) is { IsSome: true } name ? name.Value : null;
+    TargetObjectName = Syntax.Typex_Reference.TryGetName(qoref.Object.Reference) is { IsSome: true } name ? name.Value : null;
     // The id is cleared the same way when the reference carries no id, so it cannot keep a stale
     // value from an earlier call.
-    TargetObjectId = Syntax.Typex_Reference.TryId(qoref.Object.Reference) is { IsSome: true } id ? id.Value : null;
+    TargetObjectId = Syntax.Typex_Reference.TryGetId(qoref.Object.Reference) is { IsSome: true } id ? id.Value : null;
   }
   
   /// <summary>
