@@ -38,13 +38,14 @@ public class AgentTests
     sealed class Doubler : ChannelAgent<Ask>, IAgentProtocol<Ask>
     {
         public int Handled;
+        public readonly TaskCompletionSource Waiting = new();
 
         FSharpAsync<Unit> IAgentProtocol<Ask>.OnMessageAsync(Ask msg) =>
             ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(_ =>
             {
                 Handled++;
                 if (msg.Value < 0) throw new ArgumentException("negative");
-                if (msg.Value == 0) return FSharpAsync.Sleep(60_000);
+                if (msg.Value == 0) { Waiting.TrySetResult(); return FSharpAsync.Sleep(60_000); }
                 if (msg.Value >= 1000) Thread.Sleep(msg.Value);
                 msg.ReplyTo.Ok(msg.Value * 2);
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -62,8 +63,11 @@ public class AgentTests
         var failure = Assert.ThrowsAny<Exception>(() => Run(agent.PostAndAsyncReply(AskFor(-1), (FSharpOption<CancellationToken>)null)));
         Assert.Contains("negative", failure.ToString());
 
-        using var cts = new CancellationTokenSource(TimeSpan.FromMilliseconds(200));
-        Assert.ThrowsAny<OperationCanceledException>(() => Run(agent.PostAndAsyncReply(AskFor(0), AgentCancellation.NewExplicit(cts.Token))));
+        using var cts = new CancellationTokenSource();
+        var waiting = FSharpAsync.StartAsTask(agent.PostAndAsyncReply(AskFor(0), AgentCancellation.NewExplicit(cts.Token)), null, null);
+        await agent.Waiting.Task;
+        cts.Cancel();
+        await Assert.ThrowsAnyAsync<OperationCanceledException>(() => waiting);
 
         Assert.Equal(FSharpOption<int>.Some(8), Run(agent.PostAndTryAsyncReply(AskFor(4), TimeSpan.FromSeconds(10))));
         Assert.Equal(4, agent.Handled);
