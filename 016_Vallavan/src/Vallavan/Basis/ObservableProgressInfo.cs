@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using Microsoft.FSharp.Core;
 
 namespace Vallavan.Basis;
 
@@ -32,6 +33,28 @@ public sealed class ObservableProgressInfo
     {
         get { lock (gate) return progressIndex; }
         set { ProgressInfo info; lock (gate) { progressIndex = value; info = Snapshot(); } Report(info); }
+    }
+
+    public FSharpValueOption<uint> Total
+    {
+        get { lock (gate) return progressIndex.Total; }
+        set => Update(p => new ProgressIndex(p.Index, value));
+    }
+
+    /// <summary>Moves to the given step under a new title.</summary>
+    public void GoTo(uint index, string newTitle)
+    {
+        ProgressInfo info;
+        lock (gate) { title = newTitle; progressIndex = Hold(new ProgressIndex(index, progressIndex.Total)); info = Snapshot(); }
+        Report(info);
+    }
+
+    /// <summary>Counts one step done and names the next.</summary>
+    public void Step(string newTitle)
+    {
+        ProgressInfo info;
+        lock (gate) { title = newTitle; progressIndex = Hold(progressIndex.Increment); info = Snapshot(); }
+        Report(info);
     }
 
     public void SetTotal(uint total) => Update(p => Hold(p.WithTotal(total)));
