@@ -230,5 +230,46 @@ internal static partial class ParserClosures
         public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public Vallavan.Basis.JsonPositionedElement element;
+
+        /// <summary>
+        /// Builds the request page part of a report extension: its properties, control changes as
+        /// a layout, action changes, variables and procedures, name and positions. Empty change
+        /// lists give no layout or actions node, as for a report's request page.
+        /// </summary>
+        public override FSharpValueOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>> Invoke(Unit unitVar0)
+        {
+            FSharpValueOption<JsonPositionedValue<string>> name = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
+            Property properties = Property.PropertyEmpty;
+            FSharpList<VariableDeclarations> variables = FSharpList<VariableDeclarations>.Empty;
+            ProcedureDeclaration procedures = ProcedureDeclaration.ProcedureDeclarationEmpty;
+            ControlChange controlChanges = ControlChange.ControlChangeEmpty;
+            ActionChange actionChanges = ActionChange.ActionChangeEmpty;
+            foreach (var property in element.EnumerateObject())
+            {
+                string propertyName = property.Name;
+                if (string.Equals("Id", propertyName, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                else if (string.Equals("Name", propertyName, StringComparison.OrdinalIgnoreCase))
+                    name = FSharpValueOption<JsonPositionedValue<string>>.NewValueSome(property.Value.GetPositionedString());
+                else if (string.Equals("Properties", propertyName, StringComparison.OrdinalIgnoreCase))
+                    properties = @this.ParseProperties(property.Value);
+                else if (string.Equals("ControlChanges", propertyName, StringComparison.OrdinalIgnoreCase))
+                    controlChanges = @this.ParseControlChanges(property.Value);
+                else if (string.Equals("ActionChanges", propertyName, StringComparison.OrdinalIgnoreCase))
+                    actionChanges = @this.ParseActionChanges(property.Value);
+                else if (string.Equals("Variables", propertyName, StringComparison.OrdinalIgnoreCase))
+                    variables = @this.ParseVariables(property.Value);
+                else if (string.Equals("Methods", propertyName, StringComparison.OrdinalIgnoreCase))
+                    procedures = Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(Vallavan.SymbolReference.MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
+                else
+                    @this.unhandledProperty("RequestPageExtension", property);
+            }
+            FSharpOption<PageExtensionLayout> layout = controlChanges.IsControlChangeEmpty ? null : FSharpOption<PageExtensionLayout>.Some(PageExtensionLayout.NewPageExtensionLayout(controlChanges));
+            FSharpOption<PageExtensionActions> actions = actionChanges.IsActionChangeEmpty ? null : FSharpOption<PageExtensionActions>.Some(PageExtensionActions.NewPageExtensionActions(actionChanges));
+            var members = new Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>(variables, procedures, EventDeclaration.EventDeclarationEmpty, ImmutableArray<Position>.Empty);
+            Identifier id = name.IsSome ? @this.newId(name) : @this.newIdByNameAndIndex("RequestPage", element.Extent.StartIndex);
+            return FSharpValueOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>.NewValueSome(
+                new Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>(properties, layout, actions, members, id, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+        }
     }
 }

@@ -514,11 +514,5 @@ namespace AlJsonParsing
                 return this.@this.ParseControl(element);
             }
         }
-        [Serializable]
-        internal sealed partial class PageExtensionLayoutParser : FSharpFunc<Unit, Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>
-        {
-            public JsonSymbolObjectAstParser @this;
-            public JsonPositionedElement element;
-        }
     }
 }

@@ -368,6 +368,28 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+
+    /// <summary>A dotnet package: its name, properties and assembly declarations; none without a name.</summary>
+    public override FSharpValueOption<AlObject> Invoke(Unit unitVar0)
+    {
+      var name = FSharpValueOption<string>.ValueNone;
+      var properties = Vallavan.Syntax.Property.PropertyEmpty;
+      var assemblies = DotNetAssembly.DotNetAssemblyEmpty;
+      foreach (var property in this.element.EnumerateObject())
+      {
+        if (string.Equals("Name", property.Name, StringComparison.OrdinalIgnoreCase))
+          name = FSharpValueOption<string>.NewValueSome(property.Value.GetString());
+        else if (string.Equals("Properties", property.Name, StringComparison.OrdinalIgnoreCase))
+          properties = this.@this.ParseProperties(property.Value);
+        else if (string.Equals("AssemblyDeclarations", property.Name, StringComparison.OrdinalIgnoreCase))
+          assemblies = this.@this.ParseDotNetAssemblyDeclarations(property.Value);
+        else
+          this.@this.unhandledProperty("DotNet", property);
+      }
+      return name.IsSome
+        ? FSharpValueOption<AlObject>.NewValueSome(AlObject.NewDotNet(name.Value, new Tuple<Vallavan.Syntax.Property, DotNetAssembly>(properties, assemblies), Typex_Json_Al.ml(this.element)))
+        : FSharpValueOption<AlObject>.ValueNone;
+    }
   }
 
   [Serializable]
@@ -375,5 +397,28 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+
+    /// <summary>A field group: its id, name, the names of its fields and its properties.</summary>
+    public override FieldGroup Invoke(Unit unitVar0)
+    {
+      var id = FSharpValueOption<int>.ValueNone;
+      var name = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
+      var fieldNames = FSharpList<Identifier>.Empty;
+      var properties = Vallavan.Syntax.Property.PropertyEmpty;
+      foreach (var property in this.element.EnumerateObject())
+      {
+        if (string.Equals("Id", property.Name, StringComparison.OrdinalIgnoreCase))
+          id = FSharpValueOption<int>.NewValueSome(property.Value.GetInt32());
+        else if (string.Equals("Name", property.Name, StringComparison.OrdinalIgnoreCase))
+          name = FSharpValueOption<JsonPositionedValue<string>>.NewValueSome(property.Value.GetPositionedString());
+        else if (string.Equals("FieldNames", property.Name, StringComparison.OrdinalIgnoreCase))
+          fieldNames = ListModule.OfSeq(System.Linq.Enumerable.Select(property.Value.EnumerateArray(), e => this.@this.newId(FSharpValueOption<JsonPositionedValue<string>>.NewValueSome(e.GetPositionedString()))));
+        else if (string.Equals("Properties", property.Name, StringComparison.OrdinalIgnoreCase))
+          properties = this.@this.ParseProperties(property.Value);
+        else
+          this.@this.unhandledProperty("FieldGroup", property);
+      }
+      return FieldGroup.NewFieldGroup(id.IsSome ? FSharpOption<int>.Some(id.Value) : null, this.@this.newId(name), fieldNames, properties, Typex_Json_Al.ml(this.element));
+    }
   }
 }

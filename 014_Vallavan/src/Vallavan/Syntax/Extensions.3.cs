@@ -326,7 +326,7 @@ namespace Vallavan.Syntax
         /// <summary>
         /// A sequence tree of the items, right-nested: empty for no items, the item itself for one.
         /// </summary>
-        private static T Chain<T>(IEnumerable<T> items, T empty, Func<T, T, T> sequence)
+        internal static T Chain<T>(IEnumerable<T> items, T empty, Func<T, T, T> sequence)
         {
             var array = new List<T>(items);
             if (array.Count == 0)

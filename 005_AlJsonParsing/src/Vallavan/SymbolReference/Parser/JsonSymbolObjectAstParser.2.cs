@@ -13,12 +13,12 @@ using static Vallavan.SymbolReference.Typex;
 
 namespace Vallavan.SymbolReference.Parser;
 
-public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePath, JsonPositionedElement source) {
+public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, JsonPositionedElement source) {
     /// <summary>
     /// Returns the view's identifier, properties, a layout built from its control changes and its
     /// position; the layout is always Some, even when there are no control changes.
     /// </summary>
-    Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>> ParseView(JsonPositionedElement element) {
+    public Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>> ParseView(JsonPositionedElement element) {
         var id = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
         var properties = Property.PropertyEmpty;
         var controlChanges = ControlChange.ControlChangeEmpty;
@@ -83,7 +83,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
     /// Reads one entry of an action array and returns either an area or an action, depending on
     /// "kind".
     /// </summary>
-    ActionChoice ParseAction(JsonPositionedElement element) {
+    public ActionChoice ParseAction(JsonPositionedElement element) {
         var id = FSharpValueOption<int>.ValueNone;
         var name = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
         var targetName = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
@@ -166,7 +166,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
         }
     }
     
-    PageAction ParseActions(JsonPositionedElement element) {
+    public PageAction ParseActions(JsonPositionedElement element) {
         // Merge combines the parsed siblings into one choice; an area inside an action list is
         // rejected below, so areas may only appear where ParseActionAreas is used.
         var x = ActionChoice.Merge(ParseArray(element, x => ParseAction(x)));
@@ -190,7 +190,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
     /// Mirror of ParseActions: the merged result must be an area, and a plain action at this level
     /// stops the read.
     /// </summary>
-    PageActionArea ParseActionAreas(JsonPositionedElement element) {
+    public PageActionArea ParseActionAreas(JsonPositionedElement element) {
         var x = ActionChoice.Merge(ParseArray(element, x => ParseAction(x)));
         switch (x) {
             case { IsSome: true }:
@@ -210,7 +210,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
     /// <summary>
     /// An empty array gives the result of chainCls on no items.
     /// </summary>
-    ControlChange ParseControlChanges(JsonPositionedElement element) {
+    public ControlChange ParseControlChanges(JsonPositionedElement element) {
         // Each element of the array becomes one change, and chainCls links them in array order
         // into a single ControlChange.
         return ParseArray(element, ParseControlChange).chainCls();
@@ -219,7 +219,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
     /// <summary>
     /// Reads one control change; the anchor names the control the change applies to.
     /// </summary>
-    ControlChange ParseControlChange(JsonPositionedElement element) {
+    public ControlChange ParseControlChange(JsonPositionedElement element) {
         var name = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
         var kind = FSharpValueOption<ChangeKind>.ValueNone;
         var properties = Property.PropertyEmpty;
@@ -291,14 +291,14 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, PathString filePa
         
     }
     
-    ActionChange ParseActionChanges(JsonPositionedElement element) {
+    public ActionChange ParseActionChanges(JsonPositionedElement element) {
         return ParseArray(element, ParseActionChange).chainCls();
     }
     
     /// <summary>
     /// Same shape as ParseControlChange, with actions in place of controls.
     /// </summary>
-    ActionChange ParseActionChange(JsonPositionedElement element) {
+    public ActionChange ParseActionChange(JsonPositionedElement element) {
         var name = FSharpValueOption<JsonPositionedValue<string>>.ValueNone;
         var kind = FSharpValueOption<ChangeKind>.ValueNone;
         var properties = Property.PropertyEmpty;

@@ -11,9 +11,8 @@ using System.Collections.Immutable;
 using System.Runtime.InteropServices;
 using System.Text.Json;
 using Vallavan.ALParser.Common;
-using static Vallavan.Basis.ObjectModelExtensions;
 using static Vallavan.Syntax.Extensions;
-using static Typex_JsonSymbolAstRelatedTypes;
+using static Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes;
 
 namespace Vallavan.SymbolReference.Parser
 {
@@ -23,19 +22,19 @@ namespace Vallavan.SymbolReference.Parser
     /// summary of the element.
     /// </summary>
     [Serializable]
-    public sealed class JsonSymbolObjectAstParser
+    public sealed partial class JsonSymbolObjectAstParser
     {
-      internal JsonPositionedElement rootElement;
+      internal JsonPositionedElement rootElement = source;
 
       internal ObjectType objectType;
 
-      internal ILogger logger;
+      internal ILogger logger = logger;
 
       internal static Trace<JsonSymbolObjectAstParser> trace;
 
       internal string SOURCE_EXPRESSION;
 
-      internal IdManager idManager;
+      internal IdManager idManager = new IdManager();
 
       /// <summary>
       /// Filled by unhandledProperty; keys are element type names and values are the property names
@@ -351,11 +350,6 @@ namespace Vallavan.SymbolReference.Parser
         return _.capture<PageControl>(element, new ParserClosures.ControlsParseStep(this, element));
       }
 
-      public Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>> ParseView(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>(element, new ParserClosures.PageExtensionLayoutParser(this, element));
-      }
 
       public AnalysisView ParseAnalysisView(JsonPositionedElement element)
       {
@@ -363,47 +357,12 @@ namespace Vallavan.SymbolReference.Parser
         return _.capture<AnalysisView>(element, new ParserClosures.AnalysisViewParser2(this, element));
       }
 
-      public ActionChoice ParseAction(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<ActionChoice>(element, new ParserClosures.ActionChoiceParser(this, element));
-      }
 
-      public PageAction ParseActions(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<PageAction>(element, new ParserClosures.PageActionArrayParser(this, element));
-      }
 
-      public PageActionArea ParseActionAreas(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<PageActionArea>(element, new ParserClosures.PageActionAreaArrayParser(this, element));
-      }
 
-      public ControlChange ParseControlChanges(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<ControlChange>(element, new ParserClosures.ControlChangeArrayParser(this, element));
-      }
 
-      public ControlChange ParseControlChange(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<ControlChange>(element, new ParserClosures.ControlChangeParser(this, element));
-      }
 
-      public ActionChange ParseActionChanges(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<ActionChange>(element, new ParserClosures.ActionChangeArrayParser(this, element));
-      }
 
-      public ActionChange ParseActionChange(JsonPositionedElement element)
-      {
-        JsonSymbolObjectAstParser _ = this;
-        return _.capture<ActionChange>(element, new ParserClosures.ActionChangeParser(this, element));
-      }
 
       /// <summary>
       /// The keyword is the JSON property name that held these changes, passed on to each
