@@ -45,6 +45,9 @@ namespace Vallavan.ALParser.Common
         /// always empty. A name matched neither here nor in ParseRemainingObjectReferenceType gives
         /// None, not an exception.
         /// </summary>
+        public static TypeDefinition ParseObjectReferenceType(string typ, Vallavan.Syntax.Reference reference, bool isTemporary) =>
+            TryParseObjectReferenceType(typ, reference, isTemporary)?.Value ?? throw new Exception("Unknown object reference type '" + typ + "'.");
+
         public static FSharpOption<TypeDefinition> TryParseObjectReferenceType(string typ, Vallavan.Syntax.Reference reference, bool isTemporary) =>
             string.Equals("record", typ, StringComparison.OrdinalIgnoreCase)
                 ? isTemporary

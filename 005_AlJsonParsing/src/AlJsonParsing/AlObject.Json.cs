@@ -8,6 +8,9 @@ internal static partial class ParserClosures
 {
     internal sealed partial class PermissionSetParseStep : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>>
     {
+        public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+        public global::Vallavan.Basis.JsonPositionedElement element;
+        internal PermissionSetParseStep(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
         /// <summary>
         /// Builds a permission set from one JSON object. Keys match case-insensitively. If a key
         /// repeats, the last occurrence wins, because each branch overwrites its local. Id and Name
@@ -84,6 +87,7 @@ internal static partial class ParserClosures
         public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public global::Vallavan.Basis.JsonPositionedElement element;
+        internal PermissionSetExtensionParseStep(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         /// <summary>
         /// Same shape as the permission set step, plus TargetObject. Id, Name and TargetObject are
@@ -160,6 +164,7 @@ internal static partial class ParserClosures
         public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public global::Vallavan.Basis.JsonPositionedElement element;
+        internal ControlAddInParseStep(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         /// <summary>
         /// Only Name is read through Value here, so it is the only required key. Id is still
@@ -247,6 +252,7 @@ internal static partial class ParserClosures
         public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public global::Vallavan.Basis.JsonPositionedElement element;
+        internal EnumTypeParseStep(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         /// <summary>
         /// Id and Name are required. Values, Properties and ImplementedInterfaces default to empty
@@ -334,6 +340,7 @@ internal static partial class ParserClosures
         public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public global::Vallavan.Basis.JsonPositionedElement element;
+        internal EnumExtensionTypeParseStep(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         /// <summary>
         /// Id, Name and TargetObject are required. There is no Properties branch, so such a key
@@ -366,7 +373,7 @@ internal static partial class ParserClosures
                     string value = current.Value.GetString();
                     // The extension target is typed as EnumType, one-part, with a zero position
                     // like other names read from plain strings.
-                    global::Vallavan.Syntax.ObjectType specificType = global::Vallavan.Syntax.ObjectType.EnumType;
+                    global::Vallavan.Syntax.ObjectType specificType = global::Vallavan.Syntax.ObjectType.Enum;
                     global::Vallavan.Syntax.Identifier targetName = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                     targetObject = global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference>.NewValueSome(new global::Vallavan.Syntax.ObjectReference(specificType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create(targetName)))));
                     continue;

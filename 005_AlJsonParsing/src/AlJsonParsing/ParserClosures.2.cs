@@ -90,7 +90,7 @@ namespace AlJsonParsing
                                                     // The keys array is parsed element by element and
                                                     // then folded into one Key value; an absent Keys
                                                     // property leaves KeyEmpty.
-                                                    global::Vallavan.Syntax.Key tupleArg = global::Vallavan.Syntax.Extensions.ToKey(this.@this.ParseArray<global::Vallavan.Syntax.Key>(current.Value, new global::AlJsonParsing.ParserClosures.KeyParser(this.@this)));
+                                                    global::Vallavan.Syntax.Key tupleArg = global::Vallavan.Syntax.Extensions.__na4c24b2c6b26f4505cf72727(this.@this.ParseArray<global::Vallavan.Syntax.Key>(current.Value, new global::AlJsonParsing.ParserClosures.KeyParser(this.@this)));
                                                     keys = tupleArg;
                                                 }
                                                 else
@@ -98,7 +98,7 @@ namespace AlJsonParsing
                                                     bool flag14 = global::System.String.Equals("FieldGroups", item, global::System.StringComparison.OrdinalIgnoreCase);
                                                     if (flag14)
                                                     {
-                                                        global::Vallavan.Syntax.FieldGroup tupleArg2 = global::Vallavan.Syntax.Extensions.ToFieldGroup(this.@this.ParseArray<global::Vallavan.Syntax.FieldGroup>(current.Value, new global::AlJsonParsing.ParserClosures.FieldGroupParser(this.@this)));
+                                                        global::Vallavan.Syntax.FieldGroup tupleArg2 = global::Vallavan.Syntax.Extensions.__n08a026034f45da3b52f58613(this.@this.ParseArray<global::Vallavan.Syntax.FieldGroup>(current.Value, new global::AlJsonParsing.ParserClosures.FieldGroupParser(this.@this)));
                                                         // FieldGroups is wrapped with an empty position
                                                         // array, since positions are not available from the
                                                         // JSON symbols.
@@ -113,7 +113,7 @@ namespace AlJsonParsing
                                                         bool flag15 = global::System.String.Equals("Fields", item, global::System.StringComparison.OrdinalIgnoreCase);
                                                         if (flag15)
                                                         {
-                                                            global::Vallavan.Syntax.Field tupleArg4 = global::Vallavan.Syntax.Extensions.ToField(this.@this.ParseArray<global::Vallavan.Syntax.Field>(current.Value, new global::AlJsonParsing.ParserClosures.FieldParser(this.@this)));
+                                                            global::Vallavan.Syntax.Field tupleArg4 = global::Vallavan.Syntax.Extensions.__n1cfb3ed3d0991e3cb02f9e9e(this.@this.ParseArray<global::Vallavan.Syntax.Field>(current.Value, new global::AlJsonParsing.ParserClosures.FieldParser(this.@this)));
                                                             fields = tupleArg4;
                                                         }
                                                         else
@@ -174,9 +174,9 @@ namespace AlJsonParsing
                 // The target table is referenced by name only, run through
                 // ReplaceSpecialCharacters, with an all-zero Position because the JSON gives no
                 // source location for the name.
-                global::Vallavan.Syntax.Identifier item2 = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.ReplaceSpecialCharacters(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+                global::Vallavan.Syntax.Identifier item2 = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                 objectReference = new global::Vallavan.Syntax.ObjectReference(ot, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item2))));
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewTableExtension(id.Value, name.Value, objectReference, tupleArg14, global::Vallavan.SymbolReference.Typex_Json_Al.SourceCodePositionElse(this.element)));
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewTableExtension(id.Value, name.Value, objectReference, tupleArg14, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
             }
         }
         /// <summary>
@@ -186,6 +186,7 @@ namespace AlJsonParsing
         internal sealed class KeyParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.Key>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal KeyParser(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override global::Vallavan.Syntax.Key Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 return this.@this.ParseKey(element);
@@ -198,6 +199,7 @@ namespace AlJsonParsing
         internal sealed class FieldGroupParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.FieldGroup>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal FieldGroupParser(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override global::Vallavan.Syntax.FieldGroup Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 return this.@this.ParseFieldGroup(element);
@@ -210,6 +212,7 @@ namespace AlJsonParsing
         internal sealed class FieldParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.Field>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal FieldParser(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override global::Vallavan.Syntax.Field Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 return this.@this.ParseField(element);
@@ -224,6 +227,7 @@ namespace AlJsonParsing
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal PageThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject> Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
                 global::Microsoft.FSharp.Core.FSharpValueOption<int> id = global::Microsoft.FSharp.Core.FSharpValueOption<int>.ValueNone;
@@ -408,7 +412,7 @@ namespace AlJsonParsing
                 global::System.Tuple<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageActions>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageViews>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>> tupleArg19 = new global::System.Tuple<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageActions>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageViews>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>(properties, tupleArg8, tupleArg11, tupleArg14, tupleArg17, tupleArg18);
                 // Id and Name are read with Value, so a page JSON object missing either one throws
                 // instead of returning ValueNone, even though the return type allows it.
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPage(id.Value, name.Value, tupleArg19, global::Vallavan.SymbolReference.Typex_Json_Al.SourceCodePositionElse(this.element)));
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPage(id.Value, name.Value, tupleArg19, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
             }
         }
         /// <summary>
@@ -418,6 +422,7 @@ namespace AlJsonParsing
         internal sealed class ViewParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::System.Tuple<Vallavan.Syntax.Identifier, Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ViewParser(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override global::System.Tuple<Vallavan.Syntax.Identifier, Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>> Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 return this.@this.ParseView(element);
@@ -431,6 +436,7 @@ namespace AlJsonParsing
         internal sealed class AnalysisViewParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.AnalysisView>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal AnalysisViewParser(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override global::Vallavan.Syntax.AnalysisView Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 return this.@this.ParseAnalysisView(element);
@@ -441,6 +447,7 @@ namespace AlJsonParsing
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal ObjectThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
         }
     }
 }

@@ -207,6 +207,7 @@ namespace AlJsonParsing
       /// Set by the caller before Invoke runs, since no constructor fills it.
       /// </summary>
       public JsonSymbolObjectAstParser @this;
+      internal DataItemParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
       public override ReportDataItem Invoke(JsonPositionedElement element)
       {
@@ -221,6 +222,7 @@ namespace AlJsonParsing
       public JsonSymbolObjectAstParser @this;
 
       public JsonPositionedElement element;
+      internal ReportExtensionBuilder(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
     }
   }
 }

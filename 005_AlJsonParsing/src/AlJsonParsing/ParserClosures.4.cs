@@ -133,8 +133,8 @@ internal static partial class ParserClosures
             Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Vallavan.Syntax.Rendering>, FSharpOption<Vallavan.Syntax.Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> reportExtension = new Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Vallavan.Syntax.Rendering>, FSharpOption<Vallavan.Syntax.Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(properties, changes, requestPageOption, layout, labelsOption, code);
             // Id, Name and Target are required. Reading .Value on ValueNone throws here and on the
             // next line when the JSON lacks any of them, so the object is never built half-filled.
-            Identifier target = new Identifier(Typex_String.make_identifier(targetName.Value), new Position(0, 0, 0, 0));
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReportExtension(objectId.Value, objectName.Value, new Vallavan.Syntax.ObjectReference(Vallavan.Syntax.ObjectType.ReportObject, Vallavan.Syntax.Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(target)))), reportExtension, Typex_Json_Al.elementPositions(element)));
+            Identifier target = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(targetName.Value), new Position(0, 0, 0, 0));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReportExtension(objectId.Value, objectName.Value, new Vallavan.Syntax.ObjectReference(Vallavan.Syntax.ObjectType.Report, Vallavan.Syntax.Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(target)))), reportExtension, Typex_Json_Al.ml(element)));
         }
     }
 
@@ -156,6 +156,7 @@ internal static partial class ParserClosures
     internal sealed partial class AddColumnsChangeMapper : FSharpFunc<Tuple<string, IEnumerable<Typex_JsonSymbolAstRelatedTypes.AddColumn>>, DataSetChange>
     {
         public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+        internal AddColumnsChangeMapper(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
         public override Vallavan.Syntax.DataSetChange Invoke(Tuple<string, IEnumerable<Typex_JsonSymbolAstRelatedTypes.AddColumn>> tupledArg)
         {
@@ -197,6 +198,7 @@ internal static partial class ParserClosures
     internal sealed partial class AddDataItemsChangeMapper : FSharpFunc<Tuple<string, IEnumerable<Typex_JsonSymbolAstRelatedTypes.AddDataItem>>, DataSetChange>
     {
         public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+        internal AddDataItemsChangeMapper(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
         public override Vallavan.Syntax.DataSetChange Invoke(Tuple<string, IEnumerable<Typex_JsonSymbolAstRelatedTypes.AddDataItem>> tupledArg)
         {
@@ -230,6 +232,7 @@ internal static partial class ParserClosures
         public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
         public Vallavan.Basis.JsonPositionedElement element;
+        internal ReportExtensionSupplier(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         /// <summary>
         /// Builds the request page part of a report extension: its properties, control changes as

@@ -24,6 +24,7 @@ internal static partial class ParserClosures
         public FSharpFunc<T, FSharpFunc<T, T>> combine;
 
         public T empty;
+        internal FoldArrayParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement array_, FSharpFunc<JsonPositionedElement, T> parse_, FSharpFunc<T, FSharpFunc<T, T>> combine_, T empty_) { this.@this = this_; this.array = array_; this.parse = parse_; this.combine = combine_; this.empty = empty_; }
 
         public override T Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -113,6 +114,7 @@ internal static partial class ParserClosures
         public JsonSymbolObjectAstParser @this;
 
         public JsonPositionedElement element;
+        internal PropertyParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         public override Vallavan.Syntax.Property Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -149,6 +151,7 @@ internal static partial class ParserClosures
         public JsonSymbolObjectAstParser @this;
 
         public JsonPositionedElement element;
+        internal PropertiesParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         public override Vallavan.Syntax.Property Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -159,6 +162,7 @@ internal static partial class ParserClosures
     internal sealed class PropertyParser : FSharpFunc<JsonPositionedElement, Vallavan.Syntax.Property>
     {
         public JsonSymbolObjectAstParser @this;
+        internal PropertyParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
         public override Vallavan.Syntax.Property Invoke(JsonPositionedElement element)
         {
@@ -176,6 +180,7 @@ internal static partial class ParserClosures
         public JsonSymbolObjectAstParser @this;
 
         public JsonPositionedElement element;
+        internal PermissionParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         public override Vallavan.Syntax.Permission Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -262,6 +267,7 @@ internal static partial class ParserClosures
         public JsonSymbolObjectAstParser @this;
 
         public JsonPositionedElement element;
+        internal PermissionsParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         public override Vallavan.Syntax.Permission Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -272,6 +278,7 @@ internal static partial class ParserClosures
     internal sealed class SinglePermissionParser : FSharpFunc<JsonPositionedElement, Vallavan.Syntax.Permission>
     {
         public JsonSymbolObjectAstParser @this;
+        internal SinglePermissionParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
         public override Vallavan.Syntax.Permission Invoke(JsonPositionedElement element)
         {
@@ -289,6 +296,7 @@ internal static partial class ParserClosures
         public JsonSymbolObjectAstParser @this;
 
         public JsonPositionedElement element;
+        internal VariableParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
         public override System.Tuple<Vallavan.Syntax.VariableDeclaration, FSharpOption<Vallavan.Syntax.VariableAccessModifier>> Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
@@ -373,6 +381,7 @@ internal static partial class ParserClosures
     internal sealed class AnnotationParser2 : FSharpFunc<JsonPositionedElement, Vallavan.Syntax.Annotation>
     {
         public JsonSymbolObjectAstParser @this;
+        internal AnnotationParser2(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
         public override Vallavan.Syntax.Annotation Invoke(JsonPositionedElement element)
         {
@@ -388,6 +397,7 @@ internal static partial class ParserClosures
     {
         public JsonSymbolObjectAstParser @this;
         public JsonPositionedElement element;
+        internal VariablesParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
         public override FSharpList<Vallavan.Syntax.VariableDeclarations> Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
             // The parsed results are materialised once, so both filters below read the same
@@ -416,6 +426,7 @@ internal static partial class ParserClosures
     internal sealed class SingleVariableParser : FSharpFunc<JsonPositionedElement, System.Tuple<Vallavan.Syntax.VariableDeclaration, FSharpOption<Vallavan.Syntax.VariableAccessModifier>>>
     {
         public JsonSymbolObjectAstParser @this;
+        internal SingleVariableParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
         public override System.Tuple<Vallavan.Syntax.VariableDeclaration, FSharpOption<Vallavan.Syntax.VariableAccessModifier>> Invoke(JsonPositionedElement element)
         {
             return @this.ParseVariable(element);
@@ -495,5 +506,6 @@ internal static partial class ParserClosures
     {
         public JsonSymbolObjectAstParser @this;
         public JsonPositionedElement element;
+        internal ParameterFactory(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
     }
 }

@@ -76,6 +76,7 @@ namespace AlJsonParsing
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.MethodKind> defaultMethodKind;
             public Vallavan.Basis.JsonPositionedElement element;
+            internal MethodChoiceFactory(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.MethodKind> defaultMethodKind_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.defaultMethodKind = defaultMethodKind_; this.element = element_; }
             /// <summary>
             /// Builds one MethodChoice from a JSON method-like object. Fields that the lazy
             /// factories read later are held in FSharpRef cells so that those factories see the
@@ -214,12 +215,14 @@ namespace AlJsonParsing
         internal sealed class ParameterElementParser : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.ParameterDeclaration>
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParameterElementParser(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override Vallavan.Syntax.ParameterDeclaration Invoke(Vallavan.Basis.JsonPositionedElement element) { return @this.ParseParameter(element); }
         }
         [Serializable]
         internal sealed class AnnotationElementParser : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.Annotation>
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal AnnotationElementParser(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override Vallavan.Syntax.Annotation Invoke(Vallavan.Basis.JsonPositionedElement element) { return @this.ParseAnnotation(element); }
         }
         [Serializable]
@@ -227,6 +230,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>> name;
+            internal IdentifierFactory(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>> name_) { this.@this = this_; this.name = name_; }
             public override Vallavan.Syntax.Identifier Invoke(Microsoft.FSharp.Core.Unit unitVar) { return @this.newId(name.contents); }
         }
         [Serializable]
@@ -238,6 +242,7 @@ namespace AlJsonParsing
             public Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<string>> nav2018ArrayDimensions;
             public Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.Subtype>> nav2018Subtype;
             public Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>> nav2018OptionMembers;
+            internal ReturnTypeFactory(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Syntax.TypeDefinition>> returnTypedef_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.Parser.TypeToken>> nav2018ReturnType_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<string>> nav2018ArrayDimensions_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.Subtype>> nav2018Subtype_, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>> nav2018OptionMembers_) { this.@this = this_; this.returnTypedef = returnTypedef_; this.nav2018ReturnType = nav2018ReturnType_; this.nav2018ArrayDimensions = nav2018ArrayDimensions_; this.nav2018Subtype = nav2018Subtype_; this.nav2018OptionMembers = nav2018OptionMembers_; }
             public override Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.ReturnType>
                 Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
@@ -265,6 +270,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedElement element;
+            internal MethodChoiceListFactory(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             /// <summary>
             /// Parses a JSON array of method-like entries into a list. No default kind is given, so
             /// each entry falls back to its own MethodKind property or to Method.

@@ -70,6 +70,7 @@ namespace AlJsonParsing
         internal sealed class IdentifierFactory2 : FSharpFunc<JsonPositionedValue<string>, Identifier>
         {
             public JsonSymbolObjectAstParser @this;
+            internal IdentifierFactory2(JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override Identifier Invoke(JsonPositionedValue<string> name)
             {
                 // newId takes an optional name, so a name that is present is wrapped before the
@@ -102,6 +103,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal FieldParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override Field Invoke(Unit unitVar0)
             {
                 var id = FSharpValueOption<int>.ValueNone;
@@ -204,6 +206,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal ControlParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override ControlChoice Invoke(Unit unitVar0)
             {
                 var id = FSharpValueOption<int>.ValueNone;
@@ -437,6 +440,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public FSharpRef<FSharpValueOption<JsonPositionedValue<string>>> name;
+            internal LazyIdentifierFactory(JsonSymbolObjectAstParser this_, FSharpRef<FSharpValueOption<JsonPositionedValue<string>>> name_) { this.@this = this_; this.name = name_; }
             public override Identifier Invoke(Unit unitVar)
             {
                 return this.@this.newId(name.contents);
@@ -447,6 +451,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal ControlAreasParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override PageControlArea Invoke(Unit unitVar0)
             {
                 // A control-area array is parsed control by control and merged. The merged result
@@ -473,6 +478,7 @@ namespace AlJsonParsing
         internal sealed class ControlParser : FSharpFunc<JsonPositionedElement, ControlChoice>
         {
             public JsonSymbolObjectAstParser @this;
+            internal ControlParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override ControlChoice Invoke(JsonPositionedElement element)
             {
                 return this.@this.ParseControl(element);
@@ -483,6 +489,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal ControlsParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override PageControl Invoke(Unit unitVar0)
             {
                 // A controls array is parsed the same way, but the merged result must be a
@@ -509,6 +516,7 @@ namespace AlJsonParsing
         internal sealed class ControlElementParser : FSharpFunc<JsonPositionedElement, ControlChoice>
         {
             public JsonSymbolObjectAstParser @this;
+            internal ControlElementParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override ControlChoice Invoke(JsonPositionedElement element)
             {
                 return this.@this.ParseControl(element);

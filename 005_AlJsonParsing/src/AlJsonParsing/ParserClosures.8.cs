@@ -4,6 +4,10 @@ namespace AlJsonParsing
     {
         internal sealed partial class ViewChangeBuilder : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Vallavan.Syntax.ViewChange>
         {
+            public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            public Vallavan.Basis.JsonPositionedName keyword;
+            public Vallavan.Basis.JsonPositionedElement element;
+            internal ViewChangeBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedName keyword_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.keyword = keyword_; this.element = element_; }
             /// <summary>
             /// Builds one view change of a page customization from a JSON object. An unknown
             /// ChangeKind throws, and so does a "modify" kind.
@@ -88,6 +92,7 @@ namespace AlJsonParsing
         internal sealed class ViewTupleParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ViewTupleParser(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override System.Tuple<Vallavan.Syntax.Identifier, Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>> Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
                 var arg = element;
@@ -104,6 +109,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedName keyword;
+            internal LazyKeywordIdentifier(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedName keyword_) { this.@this = this_; this.keyword = keyword_; }
             public override Vallavan.Syntax.Identifier Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
                 return @this.newIdByNameAndIndex(keyword.Name, keyword.Position.StartIndex);
@@ -119,6 +125,7 @@ namespace AlJsonParsing
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedElement element;
             public Vallavan.Basis.JsonPositionedName keyword;
+            internal AnalysisViewChangeListBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_, Vallavan.Basis.JsonPositionedName keyword_) { this.@this = this_; this.element = element_; this.keyword = keyword_; }
             public override Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.AnalysisViewChange> Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.AnalysisViewChange> arg = new AnalysisViewChangeParser(@this, keyword);
@@ -134,6 +141,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedName keyword;
+            internal AnalysisViewChangeParser(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedName keyword_) { this.@this = this_; this.keyword = keyword_; }
             public override Vallavan.Syntax.AnalysisViewChange Invoke(Vallavan.Basis.JsonPositionedElement element)
             {
                 var arg = element;
@@ -150,6 +158,7 @@ namespace AlJsonParsing
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedName keyword;
             public Vallavan.Basis.JsonPositionedElement element;
+            internal AnalysisViewChangeBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedName keyword_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.keyword = keyword_; this.element = element_; }
             public override Vallavan.Syntax.AnalysisViewChange Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 global::Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>> anchorId = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>.ValueNone;
@@ -217,6 +226,7 @@ namespace AlJsonParsing
         internal sealed class AnalysisViewParser3 : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.AnalysisView>
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal AnalysisViewParser3(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override Vallavan.Syntax.AnalysisView Invoke(Vallavan.Basis.JsonPositionedElement element)
             {
                 var arg = element;
@@ -233,6 +243,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedName keyword;
+            internal LazyAnalysisKeywordIdentifier(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedName keyword_) { this.@this = this_; this.keyword = keyword_; }
             public override Vallavan.Syntax.Identifier Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
                 return @this.newIdByNameAndIndex(keyword.Name, keyword.Position.StartIndex);
@@ -249,6 +260,7 @@ namespace AlJsonParsing
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedElement element;
             public Vallavan.Basis.JsonPositionedName keyword;
+            internal RequestPageBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_, Vallavan.Basis.JsonPositionedName keyword_) { this.@this = this_; this.element = element_; this.keyword = keyword_; }
             public override global::Microsoft.FSharp.Core.FSharpValueOption<global::System.Tuple<Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, global::System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>> Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 global::Microsoft.FSharp.Core.FSharpValueOption<int> portId = Microsoft.FSharp.Core.FSharpValueOption<int>.ValueNone;
@@ -343,10 +355,11 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedElement element;
+            internal ReportDataItemsBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override Vallavan.Syntax.ReportDataItems Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.ReportDataItem> arg = new ReportDataItemParser(@this);
-                return @this.ParseArray(element, arg).unpackList();
+                return Vallavan.Syntax.Extensions.unpackList(@this.ParseArray(element, arg));
             }
         }
 
@@ -357,6 +370,7 @@ namespace AlJsonParsing
         internal sealed class ReportDataItemParser : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.ReportDataItem>
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ReportDataItemParser(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
             public override Vallavan.Syntax.ReportDataItem Invoke(Vallavan.Basis.JsonPositionedElement element)
             {
                 var arg = element;
@@ -373,6 +387,7 @@ namespace AlJsonParsing
         {
             public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
             public Vallavan.Basis.JsonPositionedElement element;
+            internal ReportDataItemBuilder(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
             public override Vallavan.Syntax.ReportDataItem Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 global::Microsoft.FSharp.Core.FSharpValueOption<int> id = Microsoft.FSharp.Core.FSharpValueOption<int>.ValueNone;
@@ -418,10 +433,10 @@ namespace AlJsonParsing
 
                 // The data item identifier comes from the positioned "Name" value.
                 var dataItemId = @this.newId(Name);
-                var kind = Vallavan.Syntax.ObjectType.TableKind;
+                var kind = Vallavan.Syntax.ObjectType.Table;
                 // The table reference is a one-part qualified name with a zero position, since the
                 // related table is read as a plain string without a source span.
-                var contents = new Vallavan.Syntax.ObjectReference(kind, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Identifier>(new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.unpackString(relatedTable.Value), new Vallavan.Syntax.Position(0, 0, 0, 0))))));
+                var contents = new Vallavan.Syntax.ObjectReference(kind, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Identifier>(new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(relatedTable.Value), new Vallavan.Syntax.Position(0, 0, 0, 0))))));
                 // The element's position array is attached so the data item maps back to its JSON
                 // object.
                 return new Vallavan.Syntax.ReportDataItem(dataItemId, contents, container, properties, Vallavan.SymbolReference.Typex_Json_Al.ml(element));

@@ -50,6 +50,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal ParseColumnsThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             /// <summary>
             /// Runs when forced: parses every array element as a column and collects the results
@@ -65,6 +66,7 @@ namespace AlJsonParsing
         internal sealed class ParseColumnFunc : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.ReportColumn>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParseColumnFunc(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override global::Vallavan.Syntax.ReportColumn Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
@@ -78,6 +80,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal ReportColumnThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.Syntax.ReportColumn Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -160,6 +163,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal RenderingThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.Syntax.Rendering Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -173,6 +177,7 @@ namespace AlJsonParsing
         internal sealed class ParseLayoutFunc : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.ReportLayout>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParseLayoutFunc(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override global::Vallavan.Syntax.ReportLayout Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
@@ -186,6 +191,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal ReportLayoutThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.Syntax.ReportLayout Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -235,6 +241,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal LabelsThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.Syntax.Labels Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -250,6 +257,7 @@ namespace AlJsonParsing
         internal sealed class ParseLabelFunc : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.Syntax.ReportLabel>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParseLabelFunc(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override global::Vallavan.Syntax.ReportLabel Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
@@ -263,6 +271,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal ReportLabelThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.Syntax.ReportLabel Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -335,6 +344,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal AddColumnsThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             /// <summary>
             /// Returns the parsed added columns as a plain sequence, not a syntax node, so the
@@ -350,6 +360,7 @@ namespace AlJsonParsing
         internal sealed class ParseAddColumnFunc : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddColumn>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParseAddColumnFunc(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddColumn Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
@@ -363,6 +374,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal AddColumnThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddColumn Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -441,6 +453,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal AddDataItemsThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override global::System.Collections.Generic.IEnumerable<global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem> Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
@@ -454,6 +467,7 @@ namespace AlJsonParsing
         internal sealed class ParseAddDataItemFunc : global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem>
         {
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
+            internal ParseAddDataItemFunc(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem Invoke(global::Vallavan.Basis.JsonPositionedElement element)
             {
@@ -467,6 +481,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal AddDataItemThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             /// <summary>
             /// Builds one added data item; every key is optional except RelatedTable, which is
@@ -663,6 +678,7 @@ namespace AlJsonParsing
             public global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
             public global::Vallavan.Basis.JsonPositionedElement element;
+            internal AbstractQueryThunk(global::Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, global::Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
         }
     }
 }

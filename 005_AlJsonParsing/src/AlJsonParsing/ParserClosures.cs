@@ -75,6 +75,7 @@ namespace AlJsonParsing
       public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
       public Vallavan.Basis.JsonPositionedElement element;
+      internal CodeunitParseStep(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
       public override FSharpValueOption<Vallavan.Syntax.AlObject> Invoke(Unit unitVar0)
       {
@@ -199,6 +200,7 @@ namespace AlJsonParsing
       public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
       public Vallavan.Basis.JsonPositionedElement element;
+      internal InterfaceParseStep(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
       public override FSharpValueOption<Vallavan.Syntax.AlObject> Invoke(Unit unitVar0)
       {
@@ -298,6 +300,7 @@ namespace AlJsonParsing
       public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
       public Vallavan.Basis.JsonPositionedElement element;
+      internal TableParseStep(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
       public override FSharpValueOption<Vallavan.Syntax.AlObject> Invoke(Unit unitVar0)
       {
@@ -443,6 +446,7 @@ namespace AlJsonParsing
       public Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser @this;
 
       public Vallavan.Basis.JsonPositionedElement element;
+      internal TableExtensionThunk(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser this_, Vallavan.Basis.JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
     }
   }
 }

@@ -53,7 +53,7 @@ internal static partial class ParserClosures
       var dataItemName = this.@this.newId(name);
       // RelatedTable is required, because reading Value on ValueNone throws. The table name is
       // read with GetString, so it has no source location and gets an all-zero position.
-      var tableName = new Identifier(Typex_String.ToIdentifierText(relatedTable.Value), new Position(0, 0, 0, 0));
+      var tableName = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(relatedTable.Value), new Position(0, 0, 0, 0));
       var tableReference = new ObjectReference(ObjectType.Table, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(tableName))));
       // Children are always ordered columns, then filters, then data items, whatever order the
       // JSON listed them in.
@@ -69,6 +69,7 @@ internal static partial class ParserClosures
   internal sealed class QueryColumnParser : FSharpFunc<JsonPositionedElement, AbstractQueryElement>
   {
     public JsonSymbolObjectAstParser @this;
+    internal QueryColumnParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override AbstractQueryElement Invoke(JsonPositionedElement element)
     {
@@ -99,6 +100,7 @@ internal static partial class ParserClosures
   internal sealed class QueryFilterParser : FSharpFunc<JsonPositionedElement, AbstractQueryElement>
   {
     public JsonSymbolObjectAstParser @this;
+    internal QueryFilterParser(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override AbstractQueryElement Invoke(JsonPositionedElement element)
     {
@@ -125,6 +127,7 @@ internal static partial class ParserClosures
   internal sealed class QueryDataItemParser2 : FSharpFunc<JsonPositionedElement, AbstractQueryElement>
   {
     public JsonSymbolObjectAstParser @this;
+    internal QueryDataItemParser2(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override AbstractQueryElement Invoke(JsonPositionedElement element)
     {
@@ -152,6 +155,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal QueryColumnParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     public override AbstractQueryElement Invoke(Unit unitVar0)
     {
@@ -185,6 +189,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal QueryFilterParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     public override AbstractQueryElement Invoke(Unit unitVar0)
     {
@@ -217,6 +222,7 @@ internal static partial class ParserClosures
   internal sealed class EnumValuesParseStep : FSharpFunc<JsonPositionedElement, EnumValue>
   {
     public JsonSymbolObjectAstParser @this;
+    internal EnumValuesParseStep(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override EnumValue Invoke(JsonPositionedElement element)
     {
@@ -229,6 +235,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal EnumValueParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     public override EnumValue Invoke(Unit unitVar0)
     {
@@ -259,6 +266,7 @@ internal static partial class ParserClosures
   internal sealed class DotNetAssemblyDeclarationsParseStep : FSharpFunc<JsonPositionedElement, DotNetAssembly>
   {
     public JsonSymbolObjectAstParser @this;
+    internal DotNetAssemblyDeclarationsParseStep(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override DotNetAssembly Invoke(JsonPositionedElement element)
     {
@@ -271,6 +279,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal DotNetAssemblyDeclarationParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     public override DotNetAssembly Invoke(Unit unitVar0)
     {
@@ -298,6 +307,7 @@ internal static partial class ParserClosures
   internal sealed class DotNetTypeDeclarationsParseStep : FSharpFunc<JsonPositionedElement, DotNetTypeDeclaration>
   {
     public JsonSymbolObjectAstParser @this;
+    internal DotNetTypeDeclarationsParseStep(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
     public override DotNetTypeDeclaration Invoke(JsonPositionedElement element)
     {
@@ -310,6 +320,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal DotNetTypeDeclarationParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     public override DotNetTypeDeclaration Invoke(Unit unitVar0)
     {
@@ -368,6 +379,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal DotNetParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     /// <summary>A dotnet package: its name, properties and assembly declarations; none without a name.</summary>
     public override FSharpValueOption<AlObject> Invoke(Unit unitVar0)
@@ -397,6 +409,7 @@ internal static partial class ParserClosures
   {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal FieldGroupParseStep(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
     /// <summary>A field group: its id, name, the names of its fields and its properties.</summary>
     public override FieldGroup Invoke(Unit unitVar0)

@@ -22,6 +22,7 @@ namespace AlJsonParsing
             public JsonSymbolObjectAstParser @this;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpValueOption<MethodKind> defaultMethodKind;
+            internal MethodParseClosure(JsonSymbolObjectAstParser this_, FSharpValueOption<MethodKind> defaultMethodKind_) { this.@this = this_; this.defaultMethodKind = defaultMethodKind_; }
 
             public override MethodChoice Invoke(JsonPositionedElement element)
             {
@@ -34,6 +35,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal MethodListClosure(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override FSharpList<MethodChoice> Invoke(Unit unitVar0)
             {
@@ -56,6 +58,7 @@ namespace AlJsonParsing
             public JsonSymbolObjectAstParser @this;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpValueOption<MethodKind> defaultMethodKind;
+            internal ArrayMethodParseClosure(JsonSymbolObjectAstParser this_, FSharpValueOption<MethodKind> defaultMethodKind_) { this.@this = this_; this.defaultMethodKind = defaultMethodKind_; }
 
             public override MethodChoice Invoke(JsonPositionedElement element)
             {
@@ -68,6 +71,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal TypeDefinitionParseClosure(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override FSharpValueOption<TypeDefinition> Invoke(Unit unitVar0)
             {
@@ -263,6 +267,7 @@ namespace AlJsonParsing
         internal sealed partial class TypeDefinitionClosure : FSharpFunc<JsonPositionedElement, FSharpValueOption<TypeDefinition>>
         {
             public JsonSymbolObjectAstParser @this;
+            internal TypeDefinitionClosure(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override FSharpValueOption<TypeDefinition> Invoke(JsonPositionedElement element)
             {
@@ -396,6 +401,7 @@ namespace AlJsonParsing
         internal sealed partial class NonBlankIdentifierMapper : FSharpFunc<JsonPositionedValue<string>, FSharpOption<Identifier>>
         {
             public JsonSymbolObjectAstParser @this;
+            internal NonBlankIdentifierMapper(JsonSymbolObjectAstParser this_) { this.@this = this_; }
 
             public override FSharpOption<Identifier> Invoke(JsonPositionedValue<string> name)
             {
@@ -417,6 +423,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal SubtypeDefinitionParser(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.Subtype Invoke(Unit unitVar0)
             {
@@ -472,6 +479,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal AnnotationParser(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 
             public override Annotation Invoke(Unit unitVar0)
             {
@@ -516,6 +524,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public FSharpRef<FSharpValueOption<JsonPositionedValue<string>>> name;
+            internal AnnotationArgumentParser(JsonSymbolObjectAstParser this_, FSharpRef<FSharpValueOption<JsonPositionedValue<string>>> name_) { this.@this = this_; this.name = name_; }
 
             public override Expression Invoke(JsonPositionedElement elem)
             {
@@ -604,6 +613,7 @@ namespace AlJsonParsing
         {
             public JsonSymbolObjectAstParser @this;
             public JsonPositionedElement element;
+            internal KeyClosure(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
         }
     }
 }

@@ -124,6 +124,7 @@ internal sealed partial class ObjectThunk : FSharpFunc<Unit, FSharpValueOption<A
 internal sealed class PageCustomizationBuilder : FSharpFunc<Unit, FSharpValueOption<AlObject>> {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal PageCustomizationBuilder(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
     /// <summary>
     /// Builds one page customization from a JSON object with the same case-insensitive,
     /// last-one-wins member matching as the page extension builder, but with no Variables or
@@ -219,6 +220,7 @@ internal sealed class PageCustomizationBuilder : FSharpFunc<Unit, FSharpValueOpt
 internal sealed partial class AlObjectThunk : FSharpFunc<Unit, FSharpValueOption<AlObject>> {
     public JsonSymbolObjectAstParser @this;
     public JsonPositionedElement element;
+    internal AlObjectThunk(JsonSymbolObjectAstParser this_, JsonPositionedElement element_) { this.@this = this_; this.element = element_; }
 }
 }
 }

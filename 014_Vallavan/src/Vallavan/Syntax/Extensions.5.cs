@@ -26,6 +26,15 @@ namespace Vallavan.Syntax
         public static QueryElement ToQueryElement(IEnumerable<QueryElement> items) =>
             Chain(items, QueryElement.QueryElementEmpty, (a, b) => QueryElement.NewQueryElementSequence((a, b)));
 
+        /// <summary>The data items in order as one tree.</summary>
+        public static ReportDataItems unpackList(IEnumerable<ReportDataItem> items) => __na26690a5c3ce852987fc0d21(items);
+
+        /// <summary>The columns of a tree, in order.</summary>
+        public static IEnumerable<ReportColumn> unpackList(ReportColumns columns) => __na65185e7c4f6889bd8840b73(columns);
+
+        /// <summary>The data items of a tree, in order.</summary>
+        public static IEnumerable<ReportDataItem> unpackList(ReportDataItems items) => __n17659004619148ad70e35ed5(items);
+
         /// <summary>The items as one tree of their type (procedures, data item elements); the empty node for none.</summary>
         public static T unpackList<T>(IEnumerable<T> items)
         {

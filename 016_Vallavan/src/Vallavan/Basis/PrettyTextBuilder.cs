@@ -21,6 +21,14 @@ public sealed class PrettyTextBuilder
 
     internal bool hasIndented;
 
+    /// <summary>An empty builder; without options, indentation 4 from level 0.</summary>
+    public PrettyTextBuilder(FSharpOption<PrettyTextBuilderOptions> options)
+    {
+        this.options = options?.Value ?? PrettyTextBuilderOptions.Default;
+        stringBuilder = new StringBuilder();
+        updateLevel(this.options.startingLevel);
+    }
+
     public int Length => stringBuilder.Length;
 
     /// <summary>

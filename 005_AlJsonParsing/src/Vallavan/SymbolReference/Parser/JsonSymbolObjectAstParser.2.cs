@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -14,6 +15,8 @@ using static Vallavan.SymbolReference.Typex;
 namespace Vallavan.SymbolReference.Parser;
 
 public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, JsonPositionedElement source) {
+    IEnumerable<T> ParseArray<T>(JsonPositionedElement array, Func<JsonPositionedElement, T> parse) => ParseArray(array, FuncConvert.FromFunc(parse));
+
     /// <summary>
     /// Returns the view's identifier, properties, a layout built from its control changes and its
     /// position; the layout is always Some, even when there are no control changes.

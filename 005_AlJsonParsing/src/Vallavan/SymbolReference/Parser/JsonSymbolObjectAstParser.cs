@@ -32,7 +32,9 @@ namespace Vallavan.SymbolReference.Parser
 
       internal static Trace<JsonSymbolObjectAstParser> trace;
 
-      internal string SOURCE_EXPRESSION;
+      internal static int ParseCount;
+
+      internal string SOURCE_EXPRESSION = "SourceExpression";
 
       internal IdManager idManager = new IdManager();
 
@@ -354,7 +356,7 @@ namespace Vallavan.SymbolReference.Parser
       public AnalysisView ParseAnalysisView(JsonPositionedElement element)
       {
         JsonSymbolObjectAstParser _ = this;
-        return _.capture<AnalysisView>(element, new ParserClosures.AnalysisViewParser2(this, element));
+        return _.capture<AnalysisView>(element, FuncConvert.FromFunc<Unit, AnalysisView>(_ => parseAnalysisView(element)));
       }
 
 
@@ -371,7 +373,7 @@ namespace Vallavan.SymbolReference.Parser
       public ViewChange ParseViewChanges(JsonPositionedElement element, JsonPositionedName keyword)
       {
         JsonSymbolObjectAstParser _ = this;
-        return _.capture<ViewChange>(element, new ParserClosures.ViewChangeArrayParser(this, element, keyword));
+        return _.capture<ViewChange>(element, FuncConvert.FromFunc<Unit, ViewChange>(_ => ParseViewChanges(keyword, element)));
       }
 
       public ViewChange ParseViewChange(JsonPositionedName keyword, JsonPositionedElement element)
