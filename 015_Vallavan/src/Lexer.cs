@@ -212,6 +212,8 @@ public static class Lexer
     private static Parser.token Unrecognized(LexBuffer<char> lexbuf, int start, int end)
     {
         lexbuf.SetLexeme(start, end);
-        throw new FormatException("unrecognized input '" + LexemeText(lexbuf) + "' at offset " + start);
+        string text = LexemeText(lexbuf);
+        int lineEnd = text.IndexOfAny(new[] { '\r', '\n' });
+        throw new FormatException("unrecognized input '" + (lineEnd < 0 ? text : text.Substring(0, lineEnd)) + "' at offset " + start);
     }
 }
