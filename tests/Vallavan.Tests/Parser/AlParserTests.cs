@@ -273,6 +273,11 @@ public class AlParserTests
         var trigger = Assert.Single(Extensions.GetProperties(table).OfType<Property.TriggerProperty>()).Item;
         Assert.Equal("OnInsert", trigger.Identifier.Name);
         Assert.IsType<Statement.StmtAssign>(Statements(trigger.Body.Item2).Single());
+        var area = ((AlObject.Page)objects[1]).Item3.Item2.Value.Item.Item1;
+        if (area is PageControlArea.PageControlAreaSequence areas) area = areas.Item.Item1;
+        Assert.Equal("Content", ((PageControlArea._PageControlArea)area).Item.Item1.Name);
+        var header = Assert.Single(Extensions.__n17659004619148ad70e35ed5(((AlObject.Report)objects[2]).Item3.Item2.Value.Item.Item1));
+        Assert.Equal(("Header", "Sales Header Ext"), (header.Identifier.Name, header.Table.Reference.qname.Identifiers.Single().Name));
         var extension = (AlObject.TableExtension)objects[8];
         Assert.Equal("Customer", extension.Item3.Reference.qname.Identifiers.Single().Name);
         Assert.IsType<Field.FieldModification>(Fields(extension.Item4.Item2.Item.Item1).Last());
