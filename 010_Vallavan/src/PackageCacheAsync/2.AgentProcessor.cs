@@ -104,7 +104,7 @@ namespace PackageCacheAsync {
         return Microsoft.FSharp.Control.AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>(ctxt, computation, AsyncClosures.ZeroAsyncFactory2.Instance);
       }
     }
-    internal sealed class ProcessingPackageStateUpdate : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+    internal sealed partial class ProcessingPackageStateUpdate : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.PackageCacheModuleAgent @this;
       public Vallavan.Workspace.PackageCacheProcessingStatus status;
@@ -121,14 +121,14 @@ namespace PackageCacheAsync {
     /// failure. It always returns Some, so every exception that reaches it is handled here and not
     /// rethrown. The async finishes normally once the state update has been awaited.
     /// </summary>
-    internal sealed class UnknownFailureHandler : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>> {
+    internal sealed partial class UnknownFailureHandler : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>> {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.PackageCacheModuleAgent @this;
       public override Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> Invoke(System.Exception ex) {
         return Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>.Some(Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new AsyncClosures.AwaitThenReturnCompleted(@this.updateWorkStateAsync(Vallavan.Workspace.PackageCacheModuleAgentState.NewFailed(Vallavan.Workspace.PackageCacheModuleAgentFailure.NewUnknown(ex))))));
       }
     }
-    internal sealed class TryWithComputation : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
+    internal sealed partial class TryWithComputation : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.PackageCacheModuleAgent @this;
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -141,7 +141,7 @@ namespace PackageCacheAsync {
         return Microsoft.FSharp.Control.AsyncPrimitives.TryWith<Microsoft.FSharp.Core.Unit>(ctxt, this.computation, new UnknownFailureHandler(this.@this));
       }
     }
-    internal sealed class DirectoryProcessingStart : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+    internal sealed partial class DirectoryProcessingStart : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.PackageCacheModuleAgent @this;
       /// <summary>
@@ -153,7 +153,7 @@ namespace PackageCacheAsync {
         return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new TryWithComputation(this.@this, Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new LoadCommitFileStep(this.@this))));
       }
     }
-    internal sealed class LoadCommitFileStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+    internal sealed partial class LoadCommitFileStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.PackageCacheModuleAgent @this;
       /// <summary>

@@ -175,7 +175,7 @@ static partial class AsyncClosures {
         }
     }
     [Serializable]
-    internal sealed class LoadCommitFromFile : FSharpFunc<Unit, FSharpAsync<FSharpResult<PackageCommit, Exception>>> {
+    internal sealed partial class LoadCommitFromFile : FSharpFunc<Unit, FSharpAsync<FSharpResult<PackageCommit, Exception>>> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
          public PackageCacheModuleAgent @this;
 
@@ -201,7 +201,7 @@ static partial class AsyncClosures {
         }
     }
     [Serializable]
-    internal sealed class HandleLoadedCommit : FSharpFunc<FSharpResult<PackageCommit, Exception>, FSharpAsync<Unit>> {
+    internal sealed partial class HandleLoadedCommit : FSharpFunc<FSharpResult<PackageCommit, Exception>, FSharpAsync<Unit>> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
          public PackageCacheModuleAgent @this;
 
@@ -241,7 +241,7 @@ static partial class AsyncClosures {
         }
     }
     [Serializable]
-    internal sealed class ContinueWithLoadedCommit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    internal sealed partial class ContinueWithLoadedCommit : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
          public PackageCacheModuleAgent @this;
 

@@ -6,7 +6,6 @@ using App.PackageCacheMessages;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Workspace;
-using static Vallavan.Basis.Core;
 
 // ignore object is unused warnings
 #pragma warning disable 219
@@ -27,7 +26,7 @@ internal static partial class AsyncClosures {
     }
 
     [Serializable]
-    internal sealed class PackageFailureHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>> {
+    internal sealed partial class PackageFailureHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public PackageCacheModuleAgent @this;
 
@@ -47,7 +46,7 @@ internal static partial class AsyncClosures {
     }
 
     [Serializable]
-    internal sealed class TryPackageStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
+    internal sealed partial class TryPackageStep : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public PackageCacheModuleAgent @this;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -62,7 +61,7 @@ internal static partial class AsyncClosures {
     }
 
     [Serializable]
-    internal sealed class DelayedPackageStep : FSharpFunc<Activity, FSharpAsync<Unit>> {
+    internal sealed partial class DelayedPackageStep : FSharpFunc<Activity, FSharpAsync<Unit>> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public PackageCacheModuleAgent @this;
         public global::Vallavan.FileSystem.IFileAccessor packageAccessor;

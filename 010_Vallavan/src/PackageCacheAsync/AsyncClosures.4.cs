@@ -101,7 +101,7 @@ namespace PackageCacheAsync
             }
         }
         [Serializable]
-        internal sealed class PackageProgressAsyncStep : FSharpFunc<Unit,FSharpAsync<Unit>>
+        internal sealed partial class PackageProgressAsyncStep : FSharpFunc<Unit,FSharpAsync<Unit>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public PackageCacheModuleAgent @this;
@@ -117,7 +117,7 @@ namespace PackageCacheAsync
             }
         }
         [Serializable]
-        internal sealed class OpenPackageResultHandler : FSharpFunc<FSharpResult<PackageArchive, Exception>,FSharpAsync<Unit>>
+        internal sealed partial class OpenPackageResultHandler : FSharpFunc<FSharpResult<PackageArchive, Exception>,FSharpAsync<Unit>>
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public PackageCacheModuleAgent @this;

@@ -45,7 +45,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class StateUpdateWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class StateUpdateWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -102,7 +102,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class ApplyStateWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Diagnostics.Activity, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class ApplyStateWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Diagnostics.Activity, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -129,7 +129,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class LogTransitionErrorHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>
+        internal sealed partial class LogTransitionErrorHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -143,7 +143,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class TryWithWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class TryWithWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -200,7 +200,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class NotifyStateChangedWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class NotifyStateChangedWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -249,7 +249,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class CompleteWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class CompleteWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -264,7 +264,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class AwaitNotifyWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class AwaitNotifyWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -280,7 +280,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class FailCompletionWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class FailCompletionWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -296,7 +296,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class AwaitFailWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class AwaitFailWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -312,7 +312,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class CancelCompletionWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class CancelCompletionWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -326,7 +326,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class AwaitCancelWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class AwaitCancelWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;
@@ -342,7 +342,7 @@ namespace PackageCacheAsync
         }
 
         [global::System.Serializable]
-        internal sealed class LogStateChangeWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class LogStateChangeWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheModuleAgent @this;

@@ -9,6 +9,7 @@ using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Workspace;
+using Agent = Vallavan.Basis.Agent;
 
 namespace PackageCacheAsync
 {

@@ -27,7 +27,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class TryStalePinGc : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed partial class TryStalePinGc : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
         public PackageCacheAgent @this;
         public PackageCacheScanResult result;
@@ -77,7 +77,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class CollectStalePins : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class CollectStalePins : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public PackageCacheAgent @this;
         public PackageCacheScanResult result;
@@ -101,7 +101,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class StartPackageModule : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class StartPackageModule : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public PackageCacheAgent @this;
         public PackageCacheScanResult result;
@@ -120,7 +120,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class RegisterPackageAgent : FSharpFunc<Unit, FSharpAsync<Unit>>
+    internal sealed partial class RegisterPackageAgent : FSharpFunc<Unit, FSharpAsync<Unit>>
     {
         public PackageCacheAgent @this;
         public PackageCacheScanResult result;
@@ -140,7 +140,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class ContinueRegistration : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
+    internal sealed partial class ContinueRegistration : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
     {
         public PackageCacheAgent @this;
         public PackageCacheScanResult result;
@@ -277,7 +277,7 @@ internal static partial class PackageCacheAgentClosures
     }
 
     [Serializable]
-    internal sealed class PruneAgentIfMissing : FSharpFunc<FilePath, FSharpAsync<Unit>>
+    internal sealed partial class PruneAgentIfMissing : FSharpFunc<FilePath, FSharpAsync<Unit>>
     {
         public PackageCacheAgent @this;
         public FSharpRef<int> droppedCount;

@@ -68,7 +68,7 @@ namespace PackageCacheAsync
         /// null when no listener samples the activity, so later users must accept null.
         /// </summary>
         [System.Serializable]
-        internal sealed class HandleSpanBody : Microsoft.FSharp.Core.FSharpFunc<System.Diagnostics.Activity?, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class HandleSpanBody : Microsoft.FSharp.Core.FSharpFunc<System.Diagnostics.Activity?, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;

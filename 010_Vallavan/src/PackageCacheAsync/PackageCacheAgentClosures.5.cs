@@ -1,7 +1,7 @@
 namespace PackageCacheAsync {
   internal static partial class PackageCacheAgentClosures  {
     [global::System.Serializable]
-    internal sealed class StopAgentBinding : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn> {
+    internal sealed partial class StopAgentBinding : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn> {
       public global::Vallavan.Workspace.PackageCacheAgent @this;
 
       public global::Vallavan.FileSystem.FilePath agentKey;
@@ -21,7 +21,7 @@ namespace PackageCacheAsync {
     }
 
     [global::System.Serializable]
-    internal sealed class StopAgentAndReply : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+    internal sealed partial class StopAgentAndReply : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
       public global::Vallavan.Workspace.PackageCacheAgent @this;
 
       public global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply;
@@ -123,7 +123,7 @@ namespace PackageCacheAsync {
     }
 
     [global::System.Serializable]
-    internal sealed class PackageLoadFailureHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>> {
+    internal sealed partial class PackageLoadFailureHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>> {
       public global::Vallavan.Workspace.PackageCacheAgent @this;
 
       public global::Vallavan.Basis.Agent.Reply<global::Vallavan.Workspace.IPackageCacheModuleAgent> reply;
@@ -157,7 +157,7 @@ namespace PackageCacheAsync {
     }
 
     [global::System.Serializable]
-    internal sealed class TryLoadPackageAsync : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn> {
+    internal sealed partial class TryLoadPackageAsync : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn> {
       public global::Vallavan.Workspace.PackageCacheAgent @this;
 
       public global::Vallavan.Basis.Agent.Reply<global::Vallavan.Workspace.IPackageCacheModuleAgent> reply;
@@ -177,7 +177,7 @@ namespace PackageCacheAsync {
     }
 
     [global::System.Serializable]
-    internal sealed class LoadPackageFromActivity : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Diagnostics.Activity, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+    internal sealed partial class LoadPackageFromActivity : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Diagnostics.Activity, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
       public global::Vallavan.Workspace.PackageCacheAgent @this;
 
       public global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.PackageSignature> signatureOpt;

@@ -9,6 +9,7 @@ using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Workspace;
+using Agent = Vallavan.Basis.Agent;
 using static Microsoft.FSharp.Core.ExtraTopLevelOperators;
 using static Microsoft.FSharp.Core.LanguagePrimitives;
 
@@ -219,7 +220,7 @@ namespace PackageCacheAsync {
         }
 
         [Serializable]
-        internal sealed class DelayedAwaitCompletion : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed partial class DelayedAwaitCompletion : FSharpFunc<Unit, FSharpAsync<Unit>> {
             public PackageCacheAgent @this;
             public IPackageCacheModuleAgent newInstance;
 

@@ -133,7 +133,7 @@ namespace PackageCacheAsync {
         }
 
         [Serializable]
-        internal sealed class TriggerWipedCleanAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
+        internal sealed partial class TriggerWipedCleanAsync : FSharpFunc<Unit, FSharpAsync<Unit>> {
             public PackageCacheAgent @this;
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
@@ -278,7 +278,7 @@ namespace PackageCacheAsync {
         }
 
         [Serializable]
-        internal sealed class PostStartIfInitial : FSharpFunc<Activity, FSharpAsync<Unit>> {
+        internal sealed partial class PostStartIfInitial : FSharpFunc<Activity, FSharpAsync<Unit>> {
             public PackageCacheAgent @this;
 
             public override FSharpAsync<Unit> Invoke(Activity activity) {
@@ -368,7 +368,7 @@ namespace PackageCacheAsync {
         }
 
         [Serializable]
-        internal sealed class PostStopIfRunning : FSharpFunc<Activity, FSharpAsync<Unit>> {
+        internal sealed partial class PostStopIfRunning : FSharpFunc<Activity, FSharpAsync<Unit>> {
             public PackageCacheAgent @this;
 
             public override FSharpAsync<Unit> Invoke(Activity activity) {

@@ -98,7 +98,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class LogDestroyFailure : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>
+        internal sealed partial class LogDestroyFailure : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -118,7 +118,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class TryWithDestroyHandler : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class TryWithDestroyHandler : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -135,7 +135,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class DelayedCommitAsync : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class DelayedCommitAsync : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -214,7 +214,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class RetryCommit : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class RetryCommit : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -262,7 +262,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class ScanResultHandler : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Workspace.PackageCacheScanResult, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class ScanResultHandler : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Workspace.PackageCacheScanResult, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -278,7 +278,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class ProcessScanResult : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class ProcessScanResult : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -340,7 +340,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class LockedInvalidPackageHandler : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<System.IDisposable>, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class LockedInvalidPackageHandler : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<System.IDisposable>, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -371,7 +371,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class AcquireInvalidPackage : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class AcquireInvalidPackage : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -390,7 +390,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class LogDeleteFailure : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>
+        internal sealed partial class LogDeleteFailure : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -410,7 +410,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class TryWithDeleteFailure : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
+        internal sealed partial class TryWithDeleteFailure : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -427,7 +427,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class UsingLockedPackage : Microsoft.FSharp.Core.FSharpFunc<System.IDisposable, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class UsingLockedPackage : Microsoft.FSharp.Core.FSharpFunc<System.IDisposable, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;
@@ -445,7 +445,7 @@ namespace PackageCacheAsync
         }
 
         [Serializable]
-        internal sealed class DeleteInvalidPackage : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
+        internal sealed partial class DeleteInvalidPackage : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Workspace.PackageCacheAgent @this;

@@ -538,7 +538,7 @@ namespace Vallavan.Workspace
 }
 namespace PackageCacheAsync
 {
-    internal static class PinState
+    internal static partial class PinState
     {
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         internal static readonly string LockName;

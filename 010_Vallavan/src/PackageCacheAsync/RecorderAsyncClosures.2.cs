@@ -45,7 +45,7 @@ internal static partial class RecorderAsyncClosures {
     public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt) => Microsoft.FSharp.Control.AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>(ctxt, this.computation1, this.part2);
   }
   [System.Serializable]
-  internal sealed class RecordFileEntryHandler : Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Workspace.Recorder.WorkspaceRecorderFileEntry, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class RecordFileEntryHandler : Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Workspace.Recorder.WorkspaceRecorderFileEntry, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;
     public Vallavan.Workspace.Recorder.DirectoryContext context;
@@ -95,7 +95,7 @@ internal static partial class RecorderAsyncClosures {
     }
   }
   [System.Serializable]
-  internal sealed class AwaitFileEntry : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
+  internal sealed partial class AwaitFileEntry : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;
     public Vallavan.Workspace.Recorder.DirectoryContext context;
@@ -111,7 +111,7 @@ internal static partial class RecorderAsyncClosures {
     public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt) => Microsoft.FSharp.Control.AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, global::Vallavan.Workspace.Recorder.WorkspaceRecorderFileEntry>(ctxt, this.computation, new RecorderAsyncClosures.RecordFileEntryHandler(this.@this, this.context, this.directoryKind, this.filePath, this.fileKind));
   }
   [System.Serializable]
-  internal sealed class ResolveAlPackageCachePath : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class ResolveAlPackageCachePath : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     public Vallavan.Workspace.Recorder.DirectoryContext context;
     public Vallavan.FileSystem.FilePath filePath;
     public Vallavan.FileSystem.FilePath source;
@@ -173,7 +173,7 @@ internal static partial class RecorderAsyncClosures {
     public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt) => Microsoft.FSharp.Control.AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>(ctxt, this.computation, RecorderAsyncClosures.ReturnSuccessUnitFunc.ReturnSuccessUnitInstance);
   }
   [System.Serializable]
-  internal sealed class WriteCachePathAttributes : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class WriteCachePathAttributes : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     public Vallavan.Workspace.Recorder.DirectoryContext context;
     public Vallavan.FileSystem.FilePath source;
     public string contextualPackageCachePath;
@@ -238,7 +238,7 @@ internal static partial class RecorderAsyncClosures {
     public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt) => Microsoft.FSharp.Control.AsyncPrimitives.Bind<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>(ctxt, this.computation, RecorderAsyncClosures.ReturnCompletedUnitFunc.ReturnCompletedUnitInstance);
   }
   [System.Serializable]
-  internal sealed class ScanCachePathStep : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class ScanCachePathStep : Microsoft.FSharp.Core.FSharpFunc<string, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -252,7 +252,7 @@ internal static partial class RecorderAsyncClosures {
     public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(string contextualPackageCachePath) => AsyncPrimitives.MakeAsync<Unit>(new RecorderAsyncClosures.BindThenFinished(CompensationOps.RecordFileAsync(this.@this, this.context, this.filePath, this.source, contextualPackageCachePath)));
   }
   [System.Serializable]
-  internal sealed class ScanAlPackageCachePaths : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+  internal sealed partial class ScanAlPackageCachePaths : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;
     [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -31,7 +31,7 @@ internal static partial class RecorderAsyncClosures
   }
 
   [Serializable]
-  internal sealed class SettingsBindContinuation : FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>
+  internal sealed partial class SettingsBindContinuation : FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public WorkspaceRecorder @this;
@@ -170,7 +170,7 @@ internal static partial class RecorderAsyncClosures
   /// subdirectory in turn.
   /// </summary>
   [Serializable]
-  internal sealed class DirectoryScanAsync : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+  internal sealed partial class DirectoryScanAsync : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public WorkspaceRecorder @this;
@@ -291,7 +291,7 @@ internal static partial class RecorderAsyncClosures
   /// inside it.
   /// </summary>
   [Serializable]
-  internal sealed class ScanDirectoryTraced2 : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+  internal sealed partial class ScanDirectoryTraced2 : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public WorkspaceRecorder @this;

@@ -38,7 +38,7 @@ namespace PackageCacheAsync
       return;
     }
     [Serializable]
-    internal sealed class SettingsLoader :
+    internal sealed partial class SettingsLoader :
     FSharpFunc<Microsoft.FSharp.Core.Unit,
     FSharpAsync<FSharpOption<VsCodeSettings>>>
     {
@@ -214,7 +214,7 @@ namespace PackageCacheAsync
     /// span.
     /// </summary>
     [Serializable]
-    internal sealed class WriteElementStep : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed partial class WriteElementStep : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public WorkspaceRecorder @this;
@@ -293,7 +293,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class WriteElementTraced :
+    internal sealed partial class WriteElementTraced :
     FSharpFunc<Activity, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -314,7 +314,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class WriteStartElementStep :
+    internal sealed partial class WriteStartElementStep :
     FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -334,7 +334,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class WriteEndElementStep :
+    internal sealed partial class WriteEndElementStep :
     FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -348,7 +348,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class ActionThenEndStep : FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>
+    internal sealed partial class ActionThenEndStep : FSharpFunc<AsyncActivation<Microsoft.FSharp.Core.Unit>, AsyncReturn>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public WorkspaceRecorder @this;
@@ -372,7 +372,7 @@ namespace PackageCacheAsync
     /// content.
     /// </summary>
     [Serializable]
-    internal sealed class WriteFileContentStep :
+    internal sealed partial class WriteFileContentStep :
     FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -411,7 +411,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class ScanDirectoryStep : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed partial class ScanDirectoryStep : FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public WorkspaceRecorder @this;
@@ -439,7 +439,7 @@ namespace PackageCacheAsync
       }
     }
     [Serializable]
-    internal sealed class ScanDirectoryTraced : FSharpFunc<Activity, FSharpAsync<Microsoft.FSharp.Core.Unit>>
+    internal sealed partial class ScanDirectoryTraced : FSharpFunc<Activity, FSharpAsync<Microsoft.FSharp.Core.Unit>>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public WorkspaceRecorder @this;

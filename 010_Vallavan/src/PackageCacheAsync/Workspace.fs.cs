@@ -84,7 +84,7 @@ namespace PackageCacheAsync
     }
 
     [Serializable]
-    internal sealed class WriteRedactionReportBody : FSharpFunc<Unit, Unit>
+    internal sealed partial class WriteRedactionReportBody : FSharpFunc<Unit, Unit>
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;

@@ -16,9 +16,7 @@ using Vallavan.Basis;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
-using static Vallavan.Basis.BasisProgram;
 using static Vallavan.Basis.Tracers;
-using static Vallavan.DependencyTracking.DependencyTracking;
 
 namespace PackageCacheAsync
 {

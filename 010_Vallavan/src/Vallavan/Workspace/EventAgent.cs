@@ -34,7 +34,7 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
 
             // Posts a Flushed message and completes only when the agent replies, so every message
             // queued before it has been processed by then.
-            return this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(EventAgentMessage<T>.NewFlushed), (FSharpOption<System.Threading.CancellationToken>)null);
+            return this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(EventAgentMessage<T>.NewFlush), (FSharpOption<System.Threading.CancellationToken>)null);
         }
     }
 
@@ -53,7 +53,7 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
             var timeoutValue = timeout.Value;
             // With a timeout the caller blocks until subscribers have been reached or the timeout
             // elapses; a timeout is swallowed by Ignore and does not raise.
-            FSharpAsync.RunSynchronously(FSharpAsync.Ignore(this.PostAndTryAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewReqTrigger(data, reply)), timeoutValue)), (FSharpOption<int>)null, (FSharpOption<System.Threading.CancellationToken>)null);
+            FSharpAsync.RunSynchronously(FSharpAsync.Ignore(this.PostAndTryAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewTriggerAsync(data, reply)), timeoutValue)), (FSharpOption<int>)null, (FSharpOption<System.Threading.CancellationToken>)null);
         }
     }
 
@@ -65,8 +65,8 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
         // delivery has happened.
         return timeout switch
         {
-            null => FSharpAsync.Ignore(this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewReqTrigger(data, reply)), (FSharpOption<System.Threading.CancellationToken>)null)),
-            _ => FSharpAsync.Ignore(this.PostAndTryAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewReqTrigger(data, reply)), timeout.Value))
+            null => FSharpAsync.Ignore(this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewTriggerAsync(data, reply)), (FSharpOption<System.Threading.CancellationToken>)null)),
+            _ => FSharpAsync.Ignore(this.PostAndTryAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewTriggerAsync(data, reply)), timeout.Value))
         };
     }
 
@@ -76,16 +76,7 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
 
         // Delay defers the dispatch until the returned async is run, so matching on the message
         // happens on the agent loop.
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(unitVar => msg switch
-        {
-            var start when start.IsStart => HandleStart(),
-            var trigger when trigger.IsTrigger => HandleTrigger(((EventAgentMessage<T>.Trigger)trigger).data),
-            var reqTrigger when reqTrigger.IsReqTrigger => HandleReqTrigger(((EventAgentMessage<T>.ReqTrigger)reqTrigger).data, ((EventAgentMessage<T>.ReqTrigger)reqTrigger).reply),
-            var flushed when flushed.IsFlushed => HandleFlushed((EventAgentMessage<T>.Flushed)flushed),
-            var subscribeOrdinal when subscribeOrdinal.IsSubscribeOrdinal => HandleSubscribeOrdinal(((EventAgentMessage<T>.SubscribeOrdinal)subscribeOrdinal).data, ((EventAgentMessage<T>.SubscribeOrdinal)subscribeOrdinal).reply),
-            var subscribeAsync when subscribeAsync.IsSubscribeAsync => HandleSubscribeAsync(((EventAgentMessage<T>.SubscribeAsync)subscribeAsync).data, ((EventAgentMessage<T>.SubscribeAsync)subscribeAsync).reply),
-            _ => throw new MatchFailureException("Source/Vallavan/Workspace/EventAgent.fsx", 217, 16)
-        }));
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(unitVar => ProcessMessage(msg)));
     }
 
     FSharpAsync<ErrorDirective> IAgentProtocol<EventAgentMessage<T>>.OnErrorAsync(EventAgentMessage<T> msg, Exception ex)
@@ -146,14 +137,14 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
 
         // Registration goes through the agent queue so the handler map is only changed on the
         // agent loop; the reply carries the IDisposable that removes the handler.
-        return this.PostAndAsyncReply(FSharpFunc<Reply<IDisposable>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewSubscribeOrdinal(handler, reply)), (FSharpOption<System.Threading.CancellationToken>)null);
+        return this.PostAndAsyncReply(FSharpFunc<Reply<IDisposable>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewSubscribe(EventHandlerChoice<T>.NewSync(handler), reply)), (FSharpOption<System.Threading.CancellationToken>)null);
     }
 
     FSharpAsync<IDisposable> IEventAgent<T>.SubscribeAsync(FSharpFunc<T, FSharpAsync<Microsoft.FSharp.Core.Unit>> handler)
     {
         if (this.initState < 1) LanguagePrimitives.IntrinsicFunctions.FailInit();
 
-        return this.PostAndAsyncReply(FSharpFunc<Reply<IDisposable>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewSubscribeAsync(handler, reply)), (FSharpOption<System.Threading.CancellationToken>)null);
+        return this.PostAndAsyncReply(FSharpFunc<Reply<IDisposable>, EventAgentMessage<T>>.FromConverter(reply => EventAgentMessage<T>.NewSubscribe(EventHandlerChoice<T>.NewAsync(handler), reply)), (FSharpOption<System.Threading.CancellationToken>)null);
     }
 
     FSharpAsync<Microsoft.FSharp.Core.Unit> IEventAgent<T>.FlushAsync
@@ -164,7 +155,7 @@ public sealed partial class EventAgent<T> : ChannelAgent<EventAgentMessage<T>>, 
 
             // Unlike the public FlushAsync, this passes the ambient post token, so the wait can be
             // cancelled by the surrounding cancellation scope.
-            return this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(EventAgentMessage<T>.NewFlushed), AgentCancellation.AmbientPostToken);
+            return this.PostAndAsyncReply(FSharpFunc<Reply<Microsoft.FSharp.Core.Unit>, EventAgentMessage<T>>.FromConverter(EventAgentMessage<T>.NewFlush), AgentCancellation.AmbientPostToken);
         }
     }
 

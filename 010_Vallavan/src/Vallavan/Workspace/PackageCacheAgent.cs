@@ -366,7 +366,7 @@ public partial class PackageInUseException
 
 [Serializable]
 [CompilationMapping(SourceConstructFlags.ObjectType)]
-public class PackageBusyAcrossProcessesException
+public partial class PackageBusyAcrossProcessesException
     : Exception
 {
     internal FSharpList<PackageCacheLocks.PinOwner> owners;

@@ -30,6 +30,8 @@ public sealed class PackageResolutionDepth : IEquatable<PackageResolutionDepth>,
     [CompilationMapping(SourceConstructFlags.UnionCase, 2)]
     public static PackageResolutionDepth PropagatedDependencies => _unique_PropagatedDependencies;
     public bool IsPropagatedDependencies => _tag == 2;
+    /// <summary>The same depth as PropagatedDependencies: the workspace, the packages it names, and what those propagate (the name the playback callers use).</summary>
+    public static PackageResolutionDepth WorkspaceToPackageAndPropagated => _unique_PropagatedDependencies;
     internal static readonly PackageResolutionDepth _unique_Transitive = new PackageResolutionDepth(3);
     [CompilationMapping(SourceConstructFlags.UnionCase, 3)]
     public static PackageResolutionDepth Transitive => _unique_Transitive;

@@ -13,7 +13,7 @@ namespace Vallavan.Workspace
             ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
                 FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(_ => FSharpAsync.AwaitTask(AttachLoggerAsync())));
 
-        private async Task AttachLoggerAsync()
+        internal async Task AttachLoggerAsync()
         {
             // Subscribes only once; on later calls the existing subscription is kept.
             if (logger == null)
@@ -29,15 +29,11 @@ namespace Vallavan.Workspace
             }
         }
 
-        public FSharpAsync<IPackageCacheModuleAgent> AddPackage(FilePath physicalPath) =>
-            ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-                FuncConvert.FromFunc<Unit, FSharpAsync<IPackageCacheModuleAgent>>(_ => FSharpAsync.AwaitTask(AddPackageAsync(physicalPath))));
-
         /// <summary>
         /// The accessor only gets read access to the package file. Write access is granted on the
         /// cache just for the add, then taken back.
         /// </summary>
-        private async Task<IPackageCacheModuleAgent> AddPackageAsync(FilePath physicalPath)
+        internal async Task<IPackageCacheModuleAgent> AddPackageAsync(FilePath physicalPath)
         {
             IFileAccessor accessor = new PhysicalFileAccessor(physicalPath, AccessControlToken.ReadAccessTo(physicalPath.Name));
 

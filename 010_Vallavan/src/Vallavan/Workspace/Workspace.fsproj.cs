@@ -357,7 +357,7 @@ namespace Vallavan.Workspace
 {
     [CompilationMapping(SourceConstructFlags.RecordType)]
     [Serializable]
-    public sealed class TempPackageCacheOptions : IEquatable<TempPackageCacheOptions>, IStructuralEquatable
+    public sealed partial class TempPackageCacheOptions : IEquatable<TempPackageCacheOptions>, IStructuralEquatable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal IFileProvider tempFileProvider;

@@ -15,7 +15,7 @@ using Vallavan.FileSystem;
 /// Turns a workspace file into a WorkspaceDefinitionFile that keeps the stamp even when parsing
 /// fails, so callers can tell which file produced an error.
 /// </summary>
-public static class WorkspaceDefinitionParser
+public static partial class WorkspaceDefinitionParser
 {
     internal static WorkspaceDefinitionFile ParseJsonRootElement(JsonElement workspaceJson, FileStamp filestamp)
     {

@@ -91,22 +91,6 @@ public static partial class WorkspaceModuleScanner
         }
     }
 
-    internal partial struct ModuleScanStateMachine : IAsyncStateMachine, IResumableStateMachine<TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder>>
-    {
-        /// <summary>
-        /// Exposes the state machine data through the resumable interface; reads and writes go
-        /// straight to the Data field.
-        /// </summary>
-        TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder> IResumableStateMachine<TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder>>.Data
-        {
-            get => Data;
-            set
-            {
-                Data = value;
-            }
-        }
-    }
-
     /// <summary>
     /// Starts the translation-await stage after the preceding computation has finished.
     /// </summary>

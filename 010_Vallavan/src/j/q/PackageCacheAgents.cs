@@ -157,41 +157,6 @@ namespace j.q
             }
         }
 
-        [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
-        [global::System.Runtime.CompilerServices.SpecialName]
-        [Microsoft.FSharp.Core.CompilationMappingAttribute(Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-        internal partial struct HandleSweepStateMachine : IAsyncStateMachine, IResumableStateMachine<global::IcedTasks.TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder>>
-        {
-            public global::IcedTasks.TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder> Data;
-
-            public int ResumptionPoint;
-
-            public Vallavan.Workspace.PackageCachePinScope PinScope;
-
-            public Vallavan.Workspace.IPackageCachePackageHandle handle;
-
-            public ValueTaskAwaiter awaiter;
-
-            public IEnumerator<Vallavan.Workspace.IPackageCachePackageHandle> resource;
-
-            public IEnumerator<Vallavan.Workspace.IPackageCachePackageHandle> HandleEnumerator;
-
-            public void SetStateMachine(IAsyncStateMachine state)
-            {
-                this.Data.MethodBuilder.SetStateMachine(state);
-            }
-
-            int IResumableStateMachine<global::IcedTasks.TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder>>.ResumptionPoint
-            {
-                get { return this.ResumptionPoint; }
-            }
-
-            global::IcedTasks.TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder> IResumableStateMachine<global::IcedTasks.TaskBase.TaskBaseStateMachineData<Unit, AsyncValueTaskMethodBuilder>>.Data
-            {
-                get { return this.Data; }
-                set { this.Data = value; }
-            }
-        }
     }
 }
 

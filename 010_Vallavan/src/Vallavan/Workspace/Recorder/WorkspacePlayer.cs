@@ -5,7 +5,7 @@ using System.IO.Compression;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using DataTypes;
+using static Vallavan.Workspace.Recorder.DataTypes;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
@@ -103,7 +103,7 @@ public static partial class WorkspacePlayer
 
         await WriteReadmeAsync(outputDirectory, recording);
 
-        return new PlaybackResult(recording.Options, recording.Options.WorkspaceRoot, recording.Options.WorkspaceFile, packageCacheDir);
+        return new PlaybackResult(recording.Options, recording.WorkspaceRoot, recording.WorkspaceFile, packageCacheDir);
     }
 
     internal static async Task WriteFileRefAsync(CancellationToken cancellationToken, string workspaceDir, Dictionary<string, FileData> fileDataBySha256, HashSet<FilePath> savedFiles, string outputDirectory, FileRef fileRef)
