@@ -14,7 +14,6 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Spectre.Console;
 using Vallavan.Basis;
-using Vallavan.Basis.Cs;
 using Vallavan.FileSystem;
 using Vallavan.Graph;
 using Vallavan.Index.Symbol;
@@ -40,7 +39,7 @@ namespace Vallavan.PrismCmd
                 || kind.IsObjectDependencies
                 || kind.IsCategorizedObjectUsages
                 || kind.IsUnreferencedObjects
-                || kind.IsOnpremUsages
+                || kind.IsOnPremUsages
                 || kind.IsNameResolution
                 || kind.IsUnresolvedNames
                 || kind.IsParseErrors;
@@ -63,7 +62,7 @@ namespace Vallavan.PrismCmd
             _ when kind.IsObjectDependencies => "object-dependencies",
             _ when kind.IsCategorizedObjectUsages => "categorized-object-usages",
             _ when kind.IsUnreferencedObjects => "unreferenced-objects",
-            _ when kind.IsOnpremUsages => "onprem-usages",
+            _ when kind.IsOnPremUsages => "onprem-usages",
             _ when kind.IsDeclarationUsages => "declaration-usages",
             _ when kind.IsNameResolution => "name-resolution",
             _ when kind.IsUnresolvedNames => "unresolved-names",
@@ -78,7 +77,7 @@ namespace Vallavan.PrismCmd
             _ when kind.IsObjectDependencies => ReportOutputKind.Csv,
             _ when kind.IsCategorizedObjectUsages => ReportOutputKind.Csv,
             _ when kind.IsUnreferencedObjects => ReportOutputKind.Csv,
-            _ when kind.IsOnpremUsages => ReportOutputKind.Csv,
+            _ when kind.IsOnPremUsages => ReportOutputKind.Csv,
             _ when kind.IsDeclarationUsages => ReportOutputKind.Csv,
             _ when kind.IsNameResolution => ReportOutputKind.Csv,
             _ when kind.IsUnresolvedNames => ReportOutputKind.Csv,
@@ -134,7 +133,7 @@ namespace Vallavan.PrismCmd
                 // Plural suffix for the summary message, empty for exactly one error.
                 var s = es.Count == 1 ? "" : "s";
 
-                Console.failure(new SyntaxErrorMessage(es, s));
+                PrismConsole.failure(new SyntaxErrorMessage(es, s));
 
                 var objects = ImmutableArray.CreateRange(
                     new SyntaxErrorRows(symbols, es, null, 0, null));
@@ -163,7 +162,7 @@ namespace Vallavan.PrismCmd
                 var es = graphIndex.NameResolutionTranslationErrors;
                 var s = es.Count == 1 ? "" : "s";
 
-                Console.failure(new NameResolutionErrorMessage(es, s));
+                PrismConsole.failure(new NameResolutionErrorMessage(es, s));
 
                 var objects = ImmutableArray.CreateRange(
                     new NameResolutionErrorRows(symbols, es, null, 0, null));
@@ -230,6 +229,7 @@ namespace Vallavan.PrismCmd
             global::Serilog.ILogger logger)
         {
             var supervisor = global::Vallavan.Graph.Server.CodeGraphServiceSupervisor.New();
+            configureGraphServerEvents(supervisor, logger);
 
             ObservableExtensions.Subscribe(
                 global::Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<FSharpHandler<CodeGraphServiceSupervisorEvent>, CodeGraphServiceSupervisorEvent>(
