@@ -287,6 +287,7 @@ namespace Vallavan.Index.Symbol
     : global::System.Exception, global::Vallavan.Basis.IPrismException
     {
         internal string message;
+        void global::Vallavan.Basis.IPrismException.Write(global::Vallavan.Basis.ILogWriter writer) => writer.Text(this.Message);
         /// <summary>
         /// Collapses a list of errors into one summary message. An empty list gives None (null).
         /// One error gives that error's own Message. Two or more give only a count, for example

@@ -13,82 +13,82 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<IDeclarationIndexNode<c>> TryDeclarationIndexNode =>
         this switch {
-            ObjectIndexSearchResult<c>.ProcedureIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ProcedureIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.EventIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.EventIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             // AnnotationIndex — no declaration node
-            ObjectIndexSearchResult<c>.TypeDefinitionIndexCase =>
+            ObjectIndexSearchResult<c>.TypeDefinitionIndex =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.ValueNone,
             // ReturnTypeIndex — no declaration node
-            ObjectIndexSearchResult<c>.VariableIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.VariableIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ParameterIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ParameterIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.PropertyIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PropertyIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ConditionIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ConditionIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.TableRelationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.TableRelationIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.TriggerIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.TriggerIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.FieldIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.SystemFieldIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.SystemFieldIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.FieldModificationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldModificationIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.FieldGroupIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldGroupIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.FieldGroupModificationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldGroupModificationIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.KeyIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.KeyIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.EnumValueIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.EnumValueIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.DotNetAssemblyIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.DotNetAssemblyIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.DotNetTypeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.DotNetTypeIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.PageControlIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageControlIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.PageActionIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageActionIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             // PageControlChangeIndex — no declaration node
-            ObjectIndexSearchResult<c>.PageViewIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageViewIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             // PageViewChangeIndex — no declaration node
-            ObjectIndexSearchResult<c>.AnalysisViewIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.AnalysisViewIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             // PageActionChangeIndex — no declaration node
             // RequestPageIndex — no declaration node
-            ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ReportDataItemIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReportDataItemIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ReportLayoutIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReportLayoutIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ReportLabelIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReportLabelIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.ReportColumnIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReportColumnIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             // ReportChangeIndex — no declaration node
-            ObjectIndexSearchResult<c>.QueryDataItemIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.QueryDataItemIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.QueryColumnIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.QueryColumnIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.QueryFilterIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.QueryFilterIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.XmlPortTableElementIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.XmlPortTableElementIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.XmlPortTextElementIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.XmlPortTextElementIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.XmlPortFieldElementIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.XmlPortFieldElementIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.XmlPortTextAttributeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.XmlPortTextAttributeIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
-            ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndex { item: var p } =>
                 FSharpValueOption<IDeclarationIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<IDeclarationIndexNode<c>>.ValueNone,
         };
@@ -99,7 +99,7 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<ReturnTypeIndexNode<c>> ReturnType =>
         this switch {
-            ObjectIndexSearchResult<c>.ReturnTypeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ReturnTypeIndex { item: var p } =>
                 FSharpValueOption<ReturnTypeIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<ReturnTypeIndexNode<c>>.ValueNone,
         };
@@ -110,7 +110,7 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<AnnotationIndexNode<c>> Annotation =>
         this switch {
-            ObjectIndexSearchResult<c>.AnnotationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.AnnotationIndex { item: var p } =>
                 FSharpValueOption<AnnotationIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<AnnotationIndexNode<c>>.ValueNone,
         };
@@ -121,121 +121,121 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<TypeDefinitionIndexNode<c>> TypeDefinition =>
         this switch {
-            ObjectIndexSearchResult<c>.TypeDefinitionIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.TypeDefinitionIndex { item: var p } =>
                 FSharpValueOption<TypeDefinitionIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<TypeDefinitionIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<VariableIndexNode<c>> Variable =>
         this switch {
-            ObjectIndexSearchResult<c>.VariableIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.VariableIndex { item: var p } =>
                 FSharpValueOption<VariableIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<VariableIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<ParameterIndexNode<c>> Parameter =>
         this switch {
-            ObjectIndexSearchResult<c>.ParameterIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ParameterIndex { item: var p } =>
                 FSharpValueOption<ParameterIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<ParameterIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches only ProcedureIndexCase. Event hits also carry a declaration node but give ValueNone
+    /// Matches only ProcedureIndex. Event hits also carry a declaration node but give ValueNone
     /// here.
     /// </summary>
     public FSharpValueOption<ProcedureIndexNode<c>> Procedure =>
         this switch {
-            ObjectIndexSearchResult<c>.ProcedureIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ProcedureIndex { item: var p } =>
                 FSharpValueOption<ProcedureIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<ProcedureIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches only FieldIndexCase. System field and field modification hits give ValueNone here.
+    /// Matches only FieldIndex. System field and field modification hits give ValueNone here.
     /// </summary>
     public FSharpValueOption<FieldIndexNode<c>> Field =>
         this switch {
-            ObjectIndexSearchResult<c>.FieldIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldIndex { item: var p } =>
                 FSharpValueOption<FieldIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<FieldIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches only FieldModificationIndexCase, so Field gives ValueNone for the same hit.
+    /// Matches only FieldModificationIndex, so Field gives ValueNone for the same hit.
     /// </summary>
     public FSharpValueOption<FieldModificationIndexNode<c>> FieldModification =>
         this switch {
-            ObjectIndexSearchResult<c>.FieldModificationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldModificationIndex { item: var p } =>
                 FSharpValueOption<FieldModificationIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<FieldModificationIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches only FieldGroupIndexCase. A field group modification hit gives ValueNone here and is
+    /// Matches only FieldGroupIndex. A field group modification hit gives ValueNone here and is
     /// reachable only through TryDeclarationIndexNode.
     /// </summary>
     public FSharpValueOption<FieldGroupIndexNode<c>> FieldGroup =>
         this switch {
-            ObjectIndexSearchResult<c>.FieldGroupIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.FieldGroupIndex { item: var p } =>
                 FSharpValueOption<FieldGroupIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<FieldGroupIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<TriggerIndexNode<c>> Trigger =>
         this switch {
-            ObjectIndexSearchResult<c>.TriggerIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.TriggerIndex { item: var p } =>
                 FSharpValueOption<TriggerIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<TriggerIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches only DotNetTypeIndexCase. A .NET assembly hit gives ValueNone here and is reachable
+    /// Matches only DotNetTypeIndex. A .NET assembly hit gives ValueNone here and is reachable
     /// only through TryDeclarationIndexNode.
     /// </summary>
     public FSharpValueOption<DotNetTypeIndexNode<c>> DotNetType =>
         this switch {
-            ObjectIndexSearchResult<c>.DotNetTypeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.DotNetTypeIndex { item: var p } =>
                 FSharpValueOption<DotNetTypeIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<DotNetTypeIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<PropertyIndexNode<c>> Property =>
         this switch {
-            ObjectIndexSearchResult<c>.PropertyIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PropertyIndex { item: var p } =>
                 FSharpValueOption<PropertyIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PropertyIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<ConditionIndexNode<c>> Condition =>
         this switch {
-            ObjectIndexSearchResult<c>.ConditionIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.ConditionIndex { item: var p } =>
                 FSharpValueOption<ConditionIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<ConditionIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<TableRelationIndexNode<c>> TableRelation =>
         this switch {
-            ObjectIndexSearchResult<c>.TableRelationIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.TableRelationIndex { item: var p } =>
                 FSharpValueOption<TableRelationIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<TableRelationIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<KeyIndexNode<c>> Key =>
         this switch {
-            ObjectIndexSearchResult<c>.KeyIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.KeyIndex { item: var p } =>
                 FSharpValueOption<KeyIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<KeyIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches two levels deep: the hit must be a PageControlIndexCase and its node must be the
+    /// Matches two levels deep: the hit must be a PageControlIndex and its node must be the
     /// Area case. Any other page control node gives ValueNone even though PageControl would return
     /// a value for the same hit.
     /// </summary>
     public FSharpValueOption<PageControlAreaIndexNode<c>> PageControlArea =>
         this switch {
-            ObjectIndexSearchResult<c>.PageControlIndexCase { item: PageControlIndexNode<c>.Area { item: var area } } => FSharpValueOption<PageControlAreaIndexNode<c>>.NewValueSome(area),
+            ObjectIndexSearchResult<c>.PageControlIndex { item: PageControlIndexNode<c>.Area { item: var area } } => FSharpValueOption<PageControlAreaIndexNode<c>>.NewValueSome(area),
             _ => FSharpValueOption<PageControlAreaIndexNode<c>>.ValueNone,
         };
 
@@ -245,7 +245,7 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<PageControlIndexNode<c>> PageControl =>
         this switch {
-            ObjectIndexSearchResult<c>.PageControlIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageControlIndex { item: var p } =>
                 FSharpValueOption<PageControlIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageControlIndexNode<c>>.ValueNone,
         };
@@ -255,14 +255,14 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<PageControlChangeIndexNode<c>> PageControlChange =>
         this switch {
-            ObjectIndexSearchResult<c>.PageControlChangeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageControlChangeIndex { item: var p } =>
                 FSharpValueOption<PageControlChangeIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageControlChangeIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<PageViewIndexNode<c>> PageView =>
         this switch {
-            ObjectIndexSearchResult<c>.PageViewIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageViewIndex { item: var p } =>
                 FSharpValueOption<PageViewIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageViewIndexNode<c>>.ValueNone,
         };
@@ -272,26 +272,26 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<PageViewChangeIndexNode<c>> PageViewChange =>
         this switch {
-            ObjectIndexSearchResult<c>.PageViewChangeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageViewChangeIndex { item: var p } =>
                 FSharpValueOption<PageViewChangeIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageViewChangeIndexNode<c>>.ValueNone,
         };
 
     public FSharpValueOption<AnalysisViewIndexNode<c>> AnalysisView =>
         this switch {
-            ObjectIndexSearchResult<c>.AnalysisViewIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.AnalysisViewIndex { item: var p } =>
                 FSharpValueOption<AnalysisViewIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<AnalysisViewIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
-    /// Matches two levels deep: the hit must be a PageActionIndexCase and its node must be the Area
+    /// Matches two levels deep: the hit must be a PageActionIndex and its node must be the Area
     /// case. Any other page action node gives ValueNone, while PageAction still returns a value for
     /// that hit.
     /// </summary>
     public FSharpValueOption<PageActionAreaIndexNode<c>> PageActionArea =>
         this switch {
-            ObjectIndexSearchResult<c>.PageActionIndexCase { item: PageActionIndexNode<c>.Area { item: var area } } => FSharpValueOption<PageActionAreaIndexNode<c>>.NewValueSome(area),
+            ObjectIndexSearchResult<c>.PageActionIndex { item: PageActionIndexNode<c>.Area { item: var area } } => FSharpValueOption<PageActionAreaIndexNode<c>>.NewValueSome(area),
             _ => FSharpValueOption<PageActionAreaIndexNode<c>>.ValueNone,
         };
 
@@ -301,14 +301,14 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<PageActionIndexNode<c>> PageAction =>
         this switch {
-            ObjectIndexSearchResult<c>.PageActionIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageActionIndex { item: var p } =>
                 FSharpValueOption<PageActionIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageActionIndexNode<c>>.ValueNone,
         };
 
     /// <summary>
     /// Built on PageAction rather than on a direct pattern over this, so it returns a value only
-    /// when the hit is a PageActionIndexCase whose node is the Action case. An Area node or any
+    /// when the hit is a PageActionIndex whose node is the Action case. An Area node or any
     /// other hit kind gives ValueNone, and the IsSome test keeps Item from being read on an empty
     /// option.
     /// </summary>
@@ -323,7 +323,7 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<PageActionChangeIndexNode<c>> PageActionChange =>
         this switch {
-            ObjectIndexSearchResult<c>.PageActionChangeIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.PageActionChangeIndex { item: var p } =>
                 FSharpValueOption<PageActionChangeIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<PageActionChangeIndexNode<c>>.ValueNone,
         };
@@ -334,7 +334,7 @@ public abstract partial class ObjectIndexSearchResult<c> {
     /// </summary>
     public FSharpValueOption<RequestPageIndexNode<c>> RequestPage =>
         this switch {
-            ObjectIndexSearchResult<c>.RequestPageIndexCase { item: var p } =>
+            ObjectIndexSearchResult<c>.RequestPageIndex { item: var p } =>
                 FSharpValueOption<RequestPageIndexNode<c>>.NewValueSome(p),
             _ => FSharpValueOption<RequestPageIndexNode<c>>.ValueNone,
         };

@@ -376,7 +376,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// only from that node.
     /// </summary>
     [Serializable]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ProcedureIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ProcedureIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class ProcedureIndex : ObjectIndexSearchResult<c> {
         /// <summary>
@@ -419,7 +419,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// the base constructor must match case 1 in Equals.
     /// </summary>
     [Serializable]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.EventIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.EventIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class EventIndex : ObjectIndexSearchResult<c> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -452,7 +452,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// given to the base constructor must match case 2 in Equals.
     /// </summary>
     [Serializable]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.AnnotationIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.AnnotationIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class AnnotationIndex : ObjectIndexSearchResult<c> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -481,7 +481,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// number 3 given to the base constructor must match case 3 in Equals.
     /// </summary>
     [Serializable]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TypeDefinitionIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TypeDefinitionIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class TypeDefinitionIndex : ObjectIndexSearchResult<c> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -510,7 +510,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// given to the base constructor must match case 4 in Equals.
     /// </summary>
     [Serializable]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ReturnTypeIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ReturnTypeIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class ReturnTypeIndex : ObjectIndexSearchResult<c> {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]

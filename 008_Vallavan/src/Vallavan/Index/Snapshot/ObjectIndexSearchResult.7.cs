@@ -14,7 +14,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.VariableIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.VariableIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class VariableIndex : ObjectIndexSearchResult<c>
     {
@@ -62,7 +62,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ParameterIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ParameterIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class ParameterIndex : ObjectIndexSearchResult<c>
     {
@@ -93,7 +93,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PropertyIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PropertyIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class PropertyIndex : ObjectIndexSearchResult<c>
     {
@@ -124,7 +124,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ConditionIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.ConditionIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class ConditionIndex : ObjectIndexSearchResult<c>
     {
@@ -155,7 +155,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TableRelationIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TableRelationIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class TableRelationIndex : ObjectIndexSearchResult<c>
     {
@@ -186,7 +186,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TriggerIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.TriggerIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class TriggerIndex : ObjectIndexSearchResult<c>
     {
@@ -217,7 +217,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class FieldIndex : ObjectIndexSearchResult<c>
     {
@@ -248,7 +248,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.SystemFieldIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.SystemFieldIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class SystemFieldIndex : ObjectIndexSearchResult<c>
     {
@@ -280,7 +280,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldModificationIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldModificationIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class FieldModificationIndex : ObjectIndexSearchResult<c>
     {
@@ -311,7 +311,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldGroupIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldGroupIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class FieldGroupIndex : ObjectIndexSearchResult<c>
     {
@@ -344,7 +344,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldGroupModificationIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.FieldGroupModificationIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class FieldGroupModificationIndex : ObjectIndexSearchResult<c>
     {
@@ -375,7 +375,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.KeyIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.KeyIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class KeyIndex : ObjectIndexSearchResult<c>
     {
@@ -406,7 +406,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.EnumValueIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.EnumValueIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class EnumValueIndex : ObjectIndexSearchResult<c>
     {
@@ -437,7 +437,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.DotNetAssemblyIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.DotNetAssemblyIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class DotNetAssemblyIndex : ObjectIndexSearchResult<c>
     {
@@ -468,7 +468,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.DotNetTypeIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.DotNetTypeIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class DotNetTypeIndex : ObjectIndexSearchResult<c>
     {
@@ -499,7 +499,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageControlIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageControlIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class PageControlIndex : ObjectIndexSearchResult<c>
     {
@@ -530,7 +530,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageControlChangeIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageControlChangeIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class PageControlChangeIndex : ObjectIndexSearchResult<c>
     {
@@ -561,7 +561,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageActionIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageActionIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class PageActionIndex : ObjectIndexSearchResult<c>
     {
@@ -592,7 +592,7 @@ public abstract partial class ObjectIndexSearchResult<c> : IEquatable<ObjectInde
     /// </summary>
     [Serializable]
     [SpecialName]
-    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageActionChangeIndexCase))]
+    [DebuggerTypeProxy(typeof(ObjectIndexSearchResult<>.PageActionChangeIndex))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
     public class PageActionChangeIndex : ObjectIndexSearchResult<c>
     {

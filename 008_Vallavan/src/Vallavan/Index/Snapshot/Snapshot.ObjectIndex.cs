@@ -36,91 +36,91 @@ namespace Vallavan.Index.Snapshot
                         // Case 0 shares its body with default, so a tag outside 0..42 is compared
                         // as a procedure. Both operands already passed the tag check above, so a
                         // mismatched kind never reaches this cast.
-                        var procedure = (ObjectIndexSearchResult<c>.ProcedureIndexCase)this1;
-                        var procedure1 = (ObjectIndexSearchResult<c>.ProcedureIndexCase)obj1;
+                        var procedure = (ObjectIndexSearchResult<c>.ProcedureIndex)this1;
+                        var procedure1 = (ObjectIndexSearchResult<c>.ProcedureIndex)obj1;
                         // Node payloads are compared with F# generic equality under comp. Records,
                         // unions and collections inside the node are therefore compared by value,
                         // not by reference.
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ProcedureIndexNode<c>>(comp, procedure.item, procedure1.item);
                      case 1:
-                        var eventIndex = (ObjectIndexSearchResult<c>.EventIndexCase)this1;
-                        var eventIndex1 = (ObjectIndexSearchResult<c>.EventIndexCase)obj1;
+                        var eventIndex = (ObjectIndexSearchResult<c>.EventIndex)this1;
+                        var eventIndex1 = (ObjectIndexSearchResult<c>.EventIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<EventIndexNode<c>>(comp, eventIndex.item, eventIndex1.item);
                      case 2:
-                        var annotation = (ObjectIndexSearchResult<c>.AnnotationIndexCase)this1;
-                        var annotation1 = (ObjectIndexSearchResult<c>.AnnotationIndexCase)obj1;
+                        var annotation = (ObjectIndexSearchResult<c>.AnnotationIndex)this1;
+                        var annotation1 = (ObjectIndexSearchResult<c>.AnnotationIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<AnnotationIndexNode<c>>(comp, annotation.item, annotation1.item);
                      case 3:
-                        var typeDefinition = (ObjectIndexSearchResult<c>.TypeDefinitionIndexCase)this1;
-                        var typeDefinition1 = (ObjectIndexSearchResult<c>.TypeDefinitionIndexCase)obj1;
+                        var typeDefinition = (ObjectIndexSearchResult<c>.TypeDefinitionIndex)this1;
+                        var typeDefinition1 = (ObjectIndexSearchResult<c>.TypeDefinitionIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TypeDefinitionIndexNode<c>>(comp, typeDefinition.item, typeDefinition1.item);
                      case 4:
-                        var returnType = (ObjectIndexSearchResult<c>.ReturnTypeIndexCase)this1;
-                        var returnType1 = (ObjectIndexSearchResult<c>.ReturnTypeIndexCase)obj1;
+                        var returnType = (ObjectIndexSearchResult<c>.ReturnTypeIndex)this1;
+                        var returnType1 = (ObjectIndexSearchResult<c>.ReturnTypeIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReturnTypeIndexNode<c>>(comp, returnType.item, returnType1.item);
                      case 5:
-                        var variable = (ObjectIndexSearchResult<c>.VariableIndexCase)this1;
-                        var variable1 = (ObjectIndexSearchResult<c>.VariableIndexCase)obj1;
+                        var variable = (ObjectIndexSearchResult<c>.VariableIndex)this1;
+                        var variable1 = (ObjectIndexSearchResult<c>.VariableIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<VariableIndexNode<c>>(comp, variable.item, variable1.item);
                      case 6:
-                        var parameter = (ObjectIndexSearchResult<c>.ParameterIndexCase)this1;
-                        var parameter1 = (ObjectIndexSearchResult<c>.ParameterIndexCase)obj1;
+                        var parameter = (ObjectIndexSearchResult<c>.ParameterIndex)this1;
+                        var parameter1 = (ObjectIndexSearchResult<c>.ParameterIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ParameterIndexNode<c>>(comp, parameter.item, parameter1.item);
                      case 7:
-                        var property = (ObjectIndexSearchResult<c>.PropertyIndexCase)this1;
-                        var property1 = (ObjectIndexSearchResult<c>.PropertyIndexCase)obj1;
+                        var property = (ObjectIndexSearchResult<c>.PropertyIndex)this1;
+                        var property1 = (ObjectIndexSearchResult<c>.PropertyIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<PropertyIndexNode<c>>(comp, property.item, property1.item);
                      case 8:
-                        var condition = (ObjectIndexSearchResult<c>.ConditionIndexCase)this1;
-                        var condition1 = (ObjectIndexSearchResult<c>.ConditionIndexCase)obj1;
+                        var condition = (ObjectIndexSearchResult<c>.ConditionIndex)this1;
+                        var condition1 = (ObjectIndexSearchResult<c>.ConditionIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ConditionIndexNode<c>>(comp, condition.item, condition1.item);
                      case 9:
-                        var tableRelation = (ObjectIndexSearchResult<c>.TableRelationIndexCase)this1;
-                        var tableRelation1 = (ObjectIndexSearchResult<c>.TableRelationIndexCase)obj1;
+                        var tableRelation = (ObjectIndexSearchResult<c>.TableRelationIndex)this1;
+                        var tableRelation1 = (ObjectIndexSearchResult<c>.TableRelationIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TableRelationIndexNode<c>>(comp, tableRelation.item, tableRelation1.item);
                      case 10:
-                        var trigger = (ObjectIndexSearchResult<c>.TriggerIndexCase)this1;
-                        var trigger1 = (ObjectIndexSearchResult<c>.TriggerIndexCase)obj1;
+                        var trigger = (ObjectIndexSearchResult<c>.TriggerIndex)this1;
+                        var trigger1 = (ObjectIndexSearchResult<c>.TriggerIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<TriggerIndexNode<c>>(comp, trigger.item, trigger1.item);
                      case 11:
-                        var field = (ObjectIndexSearchResult<c>.FieldIndexCase)this1;
-                        var field1 = (ObjectIndexSearchResult<c>.FieldIndexCase)obj1;
+                        var field = (ObjectIndexSearchResult<c>.FieldIndex)this1;
+                        var field1 = (ObjectIndexSearchResult<c>.FieldIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FieldIndexNode<c>>(comp, field.item, field1.item);
                      case 12:
-                        var systemField = (ObjectIndexSearchResult<c>.SystemFieldIndexCase)this1;
-                        var systemField1 = (ObjectIndexSearchResult<c>.SystemFieldIndexCase)obj1;
+                        var systemField = (ObjectIndexSearchResult<c>.SystemFieldIndex)this1;
+                        var systemField1 = (ObjectIndexSearchResult<c>.SystemFieldIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<SystemFieldIndexNode<c>>(comp, systemField.item, systemField1.item);
                      case 13:
-                        var fieldModification = (ObjectIndexSearchResult<c>.FieldModificationIndexCase)this1;
-                        var fieldModification1 = (ObjectIndexSearchResult<c>.FieldModificationIndexCase)obj1;
+                        var fieldModification = (ObjectIndexSearchResult<c>.FieldModificationIndex)this1;
+                        var fieldModification1 = (ObjectIndexSearchResult<c>.FieldModificationIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FieldModificationIndexNode<c>>(comp, fieldModification.item, fieldModification1.item);
                      case 14:
-                        var fieldGroup = (ObjectIndexSearchResult<c>.FieldGroupIndexCase)this1;
-                        var fieldGroup1 = (ObjectIndexSearchResult<c>.FieldGroupIndexCase)obj1;
+                        var fieldGroup = (ObjectIndexSearchResult<c>.FieldGroupIndex)this1;
+                        var fieldGroup1 = (ObjectIndexSearchResult<c>.FieldGroupIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FieldGroupIndexNode<c>>(comp, fieldGroup.item, fieldGroup1.item);
                      case 15:
-                        var fieldGroupModification = (ObjectIndexSearchResult<c>.FieldGroupModificationIndexCase)this1;
-                        var fieldGroupModification1 = (ObjectIndexSearchResult<c>.FieldGroupModificationIndexCase)obj1;
+                        var fieldGroupModification = (ObjectIndexSearchResult<c>.FieldGroupModificationIndex)this1;
+                        var fieldGroupModification1 = (ObjectIndexSearchResult<c>.FieldGroupModificationIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FieldGroupModificationIndexNode<c>>(comp, fieldGroupModification.item, fieldGroupModification1.item);
                      case 16:
-                        var key = (ObjectIndexSearchResult<c>.KeyIndexCase)this1;
-                        var key1 = (ObjectIndexSearchResult<c>.KeyIndexCase)obj1;
+                        var key = (ObjectIndexSearchResult<c>.KeyIndex)this1;
+                        var key1 = (ObjectIndexSearchResult<c>.KeyIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<KeyIndexNode<c>>(comp, key.item, key1.item);
                      case 17:
-                        var enumValue = (ObjectIndexSearchResult<c>.EnumValueIndexCase)this1;
-                        var enumValue1 = (ObjectIndexSearchResult<c>.EnumValueIndexCase)obj1;
+                        var enumValue = (ObjectIndexSearchResult<c>.EnumValueIndex)this1;
+                        var enumValue1 = (ObjectIndexSearchResult<c>.EnumValueIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<EnumValueIndexNode<c>>(comp, enumValue.item, enumValue1.item);
                      case 18:
-                        var dotNetAssembly = (ObjectIndexSearchResult<c>.DotNetAssemblyIndexCase)this1;
-                        var dotNetAssembly1 = (ObjectIndexSearchResult<c>.DotNetAssemblyIndexCase)obj1;
+                        var dotNetAssembly = (ObjectIndexSearchResult<c>.DotNetAssemblyIndex)this1;
+                        var dotNetAssembly1 = (ObjectIndexSearchResult<c>.DotNetAssemblyIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DotNetAssemblyIndexNode<c>>(comp, dotNetAssembly.item, dotNetAssembly1.item);
                      case 19:
-                        var dotNetType = (ObjectIndexSearchResult<c>.DotNetTypeIndexCase)this1;
-                        var dotNetType1 = (ObjectIndexSearchResult<c>.DotNetTypeIndexCase)obj1;
+                        var dotNetType = (ObjectIndexSearchResult<c>.DotNetTypeIndex)this1;
+                        var dotNetType1 = (ObjectIndexSearchResult<c>.DotNetTypeIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<DotNetTypeIndexNode<c>>(comp, dotNetType.item, dotNetType1.item);
                      case 20:
-                        var pageControl = (ObjectIndexSearchResult<c>.PageControlIndexCase)this1;
-                        var pageControl1 = (ObjectIndexSearchResult<c>.PageControlIndexCase)obj1;
+                        var pageControl = (ObjectIndexSearchResult<c>.PageControlIndex)this1;
+                        var pageControl1 = (ObjectIndexSearchResult<c>.PageControlIndex)obj1;
                         var item = pageControl.item;
                         var item1 = pageControl1.item;
                         // Page control nodes are compared through their own Equals with the same
@@ -129,110 +129,110 @@ namespace Vallavan.Index.Snapshot
                         // cases below follow the same pattern.
                         return item.Equals(item1, comp);
                      case 21:
-                        var controlChange = (ObjectIndexSearchResult<c>.PageControlChangeIndexCase)this1;
-                        var controlChange1 = (ObjectIndexSearchResult<c>.PageControlChangeIndexCase)obj1;
+                        var controlChange = (ObjectIndexSearchResult<c>.PageControlChangeIndex)this1;
+                        var controlChange1 = (ObjectIndexSearchResult<c>.PageControlChangeIndex)obj1;
                         var item2 = controlChange.item;
                         var item3 = controlChange1.item;
                         return item2.Equals(item3, comp);
                      case 22:
-                        var pageAction = (ObjectIndexSearchResult<c>.PageActionIndexCase)this1;
-                        var pageAction1 = (ObjectIndexSearchResult<c>.PageActionIndexCase)obj1;
+                        var pageAction = (ObjectIndexSearchResult<c>.PageActionIndex)this1;
+                        var pageAction1 = (ObjectIndexSearchResult<c>.PageActionIndex)obj1;
                         var item4 = pageAction.item;
                         var item5 = pageAction1.item;
                         return item4.Equals(item5, comp);
                      case 23:
-                        var actionChange = (ObjectIndexSearchResult<c>.PageActionChangeIndexCase)this1;
-                        var actionChange1 = (ObjectIndexSearchResult<c>.PageActionChangeIndexCase)obj1;
+                        var actionChange = (ObjectIndexSearchResult<c>.PageActionChangeIndex)this1;
+                        var actionChange1 = (ObjectIndexSearchResult<c>.PageActionChangeIndex)obj1;
                         var item6 = actionChange.item;
                         var item7 = actionChange1.item;
                         return item6.Equals(item7, comp);
                      case 24:
-                        var pageViewIndex = (ObjectIndexSearchResult<c>.PageViewIndexCase)this1;
-                        var pageViewIndex1 = (ObjectIndexSearchResult<c>.PageViewIndexCase)obj1;
+                        var pageViewIndex = (ObjectIndexSearchResult<c>.PageViewIndex)this1;
+                        var pageViewIndex1 = (ObjectIndexSearchResult<c>.PageViewIndex)obj1;
                         // Unlike the neighbouring page change cases, the view node itself goes
                         // through the generic helper.
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<PageViewIndexNode<c>>(comp, pageViewIndex.item, pageViewIndex1.item);
                      case 25:
-                        var pageViewChangeIndex = (ObjectIndexSearchResult<c>.PageViewChangeIndexCase)this1;
-                        var pageViewChangeIndex1 = (ObjectIndexSearchResult<c>.PageViewChangeIndexCase)obj1;
+                        var pageViewChangeIndex = (ObjectIndexSearchResult<c>.PageViewChangeIndex)this1;
+                        var pageViewChangeIndex1 = (ObjectIndexSearchResult<c>.PageViewChangeIndex)obj1;
                         var item8 = pageViewChangeIndex.item;
                         var item9 = pageViewChangeIndex1.item;
                         return item8.Equals(item9, comp);
                      case 26:
-                        var analysisViewIndex = (ObjectIndexSearchResult<c>.AnalysisViewIndexCase)this1;
-                        var analysisViewIndex1 = (ObjectIndexSearchResult<c>.AnalysisViewIndexCase)obj1;
+                        var analysisViewIndex = (ObjectIndexSearchResult<c>.AnalysisViewIndex)this1;
+                        var analysisViewIndex1 = (ObjectIndexSearchResult<c>.AnalysisViewIndex)obj1;
                         // As with page views, the analysis view node uses generic equality, while
                         // its change node below uses its own Equals.
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<AnalysisViewIndexNode<c>>(comp, analysisViewIndex.item, analysisViewIndex1.item);
                      case 27:
-                        var analysisViewChangeIndex = (ObjectIndexSearchResult<c>.AnalysisViewChangeIndexCase)this1;
-                        var analysisViewChangeIndex1 = (ObjectIndexSearchResult<c>.AnalysisViewChangeIndexCase)obj1;
+                        var analysisViewChangeIndex = (ObjectIndexSearchResult<c>.AnalysisViewChangeIndex)this1;
+                        var analysisViewChangeIndex1 = (ObjectIndexSearchResult<c>.AnalysisViewChangeIndex)obj1;
                         var item10 = analysisViewChangeIndex.item;
                         var item11 = analysisViewChangeIndex1.item;
                         return item10.Equals(item11, comp);
                      case 28:
-                        var requestPage = (ObjectIndexSearchResult<c>.RequestPageIndexCase)this1;
-                        var requestPage1 = (ObjectIndexSearchResult<c>.RequestPageIndexCase)obj1;
+                        var requestPage = (ObjectIndexSearchResult<c>.RequestPageIndex)this1;
+                        var requestPage1 = (ObjectIndexSearchResult<c>.RequestPageIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<RequestPageIndexNode<c>>(comp, requestPage.item, requestPage1.item);
                      case 29:
-                        var reportExtensionRequestPageIndex = (ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndexCase)this1;
-                        var reportExtensionRequestPageIndex1 = (ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndexCase)obj1;
+                        var reportExtensionRequestPageIndex = (ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndex)this1;
+                        var reportExtensionRequestPageIndex1 = (ObjectIndexSearchResult<c>.ReportExtensionRequestPageIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportExtensionRequestPageIndexNode<c>>(comp, reportExtensionRequestPageIndex.item, reportExtensionRequestPageIndex1.item);
                      case 30:
-                        var reportDataItemIndex = (ObjectIndexSearchResult<c>.ReportDataItemIndexCase)this1;
-                        var reportDataItemIndex1 = (ObjectIndexSearchResult<c>.ReportDataItemIndexCase)obj1;
+                        var reportDataItemIndex = (ObjectIndexSearchResult<c>.ReportDataItemIndex)this1;
+                        var reportDataItemIndex1 = (ObjectIndexSearchResult<c>.ReportDataItemIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportDataItemIndexNode<c>>(comp, reportDataItemIndex.item, reportDataItemIndex1.item);
                      case 31:
-                        var reportLayoutIndex = (ObjectIndexSearchResult<c>.ReportLayoutIndexCase)this1;
-                        var reportLayoutIndex1 = (ObjectIndexSearchResult<c>.ReportLayoutIndexCase)obj1;
+                        var reportLayoutIndex = (ObjectIndexSearchResult<c>.ReportLayoutIndex)this1;
+                        var reportLayoutIndex1 = (ObjectIndexSearchResult<c>.ReportLayoutIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportLayoutIndexNode<c>>(comp, reportLayoutIndex.item, reportLayoutIndex1.item);
                      case 32:
-                        var reportLabel = (ObjectIndexSearchResult<c>.ReportLabelIndexCase)this1;
-                        var reportLabel1 = (ObjectIndexSearchResult<c>.ReportLabelIndexCase)obj1;
+                        var reportLabel = (ObjectIndexSearchResult<c>.ReportLabelIndex)this1;
+                        var reportLabel1 = (ObjectIndexSearchResult<c>.ReportLabelIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportLabelIndexNode<c>>(comp, reportLabel.item, reportLabel1.item);
                      case 33:
-                        var reportChange = (ObjectIndexSearchResult<c>.ReportChangeIndexCase)this1;
-                        var reportChange1 = (ObjectIndexSearchResult<c>.ReportChangeIndexCase)obj1;
+                        var reportChange = (ObjectIndexSearchResult<c>.ReportChangeIndex)this1;
+                        var reportChange1 = (ObjectIndexSearchResult<c>.ReportChangeIndex)obj1;
                         var item12 = reportChange.item;
                         var item13 = reportChange1.item;
                         // The report change node compares through its own Equals. The other report
                         // kinds use the generic helper.
                         return item12.Equals(item13, comp);
                      case 34:
-                        var reportColumn = (ObjectIndexSearchResult<c>.ReportColumnIndexCase)this1;
-                        var reportColumn1 = (ObjectIndexSearchResult<c>.ReportColumnIndexCase)obj1;
+                        var reportColumn = (ObjectIndexSearchResult<c>.ReportColumnIndex)this1;
+                        var reportColumn1 = (ObjectIndexSearchResult<c>.ReportColumnIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<ReportColumnIndexNode<c>>(comp, reportColumn.item, reportColumn1.item);
                      case 35:
-                        var queryDataItem = (ObjectIndexSearchResult<c>.QueryDataItemIndexCase)this1;
-                        var queryDataItem1 = (ObjectIndexSearchResult<c>.QueryDataItemIndexCase)obj1;
+                        var queryDataItem = (ObjectIndexSearchResult<c>.QueryDataItemIndex)this1;
+                        var queryDataItem1 = (ObjectIndexSearchResult<c>.QueryDataItemIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<QueryDataItemIndexNode<c>>(comp, queryDataItem.item, queryDataItem1.item);
                      case 36:
-                        var queryColumn = (ObjectIndexSearchResult<c>.QueryColumnIndexCase)this1;
-                        var queryColumn1 = (ObjectIndexSearchResult<c>.QueryColumnIndexCase)obj1;
+                        var queryColumn = (ObjectIndexSearchResult<c>.QueryColumnIndex)this1;
+                        var queryColumn1 = (ObjectIndexSearchResult<c>.QueryColumnIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<QueryColumnIndexNode<c>>(comp, queryColumn.item, queryColumn1.item);
                      case 37:
-                        var queryFilter = (ObjectIndexSearchResult<c>.QueryFilterIndexCase)this1;
-                        var queryFilter1 = (ObjectIndexSearchResult<c>.QueryFilterIndexCase)obj1;
+                        var queryFilter = (ObjectIndexSearchResult<c>.QueryFilterIndex)this1;
+                        var queryFilter1 = (ObjectIndexSearchResult<c>.QueryFilterIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<QueryFilterIndexNode<c>>(comp, queryFilter.item, queryFilter1.item);
                      case 38:
-                        var xmlPortTableElement = (ObjectIndexSearchResult<c>.XmlPortTableElementIndexCase)this1;
-                        var xmlPortTableElement1 = (ObjectIndexSearchResult<c>.XmlPortTableElementIndexCase)obj1;
+                        var xmlPortTableElement = (ObjectIndexSearchResult<c>.XmlPortTableElementIndex)this1;
+                        var xmlPortTableElement1 = (ObjectIndexSearchResult<c>.XmlPortTableElementIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortTableElementIndexNode<c>>(comp, xmlPortTableElement.item, xmlPortTableElement1.item);
                      case 39:
-                        var xmlPortTextElement = (ObjectIndexSearchResult<c>.XmlPortTextElementIndexCase)this1;
-                        var xmlPortTextElement1 = (ObjectIndexSearchResult<c>.XmlPortTextElementIndexCase)obj1;
+                        var xmlPortTextElement = (ObjectIndexSearchResult<c>.XmlPortTextElementIndex)this1;
+                        var xmlPortTextElement1 = (ObjectIndexSearchResult<c>.XmlPortTextElementIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortTextElementIndexNode<c>>(comp, xmlPortTextElement.item, xmlPortTextElement1.item);
                      case 40:
-                        var xmlPortFieldElement = (ObjectIndexSearchResult<c>.XmlPortFieldElementIndexCase)this1;
-                        var xmlPortFieldElement1 = (ObjectIndexSearchResult<c>.XmlPortFieldElementIndexCase)obj1;
+                        var xmlPortFieldElement = (ObjectIndexSearchResult<c>.XmlPortFieldElementIndex)this1;
+                        var xmlPortFieldElement1 = (ObjectIndexSearchResult<c>.XmlPortFieldElementIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortFieldElementIndexNode<c>>(comp, xmlPortFieldElement.item, xmlPortFieldElement1.item);
                      case 41:
-                        var xmlPortTextAttribute = (ObjectIndexSearchResult<c>.XmlPortTextAttributeIndexCase)this1;
-                        var xmlPortTextAttribute1 = (ObjectIndexSearchResult<c>.XmlPortTextAttributeIndexCase)obj1;
+                        var xmlPortTextAttribute = (ObjectIndexSearchResult<c>.XmlPortTextAttributeIndex)this1;
+                        var xmlPortTextAttribute1 = (ObjectIndexSearchResult<c>.XmlPortTextAttributeIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortTextAttributeIndexNode<c>>(comp, xmlPortTextAttribute.item, xmlPortTextAttribute1.item);
                      case 42:
-                        var xmlPortFieldAttribute = (ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndexCase)this1;
-                        var xmlPortFieldAttribute1 = (ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndexCase)obj1;
+                        var xmlPortFieldAttribute = (ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndex)this1;
+                        var xmlPortFieldAttribute1 = (ObjectIndexSearchResult<c>.XmlPortFieldAttributeIndex)obj1;
                         return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<XmlPortFieldAttributeIndexNode<c>>(comp, xmlPortFieldAttribute.item, xmlPortFieldAttribute1.item);
                   }
                // Reached only when the tags differ, since every case returns.
