@@ -342,6 +342,10 @@ namespace Folding {
             internal CalcMethodFolder(IEnumerable<PositionalNode> initial) {
                 this.initial = initial;
             }
+            // The captured nodes first, then the destination's, then the conditions'.
+            public override IEnumerable<PositionalNode> Invoke(NodePath ctx, CalcMethod cm, bool neg, Vallavan.Folder.Folded<QualifiedName, IEnumerable<PositionalNode>> destinationacc, Vallavan.Folder.Folded<FSharpList<Condition>, IEnumerable<PositionalNode>> conditionsacc) {
+                return SeqModule.Append(initial, SeqModule.Append(destinationacc.Result, conditionsacc.Result));
+            }
         }
     }
 }

@@ -480,6 +480,12 @@ namespace Folding
                 this.pacc = pacc;
                 this.epos = epos;
             }
+
+            public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
+            {
+                // The expression nodes first, then the property nodes.
+                return Microsoft.FSharp.Collections.SeqModule.Append(eacc.Result, pacc.Result);
+            }
         }
     }
 }

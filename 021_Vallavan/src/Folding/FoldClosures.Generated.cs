@@ -519,6 +519,13 @@ namespace Folding
                     }
                 }
             }
+
+            [DebuggerNonUserCode]
+            public override Syntax.Position LastGenerated => this.current;
+
+            [DebuggerNonUserCode]
+            public override IEnumerator<Syntax.Position> GetFreshEnumerator() =>
+                new AnnotatedPositionsSequence(this.annos, this.n, this.pbacc, this.p, null, null, null, 0, default(Syntax.Position));
         }
     }
 }

@@ -243,6 +243,9 @@ namespace App.NameResolution
     }
 
     internal static readonly ReferenceFormatter Instance = new ReferenceFormatter();
+
+    /// <summary>Graph dumps name each object in the default format (type, id, name, module).</summary>
+    public override string Invoke(IFormattableObjectReference reference) => ObjectReferenceFormat.Default.ToString(reference);
   }
 
   [Serializable]

@@ -232,6 +232,8 @@ namespace Vallavan.Index {
       /// A single shared instance, so it is not allocated again on each call.
       /// </summary>
       internal static readonly TypeDefinitionDefaultConverter Instance = new TypeDefinitionDefaultConverter();
+
+      public override string Invoke(int value) => value.ToString(CultureInfo.InvariantCulture);
     }
 
     [Serializable]

@@ -461,13 +461,13 @@ public sealed class ObjectGraphTriple
 	}
 
 
-	public Graph.Triple<ObjectGraphNode, ObjectDependencyKind> Generalized
+	public Basis.Graph.Triple<ObjectGraphNode, ObjectDependencyKind> Generalized
 	{
 		get
 		{
 			// The source becomes a Symbolic node on the left and the target stays on the right,
 			// following the direction of the dependency.
-			return new Graph.Triple<ObjectGraphNode, ObjectDependencyKind>(ObjectGraphNode.NewSymbolic(sourceId), dependencyKind, targetNode);
+			return new Basis.Graph.Triple<ObjectGraphNode, ObjectDependencyKind>(ObjectGraphNode.NewSymbolic(sourceId), dependencyKind, targetNode);
 		}
 	}
 
@@ -475,13 +475,13 @@ public sealed class ObjectGraphTriple
 	/// <summary>
 	/// Rightmost argument becomes the symbol.
 	/// </summary>
-	public Graph.Triple<ObjectGraphNode, ObjectDependencyKind> GeneralizedInverse
+	public Basis.Graph.Triple<ObjectGraphNode, ObjectDependencyKind> GeneralizedInverse
 	{
 		get
 		{
 			// The ends are swapped for reverse traversal, but the dependency kind is kept. A
 			// caller reading the inverse must not treat the kind as reversed.
-			return new Graph.Triple<ObjectGraphNode, ObjectDependencyKind>(targetNode, dependencyKind, ObjectGraphNode.NewSymbolic(sourceId));
+			return new Basis.Graph.Triple<ObjectGraphNode, ObjectDependencyKind>(targetNode, dependencyKind, ObjectGraphNode.NewSymbolic(sourceId));
 		}
 	}
 }

@@ -422,6 +422,9 @@ namespace Vallavan.Index
     [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     internal global::System.Collections.Generic.IEqualityComparer<global::Vallavan.Syntax.ObjectReference> referenceComparer;
 
+    /// <summary>The node comparer (the frozen node sets of the graph use it).</summary>
+    internal global::System.Collections.Generic.IEqualityComparer<global::Vallavan.Index.ObjectGraphNode> bbq => this.nodeComparer;
+
     /// <summary>
     /// The formatter takes a node paired with an optional flag and returns a reference that can be
     /// formatted for display.

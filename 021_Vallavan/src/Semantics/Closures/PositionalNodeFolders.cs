@@ -437,6 +437,12 @@ namespace Vallavan.Semantics.Closures
                 this.alias = alias;
                 this.pacc = pacc;
             }
+
+            public override IEnumerable<PositionalNode> Invoke(ImmutableArray<Position> p)
+            {
+                // Like an enum value, a type declaration contributes only its property nodes.
+                return pacc.Result;
+            }
         }
     }
 }

@@ -17,6 +17,8 @@ namespace Vallavan.Semantics
             /// another part of this partial class.
             /// </summary>
             internal static readonly PropertyUsageInvoker Instance = new PropertyUsageInvoker();
+
+            public override Unit Invoke(NodePath ctx, Identifier id, Folded<Property, Unit> pacc, Folded<DotNetTypeDeclaration, Unit> tacc, ImmutableArray<Position> p) => null;
         }
 
         /// <summary>

@@ -191,18 +191,18 @@ namespace Vallavan.Semantics
                 Folded<Property, Unit>,
                 FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>,
                     FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>,
-                        FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>,
+                        FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>,
                             FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>>>
-            FindPageExtensionDeclarations = FSharpFunc<NodePath, FSharpFunc<Folded<Property, Unit>, FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>>>.FromConverter(ctx =>
+            FindPageExtensionDeclarations = FSharpFunc<NodePath, FSharpFunc<Folded<Property, Unit>, FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>>>.FromConverter(ctx =>
             {
-                return FSharpFunc<Folded<Property, Unit>, FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>>.FromConverter(pacc =>
+                return FSharpFunc<Folded<Property, Unit>, FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>>.FromConverter(pacc =>
                 {
                     // The layout option is None when the extension declares no layout section.
-                    return FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>.FromConverter(pelaccOpt =>
+                    return FSharpFunc<FSharpOption<Folded<PageExtensionLayout, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>>.FromConverter(pelaccOpt =>
                     {
-                        return FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>.FromConverter(peaaccOpt =>
+                        return FSharpFunc<FSharpOption<Folded<PageExtensionActions, Unit>>, FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>>.FromConverter(peaaccOpt =>
                         {
-                            return FSharpFunc<FSharpOption<Folded<PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>.FromConverter(pvaccOpt =>
+                            return FSharpFunc<FSharpOption<Folded<Vallavan.Syntax.PageExtensionViews, Unit>>, FSharpFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Unit>>, Unit>>.FromConverter(pvaccOpt =>
                             {
                                 // The last layer takes the analysis-views option. Only after this
                                 // argument is applied does the callback produce its unit result.

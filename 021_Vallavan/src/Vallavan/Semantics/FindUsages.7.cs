@@ -560,5 +560,7 @@ public static partial class FindUsages
     internal SortDirectionAccumulator()
     {
     }
+
+    public override global::Microsoft.FSharp.Core.Unit Invoke(global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Syntax.SortDirection direction, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>, global::Microsoft.FSharp.Core.Unit> fieldsacc) => null;
   }
 }

@@ -443,6 +443,8 @@ namespace Vallavan.Semantics
       internal FoldActionIdentifiers()
       {
       }
+
+      public override Unit Invoke(NodePath ctx, Positioning positioning, Folded<Identifier, Unit> idacc, Folded<FSharpList<Identifier>, Unit> idsacc) => null;
     }
   }
 }

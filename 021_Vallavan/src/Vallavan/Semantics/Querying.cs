@@ -363,6 +363,11 @@ namespace Vallavan.Semantics {
     internal sealed partial class AppendFields : OptimizedClosures.FSharpFunc<NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.Field, IEnumerable<PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Field, IEnumerable<PositionalNode>>, IEnumerable<PositionalNode>> {
       internal AppendFields() {
       }
+
+      public override IEnumerable<PositionalNode> Invoke(NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.Field, IEnumerable<PositionalNode>> f1acc, Vallavan.Folder.Folded<Vallavan.Syntax.Field, IEnumerable<PositionalNode>> f2acc) {
+        // Fields in source order, the earlier one first.
+        return SeqModule.Append(f1acc.Result, f2acc.Result);
+      }
     }
   }
 }

@@ -416,6 +416,9 @@ namespace Vallavan.Semantics {
       internal MatchesUsage(global::Vallavan.Syntax.Identifier usage) {
         this.usage = usage;
       }
+      // AL names compare without regard to case.
+      public override bool Invoke(global::Vallavan.Syntax.Identifier id) =>
+        string.Equals(id.Name, usage.Name, global::System.StringComparison.OrdinalIgnoreCase);
     }
     [global::System.Serializable]
     [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]

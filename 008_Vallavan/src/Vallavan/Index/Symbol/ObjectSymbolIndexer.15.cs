@@ -595,6 +595,37 @@ namespace Vallavan.Index.Symbol
             public Folded<Expression, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> eacc;
             public Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> pacc;
             public Position _epos;
+
+            internal ExpressionIndexClosure(Options options, ExpressionIndexFactory factory, ContainerLevel ctx, Identifier columnName, Folded<Expression, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> eacc, Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> pacc, Position _epos)
+            {
+                this.options = options;
+                this.Factory = factory;
+                this.ctx = ctx;
+                this.ColumnName = columnName;
+                this.eacc = eacc;
+                this.pacc = pacc;
+                this._epos = _epos;
+            }
+
+            /// <summary>
+            /// The report column (its triggers and source expression) over the span of its positions,
+            /// then one nested entry per trigger, then the results of the source expression.
+            /// </summary>
+            public override IEnumerable<ObjectIndexSearchResult<SymbolContext>> Invoke(ImmutableArray<Position> p)
+            {
+                FSharpList<Tuple<TriggerSymbolNode<SymbolContext>, System.ValueTuple<int, int>>> triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
+                FSharpList<TriggerSymbolNode<SymbolContext>> triggers = ListModule.Map(TriggerNodeSelector9.Instance, triggersWithRanges);
+                ReportColumnSymbolNode<SymbolContext> column = new ReportColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), ColumnName, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers, eacc.Source);
+                IEnumerable<ObjectIndexSearchResult<SymbolContext>> Results()
+                {
+                    yield return ObjectIndexSearchResult<SymbolContext>.NewReportColumnIndex(column, GetPositionRange(p));
+                    foreach (Tuple<TriggerSymbolNode<SymbolContext>, System.ValueTuple<int, int>> trigger in triggersWithRanges)
+                        yield return ObjectIndexSearchResult<SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
+                    foreach (ObjectIndexSearchResult<SymbolContext> result in eacc.Result)
+                        yield return result;
+                }
+                return Results();
+            }
         }
     }
 }

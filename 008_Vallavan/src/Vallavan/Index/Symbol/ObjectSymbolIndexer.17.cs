@@ -18,6 +18,19 @@ public static partial class ObjectSymbolIndexer
 {
     internal sealed partial class ElementTriggerSequence : GeneratedSequenceBase<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>>
     {
+        public global::Vallavan.Index.Symbol.ObjectSymbolIndexer.Options options;
+        public FSharpTypeFunc findTriggersWithRanges;
+        public global::Vallavan.Syntax.Identifier name;
+        public Folded<global::Vallavan.Syntax.XmlPortNode, IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>>> nacc;
+        public Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>>> pacc;
+        public FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>>> triggersWithRanges;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>>> @enum;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public int StateIndex;
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        public global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext> current;
+
         /// <summary>
         /// Callers pass state 0 and empty list, enumerator and current. Other start values would
         /// skip the head entry or the trigger collection.
@@ -262,6 +275,74 @@ public static partial class ObjectSymbolIndexer
             StateCounter = pc;
             this.current = current;
         }
+
+        /// <summary>
+        /// The field element's entry first (its triggers, source expression and position), then one
+        /// nested entry per trigger, then the results of the source expression and of the child nodes
+        /// (states: 0 start, 1 head out, 2/3 reading triggers, 4 tail handed on, 5 finished).
+        /// </summary>
+        public override int GenerateNext(ref IEnumerable<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>> next)
+        {
+            bool advance = StateCounter != 2;
+            switch (StateCounter)
+            {
+            case 1:
+                @enum = ((IEnumerable<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>>>)triggersWithRanges).GetEnumerator();
+                StateCounter = 2;
+                break;
+            case 2:
+            case 3:
+                break;
+            case 4:
+                triggersWithRanges = null;
+                StateCounter = 5;
+                current = null;
+                return 0;
+            case 5:
+                current = null;
+                return 0;
+            default:
+            {
+                triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
+                FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>> list = ListModule.Map(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeSelector12.SharedInstance, triggersWithRanges);
+                StateCounter = 1;
+                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortFieldElementSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name, eacc.Source, Location, FSharpList<global::Vallavan.Index.Symbol.IAbstractXmlPortSymbolNode<SymbolContext>>.Empty));
+                return 1;
+            }
+            }
+
+            if (advance && ((global::System.Collections.IEnumerator)@enum).MoveNext())
+            {
+                global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>> trigger = @enum.Current;
+                StateCounter = 3;
+                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
+                return 1;
+            }
+
+            StateCounter = 5;
+            @enum?.Dispose();
+            @enum = null;
+            StateCounter = 4;
+            next = SeqModule.Append(eacc.Result, nacc.Result);
+            return 2;
+        }
+
+        public override void Close()
+        {
+            if (StateCounter == 2 || StateCounter == 3)
+                @enum?.Dispose();
+            StateCounter = 5;
+            current = null;
+        }
+
+        public override bool CheckClose => StateCounter == 2 || StateCounter == 3;
+
+        [DebuggerNonUserCode]
+        public override global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext> LastGenerated => current;
+
+        [DebuggerNonUserCode]
+        public override IEnumerator<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>> GetFreshEnumerator() =>
+            new global::Vallavan.Index.Symbol.ObjectSymbolIndexer.PositionSearchSequence(options, findTriggersWithRanges, name, eacc, nacc, pacc, Location, default(FSharpList<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>>>), default(IEnumerator<global::System.Tuple<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>, global::System.ValueTuple<int, int>>>), 0, null);
     }
 
     /// <summary>

@@ -10,6 +10,11 @@ public static partial class ObjectSymbolIndexer
 {
     internal sealed partial class PropertyNodeSequence : GeneratedSequenceBase<PropertySymbolNode<SymbolContext>>
     {
+        public IEnumerable<FSharpValueOption<PropertySymbolNode<SymbolContext>>> arg;
+        public IEnumerator<FSharpValueOption<PropertySymbolNode<SymbolContext>>> @enum;
+        public int State;
+        public PropertySymbolNode<SymbolContext> current;
+
         public PropertyNodeSequence(IEnumerable<FSharpValueOption<PropertySymbolNode<SymbolContext>>> arg, IEnumerator<FSharpValueOption<PropertySymbolNode<SymbolContext>>> @enum, int state, PropertySymbolNode<SymbolContext> current)
         {
             this.arg = arg;
@@ -617,5 +622,61 @@ public static partial class ObjectSymbolIndexer
         public IEnumerator<FSharpValueOption<TypeDefinitionSymbolNode<SymbolContext>>> @enum;
         public int State;
         public TypeDefinitionSymbolNode<SymbolContext> current;
+
+        public TypeDefinitionNodeSequence(IEnumerable<FSharpValueOption<TypeDefinitionSymbolNode<SymbolContext>>> arg, IEnumerator<FSharpValueOption<TypeDefinitionSymbolNode<SymbolContext>>> @enum, int state, TypeDefinitionSymbolNode<SymbolContext> current)
+        {
+            this.arg = arg;
+            this.@enum = @enum;
+            this.State = state;
+            this.current = current;
+        }
+
+        // Yields the Some values of arg in order (state 0 not started, 1/2 reading, 3 finished).
+        public override int GenerateNext(ref IEnumerable<TypeDefinitionSymbolNode<SymbolContext>> next)
+        {
+            if (State == 3)
+            {
+                current = null;
+                return 0;
+            }
+            if (State != 1)
+            {
+                if (State != 2)
+                {
+                    @enum = arg.GetEnumerator();
+                    State = 1;
+                }
+                while (@enum.MoveNext())
+                {
+                    FSharpValueOption<TypeDefinitionSymbolNode<SymbolContext>> item = @enum.Current;
+                    if (item.IsSome)
+                    {
+                        State = 2;
+                        current = item.Item;
+                        return 1;
+                    }
+                }
+            }
+            State = 3;
+            @enum?.Dispose();
+            @enum = null;
+            current = null;
+            return 0;
+        }
+
+        public override void Close()
+        {
+            if (State != 0 && State != 3)
+                @enum?.Dispose();
+            State = 3;
+            current = null;
+        }
+
+        public override bool CheckClose => State != 0 && State != 3;
+
+        public override TypeDefinitionSymbolNode<SymbolContext> LastGenerated => current;
+
+        public override IEnumerator<TypeDefinitionSymbolNode<SymbolContext>> GetFreshEnumerator() =>
+            new TypeDefinitionNodeSequence(arg, null, 0, null);
     }
 }

@@ -4,7 +4,6 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.Syntax;
 using static Vallavan.Index.Symbol.ObjectSymbolIndexer;
-using static Vallavan.Workspace.Index.IndexOperations;
 namespace Vallavan.Index.Symbol
 {
     public static partial class ObjectSymbolIndexer

@@ -437,5 +437,13 @@ public static partial class ObjectSymbolIndexer
     internal sealed partial class PageControlAreaSearch : OptimizedClosures.FSharpFunc<ContainerLevel, Identifier, Folded<PageControl, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>, Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>, ImmutableArray<Position>, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>
     {
         public Options options;
+
+        internal PageControlAreaSearch(Options options)
+        {
+            this.options = options;
+        }
+
+        public override IEnumerable<ObjectIndexSearchResult<SymbolContext>> Invoke(ContainerLevel ctx, Identifier aid, Folded<PageControl, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> pcacc, Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> pacc, ImmutableArray<Position> p) =>
+            findPageControls(options, ctx, aid, pcacc, pacc, p);
     }
 }

@@ -375,6 +375,23 @@ namespace Vallavan.Semantics.PrismPath
 					FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>,
 					Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>,
 				FSharpValueOption<NodePath>> pebacc;
+
+			internal ux(ExtensionObjectPathFunc owner, NodePath ctx, int id, string name, ObjectReference oref,
+				Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>,
+						FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>,
+						Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>,
+					FSharpValueOption<NodePath>> pebacc)
+			{
+				this.owner = owner;
+				this.ctx = ctx;
+				this.id = id;
+				this.name = name;
+				this.oref = oref;
+				this.pebacc = pebacc;
+			}
+
+			/// <summary>The extension's id, name and extended object add nothing: the path found in its body.</summary>
+			public override FSharpValueOption<NodePath> Invoke(ImmutableArray<Position> p) => pebacc.Result;
 		}
 	}
 }

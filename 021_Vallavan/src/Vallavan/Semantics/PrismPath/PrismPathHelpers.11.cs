@@ -282,5 +282,8 @@ public static partial class PrismPathHelpers
         internal IndexedPathFunction()
         {
         }
+
+        /// <summary>The report's id, name and positions add nothing: the path found in its body.</summary>
+        public override FSharpValueOption<NodePath> Invoke(NodePath ctx, int id, string name, Folded<Tuple<Property, FSharpOption<DataSet>, FSharpOption<Tuple<Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> bacc, ImmutableArray<Position> p) => bacc.Result;
     }
 }

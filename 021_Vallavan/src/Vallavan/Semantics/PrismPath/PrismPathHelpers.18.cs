@@ -354,5 +354,28 @@ public static partial class PrismPathHelpers
         public Folder.Folded<Expression, FSharpValueOption<NodePath>> eacc;
         public Folder.Folded<Property, FSharpValueOption<NodePath>> pacc;
         public Position epos;
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        internal zd(int localKey, zc parent, NodePath ctx, Identifier id, Folder.Folded<Expression, FSharpValueOption<NodePath>> eacc, Folder.Folded<Property, FSharpValueOption<NodePath>> pacc, Position epos)
+        {
+            this.localKey = localKey;
+            this.cyq = parent;
+            this.ctx = ctx;
+            this.id = id;
+            this.eacc = eacc;
+            this.pacc = pacc;
+            this.epos = epos;
+        }
+
+        /// <summary>
+        /// Like a data item: the column's own name first, then its source expression, then its
+        /// properties; the first match wins.
+        /// </summary>
+        public override FSharpValueOption<NodePath> Invoke(ImmutableArray<Position> p)
+        {
+            var pb = PrismPathHelpers.coi(cyq.localKey, id, ctx);
+            var pa = !pb.IsNone ? pb : eacc.Result;
+            return !pa.IsNone ? pa : pacc.Result;
+        }
     }
 }

@@ -470,5 +470,13 @@ public static partial class PrismPathHelpers
   {
     [DebuggerNonUserCode]
     internal ls() {}
+
+    /// <summary>The path found in the procedure's header, else in its body (when it has one).</summary>
+    public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Ast.ProcedureDeclaration proc, Folder.Folded<Tuple<FSharpList<Ast.Annotation>, Ast.ProcedureScope, Ast.Identifier, Ast.ParameterDeclaration, FSharpOption<Ast.ReturnType>, ImmutableArray<Ast.Position>>, FSharpValueOption<NodePath>> hacc, FSharpOption<Folder.Folded<Tuple<FSharpOption<Ast.VariableDeclarations>, Ast.Statement, ImmutableArray<Ast.Position>>, FSharpValueOption<NodePath>>> bodyOpt, ImmutableArray<Ast.Position> p)
+    {
+      var header = hacc.Result;
+      if (header.IsSome || bodyOpt == null) return header;
+      return bodyOpt.Value.Result;
+    }
   }
 }

@@ -11,6 +11,12 @@ public static partial class PrismPathHelpers {
     /// One shared instance serves every call.
     /// </summary>
     internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.rz cum = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.rz();
+
+    /// <summary>The first path found, the earlier layout first.</summary>
+    public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l1acc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l2acc) {
+      var first = l1acc.Result;
+      return first.IsSome ? first : l2acc.Result;
+    }
   }
   [global::System.Serializable]
   internal sealed class sa : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {

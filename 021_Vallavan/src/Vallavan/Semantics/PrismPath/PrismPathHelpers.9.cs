@@ -251,5 +251,8 @@ public static partial class PrismPathHelpers
 		internal InterfacePropProcPlaces()
 		{
 		}
+
+		/// <summary>The interface's name and extended interfaces add nothing: the path found in its body.</summary>
+		public override FSharpValueOption<NodePath> Invoke(NodePath ctx, string name, FSharpList<ObjectReference> extends, Folded<Tuple<Property, ProcedureDeclaration>, FSharpValueOption<NodePath>> bacc, ImmutableArray<Position> p) => bacc.Result;
 	}
 }

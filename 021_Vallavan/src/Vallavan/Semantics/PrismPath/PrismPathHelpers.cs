@@ -434,5 +434,15 @@ public static partial class PrismPathHelpers
         internal ExpressionPairStatementFolder()
         {
         }
+
+        /// <summary>
+        /// The first path found, in source order: the two expressions, then the statement.
+        /// </summary>
+        public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<Expression, FSharpValueOption<NodePath>> e1acc, Folded<Expression, FSharpValueOption<NodePath>> e2acc, Folded<Statement, FSharpValueOption<NodePath>> sacc, ImmutableArray<Position> p)
+        {
+            var first = e1acc.Result;
+            var second = first.IsSome ? first : e2acc.Result;
+            return second.IsSome ? second : sacc.Result;
+        }
     }
 }

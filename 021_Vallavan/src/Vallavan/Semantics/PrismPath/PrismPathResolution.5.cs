@@ -15,7 +15,9 @@ namespace Vallavan.Semantics.PrismPath
 {
 public static partial class PrismPathResolution
   {
-    internal sealed partial class PropertyListVisitor : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath,global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit>,global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit>,global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>,global::Microsoft.FSharp.Core.Unit> { internal static readonly PropertyListVisitor Instance = new PropertyListVisitor(); };
+    internal sealed partial class PropertyListVisitor : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath,global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit>,global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit>,global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>,global::Microsoft.FSharp.Core.Unit> { internal static readonly PropertyListVisitor Instance = new PropertyListVisitor();
+// Two folded properties yield unit (null); nothing is combined.
+public override global::Microsoft.FSharp.Core.Unit Invoke(global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit> p1acc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property,global::Microsoft.FSharp.Core.Unit> p2acc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) { return null; } };
     /// <summary>
     /// Each visitor derives from the F# optimized closure base with a fixed argument count. The
     /// curried F# caller can then invoke it with all arguments at once instead of through nested

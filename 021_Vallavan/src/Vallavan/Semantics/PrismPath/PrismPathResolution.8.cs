@@ -591,5 +591,7 @@ public static partial class PrismPathResolution
 		internal AbstractQueryElementResolver()
 		{
 		}
+
+		public override Unit Invoke(NodePath ctx, Folded<AbstractQueryElement, Unit> eacc, ImmutableArray<Position> p) => null;
 	}
 }

@@ -7,7 +7,6 @@ using Vallavan.Workspace;
 
 namespace Vallavan.Semantics.PrismPath;
 
-[RequireQualifiedAccess]
 public static partial class PrismPathResolution
 {
     internal static bool containsOutOfDateSource(Exception ex)
