@@ -155,6 +155,15 @@ public sealed class FeatureIdAttribute : Attribute
     public FSharpValueOption<Version> UpdatedInVersion => updatedInVersion;
 #pragma warning restore IDE1006
 
+    public FeatureIdAttribute(string id, string introducedInVersion) : this(id, introducedInVersion, null) { }
+
+    public FeatureIdAttribute(string id, string introducedInVersion, string? updatedInVersion)
+    {
+        this.id = id;
+        this.introducedInVersion = parseVersion(nameof(introducedInVersion), introducedInVersion);
+        this.updatedInVersion = parseVersion(nameof(updatedInVersion), updatedInVersion);
+    }
+
     /// <summary>
     /// A null value means the version is absent and yields ValueNone instead of an error.
     /// </summary>

@@ -1817,6 +1817,12 @@ namespace Vallavan.Services.ModelContextProtocol.Data
             internal string fieldWireName;
 
             internal string caseWireName;
+
+            public DuPrismPathFieldAttribute(string caseWireName, string fieldWireName)
+            {
+                this.caseWireName = caseWireName;
+                this.fieldWireName = fieldWireName;
+            }
         }
 
         /// <summary>

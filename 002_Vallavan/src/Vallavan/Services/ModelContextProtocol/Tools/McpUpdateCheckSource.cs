@@ -16,6 +16,8 @@ public sealed partial class McpUpdateCheckSource
     /// </summary>
     internal FSharpFunc<Unit, ProductVersionStatus> read;
 
+    public McpUpdateCheckSource(FSharpFunc<Unit, ProductVersionStatus> read) => this.read = read;
+
     /// <summary>
     /// Each access builds a new source whose reader yields the unchecked status, so no check is
     /// ever performed through it.
