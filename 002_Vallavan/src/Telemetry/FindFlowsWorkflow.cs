@@ -1,6 +1,6 @@
 namespace Telemetry;
 
-internal static class FindFlowsWorkflow
+internal static partial class FindFlowsWorkflow
 {
     /// <summary>
     /// Shown when lookups return bare 'aln:' IDs; names the tools that resolve or contextualize

@@ -53,6 +53,15 @@ namespace Telemetry
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public Vallavan.Services.SiteResourceKeyValuePair current;
 
+      public ResourceSequence(Vallavan.Services.VallavanSite @this, FSharpRef<Vallavan.License.PrismApplicationProfile> profile, FSharpRef<string> licenseHash, int State, Vallavan.Services.SiteResourceKeyValuePair current)
+      {
+        this.@this = @this;
+        this.profile = profile;
+        this.licenseHash = licenseHash;
+        this.State = State;
+        this.current = current;
+      }
+
       /// <summary>
       /// Each call moves exactly one state forward and returns 1 with a new pair, or 0 once the
       /// sequence is done; any state not listed, including the fresh 0, yields the environment

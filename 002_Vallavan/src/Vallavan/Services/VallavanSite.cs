@@ -374,7 +374,7 @@ public sealed partial class VallavanSite {
             return env.Resolve(local, isIntegrationService);
         } catch (Exception e) {
             ILogger logger = self.logger;
-            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", Array.Empty<object>());
+            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", System.Array.Empty<object>());
             SiteEnvironment environment = self.environment;
             FSharpOption<bool> local = null;
             return environment.Resolve("License/Issue", local);
@@ -394,7 +394,7 @@ public sealed partial class VallavanSite {
             return env.Resolve(local, isIntegrationService);
         } catch (Exception e) {
             ILogger logger = self.logger;
-            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", Array.Empty<object>());
+            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", System.Array.Empty<object>());
             SiteEnvironment environment = self.environment;
             FSharpOption<bool> local = null;
             return environment.Resolve("/License/Invalid", local);

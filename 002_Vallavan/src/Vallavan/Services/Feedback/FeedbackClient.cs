@@ -42,7 +42,7 @@ public static partial class FeedbackClient
 
         // Invalid or blank sender addresses are dropped silently, leaving the message with no From
         // header rather than failing.
-        if (!String.IsNullOrWhiteSpace(feedback.fromEmail) && InternetAddress.TryParse(feedback.fromEmail, out InternetAddress value))
+        if (!string.IsNullOrWhiteSpace(feedback.fromEmail) && InternetAddress.TryParse(feedback.fromEmail, out InternetAddress value))
             msg.From.Add(value);
 
         msg.To.Add(new MailboxAddress("Vallavan Feedback", "feedback@product-desk.example"));

@@ -241,14 +241,14 @@ namespace Vallavan.Services.WorkspaceQuery
         public int Tag { [DebuggerNonUserCode] get { return _tag; } }
 
         [SpecialName, DebuggerNonUserCode]
-        internal object __DebugDisplay() { return PrintfModule.PrintFormatToString<FSharpFunc<PaletteMemberKind, string>>(
+        internal object __DebugDisplay() { return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PaletteMemberKind, string>>(
             new PrintfFormat<FSharpFunc<PaletteMemberKind, string>, Unit, string, string, string>("%+0.8A")).Invoke(this); }
 
         /// <summary>
         /// Prints the case name through F# %A formatting (for example "Procedure"), not the
         /// lowercase Label. Display text for users should read Label.
         /// </summary>
-        public override string ToString() { return PrintfModule.PrintFormatToString<FSharpFunc<PaletteMemberKind, string>>(
+        public override string ToString() { return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PaletteMemberKind, string>>(
                         new PrintfFormat<FSharpFunc<PaletteMemberKind, string>, Unit, string, string, PaletteMemberKind>("%+A")).Invoke(this); }
 
         /// <summary>

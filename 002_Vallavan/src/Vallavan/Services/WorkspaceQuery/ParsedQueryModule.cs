@@ -9,6 +9,7 @@ using Telemetry;
 
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using String = System.String;
 
 [RequireQualifiedAccess]
 public static class ParsedQueryModule

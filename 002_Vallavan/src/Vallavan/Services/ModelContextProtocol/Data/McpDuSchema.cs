@@ -154,6 +154,12 @@ public static class McpDuSchema
     }
 
     /// <summary>
+    /// The oneOf-arms builder for <paramref name="t"/> when its converter is MCP-native (see
+    /// TryGetConverterSchema); <c>None</c> otherwise.
+    /// </summary>
+    internal static FSharpOption<FSharpFunc<FSharpFunc<Type, JsonNode>, JsonArray>> tryGetSchemaBuilder(Type t) => TryGetConverterSchema(t, null);
+
+    /// <summary>
     /// This wraps a closure over t so that F# callers can apply it to their own resolver.
     /// </summary>
     internal sealed class UnionSchemaFactory : FSharpFunc<FSharpFunc<Type, JsonNode>, JsonArray>

@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using System.Text.Json.Serialization;
+using Comparers = Analysis;
 
 namespace Vallavan.Services.ModelContextProtocol.Resources;
 

@@ -1075,6 +1075,10 @@ the reachable subgraphs.
             + ".";
     }
 
+    /// <summary>The block of the guide section whose slug is <paramref name="slug"/>;
+    /// <c>None</c> when no section carries it.</summary>
+    public static FSharpOption<string> trySection(string slug) => FindSectionText(slug, sections);
+
     /// <summary>The text of the first section in <paramref name="list"/> whose slug is
     /// <paramref name="slug"/>; <c>None</c> when none carries it.</summary>
     internal static FSharpOption<string> FindSectionText(string slug, FSharpList<Tuple<string, string>> list)

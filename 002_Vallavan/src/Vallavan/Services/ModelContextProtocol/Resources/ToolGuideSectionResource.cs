@@ -1,6 +1,7 @@
 using System.ComponentModel;
 using ModelContextProtocol.Server;
 using Vallavan.Services.ModelContextProtocol.Tools;
+using Comparers = Analysis;
 
 
 namespace Vallavan.Services.ModelContextProtocol.Resources
