@@ -410,9 +410,9 @@ public static class Common
                         return;
                     case 1:
                         var token = result.Tokens[0];
-                        // The name must be recognised by Typex_ObjectType.tryFromName, and any
+                        // The name must be recognised by Typex_ObjectType.TryParseObjectType, and any
                         // name it returns None for is rejected.
-                        if (!Typex_ObjectType.tryFromName(token.Value).IsSome)
+                        if (!Typex_ObjectType.TryParseObjectType(token.Value.AsSpan()).IsSome)
                         {
                             result.AddError($"Unknown object type name");
                             return;

@@ -176,7 +176,7 @@ namespace Vallavan.PrismCmd
 
             // Kind text is matched by the syntax object-type parser; anything it does not
             // recognise becomes an error result naming the kind and the token.
-            FSharpValueOption<Vallavan.Syntax.ObjectType> objKind = Vallavan.Syntax.Typex_ObjectType.tryParse(kindStr.AsSpan());
+            FSharpValueOption<Vallavan.Syntax.ObjectType> objKind = Vallavan.Syntax.Typex_ObjectType.TryParseObjectType(kindStr.AsSpan());
             if (objKind.IsSome)
             {
                 return FSharpResult<Runner.InsightsObjectRequest, string>.NewOk(

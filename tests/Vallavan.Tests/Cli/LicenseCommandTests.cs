@@ -1,0 +1,81 @@
+using System.CommandLine;
+using Microsoft.FSharp.Core;
+using Vallavan.License;
+using Vallavan.PrismCmd;
+
+namespace Vallavan.Tests.Cli;
+
+/// <summary>
+/// The `license` command as the program registers it (LicenseStatus.command over a LicenseManager),
+/// parsed from its command line; the licence library stand-in refuses every key.
+/// </summary>
+public sealed class LicenseCommandTests : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("license-cmd-").FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    (int Exit, string Out, string Err) Run(params string[] args)
+    {
+        var manager = new LicenseManager(Path.Join(folder, "License.key"), TimeProvider.System);
+        var root = new RootCommand
+        {
+            LicenseStatus.command(
+                manager.LicenseFilePath,
+                FSharpFunc<Unit, PrismLicenseStatus>.FromConverter(_ => manager.Load()),
+                FSharpFunc<string, Unit>.FromConverter(key => { manager.Save(key); return null; }),
+                FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
+        };
+        TextWriter stdout = Console.Out, stderr = Console.Error;
+        var output = new StringWriter();
+        var error = new StringWriter();
+        Console.SetOut(output);
+        Console.SetError(error);
+        try
+        {
+            return (root.Parse(args).Invoke(), output.ToString(), error.ToString());
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+            Console.SetError(stderr);
+        }
+    }
+
+    [Fact]
+    public void License_prints_the_unlicensed_status_the_machine_code_and_the_licence_file()
+    {
+        var run = Run("license");
+
+        Assert.Equal(0, run.Exit);
+        Assert.Contains("Status: Unlicensed", run.Out);
+        Assert.Contains("Reason: Please enter license key (real or trial)", run.Out);
+        Assert.Matches(@"Machine code: \S+", run.Out);
+        Assert.Contains("License file: " + Path.Join(folder, "License.key"), run.Out);
+    }
+
+    [Fact]
+    public void License_install_refuses_a_made_up_key_and_wants_exactly_one_key_source()
+    {
+        var refused = Run("license", "install", "MADE-UP-KEY-1234");
+        Assert.Equal(-33, refused.Exit);
+        Assert.Contains("Status: Invalid", refused.Out);
+
+        var none = Run("license", "install");
+        Assert.Equal(-1, none.Exit);
+        Assert.Contains("Provide the license key as an argument, or with --key-file <path>, or with --stdin.", none.Err);
+
+        var keyFile = Path.Join(folder, "key.txt");
+        File.WriteAllText(keyFile, "");
+        var twice = Run("license", "install", "MADE-UP-KEY-1234", "--key-file", keyFile);
+        Assert.Equal(-1, twice.Exit);
+        Assert.Contains("Give the license key once.", twice.Err);
+
+        // An empty key file removes the refused key again.
+        var removed = Run("license", "install", "--key-file", keyFile);
+        Assert.Equal(0, removed.Exit);
+        Assert.Contains("License removed.", removed.Out);
+        Assert.Contains("Status: Unlicensed", removed.Out);
+        Assert.False(File.Exists(Path.Join(folder, "License.key")));
+    }
+}
