@@ -6,10 +6,10 @@ using Vallavan.PrismCmd;
 namespace Vallavan.Tests.Cli;
 
 /// <summary>
-/// The `license` command as the program registers it (LicenseStatus.command over a LicenseManager),
-/// parsed from its command line; the licence library stand-in refuses every key.
+/// The commands as the program registers them, parsed from their command lines: `license` over a
+/// LicenseManager (the licence library stand-in refuses every key) and `open`.
 /// </summary>
-public sealed class LicenseCommandTests : IDisposable
+public sealed class CommandTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("license-cmd-").FullName;
 
@@ -25,6 +25,7 @@ public sealed class LicenseCommandTests : IDisposable
                 FSharpFunc<Unit, PrismLicenseStatus>.FromConverter(_ => manager.Load()),
                 FSharpFunc<string, Unit>.FromConverter(key => { manager.Save(key); return null; }),
                 FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
+            Open.command,
         };
         TextWriter stdout = Console.Out, stderr = Console.Error;
         var output = new StringWriter();
@@ -77,5 +78,17 @@ public sealed class LicenseCommandTests : IDisposable
         Assert.Contains("License removed.", removed.Out);
         Assert.Contains("Status: Unlicensed", removed.Out);
         Assert.False(File.Exists(Path.Join(folder, "License.key")));
+    }
+
+    [Fact]
+    public void Open_without_a_running_Prism_for_AL_fails_and_a_missing_workspace_is_a_parse_error()
+    {
+        var run = Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
+        Assert.Equal(-1, run.Exit);
+        Assert.Contains("Unable to connect to Prism For AL GUI process.", run.Out);
+
+        var missing = Run("open", Path.Join(folder, "no-such-folder"));
+        Assert.Equal(1, missing.Exit);
+        Assert.Contains("Workspace not found", missing.Err);
     }
 }
