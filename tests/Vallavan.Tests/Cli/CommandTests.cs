@@ -7,7 +7,8 @@ namespace Vallavan.Tests.Cli;
 
 /// <summary>
 /// The commands as the program registers them, parsed from their command lines: `license` over a
-/// LicenseManager (the licence library stand-in refuses every key) and `open`.
+/// LicenseManager (the licence library stand-in refuses every key), `open`, and the developer
+/// commands called below their licence gate.
 /// </summary>
 public sealed class CommandTests : IDisposable
 {
@@ -27,6 +28,9 @@ public sealed class CommandTests : IDisposable
                 FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
             Open.command,
         };
+        // The developer commands, which the start registers only behind the Developer licence feature.
+        foreach (var developerCommand in Developer.commands)
+            root.Subcommands.Add(developerCommand);
         TextWriter stdout = Console.Out, stderr = Console.Error;
         var output = new StringWriter();
         var error = new StringWriter();
@@ -90,5 +94,18 @@ public sealed class CommandTests : IDisposable
         var missing = Run("open", Path.Join(folder, "no-such-folder"));
         Assert.Equal(1, missing.Exit);
         Assert.Contains("Workspace not found", missing.Err);
+    }
+
+    [Fact]
+    public void A_developer_command_takes_only_a_known_object_type()
+    {
+        var unknown = Run("find-object-usages", folder, "Tabel", "Customer");
+        Assert.Equal(1, unknown.Exit);
+        Assert.Contains("Unknown object type name", unknown.Err);
+
+        // Any case of a known type passes; without a running Prism For AL the request is not sent.
+        var known = Run("find-object-usages", folder, "codeunit", "Sales-Post");
+        Assert.Equal(-1, known.Exit);
+        Assert.Contains("Unable to connect to Prism For AL GUI process.", known.Out);
     }
 }
