@@ -16,7 +16,7 @@ public sealed class CommandTests : IDisposable
 
     public void Dispose() => Directory.Delete(folder, true);
 
-    (int Exit, string Out, string Err) Run(params string[] args)
+    async Task<(int Exit, string Out, string Err)> Run(params string[] args)
     {
         var manager = new LicenseManager(Path.Join(folder, "License.key"), TimeProvider.System);
         var root = new RootCommand
@@ -38,7 +38,7 @@ public sealed class CommandTests : IDisposable
         Console.SetError(error);
         try
         {
-            return (root.Parse(args).Invoke(), output.ToString(), error.ToString());
+            return (await root.Parse(args).InvokeAsync(), output.ToString(), error.ToString());
         }
         finally
         {
@@ -48,9 +48,9 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public void License_prints_the_unlicensed_status_the_machine_code_and_the_licence_file()
+    public async Task License_prints_the_unlicensed_status_the_machine_code_and_the_licence_file()
     {
-        var run = Run("license");
+        var run = await Run("license");
 
         Assert.Equal(0, run.Exit);
         Assert.Contains("Status: Unlicensed", run.Out);
@@ -60,24 +60,24 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public void License_install_refuses_a_made_up_key_and_wants_exactly_one_key_source()
+    public async Task License_install_refuses_a_made_up_key_and_wants_exactly_one_key_source()
     {
-        var refused = Run("license", "install", "MADE-UP-KEY-1234");
+        var refused = await Run("license", "install", "MADE-UP-KEY-1234");
         Assert.Equal(-33, refused.Exit);
         Assert.Contains("Status: Invalid", refused.Out);
 
-        var none = Run("license", "install");
+        var none = await Run("license", "install");
         Assert.Equal(-1, none.Exit);
         Assert.Contains("Provide the license key as an argument, or with --key-file <path>, or with --stdin.", none.Err);
 
         var keyFile = Path.Join(folder, "key.txt");
         File.WriteAllText(keyFile, "");
-        var twice = Run("license", "install", "MADE-UP-KEY-1234", "--key-file", keyFile);
+        var twice = await Run("license", "install", "MADE-UP-KEY-1234", "--key-file", keyFile);
         Assert.Equal(-1, twice.Exit);
         Assert.Contains("Give the license key once.", twice.Err);
 
         // An empty key file removes the refused key again.
-        var removed = Run("license", "install", "--key-file", keyFile);
+        var removed = await Run("license", "install", "--key-file", keyFile);
         Assert.Equal(0, removed.Exit);
         Assert.Contains("License removed.", removed.Out);
         Assert.Contains("Status: Unlicensed", removed.Out);
@@ -85,26 +85,26 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public void Open_without_a_running_Prism_for_AL_fails_and_a_missing_workspace_is_a_parse_error()
+    public async Task Open_without_a_running_Prism_for_AL_fails_and_a_missing_workspace_is_a_parse_error()
     {
-        var run = Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
+        var run = await Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
         Assert.Equal(-1, run.Exit);
         Assert.Contains("Unable to connect to Prism For AL GUI process.", run.Out);
 
-        var missing = Run("open", Path.Join(folder, "no-such-folder"));
+        var missing = await Run("open", Path.Join(folder, "no-such-folder"));
         Assert.Equal(1, missing.Exit);
         Assert.Contains("Workspace not found", missing.Err);
     }
 
     [Fact]
-    public void A_developer_command_takes_only_a_known_object_type()
+    public async Task A_developer_command_takes_only_a_known_object_type()
     {
-        var unknown = Run("find-object-usages", folder, "Tabel", "Customer");
+        var unknown = await Run("find-object-usages", folder, "Tabel", "Customer");
         Assert.Equal(1, unknown.Exit);
         Assert.Contains("Unknown object type name", unknown.Err);
 
         // Any case of a known type passes; without a running Prism For AL the request is not sent.
-        var known = Run("find-object-usages", folder, "codeunit", "Sales-Post");
+        var known = await Run("find-object-usages", folder, "codeunit", "Sales-Post");
         Assert.Equal(-1, known.Exit);
         Assert.Contains("Unable to connect to Prism For AL GUI process.", known.Out);
     }
