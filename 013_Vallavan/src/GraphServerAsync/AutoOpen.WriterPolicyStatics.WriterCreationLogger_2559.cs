@@ -7,8 +7,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Serilog;
 using Vallavan.Basis;
-using Vallavan.Checked;
-using Vallavan.Compose;
 using Vallavan.Graph;
 using Vallavan.Semantics;
 using Vallavan.Syntax;

@@ -66,9 +66,9 @@ namespace Vallavan.Graph
 
 		[SpecialName]
 		[DebuggerNonUserCode]
-		internal object __DebugDisplay() => PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<CodeGraphDetail, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+		internal object __DebugDisplay() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<CodeGraphDetail, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
 
-		public override string ToString() => PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<CodeGraphDetail, string>, Unit, string, string, CodeGraphDetail>("%+A")).Invoke(this);
+		public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<CodeGraphDetail, string>, Unit, string, string, CodeGraphDetail>("%+A")).Invoke(this);
 
 		/// <summary>
 		/// Null sorts before any instance; otherwise the tag difference orders Procedural below

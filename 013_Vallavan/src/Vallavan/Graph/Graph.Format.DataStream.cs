@@ -86,9 +86,9 @@ namespace Vallavan.Graph
 
 		[SpecialName]
 		[DebuggerNonUserCode]
-		internal object __DebugDisplay() => PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<DataStream<T>, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
+		internal object __DebugDisplay() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<DataStream<T>, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
 
-		public override string ToString() => PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<DataStream<T>, string>, Unit, string, string, DataStream<T>>("%+A")).Invoke(this);
+		public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<DataStream<T>, string>, Unit, string, string, DataStream<T>>("%+A")).Invoke(this);
 
 		public int GetHashCode(IEqualityComparer comp)
 		{

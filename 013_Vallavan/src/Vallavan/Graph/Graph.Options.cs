@@ -50,7 +50,7 @@ namespace Vallavan.Graph
 		public GraphDetailingOptions(bool generateFlowEdges, bool generateProceduralFlowEdges, bool generateDetailedSyntax)
 		{ this.flowEdgesEnabled = generateFlowEdges; this.proceduralFlowEnabled = generateProceduralFlowEdges; this.detailedSyntaxEnabled = generateDetailedSyntax; }
 
-		public override string ToString() => PrintfModule.PrintFormatToString(new PrintfFormat<FSharpFunc<GraphDetailingOptions, string>, Unit, string, string, GraphDetailingOptions>("%+A")).Invoke(this);
+		public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<GraphDetailingOptions, string>, Unit, string, string, GraphDetailingOptions>("%+A")).Invoke(this);
 
 		public int CompareTo(GraphDetailingOptions obj)
 		{

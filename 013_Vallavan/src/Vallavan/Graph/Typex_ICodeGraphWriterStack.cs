@@ -22,8 +22,10 @@ namespace Vallavan.Graph
         {
             string separator = " |> ";
             FSharpFunc<ICodeGraphWriter, string> mapping = WriterTypeNameFunction.Instance;
-            return string.Join(separator, SeqModule.Map<ICodeGraphWriter, string>(mapping, GetWriterChain(a)));
+            return string.Join(separator, SeqModule.Map<ICodeGraphWriter, string>(mapping, EnumerateWriterChain(a)));
         }
+
+        internal static string dsg(ICodeGraphWriter a) => DescribeWriterChain(a);
 
         /// <summary>
         /// Returns the first writer in the chain, outermost first, that is a TWriter, or None if
@@ -32,7 +34,7 @@ namespace Vallavan.Graph
         public static FSharpOption<TWriter> TryFindWriter<TWriter>(ICodeGraphWriter a)
             where TWriter : ICodeGraphWriter
         {
-            return SeqModule.TryPick<ICodeGraphWriter, TWriter>(WriterTypeTest<TWriter>.Instance, GetWriterChain(a));
+            return SeqModule.TryPick<ICodeGraphWriter, TWriter>(WriterTypeTest<TWriter>.Instance, EnumerateWriterChain(a));
         }
 
         public static TWriter FindWriter<TWriter>(ICodeGraphWriter a)

@@ -28,28 +28,28 @@ namespace Vallavan.Graph.Rdf
         /// </summary>
         public static FSharpChoice<string, string, string, string, string, Unit> MatchRdfUri(string uri)
         {
-            var r_1 = RdfUriActivePatterns.tryStripNamespace(uri, RdfNamespaces.alNode);
+            var r_1 = RdfUriActivePatterns.matchesNamespace(uri, RdfNamespaces.alNode);
             if (r_1.Tag == 1)
             {
                 // Choice 5 carries the local name under the node namespace.
                 return FSharpChoice<string, string, string, string, string, Unit>.NewChoice5Of6(r_1.Item);
             }
-            var r_2 = RdfUriActivePatterns.tryStripNamespace(uri, RdfNamespaces.al);
+            var r_2 = RdfUriActivePatterns.matchesNamespace(uri, RdfNamespaces.al);
             if (r_2.Tag == 1)
             {
                 return FSharpChoice<string, string, string, string, string, Unit>.NewChoice4Of6(r_2.Item);
             }
-            var r_3 = RdfUriActivePatterns.tryStripNamespace(uri, RdfNamespaces.rdf);
+            var r_3 = RdfUriActivePatterns.matchesNamespace(uri, RdfNamespaces.rdf);
             if (r_3.Tag == 1)
             {
                 return FSharpChoice<string, string, string, string, string, Unit>.NewChoice1Of6(r_3.Item);
             }
-            var r_4 = RdfUriActivePatterns.tryStripNamespace(uri, RdfNamespaces.xsd);
+            var r_4 = RdfUriActivePatterns.matchesNamespace(uri, RdfNamespaces.xsd);
             if (r_4.Tag == 1)
             {
                 return FSharpChoice<string, string, string, string, string, Unit>.NewChoice3Of6(r_4.Item);
             }
-            var r_5 = RdfUriActivePatterns.tryStripNamespace(uri, RdfNamespaces.rdfs);
+            var r_5 = RdfUriActivePatterns.matchesNamespace(uri, RdfNamespaces.rdfs);
             if (r_5.Tag == 1)
             {
                 return FSharpChoice<string, string, string, string, string, Unit>.NewChoice2Of6(r_5.Item);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Microsoft.FSharp.Core;
-using Vallavan.Folding;
 
 namespace Vallavan.Graph.Sparql;
 
@@ -27,6 +26,8 @@ public sealed class KnownQuery : IEquatable<KnownQuery>, IStructuralEquatable, I
     public string FileName => fileName;
 
     public string Sparql => sparql;
+
+    internal string byv => sparql;
 
     public FSharpValueOption<CodeGraphDetail> RequiresFlowDetail => requiresFlowDetail;
 

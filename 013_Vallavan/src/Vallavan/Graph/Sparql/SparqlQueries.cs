@@ -306,127 +306,48 @@ public static class SparqlQueries
     /// e.g. method declaration, field declaration, etc.
     /// </summary>
     public static KnownQuery declarationNodeQuery { get; } =
-        new KnownQuery
-        (
-            id: "declarationNode",
-            queryText: DeclarationNode,
-            isGlobal: false,
-            defaultBindings:
-                [TypedVariableBinding.NewUri("declType", UriPrefix.Ontology, ":MethodDecl")],
-            outputType: SparqlQueryType.Select,
-            Sample: "This query finds all syntactic nodes that declare the queried construct.",
-            OutputDescription: "?decl",
-            NativeSpec: KnownSpecs.justDeclarationNode
-        );
+        new KnownQuery(DeclarationNodeFileName, DeclarationNode, FSharpValueOption<CodeGraphDetail>.None);
 
     /// <summary>
     /// A query that identifies AL objects that declare the supplied Procedure to be OnPrem triggers or behavior.
     /// </summary>
     public static KnownQuery onPremUsagesQuery { get; } =
-        new KnownQuery
-        (
-            id: "onPremUsages",
-            defaultBindings: [],
-            queryText: OnPremUsages,
-            isGlobal: true,
-            outputType: SparqlQueryType.Select,
-            Sample: "This query identifies AL objects that declare the supplied Procedure to be OnPrem triggers or behavior.",
-            OutputDescription: "?definition",
-            NativeSpec: KnownSpecs.justDeclarationNode
-        );
+        new KnownQuery(OnPremUsagesFileName, OnPremUsages, FSharpValueOption<CodeGraphDetail>.None);
 
     /// <summary>
     /// Supplies sparql to retrieve call graph flows into or out of a node.
     /// </summary>
     public static KnownQuery flowsInQuery { get; } =
-        new KnownQuery
-        (
-            id: "flowsIn",
-            queryText: FlowsIn,
-            isGlobal: false,
-            defaultBindings: [TypedVariableBinding.NewUri("origin", UriPrefix.ActualLanguage, "ABC123")],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query retrieves all calls flowing into the supplied AL procedure.",
-            OutputDescription: "?flowResult",
-            NativeSpec: KnownSpecs.flowResult
-        );
+        new KnownQuery(FlowsInFileName, FlowsIn, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Full));
 
     /// <summary>
     /// Supplies sparql to retrieve call graph flows into or out of a node.
     /// </summary>
     public static KnownQuery flowsOutQuery { get; } =
-        new KnownQuery
-        (
-            id: "flowsOut",
-            queryText: FlowsOut,
-            isGlobal: false,
-            defaultBindings: [TypedVariableBinding.NewUri("origin", UriPrefix.ActualLanguage, "ABC123")],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query retrieves all calls flowing out of the supplied AL procedure.",
-            OutputDescription: "?flowResult",
-            NativeSpec: KnownSpecs.flowResult
-        );
+        new KnownQuery(FlowsOutFileName, FlowsOut, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Full));
 
     /// <summary>
     /// Has no default bindings, so the origin must always be supplied before the query text is
     /// usable.
     /// </summary>
     public static KnownQuery inboundProceduralFlowQuery { get; } =
-        new KnownQuery
-        (
-            id: "inboundProceduralFlow",
-            queryText: InboundProceduralFlow,
-            isGlobal: false,
-            defaultBindings: [],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query finds possible callers of the supplied procedure, creating one JSON object for each.",
-            OutputDescription: "?flowResult",
-            NativeSpec: KnownSpecs.flowResult
-        );
+        new KnownQuery(InboundProceduralFlowFileName, InboundProceduralFlow, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Procedural));
 
     public static KnownQuery outboundProceduralFlowQuery { get; } =
-        new KnownQuery
-        (
-            id: "outboundProceduralFlow",
-            queryText: OutboundProceduralFlow,
-            isGlobal: false,
-            defaultBindings: [],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query finds possible callees of the supplied procedure, creating one JSON object for each.",
-            OutputDescription: "?flowResult",
-            NativeSpec: KnownSpecs.flowResult
-        );
+        new KnownQuery(OutboundProceduralFlowFileName, OutboundProceduralFlow, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Procedural));
 
     /// <summary>
     /// Marked global because its input is the base object rather than a single node; it has no
     /// NativeSpec, unlike the other queries.
     /// </summary>
     public static KnownQuery proceduralRimdQuery { get; } =
-        new KnownQuery
-        (
-            id: "proceduralRimd",
-            queryText: ProceduralRimd,
-            isGlobal: true,
-            defaultBindings: [],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query finds all of the methods that could call a given method of a table or table extension. It will find rimdings of the code with respect to a given object.",
-            OutputDescription: "?declLocalKey"
-        );
+        new KnownQuery(ProceduralRimdFileName, ProceduralRimd, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Procedural));
 
     /// <summary>
     /// Needs both origin and table to be bound; neither has a default.
     /// </summary>
     public static KnownQuery proceduralRimdingQuery { get; } =
-        new KnownQuery
-        (
-            id: "proceduralRimding",
-            queryText: ProceduralRimding,
-            isGlobal: false,
-            defaultBindings: [],
-            outputType: SparqlQueryType.Json,
-            Sample: "This query finds all of the rimdings of the supplied methodDecl with respect to a given table. It finds all callers of the supplied method, but also finds all indirect calls that cause it to affect data on the given table.",
-            NativeSpec: KnownSpecs.rimdingDispatch
-        );
+        new KnownQuery(ProceduralRimdingFileName, ProceduralRimding, FSharpValueOption<CodeGraphDetail>.NewValueSome(CodeGraphDetail.Procedural));
 
     /// <summary>
     /// A collection of all of the known queries, to provide discoverability.
@@ -479,13 +400,13 @@ public static class SparqlQueries
 
         // Branches are checked in order, so a detail that reports both IsActual and IsProcedural
         // always gets the plain flow query, never the procedural one.
-        if (direction == Vallavan.License.FlowDirection.In && detail.IsActual)
+        if (direction == Vallavan.License.FlowDirection.In && detail.IsFull)
         {
             // Substitutes the node id for ?origin in the inbound flow query, which follows :flow
             // edges transitively toward the origin.
             sparql = SparqlMetadata.replaceVariables(bindings, flowsInQuery.sparql);
         }
-        else if (direction == Vallavan.License.FlowDirection.Out && detail.IsActual)
+        else if (direction == Vallavan.License.FlowDirection.Out && detail.IsFull)
         {
             // Same substitution for the outbound query, which follows :flow edges transitively
             // away from the origin.

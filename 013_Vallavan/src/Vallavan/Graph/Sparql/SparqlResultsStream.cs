@@ -22,6 +22,8 @@ namespace Vallavan.Graph.Sparql
 
         public Stream Stream => stream;
 
+        internal Stream byn => stream;
+
         public FSharpOption<SparqlResultsFormat> Format => format;
 
         public void Dispose() => stream.Dispose();

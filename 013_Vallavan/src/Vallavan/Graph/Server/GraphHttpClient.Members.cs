@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Http;
+using System.Text.Json;
+using Microsoft.FSharp.Control;
+using Serilog;
+using Vallavan.Basis;
+using static Vallavan.Basis.Typex_OTel;
+
+namespace Vallavan.Graph.Server
+{
+    /// <summary>
+    /// Client of the graph server's own endpoints under {server}/{dataset}/ (explore, shortest
+    /// path, node paths, insights); the requests themselves are in ClientStatics.
+    /// </summary>
+    public partial class GraphHttpClient
+    {
+        internal static Trace<GraphHttpClient> trace;
+
+        /// <summary>Raised to 3, then 5, by ClientStatics once trace and jsonSerializerOptions are set.</summary>
+        internal static int operationCounter;
+
+        internal static JsonSerializerOptions jsonSerializerOptions;
+
+        internal readonly HttpClient httpClient;
+        internal readonly GraphServerInfo serverInfo;
+        internal readonly ILogger logger;
+
+        static GraphHttpClient()
+        {
+            // Runs the static initialisation of ClientStatics, which sets the statics above.
+            GraphServerAsync.ClientStatics.initState = 0;
+        }
+
+        public GraphHttpClient(HttpClient httpClient, GraphServerInfo serverInfo, ILogger logger)
+        {
+            this.httpClient = httpClient;
+            this.serverInfo = serverInfo;
+            this.logger = logger;
+        }
+
+        internal FSharpAsync<Stream> httpGetAsync(Uri requestUri) => httpResponseStreamAsync(requestUri);
+
+        internal FSharpAsync<Stream> httpPostAsync(Uri requestUri, HttpContent content) => httpResponseStreamAsync(requestUri, content);
+
+        /// <summary>Tags the span with the server address and dataset the request goes to.</summary>
+        internal void addServerInfoTags(Activity span)
+        {
+            __nd5598b590e94e0eb360ec94c(span, "server.uri", serverInfo.BaseUri);
+            __nd5598b590e94e0eb360ec94c(span, "server.dataset", serverInfo.BasePath);
+        }
+    }
+}
