@@ -33,7 +33,7 @@ public static partial class TDB2Loader
             var cmd = Cli.Wrap(JavaRuntimeSettings.executableOf(options.javaRuntimeOverride, options.javaExecutable))
                 .WithArguments(arguments)
                 .WithValidation(CommandResultValidation.None);
-            Typex_OTel.AddTag(span, "command", (object)cmd.ToString());
+            Typex_OTel.AddTagSafe(span, "command", (object)cmd.ToString());
             return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new RunImportCommand(options, span, cancellationToken, cmd, new StringBuilder()));
         }
     }

@@ -10,6 +10,8 @@ using Vallavan.Basis;
 
 using Vallavan.Graph;
 
+using Vallavan.Graph.Server;
+
 using System;
 
 using System.Collections;
@@ -260,10 +262,10 @@ public static partial class TDB2Loader
         {
             // Tags record the paths used for this run so a failed import can be traced to its
             // inputs.
-            Typex_OTel.AddTag(span, "java.exe", (object) options.javaExecutable);
-            Typex_OTel.AddTag(span, "app_data.path", (object) options.appDataRoot);
-            Typex_OTel.AddTag(span, "graph_server.path", (object) options.graphServerExecutable);
-            Typex_OTel.AddTag(span, "triples_data.path", (object) options.triplesDataRoot);
+            Typex_OTel.AddTagSafe(span, "java.exe", (object) options.javaExecutable);
+            Typex_OTel.AddTagSafe(span, "app_data.path", (object) options.appDataRoot);
+            Typex_OTel.AddTagSafe(span, "graph_server.path", (object) options.graphServerExecutable);
+            Typex_OTel.AddTagSafe(span, "triples_data.path", (object) options.triplesDataRoot);
             // On cancellation the span is marked with an error status of "Canceled" before being
             // disposed; the registration is itself disposed in a nested Using so the handler
             // cannot fire after the import ends.
@@ -369,7 +371,7 @@ public static partial class TDB2Loader
         public override Unit Invoke(Unit unitVar0)
         {
             // Only sets the status; disposal of the span happens through the outer Using.
-            Typex_OTel.SetErrorStatus(span, "Canceled");
+            span?.SetStatus(ActivityStatusCode.Error, "Canceled");
             return null;
         }
     }

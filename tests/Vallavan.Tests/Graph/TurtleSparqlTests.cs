@@ -1,0 +1,147 @@
+using System.Diagnostics;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.Graph;
+using Vallavan.Graph.Rdf;
+using Vallavan.Graph.Server;
+using Vallavan.Graph.Sparql;
+using Vallavan.Graph.TDB2;
+
+namespace Vallavan.Tests.Graph;
+
+/// <summary>
+/// A tiny code graph written by 013's Turtle writer pool, imported by 013's TDB2 loader into the
+/// graph server stand-in (started where java would be), and asked 013's known queries through
+/// the SPARQL client.
+/// </summary>
+public sealed class TurtleSparqlTests : IDisposable
+{
+    readonly string root = Directory.CreateTempSubdirectory("graph-test-").FullName;
+    Process? server;
+
+    static string StandIn => Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "GraphServer.exe" : "GraphServer");
+
+    sealed class FileStreams(string folder) : FSharpFunc<int, Stream>
+    {
+        public readonly List<Stream> Opened = new();
+        public override Stream Invoke(int n)
+        {
+            var stream = File.Create(Path.Combine(folder, n.ToString("D2") + ".ttl"));
+            Opened.Add(stream);
+            return stream;
+        }
+    }
+
+    static int FreePort()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        return port;
+    }
+
+    async Task<SparqlHttpClient> WriteLoadAndServeAsync(Action<ICodeGraphWriter> write, CodeGraphCounter counter)
+    {
+        var triples = Directory.CreateDirectory(Path.Combine(root, "triples")).FullName;
+        var store = Path.Combine(root, "store");
+        var streams = new FileStreams(triples);
+        var pool = Typex_CodeGraphTurtleWriter.createWriterPool(streams, null, null,
+            FSharpOption<CodeGraphCounter>.Some(counter), FSharpOption<SuperEdgeMaterialization>.Some(SuperEdgeMaterialization.GraphAsserted));
+        var writer = pool.Get();
+        write(writer);
+        pool.Return(writer);
+        streams.Opened.ForEach(s => s.Dispose());
+
+        var loader = new TDB2Loader.Options(triples, StandIn, null, root, store, Serilog.Core.Logger.None, null);
+        await FSharpAsync.StartAsTask(TDB2Loader.loadAsync(loader), null, null);
+
+        var port = FreePort();
+        var start = new ProcessStartInfo(StandIn) { RedirectStandardOutput = true, UseShellExecute = false };
+        foreach (var a in new[] { "-jar", "graph-server-main.jar", "serve", "--loc", store, "--port", port.ToString(), "--dataset", "ds" })
+            start.ArgumentList.Add(a);
+        server = Process.Start(start)!;
+        string? line;
+        while ((line = await server.StandardOutput.ReadLineAsync()) is not null && !line.StartsWith("Server started")) { }
+        Assert.NotNull(line);
+        return new SparqlHttpClient(new Uri($"http://127.0.0.1:{port}/ds/query"), Serilog.Core.Logger.None);
+    }
+
+    static int Node(ICodeGraphWriter w, NodeLabel label, string name, int localKey)
+    {
+        w.StartWriteNode(label);
+        w.WriteProperty(NodePropertyName.Name, name);
+        w.WriteProperty(NodePropertyName.LocalKey, localKey);
+        return w.StopWriteNode();
+    }
+
+    static void Edge(ICodeGraphWriter w, int source, EdgeLabel label, int target)
+    {
+        w.StartWriteEdge(source, label, target);
+        w.StopWriteEdge();
+    }
+
+    [Fact]
+    public async Task Written_graph_is_loaded_and_answers_the_declaration_and_flow_queries()
+    {
+        int codeunit = 0, post = 0, release = 0, log = 0;
+        var counter = new CodeGraphCounter();
+        using var client = await WriteLoadAndServeAsync(w =>
+        {
+            codeunit = Node(w, NodeLabel.Codeunit, "Sales-Post \"Quote\"", 80);
+            post = Node(w, NodeLabel.Procedure, "Post", 1);
+            release = Node(w, NodeLabel.Procedure, "Release", 2);
+            log = Node(w, NodeLabel.Procedure, "Log", 3);
+            Edge(w, codeunit, EdgeLabel.Procedure, post);
+            Edge(w, codeunit, EdgeLabel.Procedure, release);
+            Edge(w, post, EdgeLabel.Flow, release);
+            Edge(w, release, EdgeLabel.Flow, log);
+        }, counter);
+        Assert.Equal((4, 4), (counter.NodeCount, counter.EdgeCount));
+
+        // DeclarationNode: the procedure with local key 2 under the codeunit, found through the
+        // :contains super edges the writer asserted beside the :procedure edges.
+        var declaration = SparqlMetadata.replaceVariables(ListModule.OfArray(new[]
+        {
+            new TypedVariableBinding("declType", NodeLabel.Procedure),
+            new TypedVariableBinding("localKey", 2),
+            new TypedVariableBinding("objectType", NodeLabel.Codeunit),
+            new TypedVariableBinding("objectName", "Sales-Post \"Quote\""),
+        }), SparqlQueries.declarationNodeQuery.Sparql);
+        await using var results = await FSharpAsync.StartAsTask(
+            client.ExecuteQueryAsync(declaration, SetModule.Singleton(SparqlResultsFormat.Json)), null, null);
+        Assert.True(results.Format.Value.IsJson);
+        using var json = await JsonDocument.ParseAsync(results.Stream);
+        var decls = json.RootElement.GetProperty("results").GetProperty("bindings").EnumerateArray()
+            .Select(b => b.GetProperty("decl").GetProperty("value").GetString()).ToList();
+        Assert.Equal(new[] { RdfNamespaces.alNode.Uri + release }, decls);
+
+        // FlowsOut (the JSON query form) from Post: Release and, transitively, Log.
+        var flows = SparqlQueries.getFlowsSparql(post, Vallavan.License.FlowDirection.Out, FSharpOption<int>.None, CodeGraphDetail.Full);
+        var rows = new List<JsonElement>();
+        await foreach (var row in client.ExecuteSparqlJsonAsyncSeq<JsonElement>(flows, null))
+            rows.Add(row);
+        Assert.Equal(new[] { "Log", "Release" }, rows.Select(r => r.GetProperty("name").GetString()).Order());
+    }
+
+    [Fact]
+    public async Task A_query_the_server_refuses_raises_with_the_server_answer()
+    {
+        using var client = await WriteLoadAndServeAsync(w => Node(w, NodeLabel.Codeunit, "C", 1), new CodeGraphCounter());
+        var error = await Assert.ThrowsAsync<SparqlHttpClientException>(() =>
+            FSharpAsync.StartAsTask(client.ExecuteSparqlAcceptJsonAsync("SELECT WHERE {"), null, null));
+        Assert.IsType<HttpRequestException>(error.InnerException);
+        Assert.False(string.IsNullOrEmpty(error.Message));
+    }
+
+    public void Dispose()
+    {
+        if (server is { HasExited: false }) server.Kill(entireProcessTree: true);
+        server?.Dispose();
+        Directory.Delete(root, recursive: true);
+    }
+}
