@@ -8,8 +8,6 @@ using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Vallavan.Basis;
-using Vallavan.Checked;
-using Vallavan.Compose;
 using Vallavan.Graph;
 using Vallavan.Index;
 using Vallavan.Semantics;

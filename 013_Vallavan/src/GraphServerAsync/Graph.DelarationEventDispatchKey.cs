@@ -6,8 +6,6 @@ using System.Threading;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Vallavan.Basis;
-using Vallavan.Checked;
-using Vallavan.Compose;
 using Vallavan.Graph;
 using Vallavan.Semantics;
 using Vallavan.Syntax;

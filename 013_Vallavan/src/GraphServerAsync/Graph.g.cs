@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Collections.Immutable;
 using System.Diagnostics;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
 using Vallavan.Graph;
 using Vallavan.Graph.Server;
 using App.Comparison;

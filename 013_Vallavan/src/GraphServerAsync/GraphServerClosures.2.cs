@@ -2,6 +2,7 @@ using System;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
 using Vallavan.Graph;
 using Vallavan.Graph.Server;
 namespace GraphServerAsync

@@ -6,6 +6,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
 using Vallavan.Graph;
 using Vallavan.Graph.Server;
 using Vallavan.Graph.Sparql;

@@ -8,7 +8,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 
 using Vallavan.Basis;
-using Vallavan.Basis.Cs;
 using Vallavan.Graph;
 
 using HashCompare = Microsoft.FSharp.Core.LanguagePrimitives.HashCompare;

@@ -8,6 +8,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
 using Vallavan.Graph.Sparql;
 using Vallavan.License;
 

@@ -10,6 +10,7 @@ using Vallavan.License;
 using Vallavan.Graph.Sparql;
 using App.Comparison;
 using System;
+using String = System.String;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 

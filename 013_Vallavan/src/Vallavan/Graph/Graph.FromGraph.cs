@@ -5,8 +5,6 @@ using System.Runtime.CompilerServices;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Vallavan.Basis;
-using Vallavan.Checked;
-using Vallavan.Compose;
 using Vallavan.Graph;
 using Vallavan.Semantics;
 using Vallavan.Syntax;

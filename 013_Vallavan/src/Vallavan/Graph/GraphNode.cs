@@ -446,7 +446,7 @@ public abstract class GraphNode : IEquatable<GraphNode>, System.Collections.IStr
             Vallavan.Syntax.ObjectType.PageCustomization => NodeLabel.PageCustomization,
             Vallavan.Syntax.ObjectType.Profile => NodeLabel.Profile,
             Vallavan.Syntax.ObjectType.ProfileExtension => NodeLabel.ProfileExtension,
-            Vallavan.Syntax.ObjectType.DotNetPackage => NodeLabel.DotNetPackage,
+            Vallavan.Syntax.ObjectType.DotNet => NodeLabel.DotNetPackage,
             Vallavan.Syntax.ObjectType.Interface => NodeLabel.Interface,
             Vallavan.Syntax.ObjectType.PermissionSet => NodeLabel.PermissionSet,
             Vallavan.Syntax.ObjectType.PermissionSetExtension => NodeLabel.PermissionSetExtension,

@@ -61,7 +61,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
     /// Flow direction associated with this insight annotation.
     /// </summary>
     public FlowDirection Direction =>
-        Tag switch { 0 or 2 or 3 => FlowDirection.Later, 1 => FlowDirection.Earlier, _ => FlowDirection.Earlier };
+        Tag switch { 0 or 2 or 3 => FlowDirection.Out, 1 => FlowDirection.In, _ => FlowDirection.In };
 
     /// <summary>
     /// Gets a value indicating whether this case is <see cref="Commit"/>.

@@ -118,9 +118,9 @@ public static class NodePropertyValues
         /// SwitchExpressionException.
         /// </summary>
         public static string toSemanticString(Vallavan.Syntax.ForDirection direction) =>
-            direction switch {
-                Vallavan.Syntax.ForDirection.To => To,
-                Vallavan.Syntax.ForDirection.DownTo => DownTo
+            direction.Tag switch {
+                Vallavan.Syntax.ForDirection.Tags.To => To,
+                Vallavan.Syntax.ForDirection.Tags.DownTo => DownTo
             };
     }
 

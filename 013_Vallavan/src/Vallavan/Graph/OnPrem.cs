@@ -3,7 +3,6 @@ using System.Collections;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
 using Microsoft.FSharp.Core;
-using Vallavan.Core;
 
 namespace Vallavan.Graph
 {

@@ -13,16 +13,11 @@ using System.Threading.Channels;
 using System.Threading.Tasks.Dataflow;
 using App.Comparison;
 using Serilog;
-using Vallavan.Baseline;
 using Vallavan.Basis;
-using Vallavan.Basis.Cs;
-using Vallavan.Control;
-using Vallavan.Historical.Git;
 using Vallavan.Index;
 using Vallavan.License;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
-using Vallavan.Workspace.Cs;
 using Path = System.IO.Path;
 
 namespace Vallavan.Graph {

@@ -1,5 +1,4 @@
 using Microsoft.FSharp.Core;
-using Vallavan.Folding;
 using Vallavan.Graph;
 using Vallavan.Workspace;
 using System;

@@ -2,8 +2,6 @@ using Microsoft.FSharp.Control;
 using Serilog;
 using Serilog.Core;
 using Vallavan.Basis;
-using Vallavan.Graph.Server.IO;
-using Vallavan.Graph.Server.Operation;
 using Vallavan.Workspace;
 using System;
 using System.Diagnostics;

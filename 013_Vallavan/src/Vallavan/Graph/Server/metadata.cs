@@ -10,7 +10,7 @@ namespace Vallavan.Graph.Server
     /// and hashing are structural over all six fields, in declaration order. Both runtime settings
     /// are F# options, and the F# None case is represented by null.
     /// </summary>
-    [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
     [global::System.Serializable]
     public sealed class GraphServerServiceOptions : global::System.IEquatable<global::Vallavan.Graph.Server.GraphServerServiceOptions>, global::System.Collections.IStructuralEquatable
     {
@@ -32,7 +32,7 @@ namespace Vallavan.Graph.Server
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         internal readonly global::Serilog.ILogger BackingLogger;
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
         public global::Vallavan.FileSystem.IFileProvider FileProvider
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -42,7 +42,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
         public global::Vallavan.FileSystem.FilePath WorkspacePath
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -52,7 +52,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
         public global::Vallavan.Index.Symbol.WorkspaceSymbolIndex Symbols
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -62,7 +62,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
         public global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> LoaderJavaRuntimeSettings
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -72,7 +72,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
         public global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> ServerJavaRuntimeSettings
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -82,7 +82,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 5)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 5)]
         public global::Serilog.ILogger Logger
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -293,7 +293,7 @@ namespace Vallavan.Graph.Server
     /// holds the workspace path as a plain string, unlike the options record, which uses FilePath.
     /// Equality and hashing are structural over all six fields.
     /// </summary>
-    [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
     [global::System.Serializable]
     public sealed class GraphServerServiceActivationData : global::System.IEquatable<global::Vallavan.Graph.Server.GraphServerServiceActivationData>, global::System.Collections.IStructuralEquatable
     {
@@ -315,7 +315,7 @@ namespace Vallavan.Graph.Server
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         internal readonly global::Vallavan.Graph.Server.GraphServerServiceActivationGraphData BackingStartupData;
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
         public string WorkspacePath
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -325,7 +325,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
         public global::Vallavan.Graph.Server.CodeGraphDetail Detail
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -335,7 +335,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
         public global::Vallavan.Graph.Server.WorkspaceCodeGraphIndex WorkspaceGraphIndex
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -345,7 +345,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3)]
         public global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> LoaderJavaRuntimeSettings
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -355,7 +355,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 4)]
         public global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> ServerJavaRuntimeSettings
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -365,7 +365,7 @@ namespace Vallavan.Graph.Server
             }
         }
 
-        [global::System.Runtime.CompilerServices.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 5)]
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 5)]
         public global::Vallavan.Graph.Server.GraphServerServiceActivationGraphData StartupData
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
