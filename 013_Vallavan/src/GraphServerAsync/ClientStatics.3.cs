@@ -92,7 +92,7 @@ namespace GraphServerAsync
                 // Server tags are set before the request is built so that a failure while building
                 // the URI is still recorded against the right server.
                 client.addServerInfoTags(span);
-                Typex_OTel.setTag(span, "node.id", nodeId);
+                Typex_OTel.SetTagSafe(span, "node.id", nodeId);
                 FSharpAsync<CancellationToken> cancellationToken = FSharpAsync.CancellationToken;
                 // The token is read lazily in the same way, so a request started under a different
                 // token picks up that token.
@@ -178,6 +178,12 @@ namespace GraphServerAsync
             internal ResponseStreamDiscard(Stream responseStream)
             {
                 this.responseStream = responseStream;
+            }
+
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
+            {
+                responseStream.Dispose();
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
         /// <summary>

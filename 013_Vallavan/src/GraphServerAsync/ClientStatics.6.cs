@@ -82,6 +82,12 @@ internal static partial class ClientStatics
       this.span = span;
       this.propagated = propagated;
     }
+
+    public override global::Microsoft.FSharp.Control.FSharpAsync<global::System.Collections.Frozen.FrozenDictionary<int, global::System.Collections.Frozen.FrozenSet<global::Vallavan.Graph.Insight>>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
+    {
+      var frozen = global::System.Collections.Frozen.FrozenDictionary.ToFrozenDictionary(propagated, KeySelector.Invoke, FrozenSetSelector.Invoke);
+      return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(new ReturnPropagated(frozen));
+    }
   }
 
   [global::System.Serializable]

@@ -130,7 +130,7 @@ namespace GraphServerAsync
                 // Tags go on the span before any request is issued, so they are present even if
                 // the request fails.
                 Client.addServerInfoTags(span);
-                Typex_OTel.setTag(span, "origin.id", (object)originId);
+                Typex_OTel.SetTagSafe(span, "origin.id", (object)originId);
                 // Binds the ambient cancellation token of the enumerating workflow so it can be
                 // passed into JSON deserialization.
                 return AsyncSeqExtensions.asyncSeq.Bind<CancellationToken, int>(FSharpAsync.CancellationToken, new BuildEvidenceRequest(Client, originId, commitNode));

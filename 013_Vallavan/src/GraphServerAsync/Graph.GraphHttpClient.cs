@@ -35,7 +35,7 @@ namespace GraphServerAsync
                 uri = UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(new Uri(graphServerInfo.baseUri, Path.Combine(graphServerInfo.basePath, "insights")), "predicateUri", new Uri(string.Concat(RdfNamespaces.al.uri, SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow)))), "commitNodeId", this.commitNodeId), "alObjectId", this.baseObjectNodeId);
                 // The full URI, including the ids, is recorded on the trace span so that a failed
                 // fetch can be matched to its request.
-                Typex_OTel.SetTag(this.span, "request_uri", uri);
+                Typex_OTel.SetTagSafe(this.span, "request_uri", uri);
                 FSharpAsync<Stream> computation = this.Client.httpGetAsync(uri);
                 return AsyncPrimitives.MakeAsync<FrozenDictionary<int, FrozenSet<Insight>>>(new BindResponseStream3(this.span, cancellationToken, computation));
             }
@@ -220,8 +220,8 @@ namespace GraphServerAsync
             {
                 // These lines read Length on both arrays, so the reply must contain "initial" and
                 // "propagated" lists. Empty lists are fine and give zero counts on the span.
-                Typex_OTel.SetTag(this.span, "initial_insights", this.rawInsights.initial.Length);
-                Typex_OTel.SetTag(this.span, "propagated_insights", this.rawInsights.propagated.Length);
+                Typex_OTel.SetTagSafe(this.span, "initial_insights", this.rawInsights.initial.Length);
+                Typex_OTel.SetTagSafe(this.span, "propagated_insights", this.rawInsights.propagated.Length);
                 Dictionary<int, Insight> initial = new Dictionary<int, Insight>();
                 IEnumerable<RawInitialInsight> rawInitial = this.rawInsights.initial;
                 // This fills "initial" keyed by raw id. Each element is handled synchronously and

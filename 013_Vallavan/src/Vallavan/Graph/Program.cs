@@ -17,6 +17,14 @@ namespace Vallavan.Graph
         private const int EventPublisherTag = 2;
         private const int RimdTag = 3;
 
+        public static class Tags
+        {
+            public const int UserAction = UserActionTag;
+            public const int Commit = CommitTag;
+            public const int EventPublisher = EventPublisherTag;
+            public const int Rimd = RimdTag;
+        }
+
         internal readonly int _tag;
 
         /// <summary>
@@ -224,9 +232,9 @@ namespace Vallavan.Graph
                     case CommitTag:
                     case EventPublisherTag:
                     case RimdTag:
-                        return FlowDirection.Forward;
+                        return FlowDirection.Out;
                     default:
-                        return FlowDirection.Backward;
+                        return FlowDirection.In;
                 }
             }
         }
