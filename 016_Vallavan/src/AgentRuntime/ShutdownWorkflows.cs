@@ -282,7 +282,7 @@ namespace AgentRuntime
         // Only a cancellation from the completion task is swallowed, so cancelling the process's
         // own token still counts as a normal finish. Any other fault is rethrown with its stack
         // trace kept, and the code after Throw is never reached.
-        if (Vallavan.Basis.ExceptionHelpers.isCancel(ex))
+        if (Vallavan.Basis.Ex.isCancel(ex))
         {
           t = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }

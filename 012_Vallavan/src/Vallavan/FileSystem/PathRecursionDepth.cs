@@ -9,7 +9,7 @@ namespace Vallavan.FileSystem;
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.SumType)]
-public readonly struct PathRecursionDepth : IEquatable<PathRecursionDepth>
+public readonly struct PathRecursionDepth : IEquatable<PathRecursionDepth>, IComparable<PathRecursionDepth>, IComparable, System.Collections.IStructuralComparable
 {
     public static class Tags
     {
@@ -43,5 +43,13 @@ public readonly struct PathRecursionDepth : IEquatable<PathRecursionDepth>
     public override bool Equals(object obj) => obj is PathRecursionDepth other && Equals(other);
     public override int GetHashCode() => HashCode.Combine(_tag, item);
     public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
+    /// <summary>DownTo before Infinity; DownTo levels by their count.</summary>
+    public int CompareTo(PathRecursionDepth obj)
+    {
+        int c = _tag.CompareTo(obj._tag);
+        return c != 0 ? c : item.CompareTo(obj.item);
+    }
+    public int CompareTo(object obj) => CompareTo((PathRecursionDepth)obj);
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((PathRecursionDepth)obj);
     public override string ToString() => _tag == Tags.Infinity ? "Bottom" : $"DownTo {item}";
 }

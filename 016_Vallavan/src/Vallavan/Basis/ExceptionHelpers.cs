@@ -6,7 +6,7 @@ namespace Vallavan.Basis;
 
 
 [global::Microsoft.FSharp.Core.RequireQualifiedAccess(), global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
-public static class ExceptionHelpers {
+public static class Ex {
 	public static ExceptionDispatchInfo capture(Exception ex)
 		=> ExceptionDispatchInfo.Capture(ex);
 	
@@ -169,7 +169,7 @@ public static class ExceptionHelpers {
 		}
 		
 		public override bool Invoke(Exception ex) {
-			return ExceptionHelpers.isCancel(ex);
+			return Ex.isCancel(ex);
 		}
 		
 		internal static readonly CancelPredicate Instance = new CancelPredicate();
@@ -181,7 +181,7 @@ public static class ExceptionHelpers {
 		}
 		
 		public override bool Invoke(Exception ex) {
-			return ExceptionHelpers.isReturn(ex);
+			return Ex.isReturn(ex);
 		}
 		
 		internal static readonly ReturnPredicate Instance = new ReturnPredicate();

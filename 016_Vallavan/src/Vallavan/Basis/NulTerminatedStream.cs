@@ -15,6 +15,11 @@ namespace Vallavan.Basis
 
         internal long position;
 
+        public NulTerminatedStream(Stream innerStream)
+        {
+            this.innerStream = innerStream;
+        }
+
         public override int Read(byte[] buffer, int offset, int count)
         {
             NulTerminatedStream nulTerminatedStream = this;

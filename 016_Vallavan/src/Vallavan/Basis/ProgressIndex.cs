@@ -36,6 +36,9 @@ public sealed class ProgressIndex : IEquatable<ProgressIndex>, IComparable<Progr
     public double Percentage =>
         total.IsNone ? 0.0 : total.Item == 0u ? 1.0 : Math.Min(1.0, (double)index / total.Item);
 
+    /// <summary>Percentage as whole percent text, e.g. "42%".</summary>
+    public string PercentageString => (Percentage * 100.0).ToString("0", System.Globalization.CultureInfo.InvariantCulture) + "%";
+
     /// <summary>One step further, same total.</summary>
     public ProgressIndex Increment => new ProgressIndex(index + 1u, total);
 

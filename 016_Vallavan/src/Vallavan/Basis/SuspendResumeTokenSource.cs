@@ -44,6 +44,12 @@ public sealed class SuspendResumeTokenSource : IDisposable
     /// <summary>The checkpoint: passes at once unless the source is suspended, then when it is resumed.</summary>
     public FSharpAsync<Unit> Token => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new AgentClosures.PostYieldClosure(this));
 
+    /// <summary>Fires each time the source goes from active to suspended.</summary>
+    public IObservable<Unit> Suspended => suspended.Publish;
+
+    /// <summary>Fires each time the source goes from suspended to active.</summary>
+    public IObservable<Unit> Resumed => resumed.Publish;
+
     public bool IsActive => usage.IsUsing && state.Tag == 0;
 
     public bool IsSuspended => usage.IsUsing && state.Tag == 1;

@@ -24,4 +24,13 @@ public static partial class Typex_OTel
 
     /// <summary><see cref="RecordException"/> under its compiled name.</summary>
     public static void __n0a85e9c153df124200099155(Activity @this, Exception theException) => RecordException(@this, theException);
+
+    extension(Activity @this)
+    {
+        /// <summary><see cref="SetTagSafe"/> as a member of the span.</summary>
+        public void WithTag(string name, object value) => SetTagSafe(@this, name, value);
+
+        /// <summary><see cref="AddNamedEvent"/> as a member of the span.</summary>
+        public void WithEvent(string eventName) => AddNamedEvent(@this, eventName);
+    }
 }

@@ -263,5 +263,20 @@ public static class Typex_Json
                 yield return parse.Invoke(a);
             }
         }
+    
+        /// <summary><see cref="GetProperty"/> under the name the workspace parsers use.</summary>
+        public FSharpValueOption<JsonElement> TryGetField(string name) => Typex_Json.GetProperty(@this, name);
+
+        /// <summary><see cref="GetStringProperty"/> under the name the workspace parsers use.</summary>
+        public FSharpValueOption<string> TryGetStringField(string name) => Typex_Json.GetStringProperty(@this, name);
+
+        /// <summary><see cref="ToStringValue"/> under the name the workspace parsers use.</summary>
+        public FSharpValueOption<string> TryGetStringValue() => @this.ToStringValue();
+
+        /// <summary><see cref="EnumerateArray"/> under the name the workspace parsers use.</summary>
+        public IEnumerable<TValue> MapArray<TValue>(FSharpFunc<JsonElement, TValue> parse) => Typex_Json.EnumerateArray(@this, parse);
+
+        /// <summary><see cref="GetArrayProperty"/> under the name the workspace parsers use.</summary>
+        public IEnumerable<TValue> MapArrayField<TValue>(string name, FSharpFunc<JsonElement, TValue> parse) => Typex_Json.GetArrayProperty(@this, name, parse);
     }
 }
