@@ -6,7 +6,7 @@ using Vallavan.Syntax;
 
 namespace Filters;
 
-internal static class ModuleSearchFilterOperations {
+internal static partial class ModuleSearchFilterOperations {
     /// <summary>Build a module search filter from a search expression and the
     /// version-interval match found in it: a text-only filter when the interval
     /// is empty or holds an unparsable version, a version-only filter when
