@@ -19,6 +19,8 @@ using Graph;
 using Syntax;
 
 using FindResult = System.Tuple<System.Collections.Immutable.ImmutableArray<Vallavan.Prism.Reporting.OnPremUsagesReport.ContextualizedGraphUsage>, Vallavan.Basis.Forest<int, Vallavan.Graph.GraphNode>>;
+using String = System.String;
+using Channel = System.Threading.Channels.Channel;
 
 public static partial class OnPremUsagesReport
 {
@@ -48,7 +50,7 @@ public static partial class OnPremUsagesReport
                             if (String.Equals(this.Name, obj.Name))
                                 if (String.Equals(this.FilePath, obj.FilePath))
                                     if (String.Equals(this.Container, obj.Container))
-                                        if (this.age == obj.age)
+                                        if (this.ObjectTypeValue == obj.ObjectTypeValue)
                                             return OnPremUsagesReport.FlatNodeEqualsWith(this, obj, comp, null);
                                         else
                                             return false;

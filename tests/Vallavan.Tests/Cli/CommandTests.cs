@@ -1,0 +1,111 @@
+using System.CommandLine;
+using Microsoft.FSharp.Core;
+using Vallavan.License;
+using Vallavan.PrismCmd;
+
+namespace Vallavan.Tests.Cli;
+
+/// <summary>
+/// The commands as the program registers them, parsed from their command lines: `license` over a
+/// LicenseManager (the licence library stand-in refuses every key), `open`, and the developer
+/// commands called below their licence gate.
+/// </summary>
+public sealed class CommandTests : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("license-cmd-").FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    async Task<(int Exit, string Out, string Err)> Run(params string[] args)
+    {
+        var manager = new LicenseManager(Path.Join(folder, "License.key"), TimeProvider.System);
+        var root = new RootCommand
+        {
+            LicenseStatus.command(
+                manager.LicenseFilePath,
+                FSharpFunc<Unit, PrismLicenseStatus>.FromConverter(_ => manager.Load()),
+                FSharpFunc<string, Unit>.FromConverter(key => { manager.Save(key); return null; }),
+                FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
+            Open.command,
+        };
+        // The developer commands, which the start registers only behind the Developer licence feature.
+        foreach (var developerCommand in Developer.commands)
+            root.Subcommands.Add(developerCommand);
+        TextWriter stdout = Console.Out, stderr = Console.Error;
+        var output = new StringWriter();
+        var error = new StringWriter();
+        Console.SetOut(output);
+        Console.SetError(error);
+        try
+        {
+            return (await root.Parse(args).InvokeAsync(), output.ToString(), error.ToString());
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+            Console.SetError(stderr);
+        }
+    }
+
+    [Fact]
+    public async Task License_prints_the_unlicensed_status_the_machine_code_and_the_licence_file()
+    {
+        var run = await Run("license");
+
+        Assert.Equal(0, run.Exit);
+        Assert.Contains("Status: Unlicensed", run.Out);
+        Assert.Contains("Reason: Please enter license key (real or trial)", run.Out);
+        Assert.Matches(@"Machine code: \S+", run.Out);
+        Assert.Contains("License file: " + Path.Join(folder, "License.key"), run.Out);
+    }
+
+    [Fact]
+    public async Task License_install_refuses_a_made_up_key_and_wants_exactly_one_key_source()
+    {
+        var refused = await Run("license", "install", "MADE-UP-KEY-1234");
+        Assert.Equal(-33, refused.Exit);
+        Assert.Contains("Status: Invalid", refused.Out);
+
+        var none = await Run("license", "install");
+        Assert.Equal(-1, none.Exit);
+        Assert.Contains("Provide the license key as an argument, or with --key-file <path>, or with --stdin.", none.Err);
+
+        var keyFile = Path.Join(folder, "key.txt");
+        File.WriteAllText(keyFile, "");
+        var twice = await Run("license", "install", "MADE-UP-KEY-1234", "--key-file", keyFile);
+        Assert.Equal(-1, twice.Exit);
+        Assert.Contains("Give the license key once.", twice.Err);
+
+        // An empty key file removes the refused key again.
+        var removed = await Run("license", "install", "--key-file", keyFile);
+        Assert.Equal(0, removed.Exit);
+        Assert.Contains("License removed.", removed.Out);
+        Assert.Contains("Status: Unlicensed", removed.Out);
+        Assert.False(File.Exists(Path.Join(folder, "License.key")));
+    }
+
+    [Fact]
+    public async Task Open_without_a_running_Prism_for_AL_fails_and_a_missing_workspace_is_a_parse_error()
+    {
+        var run = await Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
+        Assert.Equal(-1, run.Exit);
+        Assert.Contains("Unable to connect to Prism For AL GUI process.", run.Out);
+
+        var missing = await Run("open", Path.Join(folder, "no-such-folder"));
+        Assert.Equal(1, missing.Exit);
+        Assert.Contains("Workspace not found", missing.Err);
+    }
+
+    [Fact]
+    public async Task A_developer_command_takes_only_a_known_object_type()
+    {
+        var unknown = await Run("find-object-usages", folder, "Tabel", "Customer");
+        Assert.Equal(1, unknown.Exit);
+        Assert.Contains("Unknown object type name", unknown.Err);
+
+        // Any case of a known type passes; without a running Prism For AL the request is not sent.
+        var known = await Run("find-object-usages", folder, "codeunit", "Sales-Post");
+        Assert.Equal(-1, known.Exit);
+        Assert.Contains("Unable to connect to Prism For AL GUI process.", known.Out);
+    }
+}
