@@ -11,7 +11,7 @@ public class JsonSymbolObjectAstParserTests
 {
     private const string Document = """
         {
-          "Codeunits": [ { "Id": 50100, "Name": "Lend Book",
+          "Codeunits": [ { "Id": 50100, "Name": "Lend Book", "Target": "OnPrem",
             "Methods": [
               { "Name": "Lend", "Parameters": [ { "Name": "BookNo", "TypeDefinition": { "Name": "Code[20]" } } ] },
               { "Name": "Return", "MethodKind": 0 } ] } ],

@@ -42,7 +42,7 @@ namespace Vallavan.SymbolReference.Parser
       /// Filled by unhandledProperty; keys are element type names and values are the property names
       /// that were skipped.
       /// </summary>
-      internal IMultiMap<string, string> typeToUnhandledProperty;
+      internal IMultiMap<string, string> typeToUnhandledProperty = new UnhandledPropertyMap();
 
       public FSharpValueOption<AlObject> ParseCodeunit(JsonPositionedElement element)
       {
