@@ -15,7 +15,7 @@ namespace Vallavan.Syntax;
 [global::System.Serializable]
 [Sealed]
 [CompilationMapping(SourceConstructFlags.ObjectType)]
-public sealed class DataTypeIndex
+public sealed partial class DataTypeIndex
 {
     /// <summary>
     /// Methods callable without a type qualifier, keyed by bare name.
