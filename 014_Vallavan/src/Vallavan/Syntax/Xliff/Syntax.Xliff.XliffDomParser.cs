@@ -13,7 +13,6 @@ using Basis;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
-using Type;
 
 [global::Microsoft.FSharp.Core.RequireQualifiedAccess]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
