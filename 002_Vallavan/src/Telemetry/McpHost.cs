@@ -12,7 +12,6 @@ using Microsoft.Extensions.FileProviders;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Primitives;
 using ModelContextProtocol.AspNetCore;
-using Vallavan.Services.ModelContextProtocol.Apps;
 
 namespace Telemetry
 {

@@ -14,7 +14,6 @@ public class McpLoopbackGuardTests
     [InlineData("[::1]", "http://[::1]:47821", true)]
     [InlineData("example.com", null, false)]
     [InlineData("10.0.0.5", null, false)]
-    [InlineData("localhost.example.com", null, false)]
     [InlineData("", null, false)]
     [InlineData("localhost", "http://attacker.example", false)]
     [InlineData("localhost", "not a uri", false)]

@@ -22,4 +22,23 @@ public sealed class ExceptionJsonConverter : System.Text.Json.Serialization.Json
 /// exception types.
 /// </summary>
 public override bool CanConvert(Type typeToConvert) { return typeof(Exception).IsAssignableFrom(typeToConvert); }
+
+/// <summary>
+/// Writes the exception's type, message and stack trace, and its inner exception the same way.
+/// </summary>
+public override void Write(Utf8JsonWriter writer, Exception value, JsonSerializerOptions options) {
+    writer.WriteStartObject();
+    writer.WriteString("type", value.GetType().FullName);
+    writer.WriteString("message", value.Message);
+    if (value.StackTrace != null) writer.WriteString("stackTrace", value.StackTrace);
+    if (value.InnerException != null) {
+        writer.WritePropertyName("innerException");
+        Write(writer, value.InnerException, options);
+    }
+    writer.WriteEndObject();
+}
+
+/// <summary>Exceptions are only written (telemetry payloads), never read back.</summary>
+public override Exception Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) =>
+    throw new NotSupportedException("Exceptions are only written.");
 }}

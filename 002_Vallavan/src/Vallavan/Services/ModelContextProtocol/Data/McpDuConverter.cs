@@ -1,3 +1,4 @@
+using System;
 using System.Reflection;
 using System.Text.Json;
 using System.Text.Json.Serialization;
@@ -18,6 +19,38 @@ public abstract class McpDuConverter<T>(string? discriminatorName = "type") : Js
     /// Discriminator property name the converter was configured with.
     /// </summary>
     public string? Discriminator { get => discriminatorName; }
+
+    /// <summary>
+    /// Reads the object form <see cref="Write"/> produces: the discriminator names the case (camelCase),
+    /// each field is read by its wire name as its declared type, and an absent or null optional
+    /// field is None. An unknown case or a missing required field is a <see cref="JsonException"/>.
+    /// </summary>
+    public override T Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions options) {
+        using var document = JsonDocument.ParseValue(ref reader);
+        var root = document.RootElement;
+        if (root.ValueKind != JsonValueKind.Object || !root.TryGetProperty(discriminatorName, out var tag) || tag.ValueKind != JsonValueKind.String)
+            throw new JsonException($"Expected an object with a string '{discriminatorName}' property for {typeof(T).Name}.");
+        cases ??= McpDuConverter.cachedCases.Invoke(typeof(T));
+        var name = tag.GetString();
+        var caseInfo = Array.Find(cases, c => string.Equals(McpDuConverter.camelCase(c.Name), name))
+            ?? throw new JsonException($"Unknown {discriminatorName} '{name}' for {typeof(T).Name}; expected one of: {string.Join(", ", Array.ConvertAll(cases, c => McpDuConverter.camelCase(c.Name)))}.");
+        var fields = caseInfo.GetFields();
+        var values = new object[fields.Length];
+        for (var i = 0; i < fields.Length; i++) {
+            var field = fields[i];
+            var wireName = McpDuConverter.fieldWireName(field);
+            var present = root.TryGetProperty(wireName, out var value) && value.ValueKind != JsonValueKind.Null;
+            if (McpDuConverter.isOption(field.PropertyType))
+                values[i] = present
+                    ? McpDuConverter.someOf(field.PropertyType, value.Deserialize(McpDuConverter.optionInner(field.PropertyType), options))
+                    : McpDuConverter.noneOf(field.PropertyType);
+            else if (present)
+                values[i] = value.Deserialize(field.PropertyType, options);
+            else
+                throw new JsonException($"Missing '{wireName}' for {discriminatorName} '{name}' of {typeof(T).Name}.");
+        }
+        return (T)FSharpValue.MakeUnion(caseInfo, values, FSharpOption<BindingFlags>.Some(BindingFlags.Public | BindingFlags.NonPublic));
+    }
 
     /// <summary>
     /// Builds the custom JSON by serializing the case and each of its field values.

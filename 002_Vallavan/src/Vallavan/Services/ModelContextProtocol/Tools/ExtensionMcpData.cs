@@ -70,12 +70,12 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         [Description("Request to find extensions and customizations for an AL base object.")]
         public sealed class Request : IEquatable<Request>, IComparable<Request>, IComparable
         {
-            internal McpObjectAddress objectAddress;
+            internal Data.McpObjectAddress objectAddress;
             internal FSharpOption<bool> includeCustomizations;
             internal FSharpOption<bool> includePrismPaths;
             internal FSharpOption<McpPagination.PageOptions> paging;
 
-            public Request(McpObjectAddress @object, FSharpOption<bool> includeCustomizations, FSharpOption<bool> includePrismPaths, FSharpOption<McpPagination.PageOptions> paging)
+            public Request(Data.McpObjectAddress @object, FSharpOption<bool> includeCustomizations, FSharpOption<bool> includePrismPaths, FSharpOption<McpPagination.PageOptions> paging)
             {
                 objectAddress = @object;
                 this.includeCustomizations = includeCustomizations;
@@ -86,7 +86,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             [Description("Address of the AL base object to find extensions for.")]
             [JsonPropertyName("object")]
             [JsonPropertyOrder(0)]
-            public McpObjectAddress Object => objectAddress;
+            public Data.McpObjectAddress Object => objectAddress;
 
             [Description("Optional: include customizations (e.g. PageCustomization objects). Default is true.")]
             [JsonPropertyName("includeCustomizations")]

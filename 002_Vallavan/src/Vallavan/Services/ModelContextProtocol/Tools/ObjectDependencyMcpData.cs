@@ -22,7 +22,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         [Description("Request to find object-level dependencies.")]
         public sealed record Request
         {
-            internal readonly McpObjectAddress objectAddress;
+            internal readonly Data.McpObjectAddress objectAddress;
             /// <summary>
             /// None means the default 'out' direction, per the property description.
             /// </summary>
@@ -39,7 +39,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             internal readonly FSharpOption<bool> includePrismPaths;
 
             public Request(
-                McpObjectAddress @object,
+                Data.McpObjectAddress @object,
                 FSharpOption<McpDirection> direction,
                 FSharpOption<FSharpList<McpObjectDependencyKind>> dependencyTypes,
                 FSharpOption<McpPagination.PageOptions> paging,
@@ -55,7 +55,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             [Description("Address of the AL object to query dependencies for.")]
             [JsonPropertyName("object")]
             [JsonPropertyOrder(0)]
-            public McpObjectAddress Object => objectAddress;
+            public Data.McpObjectAddress Object => objectAddress;
 
             [Description("Direction: 'out' for the objects this one depends on (the default), 'in' for the objects that depend on it.")]
             [JsonPropertyName("direction")]

@@ -76,7 +76,7 @@ public static partial class ObjectToSourceMcpData
     [Serializable]
     public sealed class Request : IEquatable<Request>, IStructuralEquatable, IComparable<Request>, IComparable, IStructuralComparable
     {
-        internal McpObjectAddress objectAddress;
+        internal Data.McpObjectAddress objectAddress;
         internal FSharpOption<bool> metadataFlag;
         internal FSharpOption<int> startLine;
         internal FSharpOption<int> lineLimit;
@@ -86,7 +86,7 @@ public static partial class ObjectToSourceMcpData
         /// generation reach them by reflection.
         /// </summary>
         [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(Request))]
-        public Request(McpObjectAddress @object, FSharpOption<bool> includeMetadata, FSharpOption<int> startFromLine, FSharpOption<int> maxLines)
+        public Request(Data.McpObjectAddress @object, FSharpOption<bool> includeMetadata, FSharpOption<int> startFromLine, FSharpOption<int> maxLines)
         {
             objectAddress = @object;
             metadataFlag = includeMetadata;
@@ -97,7 +97,7 @@ public static partial class ObjectToSourceMcpData
         [JsonPropertyName("object")]
         [JsonPropertyOrder(0)]
         [Description("Address of the AL object to retrieve source for.")]
-        public McpObjectAddress Object => objectAddress;
+        public Data.McpObjectAddress Object => objectAddress;
 
         [JsonPropertyName("includeMetadata")]
         [JsonPropertyOrder(1)]

@@ -370,7 +370,7 @@ public static class OutlineMcpData
         /// <summary>
         /// Required address, so it is the only non-option field on the request.
         /// </summary>
-        internal McpObjectAddress objectAddress;
+        internal Data.McpObjectAddress objectAddress;
         internal FSharpOption<McpExtensionsMode> extensions;
         internal FSharpOption<FSharpList<SelectionClause>> selection;
         internal FSharpOption<OutlineOutput> output;
@@ -380,7 +380,7 @@ public static class OutlineMcpData
         /// The parameter is named object to match the JSON property. The @ prefix escapes the C#
         /// keyword.
         /// </summary>
-        public Request(McpObjectAddress @object, FSharpOption<McpExtensionsMode> extensions, FSharpOption<FSharpList<SelectionClause>> selection, FSharpOption<OutlineOutput> output, FSharpOption<McpPagination.PageOptions> paging)
+        public Request(Data.McpObjectAddress @object, FSharpOption<McpExtensionsMode> extensions, FSharpOption<FSharpList<SelectionClause>> selection, FSharpOption<OutlineOutput> output, FSharpOption<McpPagination.PageOptions> paging)
         {
             // The backing field cannot be called object, so it takes a different name from the
             // parameter.
@@ -394,7 +394,7 @@ public static class OutlineMcpData
         [Description("Address of the AL object to outline.")]
         [JsonPropertyName("object")]
         [JsonPropertyOrder(0)]
-        public McpObjectAddress Object => objectAddress;
+        public Data.McpObjectAddress Object => objectAddress;
 
         [Description("Optional: how to include extension objects. Omit to exclude extensions. Merge = all extension members merged in. MergeResolved = merged with anchor operations resolved into final member positions. DeltaOnly = only members contributed by extensions.")]
         [JsonPropertyName("extensions")]
