@@ -6,6 +6,7 @@ using Serilog;
 using Vallavan.Basis;
 using Vallavan.Basis.Cleanup;
 using System;
+using WeakReference = System.WeakReference;
 using System.Diagnostics;
 using System.Reactive.Linq;
 using System.Threading;

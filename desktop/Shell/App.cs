@@ -1,0 +1,52 @@
+using System.Windows;
+using System.Windows.Threading;
+using Vallavan.Basis;
+using Vallavan.Prism.Mvvm.ViewModels.Pages;
+using Vallavan.Prism.Mvvm.ViewModels.Windows;
+
+namespace Vallavan.Prism.Desktop;
+
+/// <summary>
+/// The desktop program's start: creates the program's services and the main window bound to
+/// <see cref="NavigationWindowViewModel"/>, asks for telemetry consent while no choice is saved,
+/// and starts the command line's remoting server.
+/// </summary>
+public sealed partial class App : Application
+{
+    [STAThread]
+    public static void Main() => new App().Run();
+
+    readonly EscapeClosesWindowRule escapeClosesWindow = new();
+
+    public DialogService Dialogs { get; private set; } = null!;
+
+    protected override void OnStartup(StartupEventArgs e)
+    {
+        base.OnStartup(e);
+        Resources.MergedDictionaries.Add(new Views());
+        ShutdownMode = ShutdownMode.OnMainWindowClose;
+
+        Dialogs = new DialogService(escapeClosesWindow);
+        // A failure that reaches the dispatcher is shown in the exception window instead of ending
+        // the program.
+        DispatcherUnhandledException += (_, args) =>
+        {
+            ShellWindow.ShowDialog(new ExceptionMessageViewModel(escapeClosesWindow, args.Exception, null, PrismEnv.ProductName));
+            args.Handled = true;
+        };
+
+        var navigation = new NavigationWindowViewModel(new PageNavigationItemProvider(), escapeClosesWindow, PrismEnv.ProductName);
+        navigation.SelectInitialPage();
+        MainWindow = ShellWindow.Show(navigation);
+
+        var consent = new TelemetryConsentSettings(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "user.config"));
+        if (!consent.HasChoice) TelemetryConsentDialog.Ask(Dialogs, consent);
+
+        StartRemoting();
+    }
+
+    /// <summary>
+    /// Starts the server that answers the command line (App.Remoting.cs).
+    /// </summary>
+    partial void StartRemoting();
+}
