@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Threading;
 using Vallavan.Basis;
 using Vallavan.Prism.Mvvm.ViewModels.Pages;
 using Vallavan.Prism.Mvvm.ViewModels.Windows;
@@ -18,15 +17,13 @@ public sealed partial class App : Application
 
     readonly EscapeClosesWindowRule escapeClosesWindow = new();
 
-    public DialogService Dialogs { get; private set; } = null!;
-
     protected override void OnStartup(StartupEventArgs e)
     {
         base.OnStartup(e);
         Resources.MergedDictionaries.Add(new Views());
         ShutdownMode = ShutdownMode.OnMainWindowClose;
 
-        Dialogs = new DialogService(escapeClosesWindow);
+        var dialogs = new DialogService(escapeClosesWindow);
         // A failure that reaches the dispatcher is shown in the exception window instead of ending
         // the program.
         DispatcherUnhandledException += (_, args) =>
@@ -40,7 +37,7 @@ public sealed partial class App : Application
         MainWindow = ShellWindow.Show(navigation);
 
         var consent = new TelemetryConsentSettings(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "user.config"));
-        if (!consent.HasChoice) TelemetryConsentDialog.Ask(Dialogs, consent);
+        if (!consent.HasChoice) TelemetryConsentDialog.Ask(dialogs, consent);
 
         StartRemoting();
     }
