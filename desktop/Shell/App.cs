@@ -32,11 +32,12 @@ public sealed partial class App : Application
             args.Handled = true;
         };
 
-        var navigation = new NavigationWindowViewModel(new PageNavigationItemProvider(), escapeClosesWindow, PrismEnv.ProductName);
+        var consent = new TelemetryConsentSettings(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "user.config"));
+        var pages = new PageNavigationItemProvider(dialogs, new DataAndPrivacySource(consent), escapeClosesWindow);
+        var navigation = new NavigationWindowViewModel(pages, escapeClosesWindow, PrismEnv.ProductName);
         navigation.SelectInitialPage();
         MainWindow = ShellWindow.Show(navigation);
 
-        var consent = new TelemetryConsentSettings(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "user.config"));
         if (!consent.HasChoice) TelemetryConsentDialog.Ask(dialogs, consent);
 
         StartRemoting();

@@ -26,7 +26,16 @@ public sealed class TelemetryConsentSettings(string settingsFile) : ITelemetryCo
         document.Root?.Element("userSettings")?.Element(Section)?.Elements("setting")
                 .FirstOrDefault(setting => (string?)setting.Attribute("name") == Setting);
 
-    public bool HasChoice => Find(Load())?.Element("value") is { } value && bool.TryParse(value.Value.Trim(), out _);
+    /// <summary>
+    /// The saved choice; null while none is saved (or the value is not a boolean).
+    /// </summary>
+    bool? Choice => Find(Load())?.Element("value") is { } value && bool.TryParse(value.Value.Trim(), out var choice) ? choice : null;
+
+    public bool HasChoice => Choice is not null;
+
+    public bool IsAllowed => Choice == true;
+
+    public event EventHandler? Saved;
 
     public void SaveConsentChoice(bool hasUserConsent)
     {
@@ -40,5 +49,6 @@ public sealed class TelemetryConsentSettings(string settingsFile) : ITelemetryCo
         Child(setting, "value").Value = hasUserConsent ? "True" : "False";
         Directory.CreateDirectory(Path.GetDirectoryName(settingsFile)!);
         document.Save(settingsFile);
+        Saved?.Invoke(this, EventArgs.Empty);
     }
 }
