@@ -122,7 +122,7 @@ namespace PackageCacheAsync {
             internal void Invoke(Exception ex) {
                 // The :l format keeps the agent name as a literal in the log message rather than
                 // quoting it. The name is fixed as "EventCollector" for every instance.
-                Typex_ILogger.LogError(options.Logger, ex, "{agent:l} experienced a possibly critical internal error.", new object[] {
+                Typex_ILogger.ErrorSafely(options.Logger, ex, "{agent:l} experienced a possibly critical internal error.", new object[] {
                     "EventCollector"
                 });
             }

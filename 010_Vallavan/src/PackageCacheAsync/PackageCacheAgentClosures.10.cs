@@ -272,7 +272,7 @@ namespace PackageCacheAsync
                 // Logs the failure with the agent descriptor and only the file name, not the full
                 // path. It then returns Some of an empty async, which marks the exception as
                 // handled, so the release finishes as a success for the caller.
-                Typex_ILogger.WriteError(@this.options.logger, ex, "{agent:l} failed to release pin on {path}.", new object[] { @this.agentDescriptor, localPath.Name });
+                Typex_ILogger.ErrorSafely(@this.options.logger, ex, "{agent:l} failed to release pin on {path}.", new object[] { @this.agentDescriptor, localPath.Name });
                 return FSharpOption<FSharpAsync<Unit>>.Some(ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
             }
         }
@@ -413,7 +413,7 @@ namespace PackageCacheAsync
             {
                 // A failed release is logged and swallowed, so disposing a handle never throws.
                 // The disposed flag stays at 1, so the pin is not retried through this handle.
-                Typex_ILogger.WriteError(handle.logger, ex, "PackageCachePackageHandle: failed releasing pin on {path}.", new object[] { handle.localPath.Name });
+                Typex_ILogger.ErrorSafely(handle.logger, ex, "PackageCachePackageHandle: failed releasing pin on {path}.", new object[] { handle.localPath.Name });
             }
         }
     }

@@ -25,7 +25,7 @@ namespace PackageCacheAsync
                 // before the caller is released and the span can be disposed.
                 Vallavan.Basis.Typex_OTel.RecordException(handleSpan, ex);
 
-                Vallavan.Basis.Typex_ILogger.WriteError(this.@this.options.logger, ex, "{agent:l} failed rescanning the package cache.", new object[] { this.@this.agentDescriptor });
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(this.@this.options.logger, ex, "{agent:l} failed rescanning the package cache.", new object[] { this.@this.agentDescriptor });
                 
                 // Every rescan path must settle the reply exactly once. The success path settles
                 // it in ReportRescanResult and the failure path settles it here.
@@ -247,7 +247,7 @@ namespace PackageCacheAsync
             {
                 Vallavan.Basis.Typex_OTel.RecordException(handleSpan, ex);
 
-                Vallavan.Basis.Typex_ILogger.WriteError(this.@this.options.logger, ex, "{agent:l} failed processing.", new object[] { this.@this.agentDescriptor });
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(this.@this.options.logger, ex, "{agent:l} failed processing.", new object[] { this.@this.agentDescriptor });
                 
                 // Settles the reply for every failure in scanning, pruning or marking started.
                 reply.Fail(ex);

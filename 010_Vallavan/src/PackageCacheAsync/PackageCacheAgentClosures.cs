@@ -107,7 +107,7 @@ namespace PackageCacheAsync
             {
                 // The failure is logged and then rethrown with its original stack, so a failed
                 // destroy still fails the caller instead of being swallowed.
-                Vallavan.Basis.Typex_ILogger.LogError(this.@this.options.logger, ex, "{agent:l} failed destroying module agent.", new object[] { this.@this.agentDescriptor });
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(this.@this.options.logger, ex, "{agent:l} failed destroying module agent.", new object[] { this.@this.agentDescriptor });
 
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex).Throw();
 

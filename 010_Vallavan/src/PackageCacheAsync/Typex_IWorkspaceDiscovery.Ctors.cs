@@ -6,7 +6,7 @@ using Vallavan.Basis;
 // Constructors of closures that are built with arguments but had none: each takes the
 // closure's fields in the order they are declared.
 
-namespace PackageCacheAsync
+namespace Vallavan.Workspace
 {
     public static partial class Typex_IWorkspaceDiscovery
     {

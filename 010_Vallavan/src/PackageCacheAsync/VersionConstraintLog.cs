@@ -243,9 +243,9 @@ namespace PackageCacheAsync
             /// </summary>
             public override Unit Invoke(Unit unitVar0)
             {
-                writer.Eq("Path", path.Name);
+                writer.WriteEquality("Path", path.Name);
                 writer.Newline();
-                writer.Eq("Source", source);
+                writer.WriteEquality("Source", source);
                 writer.Newline();
                 Typex_Module.WriteSummary(Module, writer, null);
                 Typex_ILogWriter.WriteLine(writer, Array.Empty<LogInstr>());
@@ -286,9 +286,9 @@ namespace PackageCacheAsync
             /// </summary>
             public override Unit Invoke(Unit unitVar0)
             {
-                writer.Eq("Path", path.Name);
+                writer.WriteEquality("Path", path.Name);
                 writer.Newline();
-                writer.Eq("Source", source);
+                writer.WriteEquality("Source", source);
                 writer.Newline();
                 Typex_Module.WriteSummary(Module, writer, null);
                 Typex_ILogWriter.WriteLine(writer, Array.Empty<LogInstr>());
@@ -345,7 +345,7 @@ namespace PackageCacheAsync
             /// </summary>
             public override Unit Invoke(Unit unitVar0)
             {
-                writer.Eq("Path", path.Name);
+                writer.WriteEquality("Path", path.Name);
                 writer.Newline();
                 Typex_Module.WriteSummary(Module, writer, null);
                 Typex_ILogWriter.Indented(writer, new WriteConstraintAction(writer, Constraint));
@@ -442,13 +442,13 @@ namespace PackageCacheAsync
                         Version specificVersion = exact._specificVersion;
                         // An exact result prints the version itself; a minimum result prints it
                         // through EqAtLeast so it reads as a lower bound.
-                        writer.Eq("version:l", specificVersion);
+                        writer.WriteEquality("version:l", specificVersion);
                     }
                     else
                     {
                         VersionConstraint.AtLeast atLeast = (VersionConstraint.AtLeast)versionConstraint;
                         Version minimumVersion = atLeast._minimumVersion;
-                        Typex_ILogWriter.EqAtLeast(writer, "version:l", minimumVersion);
+                        Typex_ILogWriter.WriteGreaterOrEqual(writer, "version:l", minimumVersion);
                     }
                 }
                 else
@@ -497,7 +497,7 @@ namespace PackageCacheAsync
                 this.writer = writer;
                 this.versions = versions;
             }
-            public override Unit Invoke(Unit unitVar0) { foreach (TraceableVersionConstraint version in versions) { writer.Eq("Version:l", version); writer.Newline(); } return null; }
+            public override Unit Invoke(Unit unitVar0) { foreach (TraceableVersionConstraint version in versions) { writer.WriteEquality("Version:l", version); writer.Newline(); } return null; }
         }
 
         [Serializable]
@@ -523,9 +523,9 @@ namespace PackageCacheAsync
             /// </summary>
             public override Unit Invoke(Unit unitVar0)
             {
-                writer.Eq("Version:l", exact);
+                writer.WriteEquality("Version:l", exact);
                 writer.Newline();
-                Typex_ILogWriter.EqAtLeast(writer, "Version:l", min);
+                Typex_ILogWriter.WriteGreaterOrEqual(writer, "Version:l", min);
                 writer.Newline();
                 return null;
             }

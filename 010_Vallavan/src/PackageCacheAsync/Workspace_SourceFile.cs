@@ -150,7 +150,7 @@ namespace Vallavan.Workspace {
         /// resolved modules.
         /// </summary>
         public static void LogDiscovery(IWorkspaceDiscovery @this, Serilog.ILogger logger) {
-            Typex_Serilog.WriteEntry(logger, Serilog.Events.LogEventLevel.Verbose, ((FSharpFunc<ILogCommitter, Unit>)(new Typex_IWorkspaceDiscovery.DiscoveryLogAction(@this))));
+            Typex_Serilog.LogWith(logger, Serilog.Events.LogEventLevel.Verbose, ((FSharpFunc<ILogCommitter, Unit>)(new Typex_IWorkspaceDiscovery.DiscoveryLogAction(@this))));
         }
         
         [Serializable]

@@ -142,14 +142,14 @@ namespace App.PackageCacheMessages
           FilePath path = file.Item1;
           // Progress is mixed in before the path. Equality checks the path first, but the result
           // is the same either way.
-          int hash = Combine(3, progress.GetHashCode(comp));
+          int hash = Combine(3, progress.GetHashCode());
           return Combine(hash, path.GetHashCode(comp));
         }
         case 4: {
           var partitioning = (PackageCacheProcessingStatus.PartitioningSymbolFile)@this;
           ProgressIndex progress = partitioning.Item2;
           FilePath path = partitioning.ObjectPath;
-          int hash = Combine(4, progress.GetHashCode(comp));
+          int hash = Combine(4, progress.GetHashCode());
           return Combine(hash, path.GetHashCode(comp));
         }
         default:
@@ -191,7 +191,7 @@ namespace App.PackageCacheMessages
           if (selfPath.Equals(otherPath, comp)) {
             ProgressIndex selfProgress = self.Item2;
             ProgressIndex otherProgress = other.Item2;
-            return selfProgress.Equals(otherProgress, comp);
+            return selfProgress.Equals(otherProgress);
           }
           return false;
         }
@@ -203,7 +203,7 @@ namespace App.PackageCacheMessages
           if (selfPath.Equals(otherPath, comp)) {
             ProgressIndex selfProgress = self.Item2;
             ProgressIndex otherProgress = other.Item2;
-            return selfProgress.Equals(otherProgress, comp);
+            return selfProgress.Equals(otherProgress);
           }
           return false;
         }

@@ -119,7 +119,7 @@ namespace Vallavan.Workspace
 							FuncFromFunc(
 								(Activity span) =>
 								{
-									Typex_OTel.SetTag(span, "file.name", sourceFileInfo.fileNameAndExtension.Path.Name);
+									Typex_OTel.SetTagSafe(span, "file.name", sourceFileInfo.fileNameAndExtension.Path.Name);
 									FSharpAsync<ModuleFile> computation =
 										ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
 											FuncFromFunc(

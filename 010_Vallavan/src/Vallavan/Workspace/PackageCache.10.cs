@@ -432,7 +432,7 @@ public static partial class PackageCache
         /// </summary>
         public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception x)
         {
-            Typex_ILogger.LogError(
+            Typex_ILogger.ErrorSafely(
                 options.serilogLogger,
                 ex,
                 "Could not roll back package commit file {file}.",

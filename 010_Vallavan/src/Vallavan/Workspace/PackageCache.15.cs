@@ -64,7 +64,7 @@ using Vallavan.FileSystem;
                 if (symbolFileWritten.contents && !containsAlCompilationUnits.contents)
                 {
                     // The sub-provider limits the split to files under the target directory.
-                    IFileProvider targetProvider = targetFileProvider.CreateSubProvider(targetDirectory);
+                    IFileProvider targetProvider = Typex_IFileProviderExtensions_2.ScopeToPath(targetFileProvider, targetDirectory);
                     FSharpAsync<Unit> split = splitSymbolObjectsIntoSeparateFilesAsync(targetProvider, targetDirectory, "SymbolReference.json", true, progress, logger);
                     splitStep = AsyncPrimitives.MakeAsync<Unit>(new AwaitThenEmptyStep(split));
                 }

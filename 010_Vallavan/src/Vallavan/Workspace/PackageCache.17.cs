@@ -13,6 +13,12 @@ public static partial class PackageCache
 {
     internal sealed partial class ArchiveOpenHandler : FSharpFunc<FSharpResult<PackageArchive, Exception>, FSharpAsync<Unit>>
     {
+        public IFileProvider targetFileProvider;
+        public FilePath targetDirectory;
+        public FSharpFunc<PackageCacheProcessingStatus, FSharpAsync<Unit>> progress;
+        public ILogger logger;
+        public Activity span;
+
         [DebuggerNonUserCode]
         internal ArchiveOpenHandler(IFileProvider targetFileProvider, FilePath targetDirectory, FSharpFunc<PackageCacheProcessingStatus, FSharpAsync<Unit>> progress, ILogger logger, Activity span)
         {

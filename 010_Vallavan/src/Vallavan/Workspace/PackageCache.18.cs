@@ -214,7 +214,7 @@ namespace Vallavan.Workspace
                         // Recursion depth 1 lists the cache root's immediate subdirectories, one
                         // per cached package; depth 0 below then looks for commit files only
                         // directly inside each of them.
-                        directories = Vallavan.FileSystem.Typex_IFileProvider.RecurseFileTree(cacheProvider, FilePath.Empty, PathRecursionDepth.NewDownTo(1u)).GetEnumerator();
+                        directories = System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(cacheProvider.List(FilePath.Empty, PathRecursionDepth.NewDownTo(1u)), n => !n.IsFile), n => n.Path).GetEnumerator();
                         state = 2;
                         break;
                     case 5:
@@ -368,7 +368,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<CacheScanResult> Invoke(Activity span)
             {
-                Vallavan.Basis.Typex_OTel.SetTagg(span, "manifest.file.path", manifestPath.Name);
+                Vallavan.Basis.Typex_OTel.SetTagSafe(span, "manifest.file.path", manifestPath.Name);
 
                 // Delay defers the file read until the computation runs inside TryWith, so
                 // exceptions raised while the read starts are caught too, not thrown at
@@ -405,9 +405,9 @@ namespace Vallavan.Workspace
             {
                 // The status is set on the span before logging, while the span is still open under
                 // the enclosing Using.
-                Vallavan.Basis.Typex_OTel.SetStatus(span, ex);
+                Vallavan.Basis.Typex_OTel.SetErrorWithException(span, ex);
 
-                Vallavan.Basis.Typex_ILogger.WriteError(
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(
                     logger,
                     ex,
                     "Error loading or parsing package manifest from package cache: {path}",
@@ -465,7 +465,7 @@ namespace Vallavan.Workspace
 
                 // The manifest text is read first; the bind step continues with the commit file
                 // name and the text.
-                FSharpAsync<string> manifestText = Vallavan.FileSystem.Typex_IFileProvider.ReadTextFileAsync(cacheProvider, manifestPath);
+                FSharpAsync<string> manifestText = cacheProvider.ReadTextAsync(manifestPath);
 
                 return AsyncPrimitives.MakeAsync<CacheScanResult>(
                     new ManifestTextBindStep(cacheProvider, manifestPath, logger, commitFileName, manifestText));

@@ -191,7 +191,7 @@ public static partial class PackageCache
         /// </summary>
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
-            System.IO.Stream stream = Typex_IFileProvider.OpenWrite(this.localFileProvider, FileName.NewFile(this.objectPath));
+            System.IO.Stream stream = this.localFileProvider.OpenWrite(FileName.NewFile(this.objectPath));
             System.Text.Json.Utf8JsonWriter writer = new System.Text.Json.Utf8JsonWriter(stream, this.jsonWriterOptions);
             // The whole object is serialized into the writer's buffer here, synchronously. The
             // async part below only flushes those bytes to the stream.

@@ -3,6 +3,7 @@ using System.Text.Json;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
+using Vallavan.SymbolReference;
 using Vallavan.SymbolReference.Parser;
 
 namespace Vallavan.Workspace;

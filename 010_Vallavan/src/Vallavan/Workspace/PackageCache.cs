@@ -18,7 +18,7 @@ namespace Vallavan.Workspace
     [RequireQualifiedAccess]
     public static partial class PackageCache
     {
-        internal static ATrace trace => AsyncWorkflows.PackageCacheDefaults.Trace;
+        internal static ATrace trace => global::PackageCacheAsync.PackageCacheDefaults.Trace;
 
         /// <summary>
         /// Wraps a progress sink so reports of type U are converted by map and forwarded as T.

@@ -48,7 +48,7 @@ public sealed partial class PackageCacheModuleAgent
                             PackageCacheModuleAgentState.NewFailed(
                                 PackageCacheModuleAgentFailure.NewPackageCommitError(
                                     new Exception(
-                                        String.Format(
+                                        string.Format(
                                             "Timed out waiting {0} for cross-process package lock on {1}.",
                                             lockTimeout,
                                             leafName
@@ -116,7 +116,7 @@ public sealed partial class PackageCacheModuleAgent
             parentPhysicalDir, leafName, packageAccessor.Length,
             (packageAccessor.Info == null)
                 ? new DateTimeOffset(new DateTime(2000, 1, 1))
-                : packageAccessor.Info.Value.LastWrite,
+                : packageAccessor.Info.Value.LastWriteTime,
             signature, entries.Count, options.Module,
             FSharpFunc<PackageCacheProcessingStatus, FSharpAsync<Unit>>.FromConverter(
                 (PackageCacheProcessingStatus status) => handlePackageProgressAsync(status)),

@@ -39,6 +39,9 @@ public sealed class PackageCommit : IEquatable<PackageCommit>, IStructuralEquata
     public Guid Id { get; }
     public string Hash { get; }
 
+    /// <summary>The program version the commit was written by; AtOrBefore_2_1 when the commit file has none.</summary>
+    public PackageCommitVersion CommitVersion => Version is null ? PackageCommitVersion.AtOrBefore_2_1 : PackageCommitVersion.NewAt(Version);
+
     public int CompareTo(PackageCommit obj) => obj is null ? 1 : PackageComparers.CompareCommitsByVersion(this, obj, null);
     public int CompareTo(object obj) => CompareTo((PackageCommit)obj);
     public int CompareTo(object obj, IComparer comp) => obj is null ? 1 : PackageComparers.CompareCommitsByVersionWithComparer(comp, this, (PackageCommit)obj, null);

@@ -42,7 +42,7 @@ public sealed class QualifiedObjectReference : IEquatable<QualifiedObjectReferen
     {
         if (other is null) return 1;
         int byModule = csy.CompareTo(other.csy);
-        return byModule != 0 ? byModule : ObjectReferenceComparer.Instance.Compare(csz, other.csz);
+        return byModule != 0 ? byModule : ObjectReferenceComparer.instance.Value.Compare(csz, other.csz);
     }
 
     public int CompareTo(object obj) => CompareTo((QualifiedObjectReference)obj);

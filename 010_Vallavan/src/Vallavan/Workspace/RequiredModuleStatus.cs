@@ -28,6 +28,9 @@ public sealed class RequiredModuleStatus : IEquatable<RequiredModuleStatus>
 
     internal ResolvableVersionConstraints constraints => versionConstraints;
 
+    /// <summary>The version constraints, under their compiled name.</summary>
+    internal ResolvableVersionConstraints cxw => versionConstraints;
+
     public FSharpValueOption<ResolvedModule> Resolution => cxx;
 
     internal FSharpValueOption<ResolvedModule> resolution => cxx;

@@ -81,7 +81,7 @@ public sealed class PackageExtraction :
                 int c;
                 {
                     // Records order by Progress first and use Weight only to break ties.
-                    c = this.progressIndex.CompareTo(obj.progressIndex, LanguagePrimitives.GenericComparer);
+                    c = this.progressIndex.CompareTo(obj.progressIndex);
                     if(0 != c)
                     {
                         return c;
@@ -130,7 +130,7 @@ public sealed class PackageExtraction :
             {
                 int c;
                 {
-                    c = this.progressIndex.CompareTo(obj2.progressIndex, comp);
+                    c = this.progressIndex.CompareTo(obj2.progressIndex);
                     if(0 != c)
                     {
                         return c;
@@ -172,7 +172,7 @@ public sealed class PackageExtraction :
                     res = -1640531527 + (int)this.packageWeight + ((res << 6) + (res >> 2));
                 }
                 {
-                    res = -1640531527 + this.progressIndex.GetHashCode(comp) + ((res << 6) + (res >> 2));
+                    res = -1640531527 + this.progressIndex.GetHashCode() + ((res << 6) + (res >> 2));
                 }
                 return res;
             }
@@ -194,7 +194,7 @@ public sealed class PackageExtraction :
         {
             if(obj is object)
             {
-                if(this.progressIndex.Equals(obj.progressIndex, comp))
+                if(this.progressIndex.Equals(obj.progressIndex))
                 {
                     return this.packageWeight == obj.packageWeight;
                 }

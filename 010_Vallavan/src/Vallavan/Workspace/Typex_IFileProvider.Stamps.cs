@@ -14,5 +14,5 @@ public static partial class Typex_IFileProvider
 
     /// <summary>The physical path of a file the provider holds; None when it has none or no such file.</summary>
     public static FSharpOption<FilePath> TryGetPhysicalPath(IFileProvider @this, FilePath filePath) =>
-        @this.TryGet(FileName.NewFile(filePath)) is { Value: Vallavan.FileSystem.FileSystemInfo.File f } ? f.Item.PhysicalPath : null;
+        @this.TryGet(FileName.NewFile(filePath)) is { Value: Vallavan.FileSystem.FileSystemInfo.File f } ? f.item.Alias : null;
 }

@@ -54,4 +54,8 @@ public static partial class Typex_Module
             writer.Text(" )");
         }
     }
+
+    /// <summary>Without a showMyCode flag, the policy decides: the source is exposed when it is included in the symbol file.</summary>
+    internal static bool PolicyAllowsExposure(ResourceExposurePolicy policy) =>
+        policy.includeSourceInSymbolFile is { } include && include.Value;
 }

@@ -204,7 +204,7 @@ namespace Vallavan.Workspace
       Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "Module dependency");
       Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, FuncConvert.FromAction(() => {
         Typex_Module.WriteDetails(@this, writer, FSharpOption<bool>.Some(true));
-        Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, Array.Empty<LogInstr>());
+        Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, System.Array.Empty<LogInstr>());
         var magic = @this.dependencyMagic;
         if(magic is null)
           return;
@@ -213,13 +213,13 @@ namespace Vallavan.Workspace
         switch(magic.Value.Tag)
         {
         case 1:
-          writer.Eq("DependencyMagic", "Application");
+          writer.WriteEquality("DependencyMagic", "Application");
           return;
         case 2:
-          writer.Eq("DependencyMagic", "Propagted");
+          writer.WriteEquality("DependencyMagic", "Propagted");
           return;
         default:
-          writer.Eq("DependencyMagic", "System");
+          writer.WriteEquality("DependencyMagic", "System");
           return;
         }
       }));

@@ -67,11 +67,11 @@ public abstract class VersionConstraint : IEquatable<VersionConstraint>, IStruct
     {
         if (this is Exact e)
         {
-            writer.Eq("version:l", e._specificVersion);
+            writer.WriteEquality("version:l", e._specificVersion);
         }
         else
         {
-            Typex_ILogWriter.EqAtLeast(writer, "version:l", ((AtLeast)this)._minimumVersion);
+            Typex_ILogWriter.WriteGreaterOrEqual(writer, "version:l", ((AtLeast)this)._minimumVersion);
         }
     }
 
@@ -363,7 +363,7 @@ public sealed class ResolvableVersionConstraints : IEquatable<ResolvableVersionC
     }
 
     public static ResolvableVersionConstraints Unconstrained { get; } =
-        new ResolvableVersionConstraints(ImmutableHashSet.Create(TraceableVersionConstraintEqualityComparer.Strict));
+        new ResolvableVersionConstraints(ImmutableHashSet.Create<TraceableVersionConstraint>(TraceableVersionConstraintEqualityComparer.Strict));
 
     public IEnumerable<TraceableVersionConstraint> Item => item;
 

@@ -666,7 +666,7 @@ namespace Vallavan.Workspace
                 catch (Exception ex)
                 {
                     // A failed length read is logged but does not stop parsing the file.
-                    Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, ex, "Could not get file length for {path}.", new object[] { path.Name });
+                    Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, ex, "Could not get file length for {path}.", new object[] { path.Name });
                     currentLen = -2L;
                 }
                 long len2 = currentLen;
@@ -779,7 +779,7 @@ namespace Vallavan.Workspace
                 RethrowIfFatal(x);
                 // After logging, the failure is swallowed and no discovery is recorded for this
                 // module file. This differs from packages, which record an error entry.
-                Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, x, "Failed to parse module file: {path}.", new object[] { path.Name });
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, x, "Failed to parse module file: {path}.", new object[] { path.Name });
                 return FSharpOption<FSharpAsync<Unit>>.Some(ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
             }
         }
@@ -934,7 +934,7 @@ namespace Vallavan.Workspace
                 // recorded below with that error as its parse result.
                 if (parseResult.IsError)
                 {
-                    Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, parseResult.ErrorValue, "Failed to parse module file: {path}.", new object[] { path.Name });
+                    Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, parseResult.ErrorValue, "Failed to parse module file: {path}.", new object[] { path.Name });
                     logParseError = ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 else
@@ -1150,7 +1150,7 @@ namespace Vallavan.Workspace
                 }
                 catch (Exception ex)
                 {
-                    Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, ex, "Could not get package file length: {path}.", new object[] { path.Name });
+                    Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, ex, "Could not get package file length: {path}.", new object[] { path.Name });
                     currentLen = -2L;
                 }
                 long len = currentLen;
@@ -1166,7 +1166,7 @@ namespace Vallavan.Workspace
                 }
                 catch (Exception ex)
                 {
-                    Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, ex, "Could not get file last write for: {path}.", new object[] { path.Name });
+                    Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, ex, "Could not get file last write for: {path}.", new object[] { path.Name });
                     // A failed timestamp read uses the same midnight fallback and is logged, and
                     // processing continues.
                     currentTimestamp = new DateTimeOffset(DateTime.Today);
@@ -1287,7 +1287,7 @@ namespace Vallavan.Workspace
                 }
                 // Fatal exceptions are rethrown before any record is written.
                 RethrowIfFatal(x);
-                Vallavan.Basis.Typex_ILogger.WriteError(options.diagnosticLog, x, "Failed to process package file: {path}.", new object[] { path.Name });
+                Vallavan.Basis.Typex_ILogger.ErrorSafely(options.diagnosticLog, x, "Failed to process package file: {path}.", new object[] { path.Name });
                 // Unlike a module parse failure, a failed package is still recorded, with no
                 // manifest, no signature and the exception as its result. Resolution can therefore
                 // see it.

@@ -220,7 +220,7 @@ namespace Vallavan.Workspace
       {
         // Tags the span before the file is opened, so even a failed open is recorded against the
         // file name.
-        Typex_OTel.SetTag(span, "xlf_path.name", (object)this.xlfPath.Name);
+        Typex_OTel.SetTagSafe(span, "xlf_path.name", (object)this.xlfPath.Name);
         // The open is asynchronous and runs only when the sequence is enumerated, so nothing
         // touches the file until a consumer pulls the first unit.
         return FSharp.Control.AsyncSeqExtensions.asyncSeq.Bind<Stream, XliffTranslationUnitParseResult>(WorkspaceTranslationScanner.openReadTranslationStreamAsync(this.fileProvider, this.xlfPath), new WorkspaceTranslationScanner.ReadTranslationUnitsStream(this.fileProvider, this.xlfPath, this.options));
@@ -373,13 +373,13 @@ namespace Vallavan.Workspace
       {
         // Tags are set before the load runs, so they are present on the span even when loading
         // fails.
-        Typex_OTel.SetTag(span, "module.id", (object)this.moduleId);
-        Typex_OTel.SetTag(span, "file.name", (object)this.filePath.Name);
-        Typex_OTel.SetTag(span, "load_kind", (object)this.loadKind);
-        Typex_OTel.SetTag(span, "location.kind", (object)this.locationKind);
-        Typex_OTel.SetTag(span, "index_file.mode", (object)this.indexFileMode);
-        Typex_OTel.SetTag(span, "accepted_sources", (object)this.sources);
-        Typex_OTel.SetTag(span, "accepted_targets", (object)this.targets);
+        Typex_OTel.SetTagSafe(span, "module.id", (object)this.moduleId);
+        Typex_OTel.SetTagSafe(span, "file.name", (object)this.filePath.Name);
+        Typex_OTel.SetTagSafe(span, "load_kind", (object)this.loadKind);
+        Typex_OTel.SetTagSafe(span, "location.kind", (object)this.locationKind);
+        Typex_OTel.SetTagSafe(span, "index_file.mode", (object)this.indexFileMode);
+        Typex_OTel.SetTagSafe(span, "accepted_sources", (object)this.sources);
+        Typex_OTel.SetTagSafe(span, "accepted_targets", (object)this.targets);
         // Delay defers the load body until the async is started, which keeps it inside the
         // try/with set up on the next line.
         FSharpAsync<TranslationFileMetadata> computation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<TranslationFileMetadata>(new WorkspaceTranslationScanner.TranslationFileLoadBody(this.moduleId, this.fileProvider, this.filePath, this.loadKind, this.locationKind, this.indexFileMode, this.sources, this.targets, this.logger));

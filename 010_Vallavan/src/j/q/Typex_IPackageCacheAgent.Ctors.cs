@@ -17,7 +17,7 @@ using Vallavan.FileSystem;
 // Constructors of closures that are built with arguments but had none: each takes the
 // closure's fields in the order they are declared.
 
-namespace j.q
+namespace Vallavan.Workspace
 {
     public static partial class Typex_IPackageCacheAgent
     {
