@@ -24,6 +24,13 @@ namespace GraphServerAsync
             public HttpContent content;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsync<CancellationToken> computation;
+            internal HttpStreamBind(GraphHttpClient @this, Uri requestUri, HttpContent content, FSharpAsync<CancellationToken> computation)
+            {
+                this.@this = @this;
+                this.requestUri = requestUri;
+                this.content = content;
+                this.computation = computation;
+            }
             public override AsyncReturn Invoke(AsyncActivation<Stream> ctxt)
             {
                 // The ambient cancellation token is read first, then handed to PostAsyncStream

@@ -154,9 +154,9 @@ namespace GraphServerAsync
 
             public override IAsyncEnumerable<int> Invoke(CancellationToken cancellationToken)
             {
-                // Only detail tag 1 selects control flow; every other detail value, including any
-                // added later, queries data flow edges.
-                EdgeLabel edgeLabel = detail.Tag == 1 ? EdgeLabel.ControlFlow : EdgeLabel.DataFlow;
+                // Only detail tag 1 (Full) selects the :flow edges; every other detail value,
+                // including any added later, queries the :proceduralFlow edges.
+                EdgeLabel edgeLabel = detail.Tag == 1 ? EdgeLabel.Flow : EdgeLabel.ProceduralFlow;
                 // The predicate is sent as a full URI built from the al namespace plus the edge
                 // label literal, so the server matches it as an RDF predicate.
                 Uri requestUri = UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(Client.serverInfo.uri("shortestPath"), "startNodeId", (object)sourceId), "endNodeId", (object)targetId), "predicateUri", (object)new Uri(string.Concat(RdfNamespaces.al.uri, Vallavan.Graph.SemanticMeta.edgeLabels.Literal(edgeLabel))));

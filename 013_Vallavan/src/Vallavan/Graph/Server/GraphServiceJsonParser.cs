@@ -33,7 +33,7 @@ public static class GraphServiceJsonParser
         var kind = Enum.Parse<NodeLabel>(elem.GetProperty("rdfType").GetString());
 
         GraphNode result;
-        if (kind == NodeLabel.Namespace)
+        if (kind == NodeLabel.Module)
         {
             result = GraphNode.NewModule(nodeId, elem.GetProperty("id").GetGuid());
         }
