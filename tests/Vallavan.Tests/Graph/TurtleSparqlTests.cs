@@ -16,12 +16,13 @@ namespace Vallavan.Tests.Graph;
 /// <summary>
 /// A tiny code graph written by 013's Turtle writer pool, imported by 013's TDB2 loader into the
 /// graph server stand-in (started where java would be), and asked 013's known queries through
-/// the SPARQL client.
+/// the SPARQL client and a shortest path through the graph client.
 /// </summary>
 public sealed class TurtleSparqlTests : IDisposable
 {
     readonly string root = Directory.CreateTempSubdirectory("graph-test-").FullName;
     Process? server;
+    Uri? serverUri;
 
     static string StandIn => Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "GraphServer.exe" : "GraphServer");
 
@@ -68,7 +69,8 @@ public sealed class TurtleSparqlTests : IDisposable
         string? line;
         while ((line = await server.StandardOutput.ReadLineAsync()) is not null && !line.StartsWith("Server started")) { }
         Assert.NotNull(line);
-        return new SparqlHttpClient(new Uri($"http://127.0.0.1:{port}/ds/query"), Serilog.Core.Logger.None);
+        serverUri = new Uri($"http://127.0.0.1:{port}/");
+        return new SparqlHttpClient(new Uri(serverUri, "ds/query"), Serilog.Core.Logger.None);
     }
 
     static int Node(ICodeGraphWriter w, NodeLabel label, string name, int localKey)
@@ -86,7 +88,7 @@ public sealed class TurtleSparqlTests : IDisposable
     }
 
     [Fact]
-    public async Task Written_graph_is_loaded_and_answers_the_declaration_and_flow_queries()
+    public async Task Written_graph_is_loaded_and_answers_the_declaration_and_flow_queries_and_a_shortest_path()
     {
         int codeunit = 0, post = 0, release = 0, log = 0;
         var counter = new CodeGraphCounter();
@@ -126,6 +128,13 @@ public sealed class TurtleSparqlTests : IDisposable
         await foreach (var row in client.ExecuteSparqlJsonAsyncSeq<JsonElement>(flows, null))
             rows.Add(row);
         Assert.Equal(new[] { "Log", "Release" }, rows.Select(r => r.GetProperty("name").GetString()).Order());
+
+        // The graph client's shortest path over the :flow edges, Post to Log.
+        var graph = new GraphHttpClient(new HttpClient(), new GraphServerInfo(serverUri!, "ds"), Serilog.Core.Logger.None);
+        var path = new List<int>();
+        await foreach (var node in graph.GetShortestPathAsync(post, log, CodeGraphDetail.Full))
+            path.Add(node);
+        Assert.Equal(new[] { post, release, log }, path);
     }
 
     [Fact]

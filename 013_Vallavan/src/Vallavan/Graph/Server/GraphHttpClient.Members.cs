@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Microsoft.FSharp.Core;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Http;
@@ -39,6 +41,14 @@ namespace Vallavan.Graph.Server
             this.serverInfo = serverInfo;
             this.logger = logger;
         }
+
+        /// <summary>The node ids of a shortest path from sourceId to targetId over the detail's flow edges, streamed.</summary>
+        public IAsyncEnumerable<int> GetShortestPathAsync(int sourceId, int targetId, CodeGraphDetail detail) =>
+            FSharp.Control.AsyncSeq.delay(new GraphServerAsync.ClientStatics.ShortestPathRequest(this, sourceId, targetId, detail));
+
+        /// <summary>The steps of the procedural graph explored from originNode in the direction, streamed.</summary>
+        public IAsyncEnumerable<GraphSearchStep> FindProceduralGraphAsync(int originNode, Vallavan.License.FlowDirection direction, FSharpOption<int> limit, FSharpOption<int> maxDepth) =>
+            FSharp.Control.AsyncSeq.delay(new GraphServerAsync.ClientStatics.ProceduralGraphSearch(this, originNode, direction, limit, maxDepth));
 
         internal FSharpAsync<Stream> httpGetAsync(Uri requestUri) => httpResponseStreamAsync(requestUri);
 
