@@ -93,7 +93,7 @@ internal sealed partial class SparqlEndpoint
         else
         {
             response.ContentType = "application/n-triples";
-            new NTriplesWriter().Save((IGraph)results, writer);
+            new NTriplesWriter(NTriplesSyntax.Rdf11Star).Save((IGraph)results, writer);
         }
         await response.WriteAsync(writer.ToString());
     }

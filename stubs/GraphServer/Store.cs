@@ -1,5 +1,6 @@
 // Stand-in for the graph server's TDB2 store (graph-server-main.jar, not in the repository): the
-// store is one N-Triples file in the store folder, read and written with dotNetRdf.
+// store is one N-Triples file (RDF-star syntax, for the annotated edges) in the store folder, read and
+// written with dotNetRdf.
 
 using VDS.RDF;
 using VDS.RDF.Parsing;
@@ -31,7 +32,7 @@ internal static class Store
         var storePath = Path.Combine(loc, FileName);
         // Triples already in the store stay: a load adds to what is there.
         if (File.Exists(storePath))
-            new NTriplesParser().Load(graph, storePath);
+            new NTriplesParser(NTriplesSyntax.Rdf11Star).Load(graph, storePath);
         foreach (var file in files)
         {
             new TurtleParser().Load(graph, file);
@@ -46,7 +47,7 @@ internal static class Store
         }
 
         Directory.CreateDirectory(loc);
-        new NTriplesWriter().Save(graph, storePath);
+        new NTriplesWriter(NTriplesSyntax.Rdf11Star).Save(graph, storePath);
         output.WriteLine("Finished");
         output.Flush();
     }
@@ -57,7 +58,7 @@ internal static class Store
         if (!File.Exists(storePath))
             throw new FileNotFoundException("No store at " + loc);
         var graph = new Graph();
-        new NTriplesParser().Load(graph, storePath);
+        new NTriplesParser(NTriplesSyntax.Rdf11Star).Load(graph, storePath);
         return new CodeGraph(graph);
     }
 }

@@ -81,9 +81,10 @@ public sealed class TurtleSparqlTests : IDisposable
         return w.StopWriteNode();
     }
 
-    static void Edge(ICodeGraphWriter w, int source, EdgeLabel label, int target)
+    static void Edge(ICodeGraphWriter w, int source, EdgeLabel label, int target, int? seqNo = null)
     {
         w.StartWriteEdge(source, label, target);
+        if (seqNo is { } n) w.WriteProperty(EdgePropertyName.SeqNo, n);
         w.StopWriteEdge();
     }
 
@@ -100,7 +101,7 @@ public sealed class TurtleSparqlTests : IDisposable
             log = Node(w, NodeLabel.Procedure, "Log", 3);
             Edge(w, codeunit, EdgeLabel.Procedure, post);
             Edge(w, codeunit, EdgeLabel.Procedure, release);
-            Edge(w, post, EdgeLabel.Flow, release);
+            Edge(w, post, EdgeLabel.Flow, release, seqNo: 1); // an annotated edge: {| :seqNo 1 |}
             Edge(w, release, EdgeLabel.Flow, log);
         }, counter);
         Assert.Equal((4, 4), (counter.NodeCount, counter.EdgeCount));
