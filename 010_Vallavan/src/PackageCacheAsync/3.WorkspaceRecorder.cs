@@ -122,7 +122,7 @@ namespace PackageCacheAsync
             {
                 // The project folder is the root context: the flag is false and the user settings
                 // travel with it so nested directories can use them.
-                Vallavan.Workspace.Recorder.DirectoryContext enclosingDirectoryContext3 = Vallavan.Workspace.Recorder.DirectoryContext.NewDirectory(new Triple<bool, Vallavan.FileSystem.FilePath, FSharpOption<Vallavan.Workspace.VsCodeSettings>>(false, this.directoryPath, this.userSettings));
+                Vallavan.Workspace.Recorder.DirectoryContext enclosingDirectoryContext3 = Vallavan.Workspace.Recorder.DirectoryContext.NewDirectory(new Vallavan.Workspace.Recorder.DirectoryBinding<bool, Vallavan.FileSystem.FilePath, FSharpOption<Vallavan.Workspace.VsCodeSettings>>(false, this.directoryPath, this.userSettings));
                 FSharpAsync<Unit> computation115 = this.Recorder.scanDirectoryContentsAsync(this.directoryPath, enclosingDirectoryContext3);
                 // The package cache is written only after the project folder's contents finish,
                 // keeping the recording order fixed.
@@ -380,11 +380,11 @@ namespace PackageCacheAsync
                 // handler is never called if an earlier step fails.
                 Stream outputStream69 = this.Recorder.options.writeFileHandler.Invoke((Unit)null);
                 FSharpAsync<Unit> computation120 = FSharpAsync.AwaitTask(((Stream)this.Recorder.tempOutputStream).CopyToAsync(outputStream69));
-                FSharpAsync<Unit> copyCache70 = AsyncPrimitives.MakeAsync<Unit>(new AwaitCopyTask(computation120));
+                FSharpAsync<Unit> copyCache70 = AsyncPrimitives.MakeAsync<Unit>(new BindToUnitAsync(computation120));
                 // Built around the same output stream used for the copy, and passed with the copy
                 // step to CopyWithCleanup, which runs it as the follow-up to the copy.
                 FSharpAsync<Unit> computation121 = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new OutputStreamCopier(outputStream69));
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CopyWithCleanup(copyCache70, computation121));
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CompensatedWorkflow(copyCache70, computation121));
             }
         }
 
@@ -453,6 +453,12 @@ namespace PackageCacheAsync
             internal OutputStreamCopier(Stream outputStream)
             {
                 this.outputStream = outputStream;
+            }
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
+            {
+                // Runs after the copy, whatever its outcome: the output stream is closed here.
+                this.outputStream.Dispose();
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
     }

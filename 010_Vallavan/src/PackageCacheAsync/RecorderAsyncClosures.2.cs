@@ -83,7 +83,7 @@ internal static partial class RecorderAsyncClosures {
       // context are consulted only when the workspace sets none, so at most one source is recorded
       // per file.
       if (alPackageCachePath != null)
-        return AsyncPrimitives.MakeAsync<Unit>(new RecorderAsyncClosures.BindEmptyAsync(CompensationOps.RecordFileWithSettingAsync(this.@this, this.context, this.filePath, workspaceDefinition.Workspace.WorkspaceFilePath, alPackageCachePath.Value)));
+        return AsyncPrimitives.MakeAsync<Unit>(new RecorderAsyncClosures.BindEmptyAsync(CompensationOps.RecordFileWithSettingAsync(this.@this, this.context, this.filePath, workspaceDefinition.Workspace.WorkspaceFile, alPackageCachePath.Value)));
       FSharpOption<VsCodeSettings> settings = this.context.Settings;
       // With no settings, or settings that give no package cache path, there is nothing to follow
       // and the computation completes without writing.

@@ -50,6 +50,13 @@ namespace PackageCacheAsync
 
             public WorkspaceRecorderRedaction.FileRedactionResult fileResult;
 
+            [DebuggerNonUserCode]
+            internal FileRedactionWriter(WorkspaceRecorder @this, WorkspaceRecorderRedaction.FileRedactionResult fileResult)
+            {
+                this.@this = @this;
+                this.fileResult = fileResult;
+            }
+
             public override Unit Invoke(Unit unitVar0)
             {
                 // The path attribute is written before the events count and the Event children,
@@ -442,6 +449,17 @@ namespace PackageCacheAsync
                 this.directoryPath = directoryPath;
                 this.userSettings = userSettings;
             }
+
+            public override FSharpAsync<Unit> Invoke(Unit unitVar)
+            {
+                // The folder's path, then the user settings (when there are any), then the Scan
+                // element, the package cache, the redaction report and the file contents.
+                this.Recorder.writeAttr("path", this.directoryPath.Name);
+                FSharpAsync<Unit> settings = this.userSettings == null
+                    ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()
+                    : this.Recorder.writeUserSettingsAsync(this.userSettings.Value);
+                return AsyncPrimitives.MakeAsync(new RecorderAsyncClosures.SequentialAsyncBind(settings, new RecorderAsyncClosures.ScanAndWriteAsync(this.Recorder, this.directoryPath, this.userSettings)));
+            }
         }
 
         [global::System.Serializable]
@@ -453,6 +471,11 @@ namespace PackageCacheAsync
             internal RecorderCapture(WorkspaceRecorder recorder)
             {
                 this.Recorder = recorder;
+            }
+
+            public override Unit Invoke(Unit unitVar0)
+            {
+                return new RecorderAsyncClosures.WriteFileContents(this.Recorder).Invoke(null);
             }
         }
 

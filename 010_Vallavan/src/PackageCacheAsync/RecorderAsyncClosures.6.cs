@@ -76,6 +76,15 @@ namespace PackageCacheAsync {
         this.codeWorkspace = codeWorkspace;
         this.userSettings = userSettings;
       }
+
+      public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+        // The user settings (when there are any) come first, then the workspace file entry, its
+        // definition and the scan of its folders.
+        FSharpAsync<Unit> settings = userSettings == null
+          ? ExtraTopLevelOperators.DefaultAsyncBuilder.Zero()
+          : recorder.writeUserSettingsAsync(userSettings.Value);
+        return AsyncPrimitives.MakeAsync(new BindComputations(settings, new ReadWorkspaceFileEntryAction(recorder, codeWorkspacePath, codeWorkspace, userSettings)));
+      }
     }
 
     [Serializable]
@@ -84,6 +93,10 @@ namespace PackageCacheAsync {
 
       internal RecorderCapture2(WorkspaceRecorder recorder) {
         this.recorder = recorder;
+      }
+
+      public override Unit Invoke(Unit unitVar0) {
+        return new WriteFileContents(recorder).Invoke(null);
       }
     }
 
@@ -439,6 +452,10 @@ namespace PackageCacheAsync {
     [Serializable]
     internal sealed partial class EmptyCompletion : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
       internal EmptyCompletion() {
+      }
+
+      public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
+        return AsyncActivation<Unit>.Success(ctxt, null);
       }
     }
   }

@@ -24,7 +24,7 @@ namespace PackageCacheAsync {
                 FSharpAsync<Unit> copy = FSharpAsync.AwaitTask(Recorder.tempOutputStream.CopyToAsync(outputStream));
                 // AwaitTask rethrows a faulted copy as an exception and turns a cancelled copy
                 // into async cancellation, so the continuations below see the failure.
-                FSharpAsync<Unit> body = AsyncPrimitives.MakeAsync<Unit>(new AwaitCopyActivation(copy));
+                FSharpAsync<Unit> body = AsyncPrimitives.MakeAsync<Unit>(new BindToUnitAsync(copy));
                 // The compensation is delayed, so nothing in CopyToOutputFunc runs until
                 // CompensatedWorkflow decides to run it after the copy body has finished.
                 FSharpAsync<Unit> compensation = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new CopyToOutputFunc(outputStream));
@@ -100,6 +100,12 @@ namespace PackageCacheAsync {
 
             internal CopyToOutputFunc(Stream outputStream) {
                 this.outputStream = outputStream;
+            }
+
+            public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+                // The compensation of the copy: the output stream is closed once the copy ends.
+                outputStream.Dispose();
+                return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
         }
 

@@ -88,6 +88,14 @@ namespace PackageCacheAsync
     {
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public Vallavan.Workspace.Recorder.WorkspaceRecorder @this;
+
+      public override Unit Invoke(Unit unitVar0)
+      {
+        // One File element per file that had redactions, in the order the files were recorded.
+        foreach (Vallavan.Workspace.Recorder.WorkspaceRecorderRedaction.FileRedactionResult fileResult in @this.redactionResults)
+          @this.writeElement("File", new FileRedactionWriter(@this, fileResult));
+        return null;
+      }
     }
   }
 }

@@ -117,7 +117,7 @@ namespace Vallavan.PrismCmd
       {
         // Opens the stream only when invoked, so the output file is created when the recorder asks
         // for it.
-        return Typex_IO_Types.createOutputStream(resolvedOutputPath);
+        return Typex_IO_Types.OpenWriteTruncated(resolvedOutputPath);
       }
     }
 

@@ -157,6 +157,11 @@ public static partial class CodeWorkspaceParser
     {
       this.kind = kind;
     }
+
+    public override bool Invoke(WorkspaceRecorderFileKind candidate)
+    {
+      return string.Equals(candidate.ToString(), kind, StringComparison.Ordinal);
+    }
   }
 }
 

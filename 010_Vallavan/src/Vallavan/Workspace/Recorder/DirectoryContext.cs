@@ -47,6 +47,14 @@ public abstract class DirectoryContext
         _ => null,
     };
 
+    /// <summary>The workspace this context lies in: its own, or the enclosing context's for a package cache.</summary>
+    public FSharpOption<WorkspaceDefinition> WorkspaceDefinition => this switch
+    {
+        Workspace w => FSharpOption<WorkspaceDefinition>.Some(w.item.Workspace),
+        PackageCache p => p.item.Context == null ? null : p.item.Context.Value.WorkspaceDefinition,
+        _ => null,
+    };
+
     [Serializable]
     public sealed class Directory : DirectoryContext
     {

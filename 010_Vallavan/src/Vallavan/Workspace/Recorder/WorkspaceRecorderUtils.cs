@@ -30,7 +30,7 @@ public static partial class WorkspaceRecorderUtils
 
 		// A rooted path ignores appJsonDirectory and is only normalised to its full form.
 		if (Path.IsPathRooted(packageCachePath))
-			return FSharpValueOption<string>.NewValueSome(new DirectoryInfo(packageCachePath).FullName);
+			return FSharpValueOption<string>.NewValueSome(new System.IO.DirectoryInfo(packageCachePath).FullName);
 
 		return FSharpValueOption<string>.NewValueSome(pathCombine(appJsonDirectory, packageCachePath));
 	}
@@ -71,6 +71,10 @@ public static partial class WorkspaceRecorderUtils
 
 		if (parent.HasLastName(".vscode".AsSpan(), comparison) && path.HasLastName("settings.json".AsSpan(), comparison))
 			return FSharpValueOption<WorkspaceRecorderFileKind>.NewValueSome(WorkspaceRecorderFileKind.VsCodeSettings);
+
+		// launch.json under .vscode holds launch configurations, the file kind the recorder redacts.
+		if (parent.HasLastName(".vscode".AsSpan(), comparison) && path.HasLastName("launch.json".AsSpan(), comparison))
+			return FSharpValueOption<WorkspaceRecorderFileKind>.NewValueSome(WorkspaceRecorderFileKind.LaunchJson);
 
 		return FSharpValueOption<WorkspaceRecorderFileKind>.ValueNone;
 	}
@@ -146,7 +150,7 @@ public static partial class WorkspaceRecorderUtils
 	{
 		// An invalid entry carries no bytes, and its hash is that of the empty input, so it stays
 		// consistent with its data.
-		var emptyData = new ReadOnlyMemory<byte>(Array.Empty<byte>());
+		var emptyData = new ReadOnlyMemory<byte>(System.Array.Empty<byte>());
 
 		return new WorkspaceRecorderFileEntry(
 			kind,
