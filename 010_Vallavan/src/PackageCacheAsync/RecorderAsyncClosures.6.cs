@@ -78,6 +78,7 @@ namespace PackageCacheAsync {
       }
 
       public override FSharpAsync<Unit> Invoke(Unit unitVar) {
+        recorder.writeAttr("path", codeWorkspacePath.Name);
         // The user settings (when there are any) come first, then the workspace file entry, its
         // definition and the scan of its folders.
         FSharpAsync<Unit> settings = userSettings == null

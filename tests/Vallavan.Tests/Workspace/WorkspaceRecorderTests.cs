@@ -5,13 +5,14 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
+using Vallavan.Workspace.Recorder;
 
 namespace Vallavan.Tests.Workspace;
 
 public class WorkspaceRecorderTests
 {
     [Fact]
-    public async Task RecordCommandRecordsAFolderWithItsLaunchSecretRedacted()
+    public async Task RecordCommandRecordsAFolderWithItsLaunchSecretRedactedAndPlayBringsItBack()
     {
         string root = Directory.CreateTempSubdirectory("rec-").FullName;
         try
@@ -37,6 +38,15 @@ public class WorkspaceRecorderTests
             Assert.Contains("\"publisher\": \"Me\"", contents);
             Assert.DoesNotContain("hunter2-very-secret", contents);
             Assert.Contains("Files redacted : 1", File.ReadAllText(output + ".redactions.txt"));
+
+            string played = Path.Combine(root, "played");
+            var result = await WorkspacePlayer.playAsync(output, played, CancellationToken.None);
+            string replayedApp = WorkspacePlayer.CombinePath(Path.Combine(played, "workspace"), result.WorkspaceRoot);
+            Assert.Equal(File.ReadAllText(Path.Combine(app, "app.json")), File.ReadAllText(Path.Combine(replayedApp, "app.json")));
+            string replayedLaunch = File.ReadAllText(Path.Combine(replayedApp, ".vscode", "launch.json"));
+            Assert.Contains("Sandbox", replayedLaunch);
+            Assert.DoesNotContain("hunter2-very-secret", replayedLaunch);
+            Assert.False(File.Exists(Path.Combine(replayedApp, "Hello.al")));
         }
         finally
         {

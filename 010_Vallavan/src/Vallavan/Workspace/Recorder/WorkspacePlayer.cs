@@ -115,7 +115,7 @@ public static partial class WorkspacePlayer
             return;
 
         Serilog.Log.Information("Writing {FileName} to disk...", outputFileName);
-        Directory.CreateDirectory(outputDir);
+        System.IO.Directory.CreateDirectory(outputDir);
         var data = fileDataBySha256[fileRef.Sha256].Data;
 
         if (fileRef.FileKind.IsAlPackageAppManifestXml)
@@ -195,7 +195,7 @@ public static partial class WorkspacePlayer
 
         return File.WriteAllTextAsync(
             Path.Combine(outputDirectory, "readme.txt"),
-            Vallavan.Basis.Typex_String.TrimIndent($@"
+            Vallavan.Basis.Typex_String.Dedent($@"
                     Vallavan Prism for AL reproducible workspace
 
                     To end-users
