@@ -1039,6 +1039,12 @@ namespace App.NameResolution
         internal sealed class ModuleReferenceFormatter : IFormattableModuleReference
         {
             public Module module;
+
+            [DebuggerNonUserCode]
+            internal ModuleReferenceFormatter(Module module)
+            {
+                this.module = module;
+            }
             
             Guid IFormattableModuleReference.Id => this.module.Id;
 
@@ -1055,6 +1061,13 @@ namespace App.NameResolution
             public WorkspaceSymbolIndexBuilder @this;
             
             public ObjectSymbolIndexNode node;
+
+            [DebuggerNonUserCode]
+            internal FormattableModuleLazy(WorkspaceSymbolIndexBuilder @this, ObjectSymbolIndexNode node)
+            {
+                this.@this = @this;
+                this.node = node;
+            }
 
             /// <summary>
             /// Turns the reference option from Formattable into a value option, with None becoming
@@ -1108,6 +1121,17 @@ namespace App.NameResolution
             public Lazy<FSharpValueOption<IFormattableModuleReference>> moduleOpt;
 
             public Lazy<FSharpValueOption<string>> nameOpt;
+
+            [DebuggerNonUserCode]
+            internal FormattableObjectReferenceNode(
+                ObjectSymbolIndexNode node,
+                Lazy<FSharpValueOption<IFormattableModuleReference>> moduleOpt,
+                Lazy<FSharpValueOption<string>> nameOpt)
+            {
+                this.node = node;
+                this.moduleOpt = moduleOpt;
+                this.nameOpt = nameOpt;
+            }
             
             FSharpValueOption<IFormattableModuleReference> IFormattableObjectReference.Module =>
                 this.moduleOpt.Value;
@@ -1165,6 +1189,13 @@ namespace App.NameResolution
             public ObjectReference oref;
             
             public Lazy<FSharpValueOption<string>> nameOpt;
+
+            [DebuggerNonUserCode]
+            internal ObjectReferenceFormatter(ObjectReference oref, Lazy<FSharpValueOption<string>> nameOpt)
+            {
+                this.oref = oref;
+                this.nameOpt = nameOpt;
+            }
 
             /// <summary>
             /// A bare object reference carries no module, so Module is always ValueNone.

@@ -691,6 +691,17 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         SearchNodeBlock(searchFromModuleId, baseObject);
 
     /// <summary>
+    /// The base object first, then its extensions that are in scope of the module, in topological
+    /// order; built once per module and base object.
+    /// </summary>
+    public ImmutableArray<int> SearchNodeBlock(Guid searchFromModuleId, int baseObject) =>
+        searchNodeBlocks.GetOrAdd((searchFromModuleId, baseObject), static (key, index) =>
+            ImmutableArray.Create(key.Item2).AddRange(
+                index.FindObjectExtensions(key.Item2)
+                     .Where(extension => index.IsObjectInKnownScope(key.Item1, extension))
+                     .OrderBy(index.TopologicalSortOrder)), this);
+
+    /// <summary>
     /// Walks the search block in order and stops at the first node for which find returns Some. An
     /// earlier node in the block therefore shadows later nodes that define the same member. If the
     /// block is empty or nothing matches, the result is None (null).
@@ -1259,7 +1270,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
 
     public FSharpOption<IFormattableModuleReference> Formattable(Guid moduleId) =>
         TryGetModule(moduleId) is { Value : var module }
-            ? FSharpOption<IFormattableModuleReference>.Some(new SymbolIndexSetup.FormattableModuleWrapper(module))
+            ? FSharpOption<IFormattableModuleReference>.Some(new IndexSupport.ModuleReferenceFormatter(module))
             : null;
 
     /// <summary>
@@ -1301,7 +1312,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
             ObjectGraphNode.Symbolic symbolic =>
                 WorkspaceSymbolIndexOperations.CreateFormattableSymbolReference(this, precise, symbolic.item),
             ObjectGraphNode.Syntactic syntactic =>
-                WorkspaceSymbolIndexOperations.CreateFormattableReference(precise, syntactic.item),
+                SymbolResolutionHelpers.CreateFormattableReference(precise, syntactic.item),
         };
 
     public IFormattableObjectReference Formattable(
