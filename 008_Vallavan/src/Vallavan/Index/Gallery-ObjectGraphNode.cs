@@ -290,6 +290,11 @@ namespace Vallavan.Index
     internal IEqualityComparer<Vallavan.Syntax.ObjectReference> ObjectRefComparer;
     internal static IEqualityComparer<ObjectGraphNode> instance;
     internal static int InitState;
+    /// <summary>Without a comparer, syntactic nodes use the shared object-reference comparer.</summary>
+    internal ObjectGraphNodeEqualityComparer(FSharpOption<IEqualityComparer<Vallavan.Syntax.ObjectReference>> objectRefEqComparer)
+    {
+      this.ObjectRefComparer = objectRefEqComparer is null ? Vallavan.Syntax.ObjectReferenceEqualityComparer.Instance : objectRefEqComparer.Value;
+    }
     public static IEqualityComparer<ObjectGraphNode> Instance
     {
       get
