@@ -298,7 +298,8 @@ public class AlParserTests
         Assert.Equal(source.IndexOf("Counter"), diagnostic.Offset);
         Assert.Equal("Syntax error: unexpected 'Counter'", diagnostic.Summary);
         Assert.Equal("Counter", failure.Item.Fragment());
-        Assert.NotEmpty(diagnostic.Expected.Value);
+        // The statement list has been closed by the default reductions: what can follow it is named.
+        Assert.Contains(ExpectedItem.NewToken("end"), diagnostic.Expected.Value);
     }
 
     [Fact]
