@@ -7,8 +7,8 @@ using Vallavan.Syntax;
 /// The AL lexer that ALLexYacc.Tokenizer runs: each call skips white space, comments and compiler
 /// directives (handing each directive to LexerHelper.CompilerDirectiveTransition and skipping the code
 /// of an inactive #if branch), marks the next lexeme on the buffer and returns its token. Words go
-/// through the keyword table (LexerHelper.KeywordOrIdentifier); a quoted "name" is an identifier
-/// without its quotes; numbers are T_INT, T_BIGINT (suffix L) or T_REAL; digits with a D, T or DT
+/// through the keyword table (LexerHelper.KeywordOrIdentifier); a quoted "name" (on one line) is an
+/// identifier without its quotes; numbers are T_INT, T_BIGINT (suffix L) or T_REAL; digits with a D, T or DT
 /// suffix are date, time and datetime literals; the end of the text is T_EOF.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -33,8 +33,8 @@ public static class Lexer
         }
         if (c == '"')
         {
-            int j = Array.IndexOf(s, '"', i + 1);
-            if (j < 0) return Unrecognized(lexbuf, i, s.Length);
+            int j = Array.IndexOf(s, '"', i + 1, LineEnd(s, i) - i - 1);
+            if (j < 0) return Unrecognized(lexbuf, i, LineEnd(s, i));
             lexbuf.SetLexeme(i, j + 1);
             return Parser.token.NewT_ID(new string(s, i + 1, j - i - 1));
         }
@@ -43,7 +43,8 @@ public static class Lexer
             int j = c == '@' ? i + 2 : i + 1;
             while (true)
             {
-                if (j >= s.Length) return Unrecognized(lexbuf, i, s.Length);
+                // Only a verbatim (@'...') string runs on over line ends.
+                if (j >= s.Length || (c != '@' && (s[j] == '\n' || s[j] == '\r'))) return Unrecognized(lexbuf, i, j);
                 if (s[j] == '\'')
                 {
                     if (j + 1 < s.Length && s[j + 1] == '\'') { j += 2; continue; }

@@ -68,5 +68,10 @@ public class LexerTests
         var failure = Assert.IsType<ParseResult.Failure>(Parse(source));
         Assert.Equal(source.IndexOf('$'), failure.Item.Diagnostic().Offset);
         Assert.Equal("$", failure.Item.Fragment());
+        // A quote left open fails on its own line, not at a quote lines further on.
+        const string open = "codeunit 1 C\n{\n    trigger OnRun()\n    begin\n        Message('Hello);\n        Message('World');\n    end;\n}\n";
+        Assert.Equal(open.IndexOf("'Hello"), Assert.IsType<ParseResult.Failure>(Parse(open)).Item.Diagnostic().Offset);
+        string name = open.Replace("'Hello);", "\"No.;");
+        Assert.Equal(name.IndexOf('"'), Assert.IsType<ParseResult.Failure>(Parse(name)).Item.Diagnostic().Offset);
     }
 }
