@@ -760,7 +760,7 @@ namespace Vallavan
         /// </summary>
         public FSharpAsync<Microsoft.FSharp.Core.Unit> StartAsync()
         {
-          return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new DumpStatics.StartupClosures.StartupRunner(this));
+          return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new App.NameResolution.StartupClosures.StartupRunner(this));
         }
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace Vallavan
         /// </summary>
         public FSharpAsync<Microsoft.FSharp.Core.Unit> CompleteAsync()
         {
-          return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new DumpStatics.StartupClosures.CancelStartup(this));
+          return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(new App.NameResolution.StartupClosures.CancelStartup(this));
         }
 
         public static Vallavan.Index.Symbol.WorkspaceStartupContext Create(WorkspaceStartupAgentOptions options)
@@ -782,10 +782,10 @@ namespace Vallavan
         /// </summary>
         ValueTask IAsyncDisposable.DisposeAsync()
         {
-          DumpStatics.StartupClosures.StartupStateMachine  machine = default(DumpStatics.StartupClosures.StartupStateMachine);
+          App.NameResolution.StartupClosures.StartupStateMachine  machine = default(App.NameResolution.StartupClosures.StartupStateMachine);
           machine.Context            = this;
           machine.Data.MethodBuilder = AsyncValueTaskMethodBuilder.Create();
-          machine.Data.MethodBuilder.Start<DumpStatics.StartupClosures.StartupStateMachine>(ref machine);
+          machine.Data.MethodBuilder.Start<App.NameResolution.StartupClosures.StartupStateMachine>(ref machine);
           return machine.Data.MethodBuilder.Task;
         }
 

@@ -222,6 +222,29 @@ static class ReferenceResolution
     }
 
     /// <summary>
+    /// Picks among the in-scope candidates of a referrer that has a namespace: a candidate declared
+    /// in the referrer's own namespace wins, and two of them make the reference ambiguous
+    /// (ValueNone); without one, the first candidate in scope is taken.
+    /// </summary>
+    internal static FSharpValueOption<T> SelectInNamespace<T>(FSharpOption<QualifiedName> referrerNamespace, IObjectSymbolizerContext input, FSharpFunc<T, int> declaringObject, IEnumerable<T> candidatesInScope, Activity span)
+    {
+        var error = new FSharpRef<bool>(false);
+        var firstSameNamespaceResult = new FSharpRef<FSharpValueOption<T>>(FSharpValueOption<T>.ValueNone);
+        var firstResult = new FSharpRef<FSharpValueOption<T>>(FSharpValueOption<T>.ValueNone);
+        foreach (var candidate in candidatesInScope)
+        {
+            var candidateNamespace = input.Namespace(declaringObject.Invoke(candidate));
+            if (candidateNamespace != null && candidateNamespace.Value.Equals(referrerNamespace.Value))
+                RecordSameNamespaceCandidate(error, firstSameNamespaceResult, candidate);
+            else
+                RecordFirstResult(firstResult, candidate);
+        }
+        if (error.contents)
+            return FSharpValueOption<T>.ValueNone;
+        return firstSameNamespaceResult.contents.IsSome ? firstSameNamespaceResult.contents : firstResult.contents;
+    }
+
+    /// <summary>
     /// Keeps the first candidate found in the same namespace. A second one sets the error flag
     /// because the reference is ambiguous, and the stored first candidate is left unchanged.
     /// </summary>

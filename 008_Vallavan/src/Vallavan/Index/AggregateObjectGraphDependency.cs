@@ -43,7 +43,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<AggregateObjectGraphDependency, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AggregateObjectGraphDependency, string>>(
           new PrintfFormat<FSharpFunc<AggregateObjectGraphDependency, string>, Unit, string, string, AggregateObjectGraphDependency>("%+A")
         )
         .Invoke(this);

@@ -28,7 +28,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<DependsOn, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<DependsOn, string>>(
           new PrintfFormat<FSharpFunc<DependsOn, string>, Unit, string, string, DependsOn>("%+A")
         )
         .Invoke(this);

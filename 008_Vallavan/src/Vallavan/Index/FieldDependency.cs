@@ -36,7 +36,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<FieldDependency, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FieldDependency, string>>(
           new PrintfFormat<FSharpFunc<FieldDependency, string>, Unit, string, string, FieldDependency>("%+A")
         )
         .Invoke(this);

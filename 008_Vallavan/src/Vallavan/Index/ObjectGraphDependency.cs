@@ -51,7 +51,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<ObjectGraphDependency, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectGraphDependency, string>>(
           new PrintfFormat<FSharpFunc<ObjectGraphDependency, string>, Unit, string, string, ObjectGraphDependency>("%+A")
         )
         .Invoke(this);

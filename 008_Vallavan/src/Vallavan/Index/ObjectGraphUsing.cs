@@ -39,7 +39,7 @@ namespace Vallavan.Index
     /// </summary>
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<ObjectGraphUsing, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectGraphUsing, string>>(
           new PrintfFormat<FSharpFunc<ObjectGraphUsing, string>, Unit, string, string, ObjectGraphUsing>("%+A")
         )
         .Invoke(this);

@@ -623,7 +623,7 @@ internal abstract class UsingsImpl
 	{
 		// Only the first four arguments carry input. The remaining default, null and zero
 		// arguments are the starting values of the sequence's own iteration state.
-		return new DumpStatics.DependencyGraphSequences.ChooseNodesSequence<TResult>(graph, source, chooser, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
+		return new App.NameResolution.DependencyGraphSequences.ChooseNodesSequence<TResult>(graph, source, chooser, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
 	}
 
 
@@ -635,7 +635,7 @@ internal abstract class UsingsImpl
 	{
 		// This takes the same trailing defaults as in Choose, as the starting iteration state of
 		// the sequence.
-		return new DumpStatics.DependencyGraphSequences.FilterMapNodesSequence<TResult>(graph, source, filter, map, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
+		return new App.NameResolution.DependencyGraphSequences.FilterMapNodesSequence<TResult>(graph, source, filter, map, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
 	}
 }
 
@@ -653,7 +653,7 @@ internal abstract class UsagesImpl
 	{
 		// This takes the same trailing defaults as the forward helpers, as the starting iteration
 		// state.
-		return new DumpStatics.DependencyGraphSequences.DependencyChooser<TResult>(graph, source, chooser, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
+		return new App.NameResolution.DependencyGraphSequences.DependencyChooser<TResult>(graph, source, chooser, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(TResult));
 	}
 
 
@@ -663,7 +663,7 @@ internal abstract class UsagesImpl
 	/// </summary>
 	internal static IEnumerable<Result> Search<Result>(FrozenDictionary<ObjectGraphNode, FrozenDictionary<ObjectDependencyKind, FrozenSet<int>>> graph, ObjectGraphNode source, [InlineIfLambda] FSharpFunc<Tuple<int, ObjectDependencyKind, ObjectGraphNode>, bool> filter, [InlineIfLambda] FSharpFunc<Tuple<int, ObjectDependencyKind, ObjectGraphNode>, Result> map, [OptionalArgument] FSharpOption<ObjectDependencyKind> dependencyType)
 	{
-		return new DumpStatics.DependencyGraphSequences.DependencyFilterMapper<Result>(graph, source, filter, map, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(Result));
+		return new App.NameResolution.DependencyGraphSequences.DependencyFilterMapper<Result>(graph, source, filter, map, dependencyType, default(ObjectDependencyKind), default(ObjectDependencyKind), null, null, null, 0, default(Result));
 	}
 }
 
@@ -677,6 +677,6 @@ internal class Sorter
 	{
 		// The IComparer is wrapped in the curried function form that SeqModule.SortWith takes.
 		// Seq.sortWith is a stable sort, so elements that compare equal keep their input order.
-		return SeqModule.SortWith<T>(new DumpStatics.DependencyGraphSequences.ComparerFunction<T>(comparer), xs);
+		return SeqModule.SortWith<T>(new App.NameResolution.DependencyGraphSequences.ComparerFunction<T>(comparer), xs);
 	}
 }

@@ -207,8 +207,8 @@ internal static int BuilderInitFlag;
 /// Resets the shared chain counter each time this type is first initialised.
 /// </summary>
 static ModuleSymbolIndexBuilder() {
-DumpStatics.IndexBuilderSetup.ChainCount = 0;
-_ = DumpStatics.IndexBuilderSetup.ChainCount;
+App.NameResolution.IndexBuilderSetup.ChainCount = 0;
+_ = App.NameResolution.IndexBuilderSetup.ChainCount;
 }
 internal Guid moduleId;
 public Guid Id {

@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
+using System.Threading;
 using App.Comparison;
 using App.NameResolution;
 using Microsoft.FSharp.Collections;
@@ -131,6 +132,122 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     internal static int instanceSequence;
 
     /// <summary>
+    /// Takes the built data and the workspace's file provider, parser and source. Every lookup
+    /// table is read from the data; the candidate tables, the runtime switches and the namespace
+    /// graph are derived from it here, once.
+    /// </summary>
+    public WorkspaceSymbolIndex(WorkspaceSymbolIndexOptions options)
+    {
+        WorkspaceSymbolIndexData data = options.indexData;
+        this.options = options;
+        logger = options.logger;
+        fileProvider = options.fileProvider;
+        parser = options.parser;
+        timestamp = DateTime.UtcNow;
+        generation = Interlocked.Increment(ref lastGeneration);
+        Interlocked.Increment(ref instanceSequence);
+        errObjectFmt = ObjectReferenceFormat.Default;
+        compilationUnitsByFilePath = data.CompilationUnitsByFilePath;
+        compilationUnitsByObject = data.CompilationUnitsByObject;
+        compilationUnitModuleRelationship = data.CompilationUnitModuleRelationship;
+        namespaces = data.Namespaces;
+        moduleScopes = data.ModuleScopes;
+        modulesByGuid = data.ModulesByGuid;
+        moduleSourceByModule = data.ModuleSourceByModule;
+        moduleTopologyMap = data.ModuleTopologyMap;
+        moduleDependencyGraph = data.ModuleDependencyGraph;
+        discoveryModules = data.DiscoveryModules;
+        discoveries = data.Discoveries;
+        moduleFileProviders = data.ModuleFileProviders;
+        causalChain = data.CausalChain;
+        packageCachePathResolution = data.PackageCachePathResolution;
+        packageResolutionDepth = data.PackageResolutionDepth;
+        isResolvingModulesUsingPackageCache = data.IsResolvingModulesUsingPackageCache;
+        resolvedModules = data.ResolvedModules;
+        moduleVersionConstraints = data.ModuleVersionConstraints;
+        packageCacheFileProviders = data.PackageCacheFileProviders;
+        usedDiscoveryPaths = data.UsedDiscoveryPaths;
+        objectNodes = data.ObjectNodes;
+        objectInfoBySymbol = data.ObjectInfoBySymbol;
+        objectSymbolsByQualifiableRef = data.ObjectSymbolsByQualifiableRef;
+        objectSymbolsByQualifiedRef = data.ObjectSymbolsByQualifiedRef;
+        objectGraph = data.ObjectGraph;
+        objectTopologyMap = data.ObjectTopologyMap;
+        dotNetTypesByName = data.DotNetTypesByName;
+        databaseFieldTriggerEvents = data.DatabaseFieldTriggerEvents;
+        pageFieldTriggerEvents = data.PageFieldTriggerEvents;
+        incomingPotentialTwoStepUsages = data.IncomingPotentialTwoStepUsages;
+        lookupPageIdUsage = data.LookupPageIdUsage;
+        objectsUsingPageRun0 = data.ObjectsUsingPageRun0;
+        objectsWithPotentialEnumReferences = data.ObjectsWithPotentialEnumReferences;
+        indexFileErrorByFilePath = data.IndexFileErrorByFilePath;
+        compilationUnitFilesByFilePath = data.CompilationUnitFilesByFilePath;
+        compilationUnitFilesByObject = data.CompilationUnitFilesByObject;
+        moduleFilesByGuid = data.ModuleFilesByGuid;
+        objectNameByTranslationHash = data.ObjectNameByTranslationHash;
+        translationFileMetadata = data.TranslationFileMetadata;
+        objectSymbolsByNodeReference = FrozenDictionary<QualifiedObjectReference, FSharpValueOption<int>>.Empty;
+        searchNodeBlocks = new ConcurrentDictionary<(Guid, int), ImmutableArray<int>>();
+        noCandidates = System.Array.Empty<int>();
+        ownNameSymbols = System.Array.Empty<int>();
+
+        // One candidate table per object type, indexed by the type's int value: by the last
+        // identifier of the name (AL names compare without case) and by numeric id.
+        int typeCount = Enum.GetValues<ObjectType>().Max(static t => (int)t) + 1;
+        var byName = new Dictionary<string, List<int>>[typeCount];
+        var byId = new Dictionary<int, List<int>>[typeCount];
+        for (int i = 0; i < typeCount; i++)
+        {
+            byName[i] = new Dictionary<string, List<int>>(StringComparer.OrdinalIgnoreCase);
+            byId[i] = new Dictionary<int, List<int>>();
+        }
+        foreach (ObjectSymbolIndexNode node in objectNodes.Values)
+        {
+            int type = (int)node.ObjectType;
+            string name = node.QualifiedName.Identifiers[^1].Name;
+            if (!byName[type].TryGetValue(name, out List<int> named)) byName[type][name] = named = new List<int>();
+            named.Add(node.symbol);
+            if (node.options.id is { IsValueSome: true, Item: var id })
+            {
+                if (!byId[type].TryGetValue(id, out List<int> numbered)) byId[type][id] = numbered = new List<int>();
+                numbered.Add(node.symbol);
+            }
+        }
+        candidatesByName = byName.Select(static d => d.ToFrozenDictionary(static kv => kv.Key, static kv => kv.Value.ToArray(), StringComparer.OrdinalIgnoreCase)).ToArray();
+        candidatesById = byId.Select(static d => d.ToFrozenDictionary(static kv => kv.Key, static kv => kv.Value.ToArray())).ToArray();
+
+        modulesWithRuntimeAtLeast4 = modulesWithRuntimeAtLeast(new Version(4, 0));
+        modulesWithRuntimeAtLeast6 = modulesWithRuntimeAtLeast(new Version(6, 0));
+        modulesWithRuntimeAtLeast10 = modulesWithRuntimeAtLeast(new Version(10, 0));
+        modulesWithRuntimeAtLeast14 = modulesWithRuntimeAtLeast(new Version(14, 0));
+        // Implicit with stays on unless the module's app.json lists the NoImplicitWith feature.
+        implicitWithResolutionModules = modulesByGuid.Values
+            .Where(static m => !m.Features.Contains("NoImplicitWith", StringComparer.OrdinalIgnoreCase))
+            .Select(static m => m.Id)
+            .ToFrozenSet();
+
+        // Each namespace depends on the namespaces its compilation units name in usings.
+        namespaceDependencyGraph = new Lazy<NamespaceDependencyGraph>(() =>
+        {
+            var dependencies = new Dictionary<NamespaceName, HashSet<NamespaceName>>();
+            foreach (CompilationUnitInfo unit in compilationUnitsByFilePath.Values)
+            {
+                if (unit.NamespaceName is not { Value: var user }) continue;
+                if (!dependencies.TryGetValue(user, out HashSet<NamespaceName> used))
+                    dependencies[user] = used = new HashSet<NamespaceName>();
+                foreach (QualifiedName ns in unit.Usings) used.Add(NamespaceName.Of(ns));
+            }
+            return new NamespaceDependencyGraph(dependencies);
+        });
+    }
+
+    /// <summary>The object node of a symbol; a symbol that is not in the index throws.</summary>
+    public ObjectSymbolIndexNode Object(int symbol) => objectNodes[symbol];
+
+    /// <summary>The compilation unit that declares the object.</summary>
+    public CompilationUnitInfo CompilationUnit(int symbol) => compilationUnitsByObject[symbol];
+
+    /// <summary>
     /// Picks the candidate table by object type, cast to int as the index into the per-type arrays.
     /// A name reference is keyed on the last identifier only, so every namespace-qualified variant
     /// of a name shares one candidate list. An id reference is keyed on the numeric id. A miss
@@ -157,9 +274,9 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     FSharpOption<ObsoleteState> IObjectSymbolizerContext.TryObsoleteState(int symbol) => TryObsoleteState(symbol);
     FSharpOption<CodeunitSubtype> IObjectSymbolizerContext.TryCodeunitSubtype(int symbol) =>
         TryCodeunitSubtype(symbol);
-    ObjectType IObjectSymbolizerContext.ObjectType(int symbol) => Object(symbol).options.objectReference.Type;
+    ObjectType IObjectSymbolizerContext.ObjectType(int symbol) => Object(symbol).options.nameRef.Type;
     QualifiedObjectReference IObjectSymbolizerContext.ObjectReference(int symbol) =>
-        Object(symbol).options.qualifiedNameReference;
+        Object(symbol).options.qualifiedNameRef;
 
     internal FrozenSet<Guid> modulesWithRuntimeAtLeast(Version minVersion)
     {
@@ -168,7 +285,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         // Collects the modules whose declared runtime is at least minVersion. A module with no
         // runtime value is left out, but one whose runtime text does not parse as a Version is
         // included, so an unreadable runtime counts as new enough.
-        foreach (var module in options.indexData.modules.Values)
+        foreach (var module in options.indexData.ModulesByGuid.Values)
         {
             if (module.Runtime is { Value: var runtime })
             {
@@ -218,7 +335,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// enumeration.
     /// </summary>
     public IEnumerable<CompilationUnitFile> CompilationUnitFiles =>
-        compilationUnitFilesByFilePath.Values.DistinctBy(cu => cu.filePath);
+        compilationUnitFilesByFilePath.Values.DistinctBy(cu => cu.Filestamp.Path);
 
     public FSharpOption<CompilationUnitFile> TryGetCompilationUnitFile(FilePath filePath) =>
         compilationUnitFilesByFilePath.TryGetValue(filePath, out CompilationUnitFile? file)
@@ -360,6 +477,10 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
             referredObject
         );
 
+    /// <summary>Resolves a reference made inside the referrer object, in the referrer's context.</summary>
+    public FSharpValueOption<int> TryObjectSymbol(int referrer, ObjectReference referred) =>
+        ObjectSymbolizer.TryObjectSymbol(this, referrer, referred);
+
     public FSharpValueOption<DotNetTypeSymbolNode<SymbolContext>> TryDotNetType(
         Guid referrerModuleId,
         FSharpOption<QualifiedName> referrerNamespace,
@@ -385,13 +506,13 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     public FSharpValueOption<int> TryBasisObjectSymbol(int extOrBaseSymbol)
     {
         ObjectSymbolIndexNode node = Object(extOrBaseSymbol);
-        ObjectType type = node.options.objectReference.Type;
+        ObjectType type = node.options.nameRef.Type;
 
         if (!Typex_ObjectType.IsExtension(type) && type != ObjectType.PageCustomization)
             return FSharpValueOption<int>.NewValueSome(extOrBaseSymbol);
 
         // I think ExtendsObjectTypeOrNull should always be Some in valid code
-        if (node.options.extendsObjectTypeOrNull is not { Value : var extendsObjectRef })
+        if (node.options.baseObjectRef is not { Value : var extendsObjectRef })
             return FSharpValueOption<int>.ValueNone;
 
         // But this does not necessarily resolve
@@ -418,13 +539,13 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     public FSharpValueOption<int> TryBaseObjectSymbol(int extSymbol)
     {
         ObjectSymbolIndexNode node = Object(extSymbol);
-        ObjectType type = node.options.objectReference.Type;
+        ObjectType type = node.options.nameRef.Type;
 
         if (!Typex_ObjectType.IsExtension(type) && type != ObjectType.PageCustomization)
             return FSharpValueOption<int>.ValueNone;
 
         // I think ExtendsObjectTypeOrNull should always be Some in valid code
-        if (node.options.extendsObjectTypeOrNull is not { Value : var extendsObjectRef })
+        if (node.options.baseObjectRef is not { Value : var extendsObjectRef })
             return FSharpValueOption<int>.ValueNone;
 
         // But this does not necessarily resolve
@@ -466,16 +587,16 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         Object(symbol).ObjectType is var type && (Typex_ObjectType.IsExtension(type)
                                               || type == ObjectType.PageCustomization);
     public bool IsExtension(int symbol) => Typex_ObjectType.IsExtension(Object(symbol).ObjectType);
-    public bool IsExtensible(int symbol) => Typex_ObjectType.IsExtensible(Object(symbol).ObjectType);
+    public bool IsExtensible(int symbol) => Typex_ObjectType.IsPrimaryObject(Object(symbol).ObjectType);
     public bool IsCustomization(int symbol) => Object(symbol).ObjectType == ObjectType.PageCustomization;
 
-    public FSharpOption<ObsoleteState> TryObsoleteState(int symbol) => Object(symbol).data.obsoleteState;
-    public FSharpOption<CodeunitSubtype> TryCodeunitSubtype(int symbol) => Object(symbol).data.codeunitSubtype;
+    public FSharpOption<ObsoleteState> TryObsoleteState(int symbol) => Object(symbol).TryObsoleteState();
+    public FSharpOption<CodeunitSubtype> TryCodeunitSubtype(int symbol) => Object(symbol).TryCodeunitSubtype();
     public bool IsTable(int symbol) => Typex_ObjectType.IsTable(Object(symbol).ObjectType);
 
     #endregion
 
-    public string Name(int symbol) => Object(symbol).options.uniqueName;
+    public string Name(int symbol) => Object(symbol).options.name;
 
     public QualifiedName QualifiedName(int symbol) => Object(symbol).QualifiedName;
     /// <summary>
@@ -488,9 +609,9 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
 
     public Identifier UnqualifiedName(int symbol) => Object(symbol).QualifiedName.Identifiers[^1];
     public string UnqualifiedNameString(int symbol) => UnqualifiedName(symbol).Name;
-    public FSharpValueOption<int> Id(int symbol) => Object(symbol).options.maybeId;
+    public FSharpValueOption<int> Id(int symbol) => Object(symbol).options.id;
 
-    public FilePath Path(int symbol) => Object(symbol).options.filePath;
+    public FilePath Path(int symbol) => Object(symbol).options.path;
     public int TopologicalSortOrder(int symbol) => Object(symbol).topologicalSortOrder;
     public ObjectDependencyGraph ObjectGraph => objectGraph;
     public NamespaceDependencyGraph NamespaceDependencyGraph => namespaceDependencyGraph.Value;
@@ -500,9 +621,9 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// </summary>
     public bool IsParsedOk(QualifiedObjectReference qualifiedObjectRef) =>
         tryExactlyOneObjectSymbol(qualifiedObjectRef) is { IsValueSome : true, Item : var symbol }
-        && Object(symbol).options.isParsedOk;
+        && !Object(symbol).options.parseError;
 
-    public IEnumerable<int> ObjectSymbols => objectNodes.Values.Select(static node => node.options.symbol);
+    public IEnumerable<int> ObjectSymbols => objectNodes.Values.Select(static node => node.symbol);
     public ImmutableArray<ObjectSymbolIndexNode> ObjectNodes => objectNodes.Values;
     public IEnumerable<QualifiedObjectReference> ObjectReferences =>
         objectNodes.Values.Select(static node => node.QualifiedNameReference);
@@ -541,7 +662,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         tryExactlyOneObjectSymbol(qualifiedObjectRef) is
         {
             IsValueSome : true, Item : var symbol
-        } ? FSharpOption<QualifiedObjectReference>.Some(this.Object(symbol).options.qualifiedNameReference) : null;
+        } ? FSharpOption<QualifiedObjectReference>.Some(this.Object(symbol).options.qualifiedNameRef) : null;
 
     public QualifiedObjectReference ExactlyOneIdReference(QualifiedObjectReference qualifiedObjectRef) =>
         TryExactlyOneIdReference(qualifiedObjectRef) is var qualifiedOption && qualifiedOption is not null
@@ -558,12 +679,12 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     public IEnumerable<QualifiedObjectReference> FindQualified(ObjectReference objectRef) =>
         objectSymbolsByQualifiableRef.GetValues(new QualifiableObjectReference(FSharpValueOption<Guid>.ValueNone, objectRef))
                        .Select(symbol => Object(symbol))
-                       .Select(node => node.options.qualifiedNameReference);
+                       .Select(node => node.options.qualifiedNameRef);
 
     public IEnumerable<QualifiedObjectReference> FindQualified(QualifiableObjectReference qualifiableObjectRef) =>
         objectSymbolsByQualifiableRef.GetValues(qualifiableObjectRef)
                        .Select(symbol => Object(symbol))
-                       .Select(node => node.options.qualifiedNameReference);
+                       .Select(node => node.options.qualifiedNameRef);
 
     /// <summary>
     /// Tries the override table and the single-value lookup first. On a miss it falls back to
@@ -585,7 +706,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// </summary>
     public IEnumerable<ObjectGraphNode> FindBaseObjectCandidates(int source)
     {
-        ObjectType type = Object(source).options.objectReference.Type;
+        ObjectType type = Object(source).options.nameRef.Type;
 
         return Typex_ObjectType.IsExtension(type)
             ? objectGraph.UsingsAsNodes(source, FSharpOption<ObjectDependencyKind>.Some(ObjectDependencyKind.Extension))
@@ -596,7 +717,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
 
     public FSharpValueOption<int> TryExactlyOneBaseObject(int extensionObject)
     {
-        var type = Object(extensionObject).options.objectReference.Type;
+        var type = Object(extensionObject).options.nameRef.Type;
 
         if ((!Typex_ObjectType.IsExtension(type)) && (type != ObjectType.PageCustomization))
             return FSharpValueOption<int>.ValueNone;
@@ -616,7 +737,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// </summary>
     public FSharpValueOption<int> TryExactlyOneBasisObject(int extensionOrBaseObject)
     {
-        var type = Object(extensionOrBaseObject).options.objectReference.Type;
+        var type = Object(extensionOrBaseObject).options.nameRef.Type;
 
         if ((!Typex_ObjectType.IsExtension(type)) && (type != ObjectType.PageCustomization))
             return FSharpValueOption<int>.NewValueSome(extensionOrBaseObject);
@@ -662,9 +783,9 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     {
         ObjectSymbolIndexNode node = this.Object(objectSymbol);
 
-        return new IdAndName(node.options.maybeId is { IsValueSome: true, Item: var id }
+        return new IdAndName(node.options.id is { IsValueSome: true, Item: var id }
                                  ? id
-                                 : -1, node.options.uniqueName);
+                                 : -1, node.options.name);
     }
     public FSharpValueOption<IdAndName> TryIdAndName(QualifiedObjectReference qoref) =>
         this.TryContextFreeObjectSymbol(qoref) is { IsValueSome : true, Item : var symbol }
@@ -923,16 +1044,16 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         (databaseFieldTriggerEvents.TryGetValue(table, out FSharpList<FieldDependency>? value)
             ? FSharpOption<FSharpList<FieldDependency>>.Some(value)
             : null) is { Value : var results }
-            ? results.Where(result => result.field == field)
-                     .Select(static result => result.kind)
+            ? results.Where(result => result.Field == field)
+                     .Select(static result => result.DependencyType)
             : FSharpList<ObjectDependencyKind>.Empty;
 
     public IEnumerable<ObjectDependencyKind> PageFieldTriggerEvents(int page, string field) =>
         (pageFieldTriggerEvents.TryGetValue(page, out FSharpList<FieldDependency>? value)
             ? FSharpOption<FSharpList<FieldDependency>>.Some(value)
             : null) is { Value : var results }
-            ? results.Where(result => result.field == field)
-                     .Select(static result => result.kind)
+            ? results.Where(result => result.Field == field)
+                     .Select(static result => result.DependencyType)
             : FSharpList<ObjectDependencyKind>.Empty;
 
     /// <summary>
@@ -945,10 +1066,10 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
         sf.Kind switch
         {
             { IsId: true } => modulesWithRuntimeAtLeast4.Contains(tableModule),
-            { IsSystemCreatedAt: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
-            { IsSystemCreatedBy: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
-            { IsSystemModifiedAt: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
-            { IsSystemModifiedBy: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
+            { IsCreatedAt: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
+            { IsCreatedBy: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
+            { IsModifiedAt: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
+            { IsModifiedBy: true } => modulesWithRuntimeAtLeast6.Contains(tableModule),
             _ => /* SystemRowVersion */ modulesWithRuntimeAtLeast10.Contains(tableModule),
         };
 
@@ -1227,7 +1348,7 @@ public sealed partial class WorkspaceSymbolIndex : IObjectSymbolizerContext
     /// </returns>
     public IEnumerable<int> InterfacesDeclaringInheritedProcedures(int @object)
     {
-        ObjectType type = this.Object(@object).options.objectReference.Type;
+        ObjectType type = this.Object(@object).options.nameRef.Type;
 
         switch (type)
         {
