@@ -80,7 +80,7 @@ public sealed class ObjectSymbolIndexNode
         {
             FSharpValueOption<QualifiedName> qualifiedName;
             ObjectReference reference = this.options.nameRef;
-            qualifiedName = Typex_Reference.tryQualifiedName(reference.Reference);
+            qualifiedName = Typex_Reference.TryGetQualifiedName(reference.Reference);
             // Value throws when the name reference has no qualified name. Use TryQualifiedName
             // when the reference may be id-based or unqualified.
             return qualifiedName.Value;
@@ -91,7 +91,7 @@ public sealed class ObjectSymbolIndexNode
         get
         {
             ObjectReference reference = this.options.nameRef;
-            return Typex_Reference.tryQualifiedName(reference.Reference);
+            return Typex_Reference.TryGetQualifiedName(reference.Reference);
         }
     }
     public FSharpValueOption<ObjectReference> IdReference
@@ -489,7 +489,7 @@ public sealed class ObjectSymbolIndexNode
             ObsoleteState obsoleteState = obsoleteStateOption.Value;
             // Only the Removed obsolete state hides a field. Fields with another obsolete state,
             // or with no obsolete state at all, are still returned.
-            if (obsoleteState.IsObsoleteStateRemoved)
+            if (obsoleteState.IsRemoved)
             {
                 return null;
             }

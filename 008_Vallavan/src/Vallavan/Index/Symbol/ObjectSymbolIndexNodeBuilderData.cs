@@ -476,7 +476,7 @@ public sealed class ObjectSymbolIndexNodeBuilderData
         // is empty. For example, a first key over Code and Line No. gives ["Code", "Line No."]. A
         // table with no keys whose first field is Entry No. gives ["Entry No."].
         if (firstKey != null)
-            primaryKeyFields = ImmutableArray.CreateRange(SeqModule.Map<Identifier, string>(DumpStatics.SymbolSequences.SymbolNameSelector.Instance, firstKey.Value.fields));
+            primaryKeyFields = ImmutableArray.CreateRange(SeqModule.Map<Identifier, string>(App.NameResolution.SymbolSequences.SymbolNameSelector.Instance, firstKey.Value.fields));
         else if (firstField != null)
             primaryKeyFields = ImmutableArray.Create(firstField.Value.identifier.Name);
         else

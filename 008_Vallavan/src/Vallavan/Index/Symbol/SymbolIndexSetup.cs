@@ -230,7 +230,7 @@ internal static class SymbolIndexSetup
             if (this.single.Value is { Value: var node })
                 return App.NameResolution.SymbolResolutionHelpers.TryGetDisplayName(this.precise, node.QualifiedName);
 
-            FSharpValueOption<QualifiedName> qname = Typex_Reference.TryQualifiedName(this.qualifiableObjectRef.Object.Reference);
+            FSharpValueOption<QualifiedName> qname = Typex_Reference.TryGetQualifiedName(this.qualifiableObjectRef.Object.Reference);
             return qname.IsSome
                 ? App.NameResolution.SymbolResolutionHelpers.TryGetDisplayName(this.precise, qname.Item)
                 : FSharpValueOption<string>.ValueNone;
@@ -255,8 +255,8 @@ internal static class SymbolIndexSetup
 
         public override FSharpValueOption<int> Invoke(Unit unitVar) =>
             this.single.Value is { Value: var node }
-                ? node.options.maybeId
-                : Typex_Reference.TryId(this.qualifiableObjectRef.Object.Reference);
+                ? node.options.id
+                : Typex_Reference.TryGetId(this.qualifiableObjectRef.Object.Reference);
     }
 
     [Serializable]
@@ -286,7 +286,7 @@ internal static class SymbolIndexSetup
         FSharpValueOption<string> IFormattableObjectReference.Name => this.name.Value;
 
         FSharpValueOption<QualifiedName> IFormattableObjectReference.QualifiedName =>
-            Typex_Reference.TryQualifiedName(this.qualifiableObjectRef.Object.Reference);
+            Typex_Reference.TryGetQualifiedName(this.qualifiableObjectRef.Object.Reference);
 
         FSharpValueOption<int> IFormattableObjectReference.Id => this.id.Value;
 

@@ -6,6 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using static Microsoft.FSharp.Core.LanguagePrimitives;
 
 using App.Comparison;
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using App.NameResolution;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using static Microsoft.FSharp.Core.LanguagePrimitives;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
