@@ -61,7 +61,7 @@ namespace Vallavan.PrismCmd
         {
             var state = agent.WorkState;
             if (state.IsInitial) return "initial";
-            if (state.IsExtracting) return "extracting";
+            if (state.IsProcessingPackage) return "extracting";
             if (state.IsFailed) return "failed";
             if (state.IsStopped) return "stopped";
             return "ready";
