@@ -9,4 +9,7 @@ public static partial class BcServiceInfo
     {
         return string.IsNullOrWhiteSpace(hostName) ? "localhost" : hostName;
     }
+
+    /// <summary>The application service's port when none is given: 443 with SSL, 80 without.</summary>
+    public static ushort DefaultApplicationPort(bool useSsl) => useSsl ? (ushort)443 : (ushort)80;
 }

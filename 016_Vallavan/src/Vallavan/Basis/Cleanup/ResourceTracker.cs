@@ -42,6 +42,9 @@ public sealed class ResourceTracker<T>
         finally { TryCompleteDispose(); }
     }
 
+    /// <summary>Runs the disposal action, the first time only (the form C# callers use).</summary>
+    public void DisposeSyncAction(Action dispose) => DisposeSync(FSharpFunc<Unit, Unit>.FromConverter(_ => { dispose(); return null; }));
+
     /// <summary>
     /// Runs the asynchronous disposal, the first time only. With a logger, a failure is logged
     /// instead of raised.
