@@ -59,7 +59,7 @@ public static partial class ObjectSymbolIndexer
             ObjectIndexSearchResult<SymbolContext>
                 .NewPageControlIndex(
                     new PageControlAreaSymbolNode<SymbolContext>(
-                        FSharpOption<SymbolContext>.Some(options.DefaultContext)
+                        FSharpOption<SymbolContext>.Some(options.Context)
                         , aid
                         , ListModule.Empty<PropertySymbolNode<SymbolContext>>()
                         )
@@ -118,7 +118,7 @@ public static partial class ObjectSymbolIndexer
             ObjectIndexSearchResult<SymbolContext>
                 .NewConcreteModifyControlIndex(
                     new ModifyControlSymbolNode<SymbolContext>(
-                        FSharpOption<SymbolContext>.Some(options.DefaultContext)
+                        FSharpOption<SymbolContext>.Some(options.Context)
                         , idacc.Source
                         , ListModule.Empty<PropertySymbolNode<SymbolContext>>()
                         , ListModule.OfSeq(triggersWithRanges.Select(t => t.Item1))
@@ -174,7 +174,7 @@ public static partial class ObjectSymbolIndexer
             ObjectIndexSearchResult<SymbolContext>
                 .NewConcreteModifyControlIndex(
                     new ModifyControlSymbolNode<SymbolContext>(
-                        FSharpOption<SymbolContext>.Some(options.DefaultContext)
+                        FSharpOption<SymbolContext>.Some(options.Context)
                         , aid
                         , ListModule.Empty<PropertySymbolNode<SymbolContext>>()
                         , ListModule.OfSeq(triggersWithRanges.Select(t => t.Item1))

@@ -150,7 +150,7 @@ public static partial class ObjectSymbolIndexer {
                         // triggersWithRanges for the nested entries that are yielded afterwards.
                         FSharpList<TriggerSymbolNode<SymbolContext>> list = ListModule.Map(TriggerNodeProjector2.Instance, triggersWithRanges);
                         state = 1;
-                        current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new FileUploadActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), symbolId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, list));
+                        current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new FileUploadActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), symbolId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, list));
                         return 1;
                     }
             }
@@ -299,7 +299,7 @@ public static partial class ObjectSymbolIndexer {
                         FSharpValueOption<(int start, int stop)> positionSpan = span;
                         ValueTuple<int, int> item = ((positionSpan.Tag != 1) ? ObjectSymbolIndexer.GetAidSpanChecked(symbolId, null) : positionSpan.Item);
                         state = 1;
-                        current = ObjectIndexSearchResult<SymbolContext>.NewPageActionIndex(new PageActionAreaSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), symbolId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty), item);
+                        current = ObjectIndexSearchResult<SymbolContext>.NewPageActionIndex(new PageActionAreaSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), symbolId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty), item);
                         return 1;
                     }
             }

@@ -45,7 +45,7 @@ public static partial class ObjectSymbolIndexer {
           // The action is built with the default context, the source from idacc, and an empty
           // property list. It is yielded as a concrete index without a range;
           // DeclarationRangeMapper adds the range later.
-          current = ObjectIndexSearchResult<SymbolContext>.NewConcreteModifyActionIndex(new ModifyActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), idacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+          current = ObjectIndexSearchResult<SymbolContext>.NewConcreteModifyActionIndex(new ModifyActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), idacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
           return 1;
       }
       if (@enum.MoveNext()) {

@@ -109,7 +109,7 @@ public static partial class ObjectSymbolIndexer
                         StateCode = 1;
                         RequestPageSymbolNode<SymbolContext> requestPageSymbolNode =
                             new RequestPageSymbolNode<SymbolContext>(
-                                FSharpOption<SymbolContext>.Some(options.DefaultContext),
+                                FSharpOption<SymbolContext>.Some(options.Context),
                                 properties,
                                 list3,
                                 list,

@@ -104,7 +104,7 @@ namespace Vallavan.Index.Symbol
 					triggersWithRanges
 				);
 				RequestPageSymbolNode<SymbolContext> requestPage = new RequestPageSymbolNode<SymbolContext>(
-					FSharpOption<SymbolContext>.Some(options.DefaultContext),
+					FSharpOption<SymbolContext>.Some(options.Context),
 					sourceTableProperties,
 					triggerSymbolNodes,
 					procedures,
@@ -296,7 +296,7 @@ namespace Vallavan.Index.Symbol
 				return SeqModule.Singleton(
 					ObjectIndexSearchResult<SymbolContext>.NewPageViewIndex(
 						new PageViewSymbolNode<SymbolContext>(
-							FSharpOption<SymbolContext>.Some(options.DefaultContext),
+							FSharpOption<SymbolContext>.Some(options.Context),
 							vid,
 							FSharpList<PropertySymbolNode<SymbolContext>>.Empty,
 							controls

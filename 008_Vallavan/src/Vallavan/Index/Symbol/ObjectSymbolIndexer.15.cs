@@ -36,7 +36,7 @@ namespace Vallavan.Index.Symbol
             /// </summary>
             public override IEnumerable<ObjectIndexSearchResult<SymbolContext>> Invoke(ContainerLevel ctx, Folded<Identifier, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> vidacc, Folded<Property, IEnumerable<ObjectIndexSearchResult<SymbolContext>>> pacc)
             {
-                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewModifyPageViewIndex(new ModifyPageViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), vidacc.Source)));
+                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewModifyPageViewIndex(new ModifyPageViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), vidacc.Source)));
             }
         }
 
@@ -183,7 +183,7 @@ namespace Vallavan.Index.Symbol
                 }
 
                 var declarationRange = SomeAction.Item;
-                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewAnalysisViewIndex(new AnalysisViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), avid, ListModule.Empty<PropertySymbolNode<SymbolContext>>()), declarationRange));
+                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewAnalysisViewIndex(new AnalysisViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), avid, ListModule.Empty<PropertySymbolNode<SymbolContext>>()), declarationRange));
             }
         }
 
@@ -241,7 +241,7 @@ namespace Vallavan.Index.Symbol
                 }
 
                 var declarationRange = SomeAction.Item;
-                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewModifyAnalysisViewIndex(new ModifyAnalysisViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), avidacc.Source), declarationRange));
+                return SeqModule.Singleton<ObjectIndexSearchResult<SymbolContext>>(ObjectIndexSearchResult<SymbolContext>.NewModifyAnalysisViewIndex(new ModifyAnalysisViewSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), avidacc.Source), declarationRange));
             }
         }
 
@@ -422,7 +422,7 @@ namespace Vallavan.Index.Symbol
                         // State moves to 1 before the data item is yielded so that the next call
                         // starts the trigger pass.
                         this.State = 1;
-                        this.current = ObjectIndexSearchResult<SymbolContext>.NewReportDataItemIndex(new ReportDataItemSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(this.options.DefaultContext), this.DataItemIdentifier, g, e, this.tref), diPos);
+                        this.current = ObjectIndexSearchResult<SymbolContext>.NewReportDataItemIndex(new ReportDataItemSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(this.options.Context), this.DataItemIdentifier, g, e, this.tref), diPos);
                         return 1;
                 }
             }
@@ -615,7 +615,7 @@ namespace Vallavan.Index.Symbol
             {
                 FSharpList<Tuple<TriggerSymbolNode<SymbolContext>, System.ValueTuple<int, int>>> triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
                 FSharpList<TriggerSymbolNode<SymbolContext>> triggers = ListModule.Map(TriggerNodeSelector9.Instance, triggersWithRanges);
-                ReportColumnSymbolNode<SymbolContext> column = new ReportColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), ColumnName, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers, eacc.Source);
+                ReportColumnSymbolNode<SymbolContext> column = new ReportColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), ColumnName, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers, eacc.Source);
                 IEnumerable<ObjectIndexSearchResult<SymbolContext>> Results()
                 {
                     yield return ObjectIndexSearchResult<SymbolContext>.NewReportColumnIndex(column, GetPositionRange(p));

@@ -25,7 +25,7 @@ public static partial class ObjectSymbolIndexer {
     static SearchResults FieldQuerySearchSequence(Options options, Vallavan.Syntax.Identifier id, OptionalIdentifierFold fieldacc, PropertyFold pacc, ImmutableArray<Vallavan.Syntax.Position> pos) {
         // Only the "Method" property is attached to the column entry.
         var f = MatchPropertyByName("Method").Invoke(pacc.Result);
-        yield return ObjectIndexSearchResult<SymbolContext>.NewQueryColumnIndex(new QueryColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), f, id, fieldacc.Source, pos));
+        yield return ObjectIndexSearchResult<SymbolContext>.NewQueryColumnIndex(new QueryColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), f, id, fieldacc.Source, pos));
     }
 
     /// <summary>
@@ -39,7 +39,7 @@ public static partial class ObjectSymbolIndexer {
     static SearchResults FilterSearchSequence(Options options, Vallavan.Syntax.Identifier name, IdentifierFold @field, ImmutableArray<Vallavan.Syntax.Position> pos) {
         // A filter entry always carries an empty property list, whatever properties the filter
         // declares.
-        yield return ObjectIndexSearchResult<SymbolContext>.NewQueryFilterIndex(new QueryFilterSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), FSharpList<PropertySymbolNode<SymbolContext>>.Empty, name, @field.Source, pos));
+        yield return ObjectIndexSearchResult<SymbolContext>.NewQueryFilterIndex(new QueryFilterSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), FSharpList<PropertySymbolNode<SymbolContext>>.Empty, name, @field.Source, pos));
     }
 
     /// <summary>
@@ -64,7 +64,7 @@ public static partial class ObjectSymbolIndexer {
         var properties = MatchPropertyByNames(FSharpList<string>.Cons("UseTemporary", FSharpList<string>.Empty)).Invoke(pacc.Result);
 
         yield return ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new XmlPortTableElementSymbolNode<SymbolContext>(
-            FSharpOption<SymbolContext>.Some(options.DefaultContext),
+            FSharpOption<SymbolContext>.Some(options.Context),
             properties,
             triggers,
             name,

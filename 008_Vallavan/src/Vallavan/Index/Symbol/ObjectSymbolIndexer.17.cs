@@ -93,7 +93,7 @@ public static partial class ObjectSymbolIndexer
                 // The element entry is yielded first, with empty property and child lists. Its
                 // triggers follow as separate nested entries, and the child node results are
                 // spliced in after those.
-                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortTextElementSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name, FSharpList<global::Vallavan.Index.Symbol.IAbstractXmlPortSymbolNode<SymbolContext>>.Empty));
+                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortTextElementSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name, FSharpList<global::Vallavan.Index.Symbol.IAbstractXmlPortSymbolNode<SymbolContext>>.Empty));
                 return 1;
             }
             }
@@ -306,7 +306,7 @@ public static partial class ObjectSymbolIndexer
                 triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
                 FSharpList<global::Vallavan.Index.Symbol.TriggerSymbolNode<SymbolContext>> list = ListModule.Map(global::Vallavan.Index.Symbol.ObjectSymbolIndexer.TriggerNodeSelector12.SharedInstance, triggersWithRanges);
                 StateCounter = 1;
-                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortFieldElementSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name, eacc.Source, Location, FSharpList<global::Vallavan.Index.Symbol.IAbstractXmlPortSymbolNode<SymbolContext>>.Empty));
+                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortFieldElementSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name, eacc.Source, Location, FSharpList<global::Vallavan.Index.Symbol.IAbstractXmlPortSymbolNode<SymbolContext>>.Empty));
                 return 1;
             }
             }
@@ -428,7 +428,7 @@ public static partial class ObjectSymbolIndexer
                 StateIndex = 1;
                 // The attribute node carries an empty property list and the trigger nodes without
                 // their ranges.
-                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortTextAttributeSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name));
+                current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<SymbolContext>.NewAbstractXmlPortNodeIndex(new global::Vallavan.Index.Symbol.XmlPortTextAttributeSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<SymbolContext>>.Empty, list, name));
                 return 1;
             }
             }

@@ -189,7 +189,7 @@ public static partial class ObjectSymbolIndexer
                 // end branch and the sequence yields exactly one item.
                 stateCode = 1;
                 current = ObjectIndexSearchResult<SymbolContext>.NewTriggerIndex(
-                    new TriggerSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), id),
+                    new TriggerSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), id),
                     new ValueTuple<int, int>(start, stop));
                 return 1;
             }
@@ -282,13 +282,13 @@ public static partial class ObjectSymbolIndexer
             // is Codeunit. Declarations without a body, or in any other context, are recorded as
             // not implemented.
             bool implementedInCodeunit = pbacc != null
-                                         && options.DefaultContext is SymbolContext.Object objectContext
+                                         && options.Context is SymbolContext.Object objectContext
                                          && objectContext.qualifiedObjectRef.Object.Type == ObjectType.Codeunit;
 
             // A procedure contributes exactly one index entry, holding the full header tuple next
             // to the extracted parts.
             return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewProcedureIndex(
-                new ProcedureSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext),
+                new ProcedureSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context),
                     identifier, scope, annotations, parameters, returnType, header, implementedInCodeunit),
                 new ValueTuple<int, int>(start, stop)));
         }
@@ -304,7 +304,7 @@ public static partial class ObjectSymbolIndexer
         }
 
         public override AnnotationSymbolNode<SymbolContext> Invoke(Annotation a) =>
-            new AnnotationSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), a);
+            new AnnotationSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), a);
     }
 
     internal sealed class EventDeclarationSearch : OptimizedClosures.FSharpFunc<ContainerLevel,
@@ -339,7 +339,7 @@ public static partial class ObjectSymbolIndexer
                                     " must be less than stop " + stop.ToString(CultureInfo.InvariantCulture));
             // Each event declaration yields one result, tagged with the default context.
             return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewEventIndex(
-                new EventSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), identifier),
+                new EventSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), identifier),
                 new ValueTuple<int, int>(start, stop)));
         }
     }

@@ -112,7 +112,7 @@ public static partial class ObjectSymbolIndexer
                         // again.
                         State = 1;
                         current = ObjectIndexSearchResult<SymbolContext>.NewVariableIndex(
-                            new VariableSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), annotations, id, typeDefinition, scope),
+                            new VariableSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), annotations, id, typeDefinition, scope),
                             (start, stop));
                         // A return of 1 means current holds one yielded item. A return of 2 means
                         // next holds a sequence to splice in, and 0 means the sequence is
@@ -174,7 +174,7 @@ public static partial class ObjectSymbolIndexer
 
         public override AnnotationSymbolNode<SymbolContext> Invoke(Annotation a)
         {
-            return new AnnotationSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), a);
+            return new AnnotationSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), a);
         }
     }
 
@@ -198,7 +198,7 @@ public static partial class ObjectSymbolIndexer
             // spliced after it. Only the first type definition is attached to the parameter.
             TypeDefinitionSymbolNode<SymbolContext> td = FirstTypeDefinition(tdacc.Result);
             return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewParameterIndex(
-                new ParameterSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), id, td, pe)));
+                new ParameterSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), id, td, pe)));
         }
     }
 
@@ -224,7 +224,7 @@ public static partial class ObjectSymbolIndexer
             // later caller that shares the reference.
             UsesDotNetType.contents = true;
             return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(
-                new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
+                new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
         }
     }
 
@@ -246,7 +246,7 @@ public static partial class ObjectSymbolIndexer
             // Only the type itself is indexed here. The option values in valuesacc produce no
             // entries.
             return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(
-                new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
+                new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
         }
     }
 
@@ -301,7 +301,7 @@ public static partial class ObjectSymbolIndexer
                 case 0:
                     State = 1;
                     current = ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(
-                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), Definition, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
+                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), Definition, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
                     return 1;
                 case 1:
                     State = 2;
@@ -392,7 +392,7 @@ public static partial class ObjectSymbolIndexer
                 case 0:
                     State = 1;
                     current = ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(
-                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), Definition, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
+                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), Definition, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
                     return 1;
                 case 1:
                     // The key entries are walked one by one through their own enumerator rather
@@ -542,7 +542,7 @@ public static partial class ObjectSymbolIndexer
                 case 0:
                     State = 1;
                     current = ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(
-                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), TypeDef, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
+                        new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), TypeDef, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty));
                     return 1;
                 case 1:
                     State = 2;

@@ -34,7 +34,7 @@ namespace Vallavan.Index.Symbol
             }
 
             public override IEnumerable<ObjectIndexSearchResult<SymbolContext>> Invoke(ContainerLevel ctx, TypeDefinition td) =>
-                SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
+                SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewTypeDefinitionIndex(new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), td, FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty)));
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Vallavan.Index.Symbol
                 // the return type.
                 var tdSymbol = FirstTypeDefinition(tdacc.Result);
 
-                return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewReturnTypeIndex(new ReturnTypeSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), idOpt, tdSymbol)));
+                return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewReturnTypeIndex(new ReturnTypeSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), idOpt, tdSymbol)));
             }
         }
 
@@ -128,7 +128,7 @@ namespace Vallavan.Index.Symbol
 
                 // Key entries use the raw source of the key field list and always carry an empty
                 // property list, so key properties are never indexed here.
-                return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewKeyIndex(new KeySymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(Parent.options.DefaultContext), id, fieldsacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, enabled), range));
+                return SeqModule.Singleton(ObjectIndexSearchResult<SymbolContext>.NewKeyIndex(new KeySymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(Parent.options.Context), id, fieldsacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, enabled), range));
             }
         }
 
@@ -176,7 +176,7 @@ namespace Vallavan.Index.Symbol
 
                     if (optionMembers != null && optionMembers.Value.node is Property.OptionValuesProperty op)
                     {
-                        augmentedTdSymbol = new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), TypeDefinition.NewTypeOption(op.Item.Item2, option.Item2), FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty);
+                        augmentedTdSymbol = new TypeDefinitionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), TypeDefinition.NewTypeOption(op.Item.Item2, option.Item2), FSharpList<TypeDefinitionSymbolNode<SymbolContext>>.Empty);
                     }
                     else
                     {
@@ -295,7 +295,7 @@ namespace Vallavan.Index.Symbol
                         return 0;
                     default:
                         State = 1;
-                        current = ObjectIndexSearchResult<SymbolContext>.NewFieldIndex(new FieldSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), id, augmentedType, props, triggers, Rank), declarationRange);
+                        current = ObjectIndexSearchResult<SymbolContext>.NewFieldIndex(new FieldSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), id, augmentedType, props, triggers, Rank), declarationRange);
                         return 1;
                 }
 

@@ -52,7 +52,7 @@ namespace Vallavan.Index.Symbol
                 // The node is built with the default context, this.id, and empty identifier and
                 // property lists, so no nested entries are produced for a field group. The
                 // sequence always yields exactly one item.
-                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewFieldGroupIndex((new global::Vallavan.Index.Symbol.FieldGroupSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.Parent.options.DefaultContext), this.id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Empty, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
+                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewFieldGroupIndex((new global::Vallavan.Index.Symbol.FieldGroupSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.Parent.options.Context), this.id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Identifier>.Empty, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
             }
         }
 
@@ -218,7 +218,7 @@ namespace Vallavan.Index.Symbol
                     // themselves go into the separate nested entries.
                     default:
                         this.@state = 1;
-                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewModifyFieldIndex((new global::Vallavan.Index.Symbol.ModifyFieldSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@idacc.@Source, this.@triggers)), this.@declarationRange);
+                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewModifyFieldIndex((new global::Vallavan.Index.Symbol.ModifyFieldSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.Context), this.@idacc.@Source, this.@triggers)), this.@declarationRange);
                         return 1;
                 }
                 // Each trigger becomes its own entry with its own range, so editors can navigate
@@ -360,7 +360,7 @@ namespace Vallavan.Index.Symbol
                     throw new global::System.Exception("Unexpected empty positions");
                 }
                 declarationRange = range.Item;
-                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewEnumValueIndex((new global::Vallavan.Index.Symbol.EnumValueSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), num, id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
+                return global::Microsoft.FSharp.Collections.SeqModule.Singleton<global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>>(global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewEnumValueIndex((new global::Vallavan.Index.Symbol.EnumValueSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.Context), num, id, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty)), declarationRange));
             }
         }
 
@@ -468,7 +468,7 @@ namespace Vallavan.Index.Symbol
                         this.@state = 1;
                         // The node holds the label identifier, an empty property list and the
                         // triggers without their ranges.
-                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewConcretePageControlIndex((new global::Vallavan.Index.Symbol.LabelControlSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.DefaultContext), this.@lid, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty, triggers)));
+                        this.@current = global::Vallavan.Index.Symbol.ObjectIndexSearchResult<global::Vallavan.Index.Symbol.SymbolContext>.NewConcretePageControlIndex((new global::Vallavan.Index.Symbol.LabelControlSymbolNode<global::Vallavan.Index.Symbol.SymbolContext>(global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.Symbol.SymbolContext>.Some(this.@options.Context), this.@lid, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<global::Vallavan.Index.Symbol.SymbolContext>>.Empty, triggers)));
                         return 1;
                 }
                 // Each trigger is yielded with the range it was collected with.

@@ -81,7 +81,7 @@ public static partial class ObjectSymbolIndexer
                     // The control is always given before any of its triggers and has an empty
                     // property list; with no triggers the sequence gives just this one entry.
                     current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(
-                        new FieldControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), fieldId,
+                        new FieldControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), fieldId,
                             FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
                     return 1;
             }
@@ -268,7 +268,7 @@ public static partial class ObjectSymbolIndexer
                     // The chart part entry always comes before its nested triggers and carries an
                     // empty property list.
                     current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(
-                        new ChartPartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), pid,
+                        new ChartPartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), pid,
                             FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
                     return 1;
             }
@@ -436,7 +436,7 @@ public static partial class ObjectSymbolIndexer
                     // The system part entry always comes before its nested triggers and carries an
                     // empty property list.
                     current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(
-                        new SystemPartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), pid,
+                        new SystemPartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), pid,
                             FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
                     return 1;
             }

@@ -40,7 +40,7 @@ public static partial class ObjectSymbolIndexer
                 StepIndex = 1;
                 // The part node always gets the default context from options and an empty property
                 // list.
-                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PagePartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), pid, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, poref));
+                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PagePartControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), pid, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, poref));
                 return 1;
             }
             StepIndex = 2;
@@ -130,7 +130,7 @@ public static partial class ObjectSymbolIndexer
                 // node's trigger list.
                 FSharpList<TriggerSymbolNode<SymbolContext>> triggers = ListModule.Map(TriggerNodeSelector3.Instance, triggersWithRanges);
                 StepIndex = 1;
-                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PageUserControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), uid, oref, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PageUserControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), uid, oref, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
                 return 1;
             }
             // Step 1 opens the enumerator over the collected triggers. Step 3 resumes it after a
@@ -312,7 +312,7 @@ public static partial class ObjectSymbolIndexer
                 triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
                 FSharpList<TriggerSymbolNode<SymbolContext>> triggers = ListModule.Map(TriggerTupleSelector.Instance, triggersWithRanges);
                 StepIndex = 1;
-                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PageGroupControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), kind, GroupId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+                current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageControlIndex(new PageGroupControlSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), kind, GroupId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
                 return 1;
             }
             if (step == 1 || step == 3)

@@ -8,7 +8,7 @@ namespace Vallavan.Index.Symbol;
 
 public static partial class ObjectSymbolIndexer {
     /// <summary>
-    /// Builds the symbol index for options.sourceObject by folding it once with a set of combiners.
+    /// Builds the symbol index for options.SourceObject by folding it once with a set of combiners.
     /// Each combiner produces a sequence of search results for one kind of syntax element. It
     /// returns the mapped results together with a flag that records whether an object reference
     /// escapes.
@@ -41,7 +41,7 @@ public static partial class ObjectSymbolIndexer {
         // different places in the tree therefore stay distinct entries.
         var identifierLookup = new Dictionary<Identifier, Identifier>(HashIdentity.Reference<Identifier>());
 
-        AlObject sourceObject = options.sourceObject;
+        AlObject sourceObject = options.SourceObject;
         // The lookup is filled only for .NET objects; for every other object kind it stays empty.
         // It must be filled before the fold runs, because ContainerIndexFactory holds this same
         // dictionary and reads it while indexing type declarations.
@@ -331,7 +331,7 @@ public static partial class ObjectSymbolIndexer {
         // control, no system fields and an empty initial sequence. containerLevelContextBuilder
         // supplies the context as the fold descends into containers.
         var accumulatingCombiners = Folder.Folder.__n6a8a7cdb876f765266b2f9f5<ContainerLevel, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>(
-            options.sourceObject, ContainerLevel.Top, containerLevelContextBuilder, Folder.RecursionControlModule.NoAl,
+            options.SourceObject, ContainerLevel.Top, containerLevelContextBuilder, Folder.RecursionControlModule.NoAl,
             SystemFields.None, SeqModule.Empty<ObjectIndexSearchResult<SymbolContext>>(), combiners);
         // The results are mapped with SeqModule.Map, while the escape flag is read from the shared
         // cell at this point.

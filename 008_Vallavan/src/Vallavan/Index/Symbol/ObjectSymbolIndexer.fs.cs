@@ -52,7 +52,7 @@ public static partial class ObjectSymbolIndexer
 					state = 1;
 					// The node is built with an empty property list. Properties are not copied
 					// into the action node here.
-					current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageRealActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+					current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageRealActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
 					return 1;
 				}
 			}
@@ -227,7 +227,7 @@ public static partial class ObjectSymbolIndexer
 				break;
 			default:
 				stateCode = 1;
-				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageActionSeparatorSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId));
+				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageActionSeparatorSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId));
 				return 1;
 			}
 			current = null;
@@ -343,7 +343,7 @@ public static partial class ObjectSymbolIndexer
 				stateCode = 1;
 				// The group entry carries no properties, and nested actions appear as separate
 				// entries after it.
-				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageActionGroupSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
+				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new PageActionGroupSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
 				return 1;
 			}
 			current = null;
@@ -450,7 +450,7 @@ public static partial class ObjectSymbolIndexer
 				stateCode = 1;
 				// ridacc.Source is stored as the referenced identifier. The sequence yields only
 				// this one entry.
-				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new ActionRefSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId, ridacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
+				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new ActionRefSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId, ridacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
 				return 1;
 			}
 			current = null;
@@ -550,7 +550,7 @@ public static partial class ObjectSymbolIndexer
 			default:
 				stateCode = 1;
 				// This yields one entry; the next call moves to state 2 and ends.
-				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new CustomActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
+				current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new CustomActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty));
 				return 1;
 			}
 			current = null;
@@ -685,7 +685,7 @@ public static partial class ObjectSymbolIndexer
 					triggersWithRanges = CollectTriggerSpans<SymbolContext>(pacc.Result);
 					FSharpList<TriggerSymbolNode<SymbolContext>> triggers = ListModule.Map(TriggerNodeSelector6.Instance, triggersWithRanges);
 					state = 1;
-					current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new SystemActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+					current = ObjectIndexSearchResult<SymbolContext>.NewConcretePageActionIndex(new SystemActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), actionId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
 					return 1;
 				}
 			}
