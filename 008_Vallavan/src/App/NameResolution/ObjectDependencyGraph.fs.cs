@@ -24,7 +24,7 @@ namespace App.NameResolution
   }
 
   [Serializable]
-  internal sealed class UsingsAsNodesFunction : FSharpFunc<int, IEnumerable<ObjectGraphNode>>
+  internal sealed partial class UsingsAsNodesFunction : FSharpFunc<int, IEnumerable<ObjectGraphNode>>
   {
     public ObjectDependencyGraph @this;
 
@@ -215,7 +215,7 @@ namespace App.NameResolution
   }
 
   [Serializable]
-  internal sealed class UsagesOfSymbolFunction : FSharpFunc<int, IEnumerable<ObjectGraphNode>>
+  internal sealed partial class UsagesOfSymbolFunction : FSharpFunc<int, IEnumerable<ObjectGraphNode>>
   {
     public ObjectDependencyGraph @this;
 

@@ -136,7 +136,7 @@ namespace Vallavan.Index
   [global::System.Serializable]
   [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
   [global::Microsoft.FSharp.Core.Sealed]
-  public sealed class ObjectDependencyGraph
+  public sealed partial class ObjectDependencyGraph
   {
     internal global::Vallavan.Index.ObjectDependencyGraphOptions options;
 
@@ -205,7 +205,7 @@ namespace Vallavan.Index
     {
       get
       {
-        return global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Index.ObjectGraphTriple, global::Vallavan.Basis.Graph.Triple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Index.ObjectDependencyKind>>(global::App.NameResolution.DependencyGraphSequences.TripleToEdgeMapper.Instance, (this).usingsTriples);
+        return global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Index.ObjectGraphTriple, global::Vallavan.Basis.Graph.Triple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Index.ObjectDependencyKind>>(global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Index.ObjectGraphTriple, global::Vallavan.Basis.Graph.Triple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Index.ObjectDependencyKind>>.FromConverter(global::App.NameResolution.DependencyGraphSequences.MapTripleToEdge), (this).usingsTriples);
       }
     }
 
@@ -215,13 +215,13 @@ namespace Vallavan.Index
       {
         // The pairs are gathered into an F# set, so a pair reached through more than one kind or
         // edge shows up only once.
-        return new global::Microsoft.FSharp.Collections.FSharpSet<global::System.Tuple<int, int>>(new global::App.NameResolution.DependencyGraphSequences.SymbolicEdgeEnumerator(this, null, 0, null));
+        return new global::Microsoft.FSharp.Collections.FSharpSet<global::System.Tuple<int, int>>(global::App.NameResolution.DependencyGraphSequences.EnumerateSymbolicEdges(this));
       }
     }
 
     public global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.ObjectGraphUsing> Usings(int source)
     {
-      return new global::App.NameResolution.DependencyGraphSequences.ObjectUsingSequence(this, source, (this).usings, default(global::Vallavan.Index.ObjectDependencyKind), null, null, 0, default(global::Vallavan.Index.ObjectGraphUsing));
+      return global::App.NameResolution.DependencyGraphSequences.ObjectUsingSequence(this, source, (this).usings);
     }
 
     public global::System.Collections.Generic.IReadOnlySet<global::Vallavan.Index.ObjectGraphUsing> UsingsAsSet(int source)
