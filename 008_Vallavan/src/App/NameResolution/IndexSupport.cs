@@ -717,8 +717,8 @@ namespace App.NameResolution
                 // The last key is the numeric object type, so two objects with equal module order
                 // and equal name still get a fixed order. Objects equal on all three keys compare
                 // as 0.
-                int leftType = (int)this.builder.objectNodes[left].options.Reference.Type;
-                int rightType = (int)this.builder.objectNodes[right].options.Reference.Type;
+                int leftType = (int)this.builder.objectNodes[left].options.NameRef.Type;
+                int rightType = (int)this.builder.objectNodes[right].options.NameRef.Type;
                 return ((leftType > rightType) ? 1 : 0) - ((leftType < rightType) ? 1 : 0);
             }
         }
@@ -922,7 +922,7 @@ namespace App.NameResolution
                 return ((IReadOnlyMultiMap<QualifiableObjectReference, int>)this.@this.objectNodesByQualifiableRef)
                     .GetValues(new QualifiableObjectReference(FSharpValueOption<Guid>.ValueNone,
                         new ObjectReference(referredObject.Type,
-                            Typex_Reference.Unqualified(referredObject.Reference))));
+                            Typex_Reference.ToUnqualifiedReference(referredObject.Reference))));
             }
 
             /// <summary>
@@ -955,10 +955,10 @@ namespace App.NameResolution
                 this.@this.objectNodes[symbol].data.CodeunitSubtype;
 
             ObjectType IObjectSymbolizerContext.ObjectType(int symbol) =>
-                this.@this.objectNodes[symbol].options.Reference.Type;
+                this.@this.objectNodes[symbol].options.NameRef.Type;
 
             QualifiedObjectReference IObjectSymbolizerContext.ObjectReference(int symbol) =>
-                this.@this.objectNodes[symbol].options.QualifiedReference;
+                this.@this.objectNodes[symbol].options.QualifiedNameRef;
         }
         
         /// <summary>
@@ -1147,7 +1147,7 @@ namespace App.NameResolution
 
             FSharpValueOption<int> IFormattableObjectReference.Id => this.node.options.Id;
 
-            ObjectType IFormattableObjectReference.Type => this.node.options.Reference.Type;
+            ObjectType IFormattableObjectReference.Type => this.node.options.NameRef.Type;
         }
         
         [Serializable]
@@ -1168,7 +1168,7 @@ namespace App.NameResolution
             public override FSharpValueOption<string> Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
                 FSharpValueOption<QualifiedName> fsharpValueOption =
-                    Typex_Reference.TryQualifiedName(this.oref.Reference);
+                    Typex_Reference.TryGetQualifiedName(this.oref.Reference);
                 // A reference that has no qualified name has no display name, so the result is
                 // ValueNone.
                 if (fsharpValueOption.Tag != 1)
@@ -1206,10 +1206,10 @@ namespace App.NameResolution
             FSharpValueOption<string> IFormattableObjectReference.Name => this.nameOpt.Value;
 
             FSharpValueOption<QualifiedName> IFormattableObjectReference.QualifiedName =>
-                Typex_Reference.TryQualifiedName(this.oref.Reference);
+                Typex_Reference.TryGetQualifiedName(this.oref.Reference);
 
             FSharpValueOption<int> IFormattableObjectReference.Id =>
-                Typex_Reference.TryId(this.oref.Reference);
+                Typex_Reference.TryGetId(this.oref.Reference);
 
             ObjectType IFormattableObjectReference.Type => this.oref.Type;
         }

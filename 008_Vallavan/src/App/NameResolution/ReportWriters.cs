@@ -2,7 +2,7 @@ using System;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Workspace;
-using static Vallavan.Index.Symbol;
+using Vallavan.Index.Symbol;
 
 namespace App.NameResolution;
 

@@ -24,6 +24,9 @@ public abstract class SymbolContext : IEquatable<SymbolContext>
 
     public bool IsObject => true;
 
+    /// <summary>The object the symbol belongs to (the one case's field, read on the union).</summary>
+    public QualifiedObjectReference QualifiedObjectRef => ((Object)this).qualifiedObjectRef;
+
     [Serializable]
     public sealed class Object : SymbolContext
     {
@@ -31,7 +34,6 @@ public abstract class SymbolContext : IEquatable<SymbolContext>
 
         internal Object(QualifiedObjectReference qualifiedObjectRef) => this.qualifiedObjectRef = qualifiedObjectRef;
 
-        public QualifiedObjectReference QualifiedObjectRef => qualifiedObjectRef;
     }
 
     public bool Equals(SymbolContext other) =>
