@@ -5,7 +5,7 @@ namespace GraphServerAsync;
 /// <summary>
 /// Formats failures as plain message text, without type or stack trace.
 /// </summary>
-internal static class ServiceEventBindings
+internal static partial class ServiceEventBindings
 {
     /// <summary>
     /// Describe a failure by its message.

@@ -274,8 +274,7 @@ namespace Vallavan.Graph.Server {
     [Serializable]
     [global::Microsoft.FSharp.Core.Sealed]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
-    public sealed class CodeGraphServiceSupervisor : ICodeGraphServiceSupervisor {
-        internal static Trace<global::Vallavan.Graph.Server.CodeGraphServiceSupervisor> trace;
+    public sealed partial class CodeGraphServiceSupervisor : ICodeGraphServiceSupervisor {
         internal ResourceTracker<global::Vallavan.Graph.Server.CodeGraphServiceSupervisor> usage;
         internal FSharpEvent<CodeGraphServiceSupervisorEvent> serviceChanged;
         internal S gate;
@@ -331,7 +330,7 @@ namespace App.Comparison {
             var scope = gate.EnterScope();
             try {
                 SupervisedCodeGraphService supervised = supervisor.serviceResources[serviceId];
-                CodeGraphServiceSupervisorHistoryItem historyItem = new CodeGraphServiceSupervisorHistoryItem(ev.status, ev.timestamp, Microsoft.FSharp.Collections.ListModule.Map<Exception, string>(ServiceEventBindings.ExceptionFormatting.ccl, ev.exceptions));
+                CodeGraphServiceSupervisorHistoryItem historyItem = new CodeGraphServiceSupervisorHistoryItem(ev.status, ev.timestamp, Microsoft.FSharp.Collections.ListModule.Map<Exception, string>(FuncConvert.FromFunc<Exception, string>(ServiceEventBindings.ExceptionFormatting), ev.exceptions));
                 SupervisedCodeGraphService updated = new SupervisedCodeGraphService(supervised.service, FSharpList<CodeGraphServiceSupervisorHistoryItem>.Cons(historyItem, supervised.history), supervised.subscription);
                 supervisor.serviceResources = MapModule.Add<CodeGraphServiceId, SupervisedCodeGraphService>(serviceId, updated, supervisor.serviceResources);
             } finally {

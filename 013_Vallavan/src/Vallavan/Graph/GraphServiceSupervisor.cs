@@ -20,14 +20,6 @@ public enum CodeGraphServiceSupervisorEventKind {
 }
 
 /// <summary>
-/// Payload of ServiceChanged, pairing what happened with the service it happened to.
-/// </summary>
-public readonly record struct CodeGraphServiceSupervisorEvent(
-    CodeGraphServiceSupervisorEventKind Kind,
-    ICodeGraphService Service
-);
-
-/// <summary>
 /// Who caused a history entry; Unknown is the default value of the enum.
 /// </summary>
 public enum CodeGraphServiceSupervisorHistoryActor {
@@ -37,15 +29,6 @@ public enum CodeGraphServiceSupervisorHistoryActor {
     Application
 
 }
-
-/// <summary>
-/// One entry in a service's history, with the acting party, the time and a readable description.
-/// </summary>
-public readonly record struct CodeGraphServiceSupervisorHistoryItem(
-    CodeGraphServiceSupervisorHistoryActor Actor,
-    DateTime Time,
-    string Description
-);
 
 /// <summary>
 /// Tracks running graph services; disposing it asynchronously ends supervision.

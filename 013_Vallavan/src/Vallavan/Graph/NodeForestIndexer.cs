@@ -27,5 +27,6 @@ public static class NodeForestIndexer
     /// Ids are keys of keyToSlot, so each one appears at most once.
     /// </summary>
     public static IEnumerable<int> GetNodeIds<TNode>(NodeForest<TNode> a) => a.keyToSlot.Keys;
+    public static TNode Item<TNode>(NodeForest<TNode> a, int nodeId) => a.nodesBySlot[a.keyToSlot[nodeId]];
     public static bool ContainsNodeId<TNode>(NodeForest<TNode> @this, int nodeId) => @this.keyToSlot.ContainsKey(nodeId);
 }
