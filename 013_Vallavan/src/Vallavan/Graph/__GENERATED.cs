@@ -419,6 +419,8 @@ namespace Vallavan.Graph {
   public class CodeGraphServiceSparqlQueryException : Vallavan.Graph.CodeGraphServiceException {
     internal string sparqlQuery;
 
+    public CodeGraphServiceSparqlQueryException(string message, string sparqlQuery, System.Exception innerException) : base(message, innerException) { this.sparqlQuery = sparqlQuery; }
+
     /// <summary>
     /// This is null unless code in this assembly has assigned the field.
     /// </summary>
