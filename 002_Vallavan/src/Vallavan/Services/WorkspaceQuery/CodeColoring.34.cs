@@ -12,8 +12,6 @@ using Vallavan.Folder;
 
 namespace Vallavan.Services.WorkspaceQuery
 {
-  [global::Microsoft.FSharp.Core.RequireQualifiedAccess]
-  [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Module)]
   public static partial class CodeColoring
   {
     /// <summary>

@@ -7,7 +7,6 @@ using Vallavan.Syntax;
 
 namespace Vallavan.Services.WorkspaceQuery {
   
-  [RequireQualifiedAccess]
   public static partial class CodeColoring {
 
     /// <summary>

@@ -188,14 +188,14 @@ static partial class AlOutlineWriter {
   internal struct MemberKey : System.IEquatable<MemberKey>,
       System.Collections.IStructuralEquatable, System.IComparable<MemberKey>,
       System.IComparable, System.Collections.IStructuralComparable {
-    internal Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind
+    internal Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind
         nodeKind;
 
     internal string memberName;
 
     internal string memberDiscriminator;
 
-    internal readonly Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind
+    internal readonly Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind
         Kind {
       get {
         return nodeKind;
@@ -214,7 +214,7 @@ static partial class AlOutlineWriter {
       }
     }
 
-    internal MemberKey(Vallavan.Services.WorkspaceQuery.OutlineMcpData.
+    internal MemberKey(Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.
         OutlineNodeKind kind, string name, string discriminator) {
       nodeKind = kind;
       memberName = name;
@@ -241,8 +241,8 @@ static partial class AlOutlineWriter {
     public int CompareTo(Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.
         MemberKey obj) {
       {
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind inlineRhs = nodeKind;
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind inlineRhs_1 = obj.
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind inlineRhs = nodeKind;
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind inlineRhs_1 = obj.
             nodeKind;
         {
           int i = (int) inlineRhs > (int) inlineRhs_1 ? 1
@@ -288,8 +288,8 @@ static partial class AlOutlineWriter {
       var tupledArg = (Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.
           MemberKey) obj;
       {
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind inlineRhs = nodeKind;
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind inlineRhs_1 =
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind inlineRhs = nodeKind;
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind inlineRhs_1 =
             tupledArg.nodeKind;
         {
           int i = (int) inlineRhs > (int) inlineRhs_1 ? 1
@@ -347,7 +347,7 @@ static partial class AlOutlineWriter {
     internal bool Equals(Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.
         MemberKey obj, System.Collections.IEqualityComparer comp) {
       {
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind i = nodeKind;
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind i = nodeKind;
         if ((int) i == (int) obj.nodeKind) {
           return
               string.Equals(memberName, obj.memberName)
@@ -372,7 +372,7 @@ static partial class AlOutlineWriter {
     public bool Equals(Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.
         MemberKey obj) {
       {
-        Vallavan.Services.WorkspaceQuery.OutlineMcpData.OutlineNodeKind i = nodeKind;
+        Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind i = nodeKind;
         if ((int) i == (int) obj.nodeKind) {
           return
               string.Equals(memberName, obj.memberName)
@@ -415,12 +415,12 @@ static partial class AlOutlineWriter {
             Vallavan.Services.ModelContextProtocol.Data.McpExpand>> expandLookup;
 
     internal Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-        .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+        .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
         Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
             .ModelContextProtocol.Data.McpDetailGroup, bool>> kindDetailGroupTest;
 
     internal Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-        .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+        .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
         Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services.ModelContextProtocol.Data.McpExpand,
             bool>> kindExpandTest;
 
@@ -463,7 +463,7 @@ static partial class AlOutlineWriter {
     }
 
     internal Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-        .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+        .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
         Microsoft.FSharp.Core.FSharpFunc<
             Vallavan.Services.ModelContextProtocol.Data.McpDetailGroup, bool>> KindHasDetailGroup {
       get {
@@ -472,7 +472,7 @@ static partial class AlOutlineWriter {
     }
 
     internal Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-        .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+        .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
         Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services.ModelContextProtocol.Data
             .McpExpand, bool>> KindHasExpand {
       get {
@@ -525,12 +525,12 @@ static partial class AlOutlineWriter {
             Microsoft.FSharp.Collections.FSharpList<
                 Vallavan.Services.ModelContextProtocol.Data.McpExpand>> expandFor,
         Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-            .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+            .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
             Microsoft.FSharp.Core.FSharpFunc<
                 Vallavan.Services.ModelContextProtocol.Data.McpDetailGroup, bool>>
             kindHasDetailGroup,
         Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-            .WorkspaceQuery.OutlineMcpData.OutlineNodeKind,
+            .ModelContextProtocol.Tools.OutlineMcpData.OutlineNodeKind,
             Microsoft.FSharp.Core.FSharpFunc<
                 Vallavan.Services.ModelContextProtocol.Data.McpExpand, bool>>
             kindHasExpand, bool showGlobalVars,

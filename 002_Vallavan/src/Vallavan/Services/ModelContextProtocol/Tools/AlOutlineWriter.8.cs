@@ -25,7 +25,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                 // plus the overload index, else nothing. Invariant culture keeps the digits stable
                 // across machines, so source "S" with overload index 2 gives "S/2".
                 string suffix = p.LocalKeyValue != null ? ("@" + p.LocalKeyValue.Value.ToString(CultureInfo.InvariantCulture)) : (p.OverloadIndex != null ? ("/" + p.OverloadIndex.Value.ToString(CultureInfo.InvariantCulture)) : "");
-                return new AlOutlineWriter.MemberKey(kind, p.ProcName, AlOutlineWriter.source(p.SourceLine) + suffix);
+                return new AlOutlineWriter.MemberKey(kind, p.ProcName, MemberKeyModule.source(p.SourceLine) + suffix);
             }
 
             /// <summary>
@@ -33,7 +33,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             /// types with the same target name and source get different keys.
             /// </summary>
             internal static AlOutlineWriter.MemberKey ofPermission(OutlinePermissionInfo pi) =>
-                new AlOutlineWriter.MemberKey(OutlineMcpData.OutlineNodeKind.Permission, pi.TargetName, AlOutlineWriter.source(pi.SourceIndex) + ":" + pi.ObjectTypeName);
+                new AlOutlineWriter.MemberKey(OutlineMcpData.OutlineNodeKind.Permission, pi.TargetName, MemberKeyModule.source(pi.SourceIndex) + ":" + pi.ObjectTypeName);
 
             /// <summary>
             /// The key name is the event's name with "Event" appended, and the location is the
@@ -57,7 +57,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                     PageTriggerEvent item3 = pageTrigger.item;
                     key = Typex_PageTriggerEvent.__n243a8086d086a146ecd9bc2a(item3) + "Event";
                 }
-                return new AlOutlineWriter.MemberKey(OutlineMcpData.OutlineNodeKind.TriggerEvent, key, AlOutlineWriter.source(tei.sourceIndex) + ":" + Operators.DefaultArg<string>(tei.fieldNameOption, ""));
+                return new AlOutlineWriter.MemberKey(OutlineMcpData.OutlineNodeKind.TriggerEvent, key, MemberKeyModule.source(tei.sourceIndex) + ":" + Operators.DefaultArg<string>(tei.fieldNameOption, ""));
             }
 
             /// <summary>

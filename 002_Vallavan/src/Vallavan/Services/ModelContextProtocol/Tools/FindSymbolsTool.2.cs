@@ -26,7 +26,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools;
 /// <c>AsyncSeq</c>). Every match is collected and turned into a
 /// single <see cref="SymbolMcpData.FindSymbolsResult"/>.</para>
 /// </summary>
-internal partial class FindSymbolsTool
+public partial class FindSymbolsTool
 {
     public static Func<CancellationToken, Task<McpData.Result<SymbolMcpData.FindSymbolsResult>>> findSymbols(
         FindSymbolsTool @this, SymbolMcpData.Request request) =>

@@ -22,7 +22,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools;
 
 [McpServerToolType]
 [Microsoft.FSharp.Core.Sealed]
-public sealed class FindSymbolsTool {
+public sealed partial class FindSymbolsTool {
     /// <summary>
     /// Set from outside this class; it must be assigned before FindSymbolsAsync is called because
     /// find receives it directly.

@@ -3,7 +3,6 @@ using Microsoft.FSharp.Core;
 using ModelContextProtocol.Server;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Data;
-using Vallavan.Services.ModelContextProtocol.Transport;
 using System;
 using System.ComponentModel;
 using System.Linq;

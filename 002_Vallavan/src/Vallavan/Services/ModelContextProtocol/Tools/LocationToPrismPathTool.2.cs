@@ -13,7 +13,7 @@ using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Workspace;
 using PrismLookup = global::Microsoft.FSharp.Core.FSharpResult<global::Vallavan.Syntax.PrismPath.PrismPath, global::System.Tuple<global::Vallavan.Services.ModelContextProtocol.Data.McpError, global::Microsoft.FSharp.Core.FSharpOption<string>>>;
 
-internal partial class LocationToPrismPathTool
+public partial class LocationToPrismPathTool
 {
     /// <summary>
     /// Tool entry point: runs the lookup and maps an error with its optional detail into a failure

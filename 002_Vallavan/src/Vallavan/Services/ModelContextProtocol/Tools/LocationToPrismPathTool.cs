@@ -22,7 +22,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
     /// </summary>
     [Serializable]
     [McpServerToolType]
-    public sealed class LocationToPrismPathTool
+    public sealed partial class LocationToPrismPathTool
     {
         private readonly WorkspaceSymbolIndex symbols;
 

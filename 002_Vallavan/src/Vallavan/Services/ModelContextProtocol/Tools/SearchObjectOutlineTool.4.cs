@@ -13,7 +13,7 @@ using Vallavan.Services.WorkspaceQuery;
 
 namespace Vallavan.Services.ModelContextProtocol.Tools;
 
-internal partial class SearchObjectOutlineTool
+public partial class SearchObjectOutlineTool
 {
   private static async Task<FSharpOption<FrozenDictionary<int, ProcedureInsightMetrics>>> loadGraphMetricsAsync(
     SearchObjectOutlineTool self, int objectSymbol, CancellationToken ct)
