@@ -12,6 +12,12 @@ public sealed partial class TopologyTraceNode<T>
 {
     internal T tag;
 
+    public TopologyTraceNode(T tag, SequentialTopologyIndex sequenceId)
+    {
+        this.tag = tag;
+        this.sequenceId = sequenceId;
+    }
+
     public T Tag => tag;
 
     internal SequentialTopologyIndex sequenceId;
@@ -71,6 +77,13 @@ public sealed class TopologyTreeTracer<V, K>
     internal Dictionary<SequentialTopologyIndex, V> sequenceMap;
 
     internal FSharpOption<TopologyTraceNode<V>> cursor;
+
+    public TopologyTreeTracer(FSharpFunc<V, K> getKey)
+    {
+        this.getKey = getKey;
+        topologyBuilder = new ForestTopologyBuilder<SequentialTopologyIndex>(null, null);
+        sequenceMap = new Dictionary<SequentialTopologyIndex, V>();
+    }
 
     public ForestTopology<SequentialTopologyIndex> ToImmutableTopology()
     {
