@@ -147,9 +147,9 @@ namespace PackageCacheAsync
                     // Ensures the "temp" directory under the local path exists before staging; it
                     // has to happen before the cache location is resolved and the lock is
                     // requested.
-                    Typex_IFileProvider.__nacfe047226246fc1fcfb9819(@this.options.FileProvider, stageBase, ".");
+                    Vallavan.FileSystem.Typex_IFileProvider.__nacfe047226246fc1fcfb9819(@this.options.FileProvider, stageBase, ".");
                     string realCacheDir;
-                    FSharpOption<FileName> cacheLocationOption = Typex_IFileProvider.__nbb55db4a35ccf957c6a2648b(@this.options.FileProvider, FileName.NewDirectory(@this.options.LocalPath));
+                    FSharpOption<FileName> cacheLocationOption = Vallavan.FileSystem.Typex_IFileProvider.__nbb55db4a35ccf957c6a2648b(@this.options.FileProvider, FileName.NewDirectory(@this.options.LocalPath));
                     if (cacheLocationOption != null)
                     {
                         FileName fileName = cacheLocationOption.Value;
@@ -177,9 +177,9 @@ namespace PackageCacheAsync
                     FSharpAsync<Unit> locked = AsyncPrimitives.MakeAsync(new AsyncClosures.LockedExtractActivation(@this, packageAccessor, agent, signature, packageArchive, packageName, temporaryExtractDirectory, promotionMarkerPath, maxDuration, extractLock));
                     FSharpAsync<Unit> cleanup = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AsyncClosures.PackageArchiveHolder(packageArchive));
                     // The extract runs first and the archive holder supplies the cleanup, so both
-                    // paths must stay wired through ExtractWithCleanupStep or the opened archive
+                    // paths must stay wired through WithCompensation or the opened archive
                     // is left open.
-                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AsyncClosures.ExtractWithCleanupStep(locked, cleanup));
+                    return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PackageCacheAgentClosures.WithCompensation(locked, cleanup));
                 }
                 Exception ex = result.ErrorValue;
                 Typex_ILogger.__n53029882100f748671efe218(@this.options.Logger, ex, "{agent:l} failed opening package zip archive for package file {package}...", [@this.agentDescriptor, packageAccessor.Path.Name]);

@@ -28,7 +28,7 @@ namespace PackageCacheAsync
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
             {
-                return ctxt.Success(null);
+                return AsyncActivation<Unit>.Success(ctxt, null);
             }
 
             /// <summary>
@@ -244,7 +244,7 @@ namespace PackageCacheAsync
 
             public override AsyncReturn Invoke(AsyncActivation<ErrorDirective> ctxt)
             {
-                return ctxt.Success(value);
+                return AsyncActivation<ErrorDirective>.Success(ctxt, value);
             }
         }
 
@@ -360,7 +360,7 @@ namespace PackageCacheAsync
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
             {
-                return ctxt.Success(null);
+                return AsyncActivation<Unit>.Success(ctxt, null);
             }
 
             internal static readonly SucceedUnitAsync SucceedUnitAsyncInstance = new SucceedUnitAsync();
@@ -476,7 +476,7 @@ namespace PackageCacheAsync
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
             {
-                return ctxt.Success(null);
+                return AsyncActivation<Unit>.Success(ctxt, null);
             }
 
             internal static readonly SucceedUnitNoop SucceedNoopInstance = new SucceedUnitNoop();

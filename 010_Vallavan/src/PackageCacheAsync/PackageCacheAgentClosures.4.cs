@@ -190,7 +190,7 @@ namespace PackageCacheAsync {
       /// this agent, and fails the reply.
       /// </summary>
       public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex) {
-        global::Vallavan.Basis.Typex_OTel.recordException(handleSpan, ex);
+        global::Vallavan.Basis.Typex_OTel.RecordException(handleSpan, ex);
         // The format specifier :l writes the descriptor as a literal, without quotes.
         global::Vallavan.Basis.Typex_ILogger.Error(this.@this.options.logger, ex, "{agent:l} could not completely stop.", new object[] { this.@this.agentDescriptor });
         this.reply.Fail(ex);

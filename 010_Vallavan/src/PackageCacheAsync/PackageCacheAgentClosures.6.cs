@@ -343,10 +343,10 @@ namespace PackageCacheAsync
             /// <summary>
             /// Shared with the step that created it; several closures may write to the same cell.
             /// </summary>
-            public FSharpRef<Option> moduleDefinitionOpt;
+            public FSharpRef<FSharpOption<Vallavan.Workspace.Module>> moduleDefinitionOpt;
 
             [DebuggerNonUserCode]
-            internal ModuleDefinitionCapture(FSharpRef<Option> moduleDefinitionOpt)
+            internal ModuleDefinitionCapture(FSharpRef<FSharpOption<Vallavan.Workspace.Module>> moduleDefinitionOpt)
             {
                 this.moduleDefinitionOpt = moduleDefinitionOpt;
             }
@@ -379,12 +379,12 @@ namespace PackageCacheAsync
         [System.Serializable]
         internal sealed class BindModuleDefinition : FSharpFunc<AsyncActivation<Unit>, AsyncReturn>
         {
-            public FSharpRef<Option> moduleDefinitionOpt;
+            public FSharpRef<FSharpOption<Vallavan.Workspace.Module>> moduleDefinitionOpt;
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public FSharpAsync<FSharpResult<Tuple<Vallavan.Workspace.Module, string>, System.Exception>> computation;
 
             [DebuggerNonUserCode]
-            internal BindModuleDefinition(FSharpRef<Option> moduleDefinitionOpt, FSharpAsync<FSharpResult<Tuple<Vallavan.Workspace.Module, string>, System.Exception>> computation)
+            internal BindModuleDefinition(FSharpRef<FSharpOption<Vallavan.Workspace.Module>> moduleDefinitionOpt, FSharpAsync<FSharpResult<Tuple<Vallavan.Workspace.Module, string>, System.Exception>> computation)
             {
                 this.moduleDefinitionOpt = moduleDefinitionOpt;
                 this.computation = computation;
@@ -411,7 +411,7 @@ namespace PackageCacheAsync
             /// The same ref cell is given to ModuleDefinitionCapture, so the module description it
             /// records is visible here once the read has run.
             /// </summary>
-            public FSharpRef<Option> moduleDefinitionOpt;
+            public FSharpRef<FSharpOption<Vallavan.Workspace.Module>> moduleDefinitionOpt;
         }
     }
 }

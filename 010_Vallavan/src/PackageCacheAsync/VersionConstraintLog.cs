@@ -248,7 +248,7 @@ namespace PackageCacheAsync
                 writer.WriteEquality("Source", source);
                 writer.Newline();
                 Typex_Module.WriteSummary(Module, writer, null);
-                Typex_ILogWriter.WriteLine(writer, Array.Empty<LogInstr>());
+                Typex_ILogWriter.WriteLine(writer, System.Array.Empty<LogInstr>());
                 Typex_ILogWriter.Indented(writer, new ApplicationConstraintAction(writer, Constraint));
                 return null;
             }
@@ -291,7 +291,7 @@ namespace PackageCacheAsync
                 writer.WriteEquality("Source", source);
                 writer.Newline();
                 Typex_Module.WriteSummary(Module, writer, null);
-                Typex_ILogWriter.WriteLine(writer, Array.Empty<LogInstr>());
+                Typex_ILogWriter.WriteLine(writer, System.Array.Empty<LogInstr>());
                 Typex_Module.WriteReport(Dependency, writer);
                 Typex_ILogWriter.Indented(writer, new WriteDependencyConstraintAction(writer, Constraint));
                 return null;

@@ -246,7 +246,7 @@ namespace App.PackageCacheMessages
                         ProgressIndex packages2 = extractingPackages2._packages;
                         // _packages decides the order first. _work is compared only when the
                         // _packages values compare equal.
-                        int num2 = packages.CompareTo((object)packages2, comp);
+                        int num2 = comp.Compare(packages, packages2);
                         if (num2 < 0)
                         {
                             return num2;
@@ -262,7 +262,7 @@ namespace App.PackageCacheMessages
                         comp = Microsoft.FSharp.Core.LanguagePrimitives.GenericComparer;
                         packages = extractingPackages._work;
                         packages2 = extractingPackages2._work;
-                        return packages.CompareTo((object)packages2, comp);
+                        return comp.Compare(packages, packages2);
                     }
                 case 4:
                     {
@@ -380,7 +380,7 @@ namespace App.PackageCacheMessages
                         ProgressIndex packages2 = extractingPackages2._packages;
                         // The caller's comparer decides the order of _packages, and of _work after
                         // a tie.
-                        int num2 = packages.CompareTo((object)packages2, comp);
+                        int num2 = comp.Compare(packages, packages2);
                         if (num2 < 0)
                         {
                             return num2;
@@ -393,7 +393,7 @@ namespace App.PackageCacheMessages
 
                         packages = extractingPackages._work;
                         packages2 = extractingPackages2._work;
-                        return packages.CompareTo((object)packages2, comp);
+                        return comp.Compare(packages, packages2);
                     }
                 case 4:
                     {
@@ -500,8 +500,8 @@ namespace App.PackageCacheMessages
                         num = 2;
                         // ProgressIndex values are hashed with comp, which matches the comp-based
                         // Equals used for them in LoadStageEqualsWithComparer.
-                        num = -1640531527 + extractingPackages._work.GetHashCode(comp) + (num << 6) + (num >> 2);
-                        num = -1640531527 + extractingPackages._packages.GetHashCode(comp) + (num << 6) + (num >> 2);
+                        num = -1640531527 + comp.GetHashCode(extractingPackages._work) + (num << 6) + (num >> 2);
+                        num = -1640531527 + comp.GetHashCode(extractingPackages._packages) + (num << 6) + (num >> 2);
                         return num;
                     }
                 case 4:
@@ -570,9 +570,9 @@ namespace App.PackageCacheMessages
                         LoadStage.ExtractingPackages extractingPackages = (LoadStage.ExtractingPackages)stage;
                         LoadStage.ExtractingPackages extractingPackages2 = (LoadStage.ExtractingPackages)obj;
                         // _work is compared only after the _packages values match under comp.
-                        if (extractingPackages._packages.Equals((object)extractingPackages2._packages, comp))
+                        if (comp.Equals(extractingPackages._packages, extractingPackages2._packages))
                         {
-                            return extractingPackages._work.Equals((object)extractingPackages2._work, comp);
+                            return comp.Equals(extractingPackages._work, extractingPackages2._work);
                         }
 
                         return false;

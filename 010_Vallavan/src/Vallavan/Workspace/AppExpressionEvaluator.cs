@@ -104,7 +104,7 @@ public static partial class AppExpressionEvaluator {
                 if ((mergedValue != null)) {
                   var value_120 = mergedValue;
                   var mergedValue_1 = value_120;
-                  span[i] = AppExpressionSegment.NewVar(AppVariable.NewBound(name, mergedValue_1, AppVariableSource.Variable));
+                  span[i] = AppExpressionSegment.NewVar(AppVariable.NewBound(name, mergedValue_1.Value, AppVariableSource.Variable));
                   changed = true;
                 }
               }

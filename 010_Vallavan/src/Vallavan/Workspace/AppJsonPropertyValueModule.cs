@@ -25,7 +25,7 @@ public static class AppJsonPropertyValueModule {
     else
     {
       AppPropertyValue<global::System.Text.Json.JsonElement>.Element _caseTest_1 = (AppPropertyValue<global::System.Text.Json.JsonElement>.Element)(value);
-      return Vallavan.Basis.Json.Typex_Json.tryString(_caseTest_1.item);
+      return Vallavan.Basis.Json.Typex_Json.ToStringValue(_caseTest_1.item);
     }
   }
 
@@ -59,7 +59,7 @@ public static class AppJsonPropertyValueModule {
     else
     {
       AppPropertyValue<global::System.Text.Json.JsonElement>.Element _caseTest_1 = (AppPropertyValue<global::System.Text.Json.JsonElement>.Element)(value);
-      return Vallavan.Basis.Json.Typex_Json.tryUri(_caseTest_1.item);
+      return Vallavan.Basis.Json.Typex_Json.ToUri(_caseTest_1.item);
     }
   }
 

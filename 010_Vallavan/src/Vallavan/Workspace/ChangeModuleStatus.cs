@@ -31,6 +31,8 @@ public abstract partial class ChangeModuleStatus : IEquatable<ChangeModuleStatus
     [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
 
     public static ChangeModuleStatus NewAddVersionConstraint(TraceableVersionConstraint _versionConstraint, ModuleRef _targetModuleRef) => new AddVersionConstraint(_versionConstraint, _targetModuleRef);
+    /// <summary>The same case, named target first (as the application's own constraint is added).</summary>
+    public static ChangeModuleStatus NewAddVersionConstraint(ModuleRef _targetModuleRef, TraceableVersionConstraint _versionConstraint) => new AddVersionConstraint(_versionConstraint, _targetModuleRef);
     public bool IsAddVersionConstraint => _tag == 0;
 
     [Serializable]

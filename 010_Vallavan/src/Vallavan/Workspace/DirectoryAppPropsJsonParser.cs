@@ -15,7 +15,7 @@ namespace Vallavan.Workspace;
 
 public static partial class DirectoryAppPropsJsonParser {
     internal static ATrace trace { get; } =
-        Tracer.create(nameof(DirectoryAppPropsJsonParser));
+        Tracers.atrace(nameof(DirectoryAppPropsJsonParser));
 
     public static AppPropertyValue<JsonElement> parseAppExpressionProperty(
         JsonProperty property)

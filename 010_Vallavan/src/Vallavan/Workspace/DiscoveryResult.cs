@@ -32,6 +32,7 @@ namespace Vallavan.Workspace
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal ResolutionResult resolution;
+    internal ResolutionResult day => resolution;
 
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     internal FSharpOption<WorkspaceSourceRef> sourceRef;

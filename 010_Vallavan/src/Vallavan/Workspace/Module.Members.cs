@@ -7,5 +7,8 @@ namespace Vallavan.Workspace{
         internal FSharpOption<ModuleCommit> css => sourceCommit;
         /// <summary>The resource folders, read under this short name where modules are copied field by field.</summary>
         internal FSharpList<string> csv => resourceFolderList;
+        /// <summary>The module id and the preprocessor symbols, read under their short names by the module scanner.</summary>
+        internal System.Guid crl => moduleGuid;
+        internal FSharpSet<Vallavan.Syntax.PreprocessorSymbol> csm => preprocessorSymbolSet;
     }
 }

@@ -168,13 +168,17 @@ namespace Vallavan.Workspace
 
         public sealed record TryGetPackage(
             FilePath Item1,
-            Reply<FSharpOption<IPackageCacheModuleAgent>> Item2) : PackageCacheAgentMessage;
+            Reply<FSharpOption<IPackageCacheModuleAgent>> Item2) : PackageCacheAgentMessage
+        { internal FilePath item1 => Item1; internal Reply<FSharpOption<IPackageCacheModuleAgent>> item2 => Item2; }
         public sealed record Start(
-            Reply<Unit> Item) : PackageCacheAgentMessage;
+            Reply<Unit> Item) : PackageCacheAgentMessage
+        { internal Reply<Unit> item => Item; }
         public sealed record Stop(
-            Reply<Unit> Item) : PackageCacheAgentMessage;
+            Reply<Unit> Item) : PackageCacheAgentMessage
+        { internal Reply<Unit> item => Item; }
         public sealed record Rescan(
-            Reply<Unit> Item) : PackageCacheAgentMessage;
+            Reply<Unit> Item) : PackageCacheAgentMessage
+        { internal Reply<Unit> item => Item; }
         /// <summary>
         /// Module and signature are optional; the reply always carries an agent rather than an
         /// option, unlike TryGetPackage.
@@ -183,7 +187,8 @@ namespace Vallavan.Workspace
             IFileAccessor Item1,
             FSharpOption<Module> Item2,
             FSharpOption<PackageSignature> Item3,
-            Reply<IPackageCacheModuleAgent> Item4) : PackageCacheAgentMessage;
+            Reply<IPackageCacheModuleAgent> Item4) : PackageCacheAgentMessage
+        { internal IFileAccessor item1 => Item1; internal FSharpOption<Module> item2 => Item2; internal FSharpOption<PackageSignature> item3 => Item3; internal Reply<IPackageCacheModuleAgent> item4 => Item4; }
         /// <summary>
         /// Holder identifies who takes the package; the matching ReleasePackage should carry the
         /// same holder value.
@@ -191,19 +196,23 @@ namespace Vallavan.Workspace
         public sealed record AcquirePackage(
             FilePath Item1,
             FSharpOption<string> holder,
-            Reply<FSharpOption<IPackageCachePackageHandle>> Item3) : PackageCacheAgentMessage;
+            Reply<FSharpOption<IPackageCachePackageHandle>> Item3) : PackageCacheAgentMessage
+        { internal FilePath item1 => Item1; internal FSharpOption<string> _holder => holder; internal Reply<FSharpOption<IPackageCachePackageHandle>> item3 => Item3; }
         public sealed record ReleasePackage(
             FilePath Item1,
             FSharpOption<string> holder,
-            Reply<Unit> Item3) : PackageCacheAgentMessage;
+            Reply<Unit> Item3) : PackageCacheAgentMessage
+        { internal FilePath item1 => Item1; internal FSharpOption<string> _holder => holder; internal Reply<Unit> item3 => Item3; }
         /// <summary>
         /// Wipes a single package by path, whereas WipeClean takes no path and acts on the whole
         /// cache.
         /// </summary>
         public sealed record WipeCleanPackage(
             FilePath Item1,
-            Reply<Unit> Item2) : PackageCacheAgentMessage;
+            Reply<Unit> Item2) : PackageCacheAgentMessage
+        { internal FilePath item1 => Item1; internal Reply<Unit> item2 => Item2; }
         public sealed record WipeClean(
-            Reply<Unit> Item) : PackageCacheAgentMessage;
+            Reply<Unit> Item) : PackageCacheAgentMessage
+        { internal Reply<Unit> item => Item; }
     }
 }

@@ -36,13 +36,28 @@ public sealed partial class PackageCacheModuleAgent
         // The lock is taken before the commit marker is checked, so two processes cannot both see
         // no marker and both extract into the same directory.
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(
-            PackageCache.tryAcquireCommitLockAsync(
-                parentPhysicalDir,
-                commitFileAbs,
-                lockTimeout
-            ),
+            PackageCacheLocks.tryAcquirePackageAsyncLogged(options.FileProvider, leafName, lockTimeout, options.Logger),
             FSharpFunc<FSharpOption<IDisposable>, FSharpAsync<Unit>>.FromConverter(
                 (FSharpOption<IDisposable> commitLock) =>
+                    commitUnderLockAsync(commitLock, packageAccessor, agent, signature, packageArchive, leafName, parentPhysicalDir, commitFileAbs, lockTimeout)));
+    }
+
+    /// <summary>
+    /// With the cross-process lock taken (None: it timed out), extracts and commits the package
+    /// unless another process has committed it meanwhile.
+    /// </summary>
+    internal FSharpAsync<Unit> commitUnderLockAsync(
+            FSharpOption<IDisposable> commitLock,
+            IFileAccessor packageAccessor,
+            Basis.Agent.ChannelAgent<PackageCacheModuleAgentMessage> agent,
+            PackageSignature signature,
+            PackageArchive packageArchive,
+            string leafName,
+            string parentPhysicalDir,
+            string commitFileAbs,
+            TimeSpan lockTimeout)
+    {
+        return
                     commitLock is null
                         ? updateWorkStateAsync(
                             PackageCacheModuleAgentState.NewFailed(
@@ -73,9 +88,7 @@ public sealed partial class PackageCacheModuleAgent
                                             commitFileAbs
                                         )
                             )
-                        )
-            )
-        );
+                        );
     }
 
 

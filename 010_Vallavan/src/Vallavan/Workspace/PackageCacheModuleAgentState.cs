@@ -246,6 +246,9 @@ public abstract partial class PackageCacheModuleAgentFailure : IEquatable<Packag
 
     public override string ToString() => Payload.Length == 0 ? caseNames[_tag] : caseNames[_tag] + " " + string.Join(" ", System.Linq.Enumerable.Select(Payload, p => p?.ToString()));
 
+    /// <summary>The exception every case carries.</summary>
+    public Exception Exception => (Exception)Payload[0];
+
 
     public bool Equals(PackageCacheModuleAgentFailure obj, IEqualityComparer comp) =>
         obj is not null && _tag == obj._tag && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, Payload[0], obj.Payload[0]);

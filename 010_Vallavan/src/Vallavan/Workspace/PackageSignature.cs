@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using Microsoft.FSharp.Core;
 
+using Vallavan.FileSystem;
+
 namespace Vallavan.Workspace;
 
 /// <summary>
@@ -51,6 +53,22 @@ public abstract partial class PackageSignature : IEquatable<PackageSignature>, I
 
     /// <summary>The hash text (the only case's field).</summary>
     public string Item => ((Hash)this).item;
+
+    /// <summary>
+    /// The path with the start of the hash added to its last name (name.hash), so that packages of
+    /// the same file name and different content get folders of their own; an empty hash leaves the
+    /// path as it is.
+    /// </summary>
+    public FilePath AppendToLastName(FilePath path)
+    {
+        string hash = ((Hash)this).item;
+        if (string.IsNullOrEmpty(hash))
+        {
+            return path;
+        }
+        string lastName = path.LastName.ToString() + "." + hash.Substring(0, System.Math.Min(12, hash.Length));
+        return path.TryParent is { } parent ? parent.Value.Combine(lastName) : FilePath.New(new[] { lastName });
+    }
 
     public override string ToString() => Payload.Length == 0 ? caseNames[_tag] : caseNames[_tag] + " " + string.Join(" ", System.Linq.Enumerable.Select(Payload, p => p?.ToString()));
 

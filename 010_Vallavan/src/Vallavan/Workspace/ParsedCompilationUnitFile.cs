@@ -19,6 +19,8 @@ namespace Vallavan.Workspace{
         internal global::Vallavan.Workspace.CompilationUnitFile file;
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpList<Vallavan.Syntax.AlObject> bodies;
+        internal global::Vallavan.Workspace.CompilationUnitFile cwi => file;
+        internal global::Vallavan.Workspace.CompilationUnitFile compilationUnit => file;
 
         [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Vallavan.Workspace.ParsedCompilationUnitFile))]
         public ParsedCompilationUnitFile(global::Vallavan.Workspace.CompilationUnitFile @file, FSharpList<Vallavan.Syntax.AlObject> bodies){

@@ -159,6 +159,7 @@ public sealed class ResolvedModule : IEquatable<ResolvedModule>, IStructuralEqua
     public ModuleSource Source => moduleSource;
     public ModuleSource Kind => moduleSource;
     internal ModuleSource cyh => moduleSource;
+    internal ModuleRef cyj => requestedModuleRef;
     public FSharpOption<WorkspaceDiscovery> Discovery => sourceDiscovery;
     public ModuleRef Ref => requestedModuleRef;
 

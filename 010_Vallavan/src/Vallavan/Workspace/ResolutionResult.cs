@@ -13,6 +13,7 @@ namespace Vallavan.Workspace
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpMap<ModuleRef, RequiredModuleStatus> RequiredModuleMap;
+        internal FSharpMap<ModuleRef, RequiredModuleStatus> dar => RequiredModuleMap;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpList<ModuleError> ModuleErrorList;

@@ -31,6 +31,8 @@ public sealed class SourceFileInfo
     public Source Source => fileContent;
 
     internal Source ctj => fileContent;
+    internal Source source => fileContent;
+    internal FileStamp stamp => fileNameAndExtension;
 
     /// <summary>Where the text starts in the file (0 for a whole file).</summary>
     public int Offset => offset;

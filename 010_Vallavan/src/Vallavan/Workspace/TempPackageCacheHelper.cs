@@ -39,9 +39,9 @@ namespace Vallavan.Workspace
 
             // If write is already allowed, the list is empty, so the later revoke cannot take away
             // access that was held before.
-            var additionalAccess = acl.Token.Allows(AccessControl.Write)
-                ? FSharpList<AccessControl>.Empty
-                : FSharpList<AccessControl>.Cons(AccessControl.Write, FSharpList<AccessControl>.Empty);
+            var additionalAccess = acl.Token.Allows(Vallavan.Basis.AccessControl.Write)
+                ? FSharpList<Vallavan.Basis.AccessControl>.Empty
+                : FSharpList<Vallavan.Basis.AccessControl>.Cons(Vallavan.Basis.AccessControl.Write, FSharpList<Vallavan.Basis.AccessControl>.Empty);
 
             acl.Grant(additionalAccess);
 

@@ -114,7 +114,7 @@ namespace Vallavan.Workspace
                 Microsoft.FSharp.Core.FSharpFunc<T, Microsoft.FSharp.Core.FSharpFunc<Channel<T>, Synchronicity<Channel<T>>>> accumulate = ChannelWriteAccumulator<T>.Instance;
                 // Unbounded, so writes never wait for a reader and memory grows with unread events
                 // when nothing drains the channel.
-                return EventCollector<T, Channel<T>, ChannelReader<T>>.StartNew(new EventCollectorOptions<T, System.Threading.Channels.Channel<T>, System.Threading.Channels.ChannelReader<T>>(@this, Channel.CreateUnbounded<T>(), accumulate, ChannelReaderSelector<T>.Instance, @this.Logger));
+                return EventCollector<T, Channel<T>, ChannelReader<T>>.StartNew(new EventCollectorOptions<T, System.Threading.Channels.Channel<T>, System.Threading.Channels.ChannelReader<T>>(@this, System.Threading.Channels.Channel.CreateUnbounded<T>(), accumulate, ChannelReaderSelector<T>.Instance, @this.Logger));
             }
         }
 

@@ -80,11 +80,11 @@ private static Task<T> RunInBackground<T>(Func<Task<T>> start)
 
  var fileInfo = f.Item;
  var path = fileInfo.Path;
- var physicalPath = fileInfo.PhysicalPath;
+ var physicalPath = fileInfo.Alias;
  var length = fileInfo.Length;
  // The third field is the time the stamp is made, not a file time, so two stamps of an unchanged
  // file still differ there.
- var fileStamp = new FileStamp(path, physicalPath, DateTimeOffset.Now, length, fileInfo.LastWrite);
+ var fileStamp = new FileStamp(path, physicalPath, DateTimeOffset.Now, length, fileInfo.LastWriteTime);
  return fileStamp;
 }
 [CompilationArgumentCounts(new int[]{1, 1})]public static FSharpOption<FileStamp> TryGetFileStamp(Vallavan.FileSystem.IFileProvider @this, Vallavan.FileSystem.FilePath filePath){
@@ -104,4 +104,13 @@ return null;
 /// Filtering is lazy; the pattern is tested only as the sequence is enumerated.
 /// </summary>
 [CompilationArgumentCounts(new int[]{1, 3})]public static System.Collections.Generic.IEnumerable<Vallavan.FileSystem.FilePath> EnumerateFilePaths(Vallavan.FileSystem.IFileProvider @this, Vallavan.FileSystem.FilePath path, Vallavan.FileSystem.PathRecursionDepth recursion, Vallavan.FileSystem.FilePathPattern pattern) => 
- Microsoft.FSharp.Collections.SeqModule.Filter<Vallavan.FileSystem.FilePath>(FuncConvert.FromFunc<Vallavan.FileSystem.FilePath, bool>(candidate => candidate.Matches(pattern)), Vallavan.FileSystem.Typex_IFileProvider.EnumerateFilePaths(@this, path, recursion));}
+ Microsoft.FSharp.Collections.SeqModule.Filter<Vallavan.FileSystem.FilePath>(FuncConvert.FromFunc<Vallavan.FileSystem.FilePath, bool>(candidate => candidate.Matches(pattern)), EnumerateFilePaths(@this, path, recursion));
+/// <summary>The paths of the files the provider lists under the path, to the given depth.</summary>
+public static System.Collections.Generic.IEnumerable<Vallavan.FileSystem.FilePath> EnumerateFilePaths(Vallavan.FileSystem.IFileProvider @this, Vallavan.FileSystem.FilePath path, Vallavan.FileSystem.PathRecursionDepth recursion) =>
+ System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(@this.List(path, recursion), fileName => fileName.IsFile), fileName => fileName.Path);
+/// <summary>Whether the provider's root can be read (an inaccessible or missing folder cannot).</summary>
+public static bool IsAccessible(Vallavan.FileSystem.IFileProvider @this)
+{
+ try { return @this.Exists(Vallavan.FileSystem.FileName.NewDirectory(Vallavan.FileSystem.FilePath.Empty)); }
+ catch (Exception) { return false; }
+}}

@@ -15,13 +15,13 @@ public static class Typex_WorkspaceDefintion
         {
             var options = new PhysicalFileProviderOptions(
                 @this.FullPath,
-                PollForChanges:    false,
-                CreateTextStreams: false,
-                NameFilter:        filter,
-                StreamOptions:     FSharpOption<System.IO.FileStreamOptions>.Some(StreamOptions.SequentialReadOnlyFileStreamOptions(loading)),
-                WatcherOptions:    null,
-                AccessToken:       accessToken,
-                Logger:            logger
+                false,
+                false,
+                filter,
+                FSharpOption<System.IO.FileStreamOptions>.Some(StreamOptions.SequentialReadOnlyFileStreamOptions(loading)),
+                null,
+                accessToken,
+                logger
             );
 
             var instance = new PhysicalFileProvider(options);
@@ -35,13 +35,13 @@ public static class Typex_WorkspaceDefintion
             else
             {
                 IFileProvider baseProvider = relativeByName
-                    ? Typex_IFileProviderExtensions_2.MountAt(instance, FilePath.Make(
+                    ? UpFileProvider.New(instance, FilePath.Make(
                         !String.IsNullOrWhiteSpace(@this.Name) ? @this.Name
                       : System.IO.Path.IsPathRooted(@this.Path) ? @this.FullPath.Name
                       : String.IsNullOrWhiteSpace(@this.Path) ? @this.FullPath.LastName.ToString()
                       : PathSyntax.PathSegments(@this.Path)[0] == "." ? @this.FullPath.LastName.ToString()
                       : @this.Path.Replace(".", "․")
-                    ) is { } folderPath ? folderPath.Value : Vallavan.FileSystem.FilePath.FromGuid)
+                    ) is { } folderPath ? folderPath.Value : Vallavan.FileSystem.FilePath.New(Guid.NewGuid().ToString()))
                     : instance;
                 rtn = FSharpOption<IFileProvider>.Some(baseProvider);
             }

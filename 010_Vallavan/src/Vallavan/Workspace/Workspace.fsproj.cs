@@ -547,7 +547,7 @@ namespace Vallavan.Workspace
             // "packages" child. Callers therefore see paths relative to that folder and nothing
             // above it. The same token from accessControl is passed in, so the provider's access
             // follows that source.
-            IFileProvider packagesProvider = IFileProviderExtensions.Subdirectory(new PhysicalFileProvider(new PhysicalFileProviderOptions(directory.Path, false, false, FileNameFilter.Accept, null, null, accessControl.Token, logger)), FilePath.New(new string[] {"packages"}));
+            IFileProvider packagesProvider = Typex_IFileProviderExtensions_2.ScopeToPath(new PhysicalFileProvider(new PhysicalFileProviderOptions(directory.Path, false, false, FileNameFilter.Accept, null, null, accessControl.Token, logger)), FilePath.New(new string[] {"packages"}));
             // The directory object is handed over as the options' IDisposable. From here on,
             // whoever disposes those options owns removing the directory, so the caller must not
             // dispose it separately.

@@ -1157,7 +1157,7 @@ namespace Vallavan.Workspace
                 DateTimeOffset currentTimestamp;
                 try
                 {
-                    FSharpOption<DateTimeOffset> timestampOpt = Vallavan.FileSystem.Typex_IFileProvider.GetLastWriteTime(options.fileSource, path);
+                    FSharpOption<DateTimeOffset> timestampOpt = Vallavan.FileSystem.Typex_IFileProvider.TryGetLastWriteTime(options.fileSource, path);
                     // Without a last write time, the timestamp falls back to midnight of the
                     // current local date. It is computed before the read is inspected, so the
                     // fallback is the same on both paths.

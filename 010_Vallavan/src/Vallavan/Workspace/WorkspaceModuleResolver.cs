@@ -261,7 +261,7 @@ namespace Vallavan.Workspace
         {
             FSharpOption<VersionConstraint> systemConstraint = Typex_Module.ParseVersionConstraint(candidate);
             bool systemSatisfied = systemConstraint == null
-                || IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(Vallavan.Syntax.KnownModules.Microsoft.System.Id), systemConstraint.Value);
+                || IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(Modules.System.cvj), systemConstraint.Value);
             FSharpOption<VersionConstraint> applicationConstraint = Typex_Module.ParseRequiredVersion(candidate);
             bool applicationSatisfied = applicationConstraint == null
                 || IsVersionConstraintSatisfied(state, ModuleRef.Application, applicationConstraint.Value);
@@ -462,7 +462,7 @@ namespace Vallavan.Workspace
                     FSharpValueOption<string> oldName = oldStatus.resolution.IsSome
                         ? FSharpValueOption<string>.NewValueSome(oldStatus.resolution.Item.modulePath.Name)
                         : FSharpValueOption<string>.ValueNone;
-                    Vallavan.Basis.Typex_ILogger.LogException(logger, ex, "addOrUpdateModuleStatus({moduleRef}, {resolution1}) => exception.", new object[] { moduleRef, oldName });
+                    Vallavan.Basis.Typex_ILogger.ErrorSafely(logger, ex, "addOrUpdateModuleStatus({moduleRef}, {resolution1}) => exception.", new object[] { moduleRef, oldName });
                     // Constraint failures are rethrown as ModuleResolutionException, carrying the
                     // map as it stood before this update. Any other exception propagates unchanged
                     // after being logged.

@@ -296,6 +296,17 @@ namespace Vallavan.Workspace
                 this.logger = logger;
                 this.ct = ct;
             }
+
+            public override FSharpAsync<ModuleScanResult> Invoke(Unit _)
+            {
+                // The package file is read from the workspace and handed to the cache, which
+                // returns (or starts) the agent that extracts and commits it.
+                Guid moduleId = resolution.cye.moduleGuid;
+                IFileAccessor package = new FileProviderFileAccessor(workspaceFileProvider, resolution.cyc);
+                FSharpAsync<IPackageCacheModuleAgent> agentAsync = packageCache.GetOrAddAsync(package, FSharpOption<Module>.Some(resolution.cye), resolution.Signature);
+                return AsyncPrimitives.MakeAsync<ModuleScanResult>(
+                    new ResolvePackageAgent(resolution, status, packageCache, scopePath, parser, channelWriter, logger, ct, moduleId, agentAsync));
+            }
         }
 
         /// <summary>
@@ -407,7 +418,7 @@ namespace Vallavan.Workspace
                 // built first, so it exists even when the package contains no source files.
                 var listTask = PackageCache.listCompilationUnitFilesAsync(cacheFileProvider, packageAgent.LocalPath, nameof(WorkspaceModuleScanner), logger);
                 return AsyncPrimitives.MakeAsync<ModuleScanResult>(
-                    new AwaitScanPathsStep(resolution, status, scopePath, parser, channelWriter, logger, ct, moduleId, packageAgent, cacheFileProvider, moduleFile, listTask));
+                    new CompilationUnitsBindStep(resolution, status, scopePath, parser, channelWriter, logger, ct, moduleId, packageAgent, cacheFileProvider, moduleFile, listTask));
             }
         }
 
@@ -514,22 +525,6 @@ namespace Vallavan.Workspace
                     computation,
                     new AwaitPackageAgent(resolution, status, packageCache, scopePath, parser, channelWriter, logger, ct, moduleId));
             }
-        }
-
-        [Serializable]
-        internal sealed partial class ListCompilationUnits : FSharpFunc<Tuple<FSharpList<FilePath>, FSharpOption<CompilationUnitTypeUsage>>, FSharpAsync<ModuleScanResult>>
-        {
-            public ResolvedModule resolution;
-            public RequiredModuleStatus status;
-            public FilePath scopePath;
-            public FSharpFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile> parser;
-            public ChannelWriter<Tuple<WorkspaceFile, FSharpList<AlObject>>> channelWriter;
-            public ILogger logger;
-            public CancellationToken ct;
-            public Guid moduleId;
-            public IPackageCacheModuleAgent packageAgent;
-            public IFileProvider cacheFileProvider;
-            public WorkspaceFile moduleFile;
         }
     }
 }

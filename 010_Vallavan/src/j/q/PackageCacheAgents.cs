@@ -369,7 +369,7 @@ namespace Vallavan.Workspace
 
 namespace v.q
 {
-    internal static class PackageCacheAgents
+    internal static partial class PackageCacheAgents
     {
         /// <summary>
         /// Hashes an event from its case tag and payload. Each step is result = -1640531527 + (h +

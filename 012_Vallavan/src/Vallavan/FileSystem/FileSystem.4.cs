@@ -123,6 +123,15 @@ public sealed class PathRestrictedFileProvider : IFileProvider
     [CompilerGenerated]
     internal HashSet<FilePath> restrictedSubpaths;
 
+    /// <summary>A view of the provider limited to restrictedPath; its ancestors stay visible so it can be reached.</summary>
+    public PathRestrictedFileProvider(IFileProvider impl, FilePath restrictedPath)
+    {
+        this.impl = impl;
+        this.restrictedPath = restrictedPath;
+        restrictedSubpaths = new HashSet<FilePath>();
+        for (FSharpOption<FilePath> p = restrictedPath.TryParent; p != null && restrictedSubpaths.Add(p.Value) && p.Value.item.Length > 0; p = p.Value.TryParent) { }
+    }
+
     public IFileProvider Provider => ((IFileProvider)this);
 
     Uri IFileProvider.Address => impl.Address;
