@@ -22,6 +22,12 @@ static class ReportWriters
         public ModuleSymbolIndexingException @this;
         public ILogWriter writer;
 
+        internal DetailsWriter(ModuleSymbolIndexingException @this, ILogWriter writer)
+        {
+            this.@this = @this;
+            this.writer = writer;
+        }
+
         /// <summary>
         /// Returns null because F# represents the unit value as null.
         /// </summary>
@@ -50,9 +56,9 @@ static class ReportWriters
         /// </summary>
         public override Unit Invoke(Unit unitVar0)
         {
-            writer.Eq("Id", @this.definition.Id);
+            writer.WriteEquality("Id", @this.definition.Id);
             writer.Newline();
-            writer.Eq("Description", @this.definition.Description);
+            writer.WriteEquality("Description", @this.definition.Description);
             writer.Newline();
             if (@this.definition.Application is not null)
             {
@@ -63,7 +69,7 @@ static class ReportWriters
             if (Typex_Module.__na8ac75c86a00300a236233d9(@this.definition))
                 Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "PropagateDependencies");
             else { }
-            writer.Eq("ShowMyCode", Typex_Module.__n275fcd50678ae1f362693ccd(@this.definition));
+            writer.WriteEquality("ShowMyCode", Typex_Module.__n275fcd50678ae1f362693ccd(@this.definition));
             writer.Newline();
 
             // The policy block is written only when the option holds a value; with None the method
@@ -131,16 +137,22 @@ static class ReportWriters
         public RedundantObjectSymbolIndexingException @this;
         public ILogWriter writer;
 
+        internal RedundantPathWriter(RedundantObjectSymbolIndexingException @this, ILogWriter writer)
+        {
+            this.@this = @this;
+            this.writer = writer;
+        }
+
         public override Unit Invoke(Unit unitVar0)
         {
-            writer.Eq("Path1", @this.alObjectInfo.Filestamp.Path.Name);
+            writer.WriteEquality("Path1", @this.alObjectInfo.Filestamp.Path.Name);
             writer.Newline();
             writer.Text("Position=");
             writer.Var("start", @this.alObjectInfo.StartPosition);
             writer.Text("...");
             writer.Var("stop", @this.alObjectInfo.StopPosition);
             writer.Newline();
-            writer.Eq("Path2", @this.redundantPath.Name);
+            writer.WriteEquality("Path2", @this.redundantPath.Name);
 
             return null;
         }

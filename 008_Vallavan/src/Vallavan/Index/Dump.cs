@@ -177,8 +177,8 @@ public override int Compare(NamespaceName x, NamespaceName y) {
   return x.OrdinalCompareTo(y);
 }
 static NamespaceNameDumpComparer() {
-DumpStatics.DumpComparerRegistry.ReservedState = 0;
-_ = DumpStatics.DumpComparerRegistry.ReservedState;
+App.NameResolution.DumpComparerRegistry.ReservedState = 0;
+_ = App.NameResolution.DumpComparerRegistry.ReservedState;
 }
 }
 [Serializable]
@@ -205,12 +205,12 @@ get {
     if (x != 0) {
       return x;
     }
-    var y = LambdaComparer<Guid>.New(DumpStatics.DumpComparerRegistry.GuidOrderFirst.Instance).Compare(qoref1.Module, qoref2.Module);
+    var y = LambdaComparer<Guid>.New(App.NameResolution.DumpComparerRegistry.GuidOrderFirst.Instance).Compare(qoref1.Module, qoref2.Module);
     return y;
   }
   static QualifiedObjectReferenceDumpComparer() {
-    DumpStatics.DumpComparerRegistry.ReservedState = 0;
-    _ = DumpStatics.DumpComparerRegistry.ReservedState;
+    App.NameResolution.DumpComparerRegistry.ReservedState = 0;
+    _ = App.NameResolution.DumpComparerRegistry.ReservedState;
   }
 }
 [Serializable]
@@ -256,15 +256,15 @@ get {
       else {
         var module2_1 = module2.Value;
         var module1_1 = module1.Value;
-        num = LambdaComparer<Guid>.New(DumpStatics.DumpComparerRegistry.GuidOrderSecond.Instance).Compare(module1_1, module2_1);
+        num = LambdaComparer<Guid>.New(App.NameResolution.DumpComparerRegistry.GuidOrderSecond.Instance).Compare(module1_1, module2_1);
       }
       var y = num;
       return y;
     }
   }
   static QualifiableObjectReferenceDumpComparer() {
-    DumpStatics.DumpComparerRegistry.ReservedState = 0;
-    _ = DumpStatics.DumpComparerRegistry.ReservedState;
+    App.NameResolution.DumpComparerRegistry.ReservedState = 0;
+    _ = App.NameResolution.DumpComparerRegistry.ReservedState;
   }
 }
 /// <summary>
@@ -341,7 +341,7 @@ get {
       if (y is ModuleRef.ModuleId moduleId2) {
         var id2 = moduleId2.Item;
         var id1 = moduleId1.Item;
-        return LambdaComparer<Guid>.New(DumpStatics.DumpComparerRegistry.GuidOrderThird.Instance).Compare(id1, id2);
+        return LambdaComparer<Guid>.New(App.NameResolution.DumpComparerRegistry.GuidOrderThird.Instance).Compare(id1, id2);
       }
       else {
         return 1;
@@ -353,7 +353,7 @@ get {
     }
   }
   static ModuleRefDumpComparer() {
-    DumpStatics.DumpComparerRegistry.ReservedState = 0;
-    _ = DumpStatics.DumpComparerRegistry.ReservedState;
+    App.NameResolution.DumpComparerRegistry.ReservedState = 0;
+    _ = App.NameResolution.DumpComparerRegistry.ReservedState;
   }
 }

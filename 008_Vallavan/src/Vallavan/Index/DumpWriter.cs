@@ -75,7 +75,7 @@ public sealed partial class DumpWriter : IDisposable {
   /// is left out when the option is null.
   /// </summary>
   internal void Dump(DotNetTypeSymbolNode<SymbolContext> dotNetType) {
-    writer.Write($"Module {dotNetType.context.Value.ModuleId.ToString(null, CultureInfo.InvariantCulture)}; ");
+    writer.Write($"Module {dotNetType.context.Value.QualifiedObjectRef.Module.ToString(null, CultureInfo.InvariantCulture)}; ");
     FSharpOption<Identifier> aliasOption = dotNetType.alias;
     if (aliasOption != null)
       writer.Write($"Alias = {aliasOption.Value.Name}; ");
@@ -156,7 +156,7 @@ public sealed partial class DumpWriter : IDisposable {
     Format(resolveSymbol.Invoke(symbol));
 
   internal string Format(ObjectReference oref) =>
-    $"{oref.__ObjectTypeIs} {oref.Reference.Is}";
+    $"{oref.Type} {Typex_Reference.GetIdOrName(oref.Reference)}";
 
   /// <summary>
   /// A symbolic node is written through its index node's quoted name. A syntactic node uses the
@@ -166,7 +166,7 @@ public sealed partial class DumpWriter : IDisposable {
     if (node is ObjectGraphNode.Symbolic symbolic)
       return Format(symbolic.item);
     ObjectReference oref = ((ObjectGraphNode.Syntactic)node).item;
-    return $"{oref.__ObjectTypeIs} {oref.Reference.Is}";
+    return $"{oref.Type} {Typex_Reference.GetIdOrName(oref.Reference)}";
   }
 
   internal string Format(QualifiableObjectReference qoref) =>

@@ -15,6 +15,9 @@ namespace Vallavan.Index
     internal readonly ObjectDependencyKind DependencyKind;
     internal readonly string FieldName;
 
+    /// <summary>The field name as the dump writer reads it.</summary>
+    internal string bar => FieldName;
+
     public ObjectDependencyKind DependencyType
     {
       get

@@ -41,6 +41,9 @@ namespace Vallavan.Index.Symbol
         /// </summary>
         internal Exception parseException;
 
+        /// <summary>The qualified reference as the dump comparers read it.</summary>
+        internal QualifiedObjectReference bce => qualifiedNameRef;
+
         public Guid ModuleId
         {
             [System.Diagnostics.DebuggerNonUserCode]
