@@ -51,7 +51,7 @@ public static partial class ObjectSymbolIndexer
         )
     {
         // Compute the range of the actual declaration of this page control
-        var declarationRange = findRange(p) ?? GetAidSpan(aid, null);
+        var declarationRange = findRange(p) ?? GetAidSpan(aid);
 
         // The node is emitted without a range-bearing parent and with no properties; nested
         // results from the page-control fold follow it.

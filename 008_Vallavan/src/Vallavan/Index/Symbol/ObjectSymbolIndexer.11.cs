@@ -297,7 +297,7 @@ public static partial class ObjectSymbolIndexer {
                         }
 
                         FSharpValueOption<(int start, int stop)> positionSpan = span;
-                        ValueTuple<int, int> item = ((positionSpan.Tag != 1) ? ObjectSymbolIndexer.GetAidSpanChecked(symbolId, null) : positionSpan.Item);
+                        ValueTuple<int, int> item = ((positionSpan.Tag != 1) ? ObjectSymbolIndexer.GetAidSpanChecked(symbolId) : positionSpan.Item);
                         state = 1;
                         current = ObjectIndexSearchResult<SymbolContext>.NewPageActionIndex(new PageActionAreaSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), symbolId, FSharpList<PropertySymbolNode<SymbolContext>>.Empty), item);
                         return 1;

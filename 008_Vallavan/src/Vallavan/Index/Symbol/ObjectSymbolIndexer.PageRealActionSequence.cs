@@ -37,3 +37,13 @@ public static partial class ObjectSymbolIndexer
 		}
 	}
 }
+
+public static partial class ObjectSymbolIndexer
+{
+	internal sealed partial class PermissionIndexDispatcher
+	{
+		internal readonly Options options;
+
+		internal PermissionIndexDispatcher(Options options) => this.options = options;
+	}
+}
