@@ -10,6 +10,32 @@ namespace App.Comparison;
 internal static class NamespaceSymbolIndexOptionsEquality
 {
 	/// <summary>
+	/// Registers a namespace and every enclosing one: each is linked under its parent (by full name
+	/// and by last segment), and a top-level one is a root. Stops at the first namespace that is
+	/// already registered, since its parents are then registered too.
+	/// </summary>
+	internal static void AddParentNamespaces(NamespaceSymbolIndexBuilder builder, NamespaceName namespaceName)
+	{
+		NamespaceName current = namespaceName;
+		while (current.Length > 0 && builder.all.Add(current))
+		{
+			NamespaceName parent = current.TryParent.Item;
+			if (parent.Length == 0)
+			{
+				builder.roots.Add(current);
+				return;
+			}
+			if (!builder.children.TryGetValue(parent, out HashSet<NamespaceName> children))
+				builder.children[parent] = children = new HashSet<NamespaceName>();
+			children.Add(current);
+			if (!builder.unqualifiedChildren.TryGetValue(parent, out HashSet<NamespaceNameSegment> segments))
+				builder.unqualifiedChildren[parent] = segments = new HashSet<NamespaceNameSegment>();
+			segments.Add(current.Segments[current.Length - 1]);
+			current = parent;
+		}
+	}
+
+	/// <summary>
 	/// Folds the ten field hashes in a fixed order using the step num = 0x9E3779B9 + h + (num
 	/// &lt;&lt; 6) + (num &gt;&gt; 2). The int -1640531527 is that constant. Overflow wraps around,
 	/// because the code is not in a checked context. If you reorder the fields, the hash values

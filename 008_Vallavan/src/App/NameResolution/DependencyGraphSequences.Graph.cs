@@ -21,6 +21,18 @@ namespace App.NameResolution
         /// <summary>Touched by the comparers' static constructors to run this type's setup first.</summary>
         internal static int Version;
 
+        /// <summary>
+        /// The graph's static setup: the shared comparers of usings and usages, then their ready
+        /// states (the using comparer's Instance asks for 2, the usage comparer's for 1).
+        /// </summary>
+        static DependencyGraphSequences()
+        {
+            ObjectGraphUsingEqualityComparer.instance = new ObjectGraphUsingEqualityComparer(null);
+            ObjectGraphUsageEqualityComparer.instance = new ObjectGraphUsageEqualityComparer();
+            System.Threading.Volatile.Write(ref ObjectGraphUsingEqualityComparer.staticInitState, 2);
+            System.Threading.Volatile.Write(ref ObjectGraphUsageEqualityComparer.staticInitState, 1);
+        }
+
         /// <summary>Base of the sequences below: a fresh iterator on each enumeration.</summary>
         internal abstract class EdgeSequence<T> : IEnumerable<T>
         {

@@ -87,6 +87,9 @@ public sealed class NamespaceSymbolIndexBuilder
 {
     internal static Trace<NamespaceSymbolIndexBuilder> trace;
 
+    /// <summary>Ready flag set by SymbolIndexBuilderHelpers' static setup.</summary>
+    internal static int Sequence;
+
     internal HashSet<NamespaceName> all;
 
     internal HashSet<NamespaceName> roots;
