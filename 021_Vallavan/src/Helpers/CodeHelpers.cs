@@ -19,7 +19,7 @@ namespace Helpers
         /// </summary>
         internal static bool IsTemporaryReportDataItem(ReportDataItemStep @this, int owner, WorkspaceSymbolIndex index, Unit unitVar0)
         {
-            FSharpValueOption<int> symbol = index.TryObjectSymbol(owner, @this.DataItemTable);
+            FSharpValueOption<int> symbol = index.TryObjectSymbol(owner, @this.TableReference);
             if (symbol.IsNone)
                 return false;
             return index.Object(symbol.Value).IsTableTypeTemporary;
@@ -27,7 +27,7 @@ namespace Helpers
 
         internal static bool IsTemporaryXmlPortTableElement(XmlPortTableElementStep @this, int owner, WorkspaceSymbolIndex index, Unit unitVar0)
         {
-            FSharpValueOption<int> symbol = index.TryObjectSymbol(owner, @this.SourceTable);
+            FSharpValueOption<int> symbol = index.TryObjectSymbol(owner, @this.TableReference);
             if (symbol.IsNone)
                 return false;
             return index.Object(symbol.Value).IsTableTypeTemporary;
@@ -38,7 +38,7 @@ namespace Helpers
         /// </summary>
         internal static bool GetUseTemporaryFlag(XmlPortTableElementStep @this, Unit unitVar0)
         {
-            FSharpOption<bool> useTemporary = Extensions.TryGetBooleanProperty(@this.Node, "UseTemporary");
+            FSharpOption<bool> useTemporary = Extensions.TryGetBooleanProperty(@this.Properties, "UseTemporary");
             if (useTemporary == null)
                 return false;
             return useTemporary.Value;
@@ -70,7 +70,7 @@ namespace Helpers
         /// Returns the bare label unless verbose. For example, verbose with label "Field" and name
         /// 5 gives "Field(5)". A null name gives "Field()".
         /// </summary>
-        internal static string FormatLabel<T>(bool verbose, string label, T name)
+        internal static string Format<T>(bool verbose, string label, T name)
         {
             if (!verbose)
                 return label;
@@ -94,7 +94,7 @@ namespace Helpers
         /// With verbose and an identifier named "No", label "Key" gives "Key[No]". Otherwise the
         /// label is returned unchanged.
         /// </summary>
-        internal static string FormatLabelWithIdentifier(bool verbose, string label, FSharpValueOption<Identifier> idOpt)
+        internal static string FormatIdentifier(bool verbose, string label, FSharpValueOption<Identifier> idOpt)
         {
             if (verbose && idOpt.IsSome)
                 return string.Concat(label, "[", idOpt.Value.Name, "]");
@@ -183,9 +183,8 @@ namespace Helpers
             switch (symbols.Object(currentObject).ObjectType)
             {
                 case ObjectType.Report:
-                case ObjectType.Dataport:
                 {
-                    // Reports and dataports read both properties directly from the basis object
+                    // Reports read both properties directly from the basis object
                     // rather than from a request page.
                     FSharpValueOption<int> basis = symbols.TryBasisObjectSymbol(currentObject);
                     if (basis.IsNone)

@@ -225,7 +225,7 @@ namespace Vallavan.Semantics
       // so, or UseTemporary is ValueSome true. ValueNone and ValueSome false both leave the
       // decision to the lookup alone. The lookup always runs first, so it is evaluated even when
       // the flag alone would decide.
-      if (!TemporaryTables.IsTemporaryDataItem(this, owner, index, null) && !(this.useTemporary.IsSome && this.useTemporary.Value))
+      if (!global::Helpers.CodeHelpers.IsTemporaryReportDataItem(this, owner, index, null) && !(this.useTemporary.IsSome && this.useTemporary.Value))
       {
         {
           // Ordinary record type for the referenced table. The empty position array means the
@@ -544,7 +544,7 @@ namespace Vallavan.Semantics
       // lookup says so or if it is an in-memory table element. The second check takes no owner or
       // index, so it can only look at this element itself. Because of short-circuit evaluation it
       // runs only when the first check is false.
-      if (TemporaryTables.IsTemporaryTableElement(this, owner, index, null) || TemporaryTables.IsInMemoryTableElement(this, null))
+      if (global::Helpers.CodeHelpers.IsTemporaryXmlPortTableElement(this, owner, index, null) || global::Helpers.CodeHelpers.GetUseTemporaryFlag(this, null))
       {
         {
           // Temporary record type for the element's table, with no source positions attached.

@@ -45,7 +45,7 @@ public abstract partial class NodePath
     /// </summary>
     public int Depth()
     {
-        return NodePathModule.Count(this) + 1;
+        return global::Helpers.CodeHelpers.GetNodeDepth(this) + 1;
     }
 
     /// <summary>
@@ -281,14 +281,14 @@ public abstract partial class NodePath
     }
 
     /// <summary>
-    /// This enumerates the steps from this one downward to the root via NodePathModule. Path
+    /// This enumerates the steps from this one downward to the root via CodeHelpers.GetAncestorPaths. Path
     /// materialises the same sequence as an F# list.
     /// </summary>
     public IEnumerable<NodePath> Descend
     {
         get
         {
-            return NodePathModule.Descend(this);
+            return global::Helpers.CodeHelpers.GetAncestorPaths(this);
         }
     }
 
@@ -444,7 +444,7 @@ public abstract partial class NodePath
     {
         get
         {
-            return new NodePathClosures.CollectQualifiersEnumerable(this, 0, null);
+            return global::Helpers.CodeHelpers.GetPathIdentifiers(this);
         }
     }
 

@@ -2,6 +2,7 @@ namespace Vallavan.Semantics {
     using System;
     using System.Linq;
     using Microsoft.FSharp.Core;
+    using PathLabel = global::Helpers.CodeHelpers;
 
     public abstract partial class NodePath {
         /// <summary>
@@ -25,14 +26,14 @@ namespace Vallavan.Semantics {
                 NodePath.ProcedureStep s => PathLabel.FormatIdentifier(verbose, "Procedure",
                     Some(Vallavan.Syntax.Extensions.ProcedureSignature(s.item.Node).Item3)),
                 NodePath.EventStep s => PathLabel.FormatIdentifier(verbose, "Event", Some(s.item.Node)),
-                NodePath.TypeDefinition _ => "Type definition",
-                NodePath.Dot _ => "Dot",
-                NodePath.WithDo _ => "WithDo",
-                NodePath.Assign _ => "Assign",
+                NodePath.TypeDefinitionStep _ => "Type definition",
+                NodePath.DotStep _ => "Dot",
+                NodePath.WithDoStep _ => "WithDo",
+                NodePath.AssignStep _ => "Assign",
                 NodePath.TriggerStep s => PathLabel.FormatIdentifier(verbose, "Trigger", Some(s.item.Node.Identifier)),
-                NodePath.Scope _ => "Scope",
-                NodePath.IsAs _ => "IsAs",
-                NodePath.CallStep s => PathLabel.FormatIdentifier(verbose, "Call", Some(s.item.Node.Callee)),
+                NodePath.ScopeStep _ => "Scope",
+                NodePath.IsAsStep _ => "IsAs",
+                NodePath.CallStep s => PathLabel.FormatIdentifier(verbose, "Call", Some(s.item.Node.Function)),
                 NodePath.FieldStep s => PathLabel.Format(verbose, "Field",
                     string.Concat("#", s.item.Node.Item1.ToString(null, System.Globalization.CultureInfo.InvariantCulture), "=", s.item.Node.Item2.Name)),
                 NodePath.SystemFieldStep s => PathLabel.Format(verbose, "SystemField",
@@ -45,7 +46,7 @@ namespace Vallavan.Semantics {
                 NodePath.PropertyStep s => PathLabel.FormatIdentifier(verbose, "Property", Vallavan.Syntax.Extensions.PropertyName(s.item.Node)),
                 NodePath.LinkPropertyStep s => PathLabel.FormatIdentifier(verbose, "LinkProperty", Vallavan.Syntax.Extensions.PropertyName(s.item.Node)),
                 NodePath.CalcFormulaPropertyStep s => PathLabel.FormatIdentifier(verbose, "CalcFormulaProperty",
-                    Some(Vallavan.Syntax.Extensions.CalcFormulaName(s.item.Node.CalcFormula))),
+                    Some(Vallavan.Syntax.Extensions.CalcFormulaName(s.item.Node.Formula))),
                 NodePath.ExpressionPropertyStep s => PathLabel.FormatIdentifier(verbose, "ExpressionProperty", Vallavan.Syntax.Extensions.PropertyName(s.item.Node)),
                 NodePath.EnumLiteralPropertyStep s => PathLabel.FormatIdentifier(verbose, "EnumLiteralProperty", Vallavan.Syntax.Extensions.PropertyName(s.item.Node.Property)),
                 NodePath.OptionLiteralPropertyStep s => PathLabel.FormatIdentifier(verbose, "OptionLiteralProperty", Vallavan.Syntax.Extensions.PropertyName(s.item.Node.Property)),
@@ -55,17 +56,17 @@ namespace Vallavan.Semantics {
                 NodePath.FieldListPropertyStep s => PathLabel.FormatIdentifier(verbose, "FieldListProperty", Vallavan.Syntax.Extensions.PropertyName(s.item.Node)),
                 NodePath.TableRelationStep s => "TableRelation " + s.item.Node.RelatedTableField.ToAlString(null),
                 NodePath.ConditionStep s => PathLabel.FormatIdentifier(verbose, "Condition", Some(s.item.Node.Field)),
-                NodePath.ReportDataItemStep s => PathLabel.FormatIdentifier(verbose, "ReportDataItem", Some(s.item.Node.DataItemName)),
+                NodePath.ReportDataItemStep s => PathLabel.FormatIdentifier(verbose, "ReportDataItem", Some(s.item.Node.DataItem)),
                 NodePath.ReportColumnStep s => PathLabel.FormatIdentifier(verbose, "ReportColumn", Some(s.item.Node)),
                 NodePath.ReportLayoutStep s => PathLabel.FormatIdentifier(verbose, "ReportLayout", Some(s.item.Node)),
                 NodePath.ReportLabelStep s => PathLabel.FormatIdentifier(verbose, "ReportLabel", Some(s.item.Node)),
-                NodePath.ReportAddColumnsStep s => PathLabel.FormatIdentifier(verbose, "ReportAddColumns", Some(s.item.Node.ElementName)),
-                NodePath.ReportAddDataItemsStep s => PathLabel.FormatIdentifier(verbose, "ReportAddDataItems", Some(s.item.Node.DataItem)),
+                NodePath.ReportAddColumnsStep s => PathLabel.FormatIdentifier(verbose, "ReportAddColumns", Some(s.item.Node.Anchor)),
+                NodePath.ReportAddDataItemsStep s => PathLabel.FormatIdentifier(verbose, "ReportAddDataItems", Some(s.item.Node.Anchor)),
                 NodePath.ReportModifyElementStep s => PathLabel.FormatIdentifier(verbose, "ReportModifyElement", Some(s.item.Node)),
-                NodePath.QueryDataItemStep s => PathLabel.FormatIdentifier(verbose, "QueryDataItem", Some(s.item.Node.DataItemName)),
-                NodePath.QueryColumnStep s => PathLabel.FormatIdentifier(verbose, "QueryColumn", Some(s.item.Node.ColumnName)),
+                NodePath.QueryDataItemStep s => PathLabel.FormatIdentifier(verbose, "QueryDataItem", Some(s.item.Node.Name)),
+                NodePath.QueryColumnStep s => PathLabel.FormatIdentifier(verbose, "QueryColumn", Some(s.item.Node.Name)),
                 NodePath.QueryFilterStep s => PathLabel.FormatIdentifier(verbose, "QueryFilter", Some(s.item.Node)),
-                NodePath.XmlPortTableElementStep s => PathLabel.FormatIdentifier(verbose, "XmlPortTableElement", Some(s.item.Node.ElementName)),
+                NodePath.XmlPortTableElementStep s => PathLabel.FormatIdentifier(verbose, "XmlPortTableElement", Some(s.item.Node.Name)),
                 NodePath.XmlPortTextElementStep s => PathLabel.FormatIdentifier(verbose, "XmlPortTextElement", Some(s.item.Node)),
                 NodePath.XmlPortTextAttributeStep s => PathLabel.FormatIdentifier(verbose, "XmlPortTextAttribute", Some(s.item.Node)),
                 NodePath.XmlPortFieldElementStep s => PathLabel.FormatIdentifier(verbose, "XmlPortFieldElement", Some(s.item.Node)),
@@ -74,24 +75,24 @@ namespace Vallavan.Semantics {
                     Some(Vallavan.Syntax.Extensions.ControlName(s.item.Node.Control))),
                 NodePath.PageControlAreaStep s => PathLabel.FormatIdentifier(verbose, "PageControlArea", Some(s.item.Node)),
                 NodePath.PageControlChangeStep s => PathLabel.FormatIdentifier(verbose, "PageControlChange",
-                    Some(Vallavan.Syntax.Extensions.ControlChangeName(s.item.Node.Control))),
+                    Some(Vallavan.Syntax.Extensions.ControlChangeName(s.item.Node.Change))),
                 NodePath.PageActionStep s => PathLabel.FormatIdentifier(verbose, "PageAction",
                     Some(Vallavan.Syntax.Extensions.ActionName(s.item.Node.Action))),
                 NodePath.PageActionRefStep s => PathLabel.FormatIdentifier(verbose, "PageActionReference",
-                    Some(Vallavan.Syntax.Extensions.ActionName(s.item.Node.ActionReference))),
+                    Some(s.item.Node.ActionReference)),
                 NodePath.PageActionAreaStep s => PathLabel.FormatIdentifier(verbose, "PageActionArea", Some(s.item.Node)),
                 NodePath.PageActionChangeStep s => PathLabel.FormatIdentifier(verbose, "PageActionChange",
-                    Some(Vallavan.Syntax.Extensions.ActionChangeName(s.item.Node.Action))),
+                    Some(Vallavan.Syntax.Extensions.ActionChangeName(s.item.Node.Change))),
                 NodePath.PageViewStep s => PathLabel.FormatIdentifier(verbose, "PageView", Some(s.item.Node)),
                 NodePath.PageViewChangeStep s => PathLabel.FormatIdentifier(verbose, "PageViewChange",
                     ToValueOption(Vallavan.Syntax.Extensions.PageViewChangeName(s.item.Node.Change))),
                 NodePath.AnalysisViewStep s => PathLabel.FormatIdentifier(verbose, "AnalysisView", Some(s.item.Node)),
                 NodePath.AnalysisViewChangeStep s => PathLabel.FormatIdentifier(verbose, "AnalysisViewChange",
                     ToValueOption(Vallavan.Syntax.Extensions.AnalysisViewChangeName(s.item.Node.Change))),
-                NodePath.VariableDeclarations _ => "VariableDelarations",
-                NodePath.VariableStep s => PathLabel.FormatIdentifier(verbose, "Variable", Some(s.item.Node.VariableDeclaration.Identifier)),
-                NodePath.ParameterStep s => PathLabel.FormatIdentifier(verbose, "Parameter", Some(s.item.Node.Parameter.Identifier)),
-                NodePath.RequestPage _ => "RequestPage",
+                NodePath.VariableDeclarationsStep _ => "VariableDelarations",
+                NodePath.VariableStep s => PathLabel.FormatIdentifier(verbose, "Variable", Some(s.item.Node.TypedIdentifier.Identifier)),
+                NodePath.ParameterStep s => PathLabel.FormatIdentifier(verbose, "Parameter", Some(s.item.Node.TypedIdentifier.Identifier)),
+                NodePath.RequestPageStep _ => "RequestPage",
                 NodePath.EnumValueStep s => PathLabel.FormatIdentifier(verbose, "EnumValue", Some(s.item.Node)),
                 NodePath.OptionValueStep s => PathLabel.FormatIdentifier(verbose, "OptionValue", ToValueOption(s.item.Node.Identifier)),
                 NodePath.DotNetAssemblyStep s => PathLabel.FormatIdentifier(verbose, "DotNetAssembly", Some(s.item.Node)),
@@ -114,14 +115,13 @@ namespace Vallavan.Semantics {
                     ? FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone
                     : FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(option.Value);
 
-            // Gives the object's type name, then one space, then the reference text. Both parts
-            // come from the Syntax helpers. TypeName takes the reference by ref, which is why the
-            // parameter is a local copy that can be passed that way.
+            // Gives the object's type name, then one space, then the reference text (its id or
+            // its qualified name).
             static string ObjectText(Vallavan.Syntax.ObjectReference reference) =>
                 string.Concat(
-                    Vallavan.Syntax.Typex_ObjectReference.TypeName(ref reference),
+                    Vallavan.Syntax.Typex_ObjectReference.GetTypeName(reference),
                     " ",
-                    Vallavan.Syntax.Typex_Reference.Text(reference.Reference));
+                    reference.Reference.ToString());
         }
 
         /// <summary>

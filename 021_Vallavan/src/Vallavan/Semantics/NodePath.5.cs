@@ -2,6 +2,7 @@ using System;
 using System.Collections.Immutable;
 using System.Diagnostics;
 using Microsoft.FSharp.Core;
+using Microsoft.FSharp.Collections;
 using Vallavan.Basis;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
@@ -53,7 +54,7 @@ public NodePath AddExpressionContext(Expression expression) {
                     return this;
             }
         case Expression.Call call:
-            return NewCallStep(new Step<CallExpression>(new CallExpression(call.Item.Item1, call.Item.Item2.Unwrap()), this));
+            return NewCallStep(new Step<CallExpression>(new CallExpression(call.Item.Item1, ListModule.OfSeq(call.Item.Item2.EnumerateArguments())), this));
         default:
             return this;
     }
@@ -90,14 +91,14 @@ public FSharpOption<Vallavan.Syntax.TypeDefinition> TryTypeDefinition(QualifiedO
 /// </summary>
 public FSharpOption<Vallavan.Syntax.TypeDefinition> TryTypeDefinition(ObjectReference oref, int objectReferrer, WorkspaceSymbolIndex symbols) => oref.Type switch {
     ObjectType.Table =>
-        TemporaryRecords.IsTemporaryInObject(oref, symbols, ObjectSymbol, null) ||
-        TemporaryRecords.IsTemporaryForReferrer(oref, objectReferrer, symbols, ObjectSymbol, null)
+        global::Helpers.CodeHelpers.IsTemporaryObjectReference(oref, symbols, ObjectSymbol, null) ||
+        global::Helpers.CodeHelpers.IsReferencingTemporarySource(oref, objectReferrer, symbols, ObjectSymbol, null)
             ? FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeTemporaryRecord(oref.Reference, ImmutableArray<Position>.Empty))
             : FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeRecord(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.Page => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypePage(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.Report => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeReport(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.Codeunit => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeCodeunit(oref.Reference, ImmutableArray<Position>.Empty)),
-    ObjectType.XMLPort => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeXMLport(oref.Reference, ImmutableArray<Position>.Empty)),
+    ObjectType.XmlPort => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeXMLport(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.Query => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeQuery(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.ControlAddIn => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeControlAddIn(oref.Reference, ImmutableArray<Position>.Empty)),
     ObjectType.Enum => FSharpOption<Vallavan.Syntax.TypeDefinition>.Some(Vallavan.Syntax.TypeDefinition.NewTypeEnum(oref.Reference, ImmutableArray<Position>.Empty)),

@@ -512,7 +512,7 @@ namespace Vallavan.Semantics
     [DebuggerNonUserCode]
     internal object __DebugDisplay()
     {
-      return PrintfModule.PrintFormatToString(
+      return ExtraTopLevelOperators.PrintFormatToString(
   new PrintfFormat<FSharpFunc<LinkView, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     }
 
@@ -520,7 +520,7 @@ namespace Vallavan.Semantics
     {
       // Formats through FSharp.Core printf with "%+A". The text depends on the case name, so
       // renaming a case changes any output or log that contains it.
-      return PrintfModule.PrintFormatToString(
+      return ExtraTopLevelOperators.PrintFormatToString(
   new PrintfFormat<FSharpFunc<LinkView, string>, Unit, string, string, LinkView>("%+A")).Invoke(this);
     }
 

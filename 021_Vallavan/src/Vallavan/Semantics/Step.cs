@@ -14,6 +14,8 @@ public readonly struct Step<T>
     public T Node { [DebuggerNonUserCode] get => node; }
     /// <summary>The node, as the path readers name it</summary>
     public T Syntax { [DebuggerNonUserCode] get => node; }
+    /// <summary>The node, as the path rebuilders name it</summary>
+    public T Value { [DebuggerNonUserCode] get => node; }
     /// <summary>
     /// Hidden so debugger views show this value once, through Node; the field stays internal so
     /// code in this assembly can read it without the property getter.

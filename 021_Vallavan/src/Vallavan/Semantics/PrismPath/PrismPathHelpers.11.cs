@@ -17,7 +17,14 @@ public static partial class PrismPathHelpers
         /// Only stores the captured values; nothing is folded or checked at construction.
         /// </summary>
         [DebuggerNonUserCode]
-        internal ExtensionPathResolver(PathResolutionScope scope, NodePath ctx, int id, string name, ObjectReference oref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pebacc)
+        internal ExtensionObjectPathFunc scope;
+        internal NodePath ctx;
+        internal int id;
+        internal string name;
+        internal ObjectReference oref;
+        internal Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pebacc;
+
+        internal ExtensionPathResolver(ExtensionObjectPathFunc scope, NodePath ctx, int id, string name, ObjectReference oref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pebacc)
         {
             this.scope = scope;
             this.ctx = ctx;
