@@ -18,6 +18,8 @@ internal static class AsyncClosures {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Vallavan.Basis.SuspendableEvent<T> @this;
         public T value;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal TriggerDirectClosure(global::Vallavan.Basis.SuspendableEvent<T> @this, T value) { this.@this = @this; this.value = value; }
         internal void Invoke(object state) => @this.triggerDirect(
                             this.value);
     }
@@ -27,6 +29,8 @@ internal static class AsyncClosures {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Vallavan.Basis.SuspendableEvent<T> @this;
         public global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal EventLoopStarter(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate) { this.@this = @this; this.aggregate = aggregate; }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(
             global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox) {
             // The loop always starts running, with no buffered item.
@@ -80,6 +84,8 @@ internal static class AsyncClosures {
         public global::Microsoft.FSharp.Core.FSharpOption<T> buffered;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Vallavan.Basis.SuspendableEvent<T> self;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal EventLoopBody(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate, global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox, bool isPaused, global::Microsoft.FSharp.Core.FSharpOption<T> buffered, global::Vallavan.Basis.SuspendableEvent<T> self) { this.@this = @this; this.aggregate = aggregate; this.inbox = inbox; this.isPaused = isPaused; this.buffered = buffered; this.self = self; }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unit) {
             // Delaying keeps the receive from starting until the wrapped computation is actually
             // run.
@@ -100,6 +106,8 @@ internal static class AsyncClosures {
         public global::Microsoft.FSharp.Core.FSharpOption<T> buffered;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Vallavan.Basis.SuspendableEvent<T> self;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal MessageDispatcher(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate, global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox, bool isPaused, global::Microsoft.FSharp.Core.FSharpOption<T> buffered, global::Vallavan.Basis.SuspendableEvent<T> self) { this.@this = @this; this.aggregate = aggregate; this.inbox = inbox; this.isPaused = isPaused; this.buffered = buffered; this.self = self; }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(
             global::Vallavan.Basis.Msg<T> message) {
             switch (message.Tag) {
@@ -162,6 +170,8 @@ internal static class AsyncClosures {
         public global::Vallavan.Basis.SuspendableEvent<T> self;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.Msg<T>> computation;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal ReceiveBinder(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate, global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox, bool isPaused, global::Microsoft.FSharp.Core.FSharpOption<T> buffered, global::Vallavan.Basis.SuspendableEvent<T> self, global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.Msg<T>> computation) { this.@this = @this; this.aggregate = aggregate; this.inbox = inbox; this.isPaused = isPaused; this.buffered = buffered; this.self = self; this.computation = computation; }
         public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(
             global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt) => global::Microsoft.FSharp.Control.AsyncPrimitives.Bind<global::Microsoft.FSharp.Core.Unit, global::Vallavan.Basis.Msg<T>>(
                     ctxt, this.computation, new global::AgentRuntime.AsyncClosures.MessageDispatcher<T>(this.@this, this.aggregate, this.inbox, this.isPaused, this.buffered, this.self));
@@ -177,6 +187,8 @@ internal static class AsyncClosures {
         public global::Microsoft.FSharp.Core.FSharpOption<T> buffered;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Vallavan.Basis.SuspendableEvent<T> self;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal ReceiveStep(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate, global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox, bool isPaused, global::Microsoft.FSharp.Core.FSharpOption<T> buffered, global::Vallavan.Basis.SuspendableEvent<T> self) { this.@this = @this; this.aggregate = aggregate; this.inbox = inbox; this.isPaused = isPaused; this.buffered = buffered; this.self = self; }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unit) {
             // Waits for the next message with no timeout.
             global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.Msg<T>> receive = this.inbox
@@ -222,6 +234,8 @@ internal static class AsyncClosures {
         public global::Vallavan.Basis.SuspendableEvent<T> @this;
         public global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate;
         public global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal EventLoopRestart(global::Vallavan.Basis.SuspendableEvent<T> @this, global::Microsoft.FSharp.Core.FSharpFunc<T, global::Microsoft.FSharp.Core.FSharpFunc<T, T>> aggregate, global::Microsoft.FSharp.Control.FSharpMailboxProcessor<global::Vallavan.Basis.Msg<T>> inbox) { this.@this = @this; this.aggregate = aggregate; this.inbox = inbox; }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(
             global::Microsoft.FSharp.Core.Unit unit) => global::App.Formatting.SuspendableEventHelpers.CreateProcessingAsync<T>(this.@this,
                 this.aggregate, this.inbox, false, null);
@@ -271,6 +285,8 @@ internal static class AsyncClosures {
         /// The release closure is passed to this tracker, which decides when it runs.
         /// </summary>
         public global::Vallavan.Basis.Cleanup.ResourceTracker<object> usage;
+        [global::System.Diagnostics.DebuggerNonUserCode]
+        internal RefCountedSubscription(global::Vallavan.Basis.RefCountedSuspendableEvent<T> Subscription, global::Vallavan.Basis.Cleanup.ResourceTracker<object> usage) { this.Subscription = Subscription; this.usage = usage; }
     }
     [global::System.Serializable]
     internal sealed class ReleaseSubscriptionClosure<T> : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Core.Unit> {

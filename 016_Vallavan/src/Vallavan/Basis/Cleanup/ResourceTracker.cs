@@ -42,6 +42,9 @@ public sealed class ResourceTracker<T>
         finally { TryCompleteDispose(); }
     }
 
+    /// <summary>Waits, spinning, while a disposal is running, at most for the timeout; false when it had not ended.</summary>
+    public bool SpinWaitUnused(TimeSpan timeout) => SpinWait.SpinUntil(() => Volatile.Read(ref state) != 1, timeout);
+
     /// <summary>Runs the disposal action, the first time only (the form C# callers use).</summary>
     public void DisposeSyncAction(Action dispose) => DisposeSync(FSharpFunc<Unit, Unit>.FromConverter(_ => { dispose(); return null; }));
 

@@ -18,6 +18,12 @@ public sealed class LinkedTraceNode<T>
     internal List<LinkedTraceNode<T>> children;
     internal FSharpOption<LinkedTraceNode<T>> parent;
 
+    public LinkedTraceNode(T tag)
+    {
+        this.tag = tag;
+        children = new List<LinkedTraceNode<T>>();
+    }
+
     public T Tag =>
         tag;
 
