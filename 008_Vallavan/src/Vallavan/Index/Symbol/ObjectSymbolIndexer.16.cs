@@ -86,5 +86,5 @@ public static partial class ObjectSymbolIndexer {
 
     static Func<ContainerLevel, Vallavan.Syntax.Identifier, XmlPortNodeFold, PropertyFold, SearchResults> TriggerSearchFunction2(Options options, FSharpTypeFunc findTriggersWithRanges)
         => (ctx, name, nacc, pacc)
-            => ElementTriggerSequence(options, findTriggersWithRanges, name, nacc, pacc);
+            => new ElementTriggerSequence(options, findTriggersWithRanges, name, nacc, pacc, null, null, 0, null);
 }

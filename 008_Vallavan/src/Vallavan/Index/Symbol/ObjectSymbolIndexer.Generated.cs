@@ -270,8 +270,8 @@ public static partial class ObjectSymbolIndexer {
             queryDefaults.fElementSequence,
             queryDefaults.fElement,
             new ObjectReferenceSearchFactory2(options),
-            new FieldSearchFunction(options),
-            new FilterSearchFunction(options));
+            FuncConvert.FromFunc(FieldSearchFunction(options)),
+            FuncConvert.FromFunc(FilterSearchFunction(options)));
 
         // XmlPortCombiners
         var xmlPortDefaults = seesCE.XmlPortCombiners;
@@ -282,8 +282,8 @@ public static partial class ObjectSymbolIndexer {
             xmlPortDefaults.fNodeEmpty,
             xmlPortDefaults.fNodeSequence,
             PositionRangeMapper.Instance,
-            new XmlPortNodeIdentifierSearch(options, controlTypeFuncs),
-            new TriggerSearchFunction2(options, controlTypeFuncs),
+            FuncConvert.FromFunc(XmlPortNodeIdentifierSearch(options, controlTypeFuncs)),
+            FuncConvert.FromFunc(TriggerSearchFunction2(options, controlTypeFuncs)),
             new PositionSearchFactory(options, controlTypeFuncs),
             new AttributeSearchFactory(options, controlTypeFuncs),
             new IndexSearchFactory(options, controlTypeFuncs));
