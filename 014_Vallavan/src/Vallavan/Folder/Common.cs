@@ -34,6 +34,8 @@ public static class Common
         new Fn5<T1, T2, T3, T4, T5, FSharpFunc<T6, R>>((a, b, c, d, e) => new Fn1<T6, R>(g => f(a, b, c, d, e, g)));
     public static FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, FSharpFunc<T6, FSharpFunc<T7, R>>>>>>> func<T1, T2, T3, T4, T5, T6, T7, R>(Func<T1, T2, T3, T4, T5, T6, T7, R> f) =>
         new Fn5<T1, T2, T3, T4, T5, FSharpFunc<T6, FSharpFunc<T7, R>>>((a, b, c, d, e) => new Fn2<T6, T7, R>((g, h) => f(a, b, c, d, e, g, h)));
+    public static FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, FSharpFunc<T6, FSharpFunc<T7, FSharpFunc<T8, R>>>>>>>> func<T1, T2, T3, T4, T5, T6, T7, T8, R>(Func<T1, T2, T3, T4, T5, T6, T7, T8, R> f) =>
+        new Fn5<T1, T2, T3, T4, T5, FSharpFunc<T6, FSharpFunc<T7, FSharpFunc<T8, R>>>>((a, b, c, d, e) => new Fn3<T6, T7, T8, R>((g, h, i) => f(a, b, c, d, e, g, h, i)));
 
     public static R invoke<T1, R>(FSharpFunc<T1, R> f, T1 a) => f.Invoke(a);
     public static R invoke<T1, T2, R>(FSharpFunc<T1, FSharpFunc<T2, R>> f, T1 a, T2 b) => FSharpFunc<T1, T2>.InvokeFast(f, a, b);
@@ -42,6 +44,7 @@ public static class Common
     public static R invoke<T1, T2, T3, T4, T5, R>(FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, R>>>>> f, T1 a, T2 b, T3 c, T4 d, T5 e) => FSharpFunc<T1, T2>.InvokeFast(f, a, b, c, d, e);
     public static R invoke<T1, T2, T3, T4, T5, T6, R>(FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, FSharpFunc<T6, R>>>>>> f, T1 a, T2 b, T3 c, T4 d, T5 e, T6 g) => FSharpFunc<T1, T2>.InvokeFast(f, a, b, c, d, e).Invoke(g);
     public static R invoke<T1, T2, T3, T4, T5, T6, T7, R>(FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, FSharpFunc<T6, FSharpFunc<T7, R>>>>>>> f, T1 a, T2 b, T3 c, T4 d, T5 e, T6 g, T7 h) => FSharpFunc<T6, T7>.InvokeFast(FSharpFunc<T1, T2>.InvokeFast(f, a, b, c, d, e), g, h);
+    public static R invoke<T1, T2, T3, T4, T5, T6, T7, T8, R>(FSharpFunc<T1, FSharpFunc<T2, FSharpFunc<T3, FSharpFunc<T4, FSharpFunc<T5, FSharpFunc<T6, FSharpFunc<T7, FSharpFunc<T8, R>>>>>>>> f, T1 a, T2 b, T3 c, T4 d, T5 e, T6 g, T7 h, T8 i) => FSharpFunc<T6, T7>.InvokeFast(FSharpFunc<T1, T2>.InvokeFast(f, a, b, c, d, e), g, h, i);
 
     [Serializable]
     internal sealed class Fn1<T1, R> : FSharpFunc<T1, R>

@@ -389,7 +389,7 @@ public static class Folder
                     {
                         var t = x.Item;
                         var c = b.Trigger(t, b.Property(p, parent));
-                        return F(p, invoke(pr.fTrigger, c, t, Annotations(t.Annotations, c), Parameters(t.Parameters, c), ReturnType(t.ReturnType, c), Body(t.Body, c), t.Positions));
+                        return F(p, invoke(pr.fTrigger, c, p, Annotations(t.Annotations, c), t.Identifier, Parameters(t.Parameters, c), ReturnType(t.ReturnType, c), Body(t.Body, c), t.Positions));
                     }
             }
             if (p.IsPropertyEmpty)

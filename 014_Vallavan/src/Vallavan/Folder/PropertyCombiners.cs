@@ -42,7 +42,7 @@ public sealed class PropertyCombiners<C, A>
     public FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<CalcFormula, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fCalcFormulaProperty { get; }
     public FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<FSharpList<Identifier>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fFieldListProperty { get; }
     public FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<Identifier, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fPageFieldReferenceProperty { get; }
-    public FSharpFunc<C, FSharpFunc<Trigger, FSharpFunc<Folded<FSharpList<Annotation>, A>, FSharpFunc<Folded<ParameterDeclaration, A>, FSharpFunc<Folded<FSharpOption<ReturnType>, A>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>>>> fTrigger { get; }
+    public FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Folded<FSharpList<Annotation>, A>, FSharpFunc<Identifier, FSharpFunc<Folded<ParameterDeclaration, A>, FSharpFunc<Folded<FSharpOption<ReturnType>, A>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>>>>> fTrigger { get; }
     public FSharpFunc<C, FSharpFunc<Folded<Property, A>, FSharpFunc<ImmutableArray<Position>, A>>> fProperties { get; }
     public FSharpFunc<C, FSharpFunc<Folded<TableRelation, A>, FSharpFunc<Folded<FSharpList<TableRelation>, A>, A>>> fTableRelationList { get; }
     public FSharpFunc<C, FSharpFunc<Folded<FSharpList<Condition>, A>, FSharpFunc<Folded<QualifiedName, A>, FSharpFunc<Folded<FSharpList<Condition>, A>, A>>>> fTableRelation { get; }
@@ -90,7 +90,7 @@ public sealed class PropertyCombiners<C, A>
         FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<CalcFormula, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fCalcFormulaProperty,
         FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<FSharpList<Identifier>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fFieldListProperty,
         FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<Identifier, A>, FSharpFunc<ImmutableArray<Position>, A>>>>> fPageFieldReferenceProperty,
-        FSharpFunc<C, FSharpFunc<Trigger, FSharpFunc<Folded<FSharpList<Annotation>, A>, FSharpFunc<Folded<ParameterDeclaration, A>, FSharpFunc<Folded<FSharpOption<ReturnType>, A>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>>>> fTrigger,
+        FSharpFunc<C, FSharpFunc<Property, FSharpFunc<Folded<FSharpList<Annotation>, A>, FSharpFunc<Identifier, FSharpFunc<Folded<ParameterDeclaration, A>, FSharpFunc<Folded<FSharpOption<ReturnType>, A>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, A>, FSharpFunc<ImmutableArray<Position>, A>>>>>>>> fTrigger,
         FSharpFunc<C, FSharpFunc<Folded<Property, A>, FSharpFunc<ImmutableArray<Position>, A>>> fProperties,
         FSharpFunc<C, FSharpFunc<Folded<TableRelation, A>, FSharpFunc<Folded<FSharpList<TableRelation>, A>, A>>> fTableRelationList,
         FSharpFunc<C, FSharpFunc<Folded<FSharpList<Condition>, A>, FSharpFunc<Folded<QualifiedName, A>, FSharpFunc<Folded<FSharpList<Condition>, A>, A>>>> fTableRelation,

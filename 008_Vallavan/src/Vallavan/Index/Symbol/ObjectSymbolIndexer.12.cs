@@ -154,7 +154,7 @@ public static partial class ObjectSymbolIndexer {
     /// positions [10..25] and [30..48] give (10, 48). The positions are assumed to be in source
     /// order.
     /// </summary>
-    private static (int Start, int End) GetPositionRange(ImmutableArray<Position> p) {
+    internal static (int Start, int End) GetPositionRange(ImmutableArray<Position> p) {
       if (p.Length == 0) {
         // An empty position array throws rather than producing a zero-width range.
         throw new Exception("Unexpected empty positions");

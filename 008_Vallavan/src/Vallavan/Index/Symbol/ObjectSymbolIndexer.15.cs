@@ -618,7 +618,7 @@ namespace Vallavan.Index.Symbol
                 ReportColumnSymbolNode<SymbolContext> column = new ReportColumnSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), ColumnName, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers, eacc.Source);
                 IEnumerable<ObjectIndexSearchResult<SymbolContext>> Results()
                 {
-                    yield return ObjectIndexSearchResult<SymbolContext>.NewReportColumnIndex(column, GetPositionRange(p));
+                    yield return ObjectIndexSearchResult<SymbolContext>.NewReportColumnIndex(column, ConcreteActionChangeMapper.GetPositionRange(p));
                     foreach (Tuple<TriggerSymbolNode<SymbolContext>, System.ValueTuple<int, int>> trigger in triggersWithRanges)
                         yield return ObjectIndexSearchResult<SymbolContext>.NewNestedTriggerIndex(trigger.Item1, trigger.Item2);
                     foreach (ObjectIndexSearchResult<SymbolContext> result in eacc.Result)

@@ -11,21 +11,6 @@ namespace Vallavan.Index.Symbol;
 
 public static partial class ObjectSymbolIndexer
 {
-    /// <summary>
-    /// The declaration span of a concrete element: first position's start to last position's stop;
-    /// empty or inverted positions throw (as in ConcreteActionChangeMapper).
-    /// </summary>
-    internal static (int, int) ConcreteDeclarationRange(ImmutableArray<Position> p)
-    {
-        if (p.Length == 0)
-            throw new Exception("Unexpected empty positions");
-        int start = p[0].StartIndex;
-        int stop = p[p.Length - 1].StopIndex;
-        if (start >= stop)
-            throw new Exception(FormattableString.Invariant($"Invalid positions: start {start} must be less than stop {stop}"));
-        return (start, stop);
-    }
-
     /// <summary>Re-tags the concrete page controls of the folded children as page controls with the declaration span.</summary>
     internal sealed class ConcretePageControlMapper : OptimizedClosures.FSharpFunc<ContainerLevel, Folded<ConcretePageControl, SearchResults>, ImmutableArray<Position>, SearchResults>
     {
@@ -33,7 +18,7 @@ public static partial class ObjectSymbolIndexer
 
         public override SearchResults Invoke(ContainerLevel ctx, Folded<ConcretePageControl, SearchResults> acc, ImmutableArray<Position> p)
         {
-            (int, int) range = ConcreteDeclarationRange(p);
+            (int, int) range = ConcreteActionChangeMapper.GetPositionRange(p);
             return acc.Result.Select(x => x is ObjectIndexSearchResult<SymbolContext>.ConcretePageControlIndex control
                 ? ObjectIndexSearchResult<SymbolContext>.NewPageControlIndex(control.item, range)
                 : x);
@@ -47,7 +32,7 @@ public static partial class ObjectSymbolIndexer
 
         public override SearchResults Invoke(ContainerLevel ctx, Folded<ConcreteControlChange, SearchResults> acc, ImmutableArray<Position> p)
         {
-            (int, int) range = ConcreteDeclarationRange(p);
+            (int, int) range = ConcreteActionChangeMapper.GetPositionRange(p);
             return acc.Result.Select(x => x is ObjectIndexSearchResult<SymbolContext>.ConcreteModifyControlIndex change
                 ? ObjectIndexSearchResult<SymbolContext>.NewModifyControlIndex(change.item, range)
                 : x);
@@ -61,7 +46,7 @@ public static partial class ObjectSymbolIndexer
 
         public override SearchResults Invoke(ContainerLevel ctx, Folded<ConcreteDataSetChange, SearchResults> acc, ImmutableArray<Position> p)
         {
-            (int, int) range = ConcreteDeclarationRange(p);
+            (int, int) range = ConcreteActionChangeMapper.GetPositionRange(p);
             return acc.Result.Select(x => x is ObjectIndexSearchResult<SymbolContext>.ConcreteModifyReportDataItemIndex change
                 ? ObjectIndexSearchResult<SymbolContext>.NewModifyReportDataItemIndex(change.item, range)
                 : x);

@@ -21,7 +21,7 @@ public static partial class ObjectSymbolIndexer
 
         public override SearchResults Invoke(ContainerLevel ctx, Folded<AbstractXmlPortNode, SearchResults> acc, ImmutableArray<Position> p)
         {
-            (int, int) range = ConcreteDeclarationRange(p);
+            (int, int) range = ConcreteActionChangeMapper.GetPositionRange(p);
             return acc.Result.Select(x => x is ObjectIndexSearchResult<SymbolContext>.AbstractXmlPortNodeIndex node ? WithRange(node.item, range) : x);
         }
 
