@@ -578,24 +578,12 @@ public static partial class ObjectSymbolIndexer
             var cacc = this.cacc;
             return new SearchResultSequence(
                 factory.options,
-                factory.findTriggersWithRanges,
-                factory.findProceduresWithRanges,
-                factory.findEventsWithRanges,
                 pacc,
                 placcOpt,
                 paaccOpt,
                 cacc,
                 keywordId,
-                pos,
-                null,
-                null,
-                null,
-                null,
-                null,
-                null,
-                null,
-                0,
-                null
+                pos
             );
         }
     }
