@@ -67,7 +67,7 @@ public static partial class WorkspaceLoader
 
                 FSharpList<Tuple<bool, PackageExtraction>> initialExtraction = MapToPackageExtractions(options, packageModules, null!);
 
-                if (HasPendingExtraction(initialExtraction))
+                if (AnyPackageIncomplete(initialExtraction))
                     progress.Report(ToExtractionProgress(initialExtraction));
 
                 // Polls every 50 ms until every package extraction is complete, reporting progress
@@ -77,14 +77,14 @@ public static partial class WorkspaceLoader
                 {
                     // Starts false when nothing is pending, so the loop body never runs and no
                     // recount happens.
-                    FSharpRef<bool> pending = new(HasPendingExtraction(initialExtraction));
+                    FSharpRef<bool> pending = new(AnyPackageIncomplete(initialExtraction));
 
                     return AsyncBuilder.While(Fun<Unit, bool>(_ => pending.contents), Delay(() =>
                         Bind(FSharpAsync.Sleep(50), slept =>
                         {
                             FSharpList<Tuple<bool, PackageExtraction>> state = MapToPackageExtractions(options, packageModules, null!);
 
-                            pending.contents = HasPendingExtraction(state);
+                            pending.contents = AnyPackageIncomplete(state);
 
                             if (pending.contents)
                             {
@@ -108,7 +108,7 @@ public static partial class WorkspaceLoader
                 {
                     // Bounded to 500 entries, so the scanner waits when the index builder falls
                     // behind; the number of parsed files held at once stays limited.
-                    Channel<Tuple<WorkspaceFile, FSharpList<AlObject>>> channel = Channel.CreateBounded<Tuple<WorkspaceFile, FSharpList<AlObject>>>(500);
+                    Channel<Tuple<WorkspaceFile, FSharpList<AlObject>>> channel = System.Threading.Channels.Channel.CreateBounded<Tuple<WorkspaceFile, FSharpList<AlObject>>>(500);
 
                     FSharpAsync<ScanResult> scanWorkflow = Delay(() =>
                         Bind(WorkspaceModuleScanner.scanAllModulesAsync(discovery,
@@ -302,4 +302,8 @@ public static partial class WorkspaceLoader
 
         return false;
     }
+
+    /// <summary>The extraction stage's progress over the package extractions, completed or not.</summary>
+    internal static LoadProgress ToExtractionProgress(FSharpList<Tuple<bool, PackageExtraction>> list) =>
+        LoadProgress.ExtractingPackages(list.Select(static entry => entry.Item2));
 }
