@@ -11,7 +11,7 @@ using Microsoft.FSharp.Collections;
 
 public static partial class FindUsages
 {
-    internal sealed partial class QueryElementFinder : OptimizedClosures.FSharpFunc<NodePath, Identifier, ObjectReference, Folded<QueryElement, Unit>, Folded<Property, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
+    internal sealed partial class bqy : OptimizedClosures.FSharpFunc<NodePath, Identifier, ObjectReference, Folded<QueryElement, Unit>, Folded<Property, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
     {
         [global::System.Diagnostics.DebuggerNonUserCode]
         public override FSharpFunc<ImmutableArray<Position>, Unit> Invoke(NodePath ctx, Identifier id, ObjectReference tableRef, Folded<QueryElement, Unit> qeacc, Folded<Property, Unit> pacc)
@@ -24,7 +24,7 @@ public static partial class FindUsages
     }
 
     /// <summary>
-    /// This is a closure for a single query data item. It is built by QueryElementFinder and
+    /// This is a closure for a single query data item. It is built by bqy and
     /// applied later to the item's positions. It holds the item's context so the match can run at
     /// that point.
     /// </summary>
@@ -45,7 +45,7 @@ public static partial class FindUsages
         /// </summary>
         public int targetSymbol;
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        public FindUsages.QueryElementFinder ParentFinder;
+        public FindUsages.bqy ParentFinder;
         public NodePath ctx;
         public Identifier id;
         public ObjectReference tableRef;
@@ -53,7 +53,7 @@ public static partial class FindUsages
         public Folded<Property, Unit> pacc;
 
         [global::System.Diagnostics.DebuggerNonUserCode]
-        internal QueryDataItemFinder(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, FindUsages.QueryElementFinder parent, NodePath ctx, Identifier id, ObjectReference tableRef, Folded<QueryElement, Unit> qeacc, Folded<Property, Unit> pacc)
+        internal QueryDataItemFinder(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, FindUsages.bqy parent, NodePath ctx, Identifier id, ObjectReference tableRef, Folded<QueryElement, Unit> qeacc, Folded<Property, Unit> pacc)
         {
             this.options = options;
             this.results = results;
@@ -72,7 +72,7 @@ public static partial class FindUsages
             // This reads options, targetSymbol, sourceObjectRef and results through the parent
             // finder, not through this closure's own copies. Both were set from the same
             // arguments, so either works. Keep them the same if one side changes.
-            FindUsages.QueryElementFinder parent = ParentFinder;
+            FindUsages.bqy parent = ParentFinder;
             // The reference is resolved relative to the object that encloses the node being
             // walked. A reference that does not resolve gives None and is skipped silently, never
             // treated as a match.

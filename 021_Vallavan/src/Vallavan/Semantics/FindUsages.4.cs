@@ -118,6 +118,14 @@ public static partial class FindUsages
             // Formats the record with F#'s %+A printer, showing field names and values.
             return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<FindUsageOptions, string>, Unit, string, string, FindUsageOptions>("%+A")).Invoke(this);
         }
+
+        // The fields in declaration order, under the names the search closures read them by.
+        internal FSharpValueOption<int> eal => targetObjectId;
+        internal DeclarationTarget eam => targetDeclarations;
+        internal AlObject ean => sourceAlObject;
+        internal int eao => sourceObjectSymbolId;
+        internal Guid eap => sourceModuleGuid;
+        internal WorkspaceSymbolIndex eaq => symbolIndex;
     }
 
     internal static void CollectBuiltInFunctionUsages(FindUsageOptions options, List<Link> results, FSharpValueOption<int> targetBasisObjectSymbolOpt, QualifiedObjectReference sourceObjectRef, Identifier potentialUsageFunction, NodePath nodePath, Unit unitVar)

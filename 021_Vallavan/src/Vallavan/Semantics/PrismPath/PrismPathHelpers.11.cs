@@ -16,7 +16,6 @@ public static partial class PrismPathHelpers
         /// <summary>
         /// Only stores the captured values; nothing is folded or checked at construction.
         /// </summary>
-        [DebuggerNonUserCode]
         internal ExtensionObjectPathFunc scope;
         internal NodePath ctx;
         internal int id;
@@ -24,6 +23,7 @@ public static partial class PrismPathHelpers
         internal ObjectReference oref;
         internal Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pebacc;
 
+        [DebuggerNonUserCode]
         internal ExtensionPathResolver(ExtensionObjectPathFunc scope, NodePath ctx, int id, string name, ObjectReference oref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pebacc)
         {
             this.scope = scope;
