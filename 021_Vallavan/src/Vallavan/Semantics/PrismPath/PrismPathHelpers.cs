@@ -38,6 +38,12 @@ public static partial class PrismPathHelpers
         NodePath ctx) =>
         localKey < id.Position.StartIndex || localKey > id.Position.StartIndex + id.Name.Length ? FSharpValueOption<NodePath>.ValueNone : FSharpValueOption<NodePath>.NewValueSome(ctx);
 
+    /// <summary>NodePathIfInIdentifier, under the names the fold closures call it by.</summary>
+    internal static FSharpValueOption<NodePath> coi(int localKey, Identifier id, NodePath ctx) => NodePathIfInIdentifier(localKey, id, ctx);
+    internal static FSharpValueOption<NodePath> resolvePath(int localKey, Identifier id, NodePath ctx) => NodePathIfInIdentifier(localKey, id, ctx);
+    internal static FSharpValueOption<NodePath> TestId(int localKey, Identifier id, NodePath ctx) => NodePathIfInIdentifier(localKey, id, ctx);
+    internal static FSharpValueOption<NodePath> localPrismPathOf(int localKey, Identifier id, NodePath ctx) => NodePathIfInIdentifier(localKey, id, ctx);
+
     /// <summary>
     /// Same inclusive range as NodePathIfInIdentifier. An absent identifier never matches, so this
     /// returns ValueNone rather than the context.
