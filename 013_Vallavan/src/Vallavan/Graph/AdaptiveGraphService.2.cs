@@ -16,9 +16,6 @@ namespace Vallavan.Graph
 {
     partial class AdaptiveGraphService : IAsyncDisposable
     {
-        private static readonly Trace<AdaptiveGraphService> trace =
-            new Trace<AdaptiveGraphService>(PrismActivitySources.activitySource);
-
         /// <summary>
         /// Disposes only the backends that were created, so an unused detail level is never built
         /// just to be disposed.
@@ -82,7 +79,7 @@ namespace Vallavan.Graph
         /// handler calls Ok or Fail on the reply.
         /// </summary>
         private FSharpAsync<T> PostAsync<T>(Func<Agent.Reply<T>, AdaptiveGraphServiceMessage> createMessage) =>
-            agent.PostAndAsyncReply(FuncConvert.FromFunc(createMessage));
+            this.PostAndAsyncReply(FuncConvert.FromFunc(createMessage), null);
 
         internal FSharpAsync<Unit> ProcessMessageAsync(AdaptiveGraphServiceMessage msg) =>
             ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(

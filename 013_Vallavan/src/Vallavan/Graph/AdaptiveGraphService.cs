@@ -45,7 +45,7 @@ public sealed partial class AdaptiveGraphService
   FSharpAsync<Unit> IAgentProtocol<AdaptiveGraphServiceMessage>.OnMessageAsync(AdaptiveGraphServiceMessage msg)
   {
     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
-      FuncConvert.FromFunc(() => DispatchMessageAsync(msg)));
+      FuncConvert.FromFunc(() => ProcessMessageAsync(msg)));
   }
   /// <summary>
   /// A failing message is logged and the agent resumes, so one bad query does not stop later

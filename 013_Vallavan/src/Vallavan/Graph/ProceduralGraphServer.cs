@@ -25,6 +25,8 @@ public sealed class ProceduralGraphServerOptions(
     internal readonly WorkspaceSymbolIndex symbolIndex = symbols;
     internal readonly Serilog.ILogger logger = logger;
 
+    internal Serilog.ILogger cbv => this.logger;
+
     public WorkspaceSymbolIndex Symbols => this.symbolIndex;
 
     public Serilog.ILogger Logger => this.logger;

@@ -107,6 +107,9 @@ public sealed class WorkspaceCodeGraphIndex : IEquatable<WorkspaceCodeGraphIndex
     [CompilationMapping(SourceConstructFlags.Field, 9)]
     public FrozenDictionary<int, Exception> NameResolutionTranslationErrors => secondaryErrorMap;
 
+    /// <summary>The objects whose name resolution failed, by object symbol.</summary>
+    public FrozenDictionary<int, Exception> ObjectSemanticErrors => secondaryErrorMap;
+
     /// <summary>The object index under the name the insight dump reads it by.</summary>
     public FrozenDictionary<int, int> bwu => idMap;
 

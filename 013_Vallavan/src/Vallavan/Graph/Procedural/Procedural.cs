@@ -40,6 +40,8 @@ public sealed class ProceduralGraph :
         }
     }
 
+    internal ProceduralModel bxl => graphModel;
+
     [CompilationMapping(SourceConstructFlags.Field, 1)]
     public FrozenDictionary<int, FrozenDictionary<int, int>> DeclarationIndices
     {
@@ -412,7 +414,7 @@ public sealed class ProceduralModel :
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.ObjectType)]
-public class ProceduralModelBuilder
+public partial class ProceduralModelBuilder
 {
     internal NodeIdGenerator nodeIds;
     internal ConcurrentDictionary<int, ProceduralNode> nodeMap;
