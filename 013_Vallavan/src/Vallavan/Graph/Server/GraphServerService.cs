@@ -36,7 +36,7 @@ public sealed partial class GraphServerService : ChannelAgent<GraphServerService
     internal FSharpOption<GraphHttpClient> graphClient;
     internal FSharpOption<ProcessToken> serverProcessToken;
     internal CodeGraphCounter counter;
-    internal JsonSerializerOptionsHolder.Options defaultJsonSerializerOptions;
+    internal System.Text.Json.JsonSerializerOptions defaultJsonSerializerOptions;
     internal static int instanceCount;
     internal int initState;
 

@@ -301,10 +301,10 @@ namespace Vallavan.Graph.Server
         internal readonly string BackingWorkspacePath;
 
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal readonly global::Vallavan.Graph.Server.CodeGraphDetail BackingDetail;
+        internal readonly global::Vallavan.Graph.CodeGraphDetail BackingDetail;
 
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        internal readonly global::Vallavan.Graph.Server.WorkspaceCodeGraphIndex BackingWorkspaceGraphIndex;
+        internal readonly global::Vallavan.Graph.WorkspaceCodeGraphIndex BackingWorkspaceGraphIndex;
 
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         internal readonly global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> BackingLoaderRuntime;
@@ -326,7 +326,7 @@ namespace Vallavan.Graph.Server
         }
 
         [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
-        public global::Vallavan.Graph.Server.CodeGraphDetail Detail
+        public global::Vallavan.Graph.CodeGraphDetail Detail
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
             get
@@ -336,7 +336,7 @@ namespace Vallavan.Graph.Server
         }
 
         [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
-        public global::Vallavan.Graph.Server.WorkspaceCodeGraphIndex WorkspaceGraphIndex
+        public global::Vallavan.Graph.WorkspaceCodeGraphIndex WorkspaceGraphIndex
         {
             [global::System.Diagnostics.DebuggerNonUserCode]
             get
@@ -380,7 +380,7 @@ namespace Vallavan.Graph.Server
         /// StartupData leads to exceptions later in hashing and equality.
         /// </summary>
         [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Vallavan.Graph.Server.GraphServerServiceActivationData))]
-        public GraphServerServiceActivationData(string workspacePath, global::Vallavan.Graph.Server.CodeGraphDetail detail, global::Vallavan.Graph.Server.WorkspaceCodeGraphIndex workspaceGraphIndex, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> loaderJavaRuntimeSettings, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> serverJavaRuntimeSettings, global::Vallavan.Graph.Server.GraphServerServiceActivationGraphData startupData)
+        public GraphServerServiceActivationData(string workspacePath, global::Vallavan.Graph.CodeGraphDetail detail, global::Vallavan.Graph.WorkspaceCodeGraphIndex workspaceGraphIndex, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> loaderJavaRuntimeSettings, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings> serverJavaRuntimeSettings, global::Vallavan.Graph.Server.GraphServerServiceActivationGraphData startupData)
         {
             this.BackingWorkspacePath = workspacePath;
             this.BackingDetail = detail;
