@@ -241,13 +241,13 @@ namespace Vallavan.Syntax.Xliff
 
         /// <summary>
         /// A file is accepted only if it passes all three filters. The checks short-circuit from
-        /// left to right. The tool id may be absent, so it goes through the optional form of the
+        /// left to right. The target language may be absent, so it goes through the optional form of the
         /// test.
         /// </summary>
         internal static bool IsAcceptedFile(TranslationSearchOptions options, XliffFile file) =>
-            options.State.Accepts(file.State)
-            && options.Resname.Accepts(file.ResName)
-            && options.Translator.AcceptsOptional(file.ToolId);
+            options.Formats.Accepts(file.Original.AsSpan())
+            && options.Sources.Accepts(file.SourceLanguage)
+            && options.Targets.AcceptsOptional(file.TargetLanguage);
 
         /// <summary>
         /// Thrown when the raw bytes cannot be indexed, for example when a closing marker is never
