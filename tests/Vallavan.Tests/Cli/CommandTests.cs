@@ -8,7 +8,7 @@ namespace Vallavan.Tests.Cli;
 /// <summary>
 /// The commands as the program registers them, parsed from their command lines: `license` over a
 /// LicenseManager (the licence library stand-in refuses every key), `open`, and the developer
-/// commands called below their licence gate.
+/// commands (`record` and the ones that talk to Prism For AL) called below their licence gate.
 /// </summary>
 public sealed class CommandTests : IDisposable
 {
@@ -27,6 +27,7 @@ public sealed class CommandTests : IDisposable
                 FSharpFunc<string, Unit>.FromConverter(key => { manager.Save(key); return null; }),
                 FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
             Open.command,
+            Vallavan.PrismCmd.Record.command,
         };
         // The developer commands, which the start registers only behind the Developer licence feature.
         foreach (var developerCommand in Developer.commands)
@@ -107,5 +108,23 @@ public sealed class CommandTests : IDisposable
         var known = await Run("find-object-usages", folder, "codeunit", "Sales-Post");
         Assert.Equal(-1, known.Exit);
         Assert.Contains("Unable to connect to Prism For AL GUI process.", known.Out);
+    }
+
+    [Fact]
+    public async Task Record_writes_the_recording_and_its_redaction_report()
+    {
+        var app = Directory.CreateDirectory(Path.Join(folder, "App")).FullName;
+        File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
+        var cache = Directory.CreateDirectory(Path.Join(folder, "cache")).FullName;
+        var output = Path.Join(folder, "app.prismrec");
+
+        var run = await Run("record", app, "--output", output, "--package-cache", cache);
+
+        Assert.Equal(0, run.Exit);
+        Assert.Contains("Recording written to: " + output, run.Out);
+        var recorded = string.Concat(System.Xml.Linq.XDocument.Load(output).Descendants("FileContent")
+            .Select(c => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(c.Value))));
+        Assert.Contains("\"publisher\": \"Me\"", recorded);
+        Assert.True(File.Exists(output + ".redactions.txt"));
     }
 }
