@@ -261,16 +261,28 @@ public static partial class NameResolutionReport
 
     /// <summary>
     /// A trigger property: the annotations', parameters', return type's and body's results, in
-    /// that order, as a procedure's header then body. The body and the positions come in later
-    /// calls.
+    /// that order, as a procedure's header then body. The return type, the body and the positions
+    /// come in later calls.
     /// </summary>
     [Serializable]
-    internal sealed class PropertyTriggerResolver : OptimizedClosures.FSharpFunc<NodePath, Trigger, Folded<FSharpList<Annotation>, IEnumerable<NameResolutionResult>>, Folded<ParameterDeclaration, IEnumerable<NameResolutionResult>>, Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>>>
+    internal sealed class PropertyTriggerResolver : OptimizedClosures.FSharpFunc<NodePath, Property, Folded<FSharpList<Annotation>, IEnumerable<NameResolutionResult>>, Identifier, Folded<ParameterDeclaration, IEnumerable<NameResolutionResult>>, FSharpFunc<Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>>>>
     {
         internal static readonly PropertyTriggerResolver Instance = new PropertyTriggerResolver();
 
-        public override FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>> Invoke(NodePath ctx, Trigger trigger, Folded<FSharpList<Annotation>, IEnumerable<NameResolutionResult>> aacc, Folded<ParameterDeclaration, IEnumerable<NameResolutionResult>> pacc, Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>> racc) =>
-            new TriggerBodyResults(SeqModule.Append<NameResolutionResult>(aacc.Result, SeqModule.Append<NameResolutionResult>(pacc.Result, racc.Result)));
+        public override FSharpFunc<Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>>> Invoke(NodePath ctx, Property property, Folded<FSharpList<Annotation>, IEnumerable<NameResolutionResult>> aacc, Identifier name, Folded<ParameterDeclaration, IEnumerable<NameResolutionResult>> pacc) =>
+            new TriggerReturnTypeResults(SeqModule.Append<NameResolutionResult>(aacc.Result, pacc.Result));
+    }
+
+    /// <summary>The trigger's annotation and parameter results followed by its return type's.</summary>
+    [Serializable]
+    internal sealed class TriggerReturnTypeResults : FSharpFunc<Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>>, FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>>>
+    {
+        public IEnumerable<NameResolutionResult> header;
+
+        internal TriggerReturnTypeResults(IEnumerable<NameResolutionResult> header) => this.header = header;
+
+        public override FSharpFunc<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<NameResolutionResult>>, FSharpFunc<ImmutableArray<Position>, IEnumerable<NameResolutionResult>>> Invoke(Folded<FSharpOption<ReturnType>, IEnumerable<NameResolutionResult>> racc) =>
+            new TriggerBodyResults(SeqModule.Append<NameResolutionResult>(header, racc.Result));
     }
 
     /// <summary>The trigger's header results followed by its body's results.</summary>
