@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 
@@ -10,7 +11,7 @@ namespace Vallavan.Graph;
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.SumType)]
-public abstract class WorkspaceCodeGraphTranslatorProgress
+public abstract class WorkspaceCodeGraphTranslatorProgress : IEquatable<WorkspaceCodeGraphTranslatorProgress>, IStructuralEquatable
 {
     public static class Tags
     {
@@ -26,6 +27,25 @@ public abstract class WorkspaceCodeGraphTranslatorProgress
     public bool IsSyntaxTranslated => Tag == Tags.SyntaxTranslated;
     public bool IsNameResolutionTranslated => Tag == Tags.NameResolutionTranslated;
     public bool IsPhaseChanged => Tag == Tags.PhaseChanged;
+
+    private object CaseItem => this switch
+    {
+        SyntaxTranslated s => s.Item,
+        NameResolutionTranslated n => n.Item,
+        _ => ((PhaseChanged)this).Item
+    };
+
+    /// <summary>Structural: the same case with an equal item.</summary>
+    public bool Equals(WorkspaceCodeGraphTranslatorProgress obj) => obj is not null && Tag == obj.Tag && Equals(CaseItem, obj.CaseItem);
+
+    public override bool Equals(object obj) => obj is WorkspaceCodeGraphTranslatorProgress other && Equals(other);
+
+    public bool Equals(object obj, IEqualityComparer comp) =>
+        obj is WorkspaceCodeGraphTranslatorProgress other && Tag == other.Tag && comp.Equals(CaseItem, other.CaseItem);
+
+    public int GetHashCode(IEqualityComparer comp) => -1640531527 + comp.GetHashCode(CaseItem) + (Tag << 6);
+
+    public override int GetHashCode() => HashCode.Combine(Tag, CaseItem);
 
     public static WorkspaceCodeGraphTranslatorProgress NewSyntaxTranslated(ProgressIndex item) => new SyntaxTranslated(item);
     public static WorkspaceCodeGraphTranslatorProgress NewNameResolutionTranslated(ProgressIndex item) => new NameResolutionTranslated(item);
