@@ -45,4 +45,12 @@ public sealed record McpObjectRef(
     /// A non-null argument of another type throws InvalidCastException; null sorts first.
     /// </summary>
     public int CompareTo(object? obj) => CompareTo((McpObjectRef?)obj);
+
+    // The names the validation and the object address read, and the structural forms they call.
+    internal string alObjectName => ObjectName;
+    internal McpObjectKind alObjectKind => ObjectKind;
+    internal Guid alModuleId => ModuleId;
+    public int CompareTo(object? obj, System.Collections.IComparer comp) => CompareTo((McpObjectRef?)obj);
+    public bool Equals(object? obj, System.Collections.IEqualityComparer comp) => Equals(obj as McpObjectRef);
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
 }

@@ -89,7 +89,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -101,7 +101,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("moduleKey")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string ModuleKey
             {
                 [DebuggerNonUserCode]
@@ -113,7 +113,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("namespaceKey")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string NamespaceKey
             {
                 [DebuggerNonUserCode]
@@ -125,7 +125,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("alObjectCount")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public int AlObjectCount
             {
                 [DebuggerNonUserCode]
@@ -137,7 +137,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("usingsCount")]
             [JsonPropertyOrder(4)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 4)]
+            [CompilationMapping(SourceConstructFlags.Field, 4)]
             public int UsingsCount
             {
                 [DebuggerNonUserCode]
@@ -149,7 +149,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("compilerDirectivesCount")]
             [JsonPropertyOrder(5)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 5)]
+            [CompilationMapping(SourceConstructFlags.Field, 5)]
             public int CompilerDirectivesCount
             {
                 [DebuggerNonUserCode]
@@ -161,7 +161,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("skippedCodeCount")]
             [JsonPropertyOrder(6)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 6)]
+            [CompilationMapping(SourceConstructFlags.Field, 6)]
             public int SkippedCodeCount
             {
                 [DebuggerNonUserCode]
@@ -446,7 +446,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("objectKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string ObjectKey
             {
                 [DebuggerNonUserCode]
@@ -458,7 +458,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -470,7 +470,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("moduleKey")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string ModuleKey
             {
                 [DebuggerNonUserCode]
@@ -719,7 +719,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -731,7 +731,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("moduleKey")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string ModuleKey
             {
                 [DebuggerNonUserCode]
@@ -952,7 +952,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -964,7 +964,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("moduleKey")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string ModuleKey
             {
                 [DebuggerNonUserCode]
@@ -976,7 +976,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("type")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string Type
             {
                 [DebuggerNonUserCode]
@@ -988,7 +988,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("hasParseError")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public bool HasParseError
             {
                 [DebuggerNonUserCode]
@@ -1000,7 +1000,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("parseErrorType")]
             [JsonPropertyOrder(4)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 4)]
+            [CompilationMapping(SourceConstructFlags.Field, 4)]
             public string ParseErrorType
             {
                 [DebuggerNonUserCode]
@@ -1012,7 +1012,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("length")]
             [JsonPropertyOrder(5)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 5)]
+            [CompilationMapping(SourceConstructFlags.Field, 5)]
             public long Length
             {
                 [DebuggerNonUserCode]
@@ -1229,7 +1229,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("objectKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string ObjectKey
             {
                 [DebuggerNonUserCode]
@@ -1241,7 +1241,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -1253,7 +1253,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("moduleKey")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string ModuleKey
             {
                 [DebuggerNonUserCode]
@@ -1265,7 +1265,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("type")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public string Type
             {
                 [DebuggerNonUserCode]
@@ -1277,7 +1277,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("hasParseError")]
             [JsonPropertyOrder(4)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 4)]
+            [CompilationMapping(SourceConstructFlags.Field, 4)]
             public bool HasParseError
             {
                 [DebuggerNonUserCode]
@@ -1289,7 +1289,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("length")]
             [JsonPropertyOrder(5)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 5)]
+            [CompilationMapping(SourceConstructFlags.Field, 5)]
             public long Length
             {
                 [DebuggerNonUserCode]
@@ -1513,7 +1513,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -1525,7 +1525,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("ordinal")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public int Ordinal
             {
                 [DebuggerNonUserCode]
@@ -1537,7 +1537,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("objectType")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string ObjectType
             {
                 [DebuggerNonUserCode]
@@ -1549,7 +1549,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("name")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public string Name
             {
                 [DebuggerNonUserCode]
@@ -1561,7 +1561,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("objectId")]
             [JsonPropertyOrder(4)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 4)]
+            [CompilationMapping(SourceConstructFlags.Field, 4)]
             public int? ObjectId
             {
                 [DebuggerNonUserCode]
@@ -1573,7 +1573,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("startOffset")]
             [JsonPropertyOrder(5)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 5)]
+            [CompilationMapping(SourceConstructFlags.Field, 5)]
             public int StartOffset
             {
                 [DebuggerNonUserCode]
@@ -1585,7 +1585,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("stopOffset")]
             [JsonPropertyOrder(6)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 6)]
+            [CompilationMapping(SourceConstructFlags.Field, 6)]
             public int StopOffset
             {
                 [DebuggerNonUserCode]
@@ -1775,7 +1775,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -1787,7 +1787,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("ordinal")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public int Ordinal
             {
                 [DebuggerNonUserCode]
@@ -1799,7 +1799,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("kind")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public string Kind
             {
                 [DebuggerNonUserCode]
@@ -1811,7 +1811,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("hasPreprocessorSymbol")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public bool HasPreprocessorSymbol
             {
                 [DebuggerNonUserCode]
@@ -1823,7 +1823,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("relatesToConditionalCompilation")]
             [JsonPropertyOrder(4)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 4)]
+            [CompilationMapping(SourceConstructFlags.Field, 4)]
             public bool RelatesToConditionalCompilation
             {
                 [DebuggerNonUserCode]
@@ -1835,7 +1835,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("startOffset")]
             [JsonPropertyOrder(5)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 5)]
+            [CompilationMapping(SourceConstructFlags.Field, 5)]
             public int StartOffset
             {
                 [DebuggerNonUserCode]
@@ -1847,7 +1847,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("endOffset")]
             [JsonPropertyOrder(6)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 6)]
+            [CompilationMapping(SourceConstructFlags.Field, 6)]
             public int EndOffset
             {
                 [DebuggerNonUserCode]
@@ -2113,7 +2113,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("filePathKey")]
             [JsonPropertyOrder(0)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public string FilePathKey
             {
                 [DebuggerNonUserCode]
@@ -2125,7 +2125,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("ordinal")]
             [JsonPropertyOrder(1)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             public int Ordinal
             {
                 [DebuggerNonUserCode]
@@ -2137,7 +2137,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("startOffset")]
             [JsonPropertyOrder(2)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 2)]
+            [CompilationMapping(SourceConstructFlags.Field, 2)]
             public int StartOffset
             {
                 [DebuggerNonUserCode]
@@ -2149,7 +2149,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             [JsonPropertyName("endOffset")]
             [JsonPropertyOrder(3)]
-            [CompilationMapping(SourceConstructFlags.RecordField, 3)]
+            [CompilationMapping(SourceConstructFlags.Field, 3)]
             public int EndOffset
             {
                 [DebuggerNonUserCode]
@@ -2310,7 +2310,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             internal IReadOnlyDictionary<string, ValueTuple<int, string>> streams;
 
-            [CompilationMapping(SourceConstructFlags.RecordField, 0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             public IReadOnlyDictionary<string, ValueTuple<int, string>> Streams
             {
                 [DebuggerNonUserCode]
