@@ -25,7 +25,7 @@ namespace g {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = aqeacc.Result;
                 // Every closure in this class ends in this same helper, with the node path, the
                 // positions and the child nodes in that argument order.
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -49,7 +49,7 @@ namespace g {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractXmlPortNode, IEnumerable<global::Vallavan.Semantics.PositionalNode>> nacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = nacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -73,7 +73,7 @@ namespace g {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, global::Vallavan.Syntax.Identifier name, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = pacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -100,7 +100,7 @@ namespace g {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(pacc.Result, tacc.Result);
                 // The property and type-declaration nodes go to the same helper as one sequence,
                 // so the helper cannot tell which child produced a node.
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -183,7 +183,7 @@ namespace g {
                 demand = pacc.Result;
                 // This is the same helper call as in the single-stage closures, so the output
                 // matches theirs once the positions are known.
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
         }
         
@@ -253,7 +253,7 @@ namespace g {
                 // All the child kinds in the folded tuple arrive already merged in one Result
                 // sequence. This method does no extra ordering.
                 demand = cbacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
         }
         
@@ -273,7 +273,7 @@ namespace g {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> extends, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> ibacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = ibacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -298,7 +298,7 @@ namespace g {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageLayout>, FSharpOption<global::Vallavan.Syntax.PageActions>, FSharpOption<global::Vallavan.Syntax.PageViews>, FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pbacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = pbacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>
@@ -364,7 +364,7 @@ namespace g {
                 // The extension layout, actions, views and member results are already gathered in
                 // pebacc.Result.
                 demand = pebacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
         }
         
@@ -380,7 +380,7 @@ namespace g {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, string name, global::Vallavan.Syntax.ObjectReference @ref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = cbacc.Result;
-                return q.aoc.dlu(ctx, p, demand);
+                return global::q.aoc.dlu(ctx, p, demand);
             }
 
             /// <summary>

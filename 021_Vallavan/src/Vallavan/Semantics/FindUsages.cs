@@ -52,12 +52,12 @@ namespace Vallavan.Semantics
           throw new Exception("FindUsages built-in function search called with empty list of built-in functions");
         // The function references are mapped to strings before the search, so matching for this
         // branch works on those strings and not on the references themselves.
-        FindUsages.eab(options, topNodePath, stmtExprDeclarationCombiners, ListModule.Map<DeclarationReference, string>(FindUsages.bsg.end, builtInFunctionRefs), links);
+        FindUsages.FindUsagesInCode(options, topNodePath, stmtExprDeclarationCombiners, ListModule.Map<DeclarationReference, string>(FindUsages.bsg.end, builtInFunctionRefs), links);
       }
       else
       {
         // The final argument is always null when called from here.
-        FindUsages.eak(options, topNodePath, stmtExprDeclarationCombiners, tagMatched, links, objectToFind, null);
+        FindUsages.CollectDeclarationTargetUsages(options, topNodePath, stmtExprDeclarationCombiners, tagMatched, links, objectToFind, null);
       }
       // AsReadOnly wraps the list without copying it, so callers cannot add or remove links
       // through the result.
