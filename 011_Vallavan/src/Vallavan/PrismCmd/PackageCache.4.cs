@@ -389,7 +389,7 @@ public static partial class PackageCache {
         /// the walk cannot be cancelled from here.
         /// </summary>
         public override FSharpAsync<long> Invoke(Unit unitVar) =>
-            FSharpAsync.AwaitTask<long>(global::Vallavan.FileSystem.Typex_IFileProvider.MeasureSizeAsync(
+            FSharpAsync.AwaitTask<long>(global::Vallavan.FileSystem.Typex_IFileProvider.GetTotalSizeTask(
                 agent.FileProvider,
                 FSharpOption<FilePath>.Some(agent.LocalPath),
                 FSharpOption<PathRecursionDepth>.None,

@@ -39,7 +39,7 @@ namespace Vallavan.PrismCmd
               {
                 // The delete makes up to 5 attempts with a one-second delay, and it blocks the
                 // event handler until it finishes.
-                var cleanup = Technical.deleteDirectoryAsync(userTempDir, true, 5u, FSharpOption<TimeSpan>.Some(TimeSpan.FromSeconds(1)), null);
+                var cleanup = Typex_IO_Types.DeleteDirectoryWithRetryAsync(userTempDir, true, 5u, FSharpOption<TimeSpan>.Some(TimeSpan.FromSeconds(1)), null);
                 FSharpAsync.RunSynchronously(cleanup, null, null);
               }
               catch (Exception ex)
@@ -78,7 +78,7 @@ namespace Vallavan.PrismCmd
           // the environment setting keeps the files.
           if (EnvironmentVariables.DeleteTempGraphServerFiles)
           {
-            var cleanup = Technical.deleteDirectoryAsync(triplePath, true, 5u, null, null);
+            var cleanup = Typex_IO_Types.DeleteDirectoryWithRetryAsync(triplePath, true, 5u, null, null);
             // Start is fire-and-forget here, so disposal does not wait for the delete to finish.
             FSharpAsync.Start(cleanup, null);
           }
