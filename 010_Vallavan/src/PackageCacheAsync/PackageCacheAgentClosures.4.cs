@@ -192,7 +192,7 @@ namespace PackageCacheAsync {
       public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex) {
         global::Vallavan.Basis.Typex_OTel.RecordException(handleSpan, ex);
         // The format specifier :l writes the descriptor as a literal, without quotes.
-        global::Vallavan.Basis.Typex_ILogger.Error(this.@this.options.logger, ex, "{agent:l} could not completely stop.", new object[] { this.@this.agentDescriptor });
+        global::Vallavan.Basis.Typex_ILogger.ErrorSafely(this.@this.options.logger, ex, "{agent:l} could not completely stop.", new object[] { this.@this.agentDescriptor });
         this.reply.Fail(ex);
         // Some(Zero) swallows the exception after reporting it, so a failed stop does not end the
         // message loop.

@@ -1751,7 +1751,7 @@ namespace PackageCacheAsync
             {
                 // The file is created only now, after the transform into memory has finished.
                 // Creating it earlier would cut off the source while it was still being read.
-                Stream destinationStream = Vallavan.Basis.Typex_IO_Types.CreateFile(this.path.Name);
+                Stream destinationStream = Vallavan.Basis.Typex_IO_Types.OpenWriteTruncated(this.path.Name);
                 // Writing the transformed JSON left the memory stream at its end. The position
                 // must return to 0 or CopyToAsync would copy nothing.
                 this.memoryStream.Position = 0;

@@ -39,7 +39,7 @@ namespace Vallavan.Workspace
         /// file system is rooted at. It is built once, when the type is first used.
         /// </summary>
         internal static FileSystem.FileName configPath { get; } =
-            FileSystem.FileName.NewFileName($"{AlFolderConfigPath}/{AlFolderConfigFileName}");
+            FileSystem.FileName.NewFile(FileSystem.FilePath.New($"{AlFolderConfigPath}/{AlFolderConfigFileName}"));
 
         /// <summary>
         /// One shared options instance, created once. It carries the converter that maps F# option

@@ -8,6 +8,8 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
+using Cleanup = Vallavan.Basis.Cleanup;
 
 public partial class EventAgent<T>
 {

@@ -18,6 +18,20 @@ namespace Vallavan.Workspace
         /// </summary>
         private protected PackageCacheAgentMessage() { }
 
+        /// <summary>The case numbers, as Tag gives them.</summary>
+        public static class Tags
+        {
+            public const int TryGetPackage = 0;
+            public const int Start = 1;
+            public const int Stop = 2;
+            public const int Rescan = 3;
+            public const int GetOrAdd = 4;
+            public const int AcquirePackage = 5;
+            public const int ReleasePackage = 6;
+            public const int WipeCleanPackage = 7;
+            public const int WipeClean = 8;
+        }
+
         public static PackageCacheAgentMessage NewTryGetPackage(
             FilePath item1, 
             Reply<FSharpOption<IPackageCacheModuleAgent>> item2) => 

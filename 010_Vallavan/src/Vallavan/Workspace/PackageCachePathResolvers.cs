@@ -41,7 +41,7 @@ public static partial class PackageCachePathResolvers
                 // the module folder; if that lookup or the combine fails, falls back to a
                 // placeholder folder under the module named with an all-zero GUID, so one mapping
                 // is still produced per configured path.
-                var mappedPhysicalFilePath = workspace.TryFindFile(
+                var mappedPhysicalFilePath = workspace.TryGet(
                     FileName.NewDirectory(modulePath))
                     ?.Value.Path.TryCombine(wantedPackagePath)?.Value
                     ?? modulePath.Combine([
@@ -143,9 +143,9 @@ public static partial class PackageCachePathResolvers
                     // Without a manifest, each entry found below the context folder is fed back
                     // into CreateMappings, so every nested folder that has a manifest yields its
                     // own mappings; the result may be empty.
-                    foreach (var sourceRelevantPath in workspace.GetFiles(
+                    foreach (var sourceRelevantPath in System.Linq.Enumerable.Select(System.Linq.Enumerable.Where(workspace.List(
                             context,
-                            PathRecursionDepth.NewDownTo(0)))
+                            PathRecursionDepth.NewDownTo(0)), entry => entry.IsDirectory), entry => entry.Path))
                     {
                         foreach (var mapping in CreateMappings(
                             settingResolver,

@@ -10,7 +10,7 @@ namespace Vallavan.Workspace;
 
 [RequireQualifiedAccess]
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class PackageCacheSchema
+public static partial class PackageCacheSchema
 {
     [Literal]
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]

@@ -67,7 +67,7 @@ namespace Vallavan.Workspace
 
             // The agent sees only the "packages" subfolder, never the cache root itself.
             Vallavan.FileSystem.IFileProvider fileSystem =
-                Vallavan.FileSystem.FileProviderExtensions.subset(
+                Vallavan.FileSystem.Typex_IFileProviderExtensions_2.ScopeToPath(
                     new Vallavan.FileSystem.PhysicalFileProvider(providerOptions),
                     Vallavan.FileSystem.FilePath.New("packages"));
 
