@@ -39,7 +39,7 @@ public class PackageCacheTests
         var dir = Directory.CreateTempSubdirectory("vallavan-cache-");
         try
         {
-            var provider = PhysicalFileProvider.New(PhysicalFileProviderOptions.Create(FilePath.New(dir.FullName), Serilog.Core.Logger.None, AccessControl.All, null, null, null, null, null));
+            var provider = PhysicalFileProvider.New(PhysicalFileProviderOptions.Create(FilePath.New(dir.FullName), Serilog.Core.Logger.None, Vallavan.Basis.AccessControl.All, null, null, null, null, null));
             var target = FilePath.New("Contoso_Base_1.2.3.4");
 
             await Run(PackageCache.extractPackageStreamAsync(new MemoryStream(StandInServer.BuildPackage(Base)), provider, target, Ignore<PackageCacheProcessingStatus>(), Serilog.Core.Logger.None));
