@@ -15,6 +15,9 @@ namespace Vallavan.Index
     internal readonly ObjectDependencyKind DependencyKind;
     internal readonly string FieldName;
 
+    /// <summary>The field name as the dump writer reads it.</summary>
+    internal string bar => FieldName;
+
     public ObjectDependencyKind DependencyType
     {
       get
@@ -36,7 +39,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return PrintfModule.PrintFormatToString<FSharpFunc<FieldDependency, string>>(
+      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FieldDependency, string>>(
           new PrintfFormat<FSharpFunc<FieldDependency, string>, Unit, string, string, FieldDependency>("%+A")
         )
         .Invoke(this);

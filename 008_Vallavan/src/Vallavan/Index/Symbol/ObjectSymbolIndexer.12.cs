@@ -45,7 +45,7 @@ public static partial class ObjectSymbolIndexer {
           // The action is built with the default context, the source from idacc, and an empty
           // property list. It is yielded as a concrete index without a range;
           // DeclarationRangeMapper adds the range later.
-          current = ObjectIndexSearchResult<SymbolContext>.NewConcreteModifyActionIndex(new ModifyActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.DefaultContext), idacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
+          current = ObjectIndexSearchResult<SymbolContext>.NewConcreteModifyActionIndex(new ModifyActionSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(options.Context), idacc.Source, FSharpList<PropertySymbolNode<SymbolContext>>.Empty, triggers));
           return 1;
       }
       if (@enum.MoveNext()) {
@@ -154,7 +154,7 @@ public static partial class ObjectSymbolIndexer {
     /// positions [10..25] and [30..48] give (10, 48). The positions are assumed to be in source
     /// order.
     /// </summary>
-    private static (int Start, int End) GetPositionRange(ImmutableArray<Position> p) {
+    internal static (int Start, int End) GetPositionRange(ImmutableArray<Position> p) {
       if (p.Length == 0) {
         // An empty position array throws rather than producing a zero-width range.
         throw new Exception("Unexpected empty positions");

@@ -109,7 +109,7 @@ public static partial class ObjectSymbolIndexer
                         StateCode = 1;
                         RequestPageSymbolNode<SymbolContext> requestPageSymbolNode =
                             new RequestPageSymbolNode<SymbolContext>(
-                                FSharpOption<SymbolContext>.Some(options.DefaultContext),
+                                FSharpOption<SymbolContext>.Some(options.Context),
                                 properties,
                                 list3,
                                 list,
@@ -578,24 +578,12 @@ public static partial class ObjectSymbolIndexer
             var cacc = this.cacc;
             return new SearchResultSequence(
                 factory.options,
-                factory.findTriggersWithRanges,
-                factory.findProceduresWithRanges,
-                factory.findEventsWithRanges,
                 pacc,
                 placcOpt,
                 paaccOpt,
                 cacc,
                 keywordId,
-                pos,
-                null,
-                null,
-                null,
-                null,
-                null,
-                null,
-                null,
-                0,
-                null
+                pos
             );
         }
     }
