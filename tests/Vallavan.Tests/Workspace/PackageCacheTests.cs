@@ -63,4 +63,20 @@ public class PackageCacheTests
 
         Assert.True(result.IsError);
     }
+    [Fact]
+    public async Task The_package_cache_agent_adds_a_package_and_commits_it()
+    {
+        string file = Path.Combine(Directory.CreateTempSubdirectory("vallavan-app-").FullName, "Contoso_Base_1.2.3.4.app");
+        File.WriteAllBytes(file, StandInServer.BuildPackage(Base));
+        await using var helper = TempPackageCacheHelper.FromTempDirectory(Serilog.Core.Logger.None, null);
+        helper.AccessControl.Grant(Vallavan.Basis.AccessControl.All);
+        await Run(helper.Agent.StartAsync());
+
+        var agent = await Run(helper.Agent.GetOrAddAsync(new PhysicalFileAccessor(FilePath.New(file), Vallavan.Basis.AccessControlToken.ReadAccessTo(file)), null, null)).WaitAsync(TimeSpan.FromSeconds(60));
+        var commit = await ((IProcessAgent<PackageCommit>)agent).Completion.WaitAsync(TimeSpan.FromSeconds(60));
+
+        Assert.NotNull(commit);
+        Assert.Equal(Base.Id, agent.Module.Id);
+        Assert.Same(agent, helper.Agent.TryGetPackage(agent.LocalPath).Value);
+    }
 }

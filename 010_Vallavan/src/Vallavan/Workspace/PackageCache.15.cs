@@ -301,9 +301,9 @@ using Vallavan.FileSystem;
             {
                 // The module id, name and version are tagged before any work so that early
                 // failures are still traceable to the package.
-                span.SetTag("module.id", options.Manifest.moduleGuid);
-                span.SetTag("module.name", options.Manifest.moduleName);
-                span.SetTag("module.version", options.Manifest.versionText);
+                span?.SetTag("module.id", options.Manifest.moduleGuid);
+                span?.SetTag("module.name", options.Manifest.moduleName);
+                span?.SetTag("module.version", options.Manifest.versionText);
 
                 string finalAbs =
                     Path.Combine(options.ParentPhysicalDir, options.FinalLeafName);
@@ -409,7 +409,7 @@ using Vallavan.FileSystem;
             /// </summary>
             public override FSharpOption<FSharpAsync<bool>> Invoke(Exception ex)
             {
-                span.AddException(ex);
+                span?.AddException(ex);
                 options.Logger.Error(ex, "Staged extract/commit failed for {final}; cleaning {staging}.", finalAbs, stagingAbs);
                 TryDeleteStagingDirectory(options, stagingAbs, null);
 

@@ -123,12 +123,12 @@ public sealed class PathRestrictedFileProvider : IFileProvider
     [CompilerGenerated]
     internal HashSet<FilePath> restrictedSubpaths;
 
-    /// <summary>A view of the provider limited to restrictedPath; its ancestors stay visible so it can be reached.</summary>
+    /// <summary>A view of the provider limited to restrictedPath (the folder itself and what is below it); its ancestors stay visible so it can be reached.</summary>
     public PathRestrictedFileProvider(IFileProvider impl, FilePath restrictedPath)
     {
         this.impl = impl;
         this.restrictedPath = restrictedPath;
-        restrictedSubpaths = new HashSet<FilePath>();
+        restrictedSubpaths = new HashSet<FilePath> { restrictedPath };
         for (FSharpOption<FilePath> p = restrictedPath.TryParent; p != null && restrictedSubpaths.Add(p.Value) && p.Value.item.Length > 0; p = p.Value.TryParent) { }
     }
 
