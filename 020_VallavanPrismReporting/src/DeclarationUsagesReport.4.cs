@@ -66,9 +66,9 @@ namespace Vallavan.Prism.Reporting
             {
                 ObjectReference objectReference = qoref.Object;
                 progress.Title = string.Concat(
-                    Typex_ObjectReference.atObjectTypeText(objectReference),
+                    Typex_ObjectReference.GetTypeName(objectReference),
                     " ",
-                    Typex_Reference.atReferenceText(objectReference.Reference));
+                    objectReference.Reference.ToString());
 
                 options.WriterSink.WriteTargetObjectStart(qoref);
 

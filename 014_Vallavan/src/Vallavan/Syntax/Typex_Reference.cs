@@ -5,7 +5,7 @@ namespace Vallavan.Syntax {
   /// Helpers over the two cases of Reference. Tag 0 holds a numeric id in _id. Tag 1 holds a
   /// QualifiedName in _qname.
   /// </summary>
-  public static class Typex_Reference {
+  public static partial class Typex_Reference {
     /// <summary>
     /// Returns the id boxed as an int for tag 0, or the QualifiedName for tag 1. Callers must
     /// type-test the result.

@@ -1,0 +1,9 @@
+namespace Vallavan.Syntax {
+  public static partial class Typex_Reference {
+    /// <summary>
+    /// The object's name as reports and filters match it: the last part of a name reference (an
+    /// object's own name, without its namespace); ValueNone for an id reference.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<string> __n75a1764ce15a993845c6235f(Reference a) => TryGetName(a);
+  }
+}
