@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.License;
 
 /// <summary>
-/// The Prism for AL edition a licence key is issued for; <see cref="ProductEdition.PrismForAL"/>
+/// The edition of this program a licence key is issued for; <see cref="ProductEdition.PrismForAL"/>
 /// carries it, and <see cref="Profile"/> is the application profile it activates.
 /// </summary>
 [Serializable]

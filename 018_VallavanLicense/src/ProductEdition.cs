@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.License;
 
 /// <summary>
-/// The product a licence key names: Prism for AL (with its edition), Prism for C/AL (a key for the
+/// The product a licence key names: this program (with its edition), the C/AL product (a key for the
 /// wrong product), or a product this version does not know.
 /// </summary>
 [Serializable]
@@ -36,7 +36,7 @@ public abstract class ProductEdition
 
     public bool IsPrismForAL => this is PrismForAL;
 
-    /// <summary>True for a Prism for AL key whose edition's profile is a trial.</summary>
+    /// <summary>True for a key of this program whose edition's profile is a trial.</summary>
     public bool IsTrial => this is PrismForAL edition && edition.item.Profile.IsTrial;
 
     [Serializable]

@@ -5,7 +5,7 @@ using Vallavan.PrismCmd;
 namespace CommandDefinitions
 {
     /// <summary>
-    /// The `sweep` command (asks the running Prism For AL GUI to sweep every object of a workspace).
+    /// The `sweep` command (asks the running desktop program to sweep every object of a workspace).
     /// Sweep.cs reads the argument and options through these members.
     /// </summary>
     internal static class AnalysisCommandDefinitions
@@ -46,7 +46,7 @@ namespace CommandDefinitions
 
         internal static Option<string> RulesetOption { get; } = new Option<string>("--prism-exe")
         {
-            Description = "Prism For AL executable to start when it is not running",
+            Description = "Desktop program executable to start when it is not running",
             Validators = { Common.Options.ExecutableValidator.Invoke },
         };
 
@@ -54,7 +54,7 @@ namespace CommandDefinitions
 
         internal static Option<string> OutputFormatOption { get; } = new Option<string>("--wpf-fail-fast")
         {
-            Description = "WPF trace source (e.g. System.Windows.Data) whose errors make Prism For AL fail fast during the sweep",
+            Description = "WPF trace source (e.g. System.Windows.Data) whose errors make the desktop program fail fast during the sweep",
         };
 
         internal static FSharpList<Option> DefaultOptions { get; set; } = ListModule.OfSeq(new Option[]
@@ -95,7 +95,7 @@ namespace CommandDefinitions
 
         static Command Build()
         {
-            var cmd = new Command("sweep", "Sweep every object of the workspace in Prism For AL and save the report to a file");
+            var cmd = new Command("sweep", "Sweep every object of the workspace in the desktop program and save the report to a file");
             cmd.Arguments.Add(FilePathArgument);
             foreach (var option in DefaultOptions)
             {

@@ -26,7 +26,7 @@ namespace CommandDefinitions
         internal static Option<string> ConfigValueOption { get; } = 
             new Option<string>("--prism-exe")
             {
-                Description = "Prism For AL executable to start when it is not running",
+                Description = "Desktop program executable to start when it is not running",
                 Validators = { Common.Options.ExecutableValidator.Invoke },
             };
 
@@ -43,7 +43,7 @@ namespace CommandDefinitions
 
         static Command Build()
         {
-            var cmd = new Command("open", "Open the workspace in Prism For AL and go to the definition at the file offset");
+            var cmd = new Command("open", "Open the workspace in the desktop program and go to the definition at the file offset");
             cmd.Arguments.Add(ConfigPathArgument);
             cmd.Options.Add(ConfigKeyOption);
             cmd.Options.Add(ConfigLimitOption);

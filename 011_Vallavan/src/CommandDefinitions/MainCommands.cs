@@ -6,7 +6,7 @@ using Vallavan.PrismCmd;
 namespace CommandDefinitions
 {
     /// <summary>
-    /// The developer commands that drive the running Prism For AL GUI: find-object-usages,
+    /// The developer commands that drive the running desktop program: find-object-usages,
     /// immediate-insights, close-workspace, workspace-diagnostics, goto-prism-path and close-prism.
     /// Developer.cs reads the arguments and options through these members.
     /// </summary>
@@ -25,7 +25,7 @@ namespace CommandDefinitions
         internal static Option<string> OutputOption { get; } = OutputFileOption("find-object-usages.txt");
 
         internal static Command RootCommand { get; } = Build(
-            "find-object-usages", "Find the usages of an object in Prism For AL and save them to a file",
+            "find-object-usages", "Find the usages of an object in the desktop program and save them to a file",
             Developer.FindObjectUsagesCommandHandler.Invoke,
             InputArgument, SourceArgument, TargetArgument, VerboseOption, QuietOption, OutputOption);
 
@@ -42,14 +42,14 @@ namespace CommandDefinitions
         internal static Option<string> ListStyleOption { get; } = OutputFileOption("immediate-insights.csv");
 
         internal static Command ListCommand { get; } = Build(
-            "immediate-insights", "Save the immediate insights of an object in Prism For AL to a CSV file",
+            "immediate-insights", "Save the immediate insights of an object in the desktop program to a CSV file",
             Developer.ImmediateInsightsCommandHandler.Invoke,
             ListFilterArgument, ListSortArgument, ListLimitArgument, ListFormatOption, ListOutputOption, ListStyleOption);
 
         internal static Argument<string> ReportPathArgument { get; } = WorkspaceArgument();
 
         internal static Command ReportCommand { get; } = Build(
-            "close-workspace", "Close the workspace in Prism For AL",
+            "close-workspace", "Close the workspace in the desktop program",
             Developer.CloseWorkspaceCommandHandler.Invoke,
             ReportPathArgument);
 
@@ -60,7 +60,7 @@ namespace CommandDefinitions
         internal static Option<string> ExportOutputOption { get; } = OutputFileOption("workspace-diagnostics.txt");
 
         internal static Command ExportCommand { get; } = Build(
-            "workspace-diagnostics", "Save the workspace diagnostics of Prism For AL to a file",
+            "workspace-diagnostics", "Save the workspace diagnostics of the desktop program to a file",
             Developer.WorkspaceDiagnosticsCommandHandler.Invoke,
             ExportPathArgument, ExportFormatOption, ExportOutputOption);
 
@@ -72,12 +72,12 @@ namespace CommandDefinitions
         internal static Option<string> ValidateStrictOption { get; } = PrismExeOption();
 
         internal static Command ValidateCommand { get; } = Build(
-            "goto-prism-path", "Go to a Prism path in the workspace open in Prism For AL",
+            "goto-prism-path", "Go to a Prism path in the workspace open in the desktop program",
             Developer.GotoPrismPathCommandHandler.Invoke,
             ValidatePathArgument, ValidateRulesArgument, ValidateStrictOption);
 
         internal static Command ServeCommand { get; } = Build(
-            "close-prism", "Close Prism For AL",
+            "close-prism", "Close the desktop program",
             Developer.ClosePrismCommandHandler.Invoke);
 
         internal static FSharpList<Command> RootSubcommands { get; } = ListModule.OfSeq(new[]
@@ -120,7 +120,7 @@ namespace CommandDefinitions
 
         static Option<string> PrismExeOption() => new Option<string>("--prism-exe")
         {
-            Description = "Prism For AL executable to start when it is not running",
+            Description = "Desktop program executable to start when it is not running",
             Validators = { Common.Options.ExecutableValidator.Invoke },
         };
 

@@ -16,7 +16,7 @@ namespace CommandDefinitions
         };
 
         internal static Option<string> ConfigOption { get; } =
-            new Option<string>("--prism-exe") { Description = "Prism For AL executable that opens the replayed workspace" };
+            new Option<string>("--prism-exe") { Description = "Desktop program executable that opens the replayed workspace" };
 
         internal static Option<bool> CheckOption { get; } = new Option<bool>("--headless")
         {
@@ -32,7 +32,7 @@ namespace CommandDefinitions
 
         static Command Build()
         {
-            var cmd = new Command("play", "Replay a recording into a folder and open it in Prism For AL, or load it headless");
+            var cmd = new Command("play", "Replay a recording into a folder and open it in the desktop program, or load it headless");
             cmd.Arguments.Add(TargetArgument);
             cmd.Options.Add(ConfigOption);
             cmd.Options.Add(CheckOption);

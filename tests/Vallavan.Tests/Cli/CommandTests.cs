@@ -8,7 +8,7 @@ namespace Vallavan.Tests.Cli;
 /// <summary>
 /// The commands as the program registers them, parsed from their command lines: `license` over a
 /// LicenseManager (the licence library stand-in refuses every key), `open`, and the developer
-/// commands (`record` and the ones that talk to Prism For AL) called below their licence gate.
+/// commands (`record` and the ones that talk to the desktop program) called below their licence gate.
 /// </summary>
 public sealed class CommandTests : IDisposable
 {
@@ -86,7 +86,7 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public async Task Open_without_a_running_Prism_for_AL_fails_and_a_missing_workspace_is_a_parse_error()
+    public async Task Open_without_a_running_desktop_program_fails_and_a_missing_workspace_is_a_parse_error()
     {
         var run = await Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
         Assert.Equal(-1, run.Exit);
@@ -104,7 +104,7 @@ public sealed class CommandTests : IDisposable
         Assert.Equal(1, unknown.Exit);
         Assert.Contains("Unknown object type name", unknown.Err);
 
-        // Any case of a known type passes; without a running Prism For AL the request is not sent.
+        // Any case of a known type passes; without a running the desktop program the request is not sent.
         var known = await Run("find-object-usages", folder, "codeunit", "Sales-Post");
         Assert.Equal(-1, known.Exit);
         Assert.Contains("Unable to connect to Prism For AL GUI process.", known.Out);

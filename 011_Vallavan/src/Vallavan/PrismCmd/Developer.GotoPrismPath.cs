@@ -11,7 +11,7 @@ public static partial class Developer
     internal partial struct GotoPrismPathStateMachine
     {
         /// <summary>
-        /// Sends the path to Prism For AL (started when it is not running) for the workspace. As in
+        /// Sends the path to the desktop program (started when it is not running) for the workspace. As in
         /// the other developer commands, an unparsable workspace or no connection gives
         /// GenericError, and so does any answer but Ok.
         /// </summary>

@@ -10,7 +10,7 @@ namespace Vallavan.PrismCmd
         internal partial struct McpProbeStateMachine
         {
             /// <summary>
-            /// Asks a running Prism For AL GUI about the workspace's MCP host: no GUI answering within
+            /// Asks a running desktop program about the workspace's MCP host: no GUI answering within
             /// 200 ms is PrismNotRunning, a GUI older than MinServerVersion is PrismUnsupported, and
             /// otherwise its endpoint tells whether the workspace is open and served. The connection is
             /// closed before the state is returned.

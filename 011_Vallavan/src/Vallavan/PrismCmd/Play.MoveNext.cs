@@ -23,7 +23,7 @@ namespace Vallavan.PrismCmd
     }
 
     /// <summary>
-    /// Opens the replayed workspace in Prism For AL, with the package cache and the user settings
+    /// Opens the replayed workspace in the desktop program, with the package cache and the user settings
     /// of the recording set for that process only.
     /// </summary>
     internal static int openInPrism(string prismExeOverride, string target, string packageCacheRoot, FSharpOption<string> userSettingsPath)
@@ -31,7 +31,7 @@ namespace Vallavan.PrismCmd
       FSharpOption<string> exe = resolvePrismExe(prismExeOverride);
       if (exe == null)
       {
-        Console.Error.WriteLine("Prism For AL executable not found; pass it with --prism-exe, or use --headless.");
+        Console.Error.WriteLine("Desktop program executable not found; pass it with --prism-exe, or use --headless.");
         return (int)PrismCmdExit.GenericError;
       }
       var startInfo = new ProcessStartInfo(exe.Value);
@@ -48,7 +48,7 @@ namespace Vallavan.PrismCmd
     {
       /// <summary>
       /// Unpacks the recording beside it (foo.wrec into foo/), then loads the replayed workspace
-      /// here (--headless) or opens it in Prism For AL.
+      /// here (--headless) or opens it in the desktop program.
       /// </summary>
       public void MoveNext()
       {

@@ -13,13 +13,13 @@ public static partial class Sweep
   internal partial struct RunAsyncStateMachine
   {
     /// <summary>
-    /// Builds the sweep request for the workspace and the output file, connects to Prism For AL
+    /// Builds the sweep request for the workspace and the output file, connects to the desktop program
     /// (starting it when it is not running), turns on fail-fast for each WPF trace source named
     /// in --wpf-fail-fast (comma-separated), and then asks for the sweep. GenericError for an
     /// unparsable workspace, no connection, or an answer other than Ok.
     /// </summary>
     /// <summary>
-    /// False, with the result set, when Prism For AL did not accept a fail-fast request.
+    /// False, with the result set, when the desktop program did not accept a fail-fast request.
     /// </summary>
     bool failFastAccepted() {
       PrismForALStatus status = awaiter0.GetResult();

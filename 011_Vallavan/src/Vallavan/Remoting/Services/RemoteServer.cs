@@ -10,7 +10,7 @@ using Vallavan.Remoting.Interface.Models.Rpc;
 using Vallavan.Remoting.Interface.Services;
 
 /// <summary>
-/// A connection to the running Prism For AL GUI process: JsonRpc over the per-user named pipe that
+/// A connection to the running desktop program process: JsonRpc over the per-user named pipe that
 /// the GUI listens on, calling the <see cref="IPrismForALServer"/> procedures by their wire names
 /// and answering the GUI's <see cref="IPrismForALClient"/> calls with a <see cref="RemotingClient"/>.
 /// </summary>

@@ -6,7 +6,7 @@ using Serilog;
 using Vallavan.Remoting.Interface.Services;
 
 /// <summary>
-/// The command line's side of the connection: what the Prism For AL GUI may ask of the client that
+/// The command line's side of the connection: what the desktop program may ask of the client that
 /// connected to it.
 /// </summary>
 public sealed class RemotingClient : IPrismForALClient
@@ -24,7 +24,7 @@ public sealed class RemotingClient : IPrismForALClient
     /// </summary>
     public Task OpenWorkspaceAsync(string workspace, CancellationToken cancellationToken = default)
     {
-        Log.Information("Prism For AL GUI asked to open workspace {Workspace}", workspace);
+        Log.Information("The desktop program asked to open workspace {Workspace}", workspace);
         return Task.CompletedTask;
     }
 
