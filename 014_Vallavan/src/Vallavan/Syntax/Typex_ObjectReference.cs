@@ -128,5 +128,17 @@ namespace Vallavan.Syntax {
         return Microsoft.FSharp.Core.FSharpOption<ObjectReference>.Some(new ObjectReference(a, reference));
       }
     }
+    /// <summary>The object type name, as logs and reports show it ("Table").</summary>
+    public static string __n6e3fa2f8a64381d34ef9bdc9(ObjectReference a) {
+      return GetTypeName(a);
+    }
+    /// <summary>The object type name; callers append the formatted reference.</summary>
+    public static string Format(ObjectReference a) {
+      return GetTypeName(a);
+    }
+    /// <summary>A reference of the named object type; an unknown name throws as in CreateFromTypeName.</summary>
+    public static ObjectReference New(string objectTypeName, Reference @ref) {
+      return CreateFromTypeName(objectTypeName, @ref);
+    }
   }
 }

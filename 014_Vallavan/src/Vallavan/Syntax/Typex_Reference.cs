@@ -100,5 +100,31 @@ namespace Vallavan.Syntax {
       }
       return Microsoft.FSharp.Core.FSharpValueOption<QualifiedName>.ValueNone;
     }
+    /// <summary>
+    /// The reference as AL text: the id in invariant digits, or the name with each part quoted
+    /// where AL needs quotes.
+    /// </summary>
+    public static string Format(Reference a) {
+      if (a.Tag == 1) {
+        return a._qname.ToAlString(null);
+      }
+      return a._id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+    }
+    /// <summary>The name when there is one and otherwise the id, as one text.</summary>
+    public static string __n0cc730d565b110f4df7d554b(Reference a) {
+      return Format(a);
+    }
+    /// <summary>The object name of a name reference (its last part); null for an id reference.</summary>
+    public static object ObjectName(Reference a) {
+      var name = TryGetName(a);
+      return name.IsSome ? name.Item : null;
+    }
+    /// <summary>
+    /// The qualification of a name reference: every part but the last, which a candidate's
+    /// namespace must equal. A single-part name or an id reference has none.
+    /// </summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> __n369fd396524fe5059537207e(Reference a) {
+      return TryGetParent(a);
+    }
   }
 }
