@@ -291,6 +291,9 @@ public static partial class Typex_SymbolNodes
     public sealed partial class PropertySet<T>
     {
         internal global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<T>> properties;
+        public PropertySet(global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Index.Symbol.PropertySymbolNode<T>> properties) {
+            this.properties = properties;
+        }
         public global::Microsoft.FSharp.Core.FSharpOption<int> TryFindIntegerProperty(string name) {
             global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Index.Symbol.PropertySymbolNode<T>, global::Microsoft.FSharp.Core.FSharpOption<int>> finder = new global::Vallavan.Index.Symbol.Typex_SymbolNodes.IntegerPropertyFinder<T>(name);
             // This lookup is not reversed, unlike the static Find helpers, so the first matching
