@@ -30,7 +30,7 @@ namespace Telemetry
 
                 // Events of this kind are never queued with references; they are only counted, or
                 // dropped together with everything else when consent is missing.
-                if (payload.eus.Tag == SessionState.Tags.Disabled && payload.euo.IsCounted)
+                if (payload.eus.IsValueNone && payload.euo.IsCounted)
                 {
                     if (@this.context.IsTelemetryAllowed)
                     {

@@ -112,7 +112,7 @@ namespace Vallavan.Services.FeatureTelemetry
                 FSharpValueOption<TelemetryObject>.NewValueSome(
                     new TelemetryObject(
                         Vallavan.Basis.Crypto.Pseudonymizer.transformLocal("Customer"),
-                        Vallavan.Syntax.ObjectType.Customer)),
+                        Vallavan.Syntax.ObjectType.Table)),
                 FSharpValueOption<object>.ValueNone);
 
             return this.collectionOf(ImmutableArray.Create(ev));

@@ -15,11 +15,12 @@ namespace Vallavan.Services.FeatureTelemetry;
 [Serializable]
 public sealed class FeatureTelemetry
 {
+    internal static int initStage;
     internal static Trace<FeatureTelemetry> trace = Trace.divert<FeatureTelemetry>();
     internal static Ulid processId = Ulid.NewUlid();
     internal static FSharpEvent<FeatureTelemetryPayload> @event = new();
     public static Ulid ProcessId => processId;
-    internal static FeatureTelemetryMessenger messenger = new();
+    internal static FeatureTelemetryMessenger messenger = FeatureTelemetryMessenger.Default;
 
     internal static ConcurrentDictionary<string, Unit> reportedExceptions = new();
 
@@ -34,7 +35,7 @@ public sealed class FeatureTelemetry
     /// Trial serialization is somewhat costly, so it can be suspended. Each Use increments counter
     /// until disposed.
     /// </summary>
-    internal static Private.SharedSuspendable serializationCheck = new("Disable TryJsonSerialize in FeatureTelemetry"); // ちょっと重いので抑制出来るように
+    internal static Private.SharedSuspendable serializationCheck = new(); // Disable TryJsonSerialize in FeatureTelemetry: ちょっと重いので抑制出来るように
 
     internal static FeatureTelemetryPayload SerializationSafePayload(FeatureTelemetryPayload ev)
     {
@@ -114,7 +115,7 @@ public sealed class FeatureTelemetry
         // enclosing async is cancelled. Disposing the result unregisters it.
         return FSharpAsync.OnCancel(FuncConvert.FromAction(() =>
         {
-            TriggerOutcome(kind, SearchOutcome.Cancel, workspace: workspace);
+            TriggerOutcome(kind, SearchOutcome.Cancelled, workspace: workspace);
         }));
     }
 
