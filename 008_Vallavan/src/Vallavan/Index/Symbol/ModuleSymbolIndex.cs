@@ -199,7 +199,7 @@ return tmp.objects.Contains(symbol);
 [Serializable]
 [global::Microsoft.FSharp.Core.SealedAttribute()]
 [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
-public sealed class ModuleSymbolIndexBuilder {
+public sealed partial class ModuleSymbolIndexBuilder {
 internal Module moduleDef;
 internal static global::Vallavan.Basis.Trace<ModuleSymbolIndexBuilder> trace;
 internal static int BuilderInitFlag;

@@ -22,7 +22,7 @@ namespace Vallavan.Index.Symbol;
 /// None when nothing is found, and only the property readers throw, on a kind mismatch.
 /// </summary>
 [Serializable]
-public sealed class ObjectSymbolIndexNode
+public sealed partial class ObjectSymbolIndexNode
 {
     /// <summary>
     /// This flag is stored on the node itself, separate from the DotNetTypes map in data. Reading

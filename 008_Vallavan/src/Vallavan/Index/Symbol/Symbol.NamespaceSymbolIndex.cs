@@ -83,7 +83,7 @@ public sealed class NamespaceSymbolIndex
 }
 
 [Serializable] [Sealed]
-public sealed class NamespaceSymbolIndexBuilder
+public sealed partial class NamespaceSymbolIndexBuilder
 {
     internal static Trace<NamespaceSymbolIndexBuilder> trace;
 

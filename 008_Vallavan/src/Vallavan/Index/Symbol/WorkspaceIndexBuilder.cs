@@ -32,7 +32,7 @@ public static partial class WorkspaceIndexBuilder
         while (!ReferenceEquals(file.TailOrNull, null))
         {
             var item = file.HeadOrDefault;
-            builder[item.FileStamp.Path] = item;
+            builder[Typex_WorkspaceFile.GetFileStamp(item).Path] = item;
             file = file.Tail;
         }
 

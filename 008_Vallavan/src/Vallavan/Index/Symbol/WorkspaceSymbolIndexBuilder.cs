@@ -14,7 +14,6 @@ using Vallavan.ALParser.Common;
 using Vallavan.Basis;
 using Vallavan.Basis.Graph;
 using Vallavan.FileSystem;
-using Vallavan.Index.Snapshot;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
@@ -147,165 +146,31 @@ public sealed partial class WorkspaceSymbolIndexBuilder
     internal Task IndexWorkspaceFileAsync(WorkspaceFile file,
                                           FSharpList<AlObject> bodies)
     {
-      return StartInBackground(Async);
-
-      async Task<Unit> Async()
-      {
-        var filePath = file.File.PhysicalOrVirtualPath;
-        var navObjectInfo =
-          Schema.alObjectInfoSource(this.descriptor,
-                                    file);
-        var cu = WorkspaceSymbolIndexBuilder.compilationUnitFileFromMutableState(
-          this, file);
-        this.compilationUnitFilesByFilePath[filePath] = cu;
-        // Select is lazy, so each IndexObjectAsync starts only when the loop reaches it. The
-        // objects of one file are indexed one after another, never concurrently.
-        var actions =
-          bodies.Select(body =>
-                          IndexObjectAsync(body, navObjectInfo, cu.info, cu));
-        foreach (var action in actions)
-        {
-          await action;
-        }
-        // Returning null for Unit is the F# convention for the unit value.
-        return null;
-      }
+      var stateMachine = new IndexSupport.IndexWorkspaceFileStateMachine { @this = this, file = file, bodies = bodies };
+      return StartInBackground(new IndexSupport.IndexWorkspaceFileStarter(stateMachine).Invoke);
     }
     internal Task IndexObjectAsync(AlObject body,
                                    AlObjectInfo navObjectInfo,
                                    CompilationUnitInfo compilationUnit,
                                    CompilationUnitFile compilationUnitFile)
     {
-      return StartInBackground(Async);
-
-      async Task<Unit> Async()
+      var stateMachine = new IndexSupport.ObjectNavigationStateMachine
       {
-        var source = ObjectSymbolIndexNode.SourceBody(body);
-        var storedObject =
-          storedObjectInfoWithInvokedCodeActions(this, compilationUnit, body,
-                                                 navObjectInfo.Code);
-        var objectNode = new ObjectSymbolIndexNode(
-          source: source,
-          navigationInfo: navObjectInfo,
-          storedObject: storedObject,
-          invokedActions: storedObject.CodeActionsAtPosition);
-        // Path and ModuleId are assumed present here; an object without a module id throws before
-        // anything is recorded.
-        await IndexObjectDeclarationsAndUsagesAsync(source, objectNode.navigationInfo,
-                                                    compilationUnit, navObjectInfo.Path!,
-                                                    navObjectInfo.ModuleId!.Value,
-                                                    compilationUnitFile);
-        return null;
-      }
+        @this = this, body = body, navObjectInfo = navObjectInfo,
+        compilationUnit = compilationUnit, compilationUnitFile = compilationUnitFile,
+      };
+      return StartInBackground(new IndexSupport.ObjectNavigationStarter(stateMachine).Invoke);
     }
     internal Task IndexObjectDeclarationsAndUsagesAsync(
       AlObject source, AlObjectInfo navObjectInfo, CompilationUnitInfo compilationUnit,
       FilePath location, Guid moduleId, CompilationUnitFile compilationUnitFile)
     {
-      return StartInBackground(Async);
-
-      async Task<Unit> Async()
+      var stateMachine = new IndexSupport.IndexObjectSymbolsStateMachine
       {
-        // Registered first, so the loaders started below can already find this object's
-        // compilation unit file.
-        this.compilationUnitFilesByObject[source.Id] = compilationUnitFile;
-        var symbolTables = new SymbolIndexBuilder(location);
-        Func<string, SymbolIndexBuilder> getPerCuSymbolTable = _ => symbolTables;
-        // All seven loads are started before any is awaited, so they may run concurrently. They
-        // are awaited in a fixed order, and the first one that fails ends the method before the
-        // others' results are observed.
-        var load = objectLoadSymbolNodesAsync(source, navObjectInfo,
-                                              getPerCuSymbolTable);
-        var load2 = StatementSymbolNodesIndex.loadAsyncObjectHeader(this, source);
-        var load3 = referencesFromTags(this, compilationUnitFile, source, navObjectInfo);
-        var load4 = script(this, compilationUnitFile, source);
-        var load5 = trigger(this, compilationUnitFile, source);
-        var load6 = pageTriggerOrReportColumn(this, compilationUnitFile, source);
-        var load7 = codeActionInvocationsFromWorkspaceFileComparison(compilationUnitFile,
-                                                                     source);
-        await load;
-        await load2;
-        await load3;
-        await load4;
-        await load5;
-        await load6;
-        await load7;
-        // These steps run only after every load has finished, because they depend on what the
-        // loads recorded.
-        await loadPageNestedMemberOrFieldLinkageAsync(this, source);
-        await Schema.withFieldDependentConstraints(this, source);
-        // Ordered by start position. At equal positions, outstanding-error annotations,
-        // application object elements and XmlPort elements each sort after other lenses. For
-        // example, at offset 10 a plain lens comes before an XmlPort element lens.
-        symbolTables.CodeLensesOrdered =
-          symbolTables.CodeLenses
-                      .OrderBy(c => c.@base.Position.StartIndex)
-                      .ThenBy(c => c is AnnotationCodeLensIndexNode<SymbolContext>
-                                       a &&
-                                       a.IsOutstandingError
-                                ? 1
-                                : 0)
-                      .ThenBy(c => c is ApplicationObjectElementCodeLensIndexNode<SymbolContext>
-                                ? 1
-                                : 0)
-                      .ThenBy(c => c is XmlPortElementCodeLensIndexNode<SymbolContext>
-                                ? 1
-                                : 0)
-                      .ToImmutableArray();
-        // The new table receives only the root of the per-object table, and that root is what gets
-        // shared with the namespace and module scopes.
-        var newTable = new SymbolIndexBuilder(location);
-        newTable.Add(symbolTables.symbolRoot);
-        this.compilationUnitModuleRelationship[location] = moduleId;
-        Start();
-        return null;
-
-        void Start()
-        {
-          {
-            var parentDirectory =
-              Schema.parentDirectoryFromFile(options.workspaceFileScope.FileProvider,
-                                             location);
-            // The first object in a directory creates the namespace builder; later objects are
-            // merged into it through save.
-            if (!this.namespaces.ContainsKey(parentDirectory))
-            {
-              this.namespaces[parentDirectory] =
-                new NamespaceSymbolIndexBuilder(symbolTable: newTable);
-            }
-            else
-            {
-              this.namespaces[parentDirectory].save(newTable);
-            }
-          }
-          // The module must already be registered in moduleFilesByGuid; the indexer throws
-          // KeyNotFoundException if it is not.
-          var preCollatedOrNavObjectByGuid =
-            ((IReadOnlyDictionary<Guid, ModuleFile>)
-             this.moduleFilesByGuid)[moduleId].NavObjectsById;
-          // A record already collated for this object is kept; the source and navigation pair is
-          // added only when none exists.
-          if (!preCollatedOrNavObjectByGuid.TryGetValue(source.Id,
-                                                        out var preCollatedRecord))
-          {
-            preCollatedRecord = (SourceObjectInfo: source, navObjectInfo);
-            preCollatedOrNavObjectByGuid[source.Id] = preCollatedRecord!;
-          }
-          try
-          {
-            ((ModuleSymbolIndexBuilder)this.moduleScopes[moduleId])
-              .save(source.Id, navObjectInfo, newTable);
-          }
-          catch (Exception e)
-          {
-            // The wrapper puts the file location and the inner stack trace into the message, while
-            // keeping the original exception as the inner exception.
-            throw new
-              Exception($"Exception indexing declarations from {location} \n\n{e.Message} \n\n{e.StackTrace}",
-                        e);
-          }
-        }
-      }
+        @this = this, source = source, navObjectInfo = navObjectInfo, compilationUnit = compilationUnit,
+        location = location, moduleId = moduleId, compilationUnitFile = compilationUnitFile,
+      };
+      return StartInBackground(new IndexSupport.IndexObjectSymbolsStarter(stateMachine).Invoke);
     }
     public int TryAddWorkspaceFileCount
     {
@@ -437,7 +302,7 @@ public sealed partial class WorkspaceSymbolIndexBuilder
       // Item1 of each search result is the reached module id. Whether moduleId itself is included
       // depends on SearchFrom.
       var result = this.moduleDependencyGraph.SearchFrom(moduleId);
-      var ids = result.Select(triple => triple.Item1);
+      var ids = result.Select(triple => triple.Object);
       return ImmutableHashSet.CreateRange(ids);
     }
     internal void assertMutable()
@@ -481,9 +346,9 @@ public sealed partial class WorkspaceSymbolIndexBuilder
           var fileProvider = options.workspaceFileScope.FileProvider;
           // When the file no longer exists, the offset refers to an older text and cannot be
           // mapped to a line, so only the raw character offset is logged.
-          location = fileProvider.IfFileExists(filestamp) switch
+          location = fileProvider.Exists(FileName.NewFile(filestamp.Path)) switch
           {
-            true => lineAndColumn(text: fileProvider.TextOf(filestamp.Path),
+            true => lineAndColumn(text: fileProvider.ReadAllText(filestamp.Path),
                                   offset: offset) is (var line, var column) ?
               $"line {line.ToString(CultureInfo.InvariantCulture)}, column {column.ToString(CultureInfo.InvariantCulture)}" :
               null!,
@@ -501,11 +366,11 @@ public sealed partial class WorkspaceSymbolIndexBuilder
         logger.Warning(messageTemplate:
                        $"Left {{Path}} out of the workspace: it does not parse at {{Position}}: {{ParseError}}. The parsed file had {{Length}} bytes, last written {{LastWritten:o}}.",
                        file,
-                       location, head.ShortMessage().TruncateTo(maxErrorMessageLength),
+                       location, Typex_String.Truncate(head.ShortMessage(), maxErrorMessageLength),
                        filestamp.Length, filestamp.LastModified);
         return;
       }
       logger.Warning(messageTemplate: $"Left {{Path}} out of the workspace: {{Error}}",
-                     file, error.Message.TruncateTo(maxErrorMessageLength));
+                     file, Typex_String.Truncate(error.Message, maxErrorMessageLength));
     }
 }
