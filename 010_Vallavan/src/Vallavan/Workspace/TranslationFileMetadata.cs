@@ -24,5 +24,9 @@ public sealed class TranslationFileMetadata
 
     public Guid ModuleId { get; }
 
+    public FilePath ctn => File;
+
+    public Guid cto => ModuleId;
+
     public FSharpResult<XliffDocument, Exception> DocumentMetadata { get; }
 }

@@ -190,7 +190,7 @@ public static partial class WorkspaceModuleScanner
             return AsyncPrimitives.Bind(
                 ctxt,
                 computation,
-                new ParallelScanStep(
+                new ParallelUnitScanner(
                     resolution,
                     status,
                     scopePath,

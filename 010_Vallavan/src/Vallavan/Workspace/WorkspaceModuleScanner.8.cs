@@ -351,11 +351,11 @@ namespace Vallavan.Workspace
                 // Every other diagnosis goes through a package lookup.
                 switch (resolution.cyh.Tag)
                 {
-                    case ModuleResolutionDiagnosisModule.tags.NotFound:
+                    case ModuleSource.Tags.Workspace:
                         count = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CountModuleCompilationUnits(discovery, resolution));
                         break;
 
-                    case ModuleResolutionDiagnosisModule.tags.ObtainedButNoLock:
+                    case ModuleSource.Tags.PackageModule:
                         count = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PackageCountResolver(packageCache, logger, resolution));
                         break;
 

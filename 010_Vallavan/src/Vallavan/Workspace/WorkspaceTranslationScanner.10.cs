@@ -413,7 +413,7 @@ namespace Vallavan.Workspace
       {
         // Marks the span as failed before logging, so the trace shows the error even when Verbose
         // logging is disabled.
-        Typex_OTel.SetExceptionStatus(span, ex);
+        Typex_OTel.SetErrorWithException(span, ex);
         FSharpAsync<Unit> log;
         // An empty file is logged with its own message so it can be told apart from other load
         // failures in the trace.

@@ -14,7 +14,7 @@ public static partial class WorkspaceTranslationScanner {
             // file entirely; every other case goes through the index path below.
             if (loadKind.Tag == 0) {
                 FSharpAsync<Stream> streamAsync = WorkspaceTranslationScanner.openReadTranslationStreamAsync(fileProvider, filePath);
-                return AsyncPrimitives.MakeAsync<TranslationFileMetadata>(new StreamLoadBinder(moduleId, filePath, sources, targets, streamAsync));
+                return AsyncPrimitives.MakeAsync<TranslationFileMetadata>(new BindStreamToMetadata(moduleId, filePath, sources, targets, streamAsync));
             }
 
             FSharpAsync<TranslationFileMetadata> loadMetadata = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<TranslationFileMetadata>(new OpenTranslationStreamStep(moduleId, fileProvider, filePath, sources, targets));

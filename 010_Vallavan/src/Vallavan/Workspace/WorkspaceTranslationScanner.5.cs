@@ -270,7 +270,7 @@ public static partial class WorkspaceTranslationScanner
         public override FSharpAsync<Stream> Invoke(Activity span)
         {
             // Only the file name is tagged, not the full path.
-            Typex_OTel.AddTag(span, "xlf_file.name", xlfPath.Name);
+            Typex_OTel.AddTagSafe(span, "xlf_file.name", xlfPath.Name);
             // The current cancellation token is read first and then handed to the open step, so
             // the fallback sees the token of the running workflow.
             return AsyncPrimitives.MakeAsync<Stream>(new BindCancellationToken(fileProvider, xlfPath, span, FSharpAsync.CancellationToken));

@@ -37,7 +37,7 @@ namespace Vallavan.Workspace {
                     // The stream is opened here, while this function is being invoked, not when
                     // the returned workflow starts. The compensation built below is the only thing
                     // tied to it, and that runs only once the returned workflow is started.
-                    global::System.IO.Stream indexStream = Typex_IFileProvider.__n7d26ffa4ff560e32f177ed44(fileProvider, value);
+                    global::System.IO.Stream indexStream = global::Vallavan.FileSystem.Typex_IFileProvider.__n7d26ffa4ff560e32f177ed44(fileProvider, value);
                     global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
                     // Tag 1 is the second case of the SaveKind union and selects the verified
                     // save. Every other case takes the plain save. The choice comes from the

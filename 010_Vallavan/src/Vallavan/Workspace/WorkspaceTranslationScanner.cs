@@ -482,7 +482,7 @@ public static partial class WorkspaceTranslationScanner
             // stream.
             if (streamMode is WorkspaceTranslationScanner.LZ4StreamMode._Buffer)
             {
-                Stream fileStream = Vallavan.FileSystem.Typex_IFileProviderExtensions_2.OpenReadStream(fileProvider, FileName.NewFile(xlfPath));
+                Stream fileStream = fileProvider.OpenRead(FileName.NewFile(xlfPath));
                 Stream bufferedStream = new BufferedStream(fileStream, 1048576);
                 return AsyncPrimitives.MakeAsync<Stream>(new WorkspaceTranslationScanner.BufferedStreamResultAsync(bufferedStream));
             }
@@ -492,7 +492,7 @@ public static partial class WorkspaceTranslationScanner
             if (streamMode is WorkspaceTranslationScanner.LZ4StreamMode.MemoryCopy memoryCopy)
             {
                 bool recycle = memoryCopy._recycle;
-                Stream sourceStream = Vallavan.FileSystem.Typex_IFileProviderExtensions_2.OpenReadStream(fileProvider, FileName.NewFile(xlfPath));
+                Stream sourceStream = fileProvider.OpenRead(FileName.NewFile(xlfPath));
                 Stream chosenStream;
                 // When recycle is set, the target buffer comes from the shared, lazily created
                 // RecyclableMemoryStreamManager in the default options instead of a fresh
@@ -522,7 +522,7 @@ public static partial class WorkspaceTranslationScanner
             }
 
             // Any other LZ4 stream mode returns the raw file stream unbuffered.
-            Stream stream = Vallavan.FileSystem.Typex_IFileProviderExtensions_2.OpenReadStream(fileProvider, FileName.NewFile(xlfPath));
+            Stream stream = fileProvider.OpenRead(FileName.NewFile(xlfPath));
             return AsyncPrimitives.MakeAsync<Stream>(new WorkspaceTranslationScanner.StreamResultAsync(stream));
         }
 

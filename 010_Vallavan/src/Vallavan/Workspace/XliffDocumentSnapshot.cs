@@ -225,7 +225,7 @@ public static partial class XliffDocumentSnapshot
         // The 5 is only the starting capacity. Documents with more files grow the builder.
         var builder = ImmutableArray.CreateBuilder<XliffFile>(5);
         // A missing "files" property gives a document with no files rather than an error.
-        var files = JsonActivePatterns.TryProperty("files".AsSpan(), elem);
+        var files = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("files".AsSpan(), elem);
         if (files.IsSome)
         {
             foreach (var fileElem in files.Value.EnumerateArray())
@@ -248,7 +248,7 @@ public static partial class XliffDocumentSnapshot
         {
             // "error" is checked first, so if a snapshot has both "error" and "document", it loads
             // as the error.
-            var e = JsonActivePatterns.TryProperty("error".AsSpan(), elem);
+            var e = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("error".AsSpan(), elem);
             if (e.IsSome)
             {
                 var msg = e.Value.GetString();
@@ -258,7 +258,7 @@ public static partial class XliffDocumentSnapshot
             }
             else
             {
-                var d = JsonActivePatterns.TryProperty("document".AsSpan(), elem);
+                var d = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("document".AsSpan(), elem);
                 if (d.IsSome)
                 {
                     var docElem = d.Value;
@@ -402,8 +402,8 @@ public static partial class XliffDocumentSnapshot
         {
             // Tags are set before any writing starts, so even a failed save carries the file name
             // and module id.
-            Typex_OTel.SetSpanTag(span, "file.name", metadata.File.Name);
-            Typex_OTel.SetSpanTag(span, "module.id", metadata.ModuleId);
+            Typex_OTel.SetTagSafe(span, "file.name", metadata.File.Name);
+            Typex_OTel.SetTagSafe(span, "module.id", metadata.ModuleId);
             FSharpAsync<CancellationToken> token = FSharpAsync.CancellationToken;
             return AsyncPrimitives.MakeAsync<Unit>(new SaveAsyncBindToken(stream, metadata, token));
         }
@@ -916,8 +916,8 @@ public static partial class XliffDocumentSnapshot
 
         public override FSharpAsync<Unit> Invoke(Activity span)
         {
-            Typex_OTel.SetSpanTag(span, "file.name", metadata.File.Name);
-            Typex_OTel.SetSpanTag(span, "module.id", metadata.ModuleId);
+            Typex_OTel.SetTagSafe(span, "file.name", metadata.File.Name);
+            Typex_OTel.SetTagSafe(span, "module.id", metadata.ModuleId);
             FSharpAsync<CancellationToken> token = FSharpAsync.CancellationToken;
             return AsyncPrimitives.MakeAsync<Unit>(new VerifiedSaveBindToken(stream, metadata, token));
         }
