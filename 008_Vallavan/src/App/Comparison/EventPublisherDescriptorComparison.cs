@@ -1,4 +1,3 @@
-using static Vallavan.FSharpRuntimeHelpers;
 using Vallavan.Basis;
 using Vallavan.Syntax;
 

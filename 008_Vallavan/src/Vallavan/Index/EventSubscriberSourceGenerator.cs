@@ -1,5 +1,4 @@
 using System.Collections.Immutable;
-using static Vallavan.FSharpRuntimeHelpers;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;

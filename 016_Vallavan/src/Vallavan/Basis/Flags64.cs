@@ -31,14 +31,16 @@ public readonly struct Flags64<T> : IEquatable<Flags64<T>>
 
     public int Length => 64;
 
-    [MethodImpl(MethodImplOptions.AggressiveInlining)]
-    public bool Item(T flag)
+    public bool this[T flag]
     {
+        [MethodImpl(MethodImplOptions.AggressiveInlining)]
+        get {
         // The boxed unboxing cast only succeeds when T's underlying type is int; any other type
         // throws InvalidCastException. A shift count of 64 or more wraps in C#, so 64 would test
         // bit 0.
         int index = (int)(object)flag!;
         return (value.value & (1L << index)) != 0L;
+        }
     }
 
     /// <summary>
