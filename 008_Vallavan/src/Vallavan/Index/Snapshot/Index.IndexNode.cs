@@ -215,7 +215,7 @@ namespace Vallavan.Index.Snapshot
                 // names first, and the searched fields are passed as the first argument.
                 case KeyIndex index when search is ObjectIndexSearch.KeySearch item2:
                 {
-                    FSharpFunc<Vallavan.Syntax.Identifier, string> selectName = SnapshotHelpers.IdentifierNameSelector.Instance;
+                    FSharpFunc<Vallavan.Syntax.Identifier, string> selectName = FuncConvert.FromFunc((Vallavan.Syntax.Identifier id) => id.Name);
                     FSharpList<string> indexFields = ListModule.Map<Vallavan.Syntax.Identifier, string>(selectName, index.item.fields);
                     FSharpList<string> keyFields = ListModule.Map<Vallavan.Syntax.Identifier, string>(selectName, item2.item);
                     return SnapshotComparers.ListsEqual<string>(keyFields, indexFields);

@@ -36,7 +36,7 @@ public partial class ReturnTypeIndexNode<c>(
 /// A variable declaration with its scope, type and annotations, kept in the snapshot index.
 /// </summary>
 [Serializable]
-public sealed class VariableIndexNode<c> : AbstractDeclarationIndexNode<c> {
+public sealed partial class VariableIndexNode<c> : AbstractDeclarationIndexNode<c> {
   internal Vallavan.Syntax.VariableScope variableScope;
   internal TypeDefinitionIndexNode<c> typ;
   internal FSharpList<AnnotationIndexNode<c>> annos;
@@ -92,7 +92,7 @@ public sealed partial class XmlPortTextElementIndexNode<c>(
 /// A built-in table field; td records its type next to the syntax node.
 /// </summary>
 [Serializable]
-public sealed class SystemFieldIndexNode<c>(
+public sealed partial class SystemFieldIndexNode<c>(
   TypeDefinitionIndexNode<c> td,
   Vallavan.Syntax.SystemField sf,
   FSharpOption<c> context) : AbstractContainerIndexNode<c>(context) {

@@ -6,6 +6,7 @@ using System.Diagnostics.CodeAnalysis;
 
 using App.Comparison;
 using App.NameResolution;
+using static App.NameResolution.NodeMatchers;
 
 using Microsoft.FSharp.Core;
 

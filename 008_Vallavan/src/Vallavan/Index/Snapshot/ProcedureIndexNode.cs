@@ -11,7 +11,7 @@ namespace Vallavan.Index.Snapshot;
 /// return type and annotations indexed from it.
 /// </summary>
 [Serializable]
-public sealed class ProcedureIndexNode<TContext> : AbstractDeclarationIndexNode<TContext>
+public sealed partial class ProcedureIndexNode<TContext> : AbstractDeclarationIndexNode<TContext>
 {
   internal FSharpList<VariableIndexNode<TContext>> variables;
   internal ProcedureScope scope;

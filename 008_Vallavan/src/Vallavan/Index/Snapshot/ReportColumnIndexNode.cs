@@ -4,7 +4,7 @@ using Vallavan.Syntax;
 namespace Vallavan.Index.Snapshot;
 
 [Serializable]
-public class ReportColumnIndexNode<TContext> : AbstractContainerIndexNode<TContext>
+public partial class ReportColumnIndexNode<TContext> : AbstractContainerIndexNode<TContext>
 {
   internal Position sourceExpressionPosition;
   internal Expression sourceExpression;

@@ -18,7 +18,7 @@ public static class Typex_SnapshotNodes
     /// </summary>
     public static Vallavan.Syntax.TypedIdentifier VariableToTypedIdentifier<TInfo>(this Vallavan.Index.Snapshot.VariableIndexNode<TInfo> x) => new Vallavan.Syntax.TypedIdentifier(((IDeclarationIndexNode<TInfo>)x).Identifier, x.typ.td);
 
-    public static Vallavan.Syntax.TypedIdentifier ParameterToTypedIdentifier<TInfo>(this Vallavan.Index.Snapshot.ParameterIndexNode<TInfo> x) => new Vallavan.Syntax.TypedIdentifier(((IDeclarationIndexNode<TInfo>)x).Identifier, x.typ.td);
+    public static Vallavan.Syntax.TypedIdentifier ParameterToTypedIdentifier<TInfo>(this Vallavan.Index.Snapshot.ParameterIndexNode<TInfo> x) => new Vallavan.Syntax.TypedIdentifier(((IDeclarationIndexNode<TInfo>)x).Identifier, x.ParameterType.td);
 
     public static Vallavan.Syntax.Identifier FieldIdentifier<TInfo>(this Vallavan.Index.Snapshot.FieldIndexNode<TInfo> x) => ((IDeclarationIndexNode<TInfo>)x).Identifier;
 

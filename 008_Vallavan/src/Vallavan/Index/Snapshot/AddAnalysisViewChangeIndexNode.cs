@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index.Snapshot;
+
+public sealed partial class AddAnalysisViewChangeIndexNode<c>
+{
+    public AddAnalysisViewChangeIndexNode(FSharpOption<c> context, FSharpOption<Identifier> identifierOpt, FSharpList<AnalysisViewIndexNode<c>> views, Positioning positioning, Identifier keywordId)
+    {
+        this.context = context;
+        this.identifierOpt = identifierOpt;
+        this.views = views;
+        this.positioning = positioning;
+        this.keywordId = keywordId;
+    }
+
+    /// <summary>The anchor view the new views are placed before or after; None for first/last.</summary>
+    public FSharpOption<Identifier> Identifier => identifierOpt;
+
+    public FSharpOption<c> Context => context;
+}

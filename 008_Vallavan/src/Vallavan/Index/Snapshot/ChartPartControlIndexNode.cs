@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index.Snapshot;
+
+public sealed partial class ChartPartControlIndexNode<c>
+{
+    public ChartPartControlIndexNode(FSharpOption<c> context, Identifier identifier, Identifier chartPartType, FSharpList<PropertyIndexNode<c>> properties, FSharpList<TriggerIndexNode<c>> triggers)
+        : base(identifier, context, properties, triggers)
+    {
+        this.chartPartType = chartPartType;
+    }
+
+    public override bool AddControl(ConcretePositioning<PageControlIndexNode<c>> cs) => false;
+    public override void RemoveControl(PageControlIndexNode<c> control) { }
+    public override FSharpOption<ObjectReference> TryGetContentObject => null;
+}

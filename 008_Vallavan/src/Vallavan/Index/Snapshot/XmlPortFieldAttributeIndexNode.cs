@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index.Snapshot;
+
+public sealed partial class XmlPortFieldAttributeIndexNode<c>
+{
+    public FSharpOption<XmlPortTableElementIndexNode<c>> TableElement => null;
+    public FSharpOption<XmlPortTextElementIndexNode<c>> TextElement => null;
+    public FSharpOption<XmlPortFieldElementIndexNode<c>> FieldElement => null;
+    public FSharpOption<XmlPortTextAttributeIndexNode<c>> TextAttribute => null;
+    public FSharpOption<XmlPortFieldAttributeIndexNode<c>> FieldAttribute => FSharpOption<XmlPortFieldAttributeIndexNode<c>>.Some(this);
+}
