@@ -15,7 +15,6 @@ using global::System.Threading.Tasks;
 using global::Microsoft.FSharp.Core;
 using global::Microsoft.FSharp.Control;
 using global::Microsoft.FSharp.Collections;
-using global::ALParser.Common;
 using global::Vallavan.Basis;
 using global::Vallavan.Workspace;
 using global::System.Runtime.InteropServices;
