@@ -134,14 +134,9 @@ public static partial class WorkspaceTranslationScanner
     }
 
     /// <summary>
-    /// Translation units read through a trans-unit index of the file. No index of units is kept
-    /// in <see cref="transUnitIndexes"/> for a file whose stamp (last write, length) differs, and
-    /// none is built yet, so this answers None and the caller parses the stream.
+    /// Translation units read through a trans-unit index of the file. No trans-unit index is built
+    /// for workspace files yet (<see cref="transUnitIndexes"/> stays empty), so this answers None and
+    /// the caller parses the stream.
     /// </summary>
-    internal static FSharpOption<XliffTranslationUnitParseResult[]> tryReadIndexedTranslationUnits(IFileProvider fileProvider, FilePath xlfPath, Stream stream, TranslationSearchOptions options)
-    {
-        if (!transUnitIndexes.TryGetValue(xlfPath.ToString(), out var entry) || entry.Index == null)
-            return null;
-        return null;
-    }
+    internal static FSharpOption<XliffTranslationUnitParseResult[]> tryReadIndexedTranslationUnits(IFileProvider fileProvider, FilePath xlfPath, Stream stream, TranslationSearchOptions options) => null;
 }

@@ -265,7 +265,7 @@ public sealed class PathRestrictedFileProvider : IFileProvider
        if (restrictedSubpaths.Contains(path)) return true;
         ref FilePath _1 = ref restrictedPath;
         PathComparison comparison = impl.Comparison;
-        return PathSyntax.IsAncestorOf(_1.item, path.item, comparison);
+        return _1.item.Length == 0 || PathSyntax.IsAncestorOf(_1.item, path.item, comparison);
     }
 
     internal bool isAccessibleFileName(FileName fn)
@@ -279,7 +279,7 @@ public sealed class PathRestrictedFileProvider : IFileProvider
             FilePath path = fn._filePath;
             ref FilePath _3 = ref _2.restrictedPath;
             PathComparison comparison = _2.impl.Comparison;
-            return PathSyntax.IsAncestorOf(_3.item, path.item, comparison);
+            return _3.item.Length == 0 || PathSyntax.IsAncestorOf(_3.item, path.item, comparison);
         }
         return _2.isAccessiblePath(fn._directoryPath);
     }
