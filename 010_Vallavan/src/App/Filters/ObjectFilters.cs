@@ -8,14 +8,14 @@ internal static class ObjectFilters {
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     internal OffsetFilter(int offset) { this.offset = offset; }
     public override bool Invoke(global::Vallavan.Workspace.AlObjectInfo o) {
-      global::ALParser.Span startSpan = o.cvk;
+      global::Vallavan.Syntax.Position startSpan = o.cvk;
       int startIndex = startSpan.StartIndex;
       bool contains;
       // Half-open range: the start index is inclusive and the stop index exclusive. With start 10
       // and stop 20, offset 10 matches, offset 20 does not, so an object ending exactly where the
       // next begins never claims the shared position.
       if (startIndex <= offset) {
-        global::ALParser.Span stopSpan = o.cvl;
+        global::Vallavan.Syntax.Position stopSpan = o.cvl;
         int stopIndex = stopSpan.StopIndex;
         contains = stopIndex > offset;
       }

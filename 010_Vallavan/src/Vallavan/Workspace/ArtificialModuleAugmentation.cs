@@ -81,7 +81,7 @@ namespace Vallavan.Workspace {
 			public override FSharpAsync<IFileProvider> Invoke(Activity span) {
 				// The source type is recorded on the span before any work begins, so even a failed
 				// scan is tagged with it.
-				span.__nd5598b590e94e0eb360ec94c("source.type", sourceType);
+				Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "source.type", sourceType);
 				// A fresh reference is made each time the computation starts, so repeated runs
 				// never share a module. The addition loop rewrites its contents and the file
 				// factory reads them later, so every stage must receive this same reference
@@ -424,7 +424,7 @@ namespace Vallavan.Workspace {
 
 			public override Unit Invoke(ILogCommitter writer) {
 				string appJson = AppJsonSerializer.toString(artificialModule.contents);
-				((ILogWriter)writer).__n78acb6a3620f13e846893f4c(
+				Typex_ILogWriter.__n78acb6a3620f13e846893f4c((ILogWriter)writer,
 					"Injected Prism-artificial app.json file:"
 				);
 				((ILogWriter)writer).Indent();
@@ -490,7 +490,7 @@ namespace Vallavan.Workspace {
 			}
 
 			public override FSharpAsync<IFileProvider> Invoke(Activity span) {
-				span.__nd5598b590e94e0eb360ec94c("source.type", sourceType);
+				Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "source.type", sourceType);
 				// Creating the manifest happens inside this span, so its own trace activity is
 				// nested under this one.
 				FSharpAsync<IFileProvider> appJsonCreation = ArtificialModuleAugmentation.CreateAppJsonFileWithDepencenciesAsync(

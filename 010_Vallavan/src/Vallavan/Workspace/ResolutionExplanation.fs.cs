@@ -113,7 +113,7 @@ public static partial class ResolutionExplanation
             // DependencyNotMet names the candidate's own dependency, not the module being
             // resolved, and shows the version the workspace actually has.
             return candidate.moduleName + " " + candidate.versionText + " requires " + dependency
-                + " " + requirementText(requirement) + "; the workspace has " + resolved.module.versionText + ".";
+                + " " + requirementText(requirement) + "; the workspace has " + resolved.moduleDefinition.versionText + ".";
         }
     }
 

@@ -5,5 +5,7 @@ namespace Vallavan.Syntax {
     /// object's own name, without its namespace); ValueNone for an id reference.
     /// </summary>
     public static Microsoft.FSharp.Core.FSharpValueOption<string> __n75a1764ce15a993845c6235f(Reference a) => TryGetName(a);
+    /// <summary><see cref="Format"/> under its compiled name: the name, or else the id, as text.</summary>
+    public static string __n1321deec6c0d7efcd062e1b3(Reference a) => Format(a);
   }
 }
