@@ -325,7 +325,7 @@ namespace Vallavan.PrismCmd
             return found;
         }
 
-        internal static bool effectiveAllEqual(string[] ignoredFields, DiffReport.DiffReport report)
+        internal static bool effectiveAllEqual(string[] ignoredFields, DiffReport.ComparisonReport report)
         {
             if (report.AllEqual)
             {
@@ -375,7 +375,7 @@ namespace Vallavan.PrismCmd
                     string[] includePatterns = includes == null ? Array.Empty<string>() : includes;
                     string[] excludePatterns = excludes == null ? Array.Empty<string>() : excludes;
                     DiffReport.RenderOptions options = new DiffReport.RenderOptions(detailLevel, includePatterns, excludePatterns, parseFormat(format), verifyBefore, verifyAfter);
-                    DiffReport.DiffReport report = DiffReport.build(before, after);
+                    DiffReport.ComparisonReport report = DiffReport.build(before, after);
                     string rendered = DiffReport.renderWith(options, report);
 
                     // A blank or whitespace-only path means the report goes to standard output.
@@ -599,7 +599,7 @@ namespace Vallavan.PrismCmd
             return true;
         }
 
-        internal static bool IsIgnoredOnly(string[] ignoredFields, DiffReport.DiffReport report)
+        internal static bool IsIgnoredOnly(string[] ignoredFields, DiffReport.ComparisonReport report)
         {
             // With no patterns nothing can be excused, so an unequal report always fails.
             if (ignoredFields == null || ignoredFields.Length == 0)

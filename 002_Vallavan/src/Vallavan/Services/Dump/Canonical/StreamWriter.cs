@@ -12,7 +12,7 @@ namespace Vallavan.Services.Dump.Canonical;
 /// DumpStream; each record is kept as its sort key plus serialized JSON.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class StreamWriter
+public static partial class StreamWriter
 {
   /// <summary>
   /// Equality, hashing and ordering all cover both the sort key and the JSON text, so records with
