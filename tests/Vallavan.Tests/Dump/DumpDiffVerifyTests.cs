@@ -50,6 +50,13 @@ public sealed class DumpDiffVerifyTests : IDisposable
         var same = await Run("diff", before, WriteDump("again", ("b2", "Purchase", 2), ("a1", "Sales", 1)));
         Assert.Equal(0, same.Exit);
         Assert.Contains("RESULT: equal", same.Report);
+
+        // A change only in ignored fields still shows, but no longer fails the exit code.
+        var renamed = WriteDump("renamed", ("a1", "Sales Post", 1), ("b2", "Purchase", 2));
+        Assert.Equal(-1, (await Run("diff", before, renamed)).Exit);
+        var ignored = await Run("diff", before, renamed, "--ignore-field", "symbolIndex/objects:na*");
+        Assert.Equal(0, ignored.Exit);
+        Assert.Contains("RESULT: differs", ignored.Report);
     }
 
     [Fact]
