@@ -15,5 +15,12 @@ namespace Vallavan.Services.Dump.Canonical
                 selector.objectKind == null ? null : selector.objectKind.Trim(),
                 selector.objectName == null ? null : Normalization.canonicalAlIdentifier(selector.objectName));
         }
+
+        /// <summary>
+        /// Rebuilds a flow target with its selector normalized; procedural, direction and maximum
+        /// depth are carried over as given.
+        /// </summary>
+        internal static RegressionTargets.FlowTarget normalizeFlow(RegressionTargets.FlowTarget flow) =>
+            new RegressionTargets.FlowTarget(normalizeSelector(flow.objectSelector), flow.procedural, flow.direction, flow.maxDepth);
     }
 }
