@@ -568,7 +568,7 @@ namespace Vallavan.Index.Snapshot
     /// getters return the stored lists as they are.
     /// </summary>
     [global::System.Serializable, global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType), global::Microsoft.FSharp.Core.Sealed]
-    public sealed class TableRelationIndexNode<c> : AbstractDeclarationIndexNode<c>
+    public sealed partial class TableRelationIndexNode<c> : AbstractDeclarationIndexNode<c>
     {
         internal Vallavan.Syntax.QualifiedName relatedTableField;
         /// <summary>

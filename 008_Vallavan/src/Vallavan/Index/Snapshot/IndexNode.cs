@@ -104,7 +104,7 @@ public sealed partial class SystemFieldIndexNode<c>(
 /// An action node whose only own data is the integer bin.
 /// </summary>
 [Serializable]
-public sealed class SystemActionIndexNode<c>(
+public sealed partial class SystemActionIndexNode<c>(
   int bin,
   FSharpOption<c> context) : AbstractPageActionContainerIndexNode<c>(context) {
   internal int bin = bin;

@@ -272,11 +272,4 @@ public static partial class ObjectSnapshotIndexer
         }
     }
 
-    [Serializable]
-    internal sealed partial class ActionChangeListSearch<c> : OptimizedClosures.FSharpFunc<c, Positioning, Folded<FSharpOption<Identifier>, IEnumerable<ObjectIndexSearchResult<c>>>, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>>, IEnumerable<ObjectIndexSearchResult<c>>>, Identifier, IEnumerable<ObjectIndexSearchResult<c>>>
-    {
-        internal ActionChangeListSearch()
-        {
-        }
-    }
 }

@@ -216,7 +216,7 @@ namespace Vallavan.Index.Snapshot
                 return;
             }
 
-            collectStatementIdentifiers(caseElse.Item.Item1, acc);
+            collectStatementIdentifiers(((CaseElse.Else)caseElse).Item.Item1, acc);
         }
 
         /// Returns the deduplicated list of global var identifiers referenced in 'body'.

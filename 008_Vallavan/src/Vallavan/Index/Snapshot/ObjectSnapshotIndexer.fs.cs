@@ -8,7 +8,7 @@ using Vallavan.Folder;
 using Vallavan.Folder.ContextBuilder;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Microsoft.FSharp.Core.OptimizedClosures;
+using static Microsoft.FSharp.Core.OptimizedClosures;
 using Vallavan.Index;
 
 namespace Vallavan.Index.Snapshot {
@@ -344,7 +344,7 @@ namespace Vallavan.Index.Snapshot {
   }
 
   [Serializable]
-  internal sealed class ConditionIndexSearch<TContext> : FSharpFunc<Vallavan.Syntax.Property, IEnumerable<ConditionIndexNode<TContext>>, Vallavan.Syntax.Identifier, ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<ObjectIndexSearchResult<TContext>>> {
+  internal sealed partial class ConditionIndexSearch<TContext> : FSharpFunc<Vallavan.Syntax.Property, IEnumerable<ConditionIndexNode<TContext>>, Vallavan.Syntax.Identifier, ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<ObjectIndexSearchResult<TContext>>> {
     public TContext ctx;
 
     [DebuggerNonUserCode]
@@ -355,7 +355,7 @@ namespace Vallavan.Index.Snapshot {
   }
 
   [Serializable]
-  internal sealed class TableRelationIndexSearch<TContext> : FSharpFunc<Vallavan.Syntax.Property, IEnumerable<TableRelationIndexNode<TContext>>, Vallavan.Syntax.Identifier, ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<ObjectIndexSearchResult<TContext>>> {
+  internal sealed partial class TableRelationIndexSearch<TContext> : FSharpFunc<Vallavan.Syntax.Property, IEnumerable<TableRelationIndexNode<TContext>>, Vallavan.Syntax.Identifier, ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<ObjectIndexSearchResult<TContext>>> {
     public TContext ctx;
 
     [DebuggerNonUserCode]

@@ -12,14 +12,19 @@ namespace Vallavan.Index.Snapshot;
 public sealed class PageGroupControlIndexNode<c> : AbstractPageControlIndexNode<c>
 {
     internal PageGroupKind kind;
+    internal FSharpList<PageActionIndexNode<c>> actions;
 
     public PageGroupControlIndexNode(FSharpOption<c> context, PageGroupKind kind, Identifier identifier, FSharpList<PropertyIndexNode<c>> properties,
-        FSharpList<TriggerIndexNode<c>> triggers, FSharpList<PageControlIndexNode<c>> controls)
+        FSharpList<TriggerIndexNode<c>> triggers, FSharpList<PageControlIndexNode<c>> controls, FSharpList<PageActionIndexNode<c>> actions)
         : base(identifier, context, properties, triggers)
     {
         this.kind = kind;
         this.children = new List<PageControlIndexNode<c>>(controls);
+        this.actions = actions;
     }
+
+    /// <summary>Actions shown on the group (its own action bar).</summary>
+    public FSharpList<PageActionIndexNode<c>> Actions => actions;
 
     public PageGroupKind Kind => kind;
 

@@ -9,8 +9,8 @@ namespace Vallavan.Index.Snapshot;
 
 public sealed partial class PagePartControlIndexNode<c>
 {
-    public PagePartControlIndexNode(FSharpOption<c> context, Identifier identifier, ObjectReference poref, FSharpList<PropertyIndexNode<c>> properties, FSharpList<TriggerIndexNode<c>> triggers)
-        : base(identifier, context, properties, triggers)
+    public PagePartControlIndexNode(FSharpOption<c> context, Identifier identifier, FSharpList<PropertyIndexNode<c>> properties, ObjectReference poref)
+        : base(identifier, context, properties, FSharpList<TriggerIndexNode<c>>.Empty)
     {
         this.poref = poref;
     }

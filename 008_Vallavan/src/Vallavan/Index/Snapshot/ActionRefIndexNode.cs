@@ -1,0 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index.Snapshot;
+
+public sealed partial class ActionRefIndexNode<c>
+{
+    public ActionRefIndexNode(FSharpOption<c> context, Identifier identifier, Identifier referenceId, FSharpList<PropertyIndexNode<c>> properties)
+        : base(context, identifier, properties, FSharpList<TriggerIndexNode<c>>.Empty, FSharpList<PageActionIndexNode<c>>.Empty)
+    {
+        this.ReferenceId = referenceId;
+    }
+}
