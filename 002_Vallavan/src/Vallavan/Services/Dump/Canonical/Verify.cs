@@ -69,8 +69,8 @@ public static class Verify
             ? new CheckResult("manifest", true, "")
             : new CheckResult("manifest", false, $"schema version {manifest.SchemaVersion}, expected {Manifest.SchemaVersion}"));
         var rootSha = Manifest.rootSha(manifest.Sections);
-        checks.Add(new CheckResult("rootSha256", string.Equals(rootSha, manifest.RootSha256, StringComparison.OrdinalIgnoreCase),
-            rootSha == manifest.RootSha256 ? "" : $"manifest {manifest.RootSha256}, entries hash to {rootSha}"));
+        bool rootOk = string.Equals(rootSha, manifest.RootSha256, StringComparison.OrdinalIgnoreCase);
+        checks.Add(new CheckResult("rootSha256", rootOk, rootOk ? "" : $"manifest {manifest.RootSha256}, entries hash to {rootSha}"));
         foreach (var entry in manifest.Sections.SelectMany(s => s.StreamEntries))
         {
             string problem;
