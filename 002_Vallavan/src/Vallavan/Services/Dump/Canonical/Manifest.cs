@@ -86,6 +86,17 @@ public static class Manifest
         new(name, streams.OrderBy(kv => kv.Key, StringComparer.Ordinal)
             .Select(kv => new ManifestStreamEntry(kv.Key, kv.Value.Count, kv.Value.GlobalHash)).ToArray());
 
+    /// <summary>One stream table from several producers' tables; a stream written twice raises.</summary>
+    public static IReadOnlyDictionary<string, (int Count, string GlobalHash)> mergeStreams(IEnumerable<IReadOnlyDictionary<string, (int Count, string GlobalHash)>> tables)
+    {
+        var merged = new Dictionary<string, (int Count, string GlobalHash)>(StringComparer.Ordinal);
+        foreach (var table in tables)
+            foreach (var kv in table)
+                if (!merged.TryAdd(kv.Key, kv.Value))
+                    throw new InvalidOperationException("Stream written twice: " + kv.Key);
+        return merged;
+    }
+
     /// <summary>Writes manifest.json for the sections, in their order, and returns it.</summary>
     public static ManifestDocument write(string root, ManifestSection[] sections)
     {
