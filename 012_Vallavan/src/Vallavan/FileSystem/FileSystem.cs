@@ -21,6 +21,7 @@ using static Vallavan.Basis.String;
 /// A logical physical path. Uses OS syntax with canonical path separator.
 /// </summary>
 [Struct]
+[CompilationMapping(SourceConstructFlags.SumType)]
 [DebuggerDisplay("{Name}")]
 public readonly struct FilePath
     : IEquatable<FilePath>
@@ -46,9 +47,11 @@ public readonly struct FilePath
     /// <summary>
     /// Skips validation entirely. Empty uses it to hold "", which Make might not accept.
     /// </summary>
+    [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
     [DebuggerNonUserCode]
     internal static FilePath NewFilePath(string item) => new FilePath(item);
 
+    [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
     [DebuggerNonUserCode]
     internal string Item => this.item;
 
