@@ -124,5 +124,12 @@ public class KnownActionArea : IEquatable<KnownActionArea>, IComparable<KnownAct
 
     public int CompareTo(object obj) => CompareTo((KnownActionArea)obj);
 
+    /// <summary>The structural forms that F# comparers call; the area compares by its own value.</summary>
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((KnownActionArea)obj);
+
+    public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as KnownActionArea);
+
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
+
     public override string ToString() => AreaName;
 }

@@ -88,5 +88,12 @@ public class KnownControlArea : IEquatable<KnownControlArea>, IComparable<KnownC
 
     public int CompareTo(object obj) => CompareTo((KnownControlArea)obj);
 
+    /// <summary>The structural forms that F# comparers call; the area compares by its own value.</summary>
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((KnownControlArea)obj);
+
+    public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj as KnownControlArea);
+
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
+
     public override string ToString() => AreaName;
 }

@@ -174,11 +174,11 @@ public static class VirtualDeclarations {
       // Any system-field case not listed here, and any added later, shares index 29.
       case VirtualDeclarationKind.ForSystemField sysField:
         return sysField.item.Tag switch {
-          SystemFieldKind.Tags.SystemIdKind => 24,
-          SystemFieldKind.Tags.SystemCreatedAtKind => 25,
-          SystemFieldKind.Tags.SystemCreatedByKind => 26,
-          SystemFieldKind.Tags.SystemModifiedAtKind => 27,
-          SystemFieldKind.Tags.SystemModifiedByKind => 28,
+          SystemFieldKind.Tags.Id => 24,
+          SystemFieldKind.Tags.CreatedAt => 25,
+          SystemFieldKind.Tags.CreatedBy => 26,
+          SystemFieldKind.Tags.ModifiedAt => 27,
+          SystemFieldKind.Tags.ModifiedBy => 28,
           _ => 29,
         };
 

@@ -38,6 +38,16 @@ public struct SystemFieldKind : global::System.IEquatable<global::Vallavan.Synta
     }
     
     // Tags
+    public static class Tags
+    {
+        public const int RowVersion = 0;
+        public const int Id = 1;
+        public const int CreatedAt = 2;
+        public const int CreatedBy = 3;
+        public const int ModifiedAt = 4;
+        public const int ModifiedBy = 5;
+    }
+
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
     [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
     public int Tag => this._tag;
