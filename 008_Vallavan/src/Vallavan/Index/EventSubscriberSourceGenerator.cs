@@ -35,7 +35,7 @@ global::Vallavan.Syntax.Extensions.ParameterDeclarationMeta headOrDefault = priv
 bng(sb, paramCount, (global::Microsoft.FSharp.Core.Unit)null);
 
 // Reference parameters get the "var " prefix ahead of the name.
-if (headOrDefault.ParameterEvaluation.IsReferenceParameter)
+if (headOrDefault.ParameterEvaluation.IsByReference)
 {
 global::Vallavan.Basis.StringBuilderOperators.op_AdditionAssignment<string>(sb, "var ");
 }

@@ -568,20 +568,18 @@ namespace Vallavan.Index
                     ReturnType rt = matchValue.Value;
                     ObjectDependencyKind kind;
                     ProcedureScope _arg1 = this.ps;
-                    // Any scope tag not listed here, including the plain public procedure, counts
-                    // as external.
                     switch (_arg1.Tag) {
-                        case ProcedureScope.Tags.EventSubscriber:
-                            kind = ObjectDependencyKind.ReturnTypeOfEventSubscriber;
+                        case ProcedureScope.Tags.Local:
+                            kind = ObjectDependencyKind.ReturnTypeLocal;
                             break;
                         case ProcedureScope.Tags.Internal:
-                            kind = ObjectDependencyKind.ReturnTypeOfInternalProcedure;
+                            kind = ObjectDependencyKind.ReturnTypeInternal;
                             break;
-                        case ProcedureScope.Tags.IntegrationEvent:
-                            kind = ObjectDependencyKind.ReturnTypeOfIntegrationEvent;
+                        case ProcedureScope.Tags.Protected:
+                            kind = ObjectDependencyKind.ReturnTypeProtected;
                             break;
                         default:
-                            kind = ObjectDependencyKind.ReturnTypeOfExternalProcedure;
+                            kind = ObjectDependencyKind.ReturnTypeGlobal;
                             break;
                     }
 

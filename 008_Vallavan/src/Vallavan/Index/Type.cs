@@ -17,7 +17,7 @@ namespace Vallavan.Index {
     /// </summary>
     public static string TypeDefinitionToString(SyntaxTypeDefinition a) {
       switch (a.Tag) {
-      case TypeTags.Action: return "Action";
+      case TypeTags.TypeAction: return "Action";
       case TypeTags.TypeBlob: return "Blob";
       case TypeTags.TypeDate: return "Date";
       case TypeTags.TypeTime: return "Time";
@@ -27,7 +27,7 @@ namespace Vallavan.Index {
       case TypeTags.TypeDecimal: return "Decimal";
       case TypeTags.TypeByte: return "Byte";
       case TypeTags.TypeRecordRef: return "RecordRef";
-      case TypeTags.TypeGuid: return "Guid";
+      case TypeTags.TypeGUID: return "Guid";
       case TypeTags.TypeDialog: return "Dialog";
       case TypeTags.TypeExecutionMode: return "ExecutionMode";
       case TypeTags.TypeChar: return "Char";
@@ -42,7 +42,7 @@ namespace Vallavan.Index {
       case TypeTags.TypeFieldRef: return "FieldRef";
       case TypeTags.TypeKeyRef: return "KeyRef";
       case TypeTags.TypeFile: return "File";
-      case TypeTags.TypeRecordId: return "RecordId";
+      case TypeTags.TypeRecordID: return "RecordId";
       case TypeTags.TypeBigInteger: return "BigInteger";
       case TypeTags.TypeDuration: return "Duration";
       case TypeTags.TypeBigText: return "BigText";
@@ -153,31 +153,31 @@ namespace Vallavan.Index {
       case TypeTags.TypeAny: return "Any";
       // The generic parameter's own name is returned, with no prefix.
       case TypeTags.TypeGeneric: return ((SyntaxTypeDefinition.TypeGeneric)a).genericName;
-      case TypeTags.DataScope: return "DataScope";
-      case TypeTags.ErrorInfo: return "ErrorInfo";
-      case TypeTags.ErrorType: return "ErrorType";
-      case TypeTags.ExecutionContext: return "ExecutionContext";
-      case TypeTags.FieldClass: return "FieldClass";
-      case TypeTags.FieldType: return "FieldType";
-      case TypeTags.PageBackgroundTaskErrorLevel: return "PageBackgroundTaskErrorLevel";
-      case TypeTags.TransactionModel: return "TransactionModel";
-      case TypeTags.TelemetryScope: return "TelemetryScope";
-      case TypeTags.DataTransfer: return "DataTransfer";
-      case TypeTags.IsolationLevel: return "IsolationLevel";
-      case TypeTags.PromptMode: return "PromptMode";
-      case TypeTags.FileUpload: return "FileUpload";
-      case TypeTags.Cookie: return "Cookie";
-      case TypeTags.PageStyle: return "PageStyle";
-      case TypeTags.ReportLayoutType: return "ReportLayoutType";
-      case TypeTags.TestAction: return "TestAction";
-      case TypeTags.TestField: return "TestField";
-      case TypeTags.TestFilter: return "TestFilter";
-      case TypeTags.TestPart: return "TestPart";
-      case TypeTags.RequestPage: return "RequestPage";
-      case TypeTags.SecurityOperationResult: return "SecurityOperationResult";
-      case TypeTags.AuditCategory: return "AuditCategory";
-      case TypeTags.DataSourceContext: return "DataSourceContext";
-      case TypeTags.TestHandlerContext: return "TestHandlerContext";
+      case TypeTags.TypeDataScope: return "DataScope";
+      case TypeTags.TypeErrorInfo: return "ErrorInfo";
+      case TypeTags.TypeErrorType: return "ErrorType";
+      case TypeTags.TypeExecutionContext: return "ExecutionContext";
+      case TypeTags.TypeFieldClass: return "FieldClass";
+      case TypeTags.TypeFieldType: return "FieldType";
+      case TypeTags.TypePageBackgroundTaskErrorLevel: return "PageBackgroundTaskErrorLevel";
+      case TypeTags.TypeTransactionModel: return "TransactionModel";
+      case TypeTags.TypeTelemetryScope: return "TelemetryScope";
+      case TypeTags.TypeDataTransfer: return "DataTransfer";
+      case TypeTags.TypeIsolationLevel: return "IsolationLevel";
+      case TypeTags.TypePromptMode: return "PromptMode";
+      case TypeTags.TypeFileUpload: return "FileUpload";
+      case TypeTags.TypeCookie: return "Cookie";
+      case TypeTags.TypePageStyle: return "PageStyle";
+      case TypeTags.TypeReportLayoutType: return "ReportLayoutType";
+      case TypeTags.TypeTestAction: return "TestAction";
+      case TypeTags.TypeTestField: return "TestField";
+      case TypeTags.TypeTestFilter: return "TestFilter";
+      case TypeTags.TypeTestPart: return "TestPart";
+      case TypeTags.TypeRequestPage: return "RequestPage";
+      case TypeTags.TypeSecurityOperationResult: return "SecurityOperationResult";
+      case TypeTags.TypeAuditCategory: return "AuditCategory";
+      case TypeTags.TypeDataSourceContext: return "DataSourceContext";
+      case TypeTags.TypeTestHandlerContext: return "TestHandlerContext";
       // Every tag not listed above is cast to TypeCode, so a new tag added without a case here
       // throws InvalidCastException. A length of 20 gives "Code[20]".
       default: {

@@ -42,6 +42,9 @@ public sealed class CalcFormula : IEquatable<CalcFormula>, IStructuralEquatable
     [CompilationMapping(SourceConstructFlags.Field, 2)]
     public QualifiedName Field => field;
 
+    /// <summary>The table the formula reads: Field without its last identifier (the field name).</summary>
+    public QualifiedName Table => new QualifiedName(field.Identifiers.IsEmpty ? field.Identifiers : field.Identifiers.RemoveAt(field.Identifiers.Length - 1));
+
     [CompilationMapping(SourceConstructFlags.Field, 3)]
     public FSharpList<Condition> Conditions => conditions;
 
