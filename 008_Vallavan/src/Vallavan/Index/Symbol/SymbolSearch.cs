@@ -20,24 +20,24 @@ public static partial class SymbolSearch
         string nav;
         // A qualified object gets its name appended to its namespace identifiers, so the first
         // path step names the full dotted path. An unqualified object uses its bare name.
-        FSharpOption<QualifiedName> qualifiedName = objectNode.options.QualifiedName;
+        FSharpOption<QualifiedName> qualifiedName = objectNode.options.Namespace;
         if (qualifiedName != null)
         {
             QualifiedName namespaceName = qualifiedName.Value;
             // The object identifier gets a zero position because it is only used to build the
             // quoted navigation name, not to locate source text.
-            Identifier objectIdentifier = new Identifier(objectNode.options.ObjectName, new Vallavan.Syntax.Position(0, 0, 0, 0));
+            Identifier objectIdentifier = new Identifier(objectNode.options.Name, new Vallavan.Syntax.Position(0, 0, 0, 0));
             ImmutableArray<Identifier> identifiers = namespaceName.Identifiers;
             nav = PrismPathNameParser.DotQuoteQualifiedName(new QualifiedName(identifiers.Add(objectIdentifier)));
         }
         else
         {
-            nav = PrismPathNameParser.DotQuoteUnqualifiedName(objectNode.options.ObjectName);
+            nav = PrismPathNameParser.DotQuoteUnqualifiedName(objectNode.options.Name);
         }
         // The object kind becomes a step kind through its integer value. This only holds while the
         // ObjectType and PrismPathStepKind members that can occur here share the same numeric
         // values.
-        PrismPathStep objectStep = new PrismPathStep((PrismPathStepKind)(int)objectNode.options.ObjectKind.Type, PrismPathStepValue.NewName(nav));
+        PrismPathStep objectStep = new PrismPathStep((PrismPathStepKind)(int)objectNode.options.NameRef.Type, PrismPathStepValue.NewName(nav));
         // Paths built in here start below the object. The object step is prepended to every result
         // afterwards by PrependObjectStep. Results come out grouped by kind in the fixed order of
         // the blocks below.
@@ -87,11 +87,11 @@ public static partial class SymbolSearch
             // System fields are reported only for table objects. They come from the symbol index
             // for the object's version, not from this object's data, so each one gets a new node
             // whose context is the object id.
-            if (SymbolKindMatches(search, SymbolKind.SystemField) && objectNode.options.ObjectKind.Type == ObjectType.Table)
+            if (SymbolKindMatches(search, SymbolKind.SystemField) && objectNode.options.NameRef.Type == ObjectType.Table)
             {
                 // The name pattern is applied through SystemFieldNameFilter, because this list is
                 // not searched by QueryTools.
-                IEnumerable<Vallavan.Syntax.SystemField> systemFields = SeqModule.Filter<Vallavan.Syntax.SystemField>(new SystemFieldNameFilter(search), search.SymbolIndex.SystemFields(objectNode.options.Version));
+                IEnumerable<Vallavan.Syntax.SystemField> systemFields = SeqModule.Filter<Vallavan.Syntax.SystemField>(new SystemFieldNameFilter(search), search.SymbolIndex.SystemFields(objectNode.options.ModuleId));
                 foreach (Vallavan.Syntax.SystemField systemField in systemFields)
                 {
                     SymbolContext context = SymbolContext.NewObject(objectNode.options.QualifiedNameRef);
@@ -311,8 +311,9 @@ public static partial class SymbolSearch
                 }
                 foreach (IPageActionSymbolNode<SymbolContext> action in (IEnumerable<IPageActionSymbolNode<SymbolContext>>)data.pageActionSymbols.Values)
                 {
+                    if (action is not IContainerSymbolNode<SymbolContext> container) continue;
                     string name = action.Identifier.Name;
-                    foreach (Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath> match in ContainerSearch(search, objectNode, new PrismPathStep(PrismPathStepKind.Action, PrismPathStepValue.NewName(name)), action))
+                    foreach (Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath> match in ContainerSearch(search, objectNode, new PrismPathStep(PrismPathStepKind.Action, PrismPathStepValue.NewName(name)), container))
                     {
                         yield return match;
                     }
