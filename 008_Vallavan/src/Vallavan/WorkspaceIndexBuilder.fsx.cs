@@ -21,6 +21,7 @@ using global::System.Runtime.InteropServices;
 using global::Vallavan.Index;
 using global::App.NameResolution;
 using global::App.Comparison;
+using EventPublisherComparers = global::App.Comparison;
 using PresentationFormatter = global::Microsoft.FSharp.Core.FSharpFunc<Vallavan.Index.WorkspaceLoadPresentation, string>;
 
 namespace Vallavan

@@ -10,7 +10,7 @@ using Vallavan.Index.Symbol;
 
 namespace App.NameResolution
 {
-    internal static class StartupClosures
+    internal static partial class StartupClosures
     {
         /// <summary>
         /// Each nested class is a closure object that carries the shared startup context, and in

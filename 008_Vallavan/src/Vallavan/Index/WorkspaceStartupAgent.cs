@@ -246,7 +246,7 @@ public class WorkspaceIndexingStage : IEquatable<WorkspaceIndexingStage>, System
 [NoComparison]
 [NoEquality]
 [CompilationMapping(SourceConstructFlags.RecordType)]
-public sealed class WorkspaceStartupAgentOptions{
+public sealed partial class WorkspaceStartupAgentOptions{
     internal readonly IFileProvider fileProvider;
     internal readonly WorkspaceSourceRef sourceRef;
     internal readonly PackageResolutionDepth packageResolutionDepth;

@@ -9,7 +9,7 @@ namespace Vallavan.Basis;
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.RecordType)]
-public sealed class ProgressIndex : IEquatable<ProgressIndex>, IComparable<ProgressIndex>, IComparable
+public sealed class ProgressIndex : IEquatable<ProgressIndex>, IComparable<ProgressIndex>, IComparable, System.Collections.IStructuralEquatable, System.Collections.IStructuralComparable
 {
     internal readonly uint index;
     internal readonly FSharpValueOption<uint> total;
@@ -70,6 +70,11 @@ public sealed class ProgressIndex : IEquatable<ProgressIndex>, IComparable<Progr
     }
 
     public int CompareTo(object obj) => CompareTo((ProgressIndex)obj);
+
+    /// <summary>The structural forms compare and hash the same way; the comparer is not needed for two integers.</summary>
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((ProgressIndex)obj);
+    public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj);
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => GetHashCode();
 
     public override string ToString() => total.IsSome ? $"{index}/{total.Item}" : index.ToString();
 }

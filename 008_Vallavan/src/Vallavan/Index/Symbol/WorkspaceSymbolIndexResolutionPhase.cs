@@ -6,7 +6,7 @@ namespace Vallavan.Index.Symbol;
 /// <summary>The phases of resolving a workspace symbol index, compared by the order they run in.</summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.SumType)]
-public sealed class WorkspaceSymbolIndexResolutionPhase : IEquatable<WorkspaceSymbolIndexResolutionPhase>, IComparable<WorkspaceSymbolIndexResolutionPhase>, IComparable
+public sealed class WorkspaceSymbolIndexResolutionPhase : IEquatable<WorkspaceSymbolIndexResolutionPhase>, IComparable<WorkspaceSymbolIndexResolutionPhase>, IComparable, System.Collections.IStructuralEquatable, System.Collections.IStructuralComparable
 {
     public static class Tags
     {
@@ -37,6 +37,10 @@ public sealed class WorkspaceSymbolIndexResolutionPhase : IEquatable<WorkspaceSy
     public override bool Equals(object obj) => Equals(obj as WorkspaceSymbolIndexResolutionPhase);
 
     public override int GetHashCode() => Tag;
+
+    public int CompareTo(object obj, System.Collections.IComparer comp) => CompareTo((WorkspaceSymbolIndexResolutionPhase)obj);
+    public bool Equals(object obj, System.Collections.IEqualityComparer comp) => Equals(obj);
+    public int GetHashCode(System.Collections.IEqualityComparer comp) => Tag;
 
     public override string ToString() => Tag switch
     {
