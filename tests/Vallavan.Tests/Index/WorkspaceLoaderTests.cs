@@ -70,6 +70,11 @@ public class WorkspaceLoaderTests
             ObjectSymbolIndexNode codeunit = index.ObjectSymbols.Select(index.Object).Single(o => o.ObjectType == ObjectType.Codeunit);
             Assert.Equal("Greeter", codeunit.Name);
             Assert.Single(codeunit.Procedures, p => p.Identifier.Name == "Greet");
+
+            // The object's body is read back from its file through the index.
+            ModuleItem<AlObject> body = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, codeunit.Symbol), null, null);
+            Assert.Equal(ObjectType.Codeunit, body.Item.ObjectType);
+            Assert.Equal("Greeter", body.Item.Name);
         }
         finally
         {

@@ -61,82 +61,33 @@ public static partial class Typex_WorkspaceSymbolIndex
     }
     public static FSharpAsync<ModuleItem<AlObject>> LoadModuleItemAsync(WorkspaceSymbolIndex @this, int symbol)
     {
-        // Delay defers every lookup and the file read until the async is run, so each run reads
-        // the maps and the file again.
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>(_ => Start()));
-        FSharpAsync<ModuleItem<AlObject>> Start() {
-            // The module id from the qualified reference selects both the artifact and the file
-            // provider, so all three must agree on the module.
-            QualifiedObjectReference qualifiedObjectReference = @this.GetQualifiedReference(symbol).Value;
-            var moduleId = qualifiedObjectReference.SourceModuleId;
-            ArtifactInfo artifactInfo = @this._artifacts[moduleId];
-            AlObjectInfo objectInfo = @this._objectMap[symbol];
-            IFileProvider fileProvider = @this._fileProviders[moduleId];
-            FSharpAsync<string> computation = fileProvider.ProvideFileAsync(artifactInfo.AbsolutePath);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(computation, FuncConvert.FromFunc<string, FSharpAsync<ModuleItem<AlObject>>>(OnContent));
-            FSharpAsync<ModuleItem<AlObject>> OnContent(string content) {
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(BuildItem());
-                ModuleItem<AlObject> BuildItem() {
-                    using WorkspaceSymbolIndex.WorkspaceASTScanner workspaceASTScanner = @this.CreateScannerCore(content, artifactInfo.ArtifactId, moduleId, @this.SymbolPool, @this.ObjectGraphNodeFactory, false);
-                    // A null scan result is reported as FileNotFoundException carrying the
-                    // symbol's display text.
-                    AlProgram alProgram = workspaceASTScanner.Scan(objectInfo.CommitedRange) ?? throw new FileNotFoundException(@this.GetDisplayText(symbol));
-                    ObjectReference reference = objectInfo.ObjectReference;
-                    AlObject object_ = alProgram.ObjectMap[reference];
-                    return new ModuleItem<AlObject>(moduleId, reference, object_);
-                }
-            }
-        }
+        // Delay defers the file read and the parse until the async is run, so each run reads the
+        // file again.
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>(_ =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(LoadSourceFileAsync(@this, symbol),
+                FuncConvert.FromFunc<SourceFileInfo, FSharpAsync<ModuleItem<AlObject>>>(source =>
+                    ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new ModuleItem<AlObject>(source.ModuleId, ParseObject(@this, symbol, source)))))));
     }
     public static FSharpAsync<SourceFileInfo> LoadSourceFileAsync(WorkspaceSymbolIndex @this, int symbol)
     {
-        // Delay defers the map lookups and the file read until the async is run, so nothing is
-        // read when this method is called.
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<SourceFileInfo>>(_ => Start()));
-        FSharpAsync<SourceFileInfo> Start() {
-            AlObjectInfo objectInfo = @this._objectMap[symbol];
-            ArtifactInfo artifactInfo = @this._artifacts[objectInfo.SourceModuleId];
-            IFileProvider fileProvider = @this._fileProviders[artifactInfo.SourceModuleId];
-            FSharpAsync<string> computation = fileProvider.ProvideFileAsync(artifactInfo.AbsolutePath);
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(computation, FuncConvert.FromFunc<string, FSharpAsync<SourceFileInfo>>(OnContent));
-            FSharpAsync<SourceFileInfo> OnContent(string content) {
-                // The first argument is the average characters per line. For example, 1200
-                // characters over 40 lines gives 30.0. A line count of zero or less is clamped to
-                // 1, so it yields the whole length and never divides by zero.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new SourceFileInfo(content.Length / Math.Max(artifactInfo.SourceModuleLines, 1d), content.Length, @this.SymbolPool, @this.ObjectGraphNodeFactory, fileProvider) {
-                    OwningModuleId = artifactInfo.SourceModuleId,
-                    FileName = artifactInfo.AbsolutePath
-                });
-            }
-        }
+        // The whole compilation unit file of the object, read through the index's file provider
+        // when the async runs.
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<SourceFileInfo>>(_ =>
+        {
+            CompilationUnitFile unitFile = @this.compilationUnitFilesByObject[symbol];
+            var accessor = new FileProviderFileAccessor(@this.FileProvider, unitFile.Filestamp.Path);
+            return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(
+                new SourceFileInfo(unitFile.Filestamp, Source.NewAccess(accessor), 0, FSharpValueOption<SymbolRef>.ValueNone, unitFile.ModuleId));
+        }));
     }
     public static FSharpAsync<ObjectLookupResult> LookupObjectAsync(WorkspaceSymbolIndex @this, int symbol)
     {
-        // Delay defers all work until the async is run. The compilation unit comes from whatever
-        // epoch is current at that moment.
-        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<ObjectLookupResult>>(_ => Start()));
-        FSharpAsync<ObjectLookupResult> Start() {
-            ArtifactInfo artifactInfo;
-            Guid moduleId;
-            FSharpValueOption<QualifiedObjectReference> value = @this._reverseRefMap[symbol];
-            if (value.IsNone) {
-                artifactInfo = null;
-                moduleId = Guid.Empty;
-            } else {
-                var sourceModuleId = value.Value.SourceModuleId;
-                artifactInfo = @this._artifacts[sourceModuleId];
-                moduleId = sourceModuleId;
-            }
-            // The compilation unit is picked with the artifact's path inside the current epoch of
-            // this workspace.
-            CompilationUnitInfo compilationUnit = @this._cUnits[(StageKey)@this._epochManager[@this.WorkspaceName].CurrentEpoch][artifactInfo.CompilationUnitPath];
-            AlObjectInfo objectInfo = @this._objectMap[symbol];
-            // The compilation unit and object info are read before the source file loads, so the
-            // result pairs them with that load.
-            return ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(LoadSourceFileAsync(@this, symbol), FuncConvert.FromFunc<SourceFileInfo, FSharpAsync<ObjectLookupResult>>(OnSourceFile));
-            FSharpAsync<ObjectLookupResult> OnSourceFile(SourceFileInfo sourceFile) {
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new ObjectLookupResult(moduleId, symbol, sourceFile, compilationUnit, objectInfo));
-            }
-        }
+        // The object info is read when the async runs; the body and the source come from one read.
+        return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<ObjectLookupResult>>(_ =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(LoadSourceFileAsync(@this, symbol),
+                FuncConvert.FromFunc<SourceFileInfo, FSharpAsync<ObjectLookupResult>>(source =>
+                    ExtraTopLevelOperators.DefaultAsyncBuilder.Return(new ObjectLookupResult(source.ModuleId, @this.objectInfoBySymbol[symbol],
+                        FSharpValueOption<AlObject>.NewValueSome(ParseObject(@this, symbol, source)),
+                        FSharpValueOption<SourceFileInfo>.NewValueSome(source)))))));
     }
 }
