@@ -6,6 +6,7 @@ using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
+using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
@@ -40,6 +41,9 @@ public class WorkspaceLoaderTests
 
                 codeunit 50100 Greeter
                 {
+                    var
+                        Greeting: Record Greeting;
+
                     procedure Greet(Name: Text): Text
                     begin
                         exit('Hello ' + Name);
@@ -70,6 +74,10 @@ public class WorkspaceLoaderTests
             ObjectSymbolIndexNode codeunit = index.ObjectSymbols.Select(index.Object).Single(o => o.ObjectType == ObjectType.Codeunit);
             Assert.Equal("Greeter", codeunit.Name);
             Assert.Single(codeunit.Procedures, p => p.Identifier.Name == "Greet");
+
+            // The codeunit's variable of the table resolves to the table's symbol in the object graph.
+            Assert.Contains(index.Data.ObjectGraph.UsingsAsNodes(codeunit.Symbol, null),
+                node => node is ObjectGraphNode.Symbolic symbolic && symbolic.Item == table.Symbol);
 
             // The object's body is read back from its file through the index.
             ModuleItem<AlObject> body = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, codeunit.Symbol), null, null);

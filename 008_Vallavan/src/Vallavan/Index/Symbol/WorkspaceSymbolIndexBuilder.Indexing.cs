@@ -162,12 +162,8 @@ public sealed partial class WorkspaceSymbolIndexBuilder
     /// </summary>
     internal void IndexUsages(AlObject source, int objectSymbol)
     {
-        // The object-level usage that needs no fold over the body: the object this one extends.
-        var results = ImmutableArray.CreateBuilder<ObjectDependencyResult>();
-        foreach (ObjectReference extended in Extensions.GetExtendedObjects(source))
-            results.Add(ObjectDependencyResult.NewDependency(
-                new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(extended), FSharpValueOption<string>.ValueNone, ObjectDependencyKind.Extension),
-                FSharpValueOption<string>.ValueNone));
-        ambiguousObjectDependencyResultsTemp[objectSymbol] = results.ToImmutable();
+        var results = new List<ObjectDependencyResult>();
+        ObjectDependencyIndexer.BuildResults(source, results);
+        ambiguousObjectDependencyResultsTemp[objectSymbol] = results.ToImmutableArray();
     }
 }
