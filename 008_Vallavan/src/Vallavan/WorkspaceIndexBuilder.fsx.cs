@@ -15,13 +15,13 @@ using global::System.Threading.Tasks;
 using global::Microsoft.FSharp.Core;
 using global::Microsoft.FSharp.Control;
 using global::Microsoft.FSharp.Collections;
-using global::ALParser.Common;
 using global::Vallavan.Basis;
 using global::Vallavan.Workspace;
 using global::System.Runtime.InteropServices;
 using global::Vallavan.Index;
 using global::App.NameResolution;
 using global::App.Comparison;
+using EventPublisherComparers = global::App.Comparison;
 using PresentationFormatter = global::Microsoft.FSharp.Core.FSharpFunc<Vallavan.Index.WorkspaceLoadPresentation, string>;
 
 namespace Vallavan
