@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Index;
 using Vallavan.Index.Symbol;
@@ -83,6 +84,38 @@ public class WorkspaceLoaderTests
             ModuleItem<AlObject> body = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, codeunit.Symbol), null, null);
             Assert.Equal(ObjectType.Codeunit, body.Item.ObjectType);
             Assert.Equal("Greeter", body.Item.Name);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task StartupContextLoadsTheWorkspaceAndCompletesWithTheIndex()
+    {
+        string root = Directory.CreateTempSubdirectory("startup-").FullName;
+        try
+        {
+            string app = Directory.CreateDirectory(Path.Combine(root, "Hello")).FullName;
+            File.WriteAllText(Path.Combine(app, "app.json"),
+                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(app, "Hello.al"), "codeunit 50100 Hello { }");
+            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+            var options = new WorkspaceStartupAgentOptions(provider, source, PackageResolutionDepth.WorkspaceOnly, false,
+                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+                null, null, ModuleFormats.All, null, null, Synchronicity.Synchronous,
+                FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+                    input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3)),
+                Serilog.Core.Logger.None);
+            await using var context = WorkspaceStartupContext.Create(options);
+
+            await FSharpAsync.StartAsTask(context.StartAsync(), null, null);
+            ResetRef<WorkspaceSymbolIndex> index = await context.Completion.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal("Hello", index.Value.Object(Assert.Single(index.Value.ObjectSymbols)).Name);
+            Assert.NotNull(context.Discovery);
         }
         finally
         {
