@@ -97,10 +97,10 @@ public class WorkspaceLoaderTests
         string root = Directory.CreateTempSubdirectory("startup-").FullName;
         try
         {
-            string app = Directory.CreateDirectory(Path.Combine(root, "Hello")).FullName;
-            File.WriteAllText(Path.Combine(app, "app.json"),
+            // The app is the workspace folder itself.
+            File.WriteAllText(Path.Combine(root, "app.json"),
                 """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
-            File.WriteAllText(Path.Combine(app, "Hello.al"), "codeunit 50100 Hello { }");
+            File.WriteAllText(Path.Combine(root, "Hello.al"), "codeunit 50100 Hello { }");
             var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
             IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
             var options = new WorkspaceStartupAgentOptions(provider, source, PackageResolutionDepth.WorkspaceOnly, false,

@@ -70,6 +70,9 @@ namespace Vallavan.FileSystem
         /// </summary>
         public static bool IsAncestorOf(string candidateAncestorFileName, string candidateDescendantFileName, PathComparison comparison)
         {
+            // The empty path is the provider's root, the ancestor of every other path.
+            if (candidateAncestorFileName is { Length: 0 } && candidateDescendantFileName is { Length: > 0 })
+                return true;
             if (candidateAncestorFileName != null
                 && candidateDescendantFileName != null
                 && candidateDescendantFileName.Length > candidateAncestorFileName.Length + 1)
