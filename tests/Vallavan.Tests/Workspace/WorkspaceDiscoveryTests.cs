@@ -12,17 +12,24 @@ namespace Vallavan.Tests.Workspace;
 
 public class WorkspaceDiscoveryTests
 {
+    const string BaseId = "11111111-2222-3333-4444-555555555555", ExtId = "66666666-7777-8888-9999-000000000000";
+
     [Fact]
-    public async Task FolderWithAppJsonAndAlFileIsDiscoveredAsTheApplicationModule()
+    public async Task ACodeWorkspaceFindsBothAppsAndResolvesTheDependencyOfOneOnTheOther()
     {
         string root = Directory.CreateTempSubdirectory("discover-").FullName;
         try
         {
-            File.WriteAllText(Path.Combine(root, "app.json"),
-                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.2.3.4" }""");
-            File.WriteAllText(Path.Combine(root, "Hello.al"), "codeunit 50100 Hello { }");
+            Directory.CreateDirectory(Path.Combine(root, "Base"));
+            Directory.CreateDirectory(Path.Combine(root, "Ext"));
+            File.WriteAllText(Path.Combine(root, "Base", "app.json"),
+                $$"""{ "id": "{{BaseId}}", "name": "Base", "publisher": "Me", "version": "1.2.3.4" }""");
+            File.WriteAllText(Path.Combine(root, "Base", "Hello.al"), "codeunit 50100 Hello { }");
+            File.WriteAllText(Path.Combine(root, "Ext", "app.json"),
+                $$"""{ "id": "{{ExtId}}", "name": "Ext", "publisher": "Me", "version": "2.0.0.0", "dependencies": [ { "id": "{{BaseId}}", "name": "Base", "publisher": "Me", "version": "1.0.0.0" } ] }""");
+            File.WriteAllText(Path.Combine(root, "All.code-workspace"), """{ "folders": [ { "path": "Base" }, { "path": "Ext" } ] }""");
 
-            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+            var source = WorkspaceSourceRef.FromFilePath(Path.Combine(root, "All.code-workspace")).ResultValue;
             IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
             var options = new WorkspaceDiscoveryOptions(
                 FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
@@ -31,14 +38,11 @@ public class WorkspaceDiscoveryTests
 
             DiscoveryResult result = await FSharpAsync.StartAsTask(WorkspaceDiscoverer.discoverAsync(options, null, new Progress<LoadProgress>()), null, null);
 
-            var module = Assert.IsType<WorkspaceDiscovery.WorkspaceModule>(Assert.Single(result.Discoveries, d => d.IsWorkspaceModule));
-            Assert.Equal("app.json", module.Item1.LastName.ToString());
-            Assert.True(module.Item5.IsOk);
-            Assert.Equal("Hello", module.Item5.ResultValue.Name);
-            Assert.Equal(new Guid("11111111-2222-3333-4444-555555555555"), module.Item5.ResultValue.Id);
-            var application = result.Resolution.RequiredModules[ModuleRef.NewModuleId(new Guid("11111111-2222-3333-4444-555555555555"))];
-            Assert.True(application.Resolution.IsSome);
-            Assert.Equal(new Version(1, 2, 3, 4), application.Resolution.Item.Version);
+            var names = result.Discoveries.OfType<WorkspaceDiscovery.WorkspaceModule>().Select(m => m.Item5.ResultValue.Name).OrderBy(n => n);
+            Assert.Equal(new[] { "Base", "Ext" }, names);
+            var baseStatus = result.Resolution.RequiredModules[ModuleRef.NewModuleId(new Guid(BaseId))];
+            Assert.Equal(new Version(1, 2, 3, 4), baseStatus.Resolution.Item.Version);
+            Assert.Contains("1.0.0.0", baseStatus.ToString());
         }
         finally
         {
