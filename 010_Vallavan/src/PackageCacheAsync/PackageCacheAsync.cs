@@ -507,6 +507,7 @@ namespace Vallavan.Workspace
         /// or by comparing against zero.
         /// </summary>
         AppJson = 0,
+        Index = 1,
         NavxManifestXml = 2,
         /// <summary>
         /// All is 3, which is NavxManifestXml's bit plus the lowest bit. Treat it as a distinct
