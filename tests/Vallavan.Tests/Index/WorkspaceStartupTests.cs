@@ -39,3 +39,32 @@ public class WorkspaceStartupTests
         }
     }
 }
+
+public class TempWorkspaceSymbolIndexTests
+{
+    [Fact]
+    public async Task DefaultIndexWithATemporaryPackageCacheFindsTheObject()
+    {
+        string root = Directory.CreateTempSubdirectory("tempindex-").FullName;
+        try
+        {
+            File.WriteAllText(Path.Combine(root, "app.json"),
+                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(root, "Hello.al"), "codeunit 50100 Hello { }");
+            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+
+            TempWorkspaceSymbolIndex index = await FSharpAsync.StartAsTask(
+                TempWorkspaceSymbolIndex.CreateDefaultAsync(source, Serilog.Core.Logger.None, null, null), null, null);
+            await using var _ = index;
+
+            var reference = System.Linq.Enumerable.Single(index.WorkspaceIndex.ObjectReferences);
+            var found = await FSharpAsync.StartAsTask(index.FindObjectReferenceAsync(reference.Object), null, null);
+            Assert.Equal("Hello", found.Item2.Name);
+            Assert.Equal("Hello", index.WorkspaceIndex.Object(found.Item1).Name);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+}

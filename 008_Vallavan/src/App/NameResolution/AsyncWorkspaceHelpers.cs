@@ -78,18 +78,18 @@ namespace App.NameResolution
                 {
                     FSharpValueOption<QualifiedName> candidateName;
                     ObjectReference candidateObject = qoref.Object;
-                    candidateName = Typex_Reference.TryQualifiedName(candidateObject.Reference);
+                    candidateName = Typex_Reference.TryGetQualifiedName(candidateObject.Reference);
                     // Both options are checked with IsSome before either Value is read, so the
                     // later reads cannot hit an empty option. The names are then recomputed rather
                     // than reused from these checks.
                     if (candidateName.IsSome)
                     {
-                        FSharpValueOption<QualifiedName> searchedName = Typex_Reference.TryQualifiedName(oref.Reference);
+                        FSharpValueOption<QualifiedName> searchedName = Typex_Reference.TryGetQualifiedName(oref.Reference);
                         if (searchedName.IsSome)
                         {
                             candidateObject = qoref.Object;
                             QualifiedName candidateQualified;
-                            FSharpValueOption<QualifiedName> candidateValue = Typex_Reference.TryQualifiedName(candidateObject.Reference);
+                            FSharpValueOption<QualifiedName> candidateValue = Typex_Reference.TryGetQualifiedName(candidateObject.Reference);
                             candidateQualified = candidateValue.Value;
                             ImmutableArray<Identifier> candidateIdentifiers = candidateQualified.Identifiers;
                             ImmutableArray<Identifier> candidateCount = candidateQualified.Identifiers;
@@ -97,7 +97,7 @@ namespace App.NameResolution
                             // empty identifier array would throw here instead of returning false.
                             string candidateLast = candidateIdentifiers[candidateCount.Length - 1].Name;
                             QualifiedName searchedQualified;
-                            FSharpValueOption<QualifiedName> searchedValue = Typex_Reference.TryQualifiedName(oref.Reference);
+                            FSharpValueOption<QualifiedName> searchedValue = Typex_Reference.TryGetQualifiedName(oref.Reference);
                             searchedQualified = searchedValue.Value;
                             ImmutableArray<Identifier> searchedIdentifiers = searchedQualified.Identifiers;
                             ImmutableArray<Identifier> searchedCount = searchedQualified.Identifiers;
