@@ -16,6 +16,8 @@ namespace Folding
     {
         /// <summary> Yields the folded property nodes for an aliased property. </summary>
         internal sealed partial class PropertyAliasClosure : FSharpFunc<ImmutableArray<AS.Position>, Nodes> {
+            public FD.Folded<AS.Property, Nodes> pacc;
+
             /// <summary>
             /// The position is ignored, and the result of the captured property accumulator is
             /// returned.

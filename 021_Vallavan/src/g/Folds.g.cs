@@ -301,6 +301,11 @@ namespace g
 		    [Serializable]
 		    internal sealed partial class axr : OptimizedClosures.FSharpFunc<NodePath, Vallavan.Syntax.Identifier, Folded<FSharpOption<Vallavan.Syntax.Identifier>, IEnumerable<Vallavan.Semantics.PositionalNode>>, Folded<Vallavan.Syntax.Property, IEnumerable<Vallavan.Semantics.PositionalNode>>, ImmutableArray<Position>, IEnumerable<Vallavan.Semantics.PositionalNode>>
 		    {
+    public override IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(NodePath ctx, Vallavan.Syntax.Identifier id, Folded<FSharpOption<Vallavan.Syntax.Identifier>, IEnumerable<Vallavan.Semantics.PositionalNode>> fieldacc, Folded<Vallavan.Syntax.Property, IEnumerable<Vallavan.Semantics.PositionalNode>> pracc, ImmutableArray<Position> p)
+    {
+        return SeqModule.Append<PositionalNode>(fieldacc.Result, pracc.Result);
+    }
+
 		      [DebuggerNonUserCode]
 		      internal axr()
 		      {

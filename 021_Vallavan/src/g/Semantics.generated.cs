@@ -220,6 +220,11 @@ namespace g {
 
         [System.Serializable]
         internal sealed partial class azm : Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
+    public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
+    {
+        return global::Microsoft.FSharp.Collections.SeqModule.Append(tbacc.Result, sfsacc.Result);
+    }
+
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public aod.azl dup;
 
@@ -239,6 +244,17 @@ namespace g {
             /// Folded system-field list, kept apart from the table body's nodes.
             /// </summary>
             public Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc;
+
+            [System.Diagnostics.DebuggerNonUserCodeAttribute]
+            internal azm(aod.azl dup, Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.FieldGroups>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tbacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc)
+            {
+                this.dup = dup;
+                this.ctx = ctx;
+                this.id = id;
+                this.name = name;
+                this.tbacc = tbacc;
+                this.sfsacc = sfsacc;
+            }
         }
     }
 }

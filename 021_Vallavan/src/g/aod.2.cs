@@ -395,6 +395,13 @@ namespace g {
         
         [global::System.Serializable]
         internal sealed partial class auo : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Syntax.Identifier, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+    public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Syntax.Identifier keywordId, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p)
+    {
+        var pa = placc != null ? global::Microsoft.FSharp.Collections.SeqModule.Append(pacc.Result, placc.Value.Result) : pacc.Result;
+        var paa = paacc != null ? global::Microsoft.FSharp.Collections.SeqModule.Append(pa, paacc.Value.Result) : pa;
+        return global::Microsoft.FSharp.Collections.SeqModule.Append(paa, cacc.Result);
+    }
+
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public aun dql;
             

@@ -12,6 +12,13 @@ namespace Vallavan.Semantics
   {
     internal sealed partial class _ctxToPositionalNodesFromPageDeclarationAcc1 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Syntax.Identifier, ImmutableArray<Syntax.Position>, IEnumerable<Semantics.PositionalNode>>
     {
+      internal global::g.aod.aun dql;
+      internal Semantics.NodePath ctx;
+      internal Folder.Folded<Syntax.Property, IEnumerable<Semantics.PositionalNode>> pacc;
+      internal Microsoft.FSharp.Core.FSharpOption<Folder.Folded<Syntax.PageLayout, IEnumerable<Semantics.PositionalNode>>> placc;
+      internal Microsoft.FSharp.Core.FSharpOption<Folder.Folded<Syntax.PageActions, IEnumerable<Semantics.PositionalNode>>> paacc;
+      internal Folder.Folded<Tuple<Microsoft.FSharp.Collections.FSharpList<Syntax.VariableDeclarations>, Syntax.ProcedureDeclaration, Syntax.EventDeclaration, ImmutableArray<Syntax.Position>>, IEnumerable<Semantics.PositionalNode>> cacc;
+
       /// <summary>
       /// Final stage of the page fold: joins property, optional layout, optional action and member
       /// nodes in that fixed order, ignoring the keyword and positions.

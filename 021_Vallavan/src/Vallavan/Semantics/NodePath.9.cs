@@ -148,4 +148,24 @@ public abstract partial class NodePath
         else if (this is not Top)
             UpOf(this).DeclarationReferencesImpl(acc, index);
     }
+
+}
+
+/// <summary>Labels of node paths.</summary>
+public static class Typex_NodePath
+{
+    /// <summary>
+    /// The path's own label (see NodePath.Label); with parents, the labels of every step from the
+    /// top down to this one, joined by the separator (" > " when none is given).
+    /// </summary>
+    public static string PathLabel(this NodePath path, bool verbose, bool withParents, string separator)
+    {
+        if (!withParents)
+            return path.Label(verbose);
+        var labels = new System.Collections.Generic.List<string>();
+        for (FSharpValueOption<NodePath> p = FSharpValueOption<NodePath>.NewValueSome(path); p.IsSome; p = p.Value.TryUp)
+            labels.Add(p.Value.Label(verbose));
+        labels.Reverse();
+        return string.Join(separator ?? " > ", labels);
+    }
 }

@@ -17,6 +17,9 @@ namespace Vallavan.Semantics
 		/// <summary>The stop position.</summary>
 		internal Position cnx => stopPosition;
 
+		/// <summary>The nodes found inside this one.</summary>
+		internal FSharpList<PositionalNode> cny => children;
+
 		/// <summary>This node's own positions: start, code start (when there is one), stop.</summary>
 		public IEnumerable<Position> Positions() =>
 			Folding.FoldClosures.PositionSequenceFactory.Instance.Invoke(this);

@@ -5,7 +5,6 @@ using Microsoft.FSharp.Core;
 using Vallavan.Folder;
 using Vallavan.Syntax;
 using Position = Vallavan.Syntax.Position;
-using Range = Vallavan.Syntax.Range;
 
 namespace Vallavan.Semantics.PrismPath;
 

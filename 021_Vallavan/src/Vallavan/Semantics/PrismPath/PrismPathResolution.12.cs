@@ -18,7 +18,7 @@ using static Vallavan.Syntax.PrismPath.PrismPathModule;
 namespace Vallavan.Semantics.PrismPath;
 public static partial class PrismPathResolution
 {
-	internal sealed partial class ResolveNodesWithPrismPathsSeq : GeneratedSequenceBase<PrismPathStep>
+	internal sealed partial class amk : GeneratedSequenceBase<PrismPathStep>
 	{
 		public override void Close()
 		{
@@ -176,7 +176,7 @@ public static partial class PrismPathResolution
 			// position.
 			int pc = 0;
 			PrismPathStep current = default(PrismPathStep);
-			return new ResolveNodesWithPrismPathsSeq(nodePath, qnaming, symbols, subpath, null, pc, current);
+			return new amk(nodePath, qnaming, symbols, subpath, null, pc, current);
 		}
 	}
 
@@ -470,5 +470,16 @@ public static partial class PrismPathResolution
 	{
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		public FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError> value;
+
+		[DebuggerNonUserCode]
+		internal ReturnLoadFailed(FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError> value)
+		{
+			this.value = value;
+		}
+
+		public override AsyncReturn Invoke(AsyncActivation<FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError>> ctxt)
+		{
+			return AsyncActivation<FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError>>.Success(ctxt, value);
+		}
 	}
 }

@@ -551,6 +551,10 @@ namespace Vallavan.Semantics.PrismPath
             internal PageFold()
             {
             }
+
+            /// <summary>A page: the fold waits for its name and positions, then passes on the members' result.</summary>
+            public override FSharpFunc<Identifier, FSharpFunc<ImmutableArray<Position>, Unit>> Invoke(NodePath ctx, Folded<Property, Unit> pacc, FSharpOption<Folded<PageLayout, Unit>> placc, FSharpOption<Folded<PageActions, Unit>> paacc, Folded<Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Unit> cacc) =>
+                FuncConvert.FromFunc<Identifier, ImmutableArray<Position>, Unit>((id, p) => cacc.Result);
         }
     }
 }
