@@ -48,29 +48,29 @@ public static partial class PrismPathResolution
                             // gets a zero Position because only its name is used when the path
                             // text is built.
                             name = ns == null
-                                       ? PrismPathNameParser.DotQuoteUnqualifiedName(Vallavan.Syntax.Extensions.ObjectName(item.Syntax))
-                                       : PrismPathNameParser.DotQuoteQualifiedName(new QualifiedName(ns.Value.Identifiers.Add(new Identifier(Vallavan.Syntax.Extensions.ObjectName(item.Syntax), new Position(0, 0, 0, 0)))));
+                                       ? PrismPathNameParser.DotQuoteUnqualifiedName(item.Syntax.Name)
+                                       : PrismPathNameParser.DotQuoteQualifiedName(new QualifiedName(ns.Value.Identifiers.Add(new Identifier(item.Syntax.Name, new Position(0, 0, 0, 0)))));
                             pc = 1;
                             // The step kind is the object's type cast through int. This works only
                             // while the numeric values of PrismPathStepKind match the object types
                             // one to one, so reordering either enum changes every object step.
-                            current = new PrismPathStep((PrismPathStepKind)(int)Vallavan.Syntax.Extensions.ObjectType(item.Syntax), PrismPathStepValue.NewName(name));
+                            current = new PrismPathStep((PrismPathStepKind)(int)item.Syntax.ObjectType, PrismPathStepValue.NewName(name));
                             return 1;
                         case NodePath.NodeTags.Variable:
                             item2 = ((NodePath.VariableStep)subpath).item;
                             pc = 2;
-                            current = NamedStep(PrismPathStepKind.Variable, item2.Syntax.Variable.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Variable, item2.Syntax.TypedIdentifier.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Parameter:
                             item3 = ((NodePath.ParameterStep)subpath).item;
                             pc = 3;
-                            current = NamedStep(PrismPathStepKind.Parameter, item3.Syntax.Parameter.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Parameter, item3.Syntax.TypedIdentifier.Identifier.Name);
                             return 1;
                         case NodePath.NodeTags.Procedure:
                             procedure = ((NodePath.ProcedureStep)subpath).item.Syntax;
                             // The identifier is kept in a field, not a local, because the overload
                             // lookup runs on the next call, after this method has returned.
-                            identifier = procedure.Header.Identifier;
+                            identifier = Vallavan.Syntax.Extensions.ProcedureSignature(procedure).Item3;
                             pc = 4;
                             // The procedure name comes first. The overload index, when there is
                             // one, follows as a separate ProcIndex step.
@@ -103,13 +103,13 @@ public static partial class PrismPathResolution
                             return 1;
                         case NodePath.NodeTags.FieldGroup:
                             pc = 12;
-                            current = NamedStep(PrismPathStepKind.FieldGroup, ((NodePath.FieldGroupStep)subpath).item.Syntax.FieldGroup.Name);
+                            current = NamedStep(PrismPathStepKind.FieldGroup, ((NodePath.FieldGroupStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         // Field group modifications also share FieldDeclAddChanges with field
                         // modifications.
                         case NodePath.NodeTags.FieldGroupModification:
                             pc = 13;
-                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.FieldGroupModificationStep)subpath).item.Syntax.FieldGroupName.Name);
+                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.FieldGroupModificationStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
                         // All of these property variants produce the same PropertyDatum step,
                         // named by the property's identifier. The variant only decides where the
@@ -136,30 +136,30 @@ public static partial class PrismPathResolution
                                 _ => ((NodePath.PropertyStep)subpath).item
                             };
                             pc = 14;
-                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(property.Syntax).Name);
+                            current = NamedStep(PrismPathStepKind.Property, property.Syntax.PropertyName.Name);
                             return 1;
                         }
                         // The calc formula, enum literal and option literal variants wrap a
                         // Property, so the name is read from their inner Property.
                         case NodePath.NodeTags.CalcFormulaProperty:
                             pc = 15;
-                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.CalcFormulaPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, ((NodePath.CalcFormulaPropertyStep)subpath).item.Syntax.Property.PropertyName.Name);
                             return 1;
                         case NodePath.NodeTags.EnumLiteralProperty:
                             pc = 16;
-                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.EnumLiteralPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, ((NodePath.EnumLiteralPropertyStep)subpath).item.Syntax.Property.PropertyName.Name);
                             return 1;
                         case NodePath.NodeTags.OptionLiteralProperty:
                             pc = 17;
-                            current = NamedStep(PrismPathStepKind.Property, Vallavan.Syntax.Extensions.PropertyIdentifier(((NodePath.OptionLiteralPropertyStep)subpath).item.Syntax.Property).Name);
+                            current = NamedStep(PrismPathStepKind.Property, ((NodePath.OptionLiteralPropertyStep)subpath).item.Syntax.Property.PropertyName.Name);
                             return 1;
                         case NodePath.NodeTags.RequestPage:
                             pc = 18;
-                            current = NamedStep(PrismPathStepKind.RequestPage, ((NodePath.RequestPageStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.RequestPage, ((NodePath.RequestPageStep)subpath).item.Syntax.Keyword.Name);
                             return 1;
                         case NodePath.NodeTags.ReportDataItem:
                             pc = 19;
-                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.ReportDataItemStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.ReportDataItemStep)subpath).item.Syntax.DataItem.Name);
                             return 1;
                         case NodePath.NodeTags.ReportColumn:
                             pc = 20;
@@ -175,13 +175,13 @@ public static partial class PrismPathResolution
                             return 1;
                         case NodePath.NodeTags.ReportAddColumns:
                             pc = 23;
-                            current = NamedStep(PrismPathStepKind.Add, ((NodePath.ReportAddColumnsStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Add, ((NodePath.ReportAddColumnsStep)subpath).item.Syntax.Anchor.Name);
                             return 1;
                         case NodePath.NodeTags.ReportAddDataItems:
                             pc = 24;
                             // The kind for added report data items comes from their placement, in
                             // the same way as added page controls.
-                            current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(((NodePath.ReportAddDataItemsStep)subpath).item.Syntax.Placement), ((NodePath.ReportAddDataItemsStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(((NodePath.ReportAddDataItemsStep)subpath).item.Syntax.Positioning), ((NodePath.ReportAddDataItemsStep)subpath).item.Syntax.Anchor.Name);
                             return 1;
                         case NodePath.NodeTags.ReportModifyElement:
                             pc = 25;
@@ -193,11 +193,11 @@ public static partial class PrismPathResolution
                         // ReportPageDeclDataItem and ReportPageDeclColumn.
                         case NodePath.NodeTags.QueryDataItem:
                             pc = 26;
-                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.QueryDataItemStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.DataItem, ((NodePath.QueryDataItemStep)subpath).item.Syntax.Name.Name);
                             return 1;
                         case NodePath.NodeTags.QueryColumn:
                             pc = 27;
-                            current = NamedStep(PrismPathStepKind.Column, ((NodePath.QueryColumnStep)subpath).item.Syntax.Identifier.Name);
+                            current = NamedStep(PrismPathStepKind.Column, ((NodePath.QueryColumnStep)subpath).item.Syntax.Name.Name);
                             return 1;
                         case NodePath.NodeTags.QueryFilter:
                             pc = 28;
@@ -205,7 +205,7 @@ public static partial class PrismPathResolution
                             return 1;
                         case NodePath.NodeTags.XmlPortTableElement:
                             pc = 29;
-                            current = NamedStep(PrismPathStepKind.TableElement, ((NodePath.XmlPortTableElementStep)subpath).item.Syntax.Element.Name);
+                            current = NamedStep(PrismPathStepKind.TableElement, ((NodePath.XmlPortTableElementStep)subpath).item.Syntax.Name.Name);
                             return 1;
                         case NodePath.NodeTags.XmlPortTextElement:
                             pc = 30;
@@ -225,7 +225,7 @@ public static partial class PrismPathResolution
                             return 1;
                         case NodePath.NodeTags.PageControl:
                             pc = 34;
-                            current = NamedStep(PrismPathStepKind.Control, Vallavan.Syntax.Extensions.ControlIdentifier(((NodePath.PageControlStep)subpath).item.Syntax.Control).Name);
+                            current = NamedStep(PrismPathStepKind.Control, Vallavan.Syntax.Extensions.ControlName(((NodePath.PageControlStep)subpath).item.Syntax.Control).Name);
                             return 1;
                         case NodePath.NodeTags.PageControlArea:
                             pc = 35;
@@ -233,13 +233,13 @@ public static partial class PrismPathResolution
                             return 1;
                         case NodePath.NodeTags.PageAction:
                             pc = 36;
-                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionStep)subpath).item.Syntax.Action).Name);
+                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionName(((NodePath.PageActionStep)subpath).item.Syntax.Action).Name);
                             return 1;
                         // Action references share PageDeclAction with actions and are named
                         // through ActionIdentifier in the same way.
                         case NodePath.NodeTags.PageActionRef:
                             pc = 37;
-                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionIdentifier(((NodePath.PageActionRefStep)subpath).item.Syntax.Action).Name);
+                            current = NamedStep(PrismPathStepKind.Action, Vallavan.Syntax.Extensions.ActionName(((NodePath.PageActionRefStep)subpath).item.Syntax.Action).Name);
                             return 1;
                         // Page action areas share PageDeclArea with page control areas.
                         case NodePath.NodeTags.PageActionArea:
@@ -264,21 +264,21 @@ public static partial class PrismPathResolution
                                 if (change.IsModify)
                                 {
                                     pc = 41;
-                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ControlChangeIdentifier(change).Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ControlChangeName(change).Name);
                                     return 1;
                                 }
                                 if (change.IsMove)
                                 {
                                     Positioning positioning = ((ConcreteControlChange.Move)change).Item.Item1;
                                     pc = 42;
-                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning), Vallavan.Syntax.Extensions.ControlChangeIdentifier(change).Name);
+                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning), Vallavan.Syntax.Extensions.ControlChangeName(change).Name);
                                     return 1;
                                 }
                                 // Anything that is neither a modify nor a move is cast as an add.
                                 // A change of any other kind throws here.
                                 Positioning positioning2 = ((ConcreteControlChange.Add)change).Item.Item1;
                                 pc = 43;
-                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning2), Vallavan.Syntax.Extensions.ControlChangeIdentifier(change).Name);
+                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning2), Vallavan.Syntax.Extensions.ControlChangeName(change).Name);
                                 return 1;
                             }
                         // The same modify, move and add split as for controls, named through
@@ -289,19 +289,19 @@ public static partial class PrismPathResolution
                                 if (change3.IsModify)
                                 {
                                     pc = 44;
-                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ActionChangeIdentifier(change3).Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, Vallavan.Syntax.Extensions.ActionChangeName(change3).Name);
                                     return 1;
                                 }
                                 if (change3.IsMove)
                                 {
                                     Positioning positioning3 = ((ConcreteActionChange.Move)change3).Item.Item1;
                                     pc = 45;
-                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning3), Vallavan.Syntax.Extensions.ActionChangeIdentifier(change3).Name);
+                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning3), Vallavan.Syntax.Extensions.ActionChangeName(change3).Name);
                                     return 1;
                                 }
                                 Positioning positioning4 = ((ConcreteActionChange.Add)change3).Item.Item1;
                                 pc = 46;
-                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning4), Vallavan.Syntax.Extensions.ActionChangeIdentifier(change3).Name);
+                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning4), Vallavan.Syntax.Extensions.ActionChangeName(change3).Name);
                                 return 1;
                             }
                         // The same split, except that the name comes from the step's own
@@ -313,19 +313,19 @@ public static partial class PrismPathResolution
                                 if (change2.IsModify)
                                 {
                                     pc = 47;
-                                    current = NamedStep(PrismPathStepKind.Modify, item4.Syntax.Identifier.Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, item4.Syntax.LinkId.Name);
                                     return 1;
                                 }
                                 if (change2.IsMove)
                                 {
                                     Positioning positioning5 = ((ConcreteViewChange.Move)change2).positioning;
                                     pc = 48;
-                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning5), item4.Syntax.Identifier.Name);
+                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning5), item4.Syntax.LinkId.Name);
                                     return 1;
                                 }
                                 Positioning positioning6 = ((ConcreteViewChange.Add)change2).positioning;
                                 pc = 49;
-                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning6), item4.Syntax.Identifier.Name);
+                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning6), item4.Syntax.LinkId.Name);
                                 return 1;
                             }
                         // The same split for analysis views, named from the step's Identifier.
@@ -336,19 +336,19 @@ public static partial class PrismPathResolution
                                 if (change4.IsModify)
                                 {
                                     pc = 50;
-                                    current = NamedStep(PrismPathStepKind.Modify, item5.Syntax.Identifier.Name);
+                                    current = NamedStep(PrismPathStepKind.Modify, item5.Syntax.LinkId.Name);
                                     return 1;
                                 }
                                 if (change4.IsMove)
                                 {
                                     Positioning positioning7 = ((AnalysisViewChange.Move)change4).positioning;
                                     pc = 51;
-                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning7), item5.Syntax.Identifier.Name);
+                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning7), item5.Syntax.LinkId.Name);
                                     return 1;
                                 }
                                 Positioning positioning8 = ((AnalysisViewChange.Add)change4).positioning;
                                 pc = 52;
-                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning8), item5.Syntax.Identifier.Name);
+                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning8), item5.Syntax.LinkId.Name);
                                 return 1;
                             }
                         case NodePath.NodeTags.EnumValue:
@@ -378,7 +378,7 @@ public static partial class PrismPathResolution
                             Step<DotNetTypeStep> item7 = ((NodePath.DotNetTypeStep)subpath).item;
                             // The alias is preferred when present, so the path uses the name the
                             // type is referred to by in source.
-                            Identifier value2 = (item7.Syntax.NameAlias == null) ? item7.Syntax.Name : item7.Syntax.NameAlias.Value;
+                            Identifier value2 = (item7.Syntax.Alias == null) ? item7.Syntax.Identifier : item7.Syntax.Alias.Value;
                             pc = 56;
                             current = NamedStep(PrismPathStepKind.DotNetType, value2.Name);
                             return 1;

@@ -79,7 +79,7 @@ public static partial class PrismPathResolution
         FSharpRef<FSharpOption<NodePath>> match = new FSharpRef<FSharpOption<NodePath>>((FSharpOption<NodePath>?) null);
         // The callback gets the shared ref so it can record a match while iterNodePath walks the
         // object. Only the last value written is returned.
-        FSharpFunc<NodePath, Unit> iter = new aml(symbols, prismPath, match);
+        FSharpFunc<NodePath, Unit> iter = new MatchCandidateNodePath(symbols, prismPath, match);
         // System fields come from the symbol index for this object. They are listed eagerly so
         // iterNodePath sees a fixed F# list.
         FSharpList<SystemField> systemFields =
@@ -95,7 +95,7 @@ public static partial class PrismPathResolution
     public static FSharpAsync<FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError>> resolveAsync(PrismStep path, WorkspaceSymbolIndex symbols)
     {
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<FSharpResult<FSharpOption<NodePath>, PrismPathResolutionError>>(
-            new amm(path, symbols));
+            new ResolvePrismBody(path, symbols));
     }
     
     /// <summary>
