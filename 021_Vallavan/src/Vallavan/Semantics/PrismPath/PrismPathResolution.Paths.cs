@@ -37,9 +37,17 @@ public static partial class PrismPathResolution
         return new PrismStep(ListModule.OfSeq(subpaths.SelectMany(subpath => new amk(nodePath, qnaming, symbols, subpath, null, 0, default))));
     }
 
-    /// <summary>Equal paths, or paths that differ only in the case of their names (AL names ignore case).</summary>
-    internal static bool prismPathsEqual(PrismStep a, PrismStep b) =>
-        a.Equals(b) || string.Equals(a.ToUriString(false), b.ToUriString(false), StringComparison.OrdinalIgnoreCase);
+    /// <summary>
+    /// Whether the candidate's path, made local to its object and without its first overload (as
+    /// PathMatchesTarget compares), is the target; names may differ in case (AL names ignore case).
+    /// </summary>
+    internal static bool prismPathsEqual(PrismStep targetPath, PrismStep candidate)
+    {
+        if (PathMatchesTarget(targetPath, candidate))
+            return true;
+        PrismStep local = PrismPathModule.withoutFirstOverload(candidate.Localize);
+        return string.Equals(targetPath.ToUriString(false), local.ToUriString(false), StringComparison.OrdinalIgnoreCase);
+    }
 
     /// <summary>Parses the URI (syntax errors become SyntaxError), then resolves it as ResolvePrismBody does.</summary>
     [Serializable]
