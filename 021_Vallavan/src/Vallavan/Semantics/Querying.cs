@@ -7,6 +7,9 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Semantics {
   internal static partial class Querying {
     internal sealed partial class ElementPropertyAtPositions : FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>> {
+      internal Vallavan.Folder.Folded<Vallavan.Syntax.ReportDataItemElement, IEnumerable<PositionalNode>> eacc;
+      internal Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pacc;
+
       /// <summary>
       /// Only the element and property accumulators feed the result; the position array p is
       /// ignored, so the same nodes come back for any positions passed in.

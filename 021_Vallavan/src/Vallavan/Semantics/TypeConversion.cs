@@ -41,7 +41,7 @@ namespace Vallavan.Semantics
     {
       // The source is looked up as a class and the target as an interface, so a reference indexed
       // under another object type does not resolve here.
-      ObjectReference src = new ObjectReference(ObjectType.Class, sourceRef);
+      ObjectReference src = new ObjectReference(ObjectType.Codeunit, sourceRef);
       ObjectReference tgt = new ObjectReference(ObjectType.Interface, targetRef);
       FSharpValueOption<int> symbol1 = symbols.TryObjectSymbol(sourceObjectSymbol, src);
       FSharpValueOption<int> symbol2 = symbols.TryObjectSymbol(destinationObjectSymbol, tgt);
