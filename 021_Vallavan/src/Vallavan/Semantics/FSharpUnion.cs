@@ -59,7 +59,7 @@ namespace Vallavan.Semantics
         {
             // Fields take their identifier from the typed identifier, which holds both the name
             // and the declared type.
-            global::Vallavan.Syntax.TypedIdentifier b = Typex_SymbolNodes.GetTypedIdentifier<c>(a);
+            global::Vallavan.Syntax.TypedIdentifier b = a.NativeId;
             return Link.NewFieldLink(((TypedIdentifier)(b)).Identifier);
         }
         [Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 0 })]
