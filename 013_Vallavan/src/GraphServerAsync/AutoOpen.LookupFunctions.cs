@@ -223,21 +223,21 @@ namespace GraphServerAsync
 				switch ((int) label - 190)
 				{
 					case 0:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.BeforeInsert));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnBeforeInsertEvent));
 					case 1:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.AfterInsert));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnAfterInsertEvent));
 					case 2:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.BeforeModify));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnBeforeModifyEvent));
 					case 3:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.AfterModify));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnAfterModifyEvent));
 					case 4:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.BeforeDelete));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnBeforeDeleteEvent));
 					case 5:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.AfterDelete));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnAfterDeleteEvent));
 					case 6:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.BeforeRename));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnBeforeRenameEvent));
 					case 7:
-						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.AfterRename));
+						return FSharpValueOption<TableEvent>.NewValueSome(new TableEvent(table, DatabaseTriggerEvent.OnAfterRenameEvent));
 					default:
 						return FSharpValueOption<TableEvent>.ValueNone;
 				}
@@ -262,23 +262,23 @@ namespace GraphServerAsync
 				switch ((int) label - 200)
 				{
 					case 0:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.BeforeDeactivate));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnOpenPageEvent));
 					case 1:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.AfterActivate));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnClosePageEvent));
 					case 2:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.BeforeCloseOnLookup));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnAfterGetCurrRecordEvent));
 					case 3:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.AfterCloseOnLookup));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnAfterGetRecordEvent));
 					case 4:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnInit));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnNewRecordEvent));
 					case 5:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnOpen));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnInsertRecordEvent));
 					case 6:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnForeward));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnModifyRecordEvent));
 					case 7:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnBackward));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnDeleteRecordEvent));
 					case 8:
-						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnQueryClose));
+						return FSharpValueOption<PageEvent>.NewValueSome(new PageEvent(page, PageTriggerEvent.OnQueryClosePageEvent));
 					default:
 						return FSharpValueOption<PageEvent>.ValueNone;
 				}
@@ -290,13 +290,18 @@ namespace GraphServerAsync
 		{
 			public DispatchIndex @this;
 			public TableManipulationDispatch dispatch;
+			internal TableManipulationIndexLookup(DispatchIndex @this, TableManipulationDispatch dispatch)
+			{
+			    this.@this = @this;
+			    this.dispatch = dispatch;
+			}
 			/// <summary>
 			/// The int argument is ignored; the result depends only on the captured dispatch key
 			/// and index.
 			/// </summary>
 			public override FSharpOption<int> Invoke(int _arg1)
 			{
-				IReadOnlyDictionary<TableManipulationDispatch, int> dict = @this.tableIndex.bux;
+				IReadOnlyDictionary<TableManipulationDispatch, int> dict = @this.tableIndex.manipulationMap;
 				int value;
 				{
 					var __ = default(int); value = __;
@@ -314,12 +319,17 @@ namespace GraphServerAsync
 		{
 			public DispatchIndex @this;
 			public TableManipulationDispatch dispatch;
+			internal TableManipulationDispatchIndexLookup(DispatchIndex @this, TableManipulationDispatch dispatch)
+			{
+			    this.@this = @this;
+			    this.dispatch = dispatch;
+			}
 			/// <summary>
 			/// Same lookup as TableManipulationIndexLookup; the argument is likewise ignored.
 			/// </summary>
 			public override FSharpOption<int> Invoke(int _arg2)
 			{
-				IReadOnlyDictionary<TableManipulationDispatch, int> dict = @this.tableIndex.bux;
+				IReadOnlyDictionary<TableManipulationDispatch, int> dict = @this.tableIndex.manipulationMap;
 				int value;
 				{
 					var __ = default(int); value = __;
@@ -337,12 +347,17 @@ namespace GraphServerAsync
 		{
 			public DispatchIndex @this;
 			public TableEvent dispatch;
+			internal TableEventIndexLookup(DispatchIndex @this, TableEvent dispatch)
+			{
+			    this.@this = @this;
+			    this.dispatch = dispatch;
+			}
 			/// <summary>
 			/// Reads the buz map of the table index, not bux, because the key here is a TableEvent.
 			/// </summary>
 			public override FSharpOption<int> Invoke(int _arg3)
 			{
-				IReadOnlyDictionary<TableEvent, int> dict = @this.tableIndex.buz;
+				IReadOnlyDictionary<TableEvent, int> dict = @this.tableIndex.eventMap;
 				int value;
 				{
 					var __ = default(int); value = __;
@@ -360,12 +375,17 @@ namespace GraphServerAsync
 		{
 			public DispatchIndex @this;
 			public PageEvent dispatch;
+			internal PageEventIndexLookup(DispatchIndex @this, PageEvent dispatch)
+			{
+			    this.@this = @this;
+			    this.dispatch = dispatch;
+			}
 			/// <summary>
 			/// Reads from the page index; the int argument is ignored.
 			/// </summary>
 			public override FSharpOption<int> Invoke(int _arg4)
 			{
-				IReadOnlyDictionary<PageEvent, int> dict = @this.pageIndex.bvm;
+				IReadOnlyDictionary<PageEvent, int> dict = @this.pageIndex.EventMap;
 				int value;
 				{
 					var __ = default(int); value = __;

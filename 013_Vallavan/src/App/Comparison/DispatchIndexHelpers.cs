@@ -23,7 +23,7 @@ internal static class DispatchIndexHelpers
         var hash = 0;
         hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.fieldEventMap) + ((hash << 6) + (hash >> 2)));
         hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.eventMap) + ((hash << 6) + (hash >> 2)));
-        hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.fieldDispatchMap) + ((hash << 6) + (hash >> 2)));
+        hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.fieldValidationMap) + ((hash << 6) + (hash >> 2)));
         hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.manipulationMap) + ((hash << 6) + (hash >> 2)));
         hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.renameMap) + ((hash << 6) + (hash >> 2)));
         hash = -1640531527 + (HashCompare.GenericHashWithComparerIntrinsic(comp, index.readMap) + ((hash << 6) + (hash >> 2)));
@@ -40,10 +40,10 @@ internal static class DispatchIndexHelpers
     {
         switch (label)
         {
-            case NodeLabel.GlobalInsertTrigger:
-                return FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(DatabaseTriggerEvent.OnGlobalInsert);
-            case NodeLabel.GlobalModifyTrigger:
-                return FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(DatabaseTriggerEvent.OnGlobalModify);
+            case NodeLabel.OnBeforeValidateDatabaseEventDispatch:
+                return FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(DatabaseTriggerEvent.OnBeforeValidateEvent);
+            case NodeLabel.OnAfterValidateDatabaseEventDispatch:
+                return FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(DatabaseTriggerEvent.OnAfterValidateEvent);
             default:
                 return FSharpValueOption<DatabaseTriggerEvent>.ValueNone;
         }
@@ -94,14 +94,14 @@ internal static class DispatchIndexHelpers
     {
         switch (label)
         {
-            case NodeLabel.PageInsertRecordTrigger:
-                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnInsertRecord);
-            case NodeLabel.PageModifyRecordTrigger:
-                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnModifyRecord);
-            case NodeLabel.PageDeleteRecordTrigger:
-                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnDeleteRecord);
-            case NodeLabel.PageNewRecordTrigger:
-                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnNewRecord);
+            case NodeLabel.OnBeforeValidatePageEventDispatch:
+                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnBeforeValidateEvent);
+            case NodeLabel.OnAfterValidatePageEventDispatch:
+                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnAfterValidateEvent);
+            case NodeLabel.OnBeforeActionEventDispatch:
+                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnBeforeActionEvent);
+            case NodeLabel.OnAfterActionEventDispatch:
+                return FSharpValueOption<PageTriggerEvent>.NewValueSome(PageTriggerEvent.OnAfterActionEvent);
             default:
                 return FSharpValueOption<PageTriggerEvent>.ValueNone;
         }

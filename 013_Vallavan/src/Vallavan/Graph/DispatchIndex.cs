@@ -391,31 +391,31 @@ namespace Vallavan.Graph
             FSharpFunc<int, FSharpOption<int>> lookup;
             switch (label)
             {
-                case NodeLabel.PageRun:
+                case NodeLabel.RunPageDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.RunMap));
                     break;
 
-                case NodeLabel.PageClose:
+                case NodeLabel.ClosePageDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.ClosePageMap));
                     break;
 
-                case NodeLabel.PageAfterGetRecord:
+                case NodeLabel.AfterGetRecordDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.AfterGetRecordMap));
                     break;
 
-                case NodeLabel.PageInsertRecord:
+                case NodeLabel.InsertRecordDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.InsertRecordMap));
                     break;
 
-                case NodeLabel.PageModifyRecord:
+                case NodeLabel.ModifyRecordDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.ModifyRecordMap));
                     break;
 
-                case NodeLabel.PageDeleteRecord:
+                case NodeLabel.DeleteRecordDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.DeleteRecordMap));
                     break;
 
-                case NodeLabel.PageNewRecord:
+                case NodeLabel.NewRecordDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.pageIndex.NewRecordMap));
                     break;
 
@@ -440,59 +440,59 @@ namespace Vallavan.Graph
                     });
                     break;
 
-                case NodeLabel.ReportRun:
+                case NodeLabel.RunReportDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.reportIndex.RunMap));
                     break;
 
-                case NodeLabel.ReportExecute:
+                case NodeLabel.ExecuteReportDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.reportIndex.ExecuteMap));
                     break;
 
-                case NodeLabel.XmlPortRun:
+                case NodeLabel.RunXmlPortDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.xmlPortIndex.RunDispatch));
                     break;
 
-                case NodeLabel.XmlPortImport:
+                case NodeLabel.ImportXmlPortDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.xmlPortIndex.ImportDispatch));
                     break;
 
-                case NodeLabel.XmlPortExport:
+                case NodeLabel.ExportXmlPortDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.xmlPortIndex.ExportDispatch));
                     break;
 
-                case NodeLabel.QueryRun:
+                case NodeLabel.RunQueryDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.queryIndex.QueryRunDispatch));
                     break;
 
-                case NodeLabel.QueryReadColumns:
+                case NodeLabel.ReadQueryColumnsDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.queryIndex.ReadColumnsDispatch));
                     break;
 
-                case NodeLabel.QueryExecute:
+                case NodeLabel.ExecuteQueryDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.queryIndex.ExecuteDispatch));
                     break;
 
-                case NodeLabel.QueryOpen:
+                case NodeLabel.OpenQueryDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.queryIndex.OpenDispatch));
                     break;
 
-                case NodeLabel.CodeunitRun:
+                case NodeLabel.RunCodeunitDispatch:
                     lookup = ManipulationOr(() => DispatchIndexHelpers.CreateIntOptionLookup(this.codeunitIndex.CodeunitRunDispatch));
                     break;
 
                 // Init and read go straight to their table maps and skip the manipulation check
                 // that other labels make.
-                case NodeLabel.TableInit:
+                case NodeLabel.InitDispatch:
                     lookup = DispatchIndexHelpers.CreateIntOptionLookup(this.tableIndex.initMap);
                     break;
 
-                case NodeLabel.TableRead:
+                case NodeLabel.ReadDispatch:
                     lookup = DispatchIndexHelpers.CreateIntOptionLookup(this.tableIndex.readMap);
                     break;
 
                 // Rename checks only the plain manipulation lookup before falling back to the
                 // rename map, unlike ManipulationOr, which also tries the dispatch-index form.
-                case NodeLabel.TableRename:
+                case NodeLabel.RenameDispatch:
                 {
                     FSharpValueOption<Graph.TableManipulationDispatch> manipulation = DispatchIndexHelpers.TryGetTableManipulationDispatch(objectSymbol).Invoke(label);
                     if (manipulation.IsSome)

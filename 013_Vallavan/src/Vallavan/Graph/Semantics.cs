@@ -203,7 +203,7 @@ public sealed class XmlPortDispatchIndex : global::System.IEquatable<XmlPortDisp
         // keyed by object alone and are never consulted here.
         switch (value)
         {
-          case NodeLabel.XmlPortFieldValidate:
+          case NodeLabel.XmlPortFieldValidationDispatch:
           {
             global::System.Collections.Frozen.FrozenDictionary<DeclarationIdDispatchKey, int> fieldValidation = FieldValidationDispatch;
             // The lookup key combines the field identifier with the resolved basis object. The

@@ -321,18 +321,18 @@ public sealed class PageDispatchIndex : IEquatable<PageDispatchIndex>, IStructur
                 // each uses its own table. Every other label goes through the page-event table.
                 switch (value)
                 {
-                    case NodeLabel.OnLookup:
+                    case NodeLabel.FieldLookupDispatch:
                         fieldMap = FieldLookupMap;
                         // The helper builds the key from the field and the base object number,
                         // then probes the chosen table.
                         return DispatchIndexHelpers.CreateFieldNameLookup(@field, value2).Invoke(fieldMap);
-                    case NodeLabel.OnDrillDown:
+                    case NodeLabel.FieldDrillDownDispatch:
                         fieldMap = FieldDrillDownMap;
                         return DispatchIndexHelpers.CreateFieldNameLookup(@field, value2).Invoke(fieldMap);
-                    case NodeLabel.OnValidate:
+                    case NodeLabel.PageFieldValidationDispatch:
                         fieldMap = FieldValidationMap;
                         return DispatchIndexHelpers.CreateFieldNameLookup(@field, value2).Invoke(fieldMap);
-                    case NodeLabel.OnAction:
+                    case NodeLabel.ActionDispatch:
                         fieldMap = ActionMap;
                         return DispatchIndexHelpers.CreateFieldNameLookup(@field, value2).Invoke(fieldMap);
                     default:

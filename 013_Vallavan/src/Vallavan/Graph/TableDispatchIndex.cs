@@ -201,7 +201,7 @@ namespace Vallavan.Graph
             int node;
             // The field-validation label is handled before the trigger-event mapping and looks
             // only in fieldValidationMap, so it never reaches fieldEventMap.
-            if (label == NodeLabel.MManipulationValidationField)
+            if (label == NodeLabel.TableFieldValidationDispatch)
             {
                 return fieldValidationMap.TryGetValue(new TableFieldDispatch(objectIndex, field.Name), out node)
                     ? FSharpValueOption<int>.NewValueSome(node)

@@ -21,9 +21,9 @@ public static class Typex_NodeLabel_Classification
     /// Besides the Page* operations, this set also takes AlRunReport and AlRunXmlPort, but not
     /// AlExecuteReport or the XmlPort import and export labels.
     /// </summary>
-    public static bool IsPageOperationLabel(NodeLabel label) => label is NodeLabel.PageRun or NodeLabel.PageClose or
-        NodeLabel.PageBrowse or NodeLabel.PageInsertRecord or NodeLabel.PageModifyRecord or
-        NodeLabel.PageDeleteRecord or NodeLabel.PageNewRecord or NodeLabel.PageLookupField or
+    public static bool IsPageOperationLabel(NodeLabel label) => label is NodeLabel.RunPageDispatch or NodeLabel.ClosePageDispatch or
+        NodeLabel.PageBrowse or NodeLabel.InsertRecordDispatch or NodeLabel.ModifyRecordDispatch or
+        NodeLabel.DeleteRecordDispatch or NodeLabel.NewRecordDispatch or NodeLabel.PageLookupField or
         NodeLabel.PageDrillDown or NodeLabel.PageValidateField or NodeLabel.PageRunAction or
         NodeLabel.PageRunReport or NodeLabel.AlRunReport or NodeLabel.AlRunXmlPort;
 
@@ -115,13 +115,13 @@ public static class Typex_NodeLabel_Classification
     /// </summary>
     public static string DescriptionOf(NodeLabel label) => label switch
     {
-        NodeLabel.PageRun => "Run page",
-        NodeLabel.PageClose => "Closing page",
+        NodeLabel.RunPageDispatch => "Run page",
+        NodeLabel.ClosePageDispatch => "Closing page",
         NodeLabel.PageBrowse => "Browsing page with source " + "table",
-        NodeLabel.PageInsertRecord => "Insert new record in page",
-        NodeLabel.PageModifyRecord => "Modify record in page",
-        NodeLabel.PageDeleteRecord => "Delete record in page",
-        NodeLabel.PageNewRecord => "Create new record in page",
+        NodeLabel.InsertRecordDispatch => "Insert new record in page",
+        NodeLabel.ModifyRecordDispatch => "Modify record in page",
+        NodeLabel.DeleteRecordDispatch => "Delete record in page",
+        NodeLabel.NewRecordDispatch => "Create new record in page",
         NodeLabel.PageLookupField => "Lookup field value",
         NodeLabel.PageDrillDown => "Drill-down field",
         NodeLabel.PageValidateField => "Validate field",
