@@ -54,6 +54,10 @@ namespace GraphServerAsync
       public Vallavan.Graph.ProceduralGraphServer
         @this;
       public Vallavan.Graph.InsightQuery query;
+      internal GraphClientInsightQuery(Vallavan.Graph.ProceduralGraphServer @this, Vallavan.Graph.InsightQuery query) {
+        this.@this = @this;
+        this.query = query;
+      }
 
       public override Microsoft.FSharp.Control.FSharpAsync<System.Collections.
         Immutable.ImmutableArray<Vallavan.Graph.Insight>
@@ -344,6 +348,10 @@ namespace GraphServerAsync
         >reply;
       public Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>
         >declarations;
+      internal FindDeclarationInsightsUsing(Vallavan.Graph.ProceduralGraphServer @this, Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>> declarations) {
+        this.@this = @this;
+        this.declarations = declarations;
+      }
 
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.
         Core.Unit

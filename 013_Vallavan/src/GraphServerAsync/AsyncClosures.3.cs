@@ -566,5 +566,10 @@ internal static partial class AsyncClosures {
     /// The exception that the directive is chosen for.
     /// </summary>
     public Exception Failure;
+      internal ErrorDirectiveWorkflow(ProceduralGraphServer @this, Exception Failure)
+      {
+          this.@this = @this;
+          this.Failure = Failure;
+      }
   }
 }

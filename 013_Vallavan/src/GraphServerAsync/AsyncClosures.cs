@@ -8,7 +8,6 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using IcedTasks;
-using Semantics;
 using Vallavan;
 
 namespace GraphServerAsync {

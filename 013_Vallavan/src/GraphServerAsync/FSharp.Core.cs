@@ -69,6 +69,10 @@ namespace GraphServerAsync
             /// runs, because the constructor does not set it.
             /// </summary>
             public global::Vallavan.Graph.ProceduralGraphServer @this;
+            internal ExitStatusContinuation(global::Vallavan.Graph.ProceduralGraphServer @this)
+            {
+                this.@this = @this;
+            }
 
             /// <summary>
             /// Transition to exit state and return unit

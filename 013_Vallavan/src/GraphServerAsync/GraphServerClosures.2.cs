@@ -11,6 +11,13 @@ namespace GraphServerAsync
     {
         internal sealed partial class MessageProcessor : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
+            public GraphServerService @this;
+            public GraphServerServiceMessage msg;
+            internal MessageProcessor(GraphServerService @this, GraphServerServiceMessage msg)
+            {
+                this.@this = @this;
+                this.msg = msg;
+            }
             /// <summary>
             /// Builds the async work for one message without running it; the returned async runs
             /// only when the caller starts it. Every branch except FindMinimalNodes wraps its work
@@ -140,6 +147,10 @@ namespace GraphServerAsync
         internal sealed partial class ExceptionStatusHandler : FSharpFunc<Exception, FSharpOption<FSharpAsync<Unit>>>
         {
             public GraphServerService @this;
+            internal ExceptionStatusHandler(GraphServerService @this)
+            {
+                this.@this = @this;
+            }
 
             /// <summary>
             /// Returning Some marks every exception as handled: it is recorded on the status and
@@ -157,6 +168,11 @@ namespace GraphServerAsync
         {
             public GraphServerService @this;
             public FSharpAsync<Unit> computation;
+            internal ProtectedComputation(GraphServerService @this, FSharpAsync<Unit> computation)
+            {
+                this.@this = @this;
+                this.computation = computation;
+            }
 
             /// <summary>
             /// Guards the failure-and-reset sequence so an error while recording the failure or
@@ -234,6 +250,12 @@ namespace GraphServerAsync
             public GraphServerService @this;
             public IProgress<CodeGraphStartProgressInfo> progress;
             public FSharpOption<Exception> error;
+            internal FailureStatusUpdate(GraphServerService @this, IProgress<CodeGraphStartProgressInfo> progress, FSharpOption<Exception> error)
+            {
+                this.@this = @this;
+                this.progress = progress;
+                this.error = error;
+            }
 
             /// <summary>
             /// Sets the Failed status first and only afterwards deactivates and resets, so
@@ -264,6 +286,11 @@ namespace GraphServerAsync
         {
             public GraphServerService @this;
             public IProgress<CodeGraphStartProgressInfo> progress;
+            internal DeactivateAndResetComputation(GraphServerService @this, IProgress<CodeGraphStartProgressInfo> progress)
+            {
+                this.@this = @this;
+                this.progress = progress;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -303,6 +330,10 @@ namespace GraphServerAsync
         internal sealed partial class SetInactiveStatus : FSharpFunc<Unit, FSharpAsync<Unit>>
         {
             public GraphServerService @this;
+            internal SetInactiveStatus(GraphServerService @this)
+            {
+                this.@this = @this;
+            }
 
             /// <summary>
             /// Final step of both the failure reset and the stop path; it clears the exception and
@@ -320,6 +351,11 @@ namespace GraphServerAsync
         {
             public GraphServerService @this;
             public FSharpAsync<Unit> computation;
+            internal InactivateThenComputation(GraphServerService @this, FSharpAsync<Unit> computation)
+            {
+                this.@this = @this;
+                this.computation = computation;
+            }
 
             /// <summary>
             /// Binds the reset to SetInactiveStatus so the Inactive status is the last state change
@@ -337,6 +373,12 @@ namespace GraphServerAsync
             public GraphServerService @this;
             public Agent.Reply<Unit> reply;
             public IProgress<CodeGraphStartProgressInfo> progress;
+            internal FailureReplyState(GraphServerService @this, Agent.Reply<Unit> reply, IProgress<CodeGraphStartProgressInfo> progress)
+            {
+                this.@this = @this;
+                this.reply = reply;
+                this.progress = progress;
+            }
         }
     }
 }

@@ -35,6 +35,12 @@ internal static partial class GraphServerClosures {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
+      internal StartTryWrapper(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation;
@@ -54,6 +60,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal StatusCheckStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     /// <summary>
     /// The status check runs first and throws unless the status is Inactive. Nothing is changed
     /// before it, so a second start request on a running service fails without touching its state.
@@ -78,6 +91,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal CancellationSetupStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     /// <summary>
     /// The disposable argument is not used here. The Using in UsingDisposableStep disposes it once
     /// the remaining steps finish or fail.
@@ -95,6 +115,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal UsingDisposableStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     /// <summary>
     /// Using disposes the cancel registration on every exit path, so a later cancellation cannot
     /// call StartAsync after startup has finished.
@@ -109,6 +136,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal BindDisposableStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<System.IDisposable> computation;
@@ -122,6 +156,11 @@ internal static partial class GraphServerClosures {
   internal sealed partial class CancelHandler : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
+      internal CancelHandler(Vallavan.Graph.Server.GraphServerService @this, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      {
+          this.@this = @this;
+          this.progress = progress;
+      }
     /// <summary>
     /// On cancellation, StartAsync is called with no error and started on its own rather than
     /// awaited, because a cancel callback cannot wait for async work.
@@ -138,6 +177,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal ProvisioningStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     /// <summary>
     /// The token passed in is not used. Status becomes Provisioning before any data is created, so
     /// watchers of status see the phase before its progress reports.
@@ -169,6 +215,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
+      internal BindCancellationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.detail = detail;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<System.Threading.CancellationToken> computation;
@@ -213,6 +266,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public System.Progress<Vallavan.Basis.ProgressInfo> configProgress;
+      internal ActivationDataStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, System.Progress<Vallavan.Basis.ProgressInfo> configProgress)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.configProgress = configProgress;
+      }
     /// <summary>
     /// Activation data is stored on the service before the configuration is built. If configuration
     /// then fails, activationData is still set while status goes to Failed or the reset runs.
@@ -238,6 +298,13 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public System.Progress<Vallavan.Basis.ProgressInfo> configProgress;
+      internal BindActivationDataStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, System.Progress<Vallavan.Basis.ProgressInfo> configProgress)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+          this.configProgress = configProgress;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<
@@ -254,6 +321,12 @@ internal static partial class GraphServerClosures {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
+      internal ConfigurationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+      }
     /// <summary>
     /// Configuration is stored before the status becomes Activating. ProcessTokenStep later reads
     /// configuration.Value and relies on this order.
@@ -281,6 +354,12 @@ internal static partial class GraphServerClosures {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
+      internal BindConfigurationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.progress = progress;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<
@@ -306,6 +385,11 @@ internal static partial class GraphServerClosures {
   internal sealed partial class ProcessTokenStep : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Basis.ProcessToken, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
+      internal ProcessTokenStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      {
+          this.@this = @this;
+          this.reply = reply;
+      }
     /// <summary>
     /// The process token is stored before the clients are built, so a failure in building them
     /// still leaves the token on the service.
@@ -346,6 +430,11 @@ internal static partial class GraphServerClosures {
   internal sealed partial class BindProcessTokenStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
+      internal BindProcessTokenStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      {
+          this.@this = @this;
+          this.reply = reply;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<Vallavan.Basis.ProcessToken>
@@ -410,6 +499,11 @@ internal static partial class GraphServerClosures {
   internal sealed partial class FailureHandler : Microsoft.FSharp.Core.FSharpFunc<System.Exception, Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
+      internal FailureHandler(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      {
+          this.@this = @this;
+          this.reply = reply;
+      }
     /// <summary>
     /// Assertion failures fail only the reply. Every other error also sets status to Failed with
     /// the exception, so the cause can be read from the status.
@@ -441,6 +535,11 @@ internal static partial class GraphServerClosures {
   internal sealed partial class TryWithFailureStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
+      internal TryWithFailureStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      {
+          this.@this = @this;
+          this.reply = reply;
+      }
     [System.Diagnostics.DebuggerBrowsable(
    System.Diagnostics.DebuggerBrowsableState.Never)]
     public Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>

@@ -26,6 +26,23 @@ internal static partial class GraphServerClosures
 {
     internal sealed partial class SearchPumpClosure : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
     {
+        public global::Vallavan.Graph.Server.GraphServerService @this;
+        public global::Vallavan.Basis.Agent.Reply<global::System.Threading.Channels.ChannelReader<global::Vallavan.Graph.GraphSearchStep>> reply;
+        public global::Microsoft.FSharp.Core.FSharpOption<global::System.Threading.CancellationToken> readerStopToken;
+        public int originNode;
+        public global::Microsoft.FSharp.Core.FSharpOption<int> maxDepth;
+        public global::Microsoft.FSharp.Core.FSharpOption<int> limit;
+        public global::Vallavan.License.FlowDirection direction;
+        internal SearchPumpClosure(global::Vallavan.Graph.Server.GraphServerService @this, global::Vallavan.Basis.Agent.Reply<global::System.Threading.Channels.ChannelReader<global::Vallavan.Graph.GraphSearchStep>> reply, global::Microsoft.FSharp.Core.FSharpOption<global::System.Threading.CancellationToken> readerStopToken, int originNode, global::Microsoft.FSharp.Core.FSharpOption<int> maxDepth, global::Microsoft.FSharp.Core.FSharpOption<int> limit, global::Vallavan.License.FlowDirection direction)
+        {
+            this.@this = @this;
+            this.reply = reply;
+            this.readerStopToken = readerStopToken;
+            this.originNode = originNode;
+            this.maxDepth = maxDepth;
+            this.limit = limit;
+            this.direction = direction;
+        }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>
           Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -189,6 +206,12 @@ internal static partial class GraphServerClosures
 
         public global::Vallavan.Basis.Agent.Reply<global::System.Collections.Frozen.FrozenDictionary<global::System.Int32, global::System.Collections.Frozen.FrozenSet<global::Vallavan.Graph.Insight>>> reply;
         public int baseObject;
+        internal InsightsCompletionClosure(global::Vallavan.Graph.Server.GraphServerService @this, global::Vallavan.Basis.Agent.Reply<global::System.Collections.Frozen.FrozenDictionary<global::System.Int32, global::System.Collections.Frozen.FrozenSet<global::Vallavan.Graph.Insight>>> reply, int baseObject)
+        {
+            this.@this = @this;
+            this.reply = reply;
+            this.baseObject = baseObject;
+        }
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>
           Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
@@ -329,6 +352,11 @@ internal static partial class GraphServerClosures
     {
         public global::Vallavan.Graph.Server.GraphServerService @this;
         public int baseObject;
+        internal FetchImmediateInsightsClosure(global::Vallavan.Graph.Server.GraphServerService @this, int baseObject)
+        {
+            this.@this = @this;
+            this.baseObject = baseObject;
+        }
 
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::System.Collections.Frozen.FrozenDictionary<global::System.Int32, global::System.Collections.Frozen.FrozenSet<global::Vallavan.Graph.Insight>>>
           Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
@@ -403,6 +431,12 @@ internal static partial class GraphServerClosures
         public global::Vallavan.Basis.Agent.Reply<global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Graph.Insight>> reply;
 
         public global::Vallavan.Graph.InsightQuery query;
+        internal CompleteQueryClosure(global::Vallavan.Graph.Server.GraphServerService @this, global::Vallavan.Basis.Agent.Reply<global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Graph.Insight>> reply, global::Vallavan.Graph.InsightQuery query)
+        {
+            this.@this = @this;
+            this.reply = reply;
+            this.query = query;
+        }
 
         public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>
           Invoke(global::Microsoft.FSharp.Core.Unit unitVar)

@@ -19,6 +19,10 @@ using System.Threading.Channels;
 
 	static partial class GraphServerClosures {
 		internal sealed partial class ServerBoundAsyncFactory : FSharpFunc<Unit, FSharpAsync<Unit>> {
+			internal ServerBoundAsyncFactory(GraphServerService @this)
+			{
+			    this.@this = @this;
+			}
 			public override FSharpAsync<Unit> Invoke(Unit unitVar) {
 				// Delay defers the call to DeactivateAndResetStateAsync until the composed
 				// workflow runs, so building this computation has no side effects.
@@ -85,7 +89,10 @@ using System.Threading.Channels;
 
 		[Serializable]
 		internal sealed partial class DeactivateStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
-			public GraphServerService @this;
+			internal DeactivateStep(GraphServerService @this)
+			{
+			    this.@this = @this;
+			}
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar) {
 				// A fresh Progress instance is passed, so deactivation progress reaches no caller
@@ -99,7 +106,10 @@ using System.Threading.Channels;
 
 		[Serializable]
 		internal sealed partial class ExitStatusStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
-			public GraphServerService @this;
+			internal ExitStatusStep(GraphServerService @this)
+			{
+			    this.@this = @this;
+			}
 
 			public override FSharpAsync<Unit> Invoke(Unit unitVar) {
 				// Both extra arguments are null, so the exit status carries no further detail.

@@ -511,6 +511,25 @@ namespace GraphServerAsync
             /// reporting.
             /// </summary>
             public global::Vallavan.Basis.ObservableProgressInfo progress;
+            internal ClearSparqlClientStep(global::Vallavan.Graph.Server.GraphServerService @this, long timestamp, global::Vallavan.Basis.ObservableProgressInfo progress)
+            {
+                this.@this = @this;
+                this.timestamp = timestamp;
+                this.progress = progress;
+            }
+
+            /// <summary>
+            /// Drops the (already disposed) client reference, logs the time the stop took and
+            /// completes the progress.
+            /// </summary>
+            public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
+            {
+                this.@this.sparqlClient = null;
+                global::System.TimeSpan elapsed = global::System.Diagnostics.Stopwatch.GetElapsedTime(this.timestamp);
+                global::Vallavan.Graph.Server.GraphServerService.trace.Info($"Graph server stopped in {elapsed}")?.Dispose();
+                this.progress.Complete();
+                return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }
         }
 
     }

@@ -185,6 +185,11 @@ internal sealed class ComputationThenUnit : FSharpFunc<AsyncActivation<Unit>, As
 internal sealed class InsightClientRunner : FSharpFunc<Unit, FSharpAsync<FrozenDictionary<int, FrozenSet<Vallavan.Graph.Insight>>>> {
   public Vallavan.Graph.ProceduralGraphServer @this;
   public int baseObject;
+    internal InsightClientRunner(Vallavan.Graph.ProceduralGraphServer @this, int baseObject)
+    {
+        this.@this = @this;
+        this.baseObject = baseObject;
+    }
   public override FSharpAsync<FrozenDictionary<int, FrozenSet<Vallavan.Graph.Insight>>> Invoke(Unit unitVar) {
     // Each run builds a fresh client from the current graph value and options. Using disposes it
     // once the insight computation ends, whether it succeeds or fails.

@@ -15,16 +15,16 @@ namespace Vallavan.Graph.Procedural
         public static FlowDirection opposite(FlowDirection direction) =>
             direction switch
             {
-                FlowDirection.Forward => FlowDirection.Reverse,
-                FlowDirection.Reverse => FlowDirection.Forward,
+                FlowDirection.Out => FlowDirection.In,
+                FlowDirection.In => FlowDirection.Out,
                 _ => throw new ArgumentOutOfRangeException(nameof(direction))
             };
 
         public static ImmutableArray<int> nextNodes(ProceduralModel model, int nodeId, FlowDirection direction) =>
             direction switch
             {
-                FlowDirection.Forward => model.nodeArray[nodeId].outboundFlowIds,
-                FlowDirection.Reverse => model.nodeArray[nodeId].inboundFlowIds,
+                FlowDirection.Out => model.nodeArray[nodeId].outboundFlowIds,
+                FlowDirection.In => model.nodeArray[nodeId].inboundFlowIds,
                 _ => throw new ArgumentOutOfRangeException(nameof(direction))
             };
 
@@ -212,7 +212,7 @@ namespace Vallavan.Graph.Procedural
                 seen.Add(current);
                 // Call paths always follow forward edges, whatever direction the caller's other
                 // searches use.
-                foreach (var n in nextNodes(model, current, FlowDirection.Forward))
+                foreach (var n in nextNodes(model, current, FlowDirection.Out))
                 {
                     if (!seen.Contains(n))
                         queue.Enqueue(FSharpList<int>.Cons(n, path));
@@ -228,12 +228,12 @@ namespace Vallavan.Graph.Procedural
         {
             switch (direction)
             {
-                case FlowDirection.Forward:
+                case FlowDirection.Out:
                     // The depth on each step is one past the current node, so the origin's edges
                     // have depth 1.
                     yield return GraphSearchStep.NewTraversal(current.IdValue, next, current.DepthValue + 1);
                     break;
-                case FlowDirection.Reverse:
+                case FlowDirection.In:
                     yield return GraphSearchStep.NewTraversal(next, current.IdValue, current.DepthValue + 1);
                     break;
             }

@@ -31,7 +31,7 @@ public partial class CodeGraphServiceSupervisor
         var serviceId = service.Id;
         using (gate.EnterScope())
         {
-            serviceResources = MapModule.Add(serviceId, new SupervisedCodeGraphService(service, FSharpList<CodeGraphServiceSupervisorHistoryItem>.Empty, Disposable.Empty), serviceResources);
+            serviceResources = MapModule.Add(serviceId, new SupervisedCodeGraphService(service, FSharpList<CodeGraphServiceSupervisorHistoryItem>.Empty, System.Reactive.Disposables.Disposable.Empty), serviceResources);
         }
         startWatchingService(service, serviceId);
     }

@@ -404,7 +404,7 @@ namespace Vallavan.Graph.Server
             // calls on BackingStartupData, BackingWorkspaceGraphIndex and BackingDetail are made
             // directly on the field, which only works while those fields hold a value; a null in
             // any of them makes this throw.
-            hash = -1640531527 + (this.BackingStartupData.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
+            hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic(comp, this.BackingStartupData) + ((hash << 6) + (hash >> 2)));
             hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings>>(comp, this.BackingServerRuntime) + ((hash << 6) + (hash >> 2)));
             hash = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings>>(comp, this.BackingLoaderRuntime) + ((hash << 6) + (hash >> 2)));
             hash = -1640531527 + (this.BackingWorkspaceGraphIndex.GetHashCode(comp) + ((hash << 6) + (hash >> 2)));
@@ -446,7 +446,7 @@ namespace Vallavan.Graph.Server
                             {
                                 if (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.JavaRuntimeSettings>>(comp, this.BackingServerRuntime, obj.BackingServerRuntime))
                                 {
-                                    return this.BackingStartupData.Equals(obj.BackingStartupData, comp);
+                                    return global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, this.BackingStartupData, obj.BackingStartupData);
                                 }
                                 else
                                 {
