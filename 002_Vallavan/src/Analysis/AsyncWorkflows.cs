@@ -9,7 +9,7 @@ using Telemetry;
 
 namespace Analysis;
 
-internal static class AsyncWorkflows
+internal static partial class AsyncWorkflows
 {
     internal static void CombineChoiceOutcomes<TResult, TError, TCancel, TCompError, TCompCancel>(
         FSharpChoice<TResult, TError, TCancel> outcome,

@@ -9,7 +9,7 @@ namespace Analysis
     /// Field-by-field ordering, equality and hashing for TelemetryEventKindMetric records, built on
     /// F# structural comparison of value options.
     /// </summary>
-    internal static class MetricComparer
+    internal static partial class MetricComparer
     {
         /// <summary>
         /// A positive n is an already-decided result from earlier fields and is returned as is;

@@ -242,6 +242,18 @@ namespace Telemetry
       public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
       public System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect;
       public MemoryStream telemetryStream;
+      internal TelemetrySender(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect, MemoryStream telemetryStream)
+      {
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendCount = sendCount;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.@this = @this;
+        this.eventsToCollect = eventsToCollect;
+        this.telemetryStream = telemetryStream;
+      }
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
       {
         Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> item;
@@ -281,6 +293,17 @@ namespace Telemetry
       public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
       public System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect;
       public MemoryStream telemetryStream;
+      internal TelemetryHttpClientSender(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect, MemoryStream telemetryStream)
+      {
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.@this = @this;
+        this.eventsToCollect = eventsToCollect;
+        this.telemetryStream = telemetryStream;
+      }
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(System.Net.Http.HttpClient client)
       {
         // The content reads the stream from its current position, so the caller must have rewound
@@ -302,6 +325,17 @@ namespace Telemetry
       public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
       public System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect;
       public System.Net.Http.HttpClient client;
+      internal TelemetryContentPoster(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect, System.Net.Http.HttpClient client)
+      {
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.@this = @this;
+        this.eventsToCollect = eventsToCollect;
+        this.client = client;
+      }
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(System.Net.Http.StreamContent content)
       {
         content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/json");
@@ -325,6 +359,16 @@ namespace Telemetry
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
       public System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect;
+      internal TelemetryResponseHandler(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, System.Collections.Immutable.ImmutableArray<Vallavan.Services.FeatureTelemetry.TelemetryEvent> eventsToCollect)
+      {
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.@this = @this;
+        this.eventsToCollect = eventsToCollect;
+      }
       public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(System.Net.Http.HttpResponseMessage response)
       {
         // The timestamp is recorded for every response, whatever its status code, because reaching

@@ -37,6 +37,17 @@ internal static partial class AsyncCompensation {
         public ImmutableArray<TelemetryEvent> eventsToCollect;
         [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
         public FSharpAsync<HttpResponseMessage> computation;
+        internal SendTelemetryContinuation(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, FeatureTelemetryCollector @this, ImmutableArray<TelemetryEvent> eventsToCollect, FSharpAsync<HttpResponseMessage> computation)
+        {
+          this.logger = logger;
+          this.pending = pending;
+          this.counts = counts;
+          this.sendAttemptCount = sendAttemptCount;
+          this.collectionId = collectionId;
+          this.@this = @this;
+          this.eventsToCollect = eventsToCollect;
+          this.computation = computation;
+        }
 
         public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) =>
             Microsoft.FSharp.Control.AsyncPrimitives.Bind(ctxt, this.computation, new TelemetryResponseHandler(this.logger, this.pending, this.counts, this.sendAttemptCount, this.collectionId, this.@this, this.eventsToCollect));
@@ -136,6 +147,17 @@ internal static partial class AsyncCompensation {
         public FeatureTelemetryCollector @this;
         public ImmutableArray<TelemetryEvent> eventsToCollect;
         public HttpResponseMessage response;
+        internal ResponseProcessor(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, FeatureTelemetryCollector @this, ImmutableArray<TelemetryEvent> eventsToCollect, HttpResponseMessage response)
+        {
+          this.logger = logger;
+          this.pending = pending;
+          this.counts = counts;
+          this.sendAttemptCount = sendAttemptCount;
+          this.collectionId = collectionId;
+          this.@this = @this;
+          this.eventsToCollect = eventsToCollect;
+          this.response = response;
+        }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             // Wrapped in a ref cell so the lazily evaluated sequence below reads the same header
@@ -331,6 +353,17 @@ internal static partial class AsyncCompensation {
         public FeatureTelemetryCollector @this;
         public ImmutableArray<TelemetryEvent> eventsToCollect;
         public HttpResponseMessage response;
+        internal HandleTelemetryResponse(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendAttemptCount, FSharpRef<System.Ulid> collectionId, FeatureTelemetryCollector @this, ImmutableArray<TelemetryEvent> eventsToCollect, HttpResponseMessage response)
+        {
+          this.logger = logger;
+          this.pending = pending;
+          this.counts = counts;
+          this.sendAttemptCount = sendAttemptCount;
+          this.collectionId = collectionId;
+          this.@this = @this;
+          this.eventsToCollect = eventsToCollect;
+          this.response = response;
+        }
 
         public override FSharpAsync<Unit> Invoke(Unit unitVar) {
             FSharpAsync<Unit> await;

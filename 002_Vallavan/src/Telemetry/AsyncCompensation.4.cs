@@ -8,6 +8,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Serilog;
 using Vallavan.Services;
+using FeatureTelemetry = Vallavan.Services.FeatureTelemetry;
 
 namespace Telemetry
 {
@@ -203,6 +204,19 @@ namespace Telemetry
       public bool logging;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FeatureTelemetry.FeatureTelemetryCollector this0;
+      internal SendCollectedEventsAsync(FeatureTelemetry.FeatureTelemetryCollector @this, ILogger logger, FeatureTelemetry.PendingTelemetry pending, FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, ImmutableArray<FeatureTelemetry.TelemetryEvent> eventsToCollect, bool logging, FeatureTelemetry.FeatureTelemetryCollector this0)
+      {
+        this.@this = @this;
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendCount = sendCount;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.eventsToCollect = eventsToCollect;
+        this.logging = logging;
+        this.this0 = this0;
+      }
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
         // The events are wrapped into a collection by collectionOf, then sent with the shared
@@ -233,6 +247,19 @@ namespace Telemetry
       public FSharpRef<Ulid> collectionId;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FeatureTelemetry.FeatureTelemetryCollector this0;
+      internal SendLeftoversAsync(FeatureTelemetry.FeatureTelemetryCollector @this, ILogger logger, FeatureTelemetry.PendingTelemetry pending, FeatureTelemetry.UsageCounts counts, FeatureTelemetry.TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, FeatureTelemetry.FeatureTelemetryCollector this0)
+      {
+        this.@this = @this;
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.store = store;
+        this.leftoversDue = leftoversDue;
+        this.sendCount = sendCount;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.this0 = this0;
+      }
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
         // The flag is cleared before the store is drained; any leftover whose send fails sets it
@@ -265,6 +292,19 @@ namespace Telemetry
       public FSharpRef<Ulid> collectionId;
       [DebuggerBrowsable(DebuggerBrowsableState.Never)]
       public FeatureTelemetry.FeatureTelemetryCollector this0;
+      internal SendLeftoverAsync(FeatureTelemetry.FeatureTelemetryCollector @this, ILogger logger, FeatureTelemetry.PendingTelemetry pending, FeatureTelemetry.UsageCounts counts, FeatureTelemetry.TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, FeatureTelemetry.FeatureTelemetryCollector this0)
+      {
+        this.@this = @this;
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.store = store;
+        this.leftoversDue = leftoversDue;
+        this.sendCount = sendCount;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.this0 = this0;
+      }
       public override FSharpAsync<Unit> Invoke(FeatureTelemetry.TelemetryLeftover leftover)
       {
         // Leftovers are only sent while telemetry is allowed and the server has not disabled it;
@@ -376,6 +416,18 @@ namespace Telemetry
       public FSharpRef<Ulid> collectionId;
       public FeatureTelemetry.TelemetryLeftover leftover;
       public FSharpRef<FeatureTelemetry.TelemetryEvent[]> remaining;
+      internal FlushLoop(FeatureTelemetry.FeatureTelemetryCollector @this, ILogger logger, FeatureTelemetry.PendingTelemetry pending, FeatureTelemetry.UsageCounts counts, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, FeatureTelemetry.TelemetryLeftover leftover, FSharpRef<FeatureTelemetry.TelemetryEvent[]> remaining)
+      {
+        this.@this = @this;
+        this.logger = logger;
+        this.pending = pending;
+        this.counts = counts;
+        this.sendCount = sendCount;
+        this.sendAttemptCount = sendAttemptCount;
+        this.collectionId = collectionId;
+        this.leftover = leftover;
+        this.remaining = remaining;
+      }
     }
   }
 }

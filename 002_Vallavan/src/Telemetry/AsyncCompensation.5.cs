@@ -61,6 +61,18 @@ namespace Telemetry
             public Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId;
             public Vallavan.Services.FeatureTelemetry.TelemetryLeftover leftover;
             public Microsoft.FSharp.Core.FSharpRef<Vallavan.Services.FeatureTelemetry.TelemetryEvent[]> remaining;
+            internal SendBatch(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Microsoft.FSharp.Core.FSharpRef<int> sendCount, Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.TelemetryLeftover leftover, Microsoft.FSharp.Core.FSharpRef<Vallavan.Services.FeatureTelemetry.TelemetryEvent[]> remaining)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+              this.leftover = leftover;
+              this.remaining = remaining;
+            }
 
             public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
@@ -163,7 +175,7 @@ namespace Telemetry
                 // The process id from the leftover's source info identifies which earlier run's
                 // events were lost.
                 Vallavan.Basis.Typex_ILogger.LogException(logger, putBackError, "{Descriptor:l} lost telemetry left by process {ProcessId}",
-                    new object[] { "FeatureTelemetryCollector", leftover.sourceInfo.processId });
+                    new object[] { "FeatureTelemetryCollector", leftover.sourceInfo.Id });
                 // Returning Some marks the exception as handled, so the workflow completes
                 // normally instead of rethrowing.
                 return Microsoft.FSharp.Core.FSharpOption<Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>>.Some(
@@ -234,6 +246,10 @@ namespace Telemetry
         {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
+            internal IsUsingPredicate(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this)
+            {
+              this.@this = @this;
+            }
 
             public override bool Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
@@ -275,6 +291,21 @@ namespace Telemetry
             public Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount;
 
             public Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId;
+            internal MessageHandler(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Vallavan.Services.FeatureTelemetry.TelemetryStore store, Microsoft.FSharp.Core.FSharpRef<bool> leftoversDue, Microsoft.FSharp.Core.FSharpRef<bool> tracked, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Services.FeatureTelemetry.ProcessEndMark>> ending, System.DateTimeOffset started, Microsoft.FSharp.Core.FSharpRef<int> sendCount, Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.tracked = tracked;
+              this.ending = ending;
+              this.started = started;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+            }
 
             public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(
                 Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage message)
@@ -386,6 +417,22 @@ namespace Telemetry
 
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
             public Microsoft.FSharp.Control.FSharpAsync<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> computation;
+            internal ReceiveMessage(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Vallavan.Services.FeatureTelemetry.TelemetryStore store, Microsoft.FSharp.Core.FSharpRef<bool> leftoversDue, Microsoft.FSharp.Core.FSharpRef<bool> tracked, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Services.FeatureTelemetry.ProcessEndMark>> ending, System.DateTimeOffset started, Microsoft.FSharp.Core.FSharpRef<int> sendCount, Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId, Microsoft.FSharp.Control.FSharpAsync<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> computation)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.tracked = tracked;
+              this.ending = ending;
+              this.started = started;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+              this.computation = computation;
+            }
 
             public override Microsoft.FSharp.Control.AsyncReturn Invoke(Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit> ctxt)
             {
@@ -423,6 +470,22 @@ namespace Telemetry
             public Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount;
 
             public Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId;
+            internal ReceiveLoop(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger, Microsoft.FSharp.Control.FSharpMailboxProcessor<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> inbox, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Vallavan.Services.FeatureTelemetry.TelemetryStore store, Microsoft.FSharp.Core.FSharpRef<bool> leftoversDue, Microsoft.FSharp.Core.FSharpRef<bool> tracked, Microsoft.FSharp.Core.FSharpRef<Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Services.FeatureTelemetry.ProcessEndMark>> ending, System.DateTimeOffset started, Microsoft.FSharp.Core.FSharpRef<int> sendCount, Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.inbox = inbox;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.tracked = tracked;
+              this.ending = ending;
+              this.started = started;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+            }
 
             public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
             {
@@ -502,6 +565,14 @@ namespace Telemetry
 
             public Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId;
             public Vallavan.Services.FeatureTelemetry.FeatureTelemetryPayload payload;
+            internal ProcessEventWork(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.FeatureTelemetryPayload payload)
+            {
+              this.@this = @this;
+              this.pending = pending;
+              this.counts = counts;
+              this.collectionId = collectionId;
+              this.payload = payload;
+            }
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Telemetry
                     if (sourceRef.IsValueSome)
                     {
                         pseudoWorkspaceId.contents =
-                            FSharpValueOption<string>.NewValueSome(Pseudonymizer.transformLocal(sourceRef.Item.Descriptor));
+                            FSharpValueOption<string>.NewValueSome(Pseudonymizer.transformLocal(sourceRef.Item.ToString()));
                     }
                     FSharpAsync<Unit> resolveWorkspace = DefaultAsyncBuilder.Zero();
                     FSharpAsync<Unit> resolveSymbol =
@@ -174,6 +174,13 @@ namespace Telemetry
             public FeatureTelemetryPayload payload;
             public FSharpRef<FSharpValueOption<TelemetryObject>> pseudoObject;
             public Ulid workspaceId;
+            internal ResolveSymbolObject(FeatureTelemetryCollector @this, FeatureTelemetryPayload payload, FSharpRef<FSharpValueOption<TelemetryObject>> pseudoObject, Ulid workspaceId)
+            {
+              this.@this = @this;
+              this.payload = payload;
+              this.pseudoObject = pseudoObject;
+              this.workspaceId = workspaceId;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -213,6 +220,15 @@ namespace Telemetry
             public FeatureTelemetryPayload payload;
             public FSharpRef<FSharpValueOption<string>> pseudoWorkspaceId;
             public FSharpRef<FSharpValueOption<TelemetryObject>> pseudoObject;
+            internal EnqueueTelemetryEvent(FeatureTelemetryCollector @this, PendingTelemetry pending, FSharpRef<Ulid> collectionId, FeatureTelemetryPayload payload, FSharpRef<FSharpValueOption<string>> pseudoWorkspaceId, FSharpRef<FSharpValueOption<TelemetryObject>> pseudoObject)
+            {
+              this.@this = @this;
+              this.pending = pending;
+              this.collectionId = collectionId;
+              this.payload = payload;
+              this.pseudoWorkspaceId = pseudoWorkspaceId;
+              this.pseudoObject = pseudoObject;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -258,6 +274,20 @@ namespace Telemetry
             public bool final;
             public FSharpAsyncReplyChannel<FSharpOption<TimeSpan>> replyChannel;
             public FSharpAsync<Unit> computation;
+            internal FlushWithFinalizer(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> tracked, FSharpRef<FSharpValueOption<ProcessEndMark>> ending, DateTimeOffset started, bool final, FSharpAsyncReplyChannel<FSharpOption<TimeSpan>> replyChannel, FSharpAsync<Unit> computation)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.tracked = tracked;
+              this.ending = ending;
+              this.started = started;
+              this.final = final;
+              this.replyChannel = replyChannel;
+              this.computation = computation;
+            }
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
             {
@@ -278,6 +308,12 @@ namespace Telemetry
             public FeatureTelemetryCollector @this;
             public ILogger logger;
             public FSharpRef<int> sendAttemptCount;
+            internal SendFailureHandler(FeatureTelemetryCollector @this, ILogger logger, FSharpRef<int> sendAttemptCount)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.sendAttemptCount = sendAttemptCount;
+            }
 
             public override FSharpOption<FSharpAsync<Unit>> Invoke(Exception ex)
             {
@@ -315,6 +351,13 @@ namespace Telemetry
             public ILogger logger;
             public FSharpRef<int> sendAttemptCount;
             public FSharpAsync<Unit> computation;
+            internal SendRetryGuard(FeatureTelemetryCollector @this, ILogger logger, FSharpRef<int> sendAttemptCount, FSharpAsync<Unit> computation)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.sendAttemptCount = sendAttemptCount;
+              this.computation = computation;
+            }
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt)
             {
@@ -342,6 +385,19 @@ namespace Telemetry
             public FSharpRef<int> sendAttemptCount;
             public FSharpRef<Ulid> collectionId;
             public bool final;
+            internal SendTelemetryWorkflow(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, bool final)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+              this.final = final;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -398,6 +454,19 @@ namespace Telemetry
             public FSharpRef<int> sendAttemptCount;
             public FSharpRef<Ulid> collectionId;
             public bool final;
+            internal GuardedSendWorkflow(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, bool final)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+              this.final = final;
+            }
 
             /// <summary>
             /// Checks the server-disabled flag first, before doing any collection work.

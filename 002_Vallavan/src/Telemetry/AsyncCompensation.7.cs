@@ -40,6 +40,19 @@ namespace Telemetry
             public FSharpRef<Ulid> collectionId;
 
             public bool final;
+            internal CollectionPass(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId, bool final)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+              this.final = final;
+            }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -196,6 +209,18 @@ namespace Telemetry
             public FSharpRef<int> sendAttemptCount;
 
             public FSharpRef<Ulid> collectionId;
+            internal LeftoversSendStep(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> leftoversDue, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.leftoversDue = leftoversDue;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+            }
 
             /// <summary>
             /// Second stage of a pass: send stored leftovers if they are due, then move on to the
@@ -298,6 +323,16 @@ namespace Telemetry
             public FSharpRef<int> sendAttemptCount;
 
             public FSharpRef<Ulid> collectionId;
+            internal SendPendingStep(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+            }
 
             /// <summary>
             /// Third stage: at most one kind of send runs per pass. A pending ping wins and goes
@@ -408,6 +443,16 @@ namespace Telemetry
             public FSharpRef<int> sendAttemptCount;
 
             public FSharpRef<Ulid> collectionId;
+            internal SendBatch2(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, FSharpRef<int> sendCount, FSharpRef<int> sendAttemptCount, FSharpRef<Ulid> collectionId)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.sendCount = sendCount;
+              this.sendAttemptCount = sendAttemptCount;
+              this.collectionId = collectionId;
+            }
 
             /// <summary>
             /// isDisabledByServer is read when each batch starts, so once a send turns it on, the
@@ -509,6 +554,19 @@ namespace Telemetry
             public bool final;
 
             public FSharpAsyncReplyChannel<FSharpOption<TimeSpan>> ch;
+            internal FinishAndReply(FeatureTelemetryCollector @this, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, FSharpRef<bool> tracked, FSharpRef<FSharpValueOption<ProcessEndMark>> ending, DateTimeOffset started, bool final, FSharpAsyncReplyChannel<FSharpOption<TimeSpan>> ch)
+            {
+              this.@this = @this;
+              this.logger = logger;
+              this.pending = pending;
+              this.counts = counts;
+              this.store = store;
+              this.tracked = tracked;
+              this.ending = ending;
+              this.started = started;
+              this.final = final;
+              this.ch = ch;
+            }
 
             /// <summary>
             /// End of a pass. For a final pass the exit mark is set before hbf runs, the store is

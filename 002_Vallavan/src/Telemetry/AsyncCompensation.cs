@@ -94,6 +94,11 @@ internal static partial class AsyncCompensation {
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
     public Serilog.ILogger logger;
+    internal CollectorLoop(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger)
+    {
+      this.@this = @this;
+      this.logger = logger;
+    }
     public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Control.FSharpMailboxProcessor<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> inbox) {
       // Delay defers building the subscription until the mailbox actually starts the loop, so each
       // start gets a fresh handler attached to its own inbox.
@@ -106,6 +111,12 @@ internal static partial class AsyncCompensation {
     public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
     public Serilog.ILogger logger;
     public Microsoft.FSharp.Control.FSharpMailboxProcessor<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> inbox;
+    internal CollectorSubscription(Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this, Serilog.ILogger logger, Microsoft.FSharp.Control.FSharpMailboxProcessor<Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollectorMessage> inbox)
+    {
+      this.@this = @this;
+      this.logger = logger;
+      this.inbox = inbox;
+    }
     public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
       // Errors raised by the mailbox are logged through the agent's logger; the subscription lives
       // only as long as the Using block below, which detaches the handler from inbox.Error when
@@ -189,6 +200,18 @@ internal static partial class AsyncCompensation {
     public bool logging;
     [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
     public Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this;
+    internal PendingSendLoop(Serilog.ILogger logger, Vallavan.Services.FeatureTelemetry.PendingTelemetry pending, Vallavan.Services.FeatureTelemetry.UsageCounts counts, Microsoft.FSharp.Core.FSharpRef<int> sendCount, Microsoft.FSharp.Core.FSharpRef<int> sendAttemptCount, Microsoft.FSharp.Core.FSharpRef<System.Ulid> collectionId, Vallavan.Services.FeatureTelemetry.TelemetryCollection telemetry, bool logging, Vallavan.Services.FeatureTelemetry.FeatureTelemetryCollector @this)
+    {
+      this.logger = logger;
+      this.pending = pending;
+      this.counts = counts;
+      this.sendCount = sendCount;
+      this.sendAttemptCount = sendAttemptCount;
+      this.collectionId = collectionId;
+      this.telemetry = telemetry;
+      this.logging = logging;
+      this.@this = @this;
+    }
     public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
       // Reads the events once so the count logged and the events handed to the sender come from
       // the same snapshot.
@@ -242,6 +265,10 @@ internal static partial class AsyncCompensation {
     [System.Diagnostics.DebuggerNonUserCode]
     internal TelemetryStreamHolder(System.IO.MemoryStream telemetryStream) {
       this.telemetryStream = telemetryStream;
+    }
+    public override Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
+      telemetryStream.Dispose();
+      return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
   }
   /// <summary>

@@ -10,7 +10,7 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Services.FeatureTelemetry
 {
     [Serializable]
-    public sealed class PendingTelemetry
+    public sealed partial class PendingTelemetry
     {
         internal int capacity;
         internal int batchSize;

@@ -393,7 +393,7 @@ internal class FeatureTelemetryCollectorMessage
 [global::System.Serializable]
 [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
 [global::Microsoft.FSharp.Core.SealedAttribute()]
-public sealed class UsageCounts
+public sealed partial class UsageCounts
 {
     internal global::System.TimeSpan window;
     internal global::System.Collections.Generic.Dictionary<string, int> counts;
@@ -459,7 +459,7 @@ public sealed class UsageCounts
 [global::System.Serializable]
 [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
 [global::Microsoft.FSharp.Core.SealedAttribute()]
-public sealed class TelemetryStore
+public sealed partial class TelemetryStore
 {
     internal global::System.Text.Json.JsonSerializerOptions options;
     internal global::System.String folder;

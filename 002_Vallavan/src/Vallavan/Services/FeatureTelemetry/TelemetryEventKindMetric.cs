@@ -21,7 +21,7 @@ namespace Vallavan.Services.FeatureTelemetry
 /// </summary>
 [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
 [Serializable]
-public sealed class TelemetryEventKindMetric : System.IEquatable<TelemetryEventKindMetric>, System.Collections.IStructuralEquatable, System.IComparable<TelemetryEventKindMetric>, System.IComparable, System.Collections.IStructuralComparable {
+public sealed partial class TelemetryEventKindMetric : System.IEquatable<TelemetryEventKindMetric>, System.Collections.IStructuralEquatable, System.IComparable<TelemetryEventKindMetric>, System.IComparable, System.Collections.IStructuralComparable {
 [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
 internal FSharpValueOption<FeatureEventKind> FeatureKindValue;
 [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -16,6 +16,7 @@ namespace Vallavan.Services.FeatureTelemetry
 [Microsoft.FSharp.Core.SealedAttribute]
 [Serializable]
 public sealed class TelemetryFeatureEventKindJsonConverter : System.Text.Json.Serialization.JsonConverter<Microsoft.FSharp.Core.FSharpValueOption<FeatureEventKind>> {
+public override FSharpValueOption<FeatureEventKind> Read(ref Utf8JsonReader reader, Type typeToConvert, JsonSerializerOptions _options) => reader.TokenType == JsonTokenType.Null ? FSharpValueOption<FeatureEventKind>.ValueNone : FeatureEventKindMetadata.tryFindFeatureKind(reader.GetString());
 /// <summary>
 /// A ValueOption tag of 1 is ValueSome; ValueNone is written as JSON null, not omitted.
 /// </summary>

@@ -17,7 +17,7 @@ namespace Vallavan.Services.FeatureTelemetry
 /// </summary>
 [RequireQualifiedAccess]
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class FeatureEventKindMetadata
+public static partial class FeatureEventKindMetadata
 {
     [CompilationMapping(SourceConstructFlags.Value)]
     internal static System.Version prismVersion => global::Telemetry.FeatureTelemetryTables.MinVersion;
@@ -114,7 +114,7 @@ public static class FeatureEventKindMetadata
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class FeatureInfo : IEquatable<FeatureInfo>, IStructuralEquatable, IComparable<FeatureInfo>, IComparable, IStructuralComparable
+    public sealed partial class FeatureInfo : IEquatable<FeatureInfo>, IStructuralEquatable, IComparable<FeatureInfo>, IComparable, IStructuralComparable
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FeatureEventKind KindValue;
