@@ -22,7 +22,7 @@ namespace Telemetry
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 2);
       // The default site starts in Production with whatever global Serilog logger exists when this
       // constructor runs.
-      Vallavan.Services.VallavanSite.current = new Vallavan.Services.VallavanSite(Vallavan.Services.SiteEnvironment.Production, Serilog.Log.Logger);
+      Vallavan.Services.VallavanSite.current = new Vallavan.Services.VallavanSite(Vallavan.Services.SiteEnvironment.Development, Serilog.Log.Logger); // the site's base URL points at loopback (localhost stand-in): telemetry, feedback and checks never reach an outside host
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 3);
       Vallavan.Services.VallavanSite.environmentChanged = new Microsoft.FSharp.Control.FSharpEvent<Vallavan.Services.SiteEnvironment>();
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 4);
