@@ -22,7 +22,7 @@ using static Vallavan.Basis.String;
 /// </summary>
 [Struct]
 [DebuggerDisplay("{Name}")]
-public readonly struct FilePath
+public readonly partial struct FilePath
     : IEquatable<FilePath>
     , IStructuralEquatable
     , IComparable<FilePath>

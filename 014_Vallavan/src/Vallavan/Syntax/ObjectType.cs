@@ -72,7 +72,7 @@ namespace Vallavan.Syntax {
       return input.Type == ObjectType.Interface ? Microsoft.FSharp.Core.FSharpValueOption<Reference>.NewValueSome(input.Reference) : Microsoft.FSharp.Core.FSharpValueOption<Reference>.ValueNone;
     }
   }
-  public static class Typex_ObjectType {
+  public static partial class Typex_ObjectType {
     /// <summary>
     /// Parses a type name without regard to case. As with Enum.TryParse, numeric text is also
     /// accepted. The only alias tried on a miss is "Dotnet". Returns ValueNone rather than

@@ -17,7 +17,7 @@ using Microsoft.FSharp.Core;
 /// in a typed single-case key.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class Identity
+public static partial class Identity
 {
     // Hashes the parts joined with a NUL separator and returns the lowercase hex
     // SHA-256 digest of their UTF-8 bytes.

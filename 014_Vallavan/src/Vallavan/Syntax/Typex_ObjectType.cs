@@ -1,0 +1,8 @@
+namespace Vallavan.Syntax
+{
+  public static partial class Typex_ObjectType
+  {
+    /// <summary>The object type's canonical name (as <see cref="GetObjectTypeName"/>), under its compiled name.</summary>
+    public static string __n71623bf4e655cf3d56d47d9d(ObjectType objectType) => GetObjectTypeName(objectType);
+  }
+}
