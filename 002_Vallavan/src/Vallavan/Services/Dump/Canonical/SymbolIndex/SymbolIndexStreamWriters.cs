@@ -22,3 +22,9 @@ public static partial class DiscoveryStreams
     internal static (int, string) writeStream<TRecord>(Producer.WorkspaceContext ctx, string streamName, string[] sortKeyFieldNames, RecordContracts.OrderingSemantics ordering, IEnumerable<Tuple<TRecord, string[]>> rows) =>
         StreamWriter.writeSymbolIndexStream(ctx.dumpRoot, streamName, sortKeyFieldNames, ordering, rows);
 }
+
+public static partial class ObjectStreams
+{
+    internal static (int, string) writeStream<TRecord>(Producer.WorkspaceContext ctx, string streamName, string[] sortKeyFieldNames, IEnumerable<Tuple<TRecord, string[]>> rows) =>
+        StreamWriter.writeSymbolIndexStream(ctx.dumpRoot, streamName, sortKeyFieldNames, RecordContracts.OrderingSemantics.Set, rows);
+}
