@@ -23,7 +23,7 @@ using static Vallavan.Basis.String;
 [Struct]
 [CompilationMapping(SourceConstructFlags.SumType)]
 [DebuggerDisplay("{Name}")]
-public readonly struct FilePath
+public readonly partial struct FilePath
     : IEquatable<FilePath>
     , IStructuralEquatable
     , IComparable<FilePath>
