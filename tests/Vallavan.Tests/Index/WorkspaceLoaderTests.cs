@@ -5,7 +5,9 @@ using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Vallavan.Basis;
 using Vallavan.FileSystem;
+using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
@@ -40,6 +42,9 @@ public class WorkspaceLoaderTests
 
                 codeunit 50100 Greeter
                 {
+                    var
+                        Greeting: Record Greeting;
+
                     procedure Greet(Name: Text): Text
                     begin
                         exit('Hello ' + Name);
@@ -70,6 +75,47 @@ public class WorkspaceLoaderTests
             ObjectSymbolIndexNode codeunit = index.ObjectSymbols.Select(index.Object).Single(o => o.ObjectType == ObjectType.Codeunit);
             Assert.Equal("Greeter", codeunit.Name);
             Assert.Single(codeunit.Procedures, p => p.Identifier.Name == "Greet");
+
+            // The codeunit's variable of the table resolves to the table's symbol in the object graph.
+            Assert.Contains(index.Data.ObjectGraph.UsingsAsNodes(codeunit.Symbol, null),
+                node => node is ObjectGraphNode.Symbolic symbolic && symbolic.Item == table.Symbol);
+
+            // The object's body is read back from its file through the index.
+            ModuleItem<AlObject> body = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, codeunit.Symbol), null, null);
+            Assert.Equal(ObjectType.Codeunit, body.Item.ObjectType);
+            Assert.Equal("Greeter", body.Item.Name);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task StartupContextLoadsTheWorkspaceAndCompletesWithTheIndex()
+    {
+        string root = Directory.CreateTempSubdirectory("startup-").FullName;
+        try
+        {
+            // The app is the workspace folder itself.
+            File.WriteAllText(Path.Combine(root, "app.json"),
+                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(root, "Hello.al"), "codeunit 50100 Hello { }");
+            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+            var options = new WorkspaceStartupAgentOptions(provider, source, PackageResolutionDepth.WorkspaceOnly, false,
+                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+                null, null, ModuleFormats.All, null, null, Synchronicity.Synchronous,
+                FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+                    input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3)),
+                Serilog.Core.Logger.None);
+            await using var context = WorkspaceStartupContext.Create(options);
+
+            await FSharpAsync.StartAsTask(context.StartAsync(), null, null);
+            ResetRef<WorkspaceSymbolIndex> index = await context.Completion.WaitAsync(TimeSpan.FromSeconds(30));
+
+            Assert.Equal("Hello", index.Value.Object(Assert.Single(index.Value.ObjectSymbols)).Name);
+            Assert.NotNull(context.Discovery);
         }
         finally
         {
