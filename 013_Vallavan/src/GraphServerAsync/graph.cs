@@ -26,6 +26,11 @@ namespace GraphServerAsync
             public NodeContext @this;
 
             public WorkspaceSymbolIndex symbols;
+            internal ReferenceResolutionStep(NodeContext @this, WorkspaceSymbolIndex symbols)
+            {
+                this.@this = @this;
+                this.symbols = symbols;
+            }
 
             public override FSharpAsync<FSharpOption<SemanticReference>> Invoke(Unit unitVar)
             {
@@ -338,6 +343,11 @@ namespace GraphServerAsync
             public NodeContext @this;
 
             public WorkspaceSymbolIndex symbols;
+            internal TrySemanticReferenceStep(NodeContext @this, WorkspaceSymbolIndex symbols)
+            {
+                this.@this = @this;
+                this.symbols = symbols;
+            }
 
             public override FSharpAsync<FSharpOption<DeclarationReference>> Invoke(Unit unitVar)
             {
