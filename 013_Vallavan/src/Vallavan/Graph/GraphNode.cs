@@ -15,7 +15,7 @@ namespace Vallavan.Graph;
 [DebuggerDisplay("{Id}")]
 [RequireQualifiedAccess]
 [CompilationMapping(SourceConstructFlags.SumType)]
-public abstract class GraphNode : IEquatable<GraphNode>, System.Collections.IStructuralEquatable, IComparable<GraphNode>, IComparable, System.Collections.IStructuralComparable
+public abstract partial class GraphNode : IEquatable<GraphNode>, System.Collections.IStructuralEquatable, IComparable<GraphNode>, IComparable, System.Collections.IStructuralComparable
 {
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicNestedTypes | DynamicallyAccessedMemberTypes.NonPublicNestedTypes | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(GraphNode))]
     [DebuggerNonUserCode]
