@@ -1,0 +1,20 @@
+using Microsoft.FSharp.Core;
+using Vallavan.Syntax;
+
+namespace Vallavan.Index;
+
+/// <summary>
+/// The identifiers of virtual declarations as the reports name a trigger-event usage: the event's
+/// virtual identifier, placed after the field it is raised for when there is one.
+/// </summary>
+public static partial class Typex_VirtualDeclaration
+{
+    public static Identifier __nc63d2bd2ca57582f58088a74(DatabaseTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
+        VirtualDeclarations.virtualizeId(VirtualDeclarationKind.NewForDatabaseTriggerEvent(triggerEvent), ToValueOption(field));
+
+    public static Identifier __n2aa31ad30b14aa9ac8fb5844(PageTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
+        VirtualDeclarations.virtualizeId(VirtualDeclarationKind.NewForPageTriggerEvent(triggerEvent), ToValueOption(field));
+
+    private static FSharpValueOption<Identifier> ToValueOption(FSharpOption<Identifier> field) =>
+        field is null ? FSharpValueOption<Identifier>.ValueNone : FSharpValueOption<Identifier>.NewValueSome(field.Value);
+}
