@@ -5,7 +5,7 @@ using Vallavan.Basis.TreeTrace;
 
 namespace Vallavan.Graph
 {
-    public static class GraphNodePaths
+    public static partial class GraphNodePaths
     {
         /// <summary>
         /// Recurses to the root first, so steps are traced from the root down to step; each call
