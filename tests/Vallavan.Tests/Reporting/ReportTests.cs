@@ -1,0 +1,97 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.Basis;
+using Vallavan.FileSystem;
+using Vallavan.Index.Symbol;
+using Vallavan.Prism.Reporting;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Tests.Reporting;
+
+public class ReportTests
+{
+    [Fact]
+    public async Task ATableExtensionIsWrittenAsAnExtendsUsageOfItsTable()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root);
+
+            string report = Path.Combine(root, "usages.csv");
+            await FSharpAsync.StartAsTask(CategorizedObjectUsagesReport.saveCsvFileAsync(
+                new CategorizedObjectUsagesReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.StartsWith("SourceObjectModule\tSourceObjectType", lines[0]);
+            Assert.Contains(
+                "11111111-2222-3333-4444-555555555555\tTableExtension\t50101\tGreeting Ext\tExtends\t\t11111111-2222-3333-4444-555555555555\tTable\t50100\tGreeting",
+                lines.Skip(1));
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task ObjectDependenciesCsvNamesSourceKindAndTarget()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root);
+            string report = Path.Combine(root, "dependencies.csv");
+            await FSharpAsync.StartAsTask(ObjectDependenciesReport.saveCsvFileAsync(
+                new ObjectDependenciesReport.CsvOptions(report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index)), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.Equal("SourceObjectType,SourceNamespace,SourceObjectName,DependencyKind,TargetObjectType,TargetNamespace,TargetObjectName", lines[0]);
+            Assert.Equal("TableExtension,,Greeting Ext,Extension,Table,,Greeting", Assert.Single(lines.Skip(1)));
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    /// <summary>A table and an extension of it, loaded from the folder into the index.</summary>
+    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
+    {
+        File.WriteAllText(Path.Combine(root, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Combine(root, "Hello.al"), """
+            table 50100 Greeting
+            {
+                fields
+                {
+                    field(1; Code; Code[20]) { }
+                }
+            }
+
+            tableextension 50101 "Greeting Ext" extends Greeting
+            {
+                fields
+                {
+                    field(50100; Note; Text[50]) { }
+                }
+            }
+            """);
+        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+        var discoveryOptions = new WorkspaceDiscoveryOptions(
+            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
+            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+            Serilog.Core.Logger.None, null, ModuleFormats.All);
+        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+        var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+        return (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+    }
+}
