@@ -69,7 +69,7 @@ namespace Telemetry
                     if (sourceRef.IsValueSome)
                     {
                         pseudoWorkspaceId.contents =
-                            FSharpValueOption<string>.NewValueSome(Pseudonymizer.transformLocal(sourceRef.Item.ToString()));
+                            FSharpValueOption<string>.NewValueSome(Pseudonymizer.transformLocal(sourceRef.Item.Descriptor));
                     }
                     FSharpAsync<Unit> resolveWorkspace = DefaultAsyncBuilder.Zero();
                     FSharpAsync<Unit> resolveSymbol =
