@@ -20,4 +20,11 @@ public static partial class Identity
     /// </summary>
     public static QualifiableRefKey composeQualifiableRefKey(string objectType, string canonicalRef) =>
         QualifiableRefKey.NewQualifiableRefKey(sha(new[] { "qableRef", objectType, canonicalRef }));
+
+    /// <summary>
+    /// The key of a graph node: the key of the object it belongs to ("" for none), its kind
+    /// ("module", "object", "type", "dispatch", "builtin", "declaration", "dotnet") and its local part.
+    /// </summary>
+    public static NodeKey composeNodeKey(string objectKeyHex, string kind, string localPart) =>
+        NodeKey.NewNodeKey(sha(new[] { "node", objectKeyHex, kind, localPart }));
 }

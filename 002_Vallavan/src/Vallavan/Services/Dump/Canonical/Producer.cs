@@ -136,5 +136,11 @@ public static class Producer
     /// </summary>
     internal readonly WorkspaceSymbolIndex index;
     internal readonly string dumpRoot;
+
+    public WorkspaceContext(WorkspaceSymbolIndex index, string dumpRoot)
+    {
+      this.index = index;
+      this.dumpRoot = dumpRoot;
+    }
   }
 }

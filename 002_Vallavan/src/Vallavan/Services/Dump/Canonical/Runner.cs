@@ -248,15 +248,15 @@ public static partial class Runner
         FSharpList<IReadOnlyDictionary<string, (int Count, string GlobalHash)>> symbolIndexStreams =
             ListModule.OfArray<IReadOnlyDictionary<string, (int Count, string GlobalHash)>>(
             [
-                SymbolIndex.IdentityStreams.dumpAll(ctx).streams,
-                SymbolIndex.ModuleStreams.dumpAll(ctx).streams,
-                SymbolIndex.NamespaceStreams.dumpAll(ctx).streams,
-                SymbolIndex.ObjectStreams.dumpAll(ctx).streams,
-                SymbolIndex.DeclarativeStreams.dumpAll(ctx).streams,
-                SymbolIndex.CompilationUnitStreams.dumpAll(ctx).streams,
-                SymbolIndex.ErrorStreams.dumpAll(ctx).streams,
-                SymbolIndex.TranslationStreams.dumpAll(ctx).streams,
-                SymbolIndex.DiscoveryStreams.dumpAll(ctx).streams,
+                SymbolIndex.IdentityStreams.dumpAll(ctx).Streams,
+                SymbolIndex.ModuleStreams.dumpAll(ctx).Streams,
+                SymbolIndex.NamespaceStreams.dumpAll(ctx).Streams,
+                SymbolIndex.ObjectStreams.dumpAll(ctx).Streams,
+                SymbolIndex.DeclarativeStreams.dumpAll(ctx).Streams,
+                SymbolIndex.CompilationUnitStreams.dumpAll(ctx).Streams,
+                SymbolIndex.ErrorStreams.dumpAll(ctx).Streams,
+                SymbolIndex.TranslationStreams.dumpAll(ctx).Streams,
+                SymbolIndex.DiscoveryStreams.dumpAll(ctx).Streams,
                 SymbolIndex.AnalysisStreams.dumpAll(ctx).streams
             ]);
         IReadOnlyDictionary<string, (int, string)> symbolIndexEmitted = mergeStreams(symbolIndexStreams);
@@ -287,7 +287,7 @@ public static partial class Runner
                 CodeGraph.Producer.CodeGraphContext cgCtx = new(symbolCtx, graphIndex);
                 CodeGraph.IndexStreams.CodeGraphIndexDumpResult graphResult = CodeGraph.IndexStreams.dumpAll(cgCtx);
 
-                sections.Add(buildSection("codeGraph", graphResult.streams));
+                sections.Add(buildSection("codeGraph", graphResult.Streams));
                 codeGraphStep = asyncBuilder.Zero();
             }
             else
@@ -344,7 +344,7 @@ public static partial class Runner
                             ListModule.OfArray<IReadOnlyDictionary<string, (int Count, string GlobalHash)>>(
                             [
                                 filterStreams,
-                                insightsResult.streamTable
+                                insightsResult.Streams
                             ]));
 
                         sections.Add(buildSection("insights", allInsightsEmitted));
@@ -375,7 +375,7 @@ public static partial class Runner
         if ((request.Scope & DumpScope.Diagnostics) != 0)
         {
             Diagnostics.DiagnosticsStreams.DiagnosticsDumpResult diagResult = Diagnostics.DiagnosticsStreams.dumpAll(symbolCtx, graphService);
-            sections.Add(buildSection("diagnostics", diagResult.streams));
+            sections.Add(buildSection("diagnostics", diagResult.Streams));
             diagnosticsStep = asyncBuilder.Zero();
         }
         else
@@ -400,7 +400,7 @@ public static partial class Runner
                 usagesComputation,
                 FuncConvert.FromFunc<Usages.UsagesStream.UsagesDumpResult, FSharpAsync<Unit>>(usagesResult =>
                 {
-                    sections.Add(buildSection("usages", usagesResult.streams));
+                    sections.Add(buildSection("usages", usagesResult.Streams));
                     return asyncBuilder.Zero();
                 }));
         }
@@ -453,7 +453,7 @@ public static partial class Runner
                                 case { } payloadSome:
                                     Provenance.ProvenanceStreams.ProvenanceInputs value = payloadSome.Value;
                                     Provenance.ProvenanceStreams.ProvenanceDumpResult provResult = Provenance.ProvenanceStreams.dumpAll(symbolCtx, value);
-                                    sections.Add(buildSection("provenance", provResult.streams));
+                                    sections.Add(buildSection("provenance", provResult.Streams));
                                     return asyncBuilder.Zero();
 
                                 default:

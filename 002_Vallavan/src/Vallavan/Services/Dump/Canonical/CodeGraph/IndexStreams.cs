@@ -12,7 +12,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text.Json.Serialization;
 using static Vallavan.Services.Dump.Canonical.Producer;
-using static Vallavan.Services.Dump.Canonical.Serializer;
+using static Vallavan.Services.Dump.Canonical.CodeGraph.Producer;
 
 namespace Vallavan.Services.Dump.Canonical.CodeGraph;
 
@@ -37,7 +37,7 @@ namespace Vallavan.Services.Dump.Canonical.CodeGraph;
 /// Sorting: all on canonical string keys.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class IndexStreams
+public static partial class IndexStreams
 {
     // ── \u001F-delimited composite key ─────────────────────────────────────
 

@@ -34,6 +34,12 @@ namespace Vallavan.Services.Dump.Canonical.CodeGraph
             /// </summary>
             internal global::Vallavan.Graph.WorkspaceCodeGraphIndex graphIndex;
 
+            public CodeGraphContext(global::Vallavan.Services.Dump.Canonical.Producer.WorkspaceContext symbolContext, global::Vallavan.Graph.WorkspaceCodeGraphIndex graphIndex)
+            {
+                this.symbolContext = symbolContext;
+                this.graphIndex = graphIndex;
+            }
+
             /// <summary>Forward to the symbol-path context's dump root.</summary>
             public string DumpRoot
             {

@@ -11,11 +11,7 @@ using System.Linq;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Serialization;
-using Vallavan.Core.Fin;
-using Vallavan.Core.Trace;
-using Vallavan.Semantics.Canonical.Al;
-using Vallavan.Semantics.Canonical.Symbols;
-using Vallavan.Services.Producer;
+using static Vallavan.Services.Dump.Canonical.Producer;
 
 namespace Vallavan.Services.Dump.Canonical.Provenance{
 [CompilationMapping(SourceConstructFlags.Module)]

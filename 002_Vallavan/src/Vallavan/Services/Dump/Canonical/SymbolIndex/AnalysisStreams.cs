@@ -49,7 +49,7 @@ public static partial class AnalysisStreams
                 foreach (var node in multiMap.GetValues(key))
                 {
                     var moduleKey = Identity.composeModuleKey(
-                        Normalization.canonicalModuleGuid(node.Context.Value.ModuleId.ToString())).item.item;
+                        Normalization.canonicalModuleGuid(node.Context.Value.QualifiedObjectRef.Module.ToString())).item.item;
                     var identifier = node.Identifier.Name;
                     // A missing alias is carried as null rather than an empty string, so it stays
                     // distinct from an empty name.

@@ -17,7 +17,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
     /// all numbers are formatted with the invariant culture, so the output does not depend on
     /// culture or locale.
     /// </summary>
-    public static class DeclarativeStreams
+    public static partial class DeclarativeStreams
     {
         /// <summary>
         /// A property row ordered by objectKey, propertyName, propertyKind, then valueText, all
@@ -1657,7 +1657,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                         // The value text is "<type display> <reference display>", the same shape
                         // produced by orefText and ObjectReferenceFormatter. Keep the three in
                         // step so single and list references render alike.
-                        return new ValueTuple<string, string>(kind, string.Concat(objectReference.Type.DebuggerDisplay, " ", target.DebuggerDisplay));
+                        return new ValueTuple<string, string>(kind, string.Concat(Typex_ObjectType.GetObjectTypeName(objectReference.Type), " ", target.DebuggerDisplay));
                     }
                 case 22:
                     {
@@ -1716,7 +1716,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         /// </summary>
         internal static string parameterText(ParameterSymbolNode<SymbolContext> p)
         {
-            return string.Concat(((IDeclarationSymbolNode<SymbolContext>) p).Identifier.Name, ": ", typeDefText(p.TypeNode.TypeDefinition));
+            return string.Concat(((IDeclarationSymbolNode<SymbolContext>) p).Identifier.Name, ": ", typeDefText(p.TypeDefinition.TypeDefinition));
         }
 
         /// <summary>
@@ -1730,7 +1730,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 return "";
             }
             var returnType = rt.Value;
-            var identifier = returnType.TryIdentifier;
+            var identifier = returnType.Identifier;
             string prefix;
             if (identifier == null)
             {
@@ -1768,7 +1768,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         internal static string orefText(ObjectReference oref)
         {
             ref var reference = ref oref;
-            return string.Concat(reference.Type.DebuggerDisplay, " ", oref.Reference.DebuggerDisplay);
+            return string.Concat(Typex_ObjectType.GetObjectTypeName(reference.Type), " ", oref.Reference.DebuggerDisplay);
         }
 
         /// <summary>
@@ -2780,7 +2780,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             public override string Invoke(ObjectReference reference)
             {
                 ref var o = ref reference;
-                return string.Concat(o.Type.DebuggerDisplay, " ", reference.Reference.DebuggerDisplay);
+                return string.Concat(Typex_ObjectType.GetObjectTypeName(o.Type), " ", reference.Reference.DebuggerDisplay);
             }
 
             internal static readonly ObjectReferenceFormatter ObjectReferenceTextInstance = new ObjectReferenceFormatter();
@@ -2847,7 +2847,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 var tup = DeclarativeStreams.propertyKindAndText(pn.Node);
                 var text = tup.Item2;
                 var kind = tup.Item1;
-                var nm = pn.Node.Identifier.Name;
+                var nm = ((IDeclarationSymbolNode<SymbolContext>) pn).Identifier.Name;
                 FSharpFunc<string, FSharpFunc<string, string>> format;
                 if (string.IsNullOrEmpty(text))
                 {
@@ -2956,7 +2956,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 var tup = DeclarativeStreams.propertyKindAndText(pn.Node);
                 var text = tup.Item2;
                 var kind = tup.Item1;
-                var nm = pn.Node.Identifier.Name;
+                var nm = ((IDeclarationSymbolNode<SymbolContext>) pn).Identifier.Name;
                 FSharpFunc<string, FSharpFunc<string, string>> format;
                 if (string.IsNullOrEmpty(text))
                 {

@@ -18,7 +18,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         /// </summary>
         internal static string cuTypeText(Vallavan.Workspace.CompilationUnitType t)
         {
-            if (t.IsAL)
+            if (t.IsAlSource)
             {
                 return "Al";
             }

@@ -370,7 +370,7 @@ public static partial class IdentityStreams
           .index
           .Data
           .Namespaces
-          .All
+          .all
           .Select(
             ns => {
               // The canonical text is both what is stored and what is hashed into the key, so the

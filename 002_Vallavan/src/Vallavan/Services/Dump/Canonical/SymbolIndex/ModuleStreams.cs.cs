@@ -314,7 +314,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         string mk = _2.item.item;
         FileSystem.FileProviderInfo info = kvp.Value.Info;
         string _2_1;
-        FSharpOption<FileSystem.DirectoryInfo> _3 = info.Root;
+        FSharpOption<FileSystem.DirectoryInfo> _3 = info.RootDirectory;
         // A provider without a root gets a null rootPath. Otherwise the virtualized path name goes
         // first through canonicalFilePath and then through canonicalizeExtractedAppPath, in that
         // order.
@@ -331,7 +331,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         
         string rp = _2_1;
         // Type.FullName is recorded, so moving or renaming a provider class changes this output.
-        return Tuple.Create(new ModuleFileProviderRecord(mk, info.Type.FullName, info.Descriptor, rp), new string[]
+        return Tuple.Create(new ModuleFileProviderRecord(mk, info.MetadataType.FullName, info.MetadataId, rp), new string[]
           {
             mk
           });
@@ -354,11 +354,11 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
       foreach (var kvp in ctx.index.Data.ModuleScopes)
       {
         var scope = kvp.Value;
-        var _1 = Normalization.canonicalModuleGuid(scope.Id.ToString());
+        var _1 = Normalization.canonicalModuleGuid(scope.moduleId.ToString());
         var _2 = Identity.composeModuleKey(_1);
         string mk = _2.item.item;
-        string usageText = ModuleStreams.cuTypeUsageText(scope.CompilationUnitTypeUsage);
-        foreach (Syntax.NamespaceName ns in scope.DeclaredNamespaces)
+        string usageText = ModuleStreams.cuTypeUsageText(scope.compilationUnitTypeUsage);
+        foreach (Syntax.NamespaceName ns in scope.declaredNamespaces)
         {
           // The namespace key and the qualified name both come from the same canonicalNamespace
           // result, so they always describe the same namespace.
@@ -382,10 +382,10 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
       foreach (var kvp in ctx.index.Data.ModuleScopes)
       {
         var scope = kvp.Value;
-        var _1 = Normalization.canonicalModuleGuid(scope.Id.ToString());
+        var _1 = Normalization.canonicalModuleGuid(scope.moduleId.ToString());
         var _2 = Identity.composeModuleKey(_1);
         string sk = _2.item.item;
-        foreach (Guid dep in scope.Dependencies)
+        foreach (Guid dep in scope.dependencies)
         {
           var _1_1 = Normalization.canonicalModuleGuid(dep.ToString());
           var _2_1 = Identity.composeModuleKey(_1_1);

@@ -729,7 +729,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             NamespaceSymbolIndex nss = ctx.index.Data.Namespaces;
             // The mapper runs lazily as writeStream enumerates the sequence. Row order therefore
             // follows nss.All until writeStream handles it.
-            IEnumerable<Tuple<NamespaceNodeRecord, string[]>> rows = SeqModule.Map<NamespaceName, Tuple<NamespaceNodeRecord, string[]>>(new NamespaceNodeMapper(nss), nss.All);
+            IEnumerable<Tuple<NamespaceNodeRecord, string[]>> rows = SeqModule.Map<NamespaceName, Tuple<NamespaceNodeRecord, string[]>>(new NamespaceNodeMapper(nss), nss.all);
             // The key-column list must match the array the mapper returns as the second tuple
             // item, which here is the single namespace key.
             return writeStream<NamespaceNodeRecord>(ctx, "symbolIndex/namespaces/namespaces_nodes", new string[] { "namespaceKey" }, rows);
@@ -769,7 +769,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 // A namespace can be present in All without being in Declared. That can happen,
                 // for example, when it exists only as the parent of a declared one. isDeclared
                 // records which case applies.
-                bool isDeclared = NamespaceIndex.Declared.Contains(ns);
+                bool isDeclared = NamespaceIndex.declared.Contains(ns);
                 // The depth written is the raw segment count, the same value that drives isGlobal
                 // and isRoot above.
                 return new Tuple<NamespaceNodeRecord, string[]>(new NamespaceNodeRecord(k, qualified, parent, isGlobal, isRoot, isDeclared, ns.Length, immediateChildCount, moduleCount, objectCount), new string[] { k });
@@ -795,7 +795,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         private static IEnumerable<Tuple<NamespaceObjectRecord, string[]>> NamespaceObjectSequence(Producer.WorkspaceContext ctx, NamespaceSymbolIndex namespaceIndex)
         {
             string globalKey = Identity.composeNamespaceKey(Producer.canonicalNamespace(NamespaceName.Global)).item.item;
-            foreach (int objectIndex in (IEnumerable<int>)namespaceIndex.GlobalObjects)
+            foreach (int objectIndex in (IEnumerable<int>)namespaceIndex.globalObjects)
             {
                 string oKey = Producer.objectKey(ctx, objectIndex).item.item;
                 yield return new Tuple<NamespaceObjectRecord, string[]>(new NamespaceObjectRecord(globalKey, oKey), new string[] { globalKey, oKey });
@@ -803,7 +803,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             // Only declared namespaces contribute object rows here. A namespace in All but not in
             // Declared has no rows in this stream, even though its node row still carries an
             // objectCount.
-            foreach (NamespaceName ns in (IEnumerable<NamespaceName>)namespaceIndex.Declared)
+            foreach (NamespaceName ns in (IEnumerable<NamespaceName>)namespaceIndex.declared)
             {
                 if (ns.Length == 0)
                 {
@@ -840,7 +840,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         private static IEnumerable<Tuple<NamespaceModuleRecord, string[]>> NamespaceModuleSequence(NamespaceSymbolIndex namespaceIndex)
         {
             string globalKey = Identity.composeNamespaceKey(Producer.canonicalNamespace(NamespaceName.Global)).item.item;
-            foreach (Guid moduleGuid in (IEnumerable<Guid>)namespaceIndex.GlobalModules)
+            foreach (Guid moduleGuid in (IEnumerable<Guid>)namespaceIndex.globalModules)
             {
                 // Module GUIDs are passed through the GUID's default string form and then
                 // canonicalised before the key is composed. This lets equal modules give the same
@@ -848,7 +848,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 string mKey = Identity.composeModuleKey(Normalization.canonicalModuleGuid(moduleGuid.ToString())).item.item;
                 yield return new Tuple<NamespaceModuleRecord, string[]>(new NamespaceModuleRecord(globalKey, mKey), new string[] { globalKey, mKey });
             }
-            foreach (NamespaceName ns in (IEnumerable<NamespaceName>)namespaceIndex.All)
+            foreach (NamespaceName ns in (IEnumerable<NamespaceName>)namespaceIndex.all)
             {
                 if (ns.Length == 0)
                 {
