@@ -433,7 +433,7 @@ namespace Vallavan.Services.WorkspaceQuery
       if (_unique_firstOrDefault != null) {
         var _unique_c_1 = _unique_firstOrDefault;
         TriggerSymbolNode<SymbolContext> _unique_t = _unique_c_1.Value;
-        DeclarationReference _unique_unique_declRef = DeclarationReference.NewTriggerDeclarationReference(_unique_t.Header);
+        DeclarationReference _unique_unique_declRef = _unique_t.ToTriggerDeclarationReference();
         // The reference is passed through the trigger's own symbol context, so it is expressed
         // relative to where the trigger was declared.
         return FSharpResult<PrismPathIndexLookup.TmpResult, string>.NewOk(

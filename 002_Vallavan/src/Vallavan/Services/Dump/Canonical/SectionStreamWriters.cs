@@ -60,3 +60,35 @@ namespace Vallavan.Services.Dump.Canonical.CodeGraph
         }
     }
 }
+
+namespace Vallavan.Services.Dump.Canonical.Diagnostics
+{
+    public static partial class DiagnosticsStreams
+    {
+        internal static (int, string) writeStream<TRecord>(string dumpRoot, string streamName, string[] sortKeyFieldNames, IEnumerable<Tuple<TRecord, string[]>> rows) =>
+            StreamWriter.writeSectionStream(dumpRoot, streamName, DiagnosticsSchema, sortKeyFieldNames, rows);
+
+        // The order after the error count: unresolved and package counts, then the two flags.
+        internal static int CompareWorkspaceDiagnosticsRecordTail(WorkspaceDiagnosticsRecord @this, WorkspaceDiagnosticsRecord obj, int errorCountOrder, Microsoft.FSharp.Core.Unit unitVar)
+        {
+            if (errorCountOrder != 0) return errorCountOrder;
+            int c = @this.unresolvedModuleCount.CompareTo(obj.unresolvedModuleCount);
+            if (c == 0) c = @this.runtimePackageDiscoveryCount.CompareTo(obj.runtimePackageDiscoveryCount);
+            if (c == 0) c = @this.hasCodeGraphTranslationIssues.CompareTo(obj.hasCodeGraphTranslationIssues);
+            if (c == 0) c = @this.hasDiagnosticIssues.CompareTo(obj.hasDiagnosticIssues);
+            return Math.Sign(c);
+        }
+
+        internal static int CompareWorkspaceDiagnosticsRecordTailWith(WorkspaceDiagnosticsRecord @this, WorkspaceDiagnosticsRecord obj, int errorCountOrder, Microsoft.FSharp.Core.Unit unitVar) =>
+            CompareWorkspaceDiagnosticsRecordTail(@this, obj, errorCountOrder, unitVar);
+    }
+}
+
+namespace Vallavan.Services.Dump.Canonical.Insights
+{
+    public static partial class InsightsStream
+    {
+        internal static (int, string) writeStream<TRecord>(string dumpRoot, string streamName, string[] sortKeyFieldNames, IEnumerable<Tuple<TRecord, string[]>> rows) =>
+            StreamWriter.writeSectionStream(dumpRoot, streamName, InsightsSchema, sortKeyFieldNames, rows);
+    }
+}
