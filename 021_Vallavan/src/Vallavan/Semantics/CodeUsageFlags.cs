@@ -18,5 +18,7 @@ public enum CodeUsageFlags
     MessageParameter = 0x04,
     Clear = 0x08,
     RecordTemporary = 0x10,
-    ParameterByReference = 0x20
+    ParameterByReference = 0x20,
+    Reregistration = 0x40,
+    Implicit = 0x80
 }

@@ -20,6 +20,10 @@ namespace Vallavan.Semantics
     /// Partial match for the typed case. It returns ValueNone for every other tag and never throws
     /// for a non-null input.
     /// </summary>
+    internal static FSharpValueOption<Tuple<TypeDefinition, int, FSharpOption<ScopeMetadata>>> fhe(Scope input) => MatchTypedScope(input);
+    internal static FSharpValueOption<Tuple<DataType, FSharpValueOption<QualifiedName>>> fhf(Scope input) => MatchDataTypeScope(input);
+    internal static FSharpValueOption<QualifiedObjectReference> fhh(Scope input) => MatchObjectReferenceScope(input);
+
     [SpecialName]
     public static FSharpValueOption<Tuple<TypeDefinition, int, FSharpOption<ScopeMetadata>>> MatchTypedScope(Scope input)
     {
@@ -99,6 +103,9 @@ namespace Vallavan.Semantics
           return this.isParameterByReference;
         }
       }
+
+      /// <summary>The usage through this scope is implicit: the record reaches it by reference.</summary>
+      internal bool fhk => isParameterByReference;
 
       [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(ScopeMetadata))]
       public ScopeMetadata(bool isParameterByReference)
@@ -400,6 +407,10 @@ namespace Vallavan.Semantics
       /// <summary>
       /// Always returns the shared instance and never allocates.
       /// </summary>
+      /// <summary>The table of a typed record scope, looked up when the scope was made.</summary>
+      public FSharpValueOption<int> TryTableSymbol(WorkspaceSymbolIndex index) =>
+        this is TypedScope typed ? typed._tableSymbol : FSharpValueOption<int>.ValueNone;
+
       public static Scope CreateThis()
       {
         return Scope.ThisScope;

@@ -1,0 +1,419 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Immutable;
+using System.Linq;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
+using Vallavan.Index.Symbol;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Semantics;
+
+/// <summary>
+/// Name resolution over a node path: an identifier is looked up in the procedure or trigger that
+/// holds it (parameters, local variables), then in its object (global variables, procedures and
+/// fields of the object and of its base and extensions, the fields of a page's source table); a
+/// member access resolves its left side to a scope and looks the member up in the object of that
+/// scope's type. Names found nowhere are built-in functions when called, unresolved otherwise.
+/// </summary>
+[CompilationMapping(SourceConstructFlags.Module)]
+public static class SemanticAnalysis
+{
+    public static DeclarationReference EvaluateIdentifier(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) =>
+        EvaluateIdentifier(nodePath, id, FSharpList<Expression>.Empty, index);
+
+    /// <summary>The dimensions index the value, not the name: the declaration found is the same.</summary>
+    public static DeclarationReference EvaluateIdentifier(NodePath nodePath, Identifier id, FSharpList<Expression> dims, WorkspaceSymbolIndex index)
+    {
+        NodePath path = nodePath;
+        bool isCall = false;
+        if (path is NodePath.CallStep call && Same(call.Item.Node.Function, id))
+        {
+            isCall = true;
+            path = call.Item.Up;
+        }
+        if (path is NodePath.DotStep dot && Same(dot.Item.Node.Rhs, id))
+        {
+            FSharpOption<ScopeModule.Scope> scope = eyu(path, dot.Item.Node.Lhs, index);
+            return scope == null
+                ? DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound)
+                : ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index);
+        }
+        if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
+            return ResolveScoped(path, sc.Item.Node.Lhs, id, index);
+        return ResolveUnqualified(path, id, isCall, index);
+    }
+
+    internal static DeclarationReference eyv(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) => EvaluateIdentifier(nodePath, id, index);
+
+    static bool Same(Identifier a, Identifier b) => ReferenceEquals(a, b) || (a != null && b != null && a.Equals(b));
+
+    static bool NameIs(Identifier id, string name) => string.Equals(id.Name, name, StringComparison.OrdinalIgnoreCase);
+
+    // ---- unqualified names
+
+    static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    {
+        for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
+        {
+            switch (p)
+            {
+                case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
+                {
+                    var header = proc.item.Item1;
+                    var local = FindLocal(header.Item4, proc.item.Item2?.Value.Item1, id);
+                    if (local != null)
+                        return local;
+                    break;
+                }
+                case NodePath.TriggerStep ts:
+                {
+                    Trigger trigger = ts.item.Node;
+                    var local = FindLocal(trigger.Parameters, trigger.Body.Item1, id);
+                    if (local != null)
+                        return local;
+                    break;
+                }
+            }
+        }
+        AlObject alObject = path.Object;
+        foreach (var v in Extensions.GetVariableDeclarations(alObject))
+        {
+            if (v.Scope.Tag == VariableScope.Tags.Global && NameIs(v.Identifier, id.Name))
+                return DeclarationReference.NewVariableDeclarationReference(new TypedIdentifier(v.Identifier, v.TypeDefinition), v.Scope);
+        }
+        var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index);
+        if (member != null)
+            return member.Value;
+        // A page or page extension reads the fields of its source table without a qualifier.
+        var sourceTable = TrySourceTable(path.ObjectSymbol, index);
+        if (sourceTable.IsSome)
+        {
+            member = TryFindMember(path.ModuleId, sourceTable.Item, id, isCall, index);
+            if (member != null)
+                return member.Value;
+        }
+        return isCall
+            ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
+            : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+    }
+
+    static DeclarationReference FindLocal(ParameterDeclaration parameters, FSharpOption<VariableDeclarations> locals, Identifier id)
+    {
+        foreach (var p in Extensions.ParameterDeclarationMeta.OfParameters(parameters))
+            if (NameIs(p.Identifier, id.Name))
+                return DeclarationReference.NewParameterDeclarationReference(new TypedIdentifier(p.Identifier, p.TypeDefinition), p.ParameterEvaluation);
+        if (locals != null)
+            foreach (var v in Variables(locals.Value.Item.Item2))
+                if (NameIs(v.item.Item2, id.Name))
+                    return DeclarationReference.NewVariableDeclarationReference(new TypedIdentifier(v.item.Item2, v.item.Item3), VariableScope.Local);
+        return null;
+    }
+
+    static IEnumerable<VariableDeclaration._VariableDeclaration> Variables(VariableDeclaration declarations)
+    {
+        var stack = new Stack<VariableDeclaration>();
+        stack.Push(declarations);
+        while (stack.Count > 0)
+        {
+            switch (stack.Pop())
+            {
+                case VariableDeclaration.VariableDeclarationSequence s:
+                    stack.Push(s.item.Item2);
+                    stack.Push(s.item.Item1);
+                    break;
+                case VariableDeclaration._VariableDeclaration v:
+                    yield return v;
+                    break;
+            }
+        }
+    }
+
+    static FSharpValueOption<int> TrySourceTable(int objectSymbol, WorkspaceSymbolIndex index)
+    {
+        ObjectType type = index.Type(objectSymbol);
+        if (type != ObjectType.Page && type != ObjectType.PageExtension)
+            return FSharpValueOption<int>.ValueNone;
+        var basis = index.TryBasisObjectSymbol(objectSymbol);
+        var page = basis.IsSome ? basis.Item : objectSymbol;
+        var table = index.Object(page).TryGetObjectReferenceProperty("SourceTable");
+        return table == null ? FSharpValueOption<int>.ValueNone : index.TryObjectSymbol(page, table.Value);
+    }
+
+    /// <summary>
+    /// A procedure or field declared in the object, its base or one of its extensions that the
+    /// module can see, wrapped with the object that declares it.
+    /// </summary>
+    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    {
+        var basis = index.TryBasisObjectSymbol(objectSymbol);
+        int baseSymbol = basis.IsSome ? basis.Item : objectSymbol;
+        return index.SearchWith(moduleId, baseSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
+        {
+            var procedures = node.GetProcedures(id.Name);
+            if (!procedures.IsDefaultOrEmpty)
+                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[0].Header).Globalize(node.QualifiedNameReference));
+            if (!isCall)
+            {
+                var field = node.TryGetField(id.Name);
+                if (field != null)
+                    return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewFieldDeclarationReference(field.Value.NativeId).Globalize(node.QualifiedNameReference));
+            }
+            return null;
+        }));
+    }
+
+    // ---- qualified names
+
+    static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    {
+        var typed = ScopeModule.MatchTypedScope(scope);
+        if (typed.IsSome)
+        {
+            var objectRef = Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1);
+            if (objectRef.IsSome)
+            {
+                var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
+                if (symbol.IsSome)
+                {
+                    var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index);
+                    if (member != null)
+                        return member.Value;
+                }
+            }
+        }
+        // Members not declared by the object are the type's own methods (Insert, Run, SetRange...).
+        return DeclarationReference.NewBuiltInFunctionDeclarationReference(id, FSharpOption<ScopeModule.Scope>.Some(scope));
+    }
+
+    /// <summary>Type::Name: an object named through its data type, or a value of an enum.</summary>
+    static DeclarationReference ResolveScoped(NodePath path, Expression lhs, Identifier id, WorkspaceSymbolIndex index)
+    {
+        if (lhs is Expression.Identifier typeName)
+        {
+            var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName.Item);
+            if (dataType != null)
+            {
+                var oref = dataType.Value.TryGetObjectNameReference(new QualifiedName(ImmutableArray.Create(id)));
+                if (oref.IsSome)
+                {
+                    var symbol = index.TryObjectSymbol(path.ObjectSymbol, oref.Item);
+                    return symbol.IsSome
+                        ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(symbol.Item))
+                        : DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(oref.Item));
+                }
+            }
+            var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName.Item)))));
+            if (enumSymbol.IsSome)
+            {
+                var value = index.Object(enumSymbol.Item).TryGetEnumValue(id.Name);
+                if (value != null)
+                    return DeclarationReference.NewEnumValueDeclarationReference(value.Value.Identifier).Globalize(index.QualifiedObjectReference(enumSymbol.Item));
+            }
+        }
+        return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+    }
+
+    // ---- scopes
+
+    /// <summary>The scope an expression opens for a member access on it, if it has one.</summary>
+    internal static FSharpOption<ScopeModule.Scope> eyu(NodePath nodePath, Expression expression, WorkspaceSymbolIndex index)
+    {
+        switch (expression)
+        {
+            case Expression.BracketedExpression b:
+                return eyu(nodePath, b.Item.Item1, index);
+            case Expression.ArrayRef a:
+                return eyu(nodePath, a.Item.Item1, index);
+            case Expression.Identifier i:
+            {
+                var name = i.Item;
+                if (NameIs(name, "this"))
+                    return Typed(nodePath.TryTypeDefinition(nodePath.ObjectSymbol, index), nodePath.ObjectSymbol, null, index);
+                var declaration = EvaluateIdentifier(nodePath, name, index);
+                var scope = ScopeOf(nodePath, declaration, index);
+                if (scope != null)
+                    return scope;
+                if (NameIs(name, "Rec") || NameIs(name, "xRec"))
+                {
+                    int owner = nodePath.ObjectSymbol;
+                    var table = index.IsTable(owner) ? FSharpValueOption<int>.NewValueSome(owner) : TrySourceTable(owner, index);
+                    if (table.IsSome)
+                        return Typed(nodePath.TryTypeDefinition(index.TryBasisObjectSymbol(table.Item) is { IsSome: true } b ? b.Item : table.Item, index), owner, null, index);
+                }
+                var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(name);
+                return dataType == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateDataType(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone));
+            }
+            case Expression.BinaryOp op when op.Item.Item2 == BinaryOperator.Dot:
+            {
+                var left = eyu(nodePath, op.Item.Item1, index);
+                Identifier member = op.Item.Item3 switch
+                {
+                    Expression.Identifier id => id.Item,
+                    Expression.Call call => call.Item.Item1,
+                    _ => null,
+                };
+                if (left == null || member == null)
+                    return null;
+                return ScopeOf(nodePath, ResolveMember(nodePath, left.Value, member, op.Item.Item3 is Expression.Call, index), index);
+            }
+            default:
+                return null;
+        }
+    }
+
+    static FSharpOption<ScopeModule.Scope> Typed(FSharpOption<TypeDefinition> td, int referrer, FSharpOption<ScopeModule.ScopeMetadata> metadata, WorkspaceSymbolIndex index) =>
+        td == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateTyped(td.Value, referrer, metadata, index));
+
+    /// <summary>The typed scope of a variable, parameter, field or return value; var parameters say so in the metadata.</summary>
+    static FSharpOption<ScopeModule.Scope> ScopeOf(NodePath nodePath, DeclarationReference declaration, WorkspaceSymbolIndex index)
+    {
+        int referrer = nodePath.ObjectSymbol;
+        if (declaration is DeclarationReference.ExternalReference external)
+        {
+            var symbol = index.TryContextFreeObjectSymbol(external.item1);
+            if (symbol.IsSome)
+                referrer = symbol.Item;
+        }
+        switch (declaration.Localize)
+        {
+            case DeclarationReference.VariableDeclarationReference v:
+                return Typed(FSharpOption<TypeDefinition>.Some(v.item1.Type), referrer, null, index);
+            case DeclarationReference.ParameterDeclarationReference p:
+                return Typed(FSharpOption<TypeDefinition>.Some(p.item1.Type), referrer,
+                    FSharpOption<ScopeModule.ScopeMetadata>.Some(new ScopeModule.ScopeMetadata(p.item2.Tag == ParameterEvaluation.Tags.ByReference)), index);
+            case DeclarationReference.ReturnDeclarationReference r:
+                return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
+            case DeclarationReference.FieldDeclarationReference f:
+                return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
+            default:
+                return null;
+        }
+    }
+
+    // ---- keys, sort properties, relations
+
+    /// <summary>The key of the table whose fields are the given ones, with the object declaring it.</summary>
+    internal static DeclarationReference eyt(NodePath nodePath, int tableSymbol, FSharpList<Identifier> fields, WorkspaceSymbolIndex index)
+    {
+        var found = index.Search(nodePath.ModuleId, tableSymbol, Vallavan.Index.ObjectIndexSearch.NewKeySearch(fields));
+        if (found != null && found.Value is ObjectIndexSearchResult<SymbolContext>.KeyIndex key)
+            return DeclarationReference.NewKeyDeclarationReference(key.Item1.Identifier).Globalize(index.QualifiedObjectReference(tableSymbol));
+        return DeclarationReference.NewErrorReference(UnresolvedReason.NewNoKeyMatchesFields(index.ObjectReference(tableSymbol), fields));
+    }
+
+    /// <summary>
+    /// The table a view property sorts: a data item's table for DataItemTableView, a page part's
+    /// source table for SubPageView, the object's own (source) table otherwise.
+    /// </summary>
+    internal static FSharpOption<int> ezv(NodePath nodePath, string propertyName, WorkspaceSymbolIndex index)
+    {
+        FSharpValueOption<int> table = FSharpValueOption<int>.ValueNone;
+        for (NodePath p = nodePath; p != null && table.IsNone; p = p.TryUp.IsSome ? p.TryUp.Item : null)
+        {
+            if (p is NodePath.ReportDataItemStep d && string.Equals(propertyName, "DataItemTableView", StringComparison.OrdinalIgnoreCase))
+                table = index.TryObjectSymbol(nodePath.ObjectSymbol, d.Item.Node.tableReference);
+            else if (p is NodePath.PageControlStep c && c.Item.Node.SubObjectReference != null && string.Equals(propertyName, "SubPageView", StringComparison.OrdinalIgnoreCase))
+            {
+                var page = index.TryObjectSymbol(nodePath.ObjectSymbol, c.Item.Node.SubObjectReference.Value);
+                if (page.IsSome)
+                    table = TrySourceTable(page.Item, index);
+                break;
+            }
+        }
+        if (table.IsNone)
+            table = index.IsTable(nodePath.ObjectSymbol) ? FSharpValueOption<int>.NewValueSome(nodePath.ObjectSymbol) : TrySourceTable(nodePath.ObjectSymbol, index);
+        return table.IsSome ? FSharpOption<int>.Some(table.Item) : null;
+    }
+
+    /// <summary>The table a relation names (the first part of Table.Field), seen from the object.</summary>
+    internal static DeclarationReference eya(NodePath nodePath, int objectSymbol, QualifiedName relatedTableField, WorkspaceSymbolIndex index)
+    {
+        var ids = relatedTableField.Identifiers;
+        if (ids.IsDefaultOrEmpty)
+            return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+        var table = index.TryObjectSymbol(objectSymbol, new ObjectReference(ObjectType.Table, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(ids[0])))));
+        return table.IsSome
+            ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(table.Item))
+            : DeclarationReference.NewErrorReference(UnresolvedReason.NewRelationTableNotFoundInIndex(relatedTableField));
+    }
+
+    /// <summary>A relation's table and, when it names one, the related field in it.</summary>
+    internal static FSharpValueOption<RelationAnalysis> exm(DeclarationReference table, QualifiedName relatedTableField, WorkspaceSymbolIndex index)
+    {
+        var symbol = table.TryObjectSymbol(index);
+        if (symbol.IsNone)
+            return FSharpValueOption<RelationAnalysis>.ValueNone;
+        var ids = relatedTableField.Identifiers;
+        FSharpOption<Identifier> field = null;
+        if (ids.Length > 1)
+        {
+            var name = ids[ids.Length - 1].Name;
+            var found = index.SearchFields(symbol.Item, null).FirstOrDefault(f => string.Equals(f.Identifier.Name, name, StringComparison.OrdinalIgnoreCase));
+            if (found != null)
+                field = FSharpOption<Identifier>.Some(found.Identifier);
+        }
+        return FSharpValueOption<RelationAnalysis>.NewValueSome(new RelationAnalysis(ids[0], symbol.Item, field));
+    }
+
+    /// <summary>What a table relation names: the table identifier as written, its symbol, the field.</summary>
+    internal sealed class RelationAnalysis
+    {
+        internal readonly Identifier fcx;
+        internal readonly int fcy;
+        internal readonly FSharpOption<Identifier> fcz;
+        internal RelationAnalysis(Identifier table, int tableSymbol, FSharpOption<Identifier> field) { fcx = table; fcy = tableSymbol; fcz = field; }
+    }
+
+    /// <summary>A field named in a key or field group: a field of the table being declared.</summary>
+    public static DeclarationReference keyPropertyDeclarationReference(NodePath ctx, Identifier id, WorkspaceSymbolIndex symbols)
+    {
+        var member = TryFindMember(ctx.ModuleId, ctx.ObjectSymbol, id, false, symbols);
+        return member != null && member.Value.Localize is DeclarationReference.FieldDeclarationReference
+            ? member.Value
+            : DeclarationReference.NewErrorReference(UnresolvedReason.NewFieldNotFoundInIndex(ctx.Object.NameReference, id.Name));
+    }
+
+    /// <summary>A name without any context: only a static (global) method can be named so.</summary>
+    public static FSharpOption<DeclarationReference> tryFindDeclaration(Identifier name) =>
+        string.IsNullOrEmpty(name.Name) ? null : FSharpOption<DeclarationReference>.Some(DeclarationReference.NewBuiltInFunctionDeclarationReference(name, null));
+
+    // ---- links
+
+    /// <summary>
+    /// The link to a usage at the node path, seen from outside the source object: the procedure,
+    /// trigger, field, property or variable holding it, with the used name inside it.
+    /// </summary>
+    public static Link resolveExternalReference(NodePath nodePath, QualifiedObjectReference sourceObjectRef, WorkspaceSymbolIndex index, FSharpOption<Identifier> usage, FSharpOption<CodeUsageFlags> flags, FSharpOption<string> source) =>
+        (LocalLink(nodePath, usage, flags == null ? CodeUsageFlags.None : flags.Value) ?? Link.NewCodeLineLink(usage == null ? 0 : usage.Value.Position.Line))
+            .Globalize(sourceObjectRef, FSharpOption<ImmutableArray<DeclarationReference>>.Some(nodePath.DeclarationReferences(index)), source, null);
+
+    internal static Link eyb(NodePath nodePath, QualifiedObjectReference sourceObjectRef, WorkspaceSymbolIndex index, FSharpOption<Identifier> usage, FSharpOption<CodeUsageFlags> flags, FSharpOption<string> source) =>
+        resolveExternalReference(nodePath, sourceObjectRef, index, usage, flags, source);
+
+    static Link LocalLink(NodePath nodePath, FSharpOption<Identifier> usage, CodeUsageFlags flags)
+    {
+        var inner = usage == null ? FSharpValueOption<Identifier>.ValueNone : FSharpValueOption<Identifier>.NewValueSome(usage.Value);
+        for (NodePath p = nodePath; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
+        {
+            switch (p)
+            {
+                case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
+                    return Link.NewProcedureLink(proc.item.Item1.Item3, inner, flags);
+                case NodePath.TriggerStep ts:
+                    return Link.NewTriggerLink(ts.item.Node.Identifier, inner, flags);
+                case NodePath.VariableStep vs:
+                    return Link.NewVariableLink(vs.Item.Node.TypedIdentifier.Identifier);
+                case NodePath.FieldStep fs:
+                    return Link.NewFieldLink(fs.Item.Node.Item2);
+                case NodePath.PropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
+                case NodePath.RootPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
+            }
+        }
+        // A usage outside any declaration is placed by its line.
+        return null;
+    }
+}
