@@ -28,6 +28,9 @@ namespace Vallavan.Syntax
         /// The name of a single property; ValueNone for the empty, sequence, null and trigger cases,
         /// which have none.
         /// </summary>
+        /// <summary>The name a property is written with (Permissions in Permissions = ...).</summary>
+        public static Identifier __n043ad8d3ab30239746842579(Property a) => a.PropertyName;
+
         public static FSharpValueOption<Identifier> PropertyName(Property a)
         {
             Identifier name = a.PropertyName;

@@ -8,6 +8,8 @@ namespace Vallavan.Syntax {
   /// outside the twenty named cases.
   /// </summary>
   public static class Typex_ObjectReference {
+    /// <summary>The reference to the object of that type named or numbered by the reference.</summary>
+    public static ObjectReference __na7fd25e7791f63f07bfcc480(ObjectType type, Reference reference) => new ObjectReference(type, reference);
     public static Microsoft.FSharp.Core.FSharpValueOption<int> GetReferenceId(ObjectReference a) {
       return Typex_Reference.TryGetId(a.Reference);
     }

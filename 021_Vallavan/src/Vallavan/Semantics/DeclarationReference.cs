@@ -903,6 +903,23 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
         return oref == null ? FSharpValueOption<int>.ValueNone : symbols.TryContextFreeObjectSymbol(oref.Value);
     }
 
+    /// <summary>
+    /// The same declaration, also when seen through different objects of one base (a table and
+    /// its extension): equal local declarations in objects with the same basis object.
+    /// </summary>
+    public bool IsEquivalentTo(DeclarationReference other, WorkspaceSymbolIndex symbols)
+    {
+        if (Equals(other))
+            return true;
+        if (other is null || !Localize.Equals(other.Localize))
+            return false;
+        FSharpValueOption<int> a = TryObjectSymbol(symbols), b = other.TryObjectSymbol(symbols);
+        if (a.IsNone || b.IsNone)
+            return false;
+        FSharpValueOption<int> basisA = symbols.TryBasisObjectSymbol(a.Item), basisB = symbols.TryBasisObjectSymbol(b.Item);
+        return (basisA.IsSome ? basisA.Item : a.Item) == (basisB.IsSome ? basisB.Item : b.Item);
+    }
+
     /// <summary>False for a reference that could not be resolved.</summary>
     public bool IsResolvable => Localize is not ErrorReference;
 

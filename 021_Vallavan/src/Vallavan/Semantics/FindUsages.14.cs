@@ -282,7 +282,7 @@ namespace Vallavan.Semantics
         if ((object)sortProp != null)
         {
           var tableSymbol = sortProp.Value;
-          var order = veacc.Source.Sorting;
+          var order = veacc.Source.Fields;
           // In F# lists TailOrNull is null only on the empty list, so a view with no sort fields
           // records nothing and Head below always has a value.
           if ((object)order.TailOrNull == null)

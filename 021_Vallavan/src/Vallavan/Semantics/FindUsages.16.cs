@@ -189,7 +189,7 @@ public static partial class FindUsages
             Identifier fieldName = field.Item2;
             // In F#, an FSharpOption that is None is a null reference, so the null test below is
             // the None check.
-            FSharpOption<ObjectReference> tableReference = typeDefinition.tableRef;
+            FSharpOption<ObjectReference> tableReference = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(typeDefinition);
             // Fields whose type has no table reference give no link and reach no symbol lookup.
             if (tableReference != null)
             {
@@ -280,7 +280,7 @@ public static partial class FindUsages
     /// arrive.
     /// </summary>
     [System.Serializable]
-    internal sealed class PageExtensionFinder : OptimizedClosures.FSharpFunc<NodePath, int, string, ObjectReference, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
+    internal sealed class PageExtensionFinder : OptimizedClosures.FSharpFunc<NodePath, int, string, ObjectReference, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
     {
         public FindUsages.FindUsageOptions options;
         public List<Link> results;
@@ -297,7 +297,7 @@ public static partial class FindUsages
         }
 
         [global::System.Diagnostics.DebuggerNonUserCode]
-        public override FSharpFunc<ImmutableArray<Position>, Unit> Invoke(NodePath ctx, int id, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc)
+        public override FSharpFunc<ImmutableArray<Position>, Unit> Invoke(NodePath ctx, int id, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc)
         {
             return new FindUsages.PageExtensionExtendsFinder(options, results, sourceObjectRef, targetSymbol, this, ctx, id, name, basePageOref, pebacc);
         }
@@ -320,10 +320,10 @@ public static partial class FindUsages
         public int id;
         public string name;
         public ObjectReference basePageOref;
-        public Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc;
+        public Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc;
 
         [global::System.Diagnostics.DebuggerNonUserCode]
-        internal PageExtensionExtendsFinder(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, FindUsages.PageExtensionFinder parent, NodePath ctx, int id, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc)
+        internal PageExtensionExtendsFinder(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, FindUsages.PageExtensionFinder parent, NodePath ctx, int id, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> pebacc)
         {
             this.options = options;
             this.results = results;
@@ -361,7 +361,7 @@ public static partial class FindUsages
     /// records them as Customizes rather than Extends.
     /// </summary>
     [System.Serializable]
-    internal sealed class PageCustomizationFinder : OptimizedClosures.FSharpFunc<NodePath, string, ObjectReference, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>, Unit>, ImmutableArray<Position>, Unit>
+    internal sealed class PageCustomizationFinder : OptimizedClosures.FSharpFunc<NodePath, string, ObjectReference, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>, Unit>, ImmutableArray<Position>, Unit>
     {
         public FindUsages.FindUsageOptions options;
         public List<Link> results;
@@ -377,7 +377,7 @@ public static partial class FindUsages
             this.targetSymbol = targetSymbol;
         }
 
-        public override Unit Invoke(NodePath ctx, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>, Unit> pebacc, ImmutableArray<Position> p)
+        public override Unit Invoke(NodePath ctx, string name, ObjectReference basePageOref, Folded<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<Vallavan.Syntax.PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>, Unit> pebacc, ImmutableArray<Position> p)
         {
             var symbol = options.symbolIndex.TryObjectSymbol(ctx.ObjectSymbol, basePageOref);
             if (symbol.IsSome && symbol.Item == targetSymbol)

@@ -191,7 +191,7 @@ public static partial class FindUsages
     /// </summary>
     internal static void CollectTableTriggerUsages(FindUsageOptions options, NodePath top, Combiners<NodePath, Unit> nodePathUnitCombiners, TableTrigger trigger, bool includeMaybes, bool includeNos, List<Link> results)
     {
-        FSharpFunc<int, FSharpValueOption<int>> basisSymbolResolver = new SymbolBasisResolver(options.symbolIndex);
+        FSharpFunc<int, FSharpValueOption<int>> basisSymbolResolver = new brz(options.symbolIndex);
         // The target object is mapped to its basis symbol, so usages through a derived object or
         // extension compare against the same symbol; without a target object nothing can match.
         FSharpValueOption<int> targetBasisObjectSymbolOpt = options.targetObjectId.IsSome ? basisSymbolResolver.Invoke(options.targetObjectId.Item) : FSharpValueOption<int>.ValueNone;
@@ -204,7 +204,7 @@ public static partial class FindUsages
         // The combiner record is positional; the two visitors must stay in the function-call slots
         // (after fExpressionSequence and after fBracketedExp), and every other slot is copied
         // unchanged.
-        Combiners<NodePath, Unit> triggerCombiners = new Combiners<NodePath, Unit>(nodePathUnitCombiners.StmtCombiners, new ExpCombiners<NodePath, Unit>(nodePathUnitCombiners.ExpCombiners.fExpressionEmpty, nodePathUnitCombiners.ExpCombiners.fIdentifierSequence, nodePathUnitCombiners.ExpCombiners.fExpressionSequence, new FunctionUsageVisitor(options, trigger, includeNos, results, targetBasisObjectSymbolOpt, sourceObjectRef), nodePathUnitCombiners.ExpCombiners.fQualifiedName, nodePathUnitCombiners.ExpCombiners.fBigInt, nodePathUnitCombiners.ExpCombiners.fBracketedExp, new FunctionUsageExpressionVisitor(options, trigger, includeMaybes, includeNos, results, targetBasisObjectSymbolOpt, sourceObjectRef), nodePathUnitCombiners.ExpCombiners.fDate, nodePathUnitCombiners.ExpCombiners.fDateTime, nodePathUnitCombiners.ExpCombiners.fFalse, nodePathUnitCombiners.ExpCombiners.fInt, nodePathUnitCombiners.ExpCombiners.fUnaryOp, nodePathUnitCombiners.ExpCombiners.fBinaryOp, nodePathUnitCombiners.ExpCombiners.fConditional, nodePathUnitCombiners.ExpCombiners.fArrayRef, nodePathUnitCombiners.ExpCombiners.fIn, nodePathUnitCombiners.ExpCombiners.fReal, nodePathUnitCombiners.ExpCombiners.fString, nodePathUnitCombiners.ExpCombiners.fTime, nodePathUnitCombiners.ExpCombiners.fTrue), nodePathUnitCombiners.CodeCombiners, nodePathUnitCombiners.PropertyCombiners, nodePathUnitCombiners.PageCombiners, nodePathUnitCombiners.ReportCombiners, nodePathUnitCombiners.TableCombiners, nodePathUnitCombiners.QueryCombiners, nodePathUnitCombiners.XmlPortCombiners, nodePathUnitCombiners.EnumCombiners, nodePathUnitCombiners.DotNetCombiners, nodePathUnitCombiners.ObjectCombiners);
+        Combiners<NodePath, Unit> triggerCombiners = new Combiners<NodePath, Unit>(nodePathUnitCombiners.StmtCombiners, new ExpCombiners<NodePath, Unit>(nodePathUnitCombiners.ExpCombiners.fExpressionEmpty, nodePathUnitCombiners.ExpCombiners.fIdentifierSequence, nodePathUnitCombiners.ExpCombiners.fExpressionSequence, new bsa(options, trigger, includeNos, results, targetBasisObjectSymbolOpt, sourceObjectRef), nodePathUnitCombiners.ExpCombiners.fQualifiedName, nodePathUnitCombiners.ExpCombiners.fBigInt, nodePathUnitCombiners.ExpCombiners.fBracketedExp, new bsb(options, trigger, includeMaybes, includeNos, results, targetBasisObjectSymbolOpt, sourceObjectRef), nodePathUnitCombiners.ExpCombiners.fDate, nodePathUnitCombiners.ExpCombiners.fDateTime, nodePathUnitCombiners.ExpCombiners.fFalse, nodePathUnitCombiners.ExpCombiners.fInt, nodePathUnitCombiners.ExpCombiners.fUnaryOp, nodePathUnitCombiners.ExpCombiners.fBinaryOp, nodePathUnitCombiners.ExpCombiners.fConditional, nodePathUnitCombiners.ExpCombiners.fArrayRef, nodePathUnitCombiners.ExpCombiners.fIn, nodePathUnitCombiners.ExpCombiners.fReal, nodePathUnitCombiners.ExpCombiners.fString, nodePathUnitCombiners.ExpCombiners.fTime, nodePathUnitCombiners.ExpCombiners.fTrue), nodePathUnitCombiners.CodeCombiners, nodePathUnitCombiners.PropertyCombiners, nodePathUnitCombiners.PageCombiners, nodePathUnitCombiners.ReportCombiners, nodePathUnitCombiners.TableCombiners, nodePathUnitCombiners.QueryCombiners, nodePathUnitCombiners.XmlPortCombiners, nodePathUnitCombiners.EnumCombiners, nodePathUnitCombiners.DotNetCombiners, nodePathUnitCombiners.ObjectCombiners);
         WorkspaceSymbolIndex symbols = options.symbolIndex;
         // The fold is fully recursive, so usages nested at any depth are visited; results is
         // filled as a side effect and the Unit result is discarded.
@@ -246,7 +246,7 @@ public static partial class FindUsages
             case 52:
             {
                 DeclarationReference.ObjectReference objectDeclarationReference = (DeclarationReference.ObjectReference)declarationReference;
-                ScanObjectReferenceUsages(options, top, nodePathUnitCombiners, objectDeclarationReference.item, results);
+                dzt(options, top, nodePathUnitCombiners, objectDeclarationReference.item, results);
                 return;
             }
             case 10:

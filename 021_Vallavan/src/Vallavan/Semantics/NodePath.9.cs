@@ -141,7 +141,7 @@ public abstract partial class NodePath
             XmlPortFieldElementStep s => DeclarationReference.NewXmlPortFieldElementDeclarationReference(s.item.node),
             XmlPortTextAttributeStep s => DeclarationReference.NewXmlPortTextAttributeDeclarationReference(s.item.node),
             XmlPortFieldAttributeStep s => DeclarationReference.NewXmlPortFieldAttributeDeclarationReference(s.item.node),
-            _ => null,
+            _ => FSharpOption<DeclarationReference>.None,
         };
         if (declared != null)
             global::Helpers.CodeHelpers.AddDeclarationReference(this, acc, index, declared.Value);
