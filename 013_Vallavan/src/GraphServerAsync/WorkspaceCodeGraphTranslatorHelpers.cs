@@ -119,7 +119,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     }
 
     [Serializable]
-    internal sealed class LoadObjectForSyntaxClosure : FSharpFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>
+    internal sealed partial class LoadObjectForSyntaxClosure : FSharpFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>
     {
         public QualifiedObjectReference objectRef;
 
@@ -240,7 +240,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             // caller.
             int objectSymbol = this.@this.options.SymbolIndex.ContextFreeObjectSymbol(objectRef);
             FSharpAsync<ModuleItem<AlObject>> computation =
-              Typex_WorkspaceSymbolIndex.LoadObjectSyntaxAsync(this.@this.options.SymbolIndex, objectSymbol);
+              Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(this.@this.options.SymbolIndex, objectSymbol);
             return AsyncPrimitives.MakeAsync<ModuleItem<AlObject>>(new BindResultAsync(computation));
         }
     }
@@ -420,12 +420,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         public override Unit Invoke(Unit unitVar0)
         {
             ObjectReference nameReference = this.alObject.Item.NameReference;
-            // IFormattable is formatted with the invariant culture, so the message does not vary
-            // with the thread culture. A null result becomes an empty name rather than failing the
-            // concatenation.
-            string objectName = (nameReference is IFormattable formattable
-                ? formattable.ToString(null, CultureInfo.InvariantCulture)
-                : nameReference.ToString()) ?? "";
+            string objectName = nameReference.ToString() ?? "";
             // The inner stack trace is copied into the message and the original is kept as
             // InnerException, so sinks that log only the message still show where it failed.
             throw new Exception(
@@ -523,7 +518,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     }
                     else
                     {
-                        Typex_ILogger.LogErrorEscaped(this.@this.options.Logger,
+                        this.@this.options.Logger.Error(
                           ex,
                           "{descriptor:l}[{block}] dataflow block completed with the exceptional status {status}",
                           new object[]
@@ -580,7 +575,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     }
 
     [Serializable]
-    internal sealed class LoadObjectForNameResolutionClosure : FSharpFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>
+    internal sealed partial class LoadObjectForNameResolutionClosure : FSharpFunc<Unit, FSharpAsync<ModuleItem<AlObject>>>
     {
         public QualifiedObjectReference objectRef;
 
@@ -693,7 +688,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             // handled by the surrounding try-with.
             int objectSymbol = this.@this.options.SymbolIndex.ContextFreeObjectSymbol(this.objectRef);
             FSharpAsync<ModuleItem<AlObject>> computation =
-              Typex_WorkspaceSymbolIndex.LoadObjectSyntaxAsync(this.@this.options.SymbolIndex, objectSymbol);
+              Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(this.@this.options.SymbolIndex, objectSymbol);
             return AsyncPrimitives.MakeAsync<ModuleItem<AlObject>>(new BindNameResolutionResultAsync(computation));
         }
     }
@@ -865,11 +860,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         public override Unit Invoke(Unit unitVar0)
         {
             ObjectReference nameReference = this.alObject.Item.NameReference;
-            // Invariant formatting keeps the object name stable across cultures, and a null string
-            // is replaced by an empty one.
-            string objectName = (nameReference is IFormattable formattable
-                ? formattable.ToString(null, CultureInfo.InvariantCulture)
-                : nameReference.ToString()) ?? "";
+            string objectName = nameReference.ToString() ?? "";
             // The message embeds the inner stack trace, and InnerException preserves the original
             // exception object.
             throw new Exception(
@@ -964,7 +955,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     }
                     else
                     {
-                        Typex_ILogger.LogErrorEscaped(this.@this.options.Logger, ex,
+                        this.@this.options.Logger.Error( ex,
                           "{descriptor:l}[{block}] dataflow block completed with the exceptional status {status}", new object[]
                           {
                             "WorkspaceCodeGraphTranslator",

@@ -4,6 +4,7 @@ using System.Net.Sockets;
 using System.Text.Json;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
+using Microsoft.Extensions.ObjectPool;
 using Microsoft.FSharp.Core;
 using Vallavan.Graph;
 using Vallavan.Graph.Rdf;
@@ -32,7 +33,7 @@ public sealed class TurtleSparqlTests : IDisposable
         public override Stream Invoke(int n)
         {
             var stream = File.Create(Path.Combine(folder, n.ToString("D2") + ".ttl"));
-            Opened.Add(stream);
+            lock (Opened) Opened.Add(stream);
             return stream;
         }
     }
@@ -46,16 +47,23 @@ public sealed class TurtleSparqlTests : IDisposable
         return port;
     }
 
-    async Task<SparqlHttpClient> WriteLoadAndServeAsync(Action<ICodeGraphWriter> write, CodeGraphCounter counter)
+    Task<SparqlHttpClient> WriteLoadAndServeAsync(Action<ICodeGraphWriter> write, CodeGraphCounter counter) =>
+        WriteLoadAndServeAsync(pool =>
+        {
+            var writer = pool.Get();
+            write(writer);
+            pool.Return(writer);
+            return Task.CompletedTask;
+        }, counter);
+
+    async Task<SparqlHttpClient> WriteLoadAndServeAsync(Func<ObjectPool<ICodeGraphWriter>, Task> write, CodeGraphCounter counter)
     {
         var triples = Directory.CreateDirectory(Path.Combine(root, "triples")).FullName;
         var store = Path.Combine(root, "store");
         var streams = new FileStreams(triples);
         var pool = Typex_CodeGraphTurtleWriter.createWriterPool(streams, null, null,
             FSharpOption<CodeGraphCounter>.Some(counter), FSharpOption<SuperEdgeMaterialization>.Some(SuperEdgeMaterialization.GraphAsserted));
-        var writer = pool.Get();
-        write(writer);
-        pool.Return(writer);
+        await write(pool);
         streams.Opened.ForEach(s => s.Dispose());
 
         var loader = new TDB2Loader.Options(triples, StandIn, null, root, store, Serilog.Core.Logger.None, null);
@@ -146,6 +154,109 @@ public sealed class TurtleSparqlTests : IDisposable
             FSharpAsync.StartAsTask(client.ExecuteSparqlAcceptJsonAsync("SELECT WHERE {"), null, null));
         Assert.IsType<HttpRequestException>(error.InnerException);
         Assert.False(string.IsNullOrEmpty(error.Message));
+    }
+
+    [Fact]
+    public async Task A_translated_workspace_answers_the_flows_out_of_a_page_action()
+    {
+        var workspace = Directory.CreateDirectory(Path.Combine(root, "ws")).FullName;
+        File.WriteAllText(Path.Combine(workspace, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Combine(workspace, "Greeting.al"), """
+            table 50100 Greeting
+            {
+                fields { field(1; Code; Code[20]) { } }
+                keys { key(PK; Code) { } }
+            }
+            codeunit 50101 "Greeting Mgt."
+            {
+                procedure Touch(var G: Record Greeting)
+                begin
+                    Stamp(G);
+                    OnAfterTouch(G);
+                end;
+
+                local procedure Stamp(var G: Record Greeting)
+                begin
+                    G.Modify(true);
+                end;
+
+                [IntegrationEvent(false, false)]
+                procedure OnAfterTouch(var G: Record Greeting)
+                begin
+                end;
+            }
+            codeunit 50102 "Greeting Subscriber"
+            {
+                [EventSubscriber(ObjectType::Codeunit, Codeunit::"Greeting Mgt.", 'OnAfterTouch', '', false, false)]
+                local procedure HandleTouch(var G: Record Greeting)
+                begin
+                    G.Delete();
+                end;
+            }
+            page 50103 "Greeting Card"
+            {
+                SourceTable = Greeting;
+                actions
+                {
+                    area(Processing)
+                    {
+                        action(TouchIt)
+                        {
+                            trigger OnAction()
+                            var
+                                Mgt: Codeunit "Greeting Mgt.";
+                                G: Record Greeting;
+                            begin
+                                Mgt.Touch(G);
+                            end;
+                        }
+                    }
+                }
+            }
+            """);
+        var index = await LoadWorkspaceAsync(workspace);
+
+        WorkspaceCodeGraphIndex graph = null!;
+        using var client = await WriteLoadAndServeAsync(async pool =>
+        {
+            var translator = new WorkspaceCodeGraphTranslator(new WorkspaceCodeGraphTranslatorOptions(
+                new GraphDetailingOptions(true, false, false), index, FuncConvert.FromFunc<Vallavan.Workspace.QualifiedObjectReference, bool>(_ => true),
+                pool, 2, 2u, null!, WorkspaceCodeGraphTranslatorOptions.DefaultExceptionHandler, Serilog.Core.Logger.None, default));
+            graph = await translator.Translate();
+            Assert.True(translator.Phase.IsCompleted);
+        }, new CodeGraphCounter());
+        Assert.Empty(graph.SyntaxTranslationErrors);
+        Assert.Empty(graph.NameResolutionTranslationErrors);
+
+        // The page's declarations are its action and, after it in the text, the action's trigger.
+        int page = index.ObjectSymbols.Single(s => index.Type(s) == Vallavan.Syntax.ObjectType.Page);
+        int onAction = graph.DeclarationIndices[page].MaxBy(p => p.Key).Value;
+
+        var rows = new List<JsonElement>();
+        var flows = SparqlQueries.getFlowsSparql(onAction, Vallavan.License.FlowDirection.Out, FSharpOption<int>.None, CodeGraphDetail.Full);
+        await foreach (var row in client.ExecuteSparqlJsonAsyncSeq<JsonElement>(flows, null))
+            rows.Add(row);
+        // The call chain, the event raised and its subscriber in the other codeunit, and the
+        // record modification (with its trigger) and deletion (without) they reach.
+        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "OnAfterTouch", "Stamp", "Touch" },
+            rows.Select(r => r.GetProperty("name").GetString()).Order());
+        Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyTrueDispatch"));
+        Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("DeleteFalseDispatch"));
+    }
+
+    static async Task<Vallavan.Index.Symbol.WorkspaceSymbolIndex> LoadWorkspaceAsync(string folder)
+    {
+        var source = Vallavan.Workspace.WorkspaceSourceRef.FromFilePath(folder).ResultValue;
+        var provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+        var discovery = new Vallavan.Workspace.WorkspaceDiscoveryOptions(
+            FSharpOption<Vallavan.Workspace.WorkspaceSourceRef>.Some(source), provider, null, Vallavan.Workspace.PackageResolutionDepth.WorkspaceOnly, false,
+            FuncConvert.FromFunc<Vallavan.FileSystem.FilePath, FSharpList<Vallavan.Workspace.PackageCachePathResolution>>(_ => FSharpList<Vallavan.Workspace.PackageCachePathResolution>.Empty),
+            Serilog.Core.Logger.None, null, Vallavan.Workspace.ModuleFormats.All);
+        var parser = FuncConvert.FromFunc<Tuple<Vallavan.Workspace.SourceFileInfo, FSharpSet<Vallavan.Syntax.PreprocessorSymbol>, FSharpList<Vallavan.Syntax.CompilerDirective>>, Vallavan.Workspace.ParsedCompilationUnitFile>(
+            input => Vallavan.Workspace.CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+        var options = new Vallavan.Index.Symbol.WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+        return (await FSharpAsync.StartAsTask(Vallavan.Index.Symbol.WorkspaceLoader.loadAsync(options, new Progress<Vallavan.Workspace.LoadProgress>(), default), null, null)).Index;
     }
 
     public void Dispose()

@@ -16,7 +16,7 @@ static class CodeGraphFault
             // The check only fires for references whose tag is 1 and whose last identifier matches
             // objectName, ignoring case. A null name on either side is treated as empty.
             if (target.Tag == 1 && String.Equals(target.qname.Identifiers[^1].Name ?? String.Empty, objectName.Value ?? String.Empty, StringComparison.OrdinalIgnoreCase))
-                throw new InvalidOperationException($"Translating {reference.name()} {reference.Reference.name()} to the code graph failed.");
+                throw new InvalidOperationException($"Translating {reference.Type} {reference.Reference.DebuggerDisplay} to the code graph failed.");
         }
     }
 }

@@ -15,7 +15,7 @@ namespace Vallavan.Graph;
 [global::Vallavan.Workspace.Resource(global::Vallavan.Workspace.ResourceOptions.Atomic)]
 [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.ObjectType)]
 [global::Microsoft.FSharp.Core.Sealed]
-public sealed class WorkspaceCodeGraphTranslator
+public sealed partial class WorkspaceCodeGraphTranslator
 {
     internal WorkspaceCodeGraphTranslatorOptions options;
     internal static global::Vallavan.Basis.Trace<WorkspaceCodeGraphTranslator> trace;
@@ -30,7 +30,6 @@ public sealed class WorkspaceCodeGraphTranslator
     internal global::System.Collections.Frozen.FrozenDictionary<global::Vallavan.Syntax.TypeId, int> typeIndex;
     internal global::System.Collections.Frozen.FrozenDictionary<int, global::System.Collections.Frozen.FrozenDictionary<string, int>> dotNetIndex;
 
-    internal global::Vallavan.Graph.BuildContext buildContext;
     internal global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.DispatchIndex> dispatchIndex;
     internal global::System.Collections.Generic.IReadOnlyDictionary<global::Vallavan.Syntax.TypeId, global::System.Collections.Generic.IReadOnlyDictionary<string, int>> builtInFunctionIndex;
     /// <summary>

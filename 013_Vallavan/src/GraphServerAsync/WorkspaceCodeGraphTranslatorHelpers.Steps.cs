@@ -1,0 +1,647 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Frozen;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using System.Threading.Tasks.Dataflow;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.Basis;
+using Vallavan.Graph;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace GraphServerAsync;
+
+/// <summary>
+/// The bodies of the translator's state machines. Each MoveNext starts its step once and resumes
+/// when the step's task completes; the steps write the workspace nodes (modules, objects, table
+/// manipulations), each object's declaration nodes (syntax pipeline) and the flows between them
+/// (name resolution pipeline: calls, record manipulations, event subscriptions).
+/// </summary>
+internal static partial class WorkspaceCodeGraphTranslatorHelpers
+{
+    static void Step<TMachine, T>(ref TMachine machine, ref AsyncTaskMethodBuilder<T> builder, ref int resumptionPoint,
+        ref TaskAwaiter<T> awaiter, Func<Task<T>> start) where TMachine : IAsyncStateMachine
+    {
+        try
+        {
+            if (resumptionPoint == 0)
+            {
+                awaiter = start().GetAwaiter();
+                if (!awaiter.IsCompleted)
+                {
+                    resumptionPoint = 1;
+                    builder.AwaitUnsafeOnCompleted(ref awaiter, ref machine);
+                    return;
+                }
+            }
+            resumptionPoint = -1;
+            builder.SetResult(awaiter.GetResult());
+        }
+        catch (Exception ex)
+        {
+            resumptionPoint = -1;
+            builder.SetException(ex);
+        }
+    }
+
+    static Task<Unit> Done => Task.FromResult<Unit>(null);
+
+    static Task<Unit> Run<TMachine>(TMachine machine, Func<TMachine, Task<Unit>> start) => start(machine);
+
+    internal partial struct TranslateWorkspaceStateMachine
+    {
+        TaskAwaiter<WorkspaceCodeGraphIndex> indexAwaiter;
+        public void MoveNext()
+        {
+            var self = @this;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref indexAwaiter, () => TranslateWorkspaceAsync(self));
+        }
+    }
+
+    internal partial struct CollectIncludedObjectsStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var included = includedObjects;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () =>
+            {
+                included.contents = ListModule.OfSeq(self.options.SymbolIndex.ObjectReferences);
+                return Done;
+            });
+        }
+    }
+
+    internal partial struct FilterObjectsStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var included = includedObjects; var excluded = excludedObjects;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () =>
+            {
+                var admitted = included.contents.ToLookup(self.options.SymbolAdmissibilityFilter.Invoke);
+                included.contents = ListModule.OfSeq(admitted[true]);
+                excluded.contents = ListModule.OfSeq(admitted[false]);
+                return Done;
+            });
+        }
+    }
+
+    internal partial struct WriteCodeGraphStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var w = writer;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { WriteWorkspaceNodes(self, w); return Done; });
+        }
+    }
+
+    internal partial struct CompleteCodeGraphStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var w = writer;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () =>
+                Run(new FlushCodeGraphStateMachine { @this = self, writer = w }, m => new FlushCodeGraphStateMachineStarter(m).Invoke())
+                    .ContinueWith(_ => Run(new CloseCodeGraphStateMachine { @this = self, writer = w }, m => new CloseCodeGraphStateMachineStarter(m).Invoke())).Unwrap());
+        }
+    }
+
+    internal partial struct FlushCodeGraphStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var w = writer;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { w.Flush(); return Done; });
+        }
+    }
+
+    internal partial struct CloseCodeGraphStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var w = writer;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { self.options.CreateNodeWriter.Return(w); return Done; });
+        }
+    }
+
+    internal partial struct DisposeCodeGraphStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var w = writer;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { (w as IDisposable)?.Dispose(); return Done; });
+        }
+    }
+
+    internal partial struct IterateObjectsStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var included = includedObjects;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => IterateObjectsAsync(self, included.contents));
+        }
+    }
+
+    internal partial struct FinalizeTranslatorStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { self.SetPhase(WorkspaceCodeGraphTranslatorPhase.Completing); return Done; });
+        }
+    }
+
+    internal partial struct ShutdownTranslatorStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { self.SetPhase(WorkspaceCodeGraphTranslatorPhase.Completed); return Done; });
+        }
+    }
+
+    internal partial struct FindIndexStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var result = resultIndex;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () =>
+            {
+                result.contents = FSharpOption<WorkspaceCodeGraphIndex>.Some(BuildIndex(self));
+                return Done;
+            });
+        }
+    }
+
+    internal partial struct IndexObjectStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var item = alObject; var indices = identifierIndices;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { TranslateObjectSyntax(self, indices, item); return Done; });
+        }
+    }
+
+    internal partial struct NameResolutionIndexStateMachine
+    {
+        TaskAwaiter<Unit> stepAwaiter;
+        public void MoveNext()
+        {
+            var self = @this; var item = alObject; var indices = identifierIndices;
+            Step(ref this, ref Data.MethodBuilder, ref ResumptionPoint, ref stepAwaiter, () => { TranslateObjectNameResolution(self, indices, item); return Done; });
+        }
+    }
+
+    internal sealed partial class LoadObjectForSyntaxClosure
+    {
+        internal LoadObjectForSyntaxClosure(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class LoadObjectForSyntaxSpanClosure
+    {
+        internal LoadObjectForSyntaxSpanClosure(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class ContextFreeObjectSymbolLookup
+    {
+        internal ContextFreeObjectSymbolLookup(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class LoadObjectForSyntaxTryWith
+    {
+        internal LoadObjectForSyntaxTryWith(WorkspaceCodeGraphTranslator @this, FSharpAsync<ModuleItem<AlObject>> computation) { this.@this = @this; this.computation = computation; }
+    }
+
+    internal sealed partial class LoadObjectForSyntaxExceptionHandler
+    {
+        internal LoadObjectForSyntaxExceptionHandler(WorkspaceCodeGraphTranslator @this) { this.@this = @this; }
+    }
+
+    internal sealed partial class LoadObjectForNameResolutionClosure
+    {
+        internal LoadObjectForNameResolutionClosure(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class LoadObjectForNameResolutionSpanClosure
+    {
+        internal LoadObjectForNameResolutionSpanClosure(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class NameResolutionObjectSymbolLookup
+    {
+        internal NameResolutionObjectSymbolLookup(QualifiedObjectReference objectRef, WorkspaceCodeGraphTranslator @this) { this.objectRef = objectRef; this.@this = @this; }
+    }
+
+    internal sealed partial class LoadObjectForNameResolutionTryWith
+    {
+        internal LoadObjectForNameResolutionTryWith(WorkspaceCodeGraphTranslator @this, FSharpAsync<ModuleItem<AlObject>> computation) { this.@this = @this; this.computation = computation; }
+    }
+
+    internal sealed partial class LoadObjectForNameResolutionExceptionHandler
+    {
+        internal LoadObjectForNameResolutionExceptionHandler(WorkspaceCodeGraphTranslator @this) { this.@this = @this; }
+    }
+
+    internal sealed partial class ObjectIterationFailure
+    {
+        /// <summary>Fails the iteration, naming the object it had reached.</summary>
+        public override Unit Invoke(Unit unitVar) =>
+            throw new InvalidOperationException(
+                "Code graph translation failed at object " + (currentObjectRef.contents is { } symbol ? symbol.Value.ToString() : "(none)"), ex);
+    }
+
+    static Task<Unit> Start<TMachine>(TMachine machine, Func<TMachine, Task<Unit>> starter) => starter(machine);
+
+    static async Task<WorkspaceCodeGraphIndex> TranslateWorkspaceAsync(WorkspaceCodeGraphTranslator t)
+    {
+        var included = new FSharpRef<FSharpList<QualifiedObjectReference>>(FSharpList<QualifiedObjectReference>.Empty);
+        var excluded = new FSharpRef<FSharpList<QualifiedObjectReference>>(FSharpList<QualifiedObjectReference>.Empty);
+        await Start(new CollectIncludedObjectsStateMachine { @this = t, includedObjects = included, excludedObjects = excluded }, m => new CollectIncludedObjectsStateMachineStarter(m).Invoke());
+        await Start(new FilterObjectsStateMachine { @this = t, includedObjects = included, excludedObjects = excluded }, m => new FilterObjectsStateMachineStarter(m).Invoke());
+        t.objectIndex = included.contents.Select(r => t.options.SymbolIndex.TryContextFreeObjectSymbol(r))
+            .Where(s => s.IsSome).Select(s => s.Item).Distinct().ToFrozenDictionary(s => s, _ => -1);
+        var writer = t.options.CreateNodeWriter.Get();
+        await Start(new WriteCodeGraphStateMachine { @this = t, writer = writer }, m => new WriteCodeGraphStateMachineStarter(m).Invoke());
+        await Start(new CompleteCodeGraphStateMachine { @this = t, writer = writer }, m => new CompleteCodeGraphStateMachineStarter(m).Invoke());
+        await Start(new IterateObjectsStateMachine { @this = t, includedObjects = included }, m => new IterateObjectsStateMachineStarter(m).Invoke());
+        await Start(new FinalizeTranslatorStateMachine { @this = t }, m => new FinalizeTranslatorStateMachineStarter(m).Invoke());
+        var result = new FSharpRef<FSharpOption<WorkspaceCodeGraphIndex>>(null);
+        await Start(new FindIndexStateMachine { @this = t, resultIndex = result }, m => new FindIndexStateMachineStarter(m).Invoke());
+        await Start(new ShutdownTranslatorStateMachine { @this = t }, m => new ShutdownTranslatorStateMachineStarter(m).Invoke());
+        return result.contents.Value;
+    }
+
+    static async Task<Unit> IterateObjectsAsync(WorkspaceCodeGraphTranslator t, FSharpList<QualifiedObjectReference> objects)
+    {
+        var admitted = objects.Where(r => t.options.SymbolIndex.TryContextFreeObjectSymbol(r).IsSome).ToList();
+        t.SetPhase(WorkspaceCodeGraphTranslatorPhase.TranslatingSyntax);
+        foreach (var objectRef in admitted)
+        {
+            t.dataflowSyntaxProgressCounter.IncrementTotal();
+            await t.loadObjectForSyntaxGraphBlock.SendAsync(objectRef, t.options.CancellationToken);
+        }
+        t.loadObjectForSyntaxGraphBlock.Complete();
+        await t.translateObjectSyntaxGraphBlock.Completion;
+
+        t.SetPhase(WorkspaceCodeGraphTranslatorPhase.TranslatingNameResolution);
+        foreach (var objectRef in admitted)
+        {
+            t.dataflowNameResolutionProgressCounter.IncrementTotal();
+            await t.loadObjectForNameResolutionGraphBlock.SendAsync(objectRef, t.options.CancellationToken);
+        }
+        t.loadObjectForNameResolutionGraphBlock.Complete();
+        await t.translateObjectNameResolutionGraphBlock.Completion;
+        return null;
+    }
+
+    static NodeLabel LabelOf(ObjectType type) => Enum.TryParse<NodeLabel>(type.ToString(), out var label) ? label : NodeLabel.Codeunit;
+
+    static int WriteNode(ICodeGraphWriter w, NodeLabel label, string name, FSharpValueOption<int> localKey)
+    {
+        w.StartWriteNode(label);
+        if (name is not null) w.WriteProperty(NodePropertyName.Name, name);
+        if (localKey.IsSome) w.WriteProperty(NodePropertyName.LocalKey, localKey.Item);
+        return w.StopWriteNode();
+    }
+
+    static void WriteEdge(ICodeGraphWriter w, int source, EdgeLabel label, int target)
+    {
+        w.StartWriteEdge(source, label, target);
+        w.StopWriteEdge();
+    }
+
+    static readonly TableManipulation[] RecordManipulations = { TableManipulation.Insert, TableManipulation.Modify, TableManipulation.Delete };
+    static readonly (ThreeValuedLogic Logic, string Name)[] RunTriggers = { (ThreeValuedLogic.True, "True"), (ThreeValuedLogic.False, "False"), (ThreeValuedLogic.Undefined, "Maybe") };
+
+    /// <summary>
+    /// Workspace level: a node per module and per object (modules contain their objects), and
+    /// under each table the nodes its insert/modify/delete dispatches flow to.
+    /// </summary>
+    static void WriteWorkspaceNodes(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w)
+    {
+        var index = t.options.SymbolIndex;
+        var modules = new Dictionary<Guid, int>();
+        var objects = new Dictionary<int, int>();
+        foreach (var symbol in t.objectIndex.Keys)
+        {
+            var moduleId = index.ModuleId(symbol);
+            if (!modules.TryGetValue(moduleId, out var moduleNode))
+            {
+                w.StartWriteNode(NodeLabel.Module);
+                w.WriteProperty(NodePropertyName.Id, moduleId.ToString());
+                modules[moduleId] = moduleNode = w.StopWriteNode();
+            }
+            w.StartWriteNode(LabelOf(index.Type(symbol)));
+            w.WriteProperty(NodePropertyName.Name, index.Name(symbol));
+            if (index.Id(symbol).IsSome) w.WriteProperty(NodePropertyName.No, index.Id(symbol).Item);
+            var objectNode = objects[symbol] = w.StopWriteNode();
+            WriteEdge(w, moduleNode, EdgeLabel.ContainsObject, objectNode);
+            if (index.Type(symbol) != ObjectType.Table) continue;
+            foreach (var manipulation in RecordManipulations)
+                foreach (var (logic, name) in RunTriggers)
+                {
+                    var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(manipulation + name + "Dispatch"), manipulation.ToString(), FSharpValueOption<int>.ValueNone);
+                    WriteEdge(w, objectNode, EdgeLabel.TableAccess, dispatch);
+                    t.tableManipulations[new TableManipulationDispatch(symbol, manipulation, logic)] = dispatch;
+                }
+        }
+        t.moduleIndex = modules.ToFrozenDictionary();
+        t.objectIndex = objects.ToFrozenDictionary();
+    }
+
+    static WorkspaceCodeGraphIndex BuildIndex(WorkspaceCodeGraphTranslator t)
+    {
+        static FrozenDictionary<K, int> Empty<K>() => FrozenDictionary<K, int>.Empty;
+        var table = new TableDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), t.tableManipulations.ToFrozenDictionary(),
+            Empty<TableFieldDispatch>(), Empty<TableEvent>(), Empty<TableFieldEvent>());
+        var page = new PageDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(),
+            Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(),
+            Empty<DeclarationNameDispatchKey>(), Empty<PageEvent>(), Empty<PageFieldEvent>());
+        var dispatch = new DispatchIndex(t.objectIndex, table, page,
+            new ReportDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<DeclarationNameDispatchKey>()),
+            new XmlPortDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<DeclarationIdDispatchKey>()),
+            new QueryDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>()), new CodeunitDispatchIndex(Empty<int>()));
+        return new WorkspaceCodeGraphIndex(
+            t.moduleIndex, t.objectIndex, t.objectIndex.ToFrozenDictionary(p => p.Value, p => p.Key), t.typeIndex, dispatch,
+            t.builtInFunctionIndex.ToFrozenDictionary(p => p.Key, p => p.Value.ToFrozenDictionary()),
+            t.declarationIndices.ToFrozenDictionary(p => p.Key, p => p.Value.ToFrozenDictionary()),
+            t.dotNetIndex, t.translateObjectSyntaxNodesErrors.ToFrozenDictionary(), t.translateObjectNameResolutionErrors.ToFrozenDictionary());
+    }
+
+    /// <summary>A declaration of an object: a procedure, an object trigger, a page action or an action's trigger.</summary>
+    sealed record TranslatedDeclaration(NodeLabel Label, EdgeLabel Edge, Identifier Identifier, TranslatedDeclaration Parent,
+        FSharpList<Annotation> Annotations, ParameterDeclaration Parameters, Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>> Body)
+    {
+        public int LocalKey => Identifier.Position.StartIndex;
+    }
+
+    static IEnumerable<TranslatedDeclaration> Declarations(AlObject o)
+    {
+        var result = new List<TranslatedDeclaration>();
+        void Triggers(Property p, TranslatedDeclaration parent)
+        {
+            switch (p)
+            {
+                case Property.PropertySequence s: Triggers(s.Item.Item1, parent); Triggers(s.Item.Item2, parent); break;
+                case Property.TriggerProperty tp:
+                    var tr = tp.Item;
+                    result.Add(new TranslatedDeclaration(NodeLabel.Trigger, EdgeLabel.Trigger, tr.Identifier, parent, tr.Annotations, tr.Parameters, tr.body));
+                    break;
+            }
+        }
+        void Procedures(ProcedureDeclaration p)
+        {
+            switch (p)
+            {
+                case ProcedureDeclaration.ProcedureDeclarationSequence s: Procedures(s.Item.Item1); Procedures(s.Item.Item2); break;
+                case ProcedureDeclaration._ProcedureDeclaration d:
+                    var header = d.Item.Item1;
+                    result.Add(new TranslatedDeclaration(NodeLabel.Procedure, EdgeLabel.Procedure, header.Item3, null, header.Item1, header.Item4,
+                        d.Item.Item2 is { } body ? body.Value : null));
+                    break;
+            }
+        }
+        void Actions(PageAction a)
+        {
+            switch (a)
+            {
+                case PageAction.PageActionSequence s: Actions(s.Item.Item1); Actions(s.Item.Item2); break;
+                case PageAction._PageAction pa:
+                    switch (pa.Item.Item1)
+                    {
+                        case ConcretePageAction.RealPageAction r:
+                            var action = new TranslatedDeclaration(NodeLabel.PageAction, EdgeLabel.Action, r.Name, null, FSharpList<Annotation>.Empty, null, null);
+                            result.Add(action);
+                            Triggers(r.Properties, action);
+                            break;
+                        case ConcretePageAction.PageActionGroup g:
+                            Actions(g.Actions);
+                            break;
+                    }
+                    break;
+            }
+        }
+        void Areas(PageActionArea a)
+        {
+            switch (a)
+            {
+                case PageActionArea.PageActionAreaSequence s: Areas(s.Item.Item1); Areas(s.Item.Item2); break;
+                case PageActionArea._PageActionArea area: Actions(area.Item.Item2); break;
+            }
+        }
+
+        try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
+        if (o is AlObject.Page page && page.Item3.Item3 is { } pageActions) Areas(pageActions.Value.Item.Item1);
+        if (o is AlObject.PageExtension or AlObject.Table or AlObject.TableExtension or AlObject.Page or AlObject.Report
+            or AlObject.ReportExtension or AlObject.Codeunit or AlObject.Query or AlObject.XmlPort or AlObject.Interface)
+            Procedures(Extensions.GetProcedure(o));
+        return result;
+    }
+
+    static int SymbolOf(WorkspaceCodeGraphTranslator t, ModuleItem<AlObject> item) =>
+        t.options.SymbolIndex.ContextFreeObjectSymbol(new QualifiedObjectReference(item.ModuleId, item.Item.NameReference));
+
+    /// <summary>
+    /// Syntax graph of one object: its declarations under the object node (or, for an action's
+    /// trigger, under the action), recorded by local key and by name for name resolution.
+    /// </summary>
+    static void TranslateObjectSyntax(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
+    {
+        if (item?.Item is null) return;
+        var symbol = SymbolOf(t, item);
+        var w = t.options.CreateNodeWriter.Get();
+        try
+        {
+            var objectNode = t.objectIndex[symbol];
+            var keys = new Dictionary<int, int>();
+            var names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+            var nodes = new Dictionary<TranslatedDeclaration, int>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
+            foreach (var d in Declarations(item.Item))
+            {
+                var node = nodes[d] = WriteNode(w, d.Label, d.Identifier.Name, FSharpValueOption<int>.NewValueSome(d.LocalKey));
+                WriteEdge(w, d.Parent is null ? objectNode : nodes[d.Parent], d.Edge, node);
+                keys[d.LocalKey] = node;
+                if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
+            }
+            indices[symbol] = keys;
+            t.declarationNames[symbol] = names;
+        }
+        catch (Exception ex)
+        {
+            t.translateObjectSyntaxNodesErrors[symbol] = ex;
+        }
+        finally
+        {
+            t.options.CreateNodeWriter.Return(w);
+            t.dataflowSyntaxProgressCounter.Increment();
+            t.options.Progress?.Report(WorkspaceCodeGraphTranslatorProgress.NewSyntaxTranslated(t.dataflowSyntaxProgressCounter.Progress));
+        }
+    }
+
+    static void AddVariables(Dictionary<string, ObjectReference> scope, VariableDeclaration v)
+    {
+        switch (v)
+        {
+            case VariableDeclaration.VariableDeclarationSequence s: AddVariables(scope, s.Item.Item1); AddVariables(scope, s.Item.Item2); break;
+            case VariableDeclaration._VariableDeclaration d: AddVariable(scope, d.Item.Item2, d.Item.Item3); break;
+        }
+    }
+
+    static void AddParameters(Dictionary<string, ObjectReference> scope, ParameterDeclaration p)
+    {
+        switch (p)
+        {
+            case ParameterDeclaration.ParameterDeclarationSequence s: AddParameters(scope, s.Item.Item1); AddParameters(scope, s.Item.Item2); break;
+            case ParameterDeclaration._ParameterDeclaration d: AddVariable(scope, d.Item.Item2, d.Item.Item3); break;
+        }
+    }
+
+    static void AddVariable(Dictionary<string, ObjectReference> scope, Identifier name, TypeDefinition type)
+    {
+        var target = Extensions.__n4513c889cf724ffe3b16df8f(type);
+        if (target.IsSome) scope[name.Name] = target.Item;
+    }
+
+    /// <summary>
+    /// Name resolution of one object: a flow from each declaration to what its code calls (its own
+    /// procedures, procedures of the objects its variables name, a record's insert/modify/delete
+    /// with or without its trigger), and from each event publisher to the subscribers in this object.
+    /// </summary>
+    static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
+    {
+        if (item?.Item is null) return;
+        var index = t.options.SymbolIndex;
+        var symbol = SymbolOf(t, item);
+        var w = t.options.CreateNodeWriter.Get();
+        try
+        {
+            if (!indices.TryGetValue(symbol, out var keys) || !t.options.GraphDetailingOptions.GenerateFlowEdges) return;
+            var globals = new Dictionary<string, ObjectReference>(StringComparer.OrdinalIgnoreCase);
+            foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
+            if (item.Item is AlObject.Table) globals["Rec"] = item.Item.NameReference;
+
+            int? Target(int targetSymbol, string name) =>
+                t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var node) ? node : null;
+
+            foreach (var d in Declarations(item.Item))
+            {
+                var node = keys[d.LocalKey];
+                foreach (var a in d.Annotations)
+                {
+                    var subscription = Extensions.IsEventSubscriber(a) ? Extensions.TryGetEventSubscriberReference(a) : null;
+                    if (subscription is null) continue;
+                    var publisher = index.TryObjectSymbol(symbol, subscription.Value.ObjectReference);
+                    if (publisher.IsSome && Target(publisher.Item, subscription.Value.Identifier.Name) is int publisherNode)
+                        WriteEdge(w, publisherNode, EdgeLabel.Flow, node);
+                }
+                if (d.Body is null) continue;
+                var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
+                if (d.Parameters is not null) AddParameters(scope, d.Parameters);
+                if (d.Body.Item1 is { } locals) AddVariables(scope, locals.Value.Item.Item2);
+
+                void Flow(int? target) { if (target is int n) WriteEdge(w, node, EdgeLabel.Flow, n); }
+
+                void MemberCall(string variable, string method, Expression arguments)
+                {
+                    if (!scope.TryGetValue(variable, out var objectRef)) return;
+                    var target = index.TryObjectSymbol(symbol, objectRef);
+                    if (target.IsNone) return;
+                    if (objectRef.Type == ObjectType.Table && Enum.TryParse<TableManipulation>(method, true, out var manipulation) && RecordManipulations.Contains(manipulation))
+                    {
+                        var first = arguments.EnumerateArguments().FirstOrDefault();
+                        var runTrigger = first is null || first.IsFalseExpression ? ThreeValuedLogic.False
+                            : first.IsTrueExpression ? ThreeValuedLogic.True : ThreeValuedLogic.Undefined;
+                        if (t.tableManipulations.TryGetValue(new TableManipulationDispatch(target.Item, manipulation, runTrigger), out var dispatch))
+                            Flow(dispatch);
+                        return;
+                    }
+                    Flow(Target(target.Item, method));
+                }
+
+                void Expr(Expression e)
+                {
+                    switch (e)
+                    {
+                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier v && b.Item.Item3 is Expression.Call c:
+                            MemberCall(v.Item.Name, c.Item.Item1.Name, c.Item.Item2);
+                            Expr(c.Item.Item2);
+                            break;
+                        case Expression.Call c:
+                            Flow(Target(symbol, c.Item.Item1.Name));
+                            Expr(c.Item.Item2);
+                            break;
+                        case Expression.BinaryOp b: Expr(b.Item.Item1); Expr(b.Item.Item3); break;
+                        case Expression.UnaryOp u: Expr(u.Item.Item2); break;
+                        case Expression.ExpressionSequence s: Expr(s.Item.Item1); Expr(s.Item.Item2); break;
+                        case Expression.BracketedExpression br: Expr(br.Item.Item1); break;
+                        case Expression.Conditional cd: Expr(cd.Item.Item1); Expr(cd.Item.Item2); Expr(cd.Item.Item3); break;
+                        case Expression.ArrayRef ar: Expr(ar.Item.Item1); Expr(ar.Item.Item2); break;
+                        case Expression.In i: Expr(i.Item.Item1); Expr(i.Item.Item2); break;
+                    }
+                }
+
+                void Cases(Case c)
+                {
+                    switch (c)
+                    {
+                        case Case.CaseSequence s: Cases(s.Item.Item1); Cases(s.Item.Item2); break;
+                        case Case._Case one: Expr(one.Item.Item1); Stmt(one.Item.Item2); break;
+                    }
+                }
+
+                void Stmt(Statement s)
+                {
+                    switch (s)
+                    {
+                        case Statement.StmtSequence q: Stmt(q.Item.Item1); Stmt(q.Item.Item2); break;
+                        case Statement.StmtBlock b: Stmt(b.Item.Item1); break;
+                        case Statement.StmtIfThen i: Expr(i.Item.Item1); Stmt(i.Item.Item2); break;
+                        case Statement.StmtIfThenElse i: Expr(i.Item.Item1); Stmt(i.Item.Item2); Stmt(i.Item.Item3); break;
+                        case Statement.StmtCase c:
+                            Expr(c.Item.Item1); Cases(c.Item.Item2);
+                            if (c.Item.Item3 is CaseElse.Else el) Stmt(el.Item.Item1);
+                            break;
+                        case Statement.StmtWhile l: Expr(l.Item.Item1); Stmt(l.Item.Item2); break;
+                        case Statement.StmtRepeat r: Stmt(r.Item.Item1); Expr(r.Item.Item2); break;
+                        case Statement.StmtFor f: Expr(f.Item.Item2); Expr(f.Item.Item4); Stmt(f.Item.Item5); break;
+                        case Statement.StmtForEach f: Expr(f.Item.Item2); Stmt(f.Item.Item3); break;
+                        case Statement.StmtWith wi: Expr(wi.Item.Item1); Stmt(wi.Item.Item2); break;
+                        case Statement.StmtExit x: Expr(x.Item.Item1); break;
+                        case Statement.StmtAssign a: Expr(a.Item.Item1); Expr(a.Item.Item3); break;
+                        case Statement.StmtExp x: Expr(x.Item); break;
+                        case Statement.StmtAssertError ae: Stmt(ae.Item.Item1); break;
+                    }
+                }
+
+                Stmt(d.Body.Item2);
+            }
+        }
+        catch (Exception ex)
+        {
+            t.translateObjectNameResolutionErrors[symbol] = ex;
+        }
+        finally
+        {
+            t.options.CreateNodeWriter.Return(w);
+            t.dataflowNameResolutionProgressCounter.Increment();
+            t.options.Progress?.Report(WorkspaceCodeGraphTranslatorProgress.NewNameResolutionTranslated(t.dataflowNameResolutionProgressCounter.Progress));
+        }
+    }
+}
