@@ -57,6 +57,7 @@ namespace GraphServerAsync
       public GraphServerService @this;
 
       public InsightQuery query;
+        internal SingleInsightQueryFunc(GraphServerService @this, InsightQuery query) { this.@this = @this; this.query = query; }
 
       public override FSharpAsync<ImmutableArray<Insight>> Invoke(Unit unitVar)
       {
@@ -112,6 +113,7 @@ namespace GraphServerAsync
       public Agent.Reply<FrozenDictionary<int, FrozenSet<Insight>>> reply;
 
       public FSharpList<ValueTuple<int, int>> declarations;
+        internal CompleteReplyFunc(GraphServerService @this, Agent.Reply<FrozenDictionary<int, FrozenSet<Insight>>> reply, FSharpList<ValueTuple<int, int>> declarations) { this.@this = @this; this.reply = reply; this.declarations = declarations; }
 
       public override FSharpAsync<Unit> Invoke(Unit unitVar)
       {
@@ -181,6 +183,7 @@ namespace GraphServerAsync
       public GraphServerService @this;
 
       public FSharpList<ValueTuple<int, int>> declarations;
+        internal CollectInsightsFunc(GraphServerService @this, FSharpList<ValueTuple<int, int>> declarations) { this.@this = @this; this.declarations = declarations; }
 
       public override FSharpAsync<FrozenDictionary<int, FrozenSet<Insight>>> Invoke(Unit unitVar)
       {
@@ -221,6 +224,7 @@ namespace GraphServerAsync
       public HashSet<int> wanted;
 
       public Dictionary<int, FrozenSet<Insight>> found;
+        internal FetchNodeInsightsFunc(GraphServerService @this, HashSet<int> wanted, Dictionary<int, FrozenSet<Insight>> found) { this.@this = @this; this.wanted = wanted; this.found = found; }
 
       public override FSharpAsync<Unit> Invoke(int objectNode)
       {

@@ -190,6 +190,7 @@ namespace GraphServerAsync
             public GraphServerService @this;
             public IProgress<CodeGraphStartProgressInfo> progress;
             public FSharpOption<Exception> error;
+            internal ProgressResetComputation(GraphServerService @this, IProgress<CodeGraphStartProgressInfo> progress, FSharpOption<Exception> error) { this.@this = @this; this.progress = progress; this.error = error; }
 
             /// <summary>
             /// Runs the failure update inside ProtectedComputation; the steps that mark the service

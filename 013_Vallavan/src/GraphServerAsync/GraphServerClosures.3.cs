@@ -286,7 +286,7 @@ internal static partial class GraphServerClosures {
       // Configuration is built from the BackingStartupData of the new activation data, not from
       // any earlier stored data.
       var a = Vallavan.Graph.Server.GraphServerUtils.createConfigurationAsync(
-        @this.serviceId, newActivationData.BackingStartupData, @this.options.ConfigurationOptions,
+        @this.serviceId, newActivationData.BackingStartupData, @this.options.LoaderJavaRuntimeSettings,
         configProgress, @this.logger);
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(
         new BindConfigurationStep(@this, reply, progress, a)); }
@@ -344,7 +344,7 @@ internal static partial class GraphServerClosures {
       // Progress while the process is launched is reported as Activating, matching the status set
       // just above.
       var b = Vallavan.Graph.Server.GraphServerUtils.activateAsync(
-        newConfiguration, @this.options.ActivationOptions, a, @this.logger);
+        newConfiguration, @this.options.ServerJavaRuntimeSettings, a, @this.logger);
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync(
         new BindProcessTokenStep(@this, reply, b)); }
   }

@@ -84,6 +84,7 @@ namespace GraphServerAsync
             public FSharpOption<CancellationToken> readerStopToken;
             public int fromNode;
             public CodeGraphDetail detail;
+            internal ShortestPathChannelStep(GraphServerService @this, int toNode, Reply<ChannelReader<int>> reply, FSharpOption<CancellationToken> readerStopToken, int fromNode, CodeGraphDetail detail) { this.@this = @this; this.toNode = toNode; this.reply = reply; this.readerStopToken = readerStopToken; this.fromNode = fromNode; this.detail = detail; }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -208,6 +209,7 @@ namespace GraphServerAsync
             public Reply<ChannelReader<int>> reply;
             public FSharpOption<CancellationToken> readerStopToken;
             public int originNode;
+            internal CommitsChannelStep(GraphServerService @this, Reply<ChannelReader<int>> reply, FSharpOption<CancellationToken> readerStopToken, int originNode) { this.@this = @this; this.reply = reply; this.readerStopToken = readerStopToken; this.originNode = originNode; }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
@@ -318,6 +320,7 @@ namespace GraphServerAsync
             public Reply<ChannelReader<RimdingAnalysisResult>> reply;
             public FSharpOption<CancellationToken> readerStopToken;
             public int originNode;
+            internal RimdingChannelStep(GraphServerService @this, int table, Reply<ChannelReader<RimdingAnalysisResult>> reply, FSharpOption<CancellationToken> readerStopToken, int originNode) { this.@this = @this; this.table = table; this.reply = reply; this.readerStopToken = readerStopToken; this.originNode = originNode; }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {

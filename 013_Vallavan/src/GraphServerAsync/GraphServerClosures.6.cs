@@ -51,6 +51,7 @@ namespace GraphServerAsync {
             public GraphServerService @this;
             public Vallavan.Basis.Agent.Reply<ChannelReader<OnPremProcedureUsage>> reply;
             public FSharpOption<CancellationToken> readerStopToken;
+            internal StartUsageChannel(GraphServerService @this, Vallavan.Basis.Agent.Reply<ChannelReader<OnPremProcedureUsage>> reply, FSharpOption<CancellationToken> readerStopToken) { this.@this = @this; this.reply = reply; this.readerStopToken = readerStopToken; }
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
                 CodeGraphStatusRelay statusRelay = this.@this.status;
                 // The status is checked when this step runs, not when it is built; any state but
@@ -127,6 +128,8 @@ namespace GraphServerAsync {
 
         internal sealed class ExecuteUsagesQuery : FSharpFunc<Unit, IAsyncEnumerable<OnPremProcedureUsage>> {
             public GraphServerService @this;
+
+            internal ExecuteUsagesQuery(GraphServerService @this) { this.@this = @this; }
             public override IAsyncEnumerable<OnPremProcedureUsage> Invoke(Unit unitVar) {
                 // Runs the usages query asking for a JSON result, then parses the response stream
                 // lazily into usages.
@@ -193,6 +196,8 @@ namespace GraphServerAsync {
             public Vallavan.Basis.Agent.Reply<SparqlResultsStream> reply;
             public string query;
             public FSharpSet<SparqlResultsFormat> accept;
+
+            internal ExecuteQueryReply(GraphServerService @this, Vallavan.Basis.Agent.Reply<SparqlResultsStream> reply, string query, FSharpSet<SparqlResultsFormat> accept) { this.@this = @this; this.reply = reply; this.query = query; this.accept = accept; }
             public override FSharpAsync<Unit> Invoke(Unit unitVar) {
                 CodeGraphStatusRelay statusRelay = this.@this.status;
                 // Queries are only run while the service is Active; otherwise this throws before
@@ -240,6 +245,8 @@ namespace GraphServerAsync {
         internal sealed class SetFailedStatus : FSharpFunc<Unit, FSharpAsync<Vallavan.Basis.Agent.ErrorDirective>> {
             public GraphServerService @this;
             public Exception ex;
+
+            internal SetFailedStatus(GraphServerService @this, Exception ex) { this.@this = @this; this.ex = ex; }
             public override FSharpAsync<Vallavan.Basis.Agent.ErrorDirective> Invoke(Unit unitVar) {
                 // Records the exception with the Failed status before telling the agent to fail.
                 this.@this.status.Set(CodeGraphStatus.Failed, FSharpOption<Exception>.Some(ex), null);

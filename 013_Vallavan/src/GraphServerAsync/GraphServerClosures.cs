@@ -48,6 +48,7 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public global::System.IProgress<global::Vallavan.Basis.ProgressInfo> progress;
+            internal DeactivateAndResetStep(global::Vallavan.Graph.Server.GraphServerService @this, global::System.IProgress<global::Vallavan.Basis.ProgressInfo> progress) { this.@this = @this; this.progress = progress; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 // If static setup has not reached its final write, the step fails here and never
@@ -77,6 +78,7 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public global::System.IProgress<global::Vallavan.Basis.ProgressInfo> progress;
+            internal StopProcessBody(global::Vallavan.Graph.Server.GraphServerService @this, global::System.IProgress<global::Vallavan.Basis.ProgressInfo> progress) { this.@this = @this; this.progress = progress; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::System.Diagnostics.Activity _arg2)
             {
                 // The start time is taken before any work, so the elapsed time measured later
@@ -122,6 +124,7 @@ namespace GraphServerAsync
         internal sealed class CancelErrorHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
+            internal CancelErrorHandler(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex)
             {
                 global::Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(this.@this.logger, ex, "Error canceling or disposing graph server process token", global::System.Array.Empty<global::System.Object>());
@@ -140,6 +143,7 @@ namespace GraphServerAsync
             public global::Vallavan.Graph.Server.GraphServerService @this;
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
+            internal StopWithErrorHandling(global::Vallavan.Graph.Server.GraphServerService @this, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation) { this.@this = @this; this.computation = computation; }
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
             {
                 return global::Microsoft.FSharp.Control.AsyncPrimitives.TryWith<global::Microsoft.FSharp.Core.Unit>(ctxt, this.computation, (global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>)new global::GraphServerAsync.GraphServerClosures.CancelErrorHandler(this.@this));
@@ -198,6 +202,7 @@ namespace GraphServerAsync
         internal sealed class CancelProcessTokenStep : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
+            internal CancelProcessTokenStep(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Basis.ProcessToken> processToken = this.@this.serverProcessToken;
@@ -297,6 +302,7 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public global::Vallavan.Basis.ProcessToken processToken;
+            internal CancelTokenBody(global::Vallavan.Graph.Server.GraphServerService @this, global::Vallavan.Basis.ProcessToken processToken) { this.@this = @this; this.processToken = processToken; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::System.Diagnostics.Activity span)
             {
                 global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<global::Microsoft.FSharp.Core.Unit>((global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>)new global::GraphServerAsync.GraphServerClosures.ShutdownProcessStep(this.@this, this.processToken, span));
@@ -314,6 +320,7 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public global::System.Diagnostics.Activity span;
+            internal ShutdownKindHandler(global::Vallavan.Graph.Server.GraphServerService @this, global::System.Diagnostics.Activity span) { this.@this = @this; this.span = span; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Vallavan.Basis.ProcessShutdownKind _arg4)
             {
                 if (_arg4.Tag == 1)
@@ -340,6 +347,7 @@ namespace GraphServerAsync
             public global::System.Diagnostics.Activity span;
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.ProcessShutdownKind> computation;
+            internal ShutdownBindStep(global::Vallavan.Graph.Server.GraphServerService @this, global::System.Diagnostics.Activity span, global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.ProcessShutdownKind> computation) { this.@this = @this; this.span = span; this.computation = computation; }
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
             {
                 return global::Microsoft.FSharp.Control.AsyncPrimitives.Bind<global::Microsoft.FSharp.Core.Unit, global::Vallavan.Basis.ProcessShutdownKind>(ctxt, this.computation, (global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.ProcessShutdownKind, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>)new global::GraphServerAsync.GraphServerClosures.ShutdownKindHandler(this.@this, this.span));
@@ -356,6 +364,7 @@ namespace GraphServerAsync
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public global::Vallavan.Basis.ProcessToken processToken;
             public global::System.Diagnostics.Activity span;
+            internal ShutdownProcessStep(global::Vallavan.Graph.Server.GraphServerService @this, global::Vallavan.Basis.ProcessToken processToken, global::System.Diagnostics.Activity span) { this.@this = @this; this.processToken = processToken; this.span = span; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.Basis.ProcessShutdownKind> computation = this.processToken.ShutdownAsync(global::Microsoft.FSharp.Core.FSharpOption<global::System.TimeSpan>.Some(System.TimeSpan.FromSeconds(2.0)));
@@ -374,6 +383,7 @@ namespace GraphServerAsync
             public global::Vallavan.Graph.Server.GraphServerService @this;
             public long timestamp;
             public global::Vallavan.Basis.ObservableProgressInfo progress;
+            internal RemoveSparqlStep(global::Vallavan.Graph.Server.GraphServerService @this, long timestamp, global::Vallavan.Basis.ObservableProgressInfo progress) { this.@this = @this; this.timestamp = timestamp; this.progress = progress; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 // The token is dropped even if the shutdown failed, so a later stop will not try
@@ -401,6 +411,7 @@ namespace GraphServerAsync
         internal sealed class SparqlDisposeErrorHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
+            internal SparqlDisposeErrorHandler(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex)
             {
                 global::Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(this.@this.logger, ex, "Error disposing SPARQL client", global::System.Array.Empty<global::System.Object>());
@@ -417,6 +428,7 @@ namespace GraphServerAsync
             public global::Vallavan.Graph.Server.GraphServerService @this;
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
+            internal TryWithSparqlDispose(global::Vallavan.Graph.Server.GraphServerService @this, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation) { this.@this = @this; this.computation = computation; }
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
             {
                 return global::Microsoft.FSharp.Control.AsyncPrimitives.TryWith<global::Microsoft.FSharp.Core.Unit>(ctxt, this.computation, (global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>)new global::GraphServerAsync.GraphServerClosures.SparqlDisposeErrorHandler(this.@this));
@@ -474,6 +486,7 @@ namespace GraphServerAsync
         internal sealed class DisposeSparqlClientStep : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             public global::Vallavan.Graph.Server.GraphServerService @this;
+            internal DisposeSparqlClientStep(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Graph.Server.SparqlHttpClient> sparqlClient = this.@this.sparqlClient;

@@ -4,7 +4,6 @@ using System.Net.Sockets;
 using System.Text.Json;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Microsoft.Extensions.ObjectPool;
 using Microsoft.FSharp.Core;
 using Vallavan.Graph;
 using Vallavan.Graph.Rdf;
@@ -33,7 +32,7 @@ public sealed class TurtleSparqlTests : IDisposable
         public override Stream Invoke(int n)
         {
             var stream = File.Create(Path.Combine(folder, n.ToString("D2") + ".ttl"));
-            lock (Opened) Opened.Add(stream);
+            Opened.Add(stream);
             return stream;
         }
     }
@@ -47,24 +46,24 @@ public sealed class TurtleSparqlTests : IDisposable
         return port;
     }
 
-    Task<SparqlHttpClient> WriteLoadAndServeAsync(Action<ICodeGraphWriter> write, CodeGraphCounter counter) =>
-        WriteLoadAndServeAsync(pool =>
-        {
-            var writer = pool.Get();
-            write(writer);
-            pool.Return(writer);
-            return Task.CompletedTask;
-        }, counter);
+    string Triples => Directory.CreateDirectory(Path.Combine(root, "triples")).FullName;
 
-    async Task<SparqlHttpClient> WriteLoadAndServeAsync(Func<ObjectPool<ICodeGraphWriter>, Task> write, CodeGraphCounter counter)
+    Task<SparqlHttpClient> WriteLoadAndServeAsync(Action<ICodeGraphWriter> write, CodeGraphCounter counter)
     {
-        var triples = Directory.CreateDirectory(Path.Combine(root, "triples")).FullName;
-        var store = Path.Combine(root, "store");
-        var streams = new FileStreams(triples);
+        var streams = new FileStreams(Triples);
         var pool = Typex_CodeGraphTurtleWriter.createWriterPool(streams, null, null,
             FSharpOption<CodeGraphCounter>.Some(counter), FSharpOption<SuperEdgeMaterialization>.Some(SuperEdgeMaterialization.GraphAsserted));
-        await write(pool);
+        var writer = pool.Get();
+        write(writer);
+        pool.Return(writer);
         streams.Opened.ForEach(s => s.Dispose());
+        return LoadAndServeAsync();
+    }
+
+    async Task<SparqlHttpClient> LoadAndServeAsync()
+    {
+        var triples = Triples;
+        var store = Path.Combine(root, "store");
 
         var loader = new TDB2Loader.Options(triples, StandIn, null, root, store, Serilog.Core.Logger.None, null);
         await FSharpAsync.StartAsTask(TDB2Loader.loadAsync(loader), null, null);
@@ -217,15 +216,11 @@ public sealed class TurtleSparqlTests : IDisposable
             """);
         var index = await LoadWorkspaceAsync(workspace);
 
-        WorkspaceCodeGraphIndex graph = null!;
-        using var client = await WriteLoadAndServeAsync(async pool =>
-        {
-            var translator = new WorkspaceCodeGraphTranslator(new WorkspaceCodeGraphTranslatorOptions(
-                new GraphDetailingOptions(true, false, false), index, FuncConvert.FromFunc<Vallavan.Workspace.QualifiedObjectReference, bool>(_ => true),
-                pool, 2, 2u, null!, WorkspaceCodeGraphTranslatorOptions.DefaultExceptionHandler, Serilog.Core.Logger.None, default));
-            graph = await translator.Translate();
-            Assert.True(translator.Phase.IsCompleted);
-        }, new CodeGraphCounter());
+        // The workspace goes to Turtle files as the graph service writes them, then to the stand-in.
+        var graph = await TurtleUtils.buildFilesAsync(new TurtleUtils.Options(new GraphDetailingOptions(true, false, false), index, Triples, false,
+            FSharpOption<CodeGraphCounter>.Some(new CodeGraphCounter()), 2u, 2u, false, FSharpOption<SuperEdgeMaterialization>.Some(SuperEdgeMaterialization.GraphAsserted),
+            null!, default, Serilog.Core.Logger.None));
+        using var client = await LoadAndServeAsync();
         Assert.Empty(graph.SyntaxTranslationErrors);
         Assert.Empty(graph.NameResolutionTranslationErrors);
 

@@ -23,5 +23,11 @@ namespace Vallavan.Graph
             var exceptions = exception is null ? FSharpList<Exception>.Empty : FSharpList<Exception>.Cons(exception.Value, FSharpList<Exception>.Empty);
             statusChanged.Trigger(new CodeGraphStatusChangedEvent(newStatus, timestamp is null ? DateTimeOffset.Now : timestamp.Value, exceptions));
         }
+
+        /// <summary>
+        /// Reports an exception under the current status, which stays as it is.
+        /// </summary>
+        public void addException(Exception exception) =>
+            statusChanged.Trigger(new CodeGraphStatusChangedEvent(status, DateTimeOffset.Now, FSharpList<Exception>.Cons(exception, FSharpList<Exception>.Empty)));
     }
 }

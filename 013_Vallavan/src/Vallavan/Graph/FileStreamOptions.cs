@@ -9,6 +9,18 @@ namespace Vallavan.Graph
         public static System.IO.FileStreamOptions DefaultFileStreamOptions => GraphServerAsync.FileStreamDefaults.DefaultOptions;
 
         internal static System.IO.FileStreamOptions AsyncOptions => GraphServerAsync.FileStreamDefaults.AsyncReadWriteOptions;
+
+        /// <summary>
+        /// Fresh options (a copy of the defaults) for creating, or overwriting, the file at path.
+        /// </summary>
+        public static System.IO.FileStreamOptions defaultFileStreamOptionsForPath(string path) => new System.IO.FileStreamOptions
+        {
+            Mode = File.Exists(path) ? FileMode.Truncate : FileMode.CreateNew,
+            Access = DefaultFileStreamOptions.Access,
+            Share = DefaultFileStreamOptions.Share,
+            Options = DefaultFileStreamOptions.Options,
+            BufferSize = DefaultFileStreamOptions.BufferSize,
+        };
     }
 }
 

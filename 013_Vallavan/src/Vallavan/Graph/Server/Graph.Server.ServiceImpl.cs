@@ -21,7 +21,7 @@ public partial class GraphServerService {
     try {
       // Only disposed when the client implements IDisposable; a failure is logged and the client
       // is still cleared so deactivation continues.
-      if (this.graphClient is IDisposable graphClient) {
+      if (this.graphClient?.Value is IDisposable graphClient) {
         graphClient.Dispose();
       }
     }
@@ -38,9 +38,9 @@ public partial class GraphServerService {
         var srcFilePath = Path.Combine(GraphServerEnv.resolveServiceDataPath(this.serviceId), "triples");
         // The triples folder sits inside the service data folder, so both deletions run
         // concurrently over overlapping paths.
-        var triplesJob = FSharpAsync.StartAsTask(Typex_IO_Types.robustDeleteDirectoryAsync(srcFilePath, true, 5u, null, null), null, null);
+        var triplesJob = FSharpAsync.StartAsTask(Typex_IO_Types.DeleteDirectoryWithRetryAsync(srcFilePath, true, 5u, null, null), null, null);
         var dataFilePath = GraphServerEnv.resolveServiceDataPath(this.serviceId);
-        var dataJob = FSharpAsync.StartAsTask(Typex_IO_Types.robustDeleteDirectoryAsync(dataFilePath, true, 5u, null, null), null, null);
+        var dataJob = FSharpAsync.StartAsTask(Typex_IO_Types.DeleteDirectoryWithRetryAsync(dataFilePath, true, 5u, null, null), null, null);
         // WaitAsync only stops waiting after 3 seconds; the deletions keep running, and the
         // TimeoutException is caught and logged below so the counters are still reset.
         await Task.WhenAll(triplesJob, dataJob).WaitAsync(TimeSpan.FromSeconds(3));

@@ -252,7 +252,7 @@ public static partial class GraphServerUtils {
             System.Threading.Interlocked.Exchange(ref this.counter.edgeCount, 0);
             // Identifier-only detail turns on just the second detailing flag; every other detail
             // level turns on all three.
-            var details = this.detail.IsIdentifierOnly ? new GraphDetailingOptions(false, true, false) : new GraphDetailingOptions(true, true, true);
+            var details = this.detail.IsProcedural ? new GraphDetailingOptions(false, true, false) : new GraphDetailingOptions(true, true, true);
             // Worker count is 2 × ProcessorCount − 1, so 8 processors give 15 workers and 1
             // processor gives 1. The cast to uint is safe because ProcessorCount is at least 1, so
             // the result is never below 1.
@@ -419,14 +419,14 @@ public static partial class GraphServerUtils {
             // configuration is returned straight away. The triples path is null when the option is
             // None.
             if (activationGraphData is GraphServerServiceActivationGraphData.AppFiles appFiles) {
-                var t_ = appFiles._tripleDirectoryPath;
+                var t_ = appFiles.tripleDirectoryPath;
                 var triplesDirectoryPath = t_ == null ? null : t_.Value;
-                var serverConfig = new GraphServerConfiguration(appFiles._serviceId, triplesDirectoryPath, portNumber_, appFiles._appDirectoryPath, null);
+                var serverConfig = new GraphServerConfiguration(appFiles.serviceId, triplesDirectoryPath, portNumber_, appFiles.appDirectoryPath, null);
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<GraphServerConfiguration>(new GraphServerUtils.ReturnConfiguration(serverConfig));
             }
             // Every case other than AppFiles is treated as Triples. A new case added to the union
             // would throw InvalidCastException here.
-            var triplesDirectoryPath_ = ((GraphServerServiceActivationGraphData.Triples)activationGraphData)._tripleDirectoryPath;
+            var triplesDirectoryPath_ = ((GraphServerServiceActivationGraphData.Triples)activationGraphData).tripleDirectoryPath;
             var loaderProgress = new System.Progress<ProgressInfo>(new GraphServerUtils.ProgressTitleUpdater(progress_).Invoke);
             // The chosen port is fixed into the configuration before loading starts, so the port
             // can be taken by another process before the server binds to it.
@@ -448,7 +448,7 @@ public static partial class GraphServerUtils {
             // stays unfinished until server start completes it, so loading alone never shows the
             // operation as finished.
             var x__1 = new ProgressIndex(0U, Microsoft.FSharp.Core.FSharpValueOption<uint>.NewValueSome(1U));
-            x_.ProgressIndex = x.Progress + x__1;
+            x_.ProgressIndex = x.Progress.Add(x__1);
         }
     }
 
