@@ -69,7 +69,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             objectTypes = MapModule.Change(node.ObjectType, WorkspaceMetricsModule.ReloadCountIncrementer.Instance, objectTypes);
           }
           // The file count enumerates CompilationUnitFiles in full each time metrics are built.
-          return new WorkspaceMetrics(symbols.ModuleCount, symbols.Namespaces.All.Count, symbols.ObjectCount, symbols.CompilationUnitErrorCount, Microsoft.FSharp.Collections.SeqModule.Length<Vallavan.Workspace.CompilationUnitFile>(symbols.CompilationUnitFiles), objectTypes);
+          return new WorkspaceMetrics(symbols.ModuleCount, symbols.Namespaces.all.Count, symbols.ObjectCount, symbols.CompilationUnitErrorCount, Microsoft.FSharp.Collections.SeqModule.Length<Vallavan.Workspace.CompilationUnitFile>(symbols.CompilationUnitFiles), objectTypes);
         }
         else {
           return new WorkspaceMetrics(0, 0, 0, 0, 0, MapModule.Empty<Vallavan.Syntax.ObjectType, int>());
@@ -100,6 +100,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 }
 namespace Analysis {
   using Vallavan.Services.ModelContextProtocol.Tools;
+  using WorkspaceMetrics = Vallavan.Services.ModelContextProtocol.Tools.WorkspaceMetrics;
   using Vallavan.Services;
   using Vallavan.Workspace;
   using Vallavan.Index.Symbol;

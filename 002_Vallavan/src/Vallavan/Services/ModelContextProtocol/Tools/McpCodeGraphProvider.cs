@@ -20,11 +20,32 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         /// Only the graph service provider is exposed. Readiness checks should go through
         /// TryGetService, which reads its Availability.
         /// </summary>
+        public McpCodeGraphProvider(McpGraphServiceProvider graphProvider) : this(graphProvider, FuncConvert.FromFunc(() => false)) { }
+
+        public McpCodeGraphProvider(McpGraphServiceProvider graphProvider, FSharpFunc<Unit, bool> isReloading)
+        {
+            this.graphProvider = graphProvider;
+            this.isReloading = isReloading;
+        }
+
         public McpGraphServiceProvider GraphProvider => graphProvider;
         public CodeGraphAvailability Availability 
         {
-            // Writing any value stores it as ValueSome in explicitState. The Availability property
-            // has no getter, so nothing here reads the stored value back.
+            // A state written through the setter (or McpStartupReadiness) wins; otherwise the state
+            // follows the graph service provider, and a reload without a graph reads as waiting.
+            get
+            {
+                if (explicitState.IsSome)
+                    return explicitState.Value;
+                GraphServiceAvailability graph = graphProvider.Availability;
+                if (graph.IsAvailable)
+                    return CodeGraphAvailability.Active;
+                if (graph.IsLoading)
+                    return CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphBuildingHint, null);
+                if (graph.IsFailed)
+                    return CodeGraphAvailability.NewFailed("The code graph service failed.");
+                return isReloading.Invoke(null) ? CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphWaitingHint, null) : CodeGraphAvailability.NotStarted;
+            }
             set => explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(value);
         }
 

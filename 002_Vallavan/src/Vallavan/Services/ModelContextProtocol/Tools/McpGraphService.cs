@@ -225,17 +225,17 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         {
             // Checks run in this order and the first match wins, so a status that is still
             // indexing reads as Loading before any fault or teardown check.
-            if (status.IsIndexing || status.IsFoundationIndexing)
+            if (status.IsProvisioning || status.IsActivating)
             {
                 return GraphServiceAvailability.NewLoading(status);
             }
 
-            if (status.IsFaulted)
+            if (status.IsFailed)
             {
                 return GraphServiceAvailability.Failed;
             }
 
-            if (status.IsUninitialized || status.IsDisposed || status.IsUnavailable)
+            if (status.IsInactive || status.IsDeactivating || status.IsExit)
             {
                 return GraphServiceAvailability.Unavailable;
             }

@@ -36,14 +36,14 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       // sees Available also finds a snapshot. Its graph is None until codeGraphReady installs one.
       Interlocked.Exchange(ref workspaceProvider.snapshot, FSharpOption<WorkspaceSnapshot>.Some(new WorkspaceSnapshot(symbols, (FSharpOption<ICodeGraphService>)null)));
       Volatile.Write(ref workspaceProvider.availability, WorkspaceAvailability.Available);
-      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphBuildingHint, (string)null));
+      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphBuildingHint, null));
     }
 
     public static void reloadStarted(McpCodeGraphProvider codeGraphProvider)
     {
       // During a reload the graph waits on a new symbol index, so the waiting hint is shown until
       // symbolIndexReady switches it to building.
-      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphWaitingHint, (string)null));
+      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphWaitingHint, null));
     }
 
     public static void reloadFailed(McpGraphServiceProvider graphProvider, McpCodeGraphProvider codeGraphProvider, string error)
@@ -160,7 +160,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       // through directService and would come back empty once it is cleared.
       FSharpOption<ICodeGraphService> previous = graphProvider.Service;
       graphProvider.directService = null;
-      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphRebuildingHint, (string)null));
+      codeGraphProvider.explicitState = FSharpValueOption<CodeGraphAvailability>.NewValueSome(CodeGraphAvailability.NewLoading(McpStartupReadiness.GraphRebuildingHint, null));
       // Only the old service is retired; if no service was installed, nothing is awaited and a
       // completed task comes back.
       return previous != null ? retireAfterGraceAsync(grace, onRetireError, previous.Value) : Task.CompletedTask;

@@ -451,6 +451,15 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         internal int id;
         internal TaskCompletionSource<FSharpResult<ReloadSummary, string>> completion;
         internal WorkspaceReloadState state;
+        /// <summary>A new reload starts Queued; its outcome is set once, when it ends.</summary>
+        internal WorkspaceReload(int id)
+        {
+            this.id = id;
+            completion = new TaskCompletionSource<FSharpResult<ReloadSummary, string>>(TaskCreationOptions.RunContinuationsAsynchronously);
+            state = WorkspaceReloadState.Queued;
+        }
+        public int Id => id;
+        public Task<FSharpResult<ReloadSummary, string>> Completion => completion.Task;
         public WorkspaceReloadState State
         {
             get
