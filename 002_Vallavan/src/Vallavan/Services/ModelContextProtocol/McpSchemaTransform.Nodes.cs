@@ -7,6 +7,7 @@ namespace Vallavan.Services.ModelContextProtocol
     using System.Collections.Generic;
     using System.Linq;
     using System.Text.Json.Nodes;
+    using Vallavan.Services.ModelContextProtocol.Data;
 
     public static partial class McpSchemaTransform
     {

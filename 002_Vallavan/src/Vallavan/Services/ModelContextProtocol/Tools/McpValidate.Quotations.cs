@@ -19,4 +19,15 @@ public static partial class McpValidate {
     }
     throw new ArgumentException("Expected a quoted property access such as <@ fun r -> r.Name @>, got " + expr.Raw, nameof(expr));
   }
+
+  /// <summary>
+  /// The name the property has on the wire: its <c>[JsonPropertyName]</c>, else its CLR name in
+  /// camel case, as the SDK's serializer options write it.
+  /// </summary>
+  internal static string jsonName(PropertyInfo p) {
+    var attribute = p.GetCustomAttribute<System.Text.Json.Serialization.JsonPropertyNameAttribute>();
+    if (attribute != null)
+      return attribute.Name;
+    return System.Text.Json.JsonNamingPolicy.CamelCase.ConvertName(p.Name);
+  }
 }
