@@ -1,6 +1,5 @@
 namespace Vallavan.Services.ModelContextProtocol.Resources;
 
-using Basis.Core;
 using Vallavan.FileSystem;
 using Vallavan.Syntax;
 using Vallavan.Workspace;

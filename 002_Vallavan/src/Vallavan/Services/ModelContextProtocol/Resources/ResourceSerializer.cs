@@ -29,6 +29,9 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
         global::Telemetry.JsonOptionsHolder.ActiveOptions = value;
       }
     }
+
+    /// <summary>A resource's JSON text: indented, null members left out.</summary>
+    public static string toJson<T>(T value) => JsonSerializer.Serialize(value, WriteOptions);
   }
 }
 

@@ -10,9 +10,6 @@ using Microsoft.FSharp.Core;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Data;
 
-using static Basis.Basis;
-using static Basis.Services.Errors;
-using static Basis.Services.Extraction;
 using static System.Threading.Tasks.Task;
 using Vallavan.Syntax;
 using global::ModelContextProtocol.Server;

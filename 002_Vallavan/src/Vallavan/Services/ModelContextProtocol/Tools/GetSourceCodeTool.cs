@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
 using IcedTasks;
-using ModelContextProtocol.Server;
+using global::ModelContextProtocol.Server;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Data;

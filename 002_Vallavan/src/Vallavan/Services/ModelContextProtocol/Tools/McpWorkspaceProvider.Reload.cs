@@ -74,17 +74,18 @@ public sealed partial class McpWorkspaceProvider {
             ending = ReloadEnding.NewThrew(ex);
         }
 
+        FSharpResult<ReloadSummary, string> outcome;
         switch (ending) {
             case ReloadEnding.Installed installed:
                 reload.SetState(WorkspaceReloadState.NewCompleted(installed.Item2));
-                reload.completion.TrySetResult(FSharpResult<ReloadSummary, string>.NewOk(installed.Item2));
+                outcome = FSharpResult<ReloadSummary, string>.NewOk(installed.Item2);
                 break;
             default:
                 string error = ending is ReloadEnding.Failed failed ? failed.error : ((ReloadEnding.Threw)ending).Item.Message;
                 // The previous snapshot stays published, so availability returns to what it was.
                 Volatile.Write(ref availability, previous == null ? WorkspaceAvailability.NewFailed(error) : availabilityBefore);
                 reload.SetState(WorkspaceReloadState.NewFailed(error));
-                reload.completion.TrySetResult(FSharpResult<ReloadSummary, string>.NewError(error));
+                outcome = FSharpResult<ReloadSummary, string>.NewError(error);
                 break;
         }
 
@@ -99,6 +100,8 @@ public sealed partial class McpWorkspaceProvider {
             else
                 Volatile.Write(ref building, false);
         }
+        // Completed last, so a caller awaiting the outcome finds the provider settled.
+        reload.completion.TrySetResult(outcome);
         return null;
     }
 }

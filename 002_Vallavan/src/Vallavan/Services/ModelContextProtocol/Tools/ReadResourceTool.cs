@@ -8,7 +8,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Server;
-using Vallavan.Services.ModelContextProtocol.Data.McpData;
+using static Vallavan.Services.ModelContextProtocol.Data.McpData;
 using Vallavan.Services.ModelContextProtocol.Resources;
 
 namespace Vallavan.Services.ModelContextProtocol.Tools;

@@ -1,0 +1,62 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.FileSystem;
+using Vallavan.Index;
+using Vallavan.Index.Symbol;
+using Vallavan.Services.ModelContextProtocol.Tools;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Tests.Mcp;
+
+/// The MCP workspace provider reloads a workspace written to a temp folder through the loader the
+/// program uses: each reload installs the new index and reports the figures before and after.
+public sealed class McpWorkspaceProviderTests : IDisposable
+{
+    readonly string root = Directory.CreateTempSubdirectory("mcp-ws-").FullName;
+
+    public void Dispose() => Directory.Delete(root, true);
+
+    async Task<FSharpResult<WorkspaceSnapshot, string>> load()
+    {
+        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+        var discovery = new WorkspaceDiscoveryOptions(
+            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
+            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+            Serilog.Core.Logger.None, null, ModuleFormats.All);
+        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+        WorkspaceLoadResult result = await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null);
+        return FSharpResult<WorkspaceSnapshot, string>.NewOk(new WorkspaceSnapshot(result.Index, null));
+    }
+
+    [Fact]
+    public async Task Reload_installs_the_workspace_and_summarises_before_and_after()
+    {
+        File.WriteAllText(Path.Join(root, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(root, "Greeter.al"), "codeunit 50100 Greeter\n{\n    procedure Greet() begin end;\n}\n");
+
+        var provider = new McpWorkspaceProvider();
+        Assert.True(((IMcpWorkspaceProvider)provider).Reload().ErrorValue.IsUnsupported);
+
+        provider.Reloader = FSharpOption<FSharpFunc<Unit, FSharpAsync<FSharpResult<WorkspaceSnapshot, string>>>>.Some(
+            FuncConvert.FromFunc(() => FSharpAsync.AwaitTask(load())));
+        provider.UpdateSnapshot((await load()).ResultValue);
+        provider.Availability = WorkspaceAvailability.Available;
+        File.WriteAllText(Path.Join(root, "Greeting.al"), "table 50100 Greeting\n{\n    fields\n    {\n        field(1; Code; Code[20]) { }\n    }\n}\n");
+
+        WorkspaceReload reload = ((IMcpWorkspaceProvider)provider).Reload().ResultValue;
+        ReloadSummary summary = (await reload.Completion).ResultValue;
+
+        Assert.Equal(1, summary.Previous.Value.Objects);
+        Assert.Equal(2, summary.Current.Objects);
+        Assert.Equal(2, provider.Symbols.ObjectCount);
+        Assert.True(reload.State.IsCompleted);
+        Assert.Same(reload, provider.FindReload(reload.Id).Value);
+        Assert.False(provider.IsReloading);
+    }
+}
