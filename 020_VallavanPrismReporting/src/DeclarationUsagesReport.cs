@@ -111,7 +111,7 @@ namespace Vallavan.Prism.Reporting {
       return Folder.Folder.__n6a8a7cdb876f765266b2f9f5<NodePath, DeclarationReferences>(
         no,
         root,
-        NodePathContextBuilder.NodePathContextBuilder(builderOptions),
+        NodePathContextBuilder.enm(builderOptions),
         RecursionControlModule.NoAl,
         SystemFields.None,
         SeqModule.Empty<DeclarationReference>(),

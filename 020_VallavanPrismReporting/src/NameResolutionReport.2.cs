@@ -71,7 +71,7 @@ namespace Vallavan.Prism.Reporting
           IEnumerable<NameResolutionResult> result = Folder.Folder.FoldObject(
             no,
             pathRoot,
-            NodePathContextBuilder.NodePathContextBuilder(
+            NodePathContextBuilder.enm(
               new NodePathContextBuilder.NodePathContextBuilderOptions(
                 addExpressionToReference: true,
                 addStmtToReference: false,

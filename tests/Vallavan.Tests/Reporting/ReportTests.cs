@@ -61,8 +61,67 @@ public class ReportTests
         }
     }
 
-    /// <summary>A table and an extension of it, loaded from the folder into the index.</summary>
-    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
+    [Fact]
+    public async Task SolutionMetricsCountEachAppsObjectsByType()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
+            string report = Path.Combine(root, "metrics.xlsx");
+            SolutionMetricsReport.saveExcelFile(new SolutionMetricsReport.Options(report, index, new Progress<ProgressInfo>()));
+
+            using var workbook = new ClosedXML.Excel.XLWorkbook(report);
+            var metrics = workbook.Worksheet("Metrics");
+            string[] header = metrics.Row(1).CellsUsed().Select(c => c.GetString()).ToArray();
+            Assert.Equal(new[] { "App", "Codeunit", "Table", "TableExtension", "Total" }, header);
+            Assert.Equal(new[] { "Hello", "2", "1", "1", "4" }, metrics.Row(2).CellsUsed().Select(c => c.GetString()).ToArray());
+            Assert.Equal(5, workbook.Worksheet("Objects").LastRowUsed().RowNumber());
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task UnreferencedObjectsAreThoseNoOtherObjectPointsAt()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
+            string report = Path.Combine(root, "unreferenced.csv");
+            await FSharpAsync.StartAsTask(UnreferencedObjectsReport.saveCsvFileAsync(
+                new UnreferencedObjectsReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.Equal("ObjectModule\tObjectType\tObjectId\tObjectName", lines[0]);
+            Assert.Equal(new[] { "Hello\tCodeunit\t50103\tCaller", "Hello\tTableExtension\t50101\tGreeting Ext" }, lines.Skip(1).Order().ToArray());
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    /// <summary>A codeunit using the table, and a second one using the first.</summary>
+    private const string Callers = """
+        codeunit 50102 Greeter
+        {
+            var
+                Greetings: Record Greeting;
+        }
+
+        codeunit 50103 Caller
+        {
+            var
+                G: Codeunit Greeter;
+        }
+        """;
+
+    /// <summary>A table and an extension of it (and more objects), loaded from the folder into the index.</summary>
+    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root, string more = "")
     {
         File.WriteAllText(Path.Combine(root, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
@@ -82,7 +141,7 @@ public class ReportTests
                     field(50100; Note; Text[50]) { }
                 }
             }
-            """);
+            """ + "\n" + more);
         var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
         IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
         var discoveryOptions = new WorkspaceDiscoveryOptions(
