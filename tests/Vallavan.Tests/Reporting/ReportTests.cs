@@ -105,18 +105,52 @@ public class ReportTests
         }
     }
 
+    [Fact]
+    public async Task ParseErrorsNameTheFileThatDoesNotParse()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            File.WriteAllText(Path.Combine(root, "Broken.al"), "codeunit 50104 Broken\n{\n    procedure X(\n}\n");
+            WorkspaceSymbolIndex index = await LoadAsync(root);
+            string report = Path.Combine(root, "parse-errors.txt");
+            await FSharpAsync.StartAsTask(ParseErrorsReport.saveTextFileAsync(
+                new ParseErrorsReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.Equal("Total error count: 1", lines[0]);
+            Assert.Contains("Module: Hello", lines);
+            Assert.Single(lines, l => l.StartsWith("FilePath: ") && l.Contains("Broken.al"));
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
     /// <summary>A codeunit using the table, and a second one using the first.</summary>
     private const string Callers = """
         codeunit 50102 Greeter
         {
             var
                 Greetings: Record Greeting;
+
+            procedure Greet()
+            begin
+                Greetings.Code := 'HI';
+                Missing := 1;
+            end;
         }
 
         codeunit 50103 Caller
         {
             var
                 G: Codeunit Greeter;
+
+            trigger OnRun()
+            begin
+                G.Greet();
+            end;
         }
         """;
 
