@@ -100,11 +100,30 @@ namespace Vallavan.Prism.Reporting
             if (declaration is DeclarationReference.ErrorReference error)
             {
                 (targetModule, targetType, targetName) = (null, null, null);
-                (reasonName, reasonMessage) = (error.Item.Name, error.Item.ToString());
+                (reasonName, reasonMessage) = (error.Item.Name, reasonText(error.Item));
             }
             string declRefType = declaration.GetType().Name;
             return new NameResolutionData(sourceModule, sourceType, sourceName, result.Identifier.Name, result.Identifier.Position.StartIndex,
                 targetModule, targetType, targetName, declRefType, targetId?.Name, targetId?.Position.StartIndex, dataType, eventName, reasonName, reasonMessage);
+        }
+
+        /// <summary>
+        /// The reason as its case name followed by its values (objects by name, texts quoted), as
+        /// a union case prints: IdentifierNotFound, FieldNotFoundInIndex (Customer, "Foo").
+        /// </summary>
+        internal static string reasonText(UnresolvedReason reason)
+        {
+            var values = new System.Collections.Generic.List<string>();
+            if (reason.GetType() != typeof(UnresolvedReason))
+                foreach (System.Reflection.PropertyInfo p in reason.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                    values.Add(p.GetValue(reason) switch
+                    {
+                        ObjectReference o => objectName(o),
+                        string text => "\"" + text + "\"",
+                        object value => value.ToString(),
+                        null => "null",
+                    });
+            return values.Count == 0 ? reason.Name : reason.Name + " (" + string.Join(", ", values) + ")";
         }
 
         /// <summary>

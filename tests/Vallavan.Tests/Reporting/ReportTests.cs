@@ -9,6 +9,7 @@ using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Index.Symbol;
 using Vallavan.Prism.Reporting;
+using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
@@ -121,6 +122,32 @@ public class ReportTests
             Assert.Equal("Total error count: 1", lines[0]);
             Assert.Contains("Module: Hello", lines);
             Assert.Single(lines, l => l.StartsWith("FilePath: ") && l.Contains("Broken.al"));
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task NameResolutionCsvNamesWhatEachNameResolvesTo()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
+            string report = Path.Combine(root, "names.csv");
+            await FSharpAsync.StartAsTask(NameResolutionReport.saveSortedCsvFileAsync(new NameResolutionReport.CsvFileOptions(
+                report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index, FuncConvert.FromFunc<DeclarationReference, bool>(_ => true),
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null), new Progress<ProgressInfo>())), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.StartsWith("SourceModule\tSourceObjectType\tSourceObjectName\tSourceId", lines[0]);
+            string[][] rows = lines.Skip(1).Select(l => l.Split('\t')).ToArray();
+            string[] missing = rows.Single(r => r[3] == "Missing");
+            Assert.Equal(new[] { "ErrorReference", "IdentifierNotFound", "IdentifierNotFound" }, new[] { missing[8], missing[13], missing[14] });
+            Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
+            Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[3] == "Greet")[5..10]);
         }
         finally
         {
