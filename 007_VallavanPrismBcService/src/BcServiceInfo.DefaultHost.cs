@@ -12,4 +12,10 @@ public static partial class BcServiceInfo
 
     /// <summary>The application service's port when none is given: 443 with SSL, 80 without.</summary>
     public static ushort DefaultApplicationPort(bool useSsl) => useSsl ? (ushort)443 : (ushort)80;
+
+    /// <summary>The OData services' port when none is given, as DefaultOf and BaseUrl take it.</summary>
+    public const ushort DefaultODataPort = 7048;
+
+    /// <summary>The developer services' port when none is given, as DefaultOf and BaseUrl take it.</summary>
+    public const ushort DefaultDeveloperPort = 7049;
 }

@@ -1,4 +1,4 @@
-using Vallavan.Prism.Mvvm.Remoting;
+using Vallavan.Remoting.Interface.Models.Rpc;
 
 namespace Vallavan.Prism.Desktop;
 
@@ -15,7 +15,7 @@ public sealed partial class App
     partial void StartRemoting()
     {
         remoting = new PrismForALServer(
-            mcpHostServiceFor: _ => null,
+            mcpEndpointOf: _ => new RpcMcpEndpoint { State = RpcMcpEndpointState.NotOpen },
             goToDefinition: (request, _) => NoWorkspaceWindow(request.WorkspaceUri),
             goToPrismPath: (workspace, _) => NoWorkspaceWindow(workspace),
             closeWorkspace: NoWorkspaceWindow,

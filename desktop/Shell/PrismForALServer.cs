@@ -1,4 +1,4 @@
-namespace Vallavan.Prism.Mvvm.Remoting;
+namespace Vallavan.Prism.Desktop;
 
 using System.Diagnostics;
 using System.IO.Pipes;
@@ -10,18 +10,17 @@ using Vallavan.Remoting.Interface.Models;
 using Vallavan.Remoting.Interface.Models.Rpc;
 using Vallavan.Remoting.Interface.Services;
 using Vallavan.Remoting.Services;
-using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Syntax.PrismPath;
 
 /// <summary>
 /// The desktop program's side of the command line's remoting: listens on the per-user pipe
 /// (<see cref="RemoteServer.PipeName"/>) from the program's start and answers each connection's
-/// <see cref="IPrismForALServer"/> calls on the UI thread. The workspace operations are the
-/// program's own, handed in by the shell that owns the workspace windows, in the way the window
-/// view models get theirs.
+/// <see cref="IPrismForALServer"/> calls on the UI thread. The workspace operations and the
+/// workspaces' MCP endpoints are the program's own, handed in by the shell that owns the workspace
+/// windows, in the way the window view models get theirs.
 /// </summary>
 public sealed class PrismForALServer(
-    Func<Uri, IMcpHostService?> mcpHostServiceFor,
+    Func<Uri, RpcMcpEndpoint> mcpEndpointOf,
     Func<ObjectDefinition, CancellationToken, Task> goToDefinition,
     Func<Uri, PrismPath, Task> goToPrismPath,
     Func<Uri, Task> closeWorkspace,
@@ -179,17 +178,8 @@ public sealed class PrismForALServer(
     /// NotOpen when no workspace window has that workspace; otherwise whether its MCP host serves,
     /// on which port, and whether the workspace's symbols are loaded.
     /// </summary>
-    public Task<RpcMcpEndpoint> GetMcpEndpointAsync(string workspaceUri, CancellationToken cancellationToken)
-    {
-        var host = mcpHostServiceFor(ToUri(workspaceUri));
-        if (host is null)
-            return Task.FromResult(new RpcMcpEndpoint { State = RpcMcpEndpointState.NotOpen });
-
-        var isReady = host.WorkspaceProvider is { } provider && provider.Availability.IsAvailable;
-        return Task.FromResult(host.IsRunning
-            ? new RpcMcpEndpoint { State = RpcMcpEndpointState.Serving, Port = host.Port.Value, IsReady = isReady }
-            : new RpcMcpEndpoint { State = RpcMcpEndpointState.NotServing, IsReady = isReady });
-    }
+    public Task<RpcMcpEndpoint> GetMcpEndpointAsync(string workspaceUri, CancellationToken cancellationToken) =>
+        Task.FromResult(mcpEndpointOf(ToUri(workspaceUri)));
 
     public void Dispose()
     {
