@@ -1,4 +1,7 @@
 using Vallavan.Basis;
+using Vallavan.Basis.Build;
+using Vallavan.License;
+using Vallavan.PrismCmd;
 using Vallavan.Prism.Mvvm.ViewModels.Pages;
 using Vallavan.Prism.Mvvm.ViewModels.Windows;
 
@@ -14,6 +17,8 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
 {
     static Type PageType(PrismPageKind kind) => kind switch
     {
+        PrismPageKind.About       => typeof(AboutPageViewModel),
+        PrismPageKind.Features    => typeof(FeatureDashboard),
         PrismPageKind.Environment => typeof(EnvironmentPageViewModel),
         PrismPageKind.Settings    => typeof(WorkspaceSettingsViewModel),
         _                         => null!,
@@ -29,6 +34,12 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
         };
         switch (kind)
         {
+            case PrismPageKind.About:
+                item.DataContext = dataContext ?? About();
+                break;
+            case PrismPageKind.Features:
+                item.DataContext = dataContext ?? new FeatureDashboard(dialogs);
+                break;
             case PrismPageKind.Environment:
                 item.DataContext = dataContext ?? new EnvironmentPageViewModel();
                 EnvironmentPageViewModel.StartMonitoring(item);
@@ -44,6 +55,27 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
                 break;
         }
         return item;
+    }
+
+    /// <summary>
+    /// The program's version and build (the entry assembly's build attributes) and the licence
+    /// status as the command line's license command prints it. The program is not installed from a
+    /// package here and its build does not expire, so those two texts are empty.
+    /// </summary>
+    AboutPageViewModel About()
+    {
+        var licenses = LicenseManager.Instance;
+        return new AboutPageViewModel(dialogs)
+        {
+            VersionText = $"{PrismEnv.ProductName} {PrismEnv.InformationalVersion}",
+            PackageText = "",
+            LicenseText = string.Join(Environment.NewLine, LicenseStatus.format(licenses.CurrentLicenseStatus, licenses.GetLocalMachineCode())),
+            Context = PrismEnv.TargetEnvironment,
+            BuildYear = BuildInfo.BuildDateTimeUtc.Year,
+            BuildSha = PrismEnv.BuildSha,
+            BuildTimestamp = BuildInfo.BuildDateTimeUtc.ToString("u"),
+            BuildExpirationTimestamp = "",
+        };
     }
 
     /// <summary>
