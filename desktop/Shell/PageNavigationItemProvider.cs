@@ -17,6 +17,7 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
 {
     static Type PageType(PrismPageKind kind) => kind switch
     {
+        PrismPageKind.Home        => typeof(HomePage),
         PrismPageKind.About       => typeof(AboutPageViewModel),
         PrismPageKind.Features    => typeof(FeatureDashboard),
         PrismPageKind.Environment => typeof(EnvironmentPageViewModel),
@@ -34,6 +35,9 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
         };
         switch (kind)
         {
+            case PrismPageKind.Home:
+                item.DataContext = dataContext ?? new HomePage(dialogs, escapeClosesWindow);
+                break;
             case PrismPageKind.About:
                 item.DataContext = dataContext ?? About();
                 break;

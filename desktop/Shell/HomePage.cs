@@ -1,0 +1,13 @@
+using CommunityToolkit.Mvvm.Input;
+using Vallavan.Prism.Mvvm.ViewModels.Windows;
+
+namespace Vallavan.Prism.Desktop;
+
+/// <summary>
+/// The home page: where a workspace is fetched from, here a Business Central service (the
+/// open-from-BC window).
+/// </summary>
+public sealed class HomePage(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+{
+    public IRelayCommand OpenFromBcCommand { get; } = new RelayCommand(() => OpenFromService.Show(dialogs, escapeClosesWindow));
+}
