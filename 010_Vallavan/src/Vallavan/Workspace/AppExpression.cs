@@ -23,6 +23,9 @@ public sealed class AppExpression : IEquatable<AppExpression>, IStructuralEquata
 
     public string Text { get; }
 
+    /// <summary>The expression as written, before its variables are bound.</summary>
+    public string Literal => Text;
+
     public ImmutableArray<AppExpressionSegment> Segments { get; }
 
     /// <summary>Fails when a variable has no value.</summary>
@@ -94,6 +97,8 @@ public sealed class AppPropertyMap<T> : IEquatable<AppPropertyMap<T>>, IStructur
         map.TryGetValue(property, out var value) ? FSharpOption<AppPropertyValue<T>>.Some(value) : null;
 
     public IEnumerable<AppProperty> Properties => map.Keys;
+
+    public System.Collections.Frozen.FrozenDictionary<AppProperty, AppPropertyValue<T>> Map => map;
 
     public bool Equals(AppPropertyMap<T> other) => other is not null && map.Count == other.map.Count && map.All(kv => other.map.TryGetValue(kv.Key, out var v) && Equals(kv.Value, v));
     public override bool Equals(object obj) => obj is AppPropertyMap<T> other && Equals(other);
