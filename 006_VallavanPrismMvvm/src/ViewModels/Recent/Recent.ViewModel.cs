@@ -79,14 +79,14 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
         public RecentItemPathParts PathParts { get; }
         public string ContextPath { get; }
         public FSharpResult<WorkspaceSourceRef, FSharpOption<WorkspaceSourceType>> TrySourceRef =>
-            WorkspaceSourceRef.FromFilePath(path);
+            WorkspaceSourceRef.FromFilePath(Path);
         public WorkspaceSourceType SourceType => sourceRef.Type;
 
         public bool HasError => TrySourceRef.IsError;
 
         public FileName GetFileName()
         {
-            var result = WorkspaceSourceRef.FromFilePath(path);
+            var result = WorkspaceSourceRef.FromFilePath(Path);
             if (result.IsOk)
             {
                 var fileName = result.ResultValue.WorkspaceFileName;
@@ -99,7 +99,7 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
             // If the path could not be parsed but was recognised as a folder workspace, the file
             // name is built from a directory name. In every other failure case the path is treated
             // as a file.
-            if (OptionModule.IsSome(result.ErrorValue) && result.ErrorValue.Value == WorkspaceSourceType.WorkspaceAlFolder)
+            if (OptionModule.IsSome(result.ErrorValue) && result.ErrorValue.Value == WorkspaceSourceType.Directory)
                 return FileName.FromDirectoryName(Path);
             return FileName.FromFileName(Path);
         }
@@ -112,7 +112,7 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
             var type = sourceRef.Type;
             // Folder and service workspaces are directories on disk, and every other kind is a
             // single file. The Task.Run keeps this disk access off the calling thread.
-            bool isDirectory = type == WorkspaceSourceType.WorkspaceAlFolder || type == WorkspaceSourceType.ServiceWorkspace;
+            bool isDirectory = type == WorkspaceSourceType.Directory || type == WorkspaceSourceType.Service;
             string fullPath = Path;
             return Task.Run(() =>
                 isDirectory ? System.IO.Directory.Exists(fullPath) : System.IO.File.Exists(fullPath));
@@ -183,10 +183,10 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
         public string KindLabel =>
             sourceRef.Type switch
             {
-                WorkspaceSourceType.WorkspaceAlFolder => IsDownloaded ? "Service workspace" : "Folder",
-                WorkspaceSourceType.WorkspaceCodeFile => "Code workspace file",
-                WorkspaceSourceType.WorkspacePackageFile => "Package file",
-                WorkspaceSourceType.ServiceWorkspace => "Service workspace",
+                WorkspaceSourceType.Directory => IsDownloaded ? "Service workspace" : "Folder",
+                WorkspaceSourceType.CodeWorkspaceFile => "Code workspace file",
+                WorkspaceSourceType.PackageFile => "Package file",
+                WorkspaceSourceType.Service => "Service workspace",
                 _ => "Workspace"
             };
 
@@ -201,8 +201,8 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
                 System.IO.FileSystemInfo info =
                     sourceRef.Type switch
                     {
-                        WorkspaceSourceType.WorkspaceAlFolder
-                        or WorkspaceSourceType.ServiceWorkspace => new System.IO.DirectoryInfo(Path),
+                        WorkspaceSourceType.Directory
+                        or WorkspaceSourceType.Service => new System.IO.DirectoryInfo(Path),
                         _ => new System.IO.FileInfo(Path)
                     };
 
@@ -244,15 +244,15 @@ namespace Vallavan.Prism.Mvvm.ViewModels.Recent
         /// downloaded. PrismDownloaded and VsCodeDownloaded tell the two kinds apart.
         /// </summary>
         private bool IsDownloaded =>
-            OptionModule.IsSome(alFolderconfig.ServiceInfo) || alFolderconfig.DownloadMethod.IsVsCode;
+            OptionModule.IsSome(alFolderconfig.ServiceInfo) || DownloadMethod.isVsCode(alFolderconfig.DownloadMethod);
 
         private RecentItemIcon GetIcon() =>
             sourceRef.Type switch
             {
-                WorkspaceSourceType.WorkspaceAlFolder => IsDownloaded ? RecentItemIcon.Downloaded : RecentItemIcon.Directory,
-                WorkspaceSourceType.WorkspaceCodeFile => RecentItemIcon.CodeWorkspaceFile,
-                WorkspaceSourceType.WorkspacePackageFile => RecentItemIcon.PackageFile,
-                WorkspaceSourceType.ServiceWorkspace => RecentItemIcon.Service,
+                WorkspaceSourceType.Directory => IsDownloaded ? RecentItemIcon.Downloaded : RecentItemIcon.Directory,
+                WorkspaceSourceType.CodeWorkspaceFile => RecentItemIcon.CodeWorkspaceFile,
+                WorkspaceSourceType.PackageFile => RecentItemIcon.PackageFile,
+                WorkspaceSourceType.Service => RecentItemIcon.Service,
                 _ => RecentItemIcon.Directory
             };
 

@@ -11,5 +11,8 @@ public enum RecentItemIcon
 
     PackageFile,
 
-    Service
+    Service,
+
+    /// <summary>A folder whose symbols were downloaded from a service or by VS Code.</summary>
+    Downloaded
 }
