@@ -16,6 +16,14 @@ namespace Vallavan.Syntax;
 [DebuggerDisplay("{__DebugDisplay(),nq}")]
 public abstract class Property : IEquatable<Property>, IStructuralEquatable
 {
+    /// <summary>The value of the first boolean property of that name in this property (list), if any.</summary>
+    public FSharpOption<bool> TryBooleanProperty(string name) => this switch
+    {
+        PropertySequence s => s.Item.Item1.TryBooleanProperty(name) ?? s.Item.Item2.TryBooleanProperty(name),
+        BooleanProperty b when string.Equals(b.Item.Item1.Name, name, StringComparison.OrdinalIgnoreCase) => FSharpOption<bool>.Some(b.Item.Item2),
+        _ => null,
+    };
+
     public static class Tags
     {
         public const int PropertyEmpty = 0;

@@ -169,7 +169,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
     public static DeclarationReference NewQueryDataItemDeclarationReference(TypedIdentifier item) => new QueryDataItemDeclarationReference(item);
     public bool IsQueryDataItemDeclarationReference => _tag == 32;
 
-    public static DeclarationReference NewQueryColumnDeclarationReference(Identifier item1, FSharpOption<ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) => new QueryColumnDeclarationReference(item1, item2, item3, item4, item5);
+    public static DeclarationReference NewQueryColumnDeclarationReference(Identifier item1, FSharpOption<Vallavan.Syntax.ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) => new QueryColumnDeclarationReference(item1, item2, item3, item4, item5);
     public bool IsQueryColumnDeclarationReference => _tag == 33;
 
     public static DeclarationReference NewQueryFilterDeclarationReference(Identifier item) => new QueryFilterDeclarationReference(item);
@@ -595,11 +595,11 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
     public sealed class QueryColumnDeclarationReference : DeclarationReference
     {
         internal readonly Identifier item1;
-        internal readonly FSharpOption<ObjectReference> item2;
+        internal readonly FSharpOption<Vallavan.Syntax.ObjectReference> item2;
         internal readonly int item3;
         internal readonly FSharpOption<Identifier> item4;
         internal readonly FSharpOption<string> item5;
-        internal QueryColumnDeclarationReference(Identifier item1, FSharpOption<ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) : base(33)
+        internal QueryColumnDeclarationReference(Identifier item1, FSharpOption<Vallavan.Syntax.ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) : base(33)
         {
             this.item1 = item1;
             this.item2 = item2;
@@ -608,7 +608,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
             this.item5 = item5;
         }
         public Identifier Item1 => item1;
-        public FSharpOption<ObjectReference> Item2 => item2;
+        public FSharpOption<Vallavan.Syntax.ObjectReference> Item2 => item2;
         public int Item3 => item3;
         public FSharpOption<Identifier> Item4 => item4;
         public FSharpOption<string> Item5 => item5;

@@ -196,6 +196,12 @@ public static partial class Typex_SymbolNodes_DeclarationReference
     /// Walks the property list from the head and returns the first boolean "UseTemporary" value
     /// found, or None when no property sets it.
     /// </summary>
+    /// <summary>The data item's own UseTemporary property is set to true.</summary>
+    internal static bool HasUseTemporaryReportDataItem<T>(ReportDataItemSymbolNode<T> @this, Unit unit) => FindUseTemporaryProperty(@this.Properties) is { Value: true };
+
+    /// <summary>The xmlport table element's own UseTemporary property is set to true.</summary>
+    internal static bool HasUseTemporaryXmlPortTable<T>(XmlPortTableElementSymbolNode<T> @this, Unit unit) => FindUseTemporaryFlag(@this.Properties) is { Value: true };
+
     internal static FSharpOption<bool> FindUseTemporaryProperty<T>(FSharpList<PropertySymbolNode<T>> list)
     {
         FSharpList<PropertySymbolNode<T>> tail;
@@ -453,7 +459,7 @@ public static partial class Typex_SymbolNodes_DeclarationReference
         {
             // A return without a name produces no declaration reference, so callers get None for
             // an unnamed return value.
-            switch (rs.TryIdentifier)
+            switch (rs.Identifier)
             {
                 case FSharpOption<Identifier> some:
                     TypedIdentifier typed = new(some.Value, rs.TypeDefinition.TypeDefinition);

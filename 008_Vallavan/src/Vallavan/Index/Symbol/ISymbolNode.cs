@@ -76,7 +76,31 @@ public enum SymbolKind {
   DotNetType = 125,
   DotNetAssembly = 126,
   SystemField = 127,
-  TriggerEvent = 128
+  TriggerEvent = 128,
+
+  /// <summary>Kinds of declarations that name resolution reports (see DeclarationReference.GetSymbolKind).</summary>
+  Constant = 129,
+  NativeConstant = 130,
+  XmlPortAttribute = 131,
+  ModifyField = 132,
+  PageControl = 133,
+  PageControlChange = 134,
+  PageAction = 135,
+  PageActionChange = 136,
+  ModifyElement = 137,
+  PageView = 138,
+  PageViewChange = 139,
+  AnalysisViewChange = 140,
+  Variable = 141,
+  Parameter = 142,
+  Return = 143,
+  RequestPage = 144,
+  Error = 145,
+  RootTypeContext = 146,
+  TypeContext = 147,
+  PageData = 148,
+  InterfaceType = 149,
+  ReportType = 150
 }
 
 public interface ISymbolNode<c> {
