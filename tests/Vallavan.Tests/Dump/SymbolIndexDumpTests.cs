@@ -23,7 +23,7 @@ public sealed class SymbolIndexDumpTests
         var result = Verify.verify(root);
         Assert.True(result.AllOk, string.Join("\n", result.Checks.Where(c => !c.Ok).Select(c => c.Name + ": " + c.Detail)));
         Assert.Equal(2, streams["symbolIndex/identity/objects"].Count);
-        Assert.Equal(1, streams["symbolIndex/declarative/procedureSignatures"].Count);
+        Assert.Equal(2, streams["symbolIndex/declarative/procedureSignatures"].Count);
         Assert.Contains("\"Greet\"", File.ReadAllText(Path.Join(root, "symbolIndex", "declarative", "procedureSignatures.ndjson")));
     }
 }

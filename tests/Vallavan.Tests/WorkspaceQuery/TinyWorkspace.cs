@@ -38,6 +38,11 @@ public sealed class TinyWorkspace : IDisposable
                 begin
                     exit('Hello ' + Name);
                 end;
+
+                procedure Run()
+                begin
+                    Greet('World');
+                end;
             }
             """);
         ws.Source = WorkspaceSourceRef.FromFilePath(ws.Root).ResultValue;
