@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Diagnostics.Contracts;
 using Microsoft.Extensions.Logging;
 using Vallavan.Basis;
-using Vallavan.Ide;
 using Vallavan.Index;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
