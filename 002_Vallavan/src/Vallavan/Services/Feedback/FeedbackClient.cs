@@ -84,7 +84,7 @@ public static partial class FeedbackClient
     private static async Task sendTask(Feedback feedback, Uri resource, CancellationToken cancellationToken)
     {
         using var span = trace.Info("sendAsync");
-        Typex_OTel.SetTag(span, "resource", resource);
+        Typex_OTel.SetTagSafe(span, "resource", resource);
 
         try
         {
