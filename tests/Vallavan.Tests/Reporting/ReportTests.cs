@@ -147,7 +147,32 @@ public class ReportTests
             string[] missing = rows.Single(r => r[3] == "Missing");
             Assert.Equal(new[] { "ErrorReference", "IdentifierNotFound", "IdentifierNotFound" }, new[] { missing[8], missing[13], missing[14] });
             Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
-            Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[3] == "Greet")[5..10]);
+            Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[2] == "Caller" && r[3] == "Greet")[5..10]);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task DeclarationUsagesCsvListsEachDeclarationsUsageSites()
+    {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        try
+        {
+            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
+            string report = Path.Combine(root, "usages.csv");
+            await FSharpAsync.StartAsTask(DeclarationUsagesReport.saveCsvFileAsync(new DeclarationUsagesReport.CsvOptions(
+                report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index,
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null), new Progress<ProgressInfo>())), null, null);
+
+            string[] lines = File.ReadAllLines(report);
+            Assert.StartsWith("TargetObjectType\tTargetObjectId\tTargetObjectName\tTargetDeclRefType", lines[0]);
+            // Each declaration's uses inside its own object: Greeter's OnRun calls Greet.
+            string[] row = lines.Skip(1).Select(l => l.Split('\t')).Single(r => r[7] == "Greet");
+            Assert.Equal(new[] { "Codeunit", "", "Greeter", "ProcedureDeclarationReference" }, row[0..4]);
+            Assert.Equal(new[] { "Greet", "Codeunit", "Greeter", "Trigger", "OnRun" }, new[] { row[7], row[9], row[10], row[11], row[12] });
         }
         finally
         {
@@ -161,6 +186,11 @@ public class ReportTests
         {
             var
                 Greetings: Record Greeting;
+
+            trigger OnRun()
+            begin
+                Greet();
+            end;
 
             procedure Greet()
             begin
