@@ -147,6 +147,12 @@ public class ReportTests
             string[] missing = rows.Single(r => r[3] == "Missing");
             Assert.Equal(new[] { "ErrorReference", "IdentifierNotFound", "IdentifierNotFound" }, new[] { missing[8], missing[13], missing[14] });
             Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
+
+            // A report into a folder that does not exist fails with the file system's error.
+            var inMissingFolder = new NameResolutionReport.CsvFileOptions(Path.Combine(root, "no", "names.csv"), "test",
+                WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index, FuncConvert.FromFunc<DeclarationReference, bool>(_ => true),
+                ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null), new Progress<ProgressInfo>());
+            await Assert.ThrowsAsync<DirectoryNotFoundException>(() => FSharpAsync.StartAsTask(NameResolutionReport.saveCsvFileAsync(inMissingFolder), null, null));
             Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[2] == "Caller" && r[3] == "Greet")[5..10]);
         }
         finally
