@@ -28,6 +28,9 @@ namespace Vallavan.Syntax
         /// The name of a single property; ValueNone for the empty, sequence, null and trigger cases,
         /// which have none.
         /// </summary>
+        /// <summary>The single parameters of a parameter list with how each is passed, in order.</summary>
+        public static IEnumerable<ParameterDeclarationMeta> Meta(ParameterDeclaration parameters) => ParameterDeclarationMeta.OfParameters(parameters);
+
         /// <summary>The name a property is written with (Permissions in Permissions = ...).</summary>
         public static Identifier __n043ad8d3ab30239746842579(Property a) => a.PropertyName;
 

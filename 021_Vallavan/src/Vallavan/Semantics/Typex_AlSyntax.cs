@@ -125,6 +125,45 @@ namespace Vallavan.Semantics {
     /// ValueNone when the target appears nowhere. Parenthesized nodes are unwrapped by looping
     /// rather than by recursion, so deeply nested parentheses add no stack depth.
     /// </summary>
+    /// <summary>
+    /// How the target appears in an expression: as the whole expression, or inside a scope or
+    /// member access (Enum::Value, Rec.Field); ValueNone when it is not there.
+    /// </summary>
+    public static FSharpValueOption<Typex_AlSyntax.ExpressionUsageType> TryExpressionUsage(global::Vallavan.Syntax.Expression @this, Identifier target) {
+      switch (@this) {
+        case global::Vallavan.Syntax.Expression.Identifier id when string.Equals(id.Item.Name, target.Name, System.StringComparison.OrdinalIgnoreCase):
+          return FSharpValueOption<Typex_AlSyntax.ExpressionUsageType>.NewValueSome(ExpressionUsageType.SingleIdentifier);
+        case global::Vallavan.Syntax.Expression.BracketedExpression b:
+          return TryExpressionUsage(b.Item.Item1, target);
+        case global::Vallavan.Syntax.Expression.BinaryOp op when op.Item.Item2 == global::Vallavan.Syntax.BinaryOperator.Scope || op.Item.Item2 == global::Vallavan.Syntax.BinaryOperator.Dot:
+          return TryExpressionUsage(op.Item.Item1, target).IsSome || TryExpressionUsage(op.Item.Item3, target).IsSome
+            ? FSharpValueOption<Typex_AlSyntax.ExpressionUsageType>.NewValueSome(ExpressionUsageType.ScopeDotsExpression)
+            : FSharpValueOption<Typex_AlSyntax.ExpressionUsageType>.ValueNone;
+        default:
+          return FSharpValueOption<Typex_AlSyntax.ExpressionUsageType>.ValueNone;
+      }
+    }
+    /// <summary>
+    /// How the target appears in a relation condition: as the condition's field, as the field of
+    /// FIELD(...), as a data item field, or inside a CONST or FILTER value.
+    /// </summary>
+    public static FSharpValueOption<Typex_AlSyntax.ConditionUsageType> TryConditionUsage(global::Vallavan.Syntax.Condition @this, Identifier target) {
+      static bool Is(Identifier id, Identifier target) => string.Equals(id.Name, target.Name, System.StringComparison.OrdinalIgnoreCase);
+      if (Is(@this.Field, target))
+        return FSharpValueOption<Typex_AlSyntax.ConditionUsageType>.NewValueSome(ConditionUsageType.FieldIdentifier);
+      switch (@this.Expression) {
+        case global::Vallavan.Syntax.ConditionExpression.FIELD f when Is(f.Item1, target):
+          return FSharpValueOption<Typex_AlSyntax.ConditionUsageType>.NewValueSome(ConditionUsageType.ValueField);
+        case global::Vallavan.Syntax.ConditionExpression.DataItemField d when Is(d.Item1, target) || Is(d.Item2, target):
+          return FSharpValueOption<Typex_AlSyntax.ConditionUsageType>.NewValueSome(ConditionUsageType.NewValueDataItemField(d.Item1, d.Item2));
+        case global::Vallavan.Syntax.ConditionExpression.FILTER f:
+          return ConditionUsageType.TryOf(TryFilterExpressionUsage(f.Item, target), @this.Field);
+        case global::Vallavan.Syntax.ConditionExpression.CONST c:
+          return ConditionUsageType.TryOf(TryExpressionUsage(c.Item, target), @this.Field);
+        default:
+          return FSharpValueOption<Typex_AlSyntax.ConditionUsageType>.ValueNone;
+      }
+    }
     public static FSharpValueOption<Typex_AlSyntax.ExpressionUsageType> TryFilterExpressionUsage(global::Vallavan.Syntax.FilterExpression @this, Identifier target) {
       while (true) {
         switch (@this.Tag) {
@@ -183,7 +222,7 @@ namespace Vallavan.Semantics {
     /// index cannot resolve it.
     /// </summary>
     public static FSharpValueOption<int> TryReferencedObjectSymbol(global::Vallavan.Syntax.TypeDefinition @this, int referrer, Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols) {
-      var reference = global::Vallavan.Syntax.Extensions.ReferencedObject(@this);
+      var reference = global::Vallavan.Syntax.Extensions.__n4513c889cf724ffe3b16df8f(@this);
       if (reference.IsValueSome) {
         return symbols.TryObjectSymbol(referrer, reference.Item);
       }
