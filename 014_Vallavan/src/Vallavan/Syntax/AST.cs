@@ -10,9 +10,17 @@ namespace Vallavan.Syntax;
 /// </summary>
 [Struct]
 [Serializable]
+[CompilationMapping(SourceConstructFlags.SumType)]
 [DebuggerDisplay("{__DebugDisplay(),nq}")]
 public readonly struct FieldClass : IComparable, IComparable<FieldClass>, IEquatable<FieldClass>, IStructuralComparable, IStructuralEquatable
 {
+    public static class Tags
+    {
+        public const int Normal = 0;
+        public const int FlowField = 1;
+        public const int FlowFilter = 2;
+    }
+
     readonly int _tag;
 
     public int Tag => _tag;
