@@ -106,6 +106,12 @@ public FSharpOption<Vallavan.Syntax.TypeDefinition> TryTypeDefinition(ObjectRefe
     _ => null
 };
 
+/// <summary>What a name used at this path refers to (see SemanticAnalysis.EvaluateIdentifier).</summary>
+public DeclarationReference SemanticsDeclarationOfReference(Identifier usage, WorkspaceSymbolIndex symbols) => SemanticAnalysis.EvaluateIdentifier(this, usage, symbols);
+
+/// <summary>The key of the table that SETCURRENTKEY with these fields selects.</summary>
+public DeclarationReference SeekSetCurrentKey(int tableSymbol, FSharpList<Identifier> fields, WorkspaceSymbolIndex symbols) => SemanticAnalysis.eyt(this, tableSymbol, fields, symbols);
+
 public FSharpOption<DeclarationReference> TryDeclarationReference(WorkspaceSymbolIndex symbols) {
     var references = DeclarationReferences(symbols);
     if (references.IsEmpty)
