@@ -157,9 +157,20 @@ public static partial class FindUsages
             c.CodeCombiners, c.PropertyCombiners, c.PageCombiners, c.ReportCombiners, c.TableCombiners, c.QueryCombiners, c.XmlPortCombiners, c.EnumCombiners, c.DotNetCombiners, c.ObjectCombiners);
     }
 
+    /// <summary>The combiners with the table relation and view property slots replaced where given.</summary>
+    static Combiners<NodePath, Unit> WithProperties(Combiners<NodePath, Unit> c,
+        FSharpFunc<NodePath, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<FSharpList<TableRelation>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>>>> tableRelation,
+        FSharpFunc<NodePath, FSharpFunc<Property, FSharpFunc<Identifier, FSharpFunc<Folded<ViewExpression, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>>>> view)
+    {
+        var p = c.PropertyCombiners;
+        return new Combiners<NodePath, Unit>(c.StmtCombiners, c.ExpCombiners, c.CodeCombiners, new PropertyCombiners<NodePath, Unit>(p.fPermissionEmpty, p.fPermissionSequence, p.fPermission, p.fPropertyEmpty, p.fPropertySequence, p.fPropertyNull, p.fStringProperty, p.fEnumLiteralProperty, p.fEnumLiteralsProperty, p.fLabelProperty, p.fOptionValuesProperty, p.fMultiLanguageProperty, p.fInterfaceImplementationsProperty, p.fIntProperty, p.fBooleanProperty, p.fObjectReferenceProperty, p.fObjectReferencesProperty, p.fPermissionProperty, p.fExpressionProperty, p.fLiteralOrEnumLiteralProperty, tableRelation ?? p.fTableRelationProperty, view ?? p.fViewProperty, p.fOrderByProperty, p.fLinkProperty, p.fCalcFormulaProperty, p.fFieldListProperty, p.fPageFieldReferenceProperty, p.fTrigger, p.fProperties, p.fTableRelationList, p.fTableRelation, p.fConditionList, p.fCondition, p.fConditionExpressionConst, p.fConditionExpressionFilter, p.fAtomicFilterExpression, p.fUnaryFilterExpression, p.fRangeFromFilterExpression, p.fSimpleBinaryFilterExpression, p.fCompositeBinaryFilterExpression, p.fConditionExpressionField, p.fConditionExpressionDataItemField, p.fCalcFormula, p.fOrderByExpressionList, p.fOrderByExpression, p.fViewExpression),
+            c.PageCombiners, c.ReportCombiners, c.TableCombiners, c.QueryCombiners, c.XmlPortCombiners, c.EnumCombiners, c.DotNetCombiners, c.ObjectCombiners);
+    }
+
     /// <summary>
     /// Every identifier and call of the source object resolved against the target; a key is
-    /// found in SETCURRENTKEY, a field also in TRANSFERFIELDS and CLEAR.
+    /// found in SETCURRENTKEY and view sorting, a field also in table relations, TRANSFERFIELDS
+    /// and CLEAR.
     /// </summary>
     internal static void ScanObjectForUsages(FindUsageOptions options, NodePath top, Combiners<NodePath, Unit> nodePathUnitCombiners, bool isQueryObject, DeclarationReference targetReference, List<Link> results)
     {
@@ -173,7 +184,13 @@ public static partial class FindUsages
             local is DeclarationReference.KeyDeclarationReference
                 ? new SetCurrentKeyHandler(options, targetReference, results, sourceObjectRef)
                 : new ExpressionUsageHandler(options, isQueryObject, targetReference, results, sourceObjectRef, isDotNet, name, false);
-        Fold(options, top, WithExp(nodePathUnitCombiners, identifier, call));
+        var table = DeclaringTable(targetReference, options.eaq);
+        // A field is also named by table relations (Table.Field), a key by the sorting of views.
+        var relation = isField && table.IsSome && name != null
+            ? new TableRelationFieldHandler(options, results, sourceObjectRef, table.Item, Link.NewFieldLink(targetReference.TryGetIdentifier.Value), true)
+            : null;
+        var view = local is DeclarationReference.KeyDeclarationReference ? new SortingKeyHandler(options, targetReference, results, sourceObjectRef) : null;
+        Fold(options, top, WithProperties(WithExp(nodePathUnitCombiners, identifier, call), relation, view));
         if (isField)
             Fold(options, top, WithExp(nodePathUnitCombiners, nodePathUnitCombiners.ExpCombiners.fIdentifier,
                 new ExpressionUsageHandler(options, isQueryObject, targetReference, results, sourceObjectRef, isDotNet, name, true)));
