@@ -81,9 +81,9 @@ namespace GraphServerAsync {
                     while (@enum.MoveNext()) {
                         int nodeIndex = @enum.Current;
                         // Every index must be a valid position in nodes, or the indexer throws.
-                        ProceduralNode node = this.@this.graphModel.nodes[nodeIndex];
+                        ProceduralNode node = this.@this.graphModel.Nodes[nodeIndex];
                         ProceduralNodeLabel label = node.nodeLabel;
-                        if (label == ProceduralNodeLabel.ProcedureDeclaration || label == ProceduralNodeLabel.FunctionDeclaration) {
+                        if (label == ProceduralNodeLabel.Procedure) {
                             State = 2;
                             current = nodeIndex;
                             return 1;

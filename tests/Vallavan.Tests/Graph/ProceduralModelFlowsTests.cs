@@ -31,15 +31,15 @@ public sealed class ProceduralModelFlowsTests
         var model = Model();
 
         Assert.Equal(new[] { Step(0, 1, 1), Step(0, 3, 1), Step(1, 2, 2) },
-            ProceduralModelFlows.findProceduralGraph(model, 0, FlowDirection.Forward, null, null).ToArray());
+            ProceduralModelFlows.findProceduralGraph(model, 0, FlowDirection.Out, null, null).ToArray());
 
         // Backwards from the table modification the steps still read caller -> callee.
         Assert.Equal(new[] { Step(1, 2, 1), Step(0, 1, 2) },
-            ProceduralModelFlows.findProceduralGraph(model, 2, FlowDirection.Reverse, null, null).ToArray());
+            ProceduralModelFlows.findProceduralGraph(model, 2, FlowDirection.In, null, null).ToArray());
 
         // One step allowed: the page action's second callee is cut off and reported once as frontier,
         // as is the queued codeunit procedure that was never expanded.
         Assert.Equal(new[] { Step(0, 1, 1), GraphSearchStep.NewFrontierNode(0, 1), GraphSearchStep.NewFrontierNode(1, 1) },
-            ProceduralModelFlows.findProceduralGraph(model, 0, FlowDirection.Forward, FSharpOption<int>.Some(1), null).ToArray());
+            ProceduralModelFlows.findProceduralGraph(model, 0, FlowDirection.Out, FSharpOption<int>.Some(1), null).ToArray());
     }
 }

@@ -67,7 +67,9 @@ public enum NodePropertyName {
     [SemanticLiteral("procedureKind")]
     ProcedureKind = 28,
     [SemanticLiteral("commitBehavior")]
-    CommitBehavior = 29
+    CommitBehavior = 29,
+    [SemanticLiteral("procedureName")]
+    ProcedureName = 30
 
 }
 

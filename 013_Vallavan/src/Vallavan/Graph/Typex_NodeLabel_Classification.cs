@@ -9,11 +9,10 @@ namespace Vallavan.Graph;
 public static class Typex_NodeLabel_Classification
 {
     /// <summary>
-    /// Only the addition and subtraction operators count as procedural scope labels; every other
-    /// ProceduralNodeLabel yields false.
+    /// Only the dispatch labels (entries into another object's runtime) count as procedural scope
+    /// labels; every other ProceduralNodeLabel yields false.
     /// </summary>
-    public static bool IsProceduralScopeLabel(ProceduralNodeLabel label) => label is ProceduralNodeLabel.AdditionOperator
-        or ProceduralNodeLabel.SubtractionOperator;
+    public static bool IsProceduralScopeLabel(ProceduralNodeLabel label) => label.ToString().EndsWith("Dispatch", System.StringComparison.Ordinal);
 
     public static NodeKind KindOf(NodeLabel label) => NodeKind.Of(label);
 
@@ -22,49 +21,49 @@ public static class Typex_NodeLabel_Classification
     /// AlExecuteReport or the XmlPort import and export labels.
     /// </summary>
     public static bool IsPageOperationLabel(NodeLabel label) => label is NodeLabel.RunPageDispatch or NodeLabel.ClosePageDispatch or
-        NodeLabel.PageBrowse or NodeLabel.InsertRecordDispatch or NodeLabel.ModifyRecordDispatch or
-        NodeLabel.DeleteRecordDispatch or NodeLabel.NewRecordDispatch or NodeLabel.PageLookupField or
-        NodeLabel.PageDrillDown or NodeLabel.PageValidateField or NodeLabel.PageRunAction or
-        NodeLabel.PageRunReport or NodeLabel.AlRunReport or NodeLabel.AlRunXmlPort;
+        NodeLabel.InsertRecordDispatch or NodeLabel.ModifyRecordDispatch or
+        NodeLabel.DeleteRecordDispatch or NodeLabel.NewRecordDispatch or NodeLabel.FieldLookupDispatch or
+        NodeLabel.FieldDrillDownDispatch or NodeLabel.PageFieldValidationDispatch or NodeLabel.ActionDispatch or
+        NodeLabel.RequestPageDispatch or NodeLabel.RunReportDispatch or NodeLabel.RunXmlPortDispatch;
 
     /// <summary>
     /// This is exactly the union of the table events in IsRecordMutationLabel and the page events
     /// in IsSubscriptionLabel, so the three lists must be edited together.
     /// </summary>
-    public static bool IsRecordEventLabel(NodeLabel label) => label is NodeLabel.TableOnBeforeInsertEvent
-        or NodeLabel.TableOnAfterInsertEvent or NodeLabel.TableOnBeforeModifyEvent
-        or NodeLabel.TableOnAfterModifyEvent or NodeLabel.TableOnBeforeDeleteEvent
-        or NodeLabel.TableOnAfterDeleteEvent or NodeLabel.TableOnBeforeRenameEvent
-        or NodeLabel.TableOnAfterRenameEvent or NodeLabel.TableOnBeforeValidateEvent
-        or NodeLabel.TableOnAfterValidateEvent or NodeLabel.PageOnOpenPageEvent
-        or NodeLabel.PageOnClosePageEvent or NodeLabel.PageOnAfterGetCurrRecordEvent
-        or NodeLabel.PageOnAfterGetRecordEvent or NodeLabel.PageOnNewRecordEvent
-        or NodeLabel.PageOnInsertRecordEvent or NodeLabel.PageOnModifyRecordEvent
-        or NodeLabel.PageOnDeleteRecordEvent or NodeLabel.PageOnQueryClosePageEvent
-        or NodeLabel.PageOnBeforeValidateEvent or NodeLabel.PageOnAfterValidateEvent
-        or NodeLabel.PageOnBeforeActionEvent or NodeLabel.PageOnAfterActionEvent;
+    public static bool IsRecordEventLabel(NodeLabel label) => label is NodeLabel.OnBeforeInsertEventDispatch
+        or NodeLabel.OnAfterInsertEventDispatch or NodeLabel.OnBeforeModifyEventDispatch
+        or NodeLabel.OnAfterModifyEventDispatch or NodeLabel.OnBeforeDeleteEventDispatch
+        or NodeLabel.OnAfterDeleteEventDispatch or NodeLabel.OnBeforeRenameEventDispatch
+        or NodeLabel.OnAfterRenameEventDispatch or NodeLabel.OnBeforeValidateDatabaseEventDispatch
+        or NodeLabel.OnAfterValidateDatabaseEventDispatch or NodeLabel.OnOpenPageEventDispatch
+        or NodeLabel.OnClosePageEventDispatch or NodeLabel.OnAfterGetCurrRecordEventDispatch
+        or NodeLabel.OnAfterGetRecordEventDispatch or NodeLabel.OnNewRecordEventDispatch
+        or NodeLabel.OnInsertRecordEventDispatch or NodeLabel.OnModifyRecordEventDispatch
+        or NodeLabel.OnDeleteRecordEventDispatch or NodeLabel.OnQueryClosePageEventDispatch
+        or NodeLabel.OnBeforeValidatePageEventDispatch or NodeLabel.OnAfterValidatePageEventDispatch
+        or NodeLabel.OnBeforeActionEventDispatch or NodeLabel.OnAfterActionEventDispatch;
 
     /// <summary>
     /// Holds the ten Table*Event labels, before and after each of insert, modify, delete, rename
     /// and validate. It checks the event label, not the AL access labels that RimdOperationOf maps.
     /// </summary>
-    public static bool IsRecordMutationLabel(NodeLabel label) => label is NodeLabel.TableOnBeforeInsertEvent
-        or NodeLabel.TableOnAfterInsertEvent or NodeLabel.TableOnBeforeModifyEvent
-        or NodeLabel.TableOnAfterModifyEvent or NodeLabel.TableOnBeforeDeleteEvent
-        or NodeLabel.TableOnAfterDeleteEvent or NodeLabel.TableOnBeforeRenameEvent
-        or NodeLabel.TableOnAfterRenameEvent or NodeLabel.TableOnBeforeValidateEvent
-        or NodeLabel.TableOnAfterValidateEvent;
+    public static bool IsRecordMutationLabel(NodeLabel label) => label is NodeLabel.OnBeforeInsertEventDispatch
+        or NodeLabel.OnAfterInsertEventDispatch or NodeLabel.OnBeforeModifyEventDispatch
+        or NodeLabel.OnAfterModifyEventDispatch or NodeLabel.OnBeforeDeleteEventDispatch
+        or NodeLabel.OnAfterDeleteEventDispatch or NodeLabel.OnBeforeRenameEventDispatch
+        or NodeLabel.OnAfterRenameEventDispatch or NodeLabel.OnBeforeValidateDatabaseEventDispatch
+        or NodeLabel.OnAfterValidateDatabaseEventDispatch;
 
     /// <summary>
     /// Holds only the Page*Event labels, which are the page half of IsRecordEventLabel.
     /// </summary>
-    public static bool IsSubscriptionLabel(NodeLabel label) => label is NodeLabel.PageOnOpenPageEvent
-        or NodeLabel.PageOnClosePageEvent or NodeLabel.PageOnAfterGetCurrRecordEvent
-        or NodeLabel.PageOnAfterGetRecordEvent or NodeLabel.PageOnNewRecordEvent
-        or NodeLabel.PageOnInsertRecordEvent or NodeLabel.PageOnModifyRecordEvent
-        or NodeLabel.PageOnDeleteRecordEvent or NodeLabel.PageOnQueryClosePageEvent
-        or NodeLabel.PageOnBeforeValidateEvent or NodeLabel.PageOnAfterValidateEvent
-        or NodeLabel.PageOnBeforeActionEvent or NodeLabel.PageOnAfterActionEvent;
+    public static bool IsSubscriptionLabel(NodeLabel label) => label is NodeLabel.OnOpenPageEventDispatch
+        or NodeLabel.OnClosePageEventDispatch or NodeLabel.OnAfterGetCurrRecordEventDispatch
+        or NodeLabel.OnAfterGetRecordEventDispatch or NodeLabel.OnNewRecordEventDispatch
+        or NodeLabel.OnInsertRecordEventDispatch or NodeLabel.OnModifyRecordEventDispatch
+        or NodeLabel.OnDeleteRecordEventDispatch or NodeLabel.OnQueryClosePageEventDispatch
+        or NodeLabel.OnBeforeValidatePageEventDispatch or NodeLabel.OnAfterValidatePageEventDispatch
+        or NodeLabel.OnBeforeActionEventDispatch or NodeLabel.OnAfterActionEventDispatch;
 
     /// <summary>
     /// True for read, insert, modify and delete accesses, false for a rename statement and for
@@ -86,11 +85,11 @@ public static class Typex_NodeLabel_Classification
     /// </summary>
     public static FSharpValueOption<RimdPlus> RimdOperationOf(NodeLabel label) => label switch
     {
-        NodeLabel.AlReadRecord => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Read),
-        NodeLabel.AlInsertRecord or NodeLabel.AlInsertRecordBypassTrigger or NodeLabel.AlMaybeInsertRecord => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Insert),
-        NodeLabel.AlModifyRecord or NodeLabel.AlModifyRecordBypassTrigger or NodeLabel.AlMaybeModifyRecord => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Modify),
-        NodeLabel.AlDeleteRecord or NodeLabel.AlDeleteRecordBypassTrigger or NodeLabel.AlMaybeDeleteRecord => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Delete),
-        NodeLabel.RenameRecordTriggerStatement => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Rename),
+        NodeLabel.ReadDispatch => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Read),
+        NodeLabel.InsertTrueDispatch or NodeLabel.InsertFalseDispatch or NodeLabel.InsertMaybeDispatch => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Insert),
+        NodeLabel.ModifyTrueDispatch or NodeLabel.ModifyFalseDispatch or NodeLabel.ModifyMaybeDispatch => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Modify),
+        NodeLabel.DeleteTrueDispatch or NodeLabel.DeleteFalseDispatch or NodeLabel.DeleteMaybeDispatch => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Delete),
+        NodeLabel.RenameDispatch => FSharpValueOption<RimdPlus>.NewValueSome(RimdPlus.Rename),
         _ => FSharpValueOption<RimdPlus>.ValueNone
     };
 
@@ -101,10 +100,10 @@ public static class Typex_NodeLabel_Classification
     /// </summary>
     public static FSharpValueOption<Certainty> CertaintyOf(NodeLabel label) => label switch
     {
-        NodeLabel.AlInsertRecord or NodeLabel.AlModifyRecord or NodeLabel.AlDeleteRecord => FSharpValueOption<Certainty>.NewValueSome(Certainty.True),
-        NodeLabel.AlInsertRecordBypassTrigger or NodeLabel.AlModifyRecordBypassTrigger or
-            NodeLabel.AlDeleteRecordBypassTrigger => FSharpValueOption<Certainty>.NewValueSome(Certainty.False),
-        NodeLabel.AlMaybeInsertRecord or NodeLabel.AlMaybeModifyRecord or NodeLabel.AlMaybeDeleteRecord => FSharpValueOption<Certainty>.NewValueSome(Certainty.Maybe),
+        NodeLabel.InsertTrueDispatch or NodeLabel.ModifyTrueDispatch or NodeLabel.DeleteTrueDispatch => FSharpValueOption<Certainty>.NewValueSome(Certainty.True),
+        NodeLabel.InsertFalseDispatch or NodeLabel.ModifyFalseDispatch or
+            NodeLabel.DeleteFalseDispatch => FSharpValueOption<Certainty>.NewValueSome(Certainty.False),
+        NodeLabel.InsertMaybeDispatch or NodeLabel.ModifyMaybeDispatch or NodeLabel.DeleteMaybeDispatch => FSharpValueOption<Certainty>.NewValueSome(Certainty.Maybe),
         _ => FSharpValueOption<Certainty>.ValueNone
     };
 
@@ -117,71 +116,62 @@ public static class Typex_NodeLabel_Classification
     {
         NodeLabel.RunPageDispatch => "Run page",
         NodeLabel.ClosePageDispatch => "Closing page",
-        NodeLabel.PageBrowse => "Browsing page with source " + "table",
         NodeLabel.InsertRecordDispatch => "Insert new record in page",
         NodeLabel.ModifyRecordDispatch => "Modify record in page",
         NodeLabel.DeleteRecordDispatch => "Delete record in page",
         NodeLabel.NewRecordDispatch => "Create new record in page",
-        NodeLabel.PageLookupField => "Lookup field value",
-        NodeLabel.PageDrillDown => "Drill-down field",
-        NodeLabel.PageValidateField => "Validate field",
-        NodeLabel.PageRunAction => "Run action",
-        NodeLabel.PageRunReport => "Run report or XmlPort request page",
-        NodeLabel.AlRunReport => "Run report",
-        NodeLabel.AlExecuteReport => "Execute report",
-        NodeLabel.AlRunXmlPort => "Run XmlPort",
-        NodeLabel.AlImportXmlPort => "Import XmlPort",
-        NodeLabel.AlExportXmlPort => "Export XmlPort",
-        NodeLabel.AlValidateXmlPortField => "Validate XmlPort field",
-        NodeLabel.AlReadAllColumnsFromQuery => "Read all columns from query",
-        NodeLabel.AlExecuteQuery => "Execute query",
-        NodeLabel.AlOpenQuery => "Open query",
-        NodeLabel.AlRunQuery => "Run query",
-        NodeLabel.AlRunCodeunit => "Run codeunit",
-        NodeLabel.TableOnBeforeInsertEvent => "On before insert record event",
-        NodeLabel.TableOnAfterInsertEvent => "On after insert record event",
-        NodeLabel.TableOnBeforeModifyEvent => "On before modify record event",
-        NodeLabel.TableOnAfterModifyEvent => "On after modify record event",
-        NodeLabel.TableOnBeforeDeleteEvent => "On before delete record event",
-        NodeLabel.TableOnAfterDeleteEvent => "On after delete record event",
-        NodeLabel.TableOnBeforeRenameEvent => "On before rename record event",
-        NodeLabel.TableOnAfterRenameEvent => "On after rename record event",
-        NodeLabel.TableOnBeforeValidateEvent => "On before validate table field event",
-        NodeLabel.TableOnAfterValidateEvent => "On after validate table field event",
-        NodeLabel.PageOnOpenPageEvent => "On open page event",
-        NodeLabel.PageOnClosePageEvent => "On close page event",
-        NodeLabel.PageOnAfterGetCurrRecordEvent => "On after get curr record event",
-        NodeLabel.PageOnAfterGetRecordEvent => "On after get record event",
-        NodeLabel.PageOnNewRecordEvent => "On new record event",
-        NodeLabel.PageOnInsertRecordEvent => "On insert record event",
-        NodeLabel.PageOnModifyRecordEvent => "On modify record event",
-        NodeLabel.PageOnDeleteRecordEvent => "On delete record event",
-        NodeLabel.PageOnQueryClosePageEvent => "On query close page event",
-        NodeLabel.PageOnBeforeValidateEvent => "On before validate page field event",
-        NodeLabel.PageOnAfterValidateEvent => "On after validate page field  event",
-        NodeLabel.PageOnBeforeActionEvent => "On before action event",
-        NodeLabel.PageOnAfterActionEvent => "On after action event",
-        NodeLabel.AlInitRecord => "Init record",
-        NodeLabel.AlReadRecord => "Read record",
-        NodeLabel.AlInsertRecord => "Insert record (run trigger)",
-        NodeLabel.AlInsertRecordBypassTrigger => "Insert record (do not run trigger)",
-        NodeLabel.AlMaybeInsertRecord => "Insert record (maybe run trigger)",
-        NodeLabel.AlModifyRecord => "Modify record (run trigger)",
-        NodeLabel.AlModifyRecordBypassTrigger => "Modify record (do not run trigger)",
-        NodeLabel.AlMaybeModifyRecord => "Modify record (maybe run trigger)",
-        NodeLabel.AlDeleteRecord => "Delete record (run trigger)",
-        NodeLabel.AlDeleteRecordBypassTrigger => "Delete record (do not run trigger)",
-        NodeLabel.AlMaybeDeleteRecord => "Delete record (maybe run trigger)",
-        NodeLabel.RenameRecordTriggerStatement => "Rename record",
-        NodeLabel.AlValidateRecordField => "Validate field",
+        NodeLabel.FieldLookupDispatch => "Lookup field value",
+        NodeLabel.FieldDrillDownDispatch => "Drill-down field",
+        NodeLabel.PageFieldValidationDispatch => "Validate field",
+        NodeLabel.ActionDispatch => "Run action",
+        NodeLabel.RequestPageDispatch => "Run report or XmlPort request page",
+        NodeLabel.RunReportDispatch => "Run report",
+        NodeLabel.ExecuteReportDispatch => "Execute report",
+        NodeLabel.RunXmlPortDispatch => "Run XmlPort",
+        NodeLabel.ImportXmlPortDispatch => "Import XmlPort",
+        NodeLabel.ExportXmlPortDispatch => "Export XmlPort",
+        NodeLabel.XmlPortFieldValidationDispatch => "Validate XmlPort field",
+        NodeLabel.ReadQueryColumnsDispatch => "Read all columns from query",
+        NodeLabel.ExecuteQueryDispatch => "Execute query",
+        NodeLabel.OpenQueryDispatch => "Open query",
+        NodeLabel.RunQueryDispatch => "Run query",
+        NodeLabel.RunCodeunitDispatch => "Run codeunit",
+        NodeLabel.OnBeforeInsertEventDispatch => "On before insert record event",
+        NodeLabel.OnAfterInsertEventDispatch => "On after insert record event",
+        NodeLabel.OnBeforeModifyEventDispatch => "On before modify record event",
+        NodeLabel.OnAfterModifyEventDispatch => "On after modify record event",
+        NodeLabel.OnBeforeDeleteEventDispatch => "On before delete record event",
+        NodeLabel.OnAfterDeleteEventDispatch => "On after delete record event",
+        NodeLabel.OnBeforeRenameEventDispatch => "On before rename record event",
+        NodeLabel.OnAfterRenameEventDispatch => "On after rename record event",
+        NodeLabel.OnBeforeValidateDatabaseEventDispatch => "On before validate table field event",
+        NodeLabel.OnAfterValidateDatabaseEventDispatch => "On after validate table field event",
+        NodeLabel.OnOpenPageEventDispatch => "On open page event",
+        NodeLabel.OnClosePageEventDispatch => "On close page event",
+        NodeLabel.OnAfterGetCurrRecordEventDispatch => "On after get curr record event",
+        NodeLabel.OnAfterGetRecordEventDispatch => "On after get record event",
+        NodeLabel.OnNewRecordEventDispatch => "On new record event",
+        NodeLabel.OnInsertRecordEventDispatch => "On insert record event",
+        NodeLabel.OnModifyRecordEventDispatch => "On modify record event",
+        NodeLabel.OnDeleteRecordEventDispatch => "On delete record event",
+        NodeLabel.OnQueryClosePageEventDispatch => "On query close page event",
+        NodeLabel.OnBeforeValidatePageEventDispatch => "On before validate page field event",
+        NodeLabel.OnAfterValidatePageEventDispatch => "On after validate page field  event",
+        NodeLabel.OnBeforeActionEventDispatch => "On before action event",
+        NodeLabel.OnAfterActionEventDispatch => "On after action event",
+        NodeLabel.InitDispatch => "Init record",
+        NodeLabel.ReadDispatch => "Read record",
+        NodeLabel.InsertTrueDispatch => "Insert record (run trigger)",
+        NodeLabel.InsertFalseDispatch => "Insert record (do not run trigger)",
+        NodeLabel.InsertMaybeDispatch => "Insert record (maybe run trigger)",
+        NodeLabel.ModifyTrueDispatch => "Modify record (run trigger)",
+        NodeLabel.ModifyFalseDispatch => "Modify record (do not run trigger)",
+        NodeLabel.ModifyMaybeDispatch => "Modify record (maybe run trigger)",
+        NodeLabel.DeleteTrueDispatch => "Delete record (run trigger)",
+        NodeLabel.DeleteFalseDispatch => "Delete record (do not run trigger)",
+        NodeLabel.DeleteMaybeDispatch => "Delete record (maybe run trigger)",
+        NodeLabel.RenameDispatch => "Rename record",
+        NodeLabel.TableFieldValidationDispatch => "Validate field",
         _ => null
     };
-
-    /// <summary>
-    /// This set is separate from the record events above; no label appears in both.
-    /// </summary>
-    public static bool IsFieldEventLabel(NodeLabel label) => label is NodeLabel.TableFieldOnValidate or
-        NodeLabel.TableFieldOnLookup or NodeLabel.PageFieldOnValidate or NodeLabel.PageFieldOnLookup or
-        NodeLabel.PageFieldOnDrillDown or NodeLabel.PageFieldOnAssistEdit or NodeLabel.PageFieldOnAfterLookup or
-        NodeLabel.PageFieldOnAfterDrillDown or NodeLabel.PageFieldOnControlAddIn or NodeLabel.ReportColumnOnValidate;
 }

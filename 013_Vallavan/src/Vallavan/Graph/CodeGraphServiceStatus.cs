@@ -1,0 +1,16 @@
+using Microsoft.FSharp.Core;
+
+namespace Vallavan.Graph;
+
+/// <summary>
+/// A supervised service's status as its status changes tag it (CodeGraphStatus.Tag).
+/// </summary>
+[CompilationMapping(SourceConstructFlags.Module)]
+public static class CodeGraphServiceStatus
+{
+    public static class Tags
+    {
+        /// <summary>The service is deactivating: its server stops and its data goes.</summary>
+        public const int ShuttingDown = 4;
+    }
+}
