@@ -238,6 +238,16 @@ public sealed class TurtleSparqlTests : IDisposable
             rows.Select(r => r.GetProperty("name").GetString()).Order());
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyTrueDispatch"));
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("DeleteFalseDispatch"));
+
+        // The shortest path from the action to the modification: trigger, Touch, Stamp, Modify.
+        int table = index.ObjectSymbols.Single(s => index.Type(s) == Vallavan.Syntax.ObjectType.Table);
+        int modify = graph.DispatchIndex.Table.Manipulation[new TableManipulationDispatch(table, TableManipulation.Modify, Vallavan.Basis.ThreeValuedLogic.True)];
+        var graphClient = new GraphHttpClient(new HttpClient(), new GraphServerInfo(serverUri!, "ds"), Serilog.Core.Logger.None);
+        var path = new List<int>();
+        await foreach (var node in graphClient.GetShortestPathAsync(onAction, modify, CodeGraphDetail.Full))
+            path.Add(node);
+        Assert.Equal(4, path.Count);
+        Assert.Equal((onAction, modify), (path[0], path[^1]));
     }
 
     static async Task<Vallavan.Index.Symbol.WorkspaceSymbolIndex> LoadWorkspaceAsync(string folder)
