@@ -495,6 +495,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
+    static ObjectReference SourceTable(Property p) => p switch
+    {
+        Property.PropertySequence s => SourceTable(s.Item.Item1) ?? SourceTable(s.Item.Item2),
+        Property.ObjectReferenceProperty r when string.Equals(r.Item.Item1.Name, "SourceTable", StringComparison.OrdinalIgnoreCase) => r.Item.Item2,
+        _ => null,
+    };
+
     static void AddVariables(Dictionary<string, ObjectReference> scope, VariableDeclaration v)
     {
         switch (v)
@@ -535,7 +542,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             if (!indices.TryGetValue(symbol, out var keys) || !t.options.GraphDetailingOptions.GenerateFlowEdges) return;
             var globals = new Dictionary<string, ObjectReference>(StringComparer.OrdinalIgnoreCase);
             foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
-            if (item.Item is AlObject.Table) globals["Rec"] = item.Item.NameReference;
+            // The record a table's or page's own code works on: the table itself, or the page's source table.
+            var record = item.Item is AlObject.Table ? item.Item.NameReference
+                : item.Item is AlObject.Page ? SourceTable(Extensions.GetLeadingProperty(item.Item)) : null;
+            if (record is not null) globals["Rec"] = globals["xRec"] = record;
 
             int? Target(int targetSymbol, string name) =>
                 t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var node) ? node : null;

@@ -205,9 +205,9 @@ public sealed class TurtleSparqlTests : IDisposable
                             trigger OnAction()
                             var
                                 Mgt: Codeunit "Greeting Mgt.";
-                                G: Record Greeting;
                             begin
-                                Mgt.Touch(G);
+                                Mgt.Touch(Rec);
+                                Rec.Modify();
                             end;
                         }
                     }
@@ -232,12 +232,14 @@ public sealed class TurtleSparqlTests : IDisposable
         var flows = SparqlQueries.getFlowsSparql(onAction, Vallavan.License.FlowDirection.Out, FSharpOption<int>.None, CodeGraphDetail.Full);
         await foreach (var row in client.ExecuteSparqlJsonAsyncSeq<JsonElement>(flows, null))
             rows.Add(row);
-        // The call chain, the event raised and its subscriber in the other codeunit, and the
-        // record modification (with its trigger) and deletion (without) they reach.
-        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "OnAfterTouch", "Stamp", "Touch" },
+        // The call chain, the event raised and its subscriber in the other codeunit, the record
+        // modification (with its trigger) and deletion (without) they reach, and the page's own
+        // modification of its source table record (without trigger).
+        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "Modify", "OnAfterTouch", "Stamp", "Touch" },
             rows.Select(r => r.GetProperty("name").GetString()).Order());
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyTrueDispatch"));
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("DeleteFalseDispatch"));
+        Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyFalseDispatch"));
 
         // The shortest path from the action to the modification: trigger, Touch, Stamp, Modify.
         int table = index.ObjectSymbols.Single(s => index.Type(s) == Vallavan.Syntax.ObjectType.Table);
