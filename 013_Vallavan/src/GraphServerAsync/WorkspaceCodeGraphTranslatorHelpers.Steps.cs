@@ -479,6 +479,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 WriteEdge(w, d.Parent is null ? objectNode : nodes[d.Parent], d.Edge, node);
                 keys[d.LocalKey] = node;
                 if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
+                else if (d.Label == NodeLabel.Trigger && d.Parent is null) names.TryAdd(ObjectTriggerKey(d.Identifier.Name), node);
             }
             indices[symbol] = keys;
             t.declarationNames[symbol] = names;
@@ -499,6 +500,18 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     {
         Property.PropertySequence s => SourceTable(s.Item.Item1) ?? SourceTable(s.Item.Item2),
         Property.ObjectReferenceProperty r when string.Equals(r.Item.Item1.Name, "SourceTable", StringComparison.OrdinalIgnoreCase) => r.Item.Item2,
+        _ => null,
+    };
+
+    /// <summary>Object triggers are kept beside the procedures under a key no procedure name takes.</summary>
+    static string ObjectTriggerKey(string trigger) => "trigger " + trigger;
+
+    /// <summary>The codeunit named by Codeunit::X or Codeunit::"X" or by its number.</summary>
+    static ObjectReference CodeunitArgument(Expression e) => e switch
+    {
+        Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon && b.Item.Item3 is Expression.Identifier name =>
+            new ObjectReference(ObjectType.Codeunit, Reference.NewNameReference(new QualifiedName(System.Collections.Immutable.ImmutableArray.Create(name.Item)))),
+        Expression.Integer id => new ObjectReference(ObjectType.Codeunit, Reference.NewIdReference(id.Item.Item1)),
         _ => null,
     };
 
@@ -570,6 +583,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
                 void MemberCall(string variable, string method, Expression arguments)
                 {
+                    // Codeunit.Run(Codeunit::X) runs X's OnRun trigger.
+                    if (string.Equals(variable, "Codeunit", StringComparison.OrdinalIgnoreCase) && string.Equals(method, "Run", StringComparison.OrdinalIgnoreCase)
+                        && CodeunitArgument(arguments.EnumerateArguments().FirstOrDefault()) is { } codeunit && index.TryObjectSymbol(symbol, codeunit) is { IsSome: true } run)
+                    {
+                        Flow(Target(run.Item, ObjectTriggerKey("OnRun")));
+                        return;
+                    }
                     if (!scope.TryGetValue(variable, out var objectRef)) return;
                     var target = index.TryObjectSymbol(symbol, objectRef);
                     if (target.IsNone) return;

@@ -193,6 +193,12 @@ public sealed class TurtleSparqlTests : IDisposable
                     G.Delete();
                 end;
             }
+            codeunit 50104 "Greeting Runner"
+            {
+                trigger OnRun()
+                begin
+                end;
+            }
             page 50103 "Greeting Card"
             {
                 SourceTable = Greeting;
@@ -208,6 +214,7 @@ public sealed class TurtleSparqlTests : IDisposable
                             begin
                                 Mgt.Touch(Rec);
                                 Rec.Modify();
+                                Codeunit.Run(Codeunit::"Greeting Runner");
                             end;
                         }
                     }
@@ -234,8 +241,8 @@ public sealed class TurtleSparqlTests : IDisposable
             rows.Add(row);
         // The call chain, the event raised and its subscriber in the other codeunit, the record
         // modification (with its trigger) and deletion (without) they reach, and the page's own
-        // modification of its source table record (without trigger).
-        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "Modify", "OnAfterTouch", "Stamp", "Touch" },
+        // modification of its source table record (without trigger) and the codeunit it runs.
+        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "Modify", "OnAfterTouch", "OnRun", "Stamp", "Touch" },
             rows.Select(r => r.GetProperty("name").GetString()).Order());
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyTrueDispatch"));
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("DeleteFalseDispatch"));
