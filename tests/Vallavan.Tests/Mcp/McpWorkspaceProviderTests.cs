@@ -4,6 +4,7 @@ using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
 using Vallavan.Index;
 using Vallavan.Index.Symbol;
+using Vallavan.Services.ModelContextProtocol.Resources;
 using Vallavan.Services.ModelContextProtocol.Tools;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
@@ -58,5 +59,18 @@ public sealed class McpWorkspaceProviderTests : IDisposable
         Assert.True(reload.State.IsCompleted);
         Assert.Same(reload, provider.FindReload(reload.Id).Value);
         Assert.False(provider.IsReloading);
+
+        // The workspace resource answers from the installed index.
+        using var info = System.Text.Json.JsonDocument.Parse(new WorkspaceInfoResource(provider).GetWorkspaceInfo());
+        Assert.Equal(2, info.RootElement.GetProperty("objectCount").GetInt32());
+        Assert.Equal(1, info.RootElement.GetProperty("moduleCount").GetInt32());
+    }
+
+    [Fact]
+    public void Resources_answer_not_ready_before_a_workspace_and_list_input_enumerations()
+    {
+        using var info = System.Text.Json.JsonDocument.Parse(new WorkspaceInfoResource(new McpWorkspaceProvider()).GetWorkspaceInfo());
+        Assert.Equal("mcp://workspace/symbols/status", info.RootElement.GetProperty("pollUri").GetString());
+        Assert.Contains("## e-calcmethod", new ToolInputEnumerationsResource().GetToolInputEnumerations());
     }
 }
