@@ -5,13 +5,12 @@ using System.Threading.Tasks;
 using Microsoft.Extensions.Logging;
 using ModelContextProtocol.Server;
 using Vallavan.Index;
-using Vallavan.Index.Domain;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Syntax;
 using Microsoft.FSharp.Core;
 using static Vallavan.Services.ModelContextProtocol.Data.McpData;
-using ObjectDependencyMcpData;
+using static Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData;
 
 namespace Vallavan.Services.ModelContextProtocol.Tools
 {

@@ -69,6 +69,23 @@ public static partial class ObjectToSourceMcpData
     }
 
     /// <summary>
+    /// The fields after the text, compared through <paramref name="comp"/> (the text itself is
+    /// compared ordinally by the caller).
+    /// </summary>
+    internal static bool ResponseRestEqualWith(Response @this, Response obj, IEqualityComparer comp, Unit unitVar)
+    {
+        return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, @this.fileOffset, obj.fileOffset)
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, @this.unitInfo, obj.unitInfo)
+            && LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic(comp, @this.hintText, obj.hintText)
+            && @this.provenance == obj.provenance
+            && @this.lineTotal == obj.lineTotal
+            && @this.returnedLineCount == obj.returnedLineCount
+            && @this.windowStart == obj.windowStart
+            && @this.isTruncated == obj.isTruncated
+            && @this.moreAvailable == obj.moreAvailable;
+    }
+
+    /// <summary>
     /// Arguments of the source tool. Option fields that are None mean "use the default", which is
     /// why they are options rather than plain values.
     /// </summary>
