@@ -169,7 +169,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
     public static DeclarationReference NewQueryDataItemDeclarationReference(TypedIdentifier item) => new QueryDataItemDeclarationReference(item);
     public bool IsQueryDataItemDeclarationReference => _tag == 32;
 
-    public static DeclarationReference NewQueryColumnDeclarationReference(Identifier item1, FSharpOption<ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) => new QueryColumnDeclarationReference(item1, item2, item3, item4, item5);
+    public static DeclarationReference NewQueryColumnDeclarationReference(Identifier item1, FSharpOption<Vallavan.Syntax.ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) => new QueryColumnDeclarationReference(item1, item2, item3, item4, item5);
     public bool IsQueryColumnDeclarationReference => _tag == 33;
 
     public static DeclarationReference NewQueryFilterDeclarationReference(Identifier item) => new QueryFilterDeclarationReference(item);
@@ -595,11 +595,11 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
     public sealed class QueryColumnDeclarationReference : DeclarationReference
     {
         internal readonly Identifier item1;
-        internal readonly FSharpOption<ObjectReference> item2;
+        internal readonly FSharpOption<Vallavan.Syntax.ObjectReference> item2;
         internal readonly int item3;
         internal readonly FSharpOption<Identifier> item4;
         internal readonly FSharpOption<string> item5;
-        internal QueryColumnDeclarationReference(Identifier item1, FSharpOption<ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) : base(33)
+        internal QueryColumnDeclarationReference(Identifier item1, FSharpOption<Vallavan.Syntax.ObjectReference> item2, int item3, FSharpOption<Identifier> item4, FSharpOption<string> item5) : base(33)
         {
             this.item1 = item1;
             this.item2 = item2;
@@ -608,7 +608,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
             this.item5 = item5;
         }
         public Identifier Item1 => item1;
-        public FSharpOption<ObjectReference> Item2 => item2;
+        public FSharpOption<Vallavan.Syntax.ObjectReference> Item2 => item2;
         public int Item3 => item3;
         public FSharpOption<Identifier> Item4 => item4;
         public FSharpOption<string> Item5 => item5;
@@ -901,6 +901,23 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
     {
         var oref = TryObjectRef;
         return oref == null ? FSharpValueOption<int>.ValueNone : symbols.TryContextFreeObjectSymbol(oref.Value);
+    }
+
+    /// <summary>
+    /// The same declaration, also when seen through different objects of one base (a table and
+    /// its extension): equal local declarations in objects with the same basis object.
+    /// </summary>
+    public bool IsEquivalentTo(DeclarationReference other, WorkspaceSymbolIndex symbols)
+    {
+        if (Equals(other))
+            return true;
+        if (other is null || !Localize.Equals(other.Localize))
+            return false;
+        FSharpValueOption<int> a = TryObjectSymbol(symbols), b = other.TryObjectSymbol(symbols);
+        if (a.IsNone || b.IsNone)
+            return false;
+        FSharpValueOption<int> basisA = symbols.TryBasisObjectSymbol(a.Item), basisB = symbols.TryBasisObjectSymbol(b.Item);
+        return (basisA.IsSome ? basisA.Item : a.Item) == (basisB.IsSome ? basisB.Item : b.Item);
     }
 
     /// <summary>False for a reference that could not be resolved.</summary>
