@@ -1,7 +1,6 @@
 using System.Text.Json.Serialization;
 using Microsoft.FSharp.Core;
 using Vallavan.Semantics;
-using Vallavan.Text;
 namespace Vallavan.Services.WorkspaceQuery;
 /// <summary>
 /// One highlighted span: StartIndex and Length locate it in the text, Line and Column give its
