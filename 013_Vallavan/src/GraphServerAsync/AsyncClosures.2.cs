@@ -348,8 +348,9 @@ namespace GraphServerAsync
         >reply;
       public Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>
         >declarations;
-      internal FindDeclarationInsightsUsing(Vallavan.Graph.ProceduralGraphServer @this, Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>> declarations) {
+      internal CompleteDeclarationsReply(Vallavan.Graph.ProceduralGraphServer @this, Vallavan.Basis.Agent.Reply<System.Collections.Frozen.FrozenDictionary<int, System.Collections.Frozen.FrozenSet<Vallavan.Graph.Insight>>> reply, Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>> declarations) {
         this.@this = @this;
+        this.reply = reply;
         this.declarations = declarations;
       }
 
