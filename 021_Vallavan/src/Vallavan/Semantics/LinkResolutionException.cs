@@ -13,4 +13,9 @@ public sealed class LinkResolutionException : Exception
     /// The link at which the lookup failed.
     /// </summary>
     internal Link searchLink;
+
+    public LinkResolutionException(string message, Link searchLink, Exception innerException) : base(message, innerException)
+    {
+        this.searchLink = searchLink;
+    }
 }

@@ -67,9 +67,9 @@ namespace Vallavan.Semantics
                     if (result.Search.IsExternalReferenceLink)
                     {
                         LinkInfo original = ((Link.ExternalReferenceLink)result.Search).Item;
-                        dataSource = original.DataSource;
-                        localKey = original.LocalKey;
-                        isLocal = original.IsLocal;
+                        dataSource = original.Source;
+                        localKey = original.LineNo;
+                        isLocal = original.IsSkipped;
                     }
                     else
                     {
@@ -87,15 +87,15 @@ namespace Vallavan.Semantics
                         // link, so values set by resolution always win over the original ones.
                         LinkInfo item = ((Link.ExternalReferenceLink)link).Item;
                         link = Link.NewExternalReferenceLink(new LinkInfo(
-                            item.Reference,
-                            item.Search,
-                            item.Declarations,
+                            item.Object,
+                            item.Local,
+                            item.Resolution,
                             item.View,
-                            item.IsAlternate,
-                            item.ReferencedObject,
-                            item.LocalKey.IsSome ? item.LocalKey : localKey,
-                            item.IsLocal.IsSome ? item.IsLocal : isLocal,
-                            item.DataSource.IsSome ? item.DataSource : dataSource));
+                            item.ShowInBaseObject,
+                            item.ShownIn,
+                            item.LineNo.IsSome ? item.LineNo : localKey,
+                            item.IsSkipped.IsSome ? item.IsSkipped : isLocal,
+                            item.Source.IsSome ? item.Source : dataSource));
                     }
 
                     FSharpValueOption<NavigationKey> navigationKey = result.Search.NavigationKey(options.Doc);
@@ -103,7 +103,7 @@ namespace Vallavan.Semantics
                     // A link becomes local only when its navigation key's local key is at or past
                     // the start of the resolved node's parsed span; with no key or no parse info
                     // it stays as resolved.
-                    if (navigationKey.IsSome && parseInfo != null && navigationKey.Value.Item.LocalKey >= parseInfo.Value.StartIndex)
+                    if (navigationKey.IsSome && parseInfo != null && navigationKey.Value.LocalKey >= parseInfo.Value.StartIndex)
                     {
                         resolved = link.ReplaceLocal(result.Search.Localize);
                     }
