@@ -102,7 +102,7 @@ namespace Vallavan.Semantics.Xliff
                 // the same name in different modules resolves to distinct references.
                 return
                     FSharpOption<QualifiedObjectReference>.Some(
-                        new QualifiedObjectReference(od_1.ModuleId, od_1.NameReference)
+                        index.QualifiedObjectReference(od_1.Symbol)
                     );
             }
         }
