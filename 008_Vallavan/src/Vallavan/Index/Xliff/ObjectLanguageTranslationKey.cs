@@ -51,7 +51,7 @@ public sealed partial class ObjectLanguageTranslationKey : IEquatable<ObjectLang
                     TargetObjectType,
                     Reference.NewNameReference(
                         new QualifiedName(
-                            [new Identifier(TargetObjectName)]))));
+                            [new Identifier(TargetObjectName, null)]))));
         }
     }
 
@@ -91,7 +91,7 @@ public sealed partial class ObjectLanguageTranslationKey : IEquatable<ObjectLang
     public string ToString(WorkspaceSymbolIndex symbols)
     {
         var targetModuleDescriptor = symbols.ModuleDescriptor(TargetModuleId);
-        return $"Translation key from {SourceLanguage} to {TargetLanguage} for {TargetObjectType} {TargetObjectName.Quote()} in {targetModuleDescriptor}";
+        return $"Translation key from {SourceLanguage} to {TargetLanguage} for {TargetObjectType} {Typex_String.Quote(TargetObjectName, Quoting.WhenNotQuoted)} in {targetModuleDescriptor}";
     }
 
     /// <summary>
@@ -99,6 +99,6 @@ public sealed partial class ObjectLanguageTranslationKey : IEquatable<ObjectLang
     /// </summary>
     public override string ToString()
     {
-        return $"Translation key from {SourceLanguage} to {TargetLanguage} for {TargetObjectType} {TargetObjectName.Quote()} in {TargetModuleId}";
+        return $"Translation key from {SourceLanguage} to {TargetLanguage} for {TargetObjectType} {Typex_String.Quote(TargetObjectName, Quoting.WhenNotQuoted)} in {TargetModuleId}";
     }
 }
