@@ -490,6 +490,10 @@ namespace GraphServerAsync
         Microsoft.FSharp.Control.FSharpAsync<System.Collections.Frozen.
           FrozenDictionary<int, System.Collections.Frozen.FrozenSet<Vallavan.Graph.Insight>>
           >> {
+    internal FindDeclarationInsightsUsing(Vallavan.Graph.ProceduralGraphServer @this, Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>> declarations) {
+      this.@this = @this; this.declarations = declarations;
+    }
+
       public Vallavan.Graph.ProceduralGraphServer
         @this;
       public Microsoft.FSharp.Collections.FSharpList<System.ValueTuple<int, int>
@@ -808,6 +812,10 @@ namespace GraphServerAsync
       Microsoft.FSharp.Core.FSharpFunc<
         Microsoft.FSharp.Core.Unit,
         Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
+    internal StreamNodeEdgesUsing(Vallavan.Graph.ProceduralGraphServer @this, int toNode, Vallavan.Basis.Agent.Reply<System.Threading.Channels.ChannelReader<int>> reply, Microsoft.FSharp.Core.FSharpOption<System.Threading.CancellationToken> readerStopToken, int fromNode) {
+      this.@this = @this; this.toNode = toNode; this.reply = reply; this.readerStopToken = readerStopToken; this.fromNode = fromNode;
+    }
+
       public Vallavan.Graph.ProceduralGraphServer
         @this;
       /// <summary>
@@ -852,6 +860,10 @@ namespace GraphServerAsync
         Vallavan.Graph.Server.ProceduralGraphClient,
         Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit>> {
       public int toNode;
+      internal ShortestPathStreamer(int toNode)
+      {
+          this.toNode = toNode;
+      }
       public Vallavan.Basis.Agent.Reply<System.Threading.Channels.
         ChannelReader<int>
         >reply;

@@ -171,6 +171,10 @@ internal static partial class AsyncClosures {
   [global::System.Serializable]
   internal sealed class CommitsWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit,
     global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+    internal CommitsWorkflow(ProceduralGraphServer @this, global::Vallavan.Basis.Agent.Reply<global::System.Threading.Channels.ChannelReader<int>> reply, FSharpOption<global::System.Threading.CancellationToken> readerStopToken, int originNode) {
+      this.@this = @this; this.reply = reply; this.readerStopToken = readerStopToken; this.originNode = originNode;
+    }
+
     public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>
       Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
       // The assertion runs before the client is built, so an inactive service fails fast without
@@ -349,6 +353,10 @@ internal static partial class AsyncClosures {
   [global::System.Serializable]
   internal sealed class RimdingWorkflow : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit,
     global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> {
+    internal RimdingWorkflow(ProceduralGraphServer @this, int tableNode, global::Vallavan.Basis.Agent.Reply<global::System.Threading.Channels.ChannelReader<Vallavan.Graph.RimdingAnalysisResult>> reply, FSharpOption<global::System.Threading.CancellationToken> readerStopToken, int originNode) {
+      this.@this = @this; this.tableNode = tableNode; this.reply = reply; this.readerStopToken = readerStopToken; this.originNode = originNode;
+    }
+
     public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>
       Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
       // The active-state check comes first; if it throws, the client is never created.

@@ -59,6 +59,13 @@ namespace GraphServerAsync {
       public Vallavan.Basis.Agent.Reply<FSharpSet<int>> reply;
       public FSharpSet<int> nodeIds;
       public Vallavan.License.FlowDirection closureDirection;
+      internal FindMinimalNodesScope(Vallavan.Graph.ProceduralGraphServer @this, Vallavan.Basis.Agent.Reply<FSharpSet<int>> reply, FSharpSet<int> nodeIds, Vallavan.License.FlowDirection closureDirection)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.nodeIds = nodeIds;
+          this.closureDirection = closureDirection;
+      }
       public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         Vallavan.Graph.CodeGraphStatusRelay statusRelay = this.@this.status;
         Vallavan.Graph.CodeGraphStatus status = Vallavan.Graph.CodeGraphStatus.Active;
@@ -176,6 +183,13 @@ namespace GraphServerAsync {
       public Vallavan.Basis.Agent.Reply<ChannelReader<Vallavan.Graph.GraphNodePath>> reply;
       public FSharpOption<CancellationToken> readerStopToken;
       public Vallavan.Graph.DataStream<int> nodeStream;
+      internal NodePathStreamScope(Vallavan.Graph.ProceduralGraphServer @this, Vallavan.Basis.Agent.Reply<ChannelReader<Vallavan.Graph.GraphNodePath>> reply, FSharpOption<CancellationToken> readerStopToken, Vallavan.Graph.DataStream<int> nodeStream)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.readerStopToken = readerStopToken;
+          this.nodeStream = nodeStream;
+      }
       public override FSharpAsync<Unit> Invoke(Unit unitVar) {
         Vallavan.Graph.CodeGraphStatusRelay statusRelay = this.@this.status;
         Vallavan.Graph.CodeGraphStatus status = Vallavan.Graph.CodeGraphStatus.Active;
@@ -357,6 +371,16 @@ namespace GraphServerAsync {
       public FSharpOption<int> maxDepth;
       public FSharpOption<int> limit;
       public Vallavan.License.FlowDirection direction;
+      internal GraphSearchClosure(Vallavan.Graph.ProceduralGraphServer @this, Vallavan.Basis.Agent.Reply<ChannelReader<Vallavan.Graph.GraphSearchStep>> reply, FSharpOption<CancellationToken> readerStopToken, int originNode, FSharpOption<int> maxDepth, FSharpOption<int> limit, Vallavan.License.FlowDirection direction)
+      {
+          this.@this = @this;
+          this.reply = reply;
+          this.readerStopToken = readerStopToken;
+          this.originNode = originNode;
+          this.maxDepth = maxDepth;
+          this.limit = limit;
+          this.direction = direction;
+      }
     }
   }
 }

@@ -25,6 +25,11 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Vallavan.Graph.ProceduralGraphServerMessage msg;
+            internal ServerMessageHandler(global::Vallavan.Graph.ProceduralGraphServer @this, global::Vallavan.Graph.ProceduralGraphServerMessage msg)
+            {
+                this.@this = @this;
+                this.msg = msg;
+            }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 switch (this.msg.Tag)
@@ -190,6 +195,10 @@ namespace GraphServerAsync
         internal sealed class StatusExceptionHandler : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
+            internal StatusExceptionHandler(global::Vallavan.Graph.ProceduralGraphServer @this)
+            {
+                this.@this = @this;
+            }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception x)
             {
                 // The return value has to be Some; returning None from a TryWith handler would
@@ -208,6 +217,11 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
+            internal TryWithComputation(global::Vallavan.Graph.ProceduralGraphServer @this, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation)
+            {
+                this.@this = @this;
+                this.computation = computation;
+            }
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
             {
                 return AsyncPrimitives.TryWith<global::Microsoft.FSharp.Core.Unit>(ctxt, this.computation, (global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>)new StatusExceptionHandler(this.@this));
@@ -223,6 +237,11 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Microsoft.FSharp.Core.FSharpOption<global::System.Exception> error;
+            internal ErrorStatusComputation(global::Vallavan.Graph.ProceduralGraphServer @this, global::Microsoft.FSharp.Core.FSharpOption<global::System.Exception> error)
+            {
+                this.@this = @this;
+                this.error = error;
+            }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 // Delay postpones FailureStatusComputation until the try/with is running, so
@@ -278,6 +297,11 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Microsoft.FSharp.Core.FSharpOption<global::System.Exception> error;
+            internal FailureStatusComputation(global::Vallavan.Graph.ProceduralGraphServer @this, global::Microsoft.FSharp.Core.FSharpOption<global::System.Exception> error)
+            {
+                this.@this = @this;
+                this.error = error;
+            }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 FSharpAsync<Unit> computation1;
@@ -314,6 +338,10 @@ namespace GraphServerAsync
         internal sealed class ResetGraphState : global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Core.Unit, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
+            internal ResetGraphState(global::Vallavan.Graph.ProceduralGraphServer @this)
+            {
+                this.@this = @this;
+            }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 // The references are cleared before the status flips to Inactive, so once the
@@ -339,6 +367,11 @@ namespace GraphServerAsync
         {
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply;
+            internal ReplyFailureHandler(global::Vallavan.Graph.ProceduralGraphServer @this, global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply)
+            {
+                this.@this = @this;
+                this.reply = reply;
+            }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception x)
             {
                 FSharpAsync<Unit> computation;
@@ -374,6 +407,12 @@ namespace GraphServerAsync
             public global::Vallavan.Graph.ProceduralGraphServer @this;
             public global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply;
             public global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
+            internal ReplyTryWithComputation(global::Vallavan.Graph.ProceduralGraphServer @this, global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply, global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation)
+            {
+                this.@this = @this;
+                this.reply = reply;
+                this.computation = computation;
+            }
             public override global::Microsoft.FSharp.Control.AsyncReturn Invoke(global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit> ctxt)
             {
                 return AsyncPrimitives.TryWith<global::Microsoft.FSharp.Core.Unit>(ctxt, this.computation, (global::Microsoft.FSharp.Core.FSharpFunc<global::System.Exception, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>>)new ReplyFailureHandler(this.@this, this.reply));
@@ -391,6 +430,13 @@ namespace GraphServerAsync
             public global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply;
             public IProgress<global::Vallavan.Graph.CodeGraphStartProgressInfo> progress;
             public global::Vallavan.Graph.CodeGraphDetail graphDetail;
+            internal StartGraphComputation(global::Vallavan.Graph.ProceduralGraphServer @this, global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply, IProgress<global::Vallavan.Graph.CodeGraphStartProgressInfo> progress, global::Vallavan.Graph.CodeGraphDetail graphDetail)
+            {
+                this.@this = @this;
+                this.reply = reply;
+                this.progress = progress;
+                this.graphDetail = graphDetail;
+            }
             public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
             {
                 global::Vallavan.Graph.CodeGraphStatusRelay statusRelay = this.@this.status;
@@ -413,6 +459,13 @@ namespace GraphServerAsync
             public global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply;
             public IProgress<global::Vallavan.Graph.CodeGraphStartProgressInfo> progress;
             public global::Vallavan.Graph.CodeGraphDetail graphDetail;
+            internal ProvisioningScope(global::Vallavan.Graph.ProceduralGraphServer @this, global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.Unit> reply, IProgress<global::Vallavan.Graph.CodeGraphStartProgressInfo> progress, global::Vallavan.Graph.CodeGraphDetail graphDetail)
+            {
+                this.@this = @this;
+                this.reply = reply;
+                this.progress = progress;
+                this.graphDetail = graphDetail;
+            }
         }
     }
 }

@@ -11,6 +11,7 @@ using System.Collections.Immutable;
 using System.Diagnostics;
 using System.Threading;
 using System.Threading.Channels;
+using Channel = System.Threading.Channels.Channel;
 
 namespace GraphServerAsync { static internal partial class AsyncClosures {
 internal sealed partial class GraphSearchClosure : FSharpFunc<Unit, FSharpAsync<Unit>> {
@@ -130,6 +131,12 @@ internal sealed class InsightCompletion : FSharpFunc<Unit, FSharpAsync<Unit>> {
   public Vallavan.Graph.ProceduralGraphServer @this;
   public Reply<FrozenDictionary<int, FrozenSet<Vallavan.Graph.Insight>>> reply;
   public int baseObject;
+  internal InsightCompletion(Vallavan.Graph.ProceduralGraphServer @this, Reply<FrozenDictionary<int, FrozenSet<Vallavan.Graph.Insight>>> reply, int baseObject)
+  {
+      this.@this = @this;
+      this.reply = reply;
+      this.baseObject = baseObject;
+  }
   public override FSharpAsync<Unit> Invoke(Unit unitVar) {
     // The status check runs before the child starts, so an inactive service fails in the caller's
     // flow rather than through the reply.
@@ -267,6 +274,12 @@ internal sealed class InsightQueryCompletion : FSharpFunc<Unit, FSharpAsync<Unit
   public Vallavan.Graph.ProceduralGraphServer @this;
   public Reply<ImmutableArray<Vallavan.Graph.Insight>> reply;
   public Vallavan.Graph.InsightQuery query;
+  internal InsightQueryCompletion(Vallavan.Graph.ProceduralGraphServer @this, Reply<ImmutableArray<Vallavan.Graph.Insight>> reply, Vallavan.Graph.InsightQuery query)
+  {
+      this.@this = @this;
+      this.reply = reply;
+      this.query = query;
+  }
   public override FSharpAsync<Unit> Invoke(Unit unitVar) {
     // Same order as the insight step: check the status first, then create the query client lazily
     // inside a child tied to the reply.

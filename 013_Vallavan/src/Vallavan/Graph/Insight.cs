@@ -119,6 +119,14 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
     [global::System.Diagnostics.DebuggerNonUserCode]
     public int Tag => _tag;
 
+    public static class Tags
+    {
+        public const int Commit = 0;
+        public const int UserAction = 1;
+        public const int EventPublisher = 2;
+        public const int Rimd = 3;
+    }
+
     /// <summary>
     /// Text shown in the debugger, formatted the same way as ToString but with output depth capped.
     /// </summary>

@@ -44,4 +44,11 @@ public sealed partial class ProceduralGraphServer
     /// <summary>Reads the graph index directly, so the graph must have been built first.</summary>
     FSharpAsync<Unit> ICodeGraphService.DumpInsightsAsync(IEnumerable<int> objectFilter, string outputDirectory, string workspacePath, IProgress<ProgressInfo> progress) =>
         ProceduralInsightDump.dumpInsightsAsync(this, codeGraphIndex.Value, options.symbolIndex, objectFilter, outputDirectory, workspacePath, progress);
+
+    /// <summary>The procedural graph is built at procedural detail only; any other detail throws.</summary>
+    internal void assertProcedural(CodeGraphDetail graphDetail)
+    {
+        if (!graphDetail.IsProcedural)
+            throw new ArgumentException($"The procedural graph server builds only procedural detail, not {graphDetail}.", nameof(graphDetail));
+    }
 }

@@ -96,7 +96,7 @@ public sealed partial class ProceduralGraphServer
 
     internal CodeGraphCounter counter = new();
 
-    internal CodeGraphDetail detail = CodeGraphDetail.DetailedDependencyGraph;
+    internal CodeGraphDetail detail = CodeGraphDetail.Procedural;
 
     internal FSharpOption<WorkspaceCodeGraphIndex> codeGraphIndex = FSharpOption<WorkspaceCodeGraphIndex>.None;
 

@@ -150,6 +150,21 @@ public abstract class ProceduralGraphServerMessage : IEquatable<ProceduralGraphS
 	public bool IsFindOnPremProcedureUsages => Tag == 12;
 
 	public int Tag => _tag;
+	public static class Tags {
+		public const int Start = 0;
+		public const int Stop = 1;
+		public const int FindNodes = 2;
+		public const int FindMinimalNodes = 3;
+		public const int ContextualizeNodes = 4;
+		public const int FindGraphAsync = 5;
+		public const int FindImmediateInsightsAsync = 6;
+		public const int FindImmediateInsightsSingleAsync = 7;
+		public const int FindDeclarationInsightsAsync = 8;
+		public const int FindShortestPathAsync = 9;
+		public const int FindCommitsAsync = 10;
+		public const int FindRimdAsync = 11;
+		public const int FindOnPremProcedureUsages = 12;
+	}
 
 	/// <summary>
 	/// The debugger display uses the F# "%+0.8A" format, which caps the printed depth and width, so

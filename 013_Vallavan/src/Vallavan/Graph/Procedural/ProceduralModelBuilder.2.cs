@@ -29,4 +29,20 @@ public partial class ProceduralModelBuilder
         var inbound = inboundFlows.GetOrAdd(targetId, newFlows);
         lock (inbound) inbound.Add(sourceId);
     }
+
+    /// <summary>
+    /// Freezes the collected nodes into a model. Node ids index the node array, so the generator
+    /// must hand out ids densely from 0; each node takes the flows recorded for its id.
+    /// </summary>
+    public ProceduralModel ToModel()
+    {
+        var nodes = new ProceduralNode[nodeMap.Count];
+        foreach (var (id, node) in nodeMap)
+        {
+            ImmutableArray<int> Flows(ConcurrentDictionary<int, List<int>> map) =>
+                map.TryGetValue(id, out var ids) ? ids.ToImmutableArray() : ImmutableArray<int>.Empty;
+            nodes[id] = new ProceduralNode(node.Label, node.Properties, node.Parent, Flows(inboundFlows), Flows(outboundFlows));
+        }
+        return new ProceduralModel(ImmutableArray.Create(nodes), commitNode);
+    }
 }

@@ -1,3 +1,6 @@
+using System.Collections.Frozen;
+using System.Collections.Generic;
+using Vallavan.License;
 using Microsoft.FSharp.Core;
 
 namespace Vallavan.Graph.Procedural
@@ -12,5 +15,19 @@ namespace Vallavan.Graph.Procedural
         /// expanded; the origin is at depth 0.
         internal static bool ExceedsMaxDepth(FSharpOption<int> maxDepth, FlowNode node) =>
             maxDepth != null && node.DepthValue >= maxDepth.Value;
+    
+        /// <summary>
+        /// The procedural scope nodes nearest to a node in the given direction, walking only inside
+        /// coverage and stopping at each scope node found.
+        /// </summary>
+        public static FrozenSet<int> findNearestProcedurals(ProceduralModel model, int nodeId, FrozenSet<int> coverage, FlowDirection direction)
+        {
+            var result = new HashSet<int>();
+            var pending = new Queue<int>();
+            foreach (var next in nextNodes(model, nodeId, direction))
+                if (coverage.Contains(next)) pending.Enqueue(next);
+            CollectReachable(model, direction, coverage, new HashSet<int> { nodeId }, result, pending);
+            return result.ToFrozenSet();
+        }
     }
 }
