@@ -345,7 +345,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             if (!modules.TryGetValue(moduleId, out var moduleNode))
             {
                 w.StartWriteNode(NodeLabel.Module);
-                w.WriteProperty(NodePropertyName.Id, moduleId.ToString());
+                w.WriteProperty(NodePropertyName.Id, moduleId);
                 modules[moduleId] = moduleNode = w.StopWriteNode();
             }
             w.StartWriteNode(LabelOf(index.Type(symbol)));
