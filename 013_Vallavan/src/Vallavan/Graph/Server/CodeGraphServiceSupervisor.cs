@@ -26,9 +26,9 @@ public partial class CodeGraphServiceSupervisor
             // own records.
             serviceChanged.Trigger(new CodeGraphServiceSupervisorEvent(service.Id, ev));
 
-            // A disposed status is never added to the history; the service is unsubscribed
+            // A disposed service (Exit) is never added to the history; it is unsubscribed
             // instead.
-            if (ev.status.IsDisposed)
+            if (ev.status.IsExit)
             {
                 SupervisorOperations.Unsubscribe(this, serviceId, null);
             }
