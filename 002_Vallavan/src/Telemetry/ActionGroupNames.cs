@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using static Basis.Cs.Prelude;
+using static Vallavan.Basis.Cs.Prelude;
 namespace Telemetry;
 
 /// <summary>

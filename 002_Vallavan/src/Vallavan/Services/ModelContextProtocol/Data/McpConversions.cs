@@ -75,11 +75,11 @@ public static class McpProcedureAccessModule
     {
         switch (scope.Tag)
         {
-            case ProcedureScope.Tags.CodeunitInternal:
+            case ProcedureScope.Tags.Internal:
                 return McpProcedureAccess.Internal;
-            case ProcedureScope.Tags.CodeunitProtected:
+            case ProcedureScope.Tags.Protected:
                 return McpProcedureAccess.Protected;
-            case ProcedureScope.Tags.CodeunitGlobal:
+            case ProcedureScope.Tags.Global:
                 return McpProcedureAccess.Global;
             // Every scope tag not named above, including any added later, is reported as Local.
             default:

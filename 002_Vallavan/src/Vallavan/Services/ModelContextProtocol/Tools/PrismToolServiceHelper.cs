@@ -475,9 +475,9 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             DeclarationReference dr
         )
         {
-            var symbolKind = Typex_SymbolNodes_DeclarationReference.TrySymbolKind(dr);
+            var symbolKind = dr.GetSymbolKind();
             var pathKind = symbolKind.IsSome
-                ? Typex_SymbolNodes.TryPrismPathStepKind(symbolKind.Value)
+                ? Typex_SymbolNodes.ToPrismPathStepKind(symbolKind.Value)
                 : FSharpValueOption<PrismPathStepKind>.ValueNone;
             if (pathKind.IsNone)
             {
@@ -625,10 +625,10 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                 return Vallavan.Services.ModelContextProtocol.Data.McpData.SourceProvenance.Unknown;
             }
 
-            return scope.Value.CompilationUnitTypeUsage switch
+            return scope.Value.compilationUnitTypeUsage switch
             {
                 null => Vallavan.Services.ModelContextProtocol.Data.McpData.SourceProvenance.Unknown,
-                { Value.Tag: CompilationUnitTypeUsage.Tags.SymbolsOnly } => Vallavan.Services.ModelContextProtocol.Data.McpData.SourceProvenance.SymbolsUnavailable,
+                { Value.IsSymbol: true } => Vallavan.Services.ModelContextProtocol.Data.McpData.SourceProvenance.SymbolsUnavailable,
                 _ => Vallavan.Services.ModelContextProtocol.Data.McpData.SourceProvenance.AlSource
             };
         }
@@ -641,6 +641,14 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             {
                 this.graphService = graphService;
             }
+
+            /// <summary>
+            /// True for a node that can carry procedural flow: data type and object nodes carry
+            /// none themselves (see tryNoFlowHintAsync). Without a graph index every node passes.
+            /// </summary>
+            public override bool Invoke(int nodeId) =>
+                graphService.GraphIndex is not { Value: var idx }
+                || !(idx.ReverseObjectIndex.ContainsKey(nodeId) || idx.TypeIndex.Values.Contains(nodeId));
         }
     }
 }
