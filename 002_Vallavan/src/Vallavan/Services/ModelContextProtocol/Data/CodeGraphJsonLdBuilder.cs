@@ -70,7 +70,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
             }
             // Only these edge kinds are declared as id-set terms, so their link targets are read
             // as node references rather than strings.
-            var edgeNames = new[] {Vallavan.Graph.EdgeLabel.extends, Vallavan.Graph.EdgeLabel.implements, Vallavan.Graph.EdgeLabel.contains, Vallavan.Graph.EdgeLabel.parentOf};
+            var edgeNames = new[] {Vallavan.Graph.EdgeLabel.Extends, Vallavan.Graph.EdgeLabel.Implements, Vallavan.Graph.EdgeLabel.Contains};
             foreach (var it in edgeNames) {
                 JsonLdTerms.AddIdSetTerm(context, g.predicateIri("", Vallavan.Graph.SemanticMeta.edgeLabels.Literal(it)));
             }

@@ -9,7 +9,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data;
 /// <see cref="McpData.ErrorCode"/> and the retry fields.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-public static class McpErrorModule
+public static partial class McpErrorModule
 {
     /// <summary>
     /// The retry fields of a failure: whether the identical call can never succeed, how long to

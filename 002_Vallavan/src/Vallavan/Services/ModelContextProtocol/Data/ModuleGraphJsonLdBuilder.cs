@@ -124,7 +124,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
          }
 
          // Only the Declares edge gets a context entry marking its values as IRIs in a set.
-         var edgeKey = predicateIri("", SemanticMeta.edgeLabels.Literal(EdgeLabel.Declares));
+         var edgeKey = predicateIri("", SemanticMeta.edgeLabels.Literal(EdgeLabel.Dependency));
          var typeContainer = new JsonObject();
          typeContainer["@type"] = JsonValue.Create("@id");
          typeContainer["@container"] = JsonValue.Create("@set");
