@@ -35,8 +35,9 @@ internal static partial class GraphServerClosures {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
-      internal StartTryWrapper(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      internal StartTryWrapper(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
           this.progress = progress;
@@ -136,8 +137,9 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
-      internal BindDisposableStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      internal BindDisposableStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail, Microsoft.FSharp.Control.FSharpAsync<System.IDisposable> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
           this.progress = progress;
@@ -215,8 +217,9 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public Vallavan.Graph.CodeGraphDetail detail;
-      internal BindCancellationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail)
+      internal BindCancellationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Vallavan.Graph.CodeGraphDetail detail, Microsoft.FSharp.Control.FSharpAsync<System.Threading.CancellationToken> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
           this.progress = progress;
@@ -298,8 +301,9 @@ internal static partial class GraphServerClosures {
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
     public System.Progress<Vallavan.Basis.ProgressInfo> configProgress;
-      internal BindActivationDataStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, System.Progress<Vallavan.Basis.ProgressInfo> configProgress)
+      internal BindActivationDataStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, System.Progress<Vallavan.Basis.ProgressInfo> configProgress, Microsoft.FSharp.Control.FSharpAsync<Vallavan.Graph.Server.GraphServerServiceActivationData> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
           this.progress = progress;
@@ -354,8 +358,9 @@ internal static partial class GraphServerClosures {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
     public System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress;
-      internal BindConfigurationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress)
+      internal BindConfigurationStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, System.IProgress<Vallavan.Graph.CodeGraphStartProgressInfo> progress, Microsoft.FSharp.Control.FSharpAsync<Vallavan.Graph.Server.GraphServerConfiguration> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
           this.progress = progress;
@@ -430,8 +435,9 @@ internal static partial class GraphServerClosures {
   internal sealed partial class BindProcessTokenStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
-      internal BindProcessTokenStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      internal BindProcessTokenStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, Microsoft.FSharp.Control.FSharpAsync<Vallavan.Basis.ProcessToken> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
       }
@@ -535,8 +541,9 @@ internal static partial class GraphServerClosures {
   internal sealed partial class TryWithFailureStep : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Control.AsyncActivation<Microsoft.FSharp.Core.Unit>, Microsoft.FSharp.Control.AsyncReturn> {
     public Vallavan.Graph.Server.GraphServerService @this;
     public Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply;
-      internal TryWithFailureStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply)
+      internal TryWithFailureStep(Vallavan.Graph.Server.GraphServerService @this, Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit> reply, Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> computation)
       {
+          this.computation = computation;
           this.@this = @this;
           this.reply = reply;
       }

@@ -89,6 +89,7 @@ using System.Threading.Channels;
 
 		[Serializable]
 		internal sealed partial class DeactivateStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
+			public GraphServerService @this;
 			internal DeactivateStep(GraphServerService @this)
 			{
 			    this.@this = @this;
@@ -106,6 +107,7 @@ using System.Threading.Channels;
 
 		[Serializable]
 		internal sealed partial class ExitStatusStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
+			public GraphServerService @this;
 			internal ExitStatusStep(GraphServerService @this)
 			{
 			    this.@this = @this;

@@ -24,7 +24,7 @@ public sealed class TurtleSparqlTests : IDisposable
     Process? server;
     Uri? serverUri;
 
-    static string StandIn => Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "GraphServer.exe" : "GraphServer");
+    internal static string StandIn => Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "GraphServer.exe" : "GraphServer");
 
     sealed class FileStreams(string folder) : FSharpFunc<int, Stream>
     {
@@ -259,7 +259,7 @@ public sealed class TurtleSparqlTests : IDisposable
         Assert.Equal((onAction, modify), (path[0], path[^1]));
     }
 
-    static async Task<Vallavan.Index.Symbol.WorkspaceSymbolIndex> LoadWorkspaceAsync(string folder)
+    internal static async Task<Vallavan.Index.Symbol.WorkspaceSymbolIndex> LoadWorkspaceAsync(string folder)
     {
         var source = Vallavan.Workspace.WorkspaceSourceRef.FromFilePath(folder).ResultValue;
         var provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);

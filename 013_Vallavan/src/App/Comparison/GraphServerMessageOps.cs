@@ -13,7 +13,7 @@ using static Microsoft.FSharp.Core.LanguagePrimitives.HashCompare;
 
 namespace App.Comparison
 {
-  static class GraphServerMessageOps
+  static partial class GraphServerMessageOps
   {
     /// <summary>
     /// Seed added on every mixing step; the same constant is used whether or not the field being

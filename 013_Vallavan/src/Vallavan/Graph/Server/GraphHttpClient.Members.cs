@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Frozen;
 using System.Collections.Generic;
+using System.Collections.Immutable;
 using Microsoft.FSharp.Core;
 using System.Diagnostics;
 using System.IO;
@@ -49,6 +51,22 @@ namespace Vallavan.Graph.Server
         /// <summary>The steps of the procedural graph explored from originNode in the direction, streamed.</summary>
         public IAsyncEnumerable<GraphSearchStep> FindProceduralGraphAsync(int originNode, Vallavan.License.FlowDirection direction, FSharpOption<int> limit, FSharpOption<int> maxDepth) =>
             FSharp.Control.AsyncSeq.delay(new GraphServerAsync.ClientStatics.ProceduralGraphSearch(this, originNode, direction, limit, maxDepth));
+
+        /// <summary>The paths of the nodes (each up its containers), one per node id, streamed.</summary>
+        public IAsyncEnumerable<GraphNodePath> GetNodePathsAsync(DataStream<int> nodeIds) =>
+            FSharp.Control.AsyncSeq.delay(new GraphServerAsync.ClientStatics.NodePathSequenceStart(this, nodeIds));
+
+        /// <summary>The insights of every node the base object contains, keyed by node, as the server propagates them.</summary>
+        public FSharpAsync<FrozenDictionary<int, FrozenSet<Insight>>> FindImmediateInsightsAsync(int commitNodeId, int baseObjectNodeId) =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new GraphServerAsync.ClientStatics.ImmediateInsightsQuery(this, commitNodeId, baseObjectNodeId));
+
+        /// <summary>The insights of the query's kind found from its start node.</summary>
+        public FSharpAsync<ImmutableArray<Insight>> FindImmediateInsightsSingleAsync(int commitNodeId, InsightQuery query) =>
+            ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new GraphServerAsync.ClientStatics.FindImmediateInsightsClosure(this, commitNodeId, query));
+
+        /// <summary>The nodes reached from originId that flow straight into the commit node, streamed.</summary>
+        public IAsyncEnumerable<int> FindCommitsAsync(int originId, int commitNodeId) =>
+            FSharp.Control.AsyncSeq.delay(new GraphServerAsync.ClientStatics.FindCommitsUsing(this, originId, commitNodeId));
 
         internal FSharpAsync<Stream> httpGetAsync(Uri requestUri) => httpResponseStreamAsync(requestUri);
 

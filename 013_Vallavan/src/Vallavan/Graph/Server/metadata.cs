@@ -295,7 +295,7 @@ namespace Vallavan.Graph.Server
     /// </summary>
     [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.RecordType)]
     [global::System.Serializable]
-    public sealed class GraphServerServiceActivationData : global::System.IEquatable<global::Vallavan.Graph.Server.GraphServerServiceActivationData>, global::System.Collections.IStructuralEquatable
+    public sealed partial class GraphServerServiceActivationData : global::System.IEquatable<global::Vallavan.Graph.Server.GraphServerServiceActivationData>, global::System.Collections.IStructuralEquatable
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         internal readonly string BackingWorkspacePath;

@@ -442,4 +442,18 @@ public static class SparqlQueries
         return
             $"{sparql}{Environment.NewLine}LIMIT {limitValue.ToString(System.Globalization.CultureInfo.InvariantCulture)}";
     }
+
+    /// <summary>
+    /// The ProceduralRimding query with the origin and table nodes bound: the nodes procedurally
+    /// reached from the origin (itself included) that flow straight into a dispatch of the table,
+    /// with the dispatch's type.
+    /// </summary>
+    public static string getProceduralRimdingSparql(int originNode, int tableNode) =>
+        SparqlMetadata.replaceVariables(
+            ListModule.OfArray(new[]
+            {
+                new TypedVariableBinding("origin", new LiteralizableNodeId(originNode)),
+                new TypedVariableBinding("table", new LiteralizableNodeId(tableNode)),
+            }),
+            proceduralRimdingQuery.sparql);
 }
