@@ -30,7 +30,7 @@ internal static class ReloadResponseFactory
         if (outcome.IsError)
         {
             string error = outcome.ErrorValue;
-            FSharpOption<int> requestedId = request.reloadId;
+            FSharpOption<int> requestedId = request.ReloadId;
             // Without a requested reloadId the failure belongs to a reload this call started
             // itself, so retrying the same call offers nothing and retry is false.
             if (requestedId == null)
@@ -67,14 +67,14 @@ internal static class ReloadResponseFactory
             nextResource = FSharpOption<string>.Some(CodeGraphStatusResource);
             retryAfterSeconds = FSharpOption<int>.Some(McpErrorModule.loadingRetryAfterSeconds(loading.progressPercent));
         }
-        else if (!availability.IsReady)
+        else if (!availability.IsActive)
         {
             nextResource = FSharpOption<string>.Some(CodeGraphStatusResource);
         }
 
         // The code graph message is omitted exactly when the graph is ready, so its presence
         // signals something still to wait for.
-        FSharpOption<string> codeGraphMessage = availability.IsReady
+        FSharpOption<string> codeGraphMessage = availability.IsActive
             ? null
             : FSharpOption<string>.Some(CodeGraphStatusMessage.ofAvailability(availability));
 
@@ -123,7 +123,7 @@ internal static class ReloadResponseFactory
         // exist yet.
         return ReloadReply.NewSuccess(new ReloadWorkspaceMcpData.ReloadResult(
             reload.id,
-            McpData.ReloadState.Started,
+            McpData.ReloadState.Running,
             null, null, null, null, null, null, null,
             McpData.ReadinessStatusModule.ofCodeGraph(tool.codeGraphProvider.Availability),
             FSharpOption<string>.Some(SymbolsStatusResource),

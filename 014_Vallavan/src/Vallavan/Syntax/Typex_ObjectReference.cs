@@ -10,6 +10,8 @@ namespace Vallavan.Syntax {
   public static class Typex_ObjectReference {
     /// <summary>The reference to the object of that type named or numbered by the reference.</summary>
     public static ObjectReference __na7fd25e7791f63f07bfcc480(ObjectType type, Reference reference) => new ObjectReference(type, reference);
+    /// <summary>The name of the object's type (as <see cref="GetTypeName"/>).</summary>
+    public static string __typeName(ref ObjectReference a) => GetTypeName(a);
     public static Microsoft.FSharp.Core.FSharpValueOption<int> GetReferenceId(ObjectReference a) {
       return Typex_Reference.TryGetId(a.Reference);
     }

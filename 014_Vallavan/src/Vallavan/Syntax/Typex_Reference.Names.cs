@@ -7,5 +7,12 @@ namespace Vallavan.Syntax {
     public static Microsoft.FSharp.Core.FSharpValueOption<string> __n75a1764ce15a993845c6235f(Reference a) => TryGetName(a);
     /// <summary><see cref="Format"/> under its compiled name: the name, or else the id, as text.</summary>
     public static string __n1321deec6c0d7efcd062e1b3(Reference a) => Format(a);
+    /// <summary>The name of a name reference (its last part, as <see cref="TryGetName"/>); ValueNone for an id reference.</summary>
+    public static Microsoft.FSharp.Core.FSharpValueOption<string> __tryGetText(Reference a) => TryGetName(a);
+    /// <summary>The reference as text: the name, or else the id.</summary>
+    public static string __toText(Reference a) => Format(a);
+    /// <summary>The id of an id reference; None for a name reference.</summary>
+    public static Microsoft.FSharp.Core.FSharpOption<int> __tryGetId(Reference a) =>
+      TryGetId(a) is { IsSome: true } id ? Microsoft.FSharp.Core.FSharpOption<int>.Some(id.Value) : null;
   }
 }

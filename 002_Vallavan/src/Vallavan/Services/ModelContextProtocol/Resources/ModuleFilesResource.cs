@@ -336,7 +336,7 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
             // the module.
             var moduleFiles = ListModule.OfSeq(
                 allFiles
-                    .Where(cuf => cuf.Module.Id == m.Id)
+                    .Where(cuf => cuf.ModuleId == m.Id)
                     .Select(cuf => ModuleFileEntryMapper(cuf))
                     .Where(entry => entry != null)
                     .Select(entry => entry.Value)

@@ -1,3 +1,4 @@
+using System.Linq;
 using System;
 using System.ComponentModel;
 using System.Text.Json.Serialization;
@@ -156,6 +157,29 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             return ListModule.Map(
                 FuncConvert.FromFunc<Tuple<ObjectType, int>, ObjectKindCount>(pair => new ObjectKindCount((McpObjectKind)(int)pair.Item1, pair.Item2)),
                 MapModule.ToList(counts));
+        }
+
+        /// <summary>
+        /// Current minus previous for every figure; the per-kind list holds only the kinds whose
+        /// count changed (a kind present on one side only counts as zero on the other).
+        /// </summary>
+        public static DiffMetrics computeDiff(WorkspaceMetrics previous, WorkspaceMetrics current)
+        {
+            FSharpMap<ObjectType, int> deltas = MapModule.Empty<ObjectType, int>();
+            foreach (ObjectType kind in current.objectsByKindMap.Keys.Union(previous.objectsByKindMap.Keys))
+            {
+                int delta = (current.objectsByKindMap.TryFind(kind) is { } c ? c.Value : 0)
+                          - (previous.objectsByKindMap.TryFind(kind) is { } p ? p.Value : 0);
+                if (delta != 0)
+                    deltas = deltas.Add(kind, delta);
+            }
+            return new DiffMetrics(
+                current.moduleCount - previous.moduleCount,
+                current.namespaceCount - previous.namespaceCount,
+                current.objectCount - previous.objectCount,
+                current.compilationErrorCount - previous.compilationErrorCount,
+                current.compilationFileCount - previous.compilationFileCount,
+                toObjectKindCounts(deltas));
         }
 
         /// <summary>
