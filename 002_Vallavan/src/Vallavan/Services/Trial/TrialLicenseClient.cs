@@ -845,7 +845,7 @@ namespace Vallavan.Services.Trial
             /// </summary>
             public override FSharpOption< FSharpAsync< Response > > Invoke(Exception ex)
             {
-                requestSpan.RecordException(ex);
+                RecordException(requestSpan, ex);
                 logger.LogException(ex, "{Descriptor:l} failed creating trial license: {Message}", new object[]{ TrialLicenseClient.descriptor, ex.Message });
                 Response response = TrialLicenseClient.Response.NewFailed("exception: " + ex.Message);
                 return new FSharpOption< FSharpAsync< Response > >(AsyncPrimitives.MakeAsync< Response >(new TrialLicenseClient.ValueSuccess(response)));
