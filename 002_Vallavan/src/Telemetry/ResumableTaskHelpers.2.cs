@@ -41,7 +41,7 @@ namespace Telemetry {
                 Vallavan.Services.ModelContextProtocol.Data.McpData.RdfFormat format = this.request.ActualFormat;
 
                 // Summary level emits only the three counts; any other level emits the full graph.
-                if (level == Vallavan.Services.ModelContextProtocol.Tools.InsightMcpData.InsightLevel.Summary) {
+                if (level == Vallavan.Services.ModelContextProtocol.Tools.InsightMcpData.InsightLevel.Metrics) {
                     // Turtle output starts with prefix declarations so the triples written
                     // afterwards can use prefixed names.
                     if (format == Vallavan.Services.ModelContextProtocol.Data.McpData.RdfFormat.Turtle) {

@@ -118,7 +118,7 @@ namespace Telemetry
     }
 
     [Serializable]
-    internal sealed class TripleHandler : FSharpFunc<Triple<Guid, DependsOn>, ResumableCode<CancellableTaskBaseStateMachineData<Result<RdfOutput>, AsyncTaskMethodBuilder<Result<RdfOutput>>>, Unit>>
+    internal sealed partial class TripleHandler : FSharpFunc<Triple<Guid, DependsOn>, ResumableCode<CancellableTaskBaseStateMachineData<Result<RdfOutput>, AsyncTaskMethodBuilder<Result<RdfOutput>>>, Unit>>
     {
       public ModuleGraphJsonLdBuilder builder;
 

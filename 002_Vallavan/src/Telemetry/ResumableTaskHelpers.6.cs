@@ -24,7 +24,7 @@ namespace Telemetry {
     /// reach the same instance after the loop ends or fails.
     /// </summary>
     [global::System.Serializable, global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto), global::System.Runtime.CompilerServices.SpecialName, global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-    internal sealed class EnumeratorHolderCode {
+    internal sealed partial class EnumeratorHolderCode {
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
       public global::System.Collections.Generic.IEnumerator<global::Vallavan.Basis.Graph.Triple<global::System.Guid, global::Vallavan.Index.DependsOn>> @resource;
       public EnumeratorHolderCode(global::System.Collections.Generic.IEnumerator<global::Vallavan.Basis.Graph.Triple<global::System.Guid, global::Vallavan.Index.DependsOn>> resource) {
@@ -37,7 +37,7 @@ namespace Telemetry {
     /// compensation has run.
     /// </summary>
     [global::System.Serializable, global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto), global::System.Runtime.CompilerServices.SpecialName, global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-    internal sealed class TryFinallyCode2 {
+    internal sealed partial class TryFinallyCode2 {
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
       public global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>>>, global::Microsoft.FSharp.Core.Unit> @body;
       [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]

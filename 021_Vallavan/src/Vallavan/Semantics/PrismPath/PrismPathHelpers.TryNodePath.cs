@@ -36,7 +36,12 @@ public static partial class PrismPathHelpers
         return IdentifierOf(node);
     }
 
-    static Identifier IdentifierOf(object node)
+    /// <summary>
+    /// Searches the syntax for its identifier: the value itself, its Identifier or Name property,
+    /// then (up to three levels down) the elements of a tuple and the Item fields of a union case,
+    /// e.g. a procedure declaration's header tuple.
+    /// </summary>
+    static Identifier IdentifierOf(object node, int depth = 0)
     {
         switch (node)
         {
@@ -47,8 +52,14 @@ public static partial class PrismPathHelpers
         foreach (var name in new[] { "Identifier", "Name" })
             if (type.GetProperty(name)?.GetValue(node) is Identifier named)
                 return named;
+        if (depth >= 3 || node is string || node is System.Collections.IEnumerable)
+            return null;
         if (node is System.Runtime.CompilerServices.ITuple tuple)
-            return Enumerable.Range(0, tuple.Length).Select(i => tuple[i]).OfType<Identifier>().FirstOrDefault();
-        return null;
+            return Enumerable.Range(0, tuple.Length).Select(i => IdentifierOf(tuple[i], depth + 1)).FirstOrDefault(id => id is not null);
+        return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0 && (p.Name == "Item" || p.Name.StartsWith("Item", StringComparison.Ordinal) && p.Name.Length > 4 && char.IsDigit(p.Name[4])))
+            .OrderBy(p => p.Name, StringComparer.Ordinal)
+            .Select(p => IdentifierOf(p.GetValue(node), depth + 1))
+            .FirstOrDefault(id => id is not null);
     }
 }
