@@ -8,7 +8,7 @@ using Vallavan.Workspace;
 namespace Vallavan.Semantics
 {
     [RequireQualifiedAccess]
-    public static class LinkContextSearch
+    public static partial class LinkContextSearch
     {
         public static IEnumerable<PositionalLinkResolution> positionalNodes(PositionalNode rootNode, IEnumerable<Link> searchLinks, ILogger logger)
         {
