@@ -163,6 +163,7 @@ internal sealed partial class AnnotationIndexSelector :FSharpFunc<S.Annotation,i
 {
     [DebuggerNonUserCode]
     internal AnnotationIndexSelector() { }
+    public override int Invoke(S.Annotation a) { return a.Positions.IsDefaultOrEmpty ? a.Identifier.Position.StartIndex : a.Positions[0].StartIndex; }
     internal static readonly OutlineQuery.AnnotationIndexSelector SharedInstance = (new OutlineQuery.AnnotationIndexSelector());
 }
 [Serializable]

@@ -12,6 +12,8 @@ namespace Analysis
         /// This is true when at least one element of ks satisfies the membership predicate built
         /// from allowed. An empty ks gives false.
         /// </summary>
+        internal static HashSet<T> CreateHashSet<T>(IEnumerable<T> items) => new HashSet<T>(items);
+
         internal static bool SetContainsAny<T>(FSharpSet<T> allowed, FSharpSet<T> ks) => SetModule.Exists<T>(new BodyMatchFilters.MembershipPredicate<T>(allowed), ks);
 
         internal static bool HasTwoOrMoreItems<T>(FSharpOption<FSharpList<T>> lo)
@@ -424,7 +426,7 @@ namespace Analysis
             {
                 // Global variables bypass clause matching completely. They appear exactly when
                 // showGlobalVars is set.
-                case Vallavan.Services.WorkspaceQuery.OutlineTree.Tags.GlobalVariable:
+                case Vallavan.Services.WorkspaceQuery.OutlineTree.Tags.GlobalVars:
                     {
                         if (showGlobalVars)
                         {

@@ -293,6 +293,20 @@ namespace Telemetry
                 this.isSummary = isSummary;
                 this.messages = messages;
             }
+
+            /// <summary>
+            /// Reports the clause predicates that cannot apply to the clause's kinds, then runs the
+            /// outline search.
+            /// </summary>
+            public override Microsoft.FSharp.Core.CompilerServices.ResumableCode<IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>, System.Runtime.CompilerServices.AsyncTaskMethodBuilder<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>>>, Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>> Invoke(Microsoft.FSharp.Core.Unit unitVar)
+            {
+                var procs = Microsoft.FSharp.Collections.SetModule.OfArray(new[] { Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind.Procedure, Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind.Trigger });
+                var fields = Microsoft.FSharp.Collections.SetModule.Singleton(Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind.Field);
+                var roles = Microsoft.FSharp.Collections.SetModule.OfArray(new[] { Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind.Procedure, Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind.Event });
+                var check = new OutlineSelectionState(messages, procs, procs, fields, roles, request.selection).Invoke(null);
+                var search = new OutlineSearchClosure(tool, request, ct, objectSymbol, mcpObjectKind, objectName, paging, isSummary, messages);
+                return new(new TaskSequence(check, new(new DelayedStepRunner(search).Invoke)).Invoke);
+            }
         }
 
         [System.Serializable]
@@ -566,6 +580,36 @@ namespace Telemetry
                 this.fieldClassKinds= fieldClassKinds;
                 this.eventRoleKinds = eventRoleKinds;
                 this.matchValue     = matchValue;
+            }
+
+            /// <summary>
+            /// Adds a message for each clause predicate whose kinds can never satisfy it (a dead
+            /// predicate within that clause); clauses without kinds apply to every kind.
+            /// </summary>
+            public override Microsoft.FSharp.Core.CompilerServices.ResumableCode<IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>, System.Runtime.CompilerServices.AsyncTaskMethodBuilder<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>>>, Microsoft.FSharp.Core.Unit> Invoke(Microsoft.FSharp.Core.Unit unitVar)
+            {
+                if (matchValue != null)
+                {
+                    int i = 0;
+                    foreach (var clause in matchValue.Value)
+                    {
+                        if (clause.kinds != null)
+                        {
+                            var ks = Microsoft.FSharp.Collections.SetModule.OfList(clause.kinds.Value);
+                            void dead(bool given, Microsoft.FSharp.Collections.FSharpSet<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.OutlineSelectionKind> allowed, string name)
+                            {
+                                if (given && !global::Analysis.OutlineQueryHelpers.SetContainsAny(allowed, ks))
+                                    messages.Add($"selection[{i}]: '{name}' applies only to {string.Join("/", allowed)} nodes; it is ignored for kinds {string.Join(",", clause.kinds.Value)}.");
+                            }
+                            dead(clause.bodyFilter != null, bodyKinds, "bodyFilter");
+                            dead(clause.access != null, accessKinds, "access");
+                            dead(clause.fieldClass != null, fieldClassKinds, "fieldClass");
+                            dead(clause.eventRole != null, eventRoleKinds, "eventRole");
+                        }
+                        i++;
+                    }
+                }
+                return new(ReadyCheck.Invoke);
             }
         }
 

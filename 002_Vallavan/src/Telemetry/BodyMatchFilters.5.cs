@@ -83,6 +83,16 @@ namespace Telemetry
                 this.isSummary = isSummary;
                 this.messages = messages;
             }
+
+            /// <summary>
+            /// Reports the request-level advisories first, then continues with the clause checks
+            /// and the search.
+            /// </summary>
+            public override global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>>>, global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
+                var advisories = new OutlineUnitClosure(this.request, this.messages).Invoke(null);
+                var rest = new OutlineClosureArgs(this.Tool, this.request, this.ct, this.objectSymbol, this.mcpObjectKind, this.objectName, this.paging, this.isSummary, this.messages);
+                return new(new TaskSequence(advisories, new(new DelayedStepRunner(rest).Invoke)).Invoke);
+            }
         }
         
         [Serializable()]
@@ -167,6 +177,17 @@ namespace Telemetry
             internal OutlineUnitClosure(global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.Request request, global::System.Collections.Generic.List<string> messages) {
                 this.request = request;
                 this.messages = messages;
+            }
+
+            /// <summary>
+            /// A summary reports counts over the whole selection, so paging asked for with it is
+            /// ignored, and said so.
+            /// </summary>
+            public override global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>>>, global::Microsoft.FSharp.Core.Unit> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
+                var format = this.request.output?.Value.format;
+                if (format != null && format.Value == global::Vallavan.Services.ModelContextProtocol.Data.McpOutlineFormat.Summary && this.request.paging != null)
+                    this.messages.Add("'paging' is ignored with output.format='summary': the summary counts the whole selection.");
+                return new(CompletedUnitStep.Invoke);
             }
         }
         

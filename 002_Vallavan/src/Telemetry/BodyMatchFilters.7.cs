@@ -71,7 +71,7 @@ namespace Telemetry
             // None.
             if (procRanges.Length == 0)
             {
-                FSharpOption<string> emptyOutcome = PrismToolServiceHelper.sourceProvenanceOf(tool.symbols, tool.symbols.ModuleId(objectSymbol)) == SourceProvenance.SymbolsUnavailable
+                FSharpOption<string> emptyOutcome = PrismToolServiceHelper.sourceProvenanceOf(tool.symbols, tool.symbols.ModuleId(objectSymbol)) == McpData.SourceProvenance.SymbolsUnavailable
                     ? FSharpOption<string>.Some("this object's module carries no AL source (sourceProvenance SymbolsUnavailable), so procedure bodies are absent from the index")
                     : null;
                 return OutlineQueryHelpers.BuildFilteredResult(compiledClauses, filteredTrees, emptyOutcome);
@@ -168,7 +168,7 @@ namespace Telemetry
                 }
 
                 Regex regex = regexResult.ResultValue;
-                FSharpMap<int, Tuple<FSharpList<BodyMatchLine>, int>> matches = BodyScan.scanBodyMatches(regex, contextLines, maxMatchesPerProcedure, procRanges, sourceText, lineOffsets, skippedSet);
+                FSharpMap<int, Tuple<FSharpList<BodyMatchLine>, int>> matches = BodyScan.BuildProcedureMatchMap(regex, contextLines, maxMatchesPerProcedure, procRanges, sourceText, lineOffsets, skippedSet);
                 // Each clause folds its matches into the shared reports map keyed by procedure
                 // index, so a procedure matched by several clauses has its entry changed once per
                 // clause, not replaced by a fresh one.

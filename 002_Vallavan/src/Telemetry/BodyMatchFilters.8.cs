@@ -8,7 +8,7 @@ using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
 using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Services.ModelContextProtocol.Tools;
-using static Vallavan.Services.WorkspaceQuery;
+using Vallavan.Services.WorkspaceQuery;
 using OutlineResult = Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Tools.OutlineMcpData.AlOutlineResult>;
 using OutlineTreesAndNote = System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Services.WorkspaceQuery.OutlineTree>, Microsoft.FSharp.Core.FSharpOption<string>>;
 using MatchLinesAndReport = System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Services.WorkspaceQuery.BodyMatchLine>, Vallavan.Services.WorkspaceQuery.BodyFilterReport>;

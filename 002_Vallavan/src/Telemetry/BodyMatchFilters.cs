@@ -192,8 +192,8 @@ internal static partial class BodyMatchFilters
 				// A trigger whose host is a counted leaf takes no position of its own; it is kept
 				// only when its host landed on the current page, so it follows its host in and out
 				// of pages.
-				case OutlineTree.TriggerEvent trigger when trigger.Item.hostName != null && hosts.Contains(trigger.Item.hostName.Value):
-					return onPage.Contains(trigger.Item.hostName.Value) ? FSharpOption<OutlineTree>.Some(tree) : null;
+				case OutlineTree.TriggerEvent trigger when trigger.Item.fieldNameOption != null && hosts.Contains(trigger.Item.fieldNameOption.Value):
+					return onPage.Contains(trigger.Item.fieldNameOption.Value) ? FSharpOption<OutlineTree>.Some(tree) : null;
 
 				case OutlineTree.Action action:
 				{

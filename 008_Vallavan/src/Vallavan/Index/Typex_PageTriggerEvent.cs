@@ -227,5 +227,11 @@ namespace Vallavan.Index
             }
             return Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Index.PageTriggerEvent>.ValueNone;
         }
+    
+        /// <summary>The trigger's base name, e.g. "OnOpenPage" (outline member keys append "Event").</summary>
+        public static string __n243a8086d086a146ecd9bc2a(PageTriggerEvent a) => ToBaseName(a);
+
+        /// <summary>True for the page-level events, the ones not tied to a field or an action.</summary>
+        public static bool __n94e001bac3e3f7af711ac434(PageTriggerEvent a) => IsPlainEvent(a);
     }
 }

@@ -174,4 +174,7 @@ public static class Typex_NodeLabel_Classification
         NodeLabel.TableFieldValidationDispatch => "Validate field",
         _ => null
     };
+
+    /// <summary>The record operation a node label performs, as RimdOperationOf.</summary>
+    public static FSharpValueOption<RimdPlus> __n325a5bb75443b97a81dbb094(NodeLabel label) => RimdOperationOf(label);
 }

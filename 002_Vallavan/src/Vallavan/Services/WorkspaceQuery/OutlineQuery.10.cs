@@ -425,6 +425,18 @@ namespace Vallavan.Services.WorkspaceQuery
                 this.symbols = symbols;
                 this.baseSym = baseSym;
             }
+            /// <summary>
+            /// The validate-event subscriptions recorded for field fn on the table, as trigger nodes
+            /// hosted by that field.
+            /// </summary>
+            public override FSharpList<OutlineTree> Invoke(string fn)
+            {
+                var found = FSharpList<OutlineTree>.Empty;
+                foreach (var dk in System.Linq.Enumerable.Reverse(System.Linq.Enumerable.ToList(symbols.DatabaseFieldTriggerEvents(baseSym, fn))))
+                    if (dk == ObjectDependencyKind.OnBeforeValidateEventSubscription || dk == ObjectDependencyKind.OnAfterValidateEventSubscription)
+                        found = FSharpList<OutlineTree>.Cons(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewDatabaseTrigger(ObjectDependencyUtils.toDatabaseFieldTriggerEvent(dk)), FSharpOption<string>.Some(fn), null)), found);
+                return found;
+            }
         }
 
         [System.Serializable]

@@ -4,7 +4,7 @@ using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using System;
 using System.Diagnostics;
-using static Basis.Cs.Prelude;
+using static Vallavan.Basis.Cs.Prelude;
 namespace Vallavan.Services.WorkspaceQuery;
 
 public static partial class OutlineQuery
@@ -165,8 +165,8 @@ public static partial class OutlineQuery
         {
             switch (dk)
             {
-                case ObjectDependencyKind.PageFieldOnValidate:
-                case ObjectDependencyKind.PageFieldOnLookup:
+                case ObjectDependencyKind.OnBeforeValidateEventSubscription:
+                case ObjectDependencyKind.OnAfterValidateEventSubscription:
                     PageTriggerEvent trigEv = ObjectDependencyUtils.toPageFieldTriggerEvent(dk);
                     return Some(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewPageTrigger(trigEv), Some(FieldName), null)));
 
@@ -282,8 +282,8 @@ public static partial class OutlineQuery
         {
             switch (dk)
             {
-                case ObjectDependencyKind.PageActionOnAction:
-                case ObjectDependencyKind.PageActionOnAfterAction:
+                case ObjectDependencyKind.OnBeforeActionEventSubscription:
+                case ObjectDependencyKind.OnAfterActionEventSubscription:
                     PageTriggerEvent trigEv = ObjectDependencyUtils.toPageFieldTriggerEvent(dk);
                     return Some(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewPageTrigger(trigEv), Some(ActionName), null)));
 
@@ -310,8 +310,7 @@ public static partial class OutlineQuery
 
         public override Tuple<int, int> Invoke(int s)
         {
-            int modId = symbols.ModuleId(s);
-            int srcOrder = symbols.TopologicalSortOrder(modId, TopologicalDirection.BottomUp);
+            int srcOrder = symbols.TopologicalSortOrder(s);
             FSharpValueOption<int> id = symbols.Id(s);
             return new Tuple<int, int>(srcOrder, id.IsSome ? id.Item : 0);
         }

@@ -377,8 +377,8 @@ public static partial class OutlineQuery
                     // Each group keeps only its field names, mapped in their declared order.
                     result = FSharpList<OutlineTree>.Cons(
                         OutlineTree.NewFieldGroup(new OutlineFieldGroupInfo(
-                            fieldGroup.Name.Name,
-                            ListModule.Map<Identifier, string>(FieldGroupNameSelector.Instance, fieldGroup.Fields),
+                            fieldGroup.Item2.Name,
+                            ListModule.Map<Identifier, string>(FieldGroupNameSelector.Instance, fieldGroup.Item3),
                             src)),
                         result);
                     break;

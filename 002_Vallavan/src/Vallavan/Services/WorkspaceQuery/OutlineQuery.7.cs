@@ -315,19 +315,19 @@ namespace Vallavan.Services.WorkspaceQuery {
     /// object-level part from jkt, procedures and events. The input mods are returned unchanged.
     /// This throws an invalid cast exception if obj is not a table.
     /// </summary>
-    internal static global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildTableObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
+    internal static global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildTableObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
       AlObject.Table item = (AlObject.Table)obj;
-      global::Tuple<Property, Fields, Keys, Microsoft.FSharp.Core.FSharpOption<FieldGroups>, global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> item2 = item.Item3;
+      global::System.Tuple<Property, Fields, Keys, Microsoft.FSharp.Core.FSharpOption<FieldGroups>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> item2 = item.Item3;
       Keys item3 = item2.Item3;
       Fields item4 = item2.Item2;
       Property item5 = item2.Item1;
       Key item6 = item3.Item.Item1;
       Field item7 = item4.Item.Item1;
       Microsoft.FSharp.Core.FSharpOption<FieldGroups> item8 = item2.Item4;
-      global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>> item9 = item2.Item5;
+      global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>> item9 = item2.Item5;
       // Splits the code block into procedures and event declarations. The procedures go into the
       // Procedures section and the events into the Events section at the end.
-      global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo>, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>> tuple = splitCode(item9.Item1, item9.Item2, item9.Item3, item9.Item4, src);
+      global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo>, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>> tuple = splitCode(item9.Item1, item9.Item2, item9.Item3, item9.Item4, src);
       global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo> item10 = tuple.Item1;
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item11 = tuple.Item2;
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item12;
@@ -340,7 +340,7 @@ namespace Vallavan.Services.WorkspaceQuery {
         item12 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item14 = item12;
-      return new global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Fields, global::Microsoft.FSharp.Collections.ListModule.Map<global::Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>, OutlineTree>(FieldTreeMapper.Instance, walkFields(item7, src, global::Microsoft.FSharp.Collections.FSharpList<global::Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>>.Empty))), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineKeyInfo>(SectionKind.Keys, walkKeys(item6, src, global::Microsoft.FSharp.Collections.FSharpList<OutlineKeyInfo>.Empty), KeyNode.Instance), global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item5, src)), global::Microsoft.FSharp.Core.Operators.op_Append(item14, global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item10, ProcedureLeaf.Instance), jks(SectionKind.Events, item11))))))), noMods);
+      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Fields, global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>, OutlineTree>(FieldTreeMapper.Instance, walkFields(item7, src, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>>.Empty))), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineKeyInfo>(SectionKind.Keys, walkKeys(item6, src, global::Microsoft.FSharp.Collections.FSharpList<OutlineKeyInfo>.Empty), KeyNode.Instance), global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item5, src)), global::Microsoft.FSharp.Core.Operators.op_Append(item14, global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item10, ProcedureLeaf.Instance), jks(SectionKind.Events, item11))))))), noMods);
     }
 
     /// <summary>
@@ -348,16 +348,16 @@ namespace Vallavan.Services.WorkspaceQuery {
     /// the object-level part from jkt, procedures and events. Each optional block that is absent
     /// adds no section. This throws an invalid cast exception if obj is not a page.
     /// </summary>
-    internal static global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildPageObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
+    internal static global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildPageObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
       AlObject.Page item = (AlObject.Page)obj;
-      global::Tuple<Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageViews>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.AnalysisViews>, global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> item2 = item.Item3;
+      global::System.Tuple<Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageViews>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.AnalysisViews>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> item2 = item.Item3;
       Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageViews> item3 = item2.Item4;
       Property item4 = item2.Item1;
       Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout> item5 = item2.Item2;
-      global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>> item6 = item2.Item6;
+      global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>> item6 = item2.Item6;
       Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.AnalysisViews> item7 = item2.Item5;
       Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions> item8 = item2.Item3;
-      global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo>, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>> tuple = splitCode(item6.Item1, item6.Item2, item6.Item3, item6.Item4, src);
+      global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo>, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>> tuple = splitCode(item6.Item1, item6.Item2, item6.Item3, item6.Item4, src);
       global::Microsoft.FSharp.Collections.FSharpList<OutlineProcInfo> item9 = tuple.Item1;
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item10 = tuple.Item2;
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item11;
@@ -381,7 +381,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item17;
       if (item3 != null) {
         Vallavan.Syntax.PageViews value3 = item3.Value;
-        global::Microsoft.FSharp.Collections.FSharpList<global::Tuple<Identifier, Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, ImmutableArray<Position>>> item18 = value3.Item;
+        global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<Identifier, Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, ImmutableArray<Position>>> item18 = value3.Item;
         item17 = jks(SectionKind.Views, walkPageViews(item18, src));
       } else {
         item17 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
@@ -399,7 +399,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item22 = item20;
       // Procedures on a page use ProcedurePageMapper, while tables use ProcedureLeaf, so procedure
       // nodes may have a different shape between the two kinds of object.
-      return new global::Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(item13, global::Microsoft.FSharp.Core.Operators.op_Append(item16, global::Microsoft.FSharp.Core.Operators.op_Append(item19, global::Microsoft.FSharp.Core.Operators.op_Append(item22, global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item4, src)), global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item9, ProcedurePageMapper.Instance), jks(SectionKind.Events, item10)))))))), noMods);
+      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(item13, global::Microsoft.FSharp.Core.Operators.op_Append(item16, global::Microsoft.FSharp.Core.Operators.op_Append(item19, global::Microsoft.FSharp.Core.Operators.op_Append(item22, global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item4, src)), global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item9, ProcedurePageMapper.Instance), jks(SectionKind.Events, item10)))))))), noMods);
     }
   }
 }

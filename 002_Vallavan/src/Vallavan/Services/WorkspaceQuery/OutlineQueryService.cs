@@ -531,7 +531,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     if (node.Tag == 5)
                     {
                         var control = (OutlineTree.Control)node;
-                        found = control.item.sourceId;
+                        found = control.item.sourceIndexOption;
                     }
                     else
                     {
@@ -619,7 +619,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     if (node.Tag == 5)
                     {
                         var control = (OutlineTree.Control)node;
-                        found = control.item.sourceId;
+                        found = control.item.sourceIndexOption;
                     }
                     else
                     {

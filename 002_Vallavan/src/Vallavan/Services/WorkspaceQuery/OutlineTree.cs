@@ -305,6 +305,28 @@ namespace Vallavan.Services.WorkspaceQuery {
         public override string ToString() {
             return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<OutlineTree,string>>(new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<OutlineTree, string>, Microsoft.FSharp.Core.Unit, string, string, OutlineTree>("%+A")).Invoke(this);
         }
+        public static class Tags {
+            public const int Field = 0;
+            public const int Key = 1;
+            public const int Procedure = 2;
+            public const int Event = 3;
+            public const int EnumValue = 4;
+            public const int Control = 5;
+            public const int QueryColumn = 6;
+            public const int FieldGroup = 7;
+            public const int ReportColumn = 8;
+            public const int View = 9;
+            public const int Permission = 10;
+            public const int TriggerEvent = 11;
+            public const int GlobalVars = 12;
+            public const int Section = 13;
+            public const int Action = 14;
+            public const int ControlGroup = 15;
+            public const int FieldBlock = 16;
+            public const int DataItem = 17;
+            public const int ChangeSection = 18;
+        }
+
         /// <summary>
         /// The cases below are concrete subclasses with internal constructors. Each passes its
         /// fixed tag to the base and keeps its payload in readonly fields, so a node never changes

@@ -237,6 +237,19 @@ public sealed class OutlineEnumValueInfo : System.IEquatable<OutlineEnumValueInf
 [System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
 [Microsoft.FSharp.Core.CompilationMapping(Microsoft.FSharp.Core.SourceConstructFlags.SumType)]
 public sealed class ChangeVerb : System.IEquatable<ChangeVerb>, System.Collections.IStructuralEquatable, System.IComparable<ChangeVerb>, System.IComparable, System.Collections.IStructuralComparable {
+    public static class Tags {
+        public const int AddAfter = 0;
+        public const int AddBefore = 1;
+        public const int AddFirst = 2;
+        public const int AddLast = 3;
+        public const int Add = 4;
+        public const int MoveAfter = 5;
+        public const int MoveBefore = 6;
+        public const int MoveFirst = 7;
+        public const int MoveLast = 8;
+        public const int Modify = 9;
+    }
+
     /// <summary>
     /// There is one shared instance per action. Equality and comparison use the tag, not the
     /// reference, so a separately constructed instance with the same tag still counts as equal.

@@ -412,7 +412,7 @@ public static partial class OutlineQuery
     {
       // Each read returns the shared set held by ActionGroupNames, so changes made through this
       // property are seen by every other user of that set.
-      return AnswerCacheHost.ActionGroupNames.GroupNames;
+      return global::Telemetry.ActionGroupNames.GroupNames;
     }
   }
 

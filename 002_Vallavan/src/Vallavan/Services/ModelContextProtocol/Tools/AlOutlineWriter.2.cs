@@ -103,7 +103,7 @@ internal static partial class AlOutlineWriter
   internal static void renderFieldGroup(IndentedWriter w, global::Vallavan.Services.WorkspaceQuery.OutlineFieldGroupInfo fg, global::Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols)
   {
     {
-      FSharpOption<string> s = srcName(fg.groupSource, symbols);
+      FSharpOption<string> s = srcName(fg.sourceIndexOption, symbols);
 
       if (s != null)
       {

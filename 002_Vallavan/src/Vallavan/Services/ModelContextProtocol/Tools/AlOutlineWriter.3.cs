@@ -635,7 +635,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                             // For xmlports, the keyword depends on whether a table is bound:
                             // tableelement when it is, textelement when it is not. Every other
                             // object kind always uses dataitem.
-                            AlOutlineWriter.line(w, (((((opts.objectKindValue.Equals(global::Vallavan.Services.WorkspaceQuery.OutlinePurpose.Xmlport) ? tn == null ? "textelement" : "tableelement" : "dataitem") + "(") + AlOutlineWriter.QuoteIdentifier(n)) + tref) + ")"));
+                            AlOutlineWriter.line(w, (((((opts.objectKindValue == global::Vallavan.Services.ModelContextProtocol.Data.McpObjectKind.XmlPort ? tn == null ? "textelement" : "tableelement" : "dataitem") + "(") + AlOutlineWriter.QuoteIdentifier(n)) + tref) + ")"));
                             AlOutlineWriter.line(w, "{");
                             var cw = new AlOutlineWriter.IndentedWriter(w.writerBuilder, (w.indentDepth + 1));
                             // The children are partitioned so that the nodes matching the tag-two

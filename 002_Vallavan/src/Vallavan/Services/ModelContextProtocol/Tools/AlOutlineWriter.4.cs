@@ -28,7 +28,7 @@ internal static partial class AlOutlineWriter
     FSharpOption<PrismPath> basePath,
     AlOutlineWriter.AlOutlineOptions opts)
   {
-    if (shape.IsRun)
+    if (shape.IsLeaf)
     {
       // The member path is written before the header, so it sits above the action line it
       // describes.
@@ -103,7 +103,7 @@ internal static partial class AlOutlineWriter
                 while (tuple2_1 != null)
                 {
                   Tuple<RimdPlus, int> tuple2_2 = fsharpList3.HeadOrDefault;
-                  list.Add(tuple2_2.Item1.Name + "[" + tuple2_2.Item2.ToString((string) null, (IFormatProvider) CultureInfo.InvariantCulture) + "]");
+                  list.Add(tuple2_2.Item1.ToString() + "[" + tuple2_2.Item2.ToString((string) null, (IFormatProvider) CultureInfo.InvariantCulture) + "]");
                   fsharpList3 = tuple2_1;
                   tuple2_1 = fsharpList3.TailOrNull;
                 }

@@ -221,7 +221,7 @@ internal static partial class AlOutlineWriter
                         return ListModule.Append(
                             acc,
                             FSharpList<string>.Cons(
-                                prefix + name.Name + ": " + Typex_TypeDefinition.typedefToAlText(typeDefinition),
+                                prefix + name.Name + ": " + Typex_TypeDefinition.TypeDefinitionToString(typeDefinition),
                                 FSharpList<string>.Empty));
                     }
                 // Any other parameter shape leaves the accumulator unchanged.
@@ -261,7 +261,7 @@ internal static partial class AlOutlineWriter
                     var section = (OutlineTree.Section)tree;
                     // Inside code sections, only direct TriggerEvent children are indexed; other
                     // sections are searched recursively for nested code sections.
-                    if (section._kind.Tag == OutlineSectionKind.Tags.Code)
+                    if (section._kind.IsTriggerEvents)
                     {
                         foreach (var child in section._children)
                         {
@@ -282,8 +282,8 @@ internal static partial class AlOutlineWriter
                                         var pageTrigger = (OutlineTriggerEventKind.PageTrigger)info.eventKind;
                                         switch (pageTrigger.item)
                                         {
-                                            case RawIdentifier.Tags.ControlAction:
-                                            case RawIdentifier.Tags.RepeaterControlAction:
+                                            case PageTriggerEvent.OnBeforeActionEvent:
+                                            case PageTriggerEvent.OnAfterActionEvent:
                                                 { GetOrAddBucket(byAction, host).Add(info); break; }
                                             default:
                                                 { GetOrAddBucket(byField, host).Add(info); break; }
@@ -450,7 +450,7 @@ internal static partial class AlOutlineWriter
                         metrics.rimdOccurrenceList)));
             foreach (var (rimd, count) in ranked)
             {
-                parts.Add(rimd.Name + "[" + count.ToString(CultureInfo.InvariantCulture) + "]");
+                parts.Add(rimd.ToString() + "[" + count.ToString(CultureInfo.InvariantCulture) + "]");
             }
             // A procedure whose counts are all zero and that has no ranked occurrences writes no
             // graph line at all, rather than an empty one.

@@ -77,21 +77,21 @@ internal static partial class AlOutlineWriter
         }
         if (rt.Value is Vallavan.Syntax.ReturnType.NamedReturn named)
         {
-            return ": " + Vallavan.Index.Typex_TypeDefinition.toString(named.Item.Item2);
+            return ": " + Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(named.Item.Item2);
         }
         // Any return that is not NamedReturn is cast to UnNamedReturn, so a new ReturnType case
         // would throw here. A named return takes the type from Item2 and an unnamed one from
         // Item1.
         var unnamed = (Vallavan.Syntax.ReturnType.UnNamedReturn)rt.Value;
-        return ": " + Vallavan.Index.Typex_TypeDefinition.toString(unnamed.Item.Item1);
+        return ": " + Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(unnamed.Item.Item1);
     }
 
     /// AL procedure scope keyword — `local` / `internal` / `protected`.
     internal static string scopeKw(Vallavan.Syntax.ProcedureScope scope)
     {
-        if (scope.IsLocalProto) return "local ";
-        if (scope.IsInternalProto) return "internal ";
-        if (scope.IsProtectedProto) return "protected ";
+        if (scope.IsLocal) return "local ";
+        if (scope.IsInternal) return "internal ";
+        if (scope.IsProtected) return "protected ";
         return "";
     }
 
@@ -99,12 +99,12 @@ internal static partial class AlOutlineWriter
     {
         if (kind is OutlineTriggerEventKind.PageTrigger page)
         {
-            return Vallavan.Index.Typex_PageTriggerEvent.pageToString(page.item) + "Event";
+            return Vallavan.Index.Typex_PageTriggerEvent.ToBaseName(page.item) + "Event";
         }
         // A kind that is not a PageTrigger is cast to DatabaseTrigger, so this assumes those are
         // the only two cases.
         var database = (OutlineTriggerEventKind.DatabaseTrigger)kind;
-        return Vallavan.Index.Typex_DatabaseTriggerEvent.dbToString(database.item) + "Event";
+        return Vallavan.Index.Typex_DatabaseTriggerEvent.ToBaseName(database.item) + "Event";
     }
 
     /// AL object-kind keyword for a top-level object header.
@@ -231,9 +231,9 @@ internal static partial class AlOutlineWriter
         switch (_arg1)
         {
             case OutlineTree.Control c:
-                return c.item.era;
+                return c.item.controlName;
             case OutlineTree.View v:
-                return v.item.erv;
+                return v.item.ViewName;
             case OutlineTree.Action a:
                 return a._name;
             case OutlineTree.ControlGroup cg:
@@ -331,8 +331,8 @@ internal static partial class AlOutlineWriter
             {
                 var basePath = contextPath.Value;
                 string trigName = ev.eventKind is OutlineTriggerEventKind.PageTrigger p
-                    ? Vallavan.Index.Typex_PageTriggerEvent.pageTriggerName(p.item)
-                    : Vallavan.Index.Typex_DatabaseTriggerEvent.dbTriggerName(((OutlineTriggerEventKind.DatabaseTrigger)ev.eventKind).item);
+                    ? Vallavan.Index.Typex_PageTriggerEvent.ToEventName(p.item)
+                    : Vallavan.Index.Typex_DatabaseTriggerEvent.ToEventName(((OutlineTriggerEventKind.DatabaseTrigger)ev.eventKind).item);
                 var triggerPath =
                     under(basePath, FSharpList<Vallavan.Syntax.PrismPath.PrismPathStep>.Cons(
                         new Vallavan.Syntax.PrismPath.PrismPathStep(
@@ -417,7 +417,7 @@ internal static partial class AlOutlineWriter
             var oi = f.obsoleteInfo;
             // A NotObsolete state emits nothing, not even the reason, so an ObsoleteReason line
             // only ever appears after an ObsoleteState line.
-            if (oi != null && !oi.Value.obsoleteState.IsNotObsolete)
+            if (oi != null && !oi.Value.obsoleteState.IsNo)
             {
                 var state = oi.Value.obsoleteState;
                 var reason = oi.Value.reasonOption;

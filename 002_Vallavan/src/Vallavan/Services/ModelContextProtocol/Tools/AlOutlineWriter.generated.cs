@@ -36,10 +36,10 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         var moveSource = move.Item3;
         string dirStr = verb.Tag switch
         {
-          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MovedOutside => $"↓ '{moveSource}'",
-          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MovedInto => $"↑ '{moveSource}'",
-          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.NewInside => $"⇑ in '{moveSource}'",
-          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.RemovedInside => $"⇓ in '{moveSource}'",
+          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MoveAfter => $"↓ '{moveSource}'",
+          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MoveBefore => $"↑ '{moveSource}'",
+          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MoveFirst => $"⇑ in '{moveSource}'",
+          global::Vallavan.Services.WorkspaceQuery.ChangeVerb.Tags.MoveLast => $"⇓ in '{moveSource}'",
           _ => moveSource,
         };
         // Each move becomes its own comment line. Unrecognised verbs fall back to the bare source
@@ -64,7 +64,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       // The obsolete details appear only when the Obsolete detail group is enabled for this
       // control's key, the info is present, and the state is not None. If any of these fails, no
       // obsolete properties are added.
-      if (global::Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.has(global::Vallavan.Services.ModelContextProtocol.Data.McpDetailGroup.Obsolete, global::Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.MemberKeyModule.ofControl(ci), opts) && (obsoleteInfo = ci.obsoleteInfoOption) is not null && (obsoleteInfo.Value.obsoleteState.Tag != global::Vallavan.Syntax.ObsoleteState.Tags.None))
+      if (global::Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.has(global::Vallavan.Services.ModelContextProtocol.Data.McpDetailGroup.Obsolete, global::Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.MemberKeyModule.ofControl(ci), opts) && (obsoleteInfo = ci.obsoleteInfoOption) is not null && (obsoleteInfo.Value.obsoleteState.Tag != global::Vallavan.Syntax.ObsoleteState.Tags.No))
       {
         st = obsoleteInfo.Value.obsoleteState;
         // srcId is reused again, this time for the optional obsolete reason.

@@ -146,7 +146,7 @@ internal static partial class BodyScan
     {
         async Task<FSharpValueOption<int>> ReadAsync()
         {
-            await using var stream = fileProvider.OpenRead(FSharpOption<CancellationToken>.Some(ct), sourceInfo.path);
+            await using var stream = fileProvider.OpenRead(FileName.NewFile(sourceInfo.FileStamp.Path));
             using var lineReader = new StreamReader(stream, Encoding.UTF8, detectEncodingFromByteOrderMarks: true);
 
             var lineNumber = 0;
@@ -160,7 +160,7 @@ internal static partial class BodyScan
                     // below.
                     result = FSharpValueOption<int>.NewValueSome(-1); // sentinel: EOF
                 }
-                else if (Diagnostics.ActiveRegionScanner.parseOBJECTHeaderLine(lineText).IsSome)
+                else if (Vallavan.Diagnostics.ActiveRegionScanner.parseOBJECTHeaderLine(lineText).IsSome)
                 {
                     // The line counter is 0-based, and the value returned is the 1-based line of
                     // the header.
@@ -208,7 +208,7 @@ internal static partial class BodyScan
             var n = 0;
             var scanning = true;
 
-            await using var stream = fileProvider.OpenRead(FSharpOption<CancellationToken>.Some(ct), fileName);
+            await using var stream = fileProvider.OpenRead(fileName);
             using var reader = new StreamReader(stream, Encoding.UTF8, detectEncodingFromByteOrderMarks: true);
 
             // Reading stops at end of file, when the buffer is full, or on cancellation. A line
@@ -393,7 +393,7 @@ internal static partial class BodyScan
         public override BodyMatchLine Invoke(int ln) {
             // A line is marked as context when it is not itself a match. The skipped flag is set
             // independently of that.
-            return new BodyMatchLine(lineNumber: ln, content: getLine(source, lineOffsets, ln), isContext: !SetModule.Contains(ln, matchSet), isSkippedTag: SetModule.Contains(ln, skippedSet));
+            return new BodyMatchLine(ln, GetLineText(source, lineOffsets, ln), !SetModule.Contains(ln, matchSet), SetModule.Contains(ln, skippedSet));
         }
     }
     internal sealed class ProcedureEndSelector : FSharpFunc<ValueTuple<int, int, int>, int> {

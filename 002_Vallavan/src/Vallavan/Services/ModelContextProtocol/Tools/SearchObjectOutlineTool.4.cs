@@ -15,7 +15,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools;
 
 public partial class SearchObjectOutlineTool
 {
-  private static async Task<FSharpOption<FrozenDictionary<int, ProcedureInsightMetrics>>> loadGraphMetricsAsync(
+  internal static async Task<FSharpOption<FrozenDictionary<int, ProcedureInsightMetrics>>> loadGraphMetricsAsync(
     SearchObjectOutlineTool self, int objectSymbol, CancellationToken ct)
   {
     switch (self.graphProvider.AvailabilityFor(self.symbols))

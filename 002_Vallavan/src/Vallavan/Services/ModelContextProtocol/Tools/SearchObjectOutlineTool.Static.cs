@@ -328,8 +328,8 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                     // eventKind that is not PageTrigger is cast to DatabaseTrigger, which throws
                     // InvalidCastException for any third case.
                     var name = tei.eventKind is OutlineTriggerEventKind.PageTrigger pte
-                        ? $"{Typex_PageTriggerEvent.name(pte.item)}Event"
-                        : $"{Typex_DatabaseTriggerEvent.name(((OutlineTriggerEventKind.DatabaseTrigger)tei.eventKind).item)}Event";
+                        ? $"{Typex_PageTriggerEvent.ToBaseName(pte.item)}Event"
+                        : $"{Typex_DatabaseTriggerEvent.ToBaseName(((OutlineTriggerEventKind.DatabaseTrigger)tei.eventKind).item)}Event";
                     return keepIf(kindAllowed(OutlineMcpData.OutlineNodeKind.TriggerEvent) &&
                         pattern.IsMatch(name) && !isExtDeltaExcluded(pf, tei.sourceIndex));
                 // Global variables ignore the pattern, the kinds and the property filters. Only
