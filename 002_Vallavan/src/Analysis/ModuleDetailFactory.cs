@@ -13,17 +13,13 @@ namespace Analysis
   internal static class ModuleDetailFactory
   {
     /// <summary>
-    /// Origin is None when TryGetModuleSource returns null. The NuGet check wins over the
-    /// build-indexed check, and any other source counts as Local.
+    /// Origin is None when TryGetModuleSource returns null.
     /// </summary>
     internal static McpData.Result<F.ModuleDetail> BuildModuleDetail(GetModuleTool a, Vallavan.Services.ModelContextProtocol.Tools.GetModuleMcpData.DetailLevel detailLevel, Module m, FSharpRef<int> objectCount, FSharpOption<F.DirectoryAppPropsEntry> propsEntry) =>
       McpData.Result<F.ModuleDetail>.NewSuccess(a.toDetail(m, objectCount.contents,
         // Determine module origin
         a.symbols.TryGetModuleSource(m.Id) is { } x
-          ? FSharpOption<McpData.ModuleOrigin>.Some(
-              x.Value.IsNugetSourceReference ? McpData.ModuleOrigin.Nuget
-              : x.Value.IsBuildIndexedReceipt ? McpData.ModuleOrigin.BuildIndexed
-              : McpData.ModuleOrigin.Local)
+          ? FSharpOption<McpData.ModuleOrigin>.Some(PrismToolServiceHelper.toMcpModuleOrigin(x.Value))
           : null
         , PrismToolServiceHelper.sourceProvenanceOf(a.symbols, m.Id)
         , detailLevel, propsEntry));

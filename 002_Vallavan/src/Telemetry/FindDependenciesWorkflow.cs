@@ -62,6 +62,11 @@ namespace Telemetry
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public ResumptionFunc<CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.NamespaceDependencyMcpData.FindNamespaceDependenciesResult>, AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>>> initialResumptionFunc;
 
+            public ResumptionRunner(ResumptionFunc<CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.NamespaceDependencyMcpData.FindNamespaceDependenciesResult>, AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>>> initialResumptionFunc) : base(initialResumptionFunc)
+            {
+                this.initialResumptionFunc = initialResumptionFunc;
+            }
+
             /// <summary>
             /// Drives the state machine one step: it sets the result when the code completes, waits
             /// on the stored awaiter when the code suspends, and otherwise passes on any exception.
@@ -328,7 +333,7 @@ namespace Telemetry
                         Guid guid = value;
                         // The id is formatted with the invariant culture so the message text does
                         // not change with the server's locale.
-                        fSharpResult = FSharpResult<FSharpOption<Guid>, Tuple<global::Vallavan.Services.ModelContextProtocol.Data.McpError, string>>.NewError(new Tuple<global::Vallavan.Services.ModelContextProtocol.Data.McpError, string>(item2, String.Format((IFormatProvider)CultureInfo.InvariantCulture, format, guid.ToString(null, CultureInfo.InvariantCulture))));
+                        fSharpResult = FSharpResult<FSharpOption<Guid>, Tuple<global::Vallavan.Services.ModelContextProtocol.Data.McpError, string>>.NewError(new Tuple<global::Vallavan.Services.ModelContextProtocol.Data.McpError, string>(item2, string.Format((IFormatProvider)CultureInfo.InvariantCulture, format, guid.ToString(null, CultureInfo.InvariantCulture))));
                     }
                     else
                     {

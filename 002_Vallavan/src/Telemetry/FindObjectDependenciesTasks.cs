@@ -39,6 +39,10 @@ static internal class FindObjectDependenciesTasks
     {
         [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
         public global::Microsoft.FSharp.Core.CompilerServices.ResumptionFunc<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>>>> initialResumptionFunc;
+        public DynamicResumption(global::Microsoft.FSharp.Core.CompilerServices.ResumptionFunc<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>>>> initialResumptionFunc) : base(initialResumptionFunc)
+        {
+            this.initialResumptionFunc = initialResumptionFunc;
+        }
         public override void MoveNext(ref global::Microsoft.FSharp.Core.CompilerServices.ResumableStateMachine<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>>>> sm)
         {
             Exception __caughtException = null;
@@ -190,6 +194,11 @@ static internal class FindObjectDependenciesTasks
     {
         public global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this;
         public global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Request request;
+        internal FindDependenciesStep(global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Request request)
+        {
+            this.@this = @this;
+            this.request = request;
+        }
         public override global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>>>, global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.FindObjectDependenciesResult>> Invoke(global::Microsoft.FSharp.Core.Unit unitVar)
         {
             // Resolution happens before any graph access. An address that cannot be resolved
@@ -377,6 +386,11 @@ static internal class FindObjectDependenciesTasks
     {
         public global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this;
         public global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpSet<global::Vallavan.Index.ObjectDependencyKind>> typeFilter;
+        internal UsingAggregateMapper(global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpSet<global::Vallavan.Index.ObjectDependencyKind>> typeFilter)
+        {
+            this.@this = @this;
+            this.typeFilter = typeFilter;
+        }
         public override global::Microsoft.FSharp.Core.FSharpOption<global::System.Tuple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency>> Invoke(global::Vallavan.Index.ObjectGraphUsingAggregate agg)
         {
             // Keeps only the aggregate's kinds that pass the type filter. When the filter is None,
@@ -394,6 +408,11 @@ static internal class FindObjectDependenciesTasks
     {
         public global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this;
         public global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpSet<global::Vallavan.Index.ObjectDependencyKind>> typeFilter;
+        internal UsageAggregateMapper(global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this, global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Collections.FSharpSet<global::Vallavan.Index.ObjectDependencyKind>> typeFilter)
+        {
+            this.@this = @this;
+            this.typeFilter = typeFilter;
+        }
         public override global::Microsoft.FSharp.Core.FSharpOption<global::System.Tuple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency>> Invoke(global::Vallavan.Index.ObjectGraphUsageAggregate agg)
         {
             // Usage aggregates name their source by integer id. It is wrapped as a Symbolic node
@@ -429,6 +448,10 @@ static internal class FindObjectDependenciesTasks
     internal sealed partial class PrismPathMapper : global::Microsoft.FSharp.Core.FSharpFunc<global::System.Tuple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency>, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency>
     {
         public global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this;
+        internal PrismPathMapper(global::Vallavan.Services.ModelContextProtocol.Tools.FindObjectDependenciesTool @this)
+        {
+            this.@this = @this;
+        }
         public override global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency Invoke(Tuple<global::Vallavan.Index.ObjectGraphNode, global::Vallavan.Services.ModelContextProtocol.Tools.ObjectDependencyMcpData.Dependency> tupledArg)
         {
             global::Vallavan.Index.ObjectGraphNode source = tupledArg.Item1;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Microsoft.FSharp.Core.CompilerServices;
 using Vallavan.Basis;
@@ -41,6 +42,11 @@ namespace Telemetry
         internal sealed partial class ListModulesResumption : ResumptionDynamicInfo<StateMachineData>
         {
             public ResumptionFunc<StateMachineData> initialResumptionFunc;
+
+            public ListModulesResumption(ResumptionFunc<StateMachineData> initialResumptionFunc) : base(initialResumptionFunc)
+            {
+                this.initialResumptionFunc = initialResumptionFunc;
+            }
 
             public override void MoveNext(ref StateMachine sm)
             {
@@ -177,6 +183,40 @@ namespace Telemetry
                 Tool = tool;
                 this.request = request;
             }
+
+            /// <summary>
+            /// Filters by publisher and name pattern, sorts, counts each listed module's objects,
+            /// then pages; an invalid pattern is the InvalidPattern failure.
+            /// </summary>
+            public override Code Invoke(Unit unitVar)
+            {
+                var symbols = Tool.symbols;
+                IEnumerable<Module> modules = symbols.AllModules;
+                if (request.publisherFilter != null)
+                    modules = SeqModule.Filter(new PublisherMatches(request.publisherFilter.Value), modules);
+                if (request.nameRegex != null)
+                {
+                    var regex = TextSearchPattern.TryVerbatimRegex(request.nameRegex.Value, null);
+                    if (regex.IsError)
+                        return new Code(new ResultReturnStep(McpErrorModule.failureWithOpt<ListModulesResult>(
+                            FSharpOption<string>.Some(McpPatternText.invalidPatternDetails("nameRegex", request.nameRegex.Value, regex.ErrorValue)),
+                            McpError.InvalidPattern)).Invoke);
+                    modules = SeqModule.Filter(new NameMatchesRegex(regex.ResultValue), modules);
+                }
+                var sorted = ListModule.SortBy(ModuleSortKey.Instance, ListModule.OfSeq(modules));
+                var objectCounts = new Dictionary<Guid, int>();
+                foreach (var m in sorted)
+                    objectCounts[m.Id] = 0;
+                foreach (var node in symbols.ObjectNodes)
+                    if (objectCounts.TryGetValue(node.ModuleId, out var n))
+                        objectCounts[node.ModuleId] = n + 1;
+                var range = McpPagination.resolveWith(McpPagination.DefaultLimit, request.pagingOptions);
+                var page = McpPagination.apply(range.Limit, range.Offset, sorted);
+                var result = Result.NewSuccess(new ListModulesResult(
+                    McpPagination.result(sorted.Length, range.Limit, range.Offset),
+                    ListModule.Map(new ModuleEntryMapper(Tool, objectCounts), page)));
+                return new Code(new ReturnResultStep(result).Invoke);
+            }
         }
 
         internal sealed class PublisherMatches : FSharpFunc<Module, bool>
@@ -260,6 +300,17 @@ namespace Telemetry
             {
                 Tool = tool;
                 this.objectCounts = objectCounts;
+            }
+
+            public override ModuleEntry Invoke(Module m)
+            {
+                var symbols = Tool.symbols;
+                var source = symbols.TryGetModuleSource(m.Id);
+                return new ModuleEntry(m.Id, m.Name, m.Publisher, m.Version, objectCounts[m.Id],
+                    PrismToolServiceHelper.dependencyTargetCount(m.Dependencies),
+                    System.Linq.Enumerable.Count(m.Dependencies, d => d.Magic == null),
+                    source == null ? null : FSharpOption<McpData.ModuleOrigin>.Some(PrismToolServiceHelper.toMcpModuleOrigin(source.Value)),
+                    PrismToolServiceHelper.sourceProvenanceOf(symbols, m.Id));
             }
         }
 

@@ -42,52 +42,19 @@ public sealed class FindNamespaceDependenciesTool
         NamespaceDependencyMcpData.Request request,
         CancellationToken ct)
     {
-        // A token already cancelled yields a cancelled task; the later work does not check the
-        // token again.
         if (ct.IsCancellationRequested)
             return Task.FromCanceled<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>(ct);
-
-        var input = extract(request, z(NamespaceDependencyMcpData.Request.DefaultValue, static m => m.Default));
-
-        var nsIndex = symbols.namespaces();
-
-        // This is checked before any lookup, so an empty name is rejected here and never treated
-        // as the root namespace.
-        if (!Basis.StringParsing.notEmpty(input.PropertyNamespaceName))
-            return FromResult(McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>.NewError("A non-empty namespaceName is required."));
-
-        // The direction defaults to outbound and the module filter defaults to none when absent
-        // from the input.
-        var (dir, optMod) = extract(input, z(NamespaceDependencyMcpData.Direction.OutBound, static m => m.direction), z(FSharpValueOption<Guid>.None, static m => m.moduleId));
-
-        // Optional module filter.
-        Microsoft.FSharp.Collections.FSharpSet<Guid>? moduleFilter;
-        // A single module id becomes a one-element set; null means no module filtering at all,
-        // which differs from an empty set.
-        if (optMod.IsSome)
-        {
-            var unwrapped = optMod.Value;
-            moduleFilter = Microsoft.FSharp.Collections.SetModule.OfArray<Guid>(new[] { unwrapped });
-        }
-        else
-        {
-            moduleFilter = null;
-        }
-
-        // Name resolution, direction, transitive closure and module filtering all happen here;
-        // failures come back as an error result rather than an exception.
-        var namespaces = resolveIndirectNamespaces(nsIndex, input.PropertyNamespaceName, dir, input.PropertyTransitive, moduleFilter);
-
-        if (namespaces.IsError)
-            return FromResult(McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>.NewError(namespaces.ErrorValue));
-
-        // Entries are built in the order the resolver returns the namespaces; no sorting is done
-        // here.
-        var dependencies = Microsoft.FSharp.Collections.SeqModule.ToArray(Microsoft.FSharp.Collections.SeqModule.Map(FSharpFunc<NamespaceName, NamespaceDependencyMcpData.DependencyEntry>.FromConverter(ns => toEntry(nsIndex, ns)), namespaces.ResultValue));
-        // The response echoes the requested name and direction, not the defaulted values, so a
-        // request that omits the direction gets back whatever the request held.
-        return FromResult(McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>.NewValue(new NamespaceDependencyMcpData.FindNamespaceDependenciesResult(input.PropertyNamespaceName, input.PropertyDirection, dependencies)));
+        var code = new global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>>, McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>(
+            new global::Telemetry.FindDependenciesWorkflow.ResumableGenerator(new global::Telemetry.FindDependenciesWorkflow.FindNamespaceDependenciesComputation(this, request)).Invoke);
+        var machine = default(global::Microsoft.FSharp.Core.CompilerServices.ResumableStateMachine<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>>>);
+        machine.Data.CancellationToken = ct;
+        machine.ResumptionDynamicInfo = new global::Telemetry.FindDependenciesWorkflow.ResumptionRunner(new(code.Invoke));
+        machine.Data.MethodBuilder = global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<NamespaceDependencyMcpData.FindNamespaceDependenciesResult>>.Create();
+        machine.Data.MethodBuilder.Start(ref machine);
+        return machine.Data.MethodBuilder.Task;
     }
+
+    public FindNamespaceDependenciesTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 
     /// <summary>
     /// Unlike the listing entry, this one has no declared flag or child count; its flag marks the

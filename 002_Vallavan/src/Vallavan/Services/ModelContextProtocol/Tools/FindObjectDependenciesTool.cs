@@ -26,6 +26,8 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         /// </summary>
         internal WorkspaceSymbolIndex symbols;
 
+        public FindObjectDependenciesTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
+
         /// <summary>
         /// The output carries one Dependency row per matching edge, in the order the index yields
         /// them, with no de-duplication.
@@ -33,34 +35,19 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         [McpServerTool(Name = "find_object_dependencies", UseStructuredContent = true, ReadOnly = true, Destructive = false, Idempotent = true, OpenWorld = false, IconSource = "data:image/svg+xml;base64,PHN2ZyB3aWR0aD0iMTYiIGhlaWdodD0iMTYiIHZpZXdCb3g9IjAgMCAxNiAxNiIgZmlsbD0ibm9uZSIgeG1sbnM9Imh0dHA6Ly93d3cudzMub3JnLzIwMDAvc3ZnIj48cGF0aCBkPSJNMS45OTk5MiAzLjVDMS45OTk5MiAyLjY3MTU3IDIuNjcxNSAyIDMuNDk5OTIgMkg1LjQ5OTkyQzYuMzI4MzUgMiA2Ljk5OTkyIDIuNjcxNTcgNi45OTk5MiAzLjVWNS41QzYuOTk5OTIgNi4zMjg0MyA2LjMyODM1IDcgNS40OTk5MiA3SDQuOTk5OTJWOC44ODMwMkM1LjA3NDQxIDguOTI1OTMgNS4xNDQ1NSA4Ljk3OTIzIDUuMjA4MjQgOS4wNDI5Mkw2Ljk1OTM3IDEwLjc5NDFDNy4wMjIzOCAxMC44NTcxIDcuMDc1MjMgMTAuOTI2NCA3LjExNzkxIDExSDguOTk5OTJWMTAuNUM4Ljk5OTkyIDkuNjcxNTcgOS42NzE1IDkgMTAuNDk5OSA5SDEyLjQ5OTlDMTMuMzI4NCA5IDEzLjk5OTkgOS42NzE1NyAxMy45OTk5IDEwLjVWMTIuNUMxMy45OTk5IDEzLjMyODQgMTMuMzI4NCAxNCAxMi40OTk5IDE0SDEwLjQ5OTlDOS42NzE1IDE0IDguOTk5OTIgMTMuMzI4NCA4Ljk5OTkyIDEyLjVWMTJINy4xMTkyNUM3LjA3NjM0IDEyLjA3NDUgNy4wMjMwNSAxMi4xNDQ2IDYuOTU5MzcgMTIuMjA4M0w1LjIwODI0IDEzLjk1OTRDNC44MTc3MSAxNC4zNDk5IDQuMTg0NTUgMTQuMzQ5OSAzLjc5NDAzIDEzLjk1OTRMMi4wNDI4OSAxMi4yMDgzQzEuNjUyMzcgMTEuODE3NyAxLjY1MjM3IDExLjE4NDYgMi4wNDI4OSAxMC43OTQxTDMuNzk0MDMgOS4wNDI5MkMzLjg1NzAyIDguOTc5OTIgMy45MjYzNCA4LjkyNzA5IDMuOTk5OTIgOC44ODQ0MVY3SDMuNDk5OTJDMi42NzE1IDcgMS45OTk5MiA2LjMyODQzIDEuOTk5OTIgNS41VjMuNVpNMy40OTk5MiAzQzMuMjIzNzggMyAyLjk5OTkyIDMuMjIzODYgMi45OTk5MiAzLjVWNS41QzIuOTk5OTIgNS43NzYxNCAzLjIyMzc4IDYgMy40OTk5MiA2SDUuNDk5OTJDNS43NzYwNyA2IDUuOTk5OTIgNS43NzYxNCA1Ljk5OTkyIDUuNVYzLjVDNS45OTk5MiAzLjIyMzg2IDUuNzc2MDcgMyA1LjQ5OTkyIDNIMy40OTk5MlpNMTAuNDk5OSAxMEMxMC4yMjM4IDEwIDkuOTk5OTIgMTAuMjIzOSA5Ljk5OTkyIDEwLjVWMTIuNUM5Ljk5OTkyIDEyLjc3NjEgMTAuMjIzOCAxMyAxMC40OTk5IDEzSDEyLjQ5OTlDMTIuNzc2MSAxMyAxMi45OTk5IDEyLjc3NjEgMTIuOTk5OSAxMi41VjEwLjVDMTIuOTk5OSAxMC4yMjM5IDEyLjc3NjEgMTAgMTIuNDk5OSAxMEgxMC40OTk5Wk0yLjc1IDExLjUwMTJMNC41MDExMyAxMy4yNTIzTDYuMjUyMjcgMTEuNTAxMkw0LjUwMTEzIDkuNzUwMDNMMi43NSAxMS41MDEyWiIgZmlsbD0iI0M4QzZDNCIvPjwvc3ZnPg==")]
         [System.ComponentModel.Description(
 "GIVEN an AL object, RETURNS the related objects connected by typed dependency edges (property references, variables, parameters, event subscriptions, extensions, ...). Direction 'out' = objects this one depends on (the default); 'in' = objects that depend on this one. Filter the edge set with 'dependencyTypes'.")]
-        public Task<Result<FindObjectDependenciesResult>> FindObjectDependenciesAsync(Request request, CancellationToken ct) => Task.Run(() =>
+        public Task<Result<FindObjectDependenciesResult>> FindObjectDependenciesAsync(Request request, CancellationToken ct)
         {
-            // An absent direction means outgoing; any value other than "out", not only "in",
-            // selects dependents.
-            bool outgoing = !request.fve.HasValue || request.fve.Value == "out";
-            // An object ID missing from the index gives NotFound with that ID rather than an empty
-            // list, so callers can tell an unknown object from one with no edges.
-            return symbols.ojt.TryGetValue(request.fvd, out var node)
-                ? FSharpResult<FindObjectDependenciesResult, Error>.NewResult(
-                    new FindObjectDependenciesResult(
-                        request.fvd,
-                        (outgoing ? symbols.getDependencies(node) : symbols.getDependents(node))
-                            .Where(q => request.fvf == null
-                                     || request.fvf.Contains((int)PrismToolServiceHelper.mapType(q.Item3.Type)))
-                            .Select(q => withPrismPath(symbols, q.Item2,
-                                new Dependency(
-                                    (int)PrismToolServiceHelper.mapType(q.Item3.Type),
-                                    PrismToolServiceHelper.mapTypeKey(q.Item3.Type),
-                                    nodeId(q.Item3),
-                                    q.Item3.Name.Span.ToString(),
-                                    q.Item1.uid,
-                                    q.Item2.ObjectId.Value,
-                                    FSharpOption<string>.None,
-                                    q.Item2.ExportServiceID != null)))
-                        .ToArray()))
-                : FSharpResult<FindObjectDependenciesResult, Error>.NewError(
-                    new Error.NotFound.CQRSTuple2("ObjectSymbol", request.fvd.ToString()));
-        }, ct);
+            if (ct.IsCancellationRequested)
+                return Task.FromCanceled<Result<FindObjectDependenciesResult>>(ct);
+            var code = new global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<Result<FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<Result<FindObjectDependenciesResult>>>, Result<FindObjectDependenciesResult>>(
+                new global::Telemetry.FindObjectDependenciesTasks.GeneratorRunner(new global::Telemetry.FindObjectDependenciesTasks.FindDependenciesBody { @this = this, request = request }).Invoke);
+            var machine = default(global::Microsoft.FSharp.Core.CompilerServices.ResumableStateMachine<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<Result<FindObjectDependenciesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<Result<FindObjectDependenciesResult>>>>);
+            machine.Data.CancellationToken = ct;
+            machine.ResumptionDynamicInfo = new global::Telemetry.FindObjectDependenciesTasks.DynamicResumption(new(code.Invoke));
+            machine.Data.MethodBuilder = global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<Result<FindObjectDependenciesResult>>.Create();
+            machine.Data.MethodBuilder.Start(ref machine);
+            return machine.Data.MethodBuilder.Task;
+        }
 
         /// <summary>
         /// Syntactic nodes are returned unchanged; a symbolic node gets its short prism path as an
@@ -76,5 +63,29 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                 Microsoft.FSharp.Core.FSharpOption<string>.Some(prism.ResultValue.Short.ToUriString(false)),
                 row.dependencyTypes)
             : row;
+
+        /// <summary>
+        /// A symbolic node is a declared object and yields a resolved row from its index entry; a
+        /// syntactic node is a reference the workspace does not declare and yields an unresolved
+        /// row with only its kind and its name or id.
+        /// </summary>
+        internal Dependency toDependency(WorkspaceSymbolIndex symbols, ObjectGraphNode node, Vallavan.Basis.Flags64<ObjectDependencyKind> kinds)
+        {
+            var types = Microsoft.FSharp.Collections.ListModule.OfSeq(kinds.Items.Select(k => (McpObjectDependencyKind)(int)k));
+            if (node is ObjectGraphNode.Syntactic syntactic)
+            {
+                var reference = syntactic.Item.Reference;
+                return new Dependency((McpObjectKind)(int)syntactic.Item.Type, false,
+                    reference.IsNameReference ? FSharpOption<string>.Some(reference.qname.ToAlString(null)) : null,
+                    reference.IsIdReference ? FSharpOption<int>.Some(reference.id) : null,
+                    null, null, null, types);
+            }
+            var o = symbols.Object(((ObjectGraphNode.Symbolic)node).Item);
+            return new Dependency((McpObjectKind)(int)o.ObjectType, true, FSharpOption<string>.Some(o.Name),
+                o.Id.IsSome ? FSharpOption<int>.Some(o.Id.Item) : null,
+                FSharpOption<Guid>.Some(o.ModuleId),
+                o.Namespace != null ? FSharpOption<string>.Some(o.Namespace.Value.ToAlString(null)) : null,
+                null, types);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -54,15 +55,97 @@ public sealed partial class FindReferencesTool (WorkspaceSymbolIndex symbols, IL
     }
 
     /// <summary>
+    /// Resolves the Prism Path to its declaration, searches every object for usages, attaches the
+    /// line of each code-level usage, filters by scope and line pattern, orders and pages the
+    /// links, and renders the requested format.
+    /// </summary>
+    internal async Task<McpData.Result<FindReferencesMcpData.FindReferencesResult>> FindReferencesCoreAsync (FindReferencesMcpData.Request request, CancellationToken ct) {
+        try {
+            var parsed = PrismToolServiceHelper.tryParsePrismPath (request.PrismPathUri);
+            if (parsed is not McpData.Result<Vallavan.Syntax.PrismPath.PrismPath>.Success success)
+                return McpErrorModule.castFailure<Vallavan.Syntax.PrismPath.PrismPath, FindReferencesMcpData.FindReferencesResult> (parsed);
+            var lookup = PrismPathIndexLookup.lookupPrismPath (success.data, symbols, null);
+            if (lookup.IsError)
+                return McpErrorModule.failureWith<FindReferencesMcpData.FindReferencesResult> (lookup.ErrorValue,
+                    isDeclarationMissing (lookup.ErrorValue) ? McpError.DeclarationNotFound : McpError.InvalidPath);
+            if (lookup.ResultValue is not PrismPathLookupResult.Declaration declaration)
+                return McpErrorModule.failureWith<FindReferencesMcpData.FindReferencesResult> ("The Prism Path names a graph node, not a declaration.", McpError.InvalidPath);
+            DeclarationReference target = declaration.Item;
+            FSharpOption<Regex> lineRegex = null;
+            if (request.LineTextRegex != null) {
+                var compiled = TextSearchPattern.TryVerbatimRegex (request.LineTextRegex.Value, null);
+                if (compiled.IsError)
+                    return McpErrorModule.failureWithOpt<FindReferencesMcpData.FindReferencesResult> (
+                        FSharpOption<string>.Some (McpPatternText.invalidPatternDetails ("lineTextRegex", request.LineTextRegex.Value, compiled.ErrorValue)), McpError.InvalidPattern);
+                lineRegex = FSharpOption<Regex>.Some (compiled.ResultValue);
+            }
+            FSharpOption<FSharpList<SymbolKind>> scopeFilter = request.ScopeFilter == null ? null
+                : FSharpOption<FSharpList<SymbolKind>>.Some (ListModule.Map (FuncConvert.FromFunc ((McpSymbolKind k) => (SymbolKind) (int) k), request.ScopeFilter.Value));
+            var outputFormat = request.OutputFormat?.Value ?? FindReferencesMcpData.McpReferenceOutputFormat.Tree;
+            bool includeLineText = OptionModule.DefaultValue (true, request.IncludeLineText);
+
+            var search = new DeclarationReferenceSearchOptions (DeclarationTarget.NewSingle (target), target.TryObjectSymbol (symbols),
+                SearchObjectFilter.All, FSharpValueOption<bool>.ValueNone, buildResultFilter (request));
+            var found = await UsagesQuery.findAsync (new UsagesQueryOptions (symbols, search, true, ct, logger)).Invoke (ct);
+            var skipped = found.SkippedObjects.Select (s => {
+                var o = symbols.Object (s.ObjectSymbol);
+                return new FindReferencesMcpData.SkippedObject ((McpObjectKind) (int) o.ObjectType, o.Name, o.Id.IsSome ? FSharpOption<int>.Some (o.Id.Item) : null,
+                    o.ModuleId, s.Reason + " Its references are missing; reload_workspace re-reads the workspace.");
+            }).ToList ();
+
+            // Each code-level usage gets the text of its line, which the line pattern and the
+            // rendered code lines read.
+            var resolved = ListModule.OfSeq (found.Usages.Where (l => l.TryContextFreeObjectSymbol (symbols).IsSome));
+            var lineTable = new ReferenceClosures.LineTableMachine { syms = symbols, logger = logger, links = resolved };
+            var fileLines = await lineTable.RunAsync (ct);
+            var withText = resolved.Select (link => ReferenceClosures.lineKey (symbols, link) is { IsSome: true } key
+                && lineTable.texts.TryGetValue (key.Item, out string text) && link is Link.ExternalReferenceLink e
+                ? Link.NewExternalReferenceLink (new LinkInfo (e.Item.Object, e.Item.Local, e.Item.Resolution, e.Item.View, e.Item.ShowInBaseObject,
+                    e.Item.ShownIn, FSharpValueOption<int>.NewValueSome (fileLines[key.Item]), e.Item.IsSkipped, FSharpValueOption<string>.NewValueSome (text)))
+                : link).ToList ();
+
+            FSharpFunc<DeclarationReference, bool> inScope = scopePredicate (scopeFilter);
+            bool scoped = inScope is not ReferenceClosures.AcceptAllFilter;
+            var filtered = withText.Where (link => ReferenceClosures.lineMatches (lineRegex, link)
+                && (UsageForest.declarationOf (link) is { IsSome: true } d ? inScope.Invoke (d.Item.Item1) : !scoped)).ToList ();
+            var ordered = ListModule.OfSeq (filtered.OrderBy (link => renderOrderKey (symbols, link), LanguagePrimitives.FastGenericComparer<Tuple<int, int, string, FSharpList<int>>> ()));
+            int totalCount = ordered.Length;
+            int objectCount = ordered.Select (l => l.TryContextFreeObjectSymbol (symbols).Item).Distinct ().Count ();
+            int moduleCount = ordered.Select (l => symbols.ModuleId (l.TryContextFreeObjectSymbol (symbols).Item)).Distinct ().Count ();
+
+            var range = McpPagination.resolveWith (outputFormat == FindReferencesMcpData.McpReferenceOutputFormat.Summary ? 100 : McpPagination.DefaultLimit, request.Paging);
+            FSharpList<Link> usages = ordered;
+            FSharpSet<int> pageTruncatedObjects = SetModule.Empty<int> ();
+            if (outputFormat == FindReferencesMcpData.McpReferenceOutputFormat.Tree) {
+                usages = McpPagination.apply (range.Limit, range.Offset, ordered);
+                var onPage = usages.GroupBy (l => l.TryContextFreeObjectSymbol (symbols).Item).ToDictionary (g => g.Key, g => g.Count ());
+                var inAll = ordered.GroupBy (l => l.TryContextFreeObjectSymbol (symbols).Item).ToDictionary (g => g.Key, g => g.Count ());
+                pageTruncatedObjects = SetModule.OfSeq (onPage.Where (kv => kv.Value < inAll[kv.Key]).Select (kv => kv.Key));
+            }
+            else if (outputFormat == FindReferencesMcpData.McpReferenceOutputFormat.Metrics)
+                usages = FSharpList<Link>.Empty;
+            return McpData.Result<FindReferencesMcpData.FindReferencesResult>.NewSuccess (buildResult (
+                totalCount, objectCount, moduleCount,
+                found.Usages.Length != totalCount ? FSharpOption<int>.Some (found.Usages.Length) : null,
+                skipped.Count > 0 ? FSharpOption<FSharpList<FindReferencesMcpData.SkippedObject>>.Some (ListModule.OfSeq (skipped)) : null,
+                range.Limit, range.Offset, includeLineText, outputFormat, scopeFilter, lineRegex, pageTruncatedObjects, fileLines, usages, symbols));
+        }
+        catch (Exception ex) when (!Ex.isCancel (ex)) {
+            logger?.Warning (ex, "find_references failed for {Path}", request.PrismPathUri);
+            return McpErrorModule.failureWith<FindReferencesMcpData.FindReferencesResult> (McpErrorModule.detailOf (ex), McpError.UnknownError);
+        }
+    }
+
+    /// <summary>
     /// Every include flag defaults to false when the request omits it, so TRANSFERFIELDS,
     /// message-parameter and CLEAR usages stay out unless asked for, and assignment targets are not
     /// singled out.
     /// </summary>
     internal static FSharpFunc<Link, bool> buildResultFilter (FindReferencesMcpData.Request request) {
-        bool assignmentTargetOnly = OptionModule.DefaultValue (false, request.assignmentTargetOnly);
-        bool includeTransferFields = OptionModule.DefaultValue (false, request.includeTransferFields);
-        bool includeMessageParameters = OptionModule.DefaultValue (false, request.includeMessageParameters);
-        bool includeClearRecord = OptionModule.DefaultValue (false, request.includeClearRecord);
+        bool assignmentTargetOnly = OptionModule.DefaultValue (false, request.AssignmentTargetOnly);
+        bool includeTransferFields = OptionModule.DefaultValue (false, request.IncludeTransferFields);
+        bool includeMessageParameters = OptionModule.DefaultValue (false, request.IncludeMessageParameters);
+        bool includeClearRecord = OptionModule.DefaultValue (false, request.IncludeClearRecord);
         return new ReferenceClosures.CodeUsageFilter (assignmentTargetOnly, includeTransferFields, includeMessageParameters, includeClearRecord);
     }
 

@@ -166,4 +166,23 @@ public static class GetModuleGraphMcpData
             return obj is Request other && Equals(other);
         }
     }
+
+    /// <summary>
+    /// Runs the module-graph computation for the index: the counts, then the graph or the metrics
+    /// in the requested RDF format.
+    /// </summary>
+    public static System.Threading.Tasks.Task<McpData.Result<McpData.RdfOutput>> GetModuleGraphAsync(
+        Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols, Request request, System.Threading.CancellationToken ct)
+    {
+      if (ct.IsCancellationRequested)
+        return System.Threading.Tasks.Task.FromCanceled<McpData.Result<McpData.RdfOutput>>(ct);
+      var code = new global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<McpData.RdfOutput>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<McpData.RdfOutput>>>, McpData.Result<McpData.RdfOutput>>(
+        new global::Telemetry.ResumableTaskHelpers.ResumableGenerator(new global::Telemetry.ResumableTaskHelpers.ModuleGraphRunner(new GetModuleGraphTool(symbols), request)).Invoke);
+      var machine = default(global::Microsoft.FSharp.Core.CompilerServices.ResumableStateMachine<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<McpData.RdfOutput>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<McpData.RdfOutput>>>>);
+      machine.Data.CancellationToken = ct;
+      machine.ResumptionDynamicInfo = new global::Telemetry.ResumableTaskHelpers.ResumableStateMachineInfo(new(code.Invoke));
+      machine.Data.MethodBuilder = global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<McpData.RdfOutput>>.Create();
+      machine.Data.MethodBuilder.Start(ref machine);
+      return machine.Data.MethodBuilder.Task;
+    }
 }

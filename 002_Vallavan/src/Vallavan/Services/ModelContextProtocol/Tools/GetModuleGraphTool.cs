@@ -38,4 +38,6 @@ public sealed class GetModuleGraphTool
   public Task<Result<RdfOutput>> GetModuleGraphAsync(
     GetModuleGraphMcpData.Request request, CancellationToken ct)
     => Result.wrap(GetModuleGraphMcpData.GetModuleGraphAsync(symbols, request, ct));
+
+  public GetModuleGraphTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 }

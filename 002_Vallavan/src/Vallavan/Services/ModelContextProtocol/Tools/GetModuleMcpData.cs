@@ -1,4 +1,8 @@
 using System;
+using System.IO;
+using System.Linq;
+using Microsoft.FSharp.Control;
+using Vallavan.Workspace;
 using System.ComponentModel;
 using System.Text.Json.Serialization;
 using Microsoft.FSharp.Core;
@@ -796,6 +800,42 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             [JsonPropertyOrder(42)]
             [Description("Metadata about the Directory.App.Props.json file affecting this module. Present when detailLevel is 'full' and a props file exists.")]
             public FSharpOption<DirectoryAppPropsEntry> DirectoryAppProps { get; }
+        }
+
+        /// <summary>
+        /// Looks the module up by id, counts its objects and, at the full level, reads the
+        /// Directory.App.Props.json in scope of its manifest; an unknown id is ModuleNotFound.
+        /// </summary>
+        public static async System.Threading.Tasks.Task<McpData.Result<ModuleDetail>> GetModuleAsync(
+            Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols, Request request, System.Threading.CancellationToken ct)
+        {
+            try
+            {
+              // Modules are matched only by moduleId; an unknown id returns a ModuleNotFound result.
+              var m = symbols.AllModules.FirstOrDefault(module => module.Id == request.ModuleId);
+              if (m == null)
+                return McpErrorModule.failureWith<ModuleDetail>($"No module with id '{request.ModuleId}' exists in the workspace.", McpError.ModuleNotFound);
+              var detailLevel = request.DetailLevel?.Value ?? DetailLevel.Standard;
+              var objectCount = new FSharpRef<int>(0);
+              foreach (var node in symbols.ObjectNodes)
+                if (node.ModuleId == m.Id)
+                  objectCount.contents++;
+              // Directory properties belong to the full level; a module without a file on disk, or
+              // without a readable props file in scope, is returned without them.
+              FSharpOption<DirectoryAppPropsEntry> props = null;
+              if (detailLevel == DetailLevel.Full
+                && symbols.TryGetModuleFile(m.Id) is { Value: var moduleFile }
+                && moduleFile.Filestamp.PhysicalPath is { Value: var diskPath }
+                && Path.GetDirectoryName(diskPath.Name) is { } containingDir
+                && ModuleParser.findDirectoryAppPropsJsonInScope(containingDir) is { Value: var propsPath }
+                && await FSharpAsync.StartAsTask(ModuleParser.directoryAppPropsFileAsync(containingDir), null, FSharpOption<System.Threading.CancellationToken>.Some(ct)) is { Value.Result: { IsOk: true, ResultValue: var appProps } })
+                props = FSharpOption<DirectoryAppPropsEntry>.Some(GetModuleTool.toDirectoryAppPropsEntry(propsPath, appProps));
+              return Analysis.ModuleDetailFactory.BuildModuleDetail(new GetModuleTool(symbols), detailLevel, m, objectCount, props);
+            }
+            catch (Exception ex) when (!Vallavan.Basis.Ex.isCancel(ex))
+            {
+              return McpErrorModule.failureWith<ModuleDetail>(McpErrorModule.detailOf(ex), McpError.UnknownError);
+            }
         }
     }
 }

@@ -1,5 +1,12 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
 using ModelContextProtocol.Server;
 using Vallavan.Index.Symbol;
+using Vallavan.Workspace;
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 using Vallavan.Services.ModelContextProtocol.Data;
 using System.ComponentModel;
 using System.Threading;
@@ -34,4 +41,60 @@ public sealed class GetModuleTool
   public Task<Result<GetModuleMcpData.ModuleDetail>> GetModuleAsync(
     GetModuleMcpData.Request request, CancellationToken ct)
     => Result.wrap(GetModuleMcpData.GetModuleAsync(symbols, request, ct));
+
+  public GetModuleTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
+
+  static FSharpOption<string> opt(string s) => string.IsNullOrEmpty(s) ? null : FSharpOption<string>.Some(s);
+
+  static FSharpOption<string> uri(FSharpOption<Uri> u) => u == null ? null : FSharpOption<string>.Some(u.Value.ToString());
+
+  static FSharpOption<FSharpList<T>> list<T>(IEnumerable<T> xs) => FSharpOption<FSharpList<T>>.Some(ListModule.OfSeq(xs));
+
+  internal static GetModuleMcpData.DirectoryAppPropsEntry toDirectoryAppPropsEntry(string path, DirectoryAppProps props) =>
+    new(path,
+      ListModule.OfSeq(props.Variables.OrderBy(v => v.Key, StringComparer.Ordinal).Select(v => new GetModuleMcpData.AppVariableEntry(v.Key, v.Value.ToString()))),
+      ListModule.OfSeq(props.Properties.Properties.Select(p => new GetModuleMcpData.AppPropertyEntry(p.ToString(), props.Properties.Item(p).ToString())).OrderBy(p => p.Name, StringComparer.Ordinal)));
+
+  /// <summary>
+  /// Standard carries the core metadata and the resolved dependencies; full adds every remaining
+  /// manifest property and the directory props.
+  /// </summary>
+  internal GetModuleMcpData.ModuleDetail toDetail(Module m, int objectCount, FSharpOption<ModuleOrigin> origin, SourceProvenance provenance, GetModuleMcpData.DetailLevel detailLevel, FSharpOption<GetModuleMcpData.DirectoryAppPropsEntry> props)
+  {
+    bool full = detailLevel == GetModuleMcpData.DetailLevel.Full;
+    FSharpOption<T> f<T>(FSharpOption<T> x) => full ? x : null;
+    var dependencies = m.Dependencies
+      .Select(d => new GetModuleMcpData.ModuleDependencyEntry(d.Id, d.Name, d.Publisher, d.Version,
+        symbols.TryGetModule(d.Id) is { Value: var target } ? target.CompatibilityId : null,
+        PrismToolServiceHelper.toMcpDependencyOrigin(d.Magic)));
+    return new GetModuleMcpData.ModuleDetail(
+      m.Id, m.Name, m.Publisher, m.Version, opt(m.Brief), m.Description, m.Application, m.Platform,
+      objectCount,
+      PrismToolServiceHelper.dependencyTargetCount(m.Dependencies),
+      m.Dependencies.Count(d => d.Magic == null),
+      origin, provenance,
+      list(dependencies),
+      f(list(m.IdRanges.Select(r => new GetModuleMcpData.IdRangeEntry(r.From, r.To)))),
+      f(m.Runtime),
+      f(m.Target == null ? null : FSharpOption<string>.Some(m.Target.Value is ModuleTarget.Other other ? other.Item : m.Target.Value.ToString())),
+      f(m.PropagateDependencies),
+      f(list(m.InternalsVisibleTo.Select(v => new GetModuleMcpData.InternalsVisibleToEntry(v.Id, v.Name, v.Publisher)))),
+      f(list(m.PreprocessorSymbols.Select(p => p.Item))),
+      f(m.ShowMyCode),
+      f(m.ResourceExposurePolicy == null ? null : FSharpOption<GetModuleMcpData.ResourceExposurePolicyEntry>.Some(new GetModuleMcpData.ResourceExposurePolicyEntry(
+        m.ResourceExposurePolicy.Value.AllowDebugging, m.ResourceExposurePolicy.Value.AllowDownloadingSource, m.ResourceExposurePolicy.Value.IncludeSourceInSymbolFile))),
+      f(list(m.Features)),
+      f(m.CompatibilityId),
+      f(uri(m.ContextSensitiveHelpUrl)), f(uri(m.HelpBaseUrl)), f(uri(m.Eula)), f(uri(m.PrivacyStatement)), f(uri(m.Help)), f(uri(m.Url)),
+      f(m.Logo),
+      f(list(m.Screenshots)), f(list(m.SupportedLocales)),
+      f(m.ApplicationInsightsKey), f(m.ApplicationInsightsConnectionString),
+      f(list(m.KeyVaultUrls)), f(list(m.SuppressWarnings)),
+      f(m.Test),
+      f(m.Source == null ? null : FSharpOption<GetModuleMcpData.SourceEntry>.Some(new GetModuleMcpData.SourceEntry(uri(m.Source.Value.RepositoryUrl), m.Source.Value.Commit))),
+      f(m.Build == null ? null : FSharpOption<GetModuleMcpData.BuildEntry>.Some(new GetModuleMcpData.BuildEntry(m.Build.Value.By, uri(m.Build.Value.Url),
+        m.Build.Value.Timestamp == null ? null : FSharpOption<string>.Some(m.Build.Value.Timestamp.Value.ToString("o", CultureInfo.InvariantCulture)), m.Build.Value.CompilerVersion))),
+      f(list(m.AlternateIds)), f(list(m.ResourceFolders)),
+      f(props));
+  }
   }

@@ -36,49 +36,21 @@ public sealed class ListModulesTool
         + "object count, dependency count, and whether the module carries AL source or only symbol metadata "
         + "(sourceProvenance). Use get_module with a moduleId to retrieve full details for a specific module. "
         + "Supports filtering by name regex or publisher, and paging.")]
-    public async Task<McpData.Result<ListModulesMcpData.ListModulesResult>> ListModulesAsync(
+    public Task<McpData.Result<ListModulesMcpData.ListModulesResult>> ListModulesAsync(
         ListModulesMcpData.Request request,
         CancellationToken ct)
     {
-        ct.ThrowIfCancellationRequested();
-        return await ToolEnvironment.getModuleProjectionAsync(ct, FuncConvert.FromFunc(
-            (CancellationToken projectionCt, ModuleProjection projection) =>
-            {
-                // The projection callback may start after the caller has cancelled, so it checks
-                // again and returns a cancelled task rather than a result.
-                if (projectionCt.IsCancellationRequested)
-                    return Task.FromCanceled<McpData.Result<ListModulesMcpData.ListModulesResult>>(projectionCt);
-                // Filters are normalized once per call, before any module is tested against them.
-                var normalizedFilters = ModuleModelMcpService.normalizeListFilters(request.nameRegex, request.publisher);
-                var projectedModules = projection.modules;
-                // A projection that failed is reported as the tool error; in that case no
-                // filtering or counting happens.
-                if (projectedModules.IsError)
-                    return Task.FromResult(
-                        McpData.Result<ListModulesMcpData.ListModulesResult>.NewError(projectedModules.ErrorValue));
-                var modulesList =
-                    ModuleModelMcpService.filterModulesByNameAndPublisher(normalizedFilters, projectedModules.ResultValue);
-                // Counts are keyed by module id, so they can be looked up while building summaries
-                // and also returned in full in the result. The map holds every filtered module,
-                // not just the current page.
-                var objectCounts =
-                    MapModule.OfSeq(modulesList.Select(m =>
-                        Tuple.Create(m.id, ModuleModelMcpService.getModuleObjectCount(m.externalId, symbols))));
-                // Sorting is case-insensitive by name, then publisher, with moduleId as the last
-                // tiebreak, so the order is total and pages stay stable between calls. For
-                // example, "base" and "Base" from the same publisher are ordered by id.
-                var items =
-                    ListModule.OfSeq(modulesList
-                        .Select(m => ModuleModelMcpService.getModuleSummary(m, objectCounts[m.id]))
-                        .OrderBy(item => item.name.ToLowerInvariant(), StringComparer.Ordinal)
-                        .ThenBy(item => item.publisher.ToLowerInvariant(), StringComparer.Ordinal)
-                        .ThenBy(item => item.moduleId));
-                // Paging runs after sorting, so page boundaries follow the sorted order rather
-                // than the projection's order.
-                var (pagedItems, pagingResult) = ListPaging.page(request, items);
-                return Task.FromResult(
-                    McpData.Result<ListModulesMcpData.ListModulesResult>.NewOk(
-                        new ListModulesMcpData.ListModulesResult(pagedItems, objectCounts, pagingResult)));
-            }));
+        if (ct.IsCancellationRequested)
+            return Task.FromCanceled<McpData.Result<ListModulesMcpData.ListModulesResult>>(ct);
+        var code = new global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<ListModulesMcpData.ListModulesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<ListModulesMcpData.ListModulesResult>>>, McpData.Result<ListModulesMcpData.ListModulesResult>>(
+            new global::Telemetry.ListModulesComputations.GeneratorStep(new global::Telemetry.ListModulesComputations.ListModulesComputation(this, request)).Invoke);
+        var machine = default(global::Microsoft.FSharp.Core.CompilerServices.ResumableStateMachine<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<McpData.Result<ListModulesMcpData.ListModulesResult>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<ListModulesMcpData.ListModulesResult>>>>);
+        machine.Data.CancellationToken = ct;
+        machine.ResumptionDynamicInfo = new global::Telemetry.ListModulesComputations.ListModulesResumption(new(code.Invoke));
+        machine.Data.MethodBuilder = global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<McpData.Result<ListModulesMcpData.ListModulesResult>>.Create();
+        machine.Data.MethodBuilder.Start(ref machine);
+        return machine.Data.MethodBuilder.Task;
     }
+
+    public ListModulesTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 }

@@ -14,6 +14,7 @@ using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Data;
 
 using static System.Threading.Tasks.Task;
+using System.Linq;
 using Vallavan.Syntax;
 
 
@@ -42,60 +43,132 @@ public sealed class ListNamespacesTool
         ListNamespacesMcpData.Request request,
         CancellationToken ct)
     {
-        // A token already cancelled yields a cancelled task rather than a result; nothing after
-        // this point observes the token.
         if (ct.IsCancellationRequested)
             return Task.FromCanceled<McpData.Result<ListNamespacesMcpData.ListNamespacesResult>>(ct);
-
-        // Missing request fields take their values from the request's default value.
-        var input = extract(request, z(ListNamespacesMcpData.Request.DefaultValue, static m => m.Default));
-
-        var nsIndex = symbols.namespaces();
-        // The graph decides whether a parent name exists, so a name the graph does not contain is
-        // rejected even if it parses.
-        var graph = graphNamespaces(nsIndex, false);
-
-        // Resolve parent scope.
-        FSharpValueOption<NamespaceName> parentScope;
-        // Null means no parent scope. Any other string, even an empty one, is split on dots and
-        // must name a vertex of the graph.
-        if (input.PropertyParentNamespaceName != null)
+        try
         {
-            var nameStr = input.PropertyParentNamespaceName;
-            var parts = Basis.StringPart.splitByDot(nameStr);
-            var allParts = Basis.DataModelConversionPatternExtensions.Map(parts, static p => p.Value);
-            var ns = toNamespaceName(allParts);
-            if (graph.ContainsVertex(ns))
-                parentScope = FSharpValueOption<NamespaceName>.Some(ns);
+            var nsIndex = symbols.Namespaces;
+            var recursive = OptionModule.DefaultValue(true, request.Recursive);
+            var declaredOnly = OptionModule.DefaultValue(false, request.DeclaredOnly);
+            // Defaults to a page size of 200 when the request gives no paging.
+            var pageRange = McpPagination.resolveWith(200, request.Paging);
+            var limit = pageRange.Limit;
+            var offset = pageRange.Offset;
+
+            // The first validation error recorded wins because later checks use ??=.
+            System.Tuple<McpError, string> failure = null;
+
+            FSharpOption<NamespaceName> parentNamespaceName = null;
+            if (request.ParentNamespace != null)
+            {
+                var validated = McpValidate.namespaceName("parentNamespaceName", request.ParentNamespace.Value);
+                if (validated.IsError)
+                    failure = validated.ErrorValue;
+                else if (validated.ResultValue.Length != 0)
+                    parentNamespaceName = FSharpOption<NamespaceName>.Some(validated.ResultValue);
+            }
+
+            FSharpOption<System.Guid> filterModuleId = null;
+            if (request.ModuleId != null)
+            {
+                var moduleId = request.ModuleId.Value;
+                if (symbols.TryGetModule(moduleId) is null)
+                    failure ??= System.Tuple.Create(McpError.ModuleNotFound, $"No module with id '{moduleId}' exists in the workspace.");
+                else
+                    filterModuleId = FSharpOption<System.Guid>.Some(moduleId);
+            }
+
+            if (failure != null)
+                return FromResult(McpErrorModule.failureWith<ListNamespacesMcpData.ListNamespacesResult>(failure.Item2, failure.Item1));
+
+            System.Collections.Generic.IEnumerable<NamespaceName> descendants(NamespaceName ns) =>
+                nsIndex.Children(ns).SelectMany(child => descendants(child).Prepend(child));
+            System.Collections.Generic.IEnumerable<NamespaceName> candidates;
+            if (parentNamespaceName == null)
+                candidates = recursive ? nsIndex.all : nsIndex.roots;
+            else if (recursive)
+                candidates = descendants(parentNamespaceName.Value);
             else
-                return FromResult(McpData.Result<ListNamespacesMcpData.ListNamespacesResult>.NewError($"Namespace '{nameStr}' not found in the workspace."));
+                candidates = nsIndex.Children(parentNamespaceName.Value);
+            // Materialised once because its count is compared with the filtered total below.
+            var all = candidates.ToList();
+
+            var filtered = declaredOnly ? all.Where(nsIndex.declared.Contains).ToList() : all;
+
+            if (filterModuleId != null)
+            {
+                var moduleId = filterModuleId.Value;
+                // A namespace matches if it or any descendant lists the module, so a parent that
+                // only contains module code survives the filter.
+                bool declaresInModule(NamespaceName ns) =>
+                    (nsIndex.TryGetModules(ns) is { IsSome: true } modules && modules.Item.Contains(moduleId))
+                    || nsIndex.Children(ns).Any(declaresInModule);
+                filtered = filtered.Where(declaresInModule).ToList();
+            }
+
+            System.Text.RegularExpressions.Regex regex = null;
+            if (request.NameRegex != null)
+            {
+                var pattern = request.NameRegex.Value;
+                var compiled = Vallavan.Basis.TextSearchPattern.TryVerbatimRegex(pattern, null);
+                if (compiled.IsError)
+                    return FromResult(McpErrorModule.failureWithOpt<ListNamespacesMcpData.ListNamespacesResult>(
+                        FSharpOption<string>.Some(McpPatternText.invalidPatternDetails("nameRegex", pattern, compiled.ErrorValue)),
+                        McpError.InvalidPattern));
+                regex = compiled.ResultValue;
+            }
+
+            var matched = regex == null ? filtered : filtered.Where(ns => regex.IsMatch(ns.AlString)).ToList();
+
+            // Case-insensitive by upper-cased text, then ordinal, so pages keep a stable order.
+            var sorted = matched
+                .OrderBy(ns => ns.AlString.ToUpperInvariant(), System.StringComparer.Ordinal)
+                .ThenBy(ns => ns.AlString, System.StringComparer.Ordinal)
+                .ToList();
+            var totalCount = sorted.Count;
+            // Reported only when a filter removed something.
+            var unfilteredCount = all.Count == totalCount ? null : FSharpOption<int>.Some(all.Count);
+
+            var entries = Microsoft.FSharp.Collections.ListModule.OfSeq(
+                McpPagination.apply(limit, offset, Microsoft.FSharp.Collections.ListModule.OfSeq(sorted)).Select(ns => toEntry(nsIndex, ns)));
+
+            // The global count ignores the parent, declared-only and regex filters; only the
+            // module filter narrows it.
+            var globalObjectCount = filterModuleId == null
+                ? nsIndex.globalObjects.Count
+                : nsIndex.globalObjects.Count(o => symbols.ModuleId(o) == filterModuleId.Value);
+
+            var moduleIdText = filterModuleId == null ? "the workspace" : $"module '{filterModuleId.Value}'";
+            var hasCriteria = declaredOnly || request.NameRegex != null || parentNamespaceName != null;
+
+            string unknownParent = null;
+            // An unknown parent yields an empty list rather than an error; the notice explains why.
+            if (parentNamespaceName != null && !nsIndex.all.Contains(parentNamespaceName.Value))
+                unknownParent = parentNamespaceName.Value.AlString;
+
+            var notices = new System.Collections.Generic.List<string>();
+            if (unknownParent != null)
+                notices.Add($"No namespace named '{unknownParent}' exists in the workspace, so there are no children to list. Call list_namespaces without 'parentNamespaceName' to see the available namespaces.");
+            if (globalObjectCount > 0)
+            {
+                if (totalCount == 0 && unknownParent == null)
+                    notices.Add($"No namespaces matched the query, but {moduleIdText} still holds objects in the global (no namespace) scope. AL code that declares no namespace (typical in BC versions prior to namespace support, or in apps that opt out of namespaces) is reported via 'globalObjectCount' rather than as a namespace entry.");
+                if (hasCriteria)
+                    notices.Add($"'globalObjectCount' counts every object in {moduleIdText} that declares no namespace at all; 'pattern', 'parentNamespaceName' and 'declaredOnly' do not narrow it, so it does not describe the namespaces listed here.");
+            }
+            var notice = notices.Count == 0 ? null : FSharpOption<string>.Some(string.Join(" ", notices));
+
+            return FromResult(McpData.Result<ListNamespacesMcpData.ListNamespacesResult>.NewSuccess(new ListNamespacesMcpData.ListNamespacesResult(
+                McpPagination.result(totalCount, limit, offset), unfilteredCount, globalObjectCount, entries, notice)));
         }
-        else
+        catch (System.Exception ex) when (!Vallavan.Basis.Ex.isCancel(ex))
         {
-            parentScope = FSharpValueOption<NamespaceName>.None;
+            return FromResult(McpErrorModule.failureWith<ListNamespacesMcpData.ListNamespacesResult>(
+                McpErrorModule.detailOf(ex), McpError.UnknownError));
         }
-
-        // Closes over this call's index so the slicer can turn each chosen name into an entry
-        // without knowing the index.
-        ListNamespacesMcpData.NamespaceEntry toResult(NamespaceName ns) => toEntry(nsIndex, ns);
-
-        // Paging is applied after the parent, recursion, declared-only, regex and module filters,
-        // so offset and limit count filtered namespaces only.
-        var (sliceItems, sliceTook, sliceHasMore) = slice(
-            graph,
-            parentScope,
-            input.PropertyRecursive,
-            input.PropertyDeclaredOnly,
-            input.PropertyNameRegex,
-            input.PropertyModuleName,
-            input.PropertyOffset,
-            input.PropertyLimit,
-            toResult);
-
-        // Offset and limit are echoed back with the slice so a caller can ask for the next page.
-        var response = Result<ListNamespacesMcpData.ListNamespacesResult>(ListNamespacesMcpData.pack(sliceItems, sliceTook, sliceHasMore, input.PropertyOffset, input.PropertyLimit));
-        return FromResult(McpData.Result<ListNamespacesMcpData.ListNamespacesResult>.NewValue(response));
     }
+
+    public ListNamespacesTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 
     /// <summary>
     /// The child count comes from the index, not from the filtered listing, so it can be higher
@@ -107,7 +180,7 @@ public sealed class ListNamespacesTool
         var childCount = Microsoft.FSharp.Collections.SeqModule.Length<NamespaceName>(nsIndex.Children(ns));
         // A namespace with no module record reports an empty module list rather than an error.
         var mods = nsIndex.TryGetModules(ns) is var modules && modules.IsSome ? Microsoft.FSharp.Collections.ListModule.OfSeq<System.Guid>(modules.Value) : Microsoft.FSharp.Collections.ListModule.Empty<System.Guid>();
-        var isDeclared = nsIndex.Declared.Contains(ns);
+        var isDeclared = nsIndex.declared.Contains(ns);
         return new ListNamespacesMcpData.NamespaceEntry(ns.AlString, isDeclared, objCount, childCount, mods);
     }
 }

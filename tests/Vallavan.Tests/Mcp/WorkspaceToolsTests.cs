@@ -1,0 +1,163 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.FileSystem;
+using Vallavan.Index;
+using Vallavan.Index.Symbol;
+using Vallavan.Services.ModelContextProtocol.Data;
+using Vallavan.Services.ModelContextProtocol.Tools;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Tests.Mcp;
+
+/// A two-namespace app written to a temp folder and loaded through the workspace loader: a table, its
+/// extension, and a codeunit that uses the table and calls its own procedure.
+public sealed class ToolsWorkspace : IAsyncLifetime
+{
+    public static readonly Guid AppId = Guid.Parse("22222222-3333-4444-5555-666666666666");
+    public string Root { get; } = Directory.CreateTempSubdirectory("tools-ws-").FullName;
+    public WorkspaceSymbolIndex Index { get; private set; }
+
+    public async Task InitializeAsync()
+    {
+        File.WriteAllText(Path.Combine(Root, "app.json"),
+            $$"""{ "id": "{{AppId}}", "name": "Hello", "publisher": "Me", "version": "1.2.0.0" }""");
+        File.WriteAllText(Path.Combine(Root, "Greeting.al"), """
+            namespace Demo.Greetings;
+
+            table 50100 Greeting
+            {
+                fields
+                {
+                    field(1; Code; Code[20]) { }
+                }
+            }
+
+            tableextension 50101 GreetingExt extends Greeting
+            {
+                fields
+                {
+                    field(50100; Note; Text[50]) { }
+                }
+            }
+            """);
+        File.WriteAllText(Path.Combine(Root, "Greeter.al"), """
+            namespace Demo.Service;
+
+            using Demo.Greetings;
+
+            codeunit 50100 Greeter
+            {
+                procedure Greet(Name: Text): Text
+                var
+                    Rec: Record Greeting;
+                    Visit: Record Visit;
+                begin
+                    exit('Hello ' + Name);
+                end;
+
+                procedure Run()
+                begin
+                    Greet('World');
+                end;
+            }
+
+            table 50101 Visit
+            {
+                fields
+                {
+                    field(1; "No."; Integer) { }
+                }
+            }
+            """);
+        var source = WorkspaceSourceRef.FromFilePath(Root).ResultValue;
+        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+        var discovery = new WorkspaceDiscoveryOptions(
+            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
+            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+            Serilog.Core.Logger.None, null, ModuleFormats.All);
+        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+        Index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+    }
+
+    public Task DisposeAsync()
+    {
+        Directory.Delete(Root, true);
+        return Task.CompletedTask;
+    }
+}
+
+/// The static where-used and inventory tools answer from the loaded workspace (jobs C and E).
+public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<ToolsWorkspace>
+{
+    static T Ok<T>(McpData.Result<T> result) =>
+        Assert.IsType<McpData.Result<T>.Success>(result, exactMatch: false).data;
+
+    [Fact]
+    public async Task ListModules_summarises_the_app()
+    {
+        var result = Ok(await new ListModulesTool(ws.Index).ListModulesAsync(new ListModulesMcpData.Request(null, FSharpOption<string>.Some("me"), null), default));
+
+        var module = Assert.Single(result.Modules);
+        Assert.Equal(("Hello", "1.2.0.0", 4), (module.Name, module.Version, module.ObjectCount));
+        Assert.Equal(1, result.Pagination.TotalCount);
+    }
+
+    [Fact]
+    public async Task GetModule_returns_the_app_or_ModuleNotFound()
+    {
+        var tool = new GetModuleTool(ws.Index);
+        var detail = Ok(await tool.GetModuleAsync(new GetModuleMcpData.Request(ToolsWorkspace.AppId, null), default));
+        Assert.Equal(("Hello", "Me", 4), (detail.Name, detail.Publisher, detail.ObjectCount));
+
+        var missing = await tool.GetModuleAsync(new GetModuleMcpData.Request(Guid.NewGuid(), null), default);
+        Assert.Equal(McpData.ErrorCode.ModuleNotFound, Assert.IsType<McpData.Result<GetModuleMcpData.ModuleDetail>.Failure>(missing, exactMatch: false).code);
+    }
+
+    [Fact]
+    public async Task FindObjectDependencies_lists_the_record_variable_tables()
+    {
+        var result = Ok(await new FindObjectDependenciesTool(ws.Index).FindObjectDependenciesAsync(
+            new ObjectDependencyMcpData.Request(Vallavan.Services.ModelContextProtocol.Data.McpObjectAddress.NewPrismPath("prism:codeunit/Greeter"), null, null, null, null), default));
+
+        Assert.Contains(result.Dependencies, d => d.ObjectName?.Value == "Greeting" && d.ObjectType == McpObjectKind.Table);
+        var visit = Assert.Single(result.Dependencies, d => d.ObjectName?.Value == "Visit");
+        Assert.True(visit.Resolved);
+        Assert.Equal(ToolsWorkspace.AppId, visit.ModuleId.Value);
+    }
+
+    [Fact]
+    public async Task FindExtensions_finds_the_table_extension()
+    {
+        var result = Ok(await new FindExtensionsTool(ws.Index).FindExtensionsAsync(
+            new ExtensionMcpData.Request(Vallavan.Services.ModelContextProtocol.Data.McpObjectAddress.NewPrismPath("prism:table/Greeting"), null, null, null), default));
+
+        Assert.Equal("GreetingExt", Assert.Single(result.Extensions).ObjectName);
+    }
+
+    [Fact]
+    public async Task Namespaces_are_listed_and_their_dependency_found()
+    {
+        var listed = Ok(await new ListNamespacesTool(ws.Index).ListNamespacesAsync(new ListNamespacesMcpData.Request(null, null, null, null, null, null), default));
+        Assert.Contains("Demo.Greetings", listed.Namespaces.Select(n => n.Name));
+
+        var deps = Ok(await new FindNamespaceDependenciesTool(ws.Index).FindNamespaceDependenciesAsync(
+            new NamespaceDependencyMcpData.Request("Demo.Service", null, null, null, null), default));
+        Assert.Equal("Demo.Greetings", Assert.Single(deps.Dependencies).NamespaceName);
+    }
+
+    [Fact]
+    public async Task FindReferences_finds_the_call_with_its_line()
+    {
+        var request = new FindReferencesMcpData.Request("prism:codeunit/Greeter/procedure/Greet", null, null, null, null, null, null, null, null, null);
+        var result = Ok(await new FindReferencesTool(ws.Index, Serilog.Core.Logger.None).FindReferencesAsync(request, default));
+
+        var declaration = Assert.Single(Assert.Single(Assert.Single(result.Modules.Value).Objects).Declarations);
+        Assert.Equal("Run", declaration.Name);
+        var line = Assert.Single(declaration.Results);
+        Assert.Equal(("Greet('World');", 16), (line.LineText, line.LineNo.Value));
+    }
+}
