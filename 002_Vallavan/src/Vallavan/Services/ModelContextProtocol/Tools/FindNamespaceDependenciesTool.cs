@@ -22,8 +22,8 @@ using CancellationToken = global::System.Threading.CancellationToken;
 public sealed class FindNamespaceDependenciesTool
 {
     /// <summary>
-    /// Filled in after construction and used without a null check, so it must be set before the
-    /// tool is called.
+    /// Set by the constructor; the workflow reads the namespace index and the namespace
+    /// dependency graph from it.
     /// </summary>
     internal WorkspaceSymbolIndex symbols = null!;
 

@@ -21,16 +21,15 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
     public sealed class FindObjectDependenciesTool
     {
         /// <summary>
-        /// Must be assigned before the tool runs; the object lookup and both edge walks read from
-        /// it.
+        /// Set by the constructor; the object lookup and both edge walks read from it.
         /// </summary>
         internal WorkspaceSymbolIndex symbols;
 
         public FindObjectDependenciesTool(WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 
         /// <summary>
-        /// The output carries one Dependency row per matching edge, in the order the index yields
-        /// them, with no de-duplication.
+        /// One Dependency row per related object, holding every matching edge kind, ordered by
+        /// name and paged; the body runs as the resumable task in FindObjectDependenciesTasks.
         /// </summary>
         [McpServerTool(Name = "find_object_dependencies", UseStructuredContent = true, ReadOnly = true, Destructive = false, Idempotent = true, OpenWorld = false, IconSource = "data:image/svg+xml;base64,PHN2ZyB3aWR0aD0iMTYiIGhlaWdodD0iMTYiIHZpZXdCb3g9IjAgMCAxNiAxNiIgZmlsbD0ibm9uZSIgeG1sbnM9Imh0dHA6Ly93d3cudzMub3JnLzIwMDAvc3ZnIj48cGF0aCBkPSJNMS45OTk5MiAzLjVDMS45OTk5MiAyLjY3MTU3IDIuNjcxNSAyIDMuNDk5OTIgMkg1LjQ5OTkyQzYuMzI4MzUgMiA2Ljk5OTkyIDIuNjcxNTcgNi45OTk5MiAzLjVWNS41QzYuOTk5OTIgNi4zMjg0MyA2LjMyODM1IDcgNS40OTk5MiA3SDQuOTk5OTJWOC44ODMwMkM1LjA3NDQxIDguOTI1OTMgNS4xNDQ1NSA4Ljk3OTIzIDUuMjA4MjQgOS4wNDI5Mkw2Ljk1OTM3IDEwLjc5NDFDNy4wMjIzOCAxMC44NTcxIDcuMDc1MjMgMTAuOTI2NCA3LjExNzkxIDExSDguOTk5OTJWMTAuNUM4Ljk5OTkyIDkuNjcxNTcgOS42NzE1IDkgMTAuNDk5OSA5SDEyLjQ5OTlDMTMuMzI4NCA5IDEzLjk5OTkgOS42NzE1NyAxMy45OTk5IDEwLjVWMTIuNUMxMy45OTk5IDEzLjMyODQgMTMuMzI4NCAxNCAxMi40OTk5IDE0SDEwLjQ5OTlDOS42NzE1IDE0IDguOTk5OTIgMTMuMzI4NCA4Ljk5OTkyIDEyLjVWMTJINy4xMTkyNUM3LjA3NjM0IDEyLjA3NDUgNy4wMjMwNSAxMi4xNDQ2IDYuOTU5MzcgMTIuMjA4M0w1LjIwODI0IDEzLjk1OTRDNC44MTc3MSAxNC4zNDk5IDQuMTg0NTUgMTQuMzQ5OSAzLjc5NDAzIDEzLjk1OTRMMi4wNDI4OSAxMi4yMDgzQzEuNjUyMzcgMTEuODE3NyAxLjY1MjM3IDExLjE4NDYgMi4wNDI4OSAxMC43OTQxTDMuNzk0MDMgOS4wNDI5MkMzLjg1NzAyIDguOTc5OTIgMy45MjYzNCA4LjkyNzA5IDMuOTk5OTIgOC44ODQ0MVY3SDMuNDk5OTJDMi42NzE1IDcgMS45OTk5MiA2LjMyODQzIDEuOTk5OTIgNS41VjMuNVpNMy40OTk5MiAzQzMuMjIzNzggMyAyLjk5OTkyIDMuMjIzODYgMi45OTk5MiAzLjVWNS41QzIuOTk5OTIgNS43NzYxNCAzLjIyMzc4IDYgMy40OTk5MiA2SDUuNDk5OTJDNS43NzYwNyA2IDUuOTk5OTIgNS43NzYxNCA1Ljk5OTkyIDUuNVYzLjVDNS45OTk5MiAzLjIyMzg2IDUuNzc2MDcgMyA1LjQ5OTkyIDNIMy40OTk5MlpNMTAuNDk5OSAxMEMxMC4yMjM4IDEwIDkuOTk5OTIgMTAuMjIzOSA5Ljk5OTkyIDEwLjVWMTIuNUM5Ljk5OTkyIDEyLjc3NjEgMTAuMjIzOCAxMyAxMC40OTk5IDEzSDEyLjQ5OTlDMTIuNzc2MSAxMyAxMi45OTk5IDEyLjc3NjEgMTIuOTk5OSAxMi41VjEwLjVDMTIuOTk5OSAxMC4yMjM5IDEyLjc3NjEgMTAgMTIuNDk5OSAxMEgxMC40OTk5Wk0yLjc1IDExLjUwMTJMNC41MDExMyAxMy4yNTIzTDYuMjUyMjcgMTEuNTAxMkw0LjUwMTEzIDkuNzUwMDNMMi43NSAxMS41MDEyWiIgZmlsbD0iI0M4QzZDNCIvPjwvc3ZnPg==")]
         [System.ComponentModel.Description(

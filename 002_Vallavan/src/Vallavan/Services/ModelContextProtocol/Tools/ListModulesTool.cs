@@ -18,8 +18,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools;
 public sealed class ListModulesTool
 {
     /// <summary>
-    /// Used only to count each module's objects; module names and metadata come from the
-    /// projection.
+    /// The index the modules, their object counts, origins and provenance are read from.
     /// </summary>
     internal WorkspaceSymbolIndex symbols;
 

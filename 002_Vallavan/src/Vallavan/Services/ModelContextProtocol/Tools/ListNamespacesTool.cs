@@ -23,8 +23,7 @@ using Vallavan.Syntax;
 public sealed class ListNamespacesTool
 {
     /// <summary>
-    /// Filled in after construction; both entry points dereference it without a null check, so it
-    /// must be set before any tool call.
+    /// Set by the constructor; the namespace index and the module lookups are read from it.
     /// </summary>
     internal WorkspaceSymbolIndex symbols = null!;
 
