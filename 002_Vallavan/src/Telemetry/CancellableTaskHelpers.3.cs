@@ -115,7 +115,7 @@ internal static partial class CancellableTaskHelpers {
                 return AsyncPrimitives.MakeAsync<NodeHintOption>(new ReturnPathResult(null));
             }
             // The start lookup is created here but only runs when BindToHintComputation binds it.
-            FSharpAsync<FSharpOption<string>> fromHint = PrismToolServiceHelper.tryNoFlowHintAsync(fromNode, FlowDirection.Incoming, graphService, ct);
+            FSharpAsync<FSharpOption<string>> fromHint = PrismToolServiceHelper.tryNoFlowHintAsync(fromNode, FlowDirection.In, graphService, ct);
             return AsyncPrimitives.MakeAsync<NodeHintOption>(new BindToHintComputation(ct, graphService, fromNode, toNode, fromHint));
         }
     }
@@ -157,7 +157,7 @@ internal static partial class CancellableTaskHelpers {
             }
             // The end element is queried with outgoing flow, the opposite direction from the
             // incoming query on the start element.
-            FSharpAsync<FSharpOption<string>> toHint = PrismToolServiceHelper.tryNoFlowHintAsync(toNode, FlowDirection.Outgoing, graphService, ct);
+            FSharpAsync<FSharpOption<string>> toHint = PrismToolServiceHelper.tryNoFlowHintAsync(toNode, FlowDirection.Out, graphService, ct);
             return AsyncPrimitives.MakeAsync<NodeHintOption>(new BindToNodeHint(toNode, toHint));
         }
     }

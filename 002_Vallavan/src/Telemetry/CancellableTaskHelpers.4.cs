@@ -65,7 +65,7 @@ internal static partial class CancellableTaskHelpers
   }
 
   [Serializable]
-  internal sealed class ContextAwareRdfClosure : FSharpFunc<Unit, ResumableCode<CancellableTaskBaseStateMachineData<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>, AsyncTaskMethodBuilder<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>>>, Unit>>
+  internal sealed partial class ContextAwareRdfClosure : FSharpFunc<Unit, ResumableCode<CancellableTaskBaseStateMachineData<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>, AsyncTaskMethodBuilder<Vallavan.Services.ModelContextProtocol.Data.McpData.Result<Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput>>>, Unit>>
   {
     /// <summary>
     /// When false, the context paths are carried along but the flag tells later steps whether to

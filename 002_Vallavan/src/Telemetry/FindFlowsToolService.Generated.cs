@@ -28,7 +28,7 @@ namespace Telemetry
                         requestVar,
                         FSharpExpr.PropertyGet(
                             FSharpExpr.Var(requestVar),
-                            typeof(FlowMcpData.Request).GetProperty(nameof(FlowMcpData.Request.pathValue)),
+                            typeof(FlowMcpData.Request).GetProperty(nameof(FlowMcpData.Request.Path)),
                             null)));
 
                 FSharpResult<string, Tuple<McpError, string>> validated = McpValidate.@required<FlowMcpData.Request, string>(pathQuotation, request);
@@ -40,7 +40,7 @@ namespace Telemetry
                     return new ResumableCode<StateData, RdfResult>(new ValidationFailureResult(failure).Invoke);
                 }
 
-                McpData.Result<Vallavan.Syntax.PrismPath.PrismPath> parsed = PrismToolServiceHelper.tryParsePrismPath(request.pathValue);
+                McpData.Result<Vallavan.Syntax.PrismPath.PrismPath> parsed = PrismToolServiceHelper.tryParsePrismPath(request.Path);
                 if (!(parsed is McpData.Result<Vallavan.Syntax.PrismPath.PrismPath>.Success success))
                 {
                     RdfResult failure = McpErrorModule.castFailure<Vallavan.Syntax.PrismPath.PrismPath, McpData.RdfOutput>(parsed);
@@ -113,7 +113,7 @@ namespace Telemetry
 
                 int rootId = nodeIdResult.ResultValue;
                 Vallavan.License.FlowDirection direction;
-                switch (request.directionValue)
+                switch (request.Direction)
                 {
                     case FlowMcpData.FlowDirection.In:
                         direction = Vallavan.License.FlowDirection.In;

@@ -107,7 +107,7 @@ internal static partial class FindFlowsWorkflow
             // {1,2,3}.
             var edgeNodes = new FSharpSet<int>(SeqModule.Collect<Tuple<int, int>, FSharpList<int>, int>(NodeIdListMapper.Instance, traversalEdges));
 
-            FSharpOption<bool> includeContextValue = request.includeContextValue;
+            FSharpOption<bool> includeContextValue = request.IncludeContext;
             // Context defaults to on when the request leaves the option unset.
             bool includeContext = includeContextValue != null ? includeContextValue.Value : true;
 

@@ -72,7 +72,7 @@ namespace Telemetry {
 
         [Serializable]
         [SpecialName]
-        internal sealed class ResourceHolder
+        internal sealed partial class ResourceHolder
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public IEnumerator<Tuple<int, int>> resource;
@@ -82,7 +82,7 @@ namespace Telemetry {
 
         [Serializable]
         [SpecialName]
-        internal sealed class BodyCompensationPair
+        internal sealed partial class BodyCompensationPair
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public ResumableCode<StateData, Unit> body;

@@ -134,7 +134,7 @@ namespace Telemetry
         [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
         [SpecialName]
         [CompilationMapping(SourceConstructFlags.Closure)]
-        internal sealed class TryCompensateStep
+        internal sealed partial class TryCompensateStep
         {
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
             public ResumableCode<MachineData, Microsoft.FSharp.Core.Unit> body;

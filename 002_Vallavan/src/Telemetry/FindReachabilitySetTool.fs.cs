@@ -242,8 +242,8 @@ internal static class ReachabilityAsyncHelpers
                             typeof(ReachabilityMcpData.Request), typeof(Tuple<,>), typeof(string),
                             typeof(Tuple<,,,,>), typeof(int)
                         },
-                        Array.Empty<Type>(),
-                        Array.Empty<FSharpExpr>(),
+                        System.Array.Empty<Type>(),
+                        System.Array.Empty<FSharpExpr>(),
                         new byte[]
                         {
                             1, 5, 95, 97, 114, 103, 49, 1, 1, 48, 1, 0, 1, 10, 69, 120, 112, 114, 101, 115, 115, 105,

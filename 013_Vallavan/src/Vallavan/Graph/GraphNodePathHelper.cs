@@ -102,18 +102,6 @@ namespace Vallavan.Graph
                                 }
                                 stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(d.item);
                             }
-                            else if (nodeKind.IsInstantiation)
-                            {
-                                stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Instantiation);
-                            }
-                            else if (nodeKind.IsEval)
-                            {
-                                stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Eval);
-                            }
-                            else if (nodeKind.IsThrow)
-                            {
-                                stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Throw);
-                            }
                             
                             // Generic nodes whose kind is none of declaration, instantiation, eval
                             // or throw add nothing to the path.
@@ -258,18 +246,6 @@ namespace Vallavan.Graph
                                 }
                             }
                             stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(d.item);
-                        }
-                        else if (nodeKind.IsInstantiation)
-                        {
-                            stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Instantiation);
-                        }
-                        else if (nodeKind.IsEval)
-                        {
-                            stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Eval);
-                        }
-                        else if (nodeKind.IsThrow)
-                        {
-                            stepKindOpt = FSharpValueOption<PrismPathStepKind>.NewValueSome(PrismPathStepKind.Throw);
                         }
                         
                         if (stepKindOpt.IsSome)

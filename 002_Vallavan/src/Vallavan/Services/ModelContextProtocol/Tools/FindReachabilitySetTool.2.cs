@@ -324,7 +324,7 @@ namespace Analysis {
             // Rows come from contextPaths; NodeDistanceSelector drops any path it maps to None, so
             // only those it keeps are counted. The sort runs before paging, so every page slices
             // one fixed order, and the same request yields the same page.
-            FSharpList<RankedNode<int, GraphNodePath, FSharpOption<bool>, ReachabilityMcpData.ResultKind, string, int>> list = SeqModule.ToList(SeqModule.SortBy(Telemetry.ReachabilityAsyncHelpers.ResultToTupleMapper.Instance, SeqModule.Choose(new Telemetry.ReachabilityAsyncHelpers.NodeDistanceSelector(distances, minimalSetOpt), contextPaths)));
+            FSharpList<global::ReachableNode<int, GraphNodePath, FSharpOption<bool>, ReachabilityMcpData.ResultKind, string, int>> list = SeqModule.ToList(SeqModule.SortBy(Telemetry.ReachabilityAsyncHelpers.ResultToTupleMapper.Instance, SeqModule.Choose(new Telemetry.ReachabilityAsyncHelpers.NodeDistanceSelector(distances, minimalSetOpt), contextPaths)));
             // 200 is the page size passed to resolveWith along with the request's paging. The
             // offset and limit used below come from the range it resolves.
             PageRange<int, int> paging = McpPagination.resolveWith(200, request.paging);

@@ -68,7 +68,7 @@ public sealed class FindReachabilitySetTool
     /// Both dependencies are stored as given with no checks; null handling, if any, is left to the
     /// step code.
     /// </summary>
-    internal FindReachabilitySetTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
+    public FindReachabilitySetTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
     {
         this.symbols = symbols;
         this.graphProvider = graphProvider;

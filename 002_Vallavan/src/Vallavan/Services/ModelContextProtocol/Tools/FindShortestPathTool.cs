@@ -69,7 +69,7 @@ public sealed class FindShortestPathTool
     /// Both arguments are stored as given without checks; a null reaches the step code, not this
     /// constructor.
     /// </summary>
-    internal FindShortestPathTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
+    public FindShortestPathTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
     {
         this.symbols = symbols;
         this.graphProvider = graphProvider;

@@ -77,4 +77,9 @@ public sealed class NodeIdsToPrismPathsTool {
   internal Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols;
 
   internal McpGraphServiceProvider graphProvider;
+
+  public NodeIdsToPrismPathsTool(Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider) {
+    this.symbols = symbols;
+    this.graphProvider = graphProvider;
+  }
 }

@@ -140,7 +140,7 @@ public static partial class ReachabilityMcpData
                 // search direction.
                 switch (direction)
                 {
-                    case FlowDirection.Forward:
+                    case FlowDirection.Out:
                         i = targetNode;
                         break;
                     default:
@@ -261,7 +261,7 @@ public static partial class ReachabilityMcpData
     /// from the intersection.
     /// </summary>
     [Serializable]
-    internal sealed class ExcludedNodePredicate :
+    internal sealed partial class ExcludedNodePredicate :
         OptimizedClosures.FSharpFunc<int, int, bool>
     {
         public FSharpMap<int, int> excludedMap;

@@ -29,30 +29,30 @@ public static partial class ReachabilityMcpData
             case ReachabilityExpr.Not node:
                 if (isDirectAndChild)
                 {
-                    return validate(false, node.Child);
+                    return validate(false, node.child);
                 }
                 return FSharpResult<Unit, McpFailure>.NewError(
                     new McpFailure(McpError.InvalidRequest, FSharpOption<string>.Some("A 'not' node is only valid as a direct child of an 'and' node.")));
             case ReachabilityExpr.Or node:
                 // An empty 'or' is rejected here, while an empty 'and' is already rejected by the
                 // positive-child check.
-                if (node.Children.IsEmpty)
+                if (node.children.IsEmpty)
                 {
                     return FSharpResult<Unit, McpFailure>.NewError(
                         new McpFailure(McpError.InvalidRequest, FSharpOption<string>.Some("An 'or' node needs at least one child.")));
                 }
-                return validateAll(false, node.Children);
+                return validateAll(false, node.children);
             case ReachabilityExpr.And node:
                 // Every child of an 'and' being a 'not' would leave nothing to subtract from, so
                 // at least one positive child is required.
-                if (!HasPositiveChild(node.Children))
+                if (!HasPositiveChild(node.children))
                 {
                     return FSharpResult<Unit, McpFailure>.NewError(
                         new McpFailure(McpError.InvalidRequest, FSharpOption<string>.Some("An 'and' node must contain at least one non-'not' child; 'not' has no bounded meaning without a positive sibling to subtract from.")));
                 }
                 // Only direct children of an 'and' get the flag; deeper levels are reset to false
                 // by the 'or' and 'not' branches.
-                return validateAll(true, node.Children);
+                return validateAll(true, node.children);
             // Leaves and any other node kind carry no structural rule.
             default:
                 return FSharpResult<Unit, McpFailure>.NewOk(null);
@@ -90,9 +90,9 @@ public static partial class ReachabilityMcpData
             // 'in' follows edges backward and 'out' follows them forward on the code graph; any
             // other value throws.
             case FlowMcpData.FlowDirection.In:
-                return Vallavan.License.FlowDirection.Backward;
+                return Vallavan.License.FlowDirection.In;
             case FlowMcpData.FlowDirection.Out:
-                return Vallavan.License.FlowDirection.Forward;
+                return Vallavan.License.FlowDirection.Out;
             default:
                 throw new ArgumentOutOfRangeException(nameof(direction));
         }
@@ -143,14 +143,14 @@ public static partial class ReachabilityMcpData
         {
             case NodeLabel.Procedure:
                 return ResultKind.Procedure;
-            case NodeLabel.CallTrigger:
+            case NodeLabel.Trigger:
                 return ResultKind.Trigger;
-            case NodeLabel.TypeObjectMethodCase:
+            case NodeLabel.StaticMethod:
                 return ResultKind.StaticMethod;
             default:
                 // Labels without an explicit case map to RuntimeDispatch only when their
                 // classification says so; everything else becomes Other.
-                if (Typex_NodeLabel_Classification.GetClassification(label).IsRuntimeDispatch)
+                if (Typex_NodeLabel_Classification.KindOf(label).IsRuntime)
                 {
                     return ResultKind.RuntimeDispatch;
                 }
@@ -183,14 +183,14 @@ public static partial class ReachabilityMcpData
         switch (expr)
         {
             case ReachabilityExpr.Leaf leaf:
-                return SetModule.Singleton(leaf.Direction);
+                return SetModule.Singleton(leaf.direction);
             case ReachabilityExpr.Or node:
-                return unionDirections(node.Children);
+                return unionDirections(node.children);
             case ReachabilityExpr.And node:
-                return unionDirections(node.Children);
+                return unionDirections(node.children);
             // Directions under a 'not' still count, so a negated leaf affects direction inference.
             case ReachabilityExpr.Not node:
-                return collectLeafDirections(node.Child);
+                return collectLeafDirections(node.child);
             default:
                 return SetModule.Empty<FlowMcpData.FlowDirection>();
         }
@@ -215,17 +215,17 @@ public static partial class ReachabilityMcpData
         {
             case ReachabilityExpr.Leaf leaf:
                 return FSharpList<Tuple<string, FlowMcpData.FlowDirection>>.Cons(
-                    new Tuple<string, FlowMcpData.FlowDirection>(leaf.PrismPathUri, leaf.Direction),
+                    new Tuple<string, FlowMcpData.FlowDirection>(leaf.prismPathUri, leaf.direction),
                     FSharpList<Tuple<string, FlowMcpData.FlowDirection>>.Empty);
             case ReachabilityExpr.Or node:
                 // Children are visited in order and their leaves concatenated, so the list follows
                 // left-to-right tree order and can hold duplicates.
-                return ListModule.Collect<ReachabilityExpr, Tuple<string, FlowMcpData.FlowDirection>>(LeafCollector.Instance, node.Children);
+                return ListModule.Collect<ReachabilityExpr, Tuple<string, FlowMcpData.FlowDirection>>(LeafCollector.Instance, node.children);
             case ReachabilityExpr.And node:
-                return ListModule.Collect<ReachabilityExpr, Tuple<string, FlowMcpData.FlowDirection>>(LeafCollector.Instance, node.Children);
+                return ListModule.Collect<ReachabilityExpr, Tuple<string, FlowMcpData.FlowDirection>>(LeafCollector.Instance, node.children);
             // Negated leaves are listed too, with no marker that they sit under a 'not'.
             case ReachabilityExpr.Not node:
-                return collectLeaves(node.Child);
+                return collectLeaves(node.child);
             default:
                 return FSharpList<Tuple<string, FlowMcpData.FlowDirection>>.Empty;
         }
