@@ -19,6 +19,11 @@ public static partial class FindEventPublishersMcpData
     public static FSharpList<ResultItem> toItems(FSharpList<InsightMcpData.ResolvedInsight> resolved) =>
         ListModule.Map(ToResultItemFunc.Instance, resolved);
 
+    /// <summary>An event publisher is a procedural node; an insight without one is an insight kind
+    /// this tool does not handle.</summary>
+    public static ResultItem ofResolvedInsight(InsightMcpData.ResolvedInsight r) =>
+        new ResultItem(InsightMcpData.requireNode("procedural", r.ProceduralNode), r.ProceduralPrismPathUri);
+
     /// <summary>
     /// The same instance is returned on every call, from a field built once in ItemPathsHolder.
     /// </summary>

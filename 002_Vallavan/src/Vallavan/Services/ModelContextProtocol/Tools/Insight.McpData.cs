@@ -1,14 +1,8 @@
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
-using Vallavan.Crosscutting;
 using Vallavan.Index.Symbol;
-using Vallavan.Services.File;
 using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Syntax;
-using Vallavan.Syntax.Instruction;
-using Vallavan.Syntax.Node;
-using Vallavan.Syntax.Symbol;
-using Vallavan.Workspace.Symbol;
 
 namespace Vallavan.Services.ModelContextProtocol.Tools;
 

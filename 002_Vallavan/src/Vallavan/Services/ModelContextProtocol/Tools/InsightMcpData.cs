@@ -22,7 +22,7 @@ public static partial class InsightMcpData
     public static int requireNode(string field, Microsoft.FSharp.Core.FSharpOption<int> node) =>
         node switch
         {
-            Microsoft.FSharp.Core.FSharpOption<int> os when os.IsSome => os.Value,
+            Microsoft.FSharp.Core.FSharpOption<int> os when os != null => os.Value,
             _ =>
                 throw new System.Exception($"Insight result carries no {field} node — the query returned an insight kind this tool does not handle.")
         };

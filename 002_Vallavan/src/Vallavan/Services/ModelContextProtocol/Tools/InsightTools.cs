@@ -16,12 +16,18 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
     public sealed class FindUserActionsTool
     {
         /// <summary>
-        /// These fields are internal and not set in this class, so they must be assigned before the
-        /// tool is invoked. Both are handed unchanged to the shared executor, which needs the
-        /// symbol index to resolve the path and the graph to walk the flow.
+        /// The constructor sets these fields from the server's services. Both are handed unchanged
+        /// to the shared executor, which needs the symbol index to resolve the path and the graph
+        /// to walk the flow.
         /// </summary>
         internal WorkspaceSymbolIndex symbols;
         internal McpGraphServiceProvider graphProvider;
+
+        public FindUserActionsTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
+        {
+            this.symbols = symbols;
+            this.graphProvider = graphProvider;
+        }
 
         /// <summary>
         /// The hints mark the tool as a pure query: it does not change the workspace and gives the
@@ -64,11 +70,17 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
     public sealed class FindEventPublishersTool
     {
         /// <summary>
-        /// As with the other tool, these must be assigned before the tool is invoked, and both are
-        /// forwarded as they stand to the shared executor.
+        /// As with the other tool, the constructor sets these, and both are forwarded as they stand
+        /// to the shared executor.
         /// </summary>
         internal WorkspaceSymbolIndex symbols;
         internal McpGraphServiceProvider graphProvider;
+
+        public FindEventPublishersTool(WorkspaceSymbolIndex symbols, McpGraphServiceProvider graphProvider)
+        {
+            this.symbols = symbols;
+            this.graphProvider = graphProvider;
+        }
 
         /// <summary>
         /// The same hints apply as on find_user_actions, and they must stay accurate if this query

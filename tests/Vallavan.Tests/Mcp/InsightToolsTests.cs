@@ -1,0 +1,158 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.FileSystem;
+using Vallavan.Graph;
+using Vallavan.Index;
+using Vallavan.Index.Symbol;
+using Vallavan.Services.ModelContextProtocol.Data;
+using Vallavan.Services.ModelContextProtocol.Tools;
+using Vallavan.Syntax;
+using Vallavan.Workspace;
+
+namespace Vallavan.Tests.Mcp;
+
+/// The insight tools on a workspace written to a temp folder, with the procedural code graph the
+/// MCP server builds from it: a page action runs a codeunit procedure that inserts a record,
+/// raises an integration event and commits.
+public sealed class InsightToolsTests : IDisposable
+{
+    readonly string root = Directory.CreateTempSubdirectory("mcp-insight-").FullName;
+
+    public void Dispose() => Directory.Delete(root, true);
+
+    const string Save = "prism:codeunit/Greeter/procedure/Save";
+
+    async Task<(WorkspaceSymbolIndex, McpGraphServiceProvider)> loadAsync()
+    {
+        File.WriteAllText(Path.Join(root, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(root, "Hello.al"), """
+            table 50100 Greeting
+            {
+                fields
+                {
+                    field(1; Code; Code[20]) { }
+                }
+            }
+
+            codeunit 50100 Greeter
+            {
+                [IntegrationEvent(false, false)]
+                procedure OnGreeted()
+                begin
+                end;
+
+                procedure Save()
+                var
+                    G: Record Greeting;
+                begin
+                    G.Code := 'A';
+                    G.Insert();
+                    OnGreeted();
+                    Commit();
+                end;
+            }
+
+            page 50100 Greetings
+            {
+                SourceTable = Greeting;
+
+                actions
+                {
+                    area(Processing)
+                    {
+                        action(SaveIt)
+                        {
+                            trigger OnAction()
+                            var
+                                C: Codeunit Greeter;
+                            begin
+                                C.Save();
+                            end;
+                        }
+                    }
+                }
+            }
+            """);
+        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+        var discovery = new WorkspaceDiscoveryOptions(
+            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
+            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+            Serilog.Core.Logger.None, null, ModuleFormats.All);
+        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+        var symbols = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+
+        ICodeGraphService graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(symbols, Serilog.Core.Logger.None), null);
+        await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, null), null, null);
+        var graphProvider = new McpGraphServiceProvider();
+        graphProvider.RecordGeneration(new WorkspaceSnapshot(symbols, FSharpOption<ICodeGraphService>.Some(graph)));
+        return (symbols, graphProvider);
+    }
+
+    static InsightMcpData.InsightResultSet<T> success<T>(McpData.Result<InsightMcpData.InsightResultSet<T>> result) =>
+        Assert.IsType<McpData.Result<InsightMcpData.InsightResultSet<T>>.Success>(result).data;
+
+    static FSharpOption<bool> yes => FSharpOption<bool>.Some(true);
+
+    // The procedural graph the server builds from a workspace holds the declarations but no flow
+    // edges yet (013's translator writes them for the RDF graph only), so the answers here are the
+    // empty sets, hints and errors the tools compute from that graph.
+
+    [Fact]
+    public async Task Find_commits_answers_a_member_with_an_exact_count_and_refuses_an_unknown_one()
+    {
+        var (symbols, graph) = await loadAsync();
+        var set = success(await new FindCommitsTool(symbols, graph).FindCommitsAsync(
+            new FindCommitsMcpData.Request(Save, null, yes, null), default));
+        Assert.Equal(0, set.Count);
+        Assert.True(set.Items.Value.IsEmpty);
+        Assert.Equal(0, set.Pagination.Value.TotalCount);
+        Assert.Null(set.Hint);
+
+        var missing = await new FindCommitsTool(symbols, graph).FindCommitsAsync(
+            new FindCommitsMcpData.Request("prism:codeunit/Greeter/procedure/Nope", null, null, null), default);
+        Assert.True(missing.IsFailure);
+    }
+
+    [Fact]
+    public async Task Find_user_actions_on_an_object_hints_at_its_members_and_runtime_nodes()
+    {
+        var (symbols, graph) = await loadAsync();
+        var set = success(await new FindUserActionsTool(symbols, graph).FindUserActionsAsync(
+            new FindUserActionsMcpData.Request("prism:page/Greetings", null, null, null), default));
+        Assert.Equal(0, set.Count);
+        Assert.Contains("/runtime/", set.Hint.Value);
+    }
+
+    [Fact]
+    public async Task Find_event_publishers_at_metrics_level_leaves_out_items_and_paging()
+    {
+        var (symbols, graph) = await loadAsync();
+        var set = success(await new FindEventPublishersTool(symbols, graph).FindEventPublishersAsync(new FindEventPublishersMcpData.Request(
+            Save, FSharpOption<InsightMcpData.InsightLevel>.Some(InsightMcpData.InsightLevel.Metrics), null, null), default));
+        Assert.Equal(0, set.Count);
+        Assert.Null(set.Items);
+        Assert.Null(set.Pagination);
+    }
+
+    [Fact]
+    public async Task Find_rimd_checks_its_table_filters_before_querying()
+    {
+        var (symbols, graph) = await loadAsync();
+        var tool = new FindRimdTool(symbols, graph);
+        var set = success(await tool.FindRimdAsync(new FindRimdMcpData.Request(
+            Save, null, null, FSharpOption<string>.Some("Greeting"), null, null, yes, null, null), default));
+        Assert.Equal(0, set.Count);
+
+        var badNamespace = await tool.FindRimdAsync(new FindRimdMcpData.Request(
+            Save, null, FSharpOption<string>.Some("not a namespace!"), null, null, null, null, null, null), default);
+        Assert.Equal(McpData.ErrorCode.InvalidRequest, ((McpData.Result<InsightMcpData.InsightResultSet<FindRimdMcpData.ResultItem>>.Failure)badNamespace).code);
+        var unknownModule = await tool.FindRimdAsync(new FindRimdMcpData.Request(
+            Save, null, null, null, FSharpOption<Guid>.Some(Guid.Empty), null, null, null, null), default);
+        Assert.Equal(McpData.ErrorCode.ModuleNotFound, ((McpData.Result<InsightMcpData.InsightResultSet<FindRimdMcpData.ResultItem>>.Failure)unknownModule).code);
+    }
+}
