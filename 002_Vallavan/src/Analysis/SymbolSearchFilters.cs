@@ -13,7 +13,7 @@ namespace Analysis
 	/// Each predicate returns true when its filter option is None, so an absent filter never
 	/// excludes a symbol.
 	/// </summary>
-	internal static class SymbolSearchFilters
+	internal static partial class SymbolSearchFilters
 	{
 		/// <summary>
 		/// A symbol passes when its module's source maps to an origin in the accepted set. If a

@@ -7,7 +7,7 @@ namespace Telemetry
     /// call. Each Invoke that takes a ResumableStateMachine by ref returns true when finished and
     /// false when suspended on an awaiter.
     /// </summary>
-    static class SourceCodeTaskHelpers
+    static partial class SourceCodeTaskHelpers
     {
         [Serializable]
         [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
@@ -35,7 +35,7 @@ namespace Telemetry
         [global::System.Runtime.InteropServices.StructLayout(global::System.Runtime.InteropServices.LayoutKind.Auto, CharSet = global::System.Runtime.InteropServices.CharSet.Auto)]
         [global::System.Runtime.CompilerServices.SpecialName]
         [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Closure)]
-        internal sealed class ResumableMoveNext : global::Microsoft.FSharp.Core.CompilerServices.ResumptionDynamicInfo<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>>>
+        internal sealed partial class ResumableMoveNext : global::Microsoft.FSharp.Core.CompilerServices.ResumptionDynamicInfo<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>>>
         {
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             public global::Microsoft.FSharp.Core.CompilerServices.ResumptionFunc<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>>> initialResumptionFunc;
@@ -230,7 +230,7 @@ namespace Telemetry
             {
                 // The request path is parsed first. An unparseable path ends the request here
                 // without touching the workspace symbols.
-                global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Syntax.PrismPath.PrismPath> result = global::Vallavan.Services.ModelContextProtocol.Tools.PrismToolServiceHelper.tryParsePrismPath(request.path);
+                global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Syntax.PrismPath.PrismPath> result = global::Vallavan.Services.ModelContextProtocol.Tools.PrismToolServiceHelper.tryParsePrismPath(request.Path);
                 // Any result other than Success is treated as a failure, whatever failure case it
                 // holds.
                 if (!(result is global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Syntax.PrismPath.PrismPath>.Success))
@@ -247,7 +247,7 @@ namespace Telemetry
                 global::Vallavan.Syntax.PrismPath.PrismPath path = success._data;
                 // includeMetadata is optional in the request. When it is omitted (None,
                 // represented as null), metadata is included. Only an explicit false turns it off.
-                global::Microsoft.FSharp.Core.FSharpOption<bool> includeMetadataOption = request.includeMetadata;
+                global::Microsoft.FSharp.Core.FSharpOption<bool> includeMetadataOption = request.IncludeMetadata;
                 bool includeMetadata;
                 if (includeMetadataOption != null)
                 {

@@ -146,7 +146,7 @@ public partial class FindSymbolsTool
     {
         // The event-role filter is applied here, after the query, because SymbolsQueryOptions has
         // no role predicate. Symbols it rejects have already passed every other filter.
-        await foreach (var hit in SymbolsQuery.run(queryOptions))
+        foreach (var hit in SymbolsQuery.run(queryOptions))
         {
             var roles = SymbolSearchFilters.GetEventRoles(hit);
             if (!SymbolSearchFilters.IsEventRoleAccepted(request, roles))

@@ -19,14 +19,12 @@ public partial class LocationToPrismPathTool
     /// Tool entry point: runs the lookup and maps an error with its optional detail into a failure
     /// result.
     /// </summary>
-    [McpServerTool(UseStructuredContent = true)]
-    [System.ComponentModel.DescriptionAttribute(Data.ToolDescriptions.locationToPrismPath)]
     internal async Task<McpData.Result<LocationToPrismPathMcpData.Result>> locationToPrismPath(LocationToPrismPathMcpData.Request request, CancellationToken ct)
     {
         try
         {
             ct.ThrowIfCancellationRequested();
-            var resolved = await global::Analysis.Comparers.LocationToPrismPathBinding.Bind(this, request).Invoke(ct);
+            var resolved = await global::Analysis.LocationToPrismPathBinding.Bind(this, request).Invoke(ct);
 
             if (resolved.IsOk)
             {
@@ -67,10 +65,7 @@ public partial class LocationToPrismPathTool
         {
             McpData.PositionKind.Absolute => location.position,
             McpData.PositionKind.Relative => (ListModule.TryHead(file.AlObjects) is
-                FSharpOption<AlObjectInfo>
-                {
-                    IsSome: true
-                } head ? (head.Value.StartPosition.StartIndex + location.position) : location.position),
+                FSharpOption<AlObjectInfo> head ? (head.Value.StartPosition.StartIndex + location.position) : location.position),
             _ => location.position
         };
 

@@ -62,4 +62,6 @@ public sealed class ObjectToSourceTool {
   /// Symbol index used to resolve an object address to its source text.
   /// </summary>
   internal Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols;
+
+  public ObjectToSourceTool(Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols) => this.symbols = symbols;
 }

@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -8,6 +9,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Server;
+using Vallavan.Services.ModelContextProtocol.Data;
 using static Vallavan.Services.ModelContextProtocol.Data.McpData;
 using Vallavan.Services.ModelContextProtocol.Resources;
 
@@ -40,42 +42,45 @@ public sealed partial class ReadResourceTool(
         ct.ThrowIfCancellationRequested();
 
         var uri = request.uri;
+        var started = Stopwatch.GetTimestamp();
 
-        // Resolved lazily on first call; when no telemetry session exists, reads proceed without
-        // recording.
-        var tm = telemetrySession.Value;
-
-        if (tm is not null) {
-            // The URI is recorded before the read, so failed, timed-out and not-found reads are
-            // counted too.
-            tm.Value.RecordResource(uri);
-        }
-
-        // When no IMcpResource is registered, every URI falls through to the not-found result
-        // below.
-        var resource = serviceProvider.GetService<IMcpResource>();
-
-        if (resource is not null) {
-            // Links the caller's token so either caller cancellation or the read timeout ends the
-            // read.
-            var cts = CancellationTokenSource.CreateLinkedTokenSource(ct);
-            cts.CancelAfter(ResourceReadTimeout);
-
+        // The first route whose URI template matches the URI serves it; its template variables
+        // bind by name to the resource method's parameters.
+        foreach (var route in resourceRoutes.Value) {
+            var match = route.Item1.Match(uri ?? "");
+            if (!match.Success)
+                continue;
+            var method = route.Item5;
+            var args = Array.ConvertAll(method.GetParameters(), p =>
+                p.ParameterType == typeof(CancellationToken) ? ct
+                : p.ParameterType == typeof(IServiceProvider) ? serviceProvider
+                : (object)Uri.UnescapeDataString(match.Groups[p.Name!].Value));
+            var owner = method.IsStatic ? null : ActivatorUtilities.GetServiceOrCreateInstance(serviceProvider, route.Item4);
+            object value;
             try {
-                return new(ReadResourceMcpData.Response.Contents((await resource.ReadAsync(uri, cts.Token)).Contents()));
+                value = method.Invoke(owner, args);
+                if (value is Task<string> pending)
+                    value = await pending;
             }
-            catch (OperationCanceledException) when (!ct.IsCancellationRequested) {
-                return McpError.InternalError(McpError.TimeoutInternalMessage).ToResult<ReadResourceMcpData.ReadResourceResult>();
+            catch (TargetInvocationException ex) when (ex.InnerException is not OperationCanceledException) {
+                record(route.Item2, true);
+                return McpErrorModule.ofException<ReadResourceMcpData.ReadResourceResult>(ex.InnerException ?? ex);
             }
-            catch (MethodNotAllowedException) {
-                return McpError.MethodNotAllowed().ToResult<ReadResourceMcpData.ReadResourceResult>();
-            }
+            record(route.Item2, false);
+            var mimeType = method.GetCustomAttribute<McpServerResourceAttribute>()?.MimeType ?? "text/plain";
+            return Result<ReadResourceMcpData.ReadResourceResult>.NewSuccess(
+                new ReadResourceMcpData.ReadResourceResult(uri, mimeType, value as string ?? value?.ToString() ?? ""));
         }
 
-        // Also reached when no resource handler is available, so the client sees the URI it asked
-        // for.
-        return McpError
-            .ResourceNotFound(uri)
-            .ToResult<ReadResourceMcpData.ReadResourceResult>();
+        return McpErrorModule.failureWith<ReadResourceMcpData.ReadResourceResult>(
+            "No resource matches '" + uri + "'. Call list_resources for the available URIs and URI templates.",
+            McpError.InvalidRequest);
+
+        // The template, not the URI, is recorded, so reads of one templated resource count together.
+        void record(string template, bool isError) {
+            var tm = telemetrySession.Value;
+            if (tm is not null)
+                tm.Value.RecordResource(template, isError, Stopwatch.GetElapsedTime(started).TotalMilliseconds);
+        }
     }
 }
