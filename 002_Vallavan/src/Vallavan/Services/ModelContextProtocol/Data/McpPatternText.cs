@@ -1,31 +1,49 @@
-namespace Vallavan.Services.ModelContextProtocol.Data;
-
-using System.Text.RegularExpressions;
+using System.Text;
 using Microsoft.FSharp.Core;
 
-/// <summary>Texts about the regular-expression patterns the tools take.</summary>
+namespace Vallavan.Services.ModelContextProtocol.Data;
+
+/// <summary>Texts about the regular expressions tools accept.</summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class McpPatternText
 {
+    const string GroupingCharacters = "()[]{}";
+
     /// <summary>
-    /// The pattern with its regex metacharacters escaped, when it holds a grouping or other
-    /// metacharacter that a caller probably meant literally (e.g. "Sales-Post (Yes/No)"); None when
-    /// escaping changes nothing.
+    /// The pattern with every unescaped grouping character escaped, so it matches the text
+    /// literally; None when the pattern has no such character.
     /// </summary>
     public static FSharpOption<string> literalSuggestion(string pattern)
     {
-        if (string.IsNullOrEmpty(pattern) || pattern.IndexOfAny(new[] { '(', ')', '[', ']', '{', '}' }) < 0)
-            return null;
-        string escaped = Regex.Escape(pattern).Replace("\\ ", " ");
-        return escaped == pattern ? null : FSharpOption<string>.Some(escaped);
+        var escaped = new StringBuilder(pattern.Length + 4);
+        var changed = false;
+        for (var i = 0; i < pattern.Length; i++)
+        {
+            var c = pattern[i];
+            if (c == '\\' && i + 1 < pattern.Length)
+            {
+                escaped.Append(c).Append(pattern[++i]);
+                continue;
+            }
+            if (GroupingCharacters.IndexOf(c) >= 0)
+            {
+                escaped.Append('\\');
+                changed = true;
+            }
+            escaped.Append(c);
+        }
+        return changed ? FSharpOption<string>.Some(escaped.ToString()) : null;
     }
 
-    /// <summary>Why a pattern argument was refused, with the literal form when one helps.</summary>
-    public static string invalidPatternDetails(string argumentName, string pattern, string error)
+    /// <summary>
+    /// The error details of a request field whose pattern does not compile: the field, the
+    /// pattern, the parser's message and, when it helps, the literal form.
+    /// </summary>
+    public static string invalidPatternDetails(string field, string pattern, string error)
     {
-        string details = "'" + argumentName + "' is not a valid regular expression (\"" + pattern + "\"): " + error + ".";
-        return literalSuggestion(pattern) is { Value: var literal }
-            ? details + " To match the text literally, escape its metacharacters: \"" + literal + "\"."
+        var details = $"{field} \"{pattern}\" is not a valid regular expression: {error}";
+        return literalSuggestion(pattern) is { } literal
+            ? $"{details} To match the text literally, escape its grouping characters: \"{literal.Value}\"."
             : details;
     }
 }
