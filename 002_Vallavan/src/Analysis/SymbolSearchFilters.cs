@@ -33,7 +33,7 @@ namespace Analysis
 					Vallavan.Workspace.ModuleSource moduleSourceVar = moduleSource.Value;
 					FSharpSet<Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin> set_ = acceptedModuleOriginsSet;
 					Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin origin;
-					// Tag 1 maps to Package and tag 2 to Builtin; every other tag counts as
+					// Tag 1 maps to Package and tag 2 to PackageCache; every other tag counts as
 					// Workspace. A new module source case would therefore be treated as Workspace
 					// unless a case is added here.
 					switch (moduleSourceVar.Tag)
@@ -42,7 +42,7 @@ namespace Analysis
 							origin = Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin.Package;
 							break;
 						case 2:
-							origin = Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin.Builtin;
+							origin = Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin.PackageCache;
 							break;
 						default:
 							origin = Vallavan.Services.ModelContextProtocol.Data.McpData.ModuleOrigin.Workspace;

@@ -16,6 +16,27 @@ public sealed class SourceAndSymbolToolsTests
     static T Data<T>(McpData.Result<T> result) => Assert.IsType<McpData.Result<T>.Success>(result, exactMatch: false).data;
 
     [Fact]
+    public async Task Find_symbols_finds_the_procedure_with_its_path()
+    {
+        using var ws = await TinyWorkspace.LoadAsync();
+        var request = new SymbolMcpData.Request(FSharpOption<string>.Some("^Greet$"), FSharpOption<FSharpList<McpSymbolKind>>.Some(ListModule.OfSeq([McpSymbolKind.Procedure])),
+            null, null, null, null, null, null, null, null);
+        var found = Data(await new FindSymbolsTool(ws.Index).FindSymbolsAsync(request, default));
+        var row = Assert.Single(found.Results);
+        Assert.Equal(("Greeter", "Greet", "prism:codeunit/Greeter/procedure/Greet"), (row.ObjectName, row.Name, row.Path));
+    }
+
+    [Fact]
+    public async Task Find_symbols_reports_a_no_match_with_its_filters()
+    {
+        using var ws = await TinyWorkspace.LoadAsync();
+        var request = new SymbolMcpData.Request(FSharpOption<string>.Some("Nothing"), null, null, null, null, null, FSharpOption<string>.Some("^Greeter$"), null, null, null);
+        var found = Data(await new FindSymbolsTool(ws.Index).FindSymbolsAsync(request, default));
+        Assert.Equal(0, found.Pagination.TotalCount);
+        Assert.Contains("objectsRegex:\"^Greeter$\"", found.Message);
+    }
+
+    [Fact]
     public async Task Get_source_code_reads_the_body_of_the_procedure_at_an_offset()
     {
         using var ws = await TinyWorkspace.LoadAsync();
