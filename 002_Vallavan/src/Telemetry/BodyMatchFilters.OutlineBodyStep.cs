@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Frozen;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using Microsoft.FSharp.Collections;
@@ -58,7 +59,56 @@ namespace Telemetry
                 var paging = McpPagination.resolveWith(200, request.paging);
                 var format = request.output?.Value.format;
                 bool isSummary = format != null && format.Value == McpOutlineFormat.Summary;
-                return new OutlineClosure(tool, request, ct, objectSymbol, (McpObjectKind)(int)node.ObjectType, node.Name, paging, isSummary, new List<string>()).Invoke(null);
+                var outline = new OutlineClosure(tool, request, ct, objectSymbol, (McpObjectKind)(int)node.ObjectType, node.Name, paging, isSummary, new List<string>());
+                var regions = inactiveRegions(tool.symbols, objectSymbol);
+                if (regions is null)
+                    return outline.Invoke(null);
+                // The skipped regions are offsets; their lines come from the object's file.
+                var read = BodyScan.tryReadInactiveLineRangesAsync(tool.symbols.FileProvider, regions.Item1, regions.Item2, ct);
+                return new OutlineCode(new AwaitStep(read.GetAwaiter(), new InactiveLinesAdvisory(outline)).Invoke);
+            }
+
+            /// <summary>
+            /// The file of the object and the preprocessor-skipped regions of its compilation unit
+            /// that overlap the object; null when there are none.
+            /// </summary>
+            static Tuple<Vallavan.FileSystem.FileName, FSharpList<Tuple<int, int>>> inactiveRegions(Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols, int objectSymbol)
+            {
+                var located = symbols.TryAlObject(objectSymbol);
+                if (located is null)
+                    return null;
+                var (unit, info) = located.Value;
+                int start = info.StartPosition.StartIndex, stop = info.StopPosition.StopIndex;
+                var overlapping = new List<Tuple<int, int>>();
+                foreach (var skipped in unit.SkippedCode)
+                    if (skipped.Item.StartOffset <= stop && skipped.Item.EndOffset >= start)
+                        overlapping.Add(new Tuple<int, int>(skipped.Item.StartOffset, skipped.Item.EndOffset));
+                return overlapping.Count == 0 ? null : new(Vallavan.FileSystem.FileName.NewFile(info.Filestamp.Path), ListModule.OfSeq(overlapping));
+            }
+        }
+
+        /// <summary>
+        /// Reports the lines (1-based) that sit in preprocessor-inactive branches, whose
+        /// declarations the outline cannot show, then runs the outline.
+        /// </summary>
+        [Serializable]
+        internal sealed class InactiveLinesAdvisory : FSharpFunc<FSharpValueOption<FSharpList<Tuple<int, int>>>, OutlineCode>
+        {
+            public OutlineClosure outline;
+
+            internal InactiveLinesAdvisory(OutlineClosure outline)
+            {
+                this.outline = outline;
+            }
+
+            public override OutlineCode Invoke(FSharpValueOption<FSharpList<Tuple<int, int>>> lines)
+            {
+                if (lines.IsSome && !lines.Item.IsEmpty)
+                {
+                    var ranges = string.Join(", ", lines.Item.Select(r => RangeFormatter.Instance.Invoke(new Tuple<int, int>(r.Item1 + 1, r.Item2 + 1))));
+                    outline.messages.Add("Lines " + ranges + " of this object are in preprocessor-inactive branches; declarations there are absent from the outline.");
+                }
+                return outline.Invoke(null);
             }
         }
 

@@ -56,30 +56,34 @@ public static partial class OutlineQuery
         var trees = own is null ? FSharpList<OutlineTree>.Empty : own.Item1;
         var extensions = new List<int>();
         var skipped = new List<OutlineSkippedExtension>();
-        if (opts.IncludeExtensions && own != null)
+        if (own != null)
         {
+            // The own trees also go through the merge, which puts fields in source order.
             var all = new List<Tuple<FSharpOption<int>, FSharpList<OutlineTree>>> { new(null, trees) };
             var mods = new List<ObjectMods> { own.Item2 };
-            var ordered = ListModule.SortBy(new SymbolOrderMapper(symbols), ListModule.OfSeq(symbols.FindObjectExtensions(opts.ObjectSymbol)));
-            foreach (var ext in ordered)
+            if (opts.IncludeExtensions)
             {
-                ct.ThrowIfCancellationRequested();
-                try
+                var ordered = ListModule.SortBy(new SymbolOrderMapper(symbols), ListModule.OfSeq(symbols.FindObjectExtensions(opts.ObjectSymbol)));
+                foreach (var ext in ordered)
                 {
-                    var extTrees = await lookupTreesAsync(symbols, ext, FSharpOption<int>.Some(ext), opts);
-                    if (extTrees is null)
-                        continue;
-                    all.Add(new(FSharpOption<int>.Some(ext), extTrees.Item1));
-                    mods.Add(extTrees.Item2);
-                    extensions.Add(ext);
-                }
-                catch (Exception e) when (e is not OperationCanceledException)
-                {
-                    skipped.Add(new OutlineSkippedExtension(ext, e));
+                    ct.ThrowIfCancellationRequested();
+                    try
+                    {
+                        var extTrees = await lookupTreesAsync(symbols, ext, FSharpOption<int>.Some(ext), opts);
+                        if (extTrees is null)
+                            continue;
+                        all.Add(new(FSharpOption<int>.Some(ext), extTrees.Item1));
+                        mods.Add(extTrees.Item2);
+                        extensions.Add(ext);
+                    }
+                    catch (Exception e) when (e is not OperationCanceledException)
+                    {
+                        skipped.Add(new OutlineSkippedExtension(ext, e));
+                    }
                 }
             }
             trees = mergeTrees(ListModule.OfSeq(all), ListModule.OfSeq(mods));
-            if (opts.ResolveChangeSections)
+            if (opts.IncludeExtensions && opts.ResolveChangeSections)
                 trees = resolveChangeSections(trees);
         }
         trees = addVirtualTriggerEvents(symbols, opts.ObjectSymbol, trees);
