@@ -140,7 +140,7 @@ public sealed class InsightToolsTests : IDisposable
     }
 
     [Fact]
-    public async Task Find_rimd_checks_its_table_filters_before_querying()
+    public async Task Find_rimd_checks_its_table_filters_and_reads_back_a_node_identity()
     {
         var (symbols, graph) = await loadAsync();
         var tool = new FindRimdTool(symbols, graph);
@@ -154,5 +154,12 @@ public sealed class InsightToolsTests : IDisposable
         var unknownModule = await tool.FindRimdAsync(new FindRimdMcpData.Request(
             Save, null, null, null, FSharpOption<Guid>.Some(Guid.Empty), null, null, null, null), default);
         Assert.Equal(McpData.ErrorCode.ModuleNotFound, ((McpData.Result<InsightMcpData.InsightResultSet<FindRimdMcpData.ResultItem>>.Failure)unknownModule).code);
+
+        // The read-back of a returned item: the node's label and the object that holds it.
+        var g = PrismToolServiceHelper.requireGraphServiceFor(graph, symbols);
+        int node = (await FSharpAsync.StartAsTask(PrismToolServiceHelper.getGraphNodeIdAsync(
+            Vallavan.Syntax.PrismPath.PrismPathModule.parseUriString(Save, true), symbols, g), null, null)).ResultValue;
+        var identity = (await InsightMcpData.resolveNodeIdentitiesAsync(g, SetModule.Singleton(node), default)).Invoke(node).Value;
+        Assert.Equal("Greeter", symbols.Object(identity.Item2.Item).Name);
     }
 }
