@@ -118,6 +118,16 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
     }
 
     [Fact]
+    public async Task GetModuleGraph_writes_the_module_as_turtle()
+    {
+        var rdf = Ok(await new GetModuleGraphTool(ws.Index).GetModuleGraphAsync(new GetModuleGraphMcpData.Request(null, null), default));
+
+        var turtle = Assert.IsType<McpData.RdfOutput.turtle>(rdf).turtleData;
+        Assert.Contains(ToolsWorkspace.AppId.ToString(), turtle);
+        Assert.Contains("\"Hello\"", turtle);
+    }
+
+    [Fact]
     public async Task FindObjectDependencies_lists_the_record_variable_tables()
     {
         var result = Ok(await new FindObjectDependenciesTool(ws.Index).FindObjectDependenciesAsync(
