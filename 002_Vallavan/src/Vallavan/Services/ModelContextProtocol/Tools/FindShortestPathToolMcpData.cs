@@ -19,6 +19,7 @@ public static class FindShortestPathToolMcpData
     /// </summary>
     [Serializable]
     [Description("Request to find the shortest path between two CodeGraph nodes.")]
+    [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class Request : IEquatable<Request>, IStructuralEquatable, IComparable<Request>, IComparable, IStructuralComparable
     {
         internal string SourcePathValue;
@@ -37,22 +38,26 @@ public static class FindShortestPathToolMcpData
         [JsonPropertyName("sourcePrismPathUri")]
         [JsonPropertyOrder(0)]
         [McpData.PrismPathUri]
+        [CompilationMapping(SourceConstructFlags.Field, 0)]
         public string SourcePath => SourcePathValue;
 
         [Description("Prism Path to the target member. Any node Prism Path is accepted, but a path only exists between nodes that carry procedural flow: a data type or an object holds its flow in its members and runtime nodes rather than itself, so using one as an endpoint returns an empty graph plus a 'tool:hint' triple naming what to query instead. Do not construct or guess this URI — always obtain it from find_symbols (or another tool that returns a prismPathUri) and pass it through verbatim. To query inbound flows into table runtime dispatch nodes, use find_flows(direction=\"in\") instead.")]
         [JsonPropertyName("targetPrismPathUri")]
         [JsonPropertyOrder(1)]
         [McpData.PrismPathUri]
+        [CompilationMapping(SourceConstructFlags.Field, 1)]
         public string TargetPath => TargetPathValue;
 
         [Description("Optional: whether to include AST context (node types, names, containment hierarchy) in the result. Default is true, which is the readable shape. False returns bare 'aln:' node IDs carrying no type and no name, so the answer cannot be interpreted without a second call — node_ids_to_prism_paths to address the IDs, or contextualize_nodes for the AST context. Set it false only when you already hold that context or will fetch it separately.")]
         [JsonPropertyName("includeContext")]
         [JsonPropertyOrder(2)]
+        [CompilationMapping(SourceConstructFlags.Field, 2)]
         public FSharpOption<bool> IncludeContext => IncludeContextValue;
 
         [Description("Optional: output format; default 'turtle'.")]
         [JsonPropertyName("format")]
         [JsonPropertyOrder(3)]
+        [CompilationMapping(SourceConstructFlags.Field, 3)]
         public FSharpOption<McpData.RdfFormat> Format => FormatValue;
 
         /// <summary>
