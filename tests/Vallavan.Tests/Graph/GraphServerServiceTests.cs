@@ -62,6 +62,17 @@ public sealed class GraphServerServiceTests
                 nodes.Add(node);
             Assert.Equal(new[] { procedures[1], modify }.Order(), nodes.Order());
 
+            // The shortest path from Touch to the modification.
+            var path = new List<int>();
+            await foreach (var node in (await FSharpAsync.StartAsTask(service.FindShortestPathAsync(procedures[0], modify, CodeGraphDetail.Full, null), null, null)).ReadAllAsync())
+                path.Add(node);
+            Assert.Equal(new[] { procedures[0], procedures[1], modify }, path);
+
+            // Stamp's context, from its path up the graph: the procedure in the codeunit of the app.
+            var context = await FSharpAsync.StartAsTask(service.GetNodeContextAsync(procedures[1]), null, null);
+            Assert.Equal(("Stamp", NodeLabel.Procedure, Guid.Parse("11111111-2222-3333-4444-555555555556")), (context.Name.Item, context.Label.Item, context.ModuleId.Item));
+            Assert.Equal(codeunit, context.TryObjectSymbol(index).Item);
+
             await FSharpAsync.StartAsTask(service.StopAsync(null), null, null);
             Assert.Equal(CodeGraphStatus.Inactive, service.Status);
             Assert.True(server.WaitForExit(10_000));

@@ -144,7 +144,7 @@ namespace Vallavan.Graph
 
     [CompilationMapping(SourceConstructFlags.RecordType)]
     [Serializable]
-    public sealed class NodeContext
+    public sealed partial class NodeContext
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal readonly FSharpValueOption<Guid> moduleId;

@@ -220,10 +220,10 @@ namespace Vallavan.Graph
 
             // Built-in functions are keyed by type id and then by name rather than through the
             // object symbol table; a missing type or name gives no node.
-            if (globalDeclRef is DeclarationReference.BuiltInFunctionDeclarationReference builtInReferenceInfo)
+            if (globalDeclRef is DeclarationReference.DataTypeBuiltInFunctionDeclarationReference builtInReferenceInfo)
             {
-                var builtIn = builtInReferenceInfo.Item1;
-                var typeId = builtIn.TypeId;
+                var builtIn = builtInReferenceInfo.Item2;
+                var typeId = builtInReferenceInfo.Item1.TypeId;
                 if (!index.BuiltInDeclarations.TryGetValue(typeId, out var builtInDecl))
                     return FSharpValueOption<int>.ValueNone;
                 if (builtInDecl.TryGetValue(builtIn.Name, out var nodeId))

@@ -110,6 +110,18 @@ public sealed class WorkspaceCodeGraphIndex : IEquatable<WorkspaceCodeGraphIndex
     /// <summary>The objects whose name resolution failed, by object symbol.</summary>
     public FrozenDictionary<int, Exception> ObjectSemanticErrors => secondaryErrorMap;
 
+    /// <summary>The objects whose syntax translation failed, by object symbol (the service facade's name).</summary>
+    public FrozenDictionary<int, Exception> ObjectSyntaxErrors => errorMap;
+
+    /// <summary>The built-in function index under the facade's name: data type, then member name, to node.</summary>
+    public FrozenDictionary<TypeId, FrozenDictionary<string, int>> BuiltInDeclarations => typeMemberMap;
+
+    /// <summary>The dispatch index under the facade's name.</summary>
+    public DispatchIndex Dispatch => dispatchIndex;
+
+    /// <summary>The declaration indices under the facade's name: object symbol, then local key, to node.</summary>
+    public FrozenDictionary<int, FrozenDictionary<int, int>> LocalDeclarations => nestedIdMap;
+
     /// <summary>The object index under the name the insight dump reads it by.</summary>
     public FrozenDictionary<int, int> bwu => idMap;
 
