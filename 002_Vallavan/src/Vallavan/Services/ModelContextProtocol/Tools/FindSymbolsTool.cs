@@ -18,8 +18,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools;
 [Microsoft.FSharp.Core.Sealed]
 public sealed partial class FindSymbolsTool {
     /// <summary>
-    /// Set from outside this class; it must be assigned before FindSymbolsAsync is called because
-    /// find receives it directly.
+    /// The symbol index the search runs on, given to the constructor.
     /// </summary>
     internal WorkspaceSymbolIndex symbols;
 

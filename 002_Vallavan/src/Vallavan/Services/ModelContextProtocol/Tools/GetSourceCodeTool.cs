@@ -21,8 +21,7 @@ using Vallavan.Services.ModelContextProtocol.Data;
 public sealed partial class GetSourceCodeTool
 {
     /// <summary>
-    /// Set after construction rather than passed in, so it is null until assigned; the tool method
-    /// hands it straight to getSourceCode, so calling before assignment passes null on.
+    /// The symbol index the tool method hands to getSourceCode, given to the constructor.
     /// </summary>
     internal WorkspaceSymbolIndex symbols = null!;
 
