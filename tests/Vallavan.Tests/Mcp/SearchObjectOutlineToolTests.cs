@@ -33,6 +33,10 @@ public sealed class SearchObjectOutlineToolTests
         Assert.Contains("procedure Run()", run.data.Outline);
         Assert.DoesNotContain("Greet(", run.data.Outline);
 
+        // An unknown object and a selection pattern that does not compile are the tool's error results.
         Assert.True((await tool.SearchObjectOutlineAsync(request("Nobody", McpObjectKind.Codeunit), default)).IsFailure);
+        var bad = new OutlineMcpData.SelectionClause(null, FSharpOption<string>.Some("("), null, null, null, null, null, null);
+        Assert.True((await tool.SearchObjectOutlineAsync(
+            request("Greeter", McpObjectKind.Codeunit, FSharpOption<FSharpList<OutlineMcpData.SelectionClause>>.Some(ListModule.Singleton(bad))), default)).IsFailure);
     }
 }
