@@ -81,4 +81,13 @@ public sealed class GraphToolsTests : IAsyncLifetime
             new ReachabilityMcpData.Request(expr, null, null, null, null), default);
         Assert.Equal(McpData.ErrorCode.InvalidRequest, Assert.IsType<McpData.Result<ReachabilityMcpData.ReachabilitySetResult>.Failure>(result).code);
     }
+
+    [Fact]
+    public async Task Flows_from_an_object_carry_the_hint_to_query_its_members()
+    {
+        int greeter = await nodeOf("prism:codeunit/Greeter");
+        string text = turtle(await new FindFlowsTool(ws.Index, provider).FindFlowsAsync(
+            new FlowMcpData.Request("prism:codeunit/Greeter", FlowMcpData.FlowDirection.Out, null, null, null, null), default));
+        Assert.Contains($"aln:{greeter} tool:hint \"An object carries no procedural flow itself", text);
+    }
 }
