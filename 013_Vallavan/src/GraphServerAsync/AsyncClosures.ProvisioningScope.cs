@@ -41,6 +41,9 @@ namespace GraphServerAsync
                         return builder.Bind(FSharpAsync.AwaitTask(translator.Translate()), FuncConvert.FromFunc<WorkspaceCodeGraphIndex, FSharpAsync<Unit>>(index =>
                         {
                             server.codeGraphIndex = FSharpOption<WorkspaceCodeGraphIndex>.Some(index);
+                            // Flows into the built-in Database.Commit node are the model's commits.
+                            if (index.BuiltInFunctionIndex.TryGetValue(new Vallavan.Syntax.TypeId("Database"), out var database) && database.TryGetValue("Commit", out var commit))
+                                model.commitNode = FSharpOption<int>.Some(commit);
                             server.detail = this.graphDetail;
                             server.proceduralGraph = FSharpOption<ProceduralGraph>.Some(new ProceduralGraph(model.ToModel(), index.DeclarationIndices));
                             server.status.Set(CodeGraphStatus.Active, null, null);

@@ -313,13 +313,26 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     static NodeLabel LabelOf(ObjectType type) => Enum.TryParse<NodeLabel>(type.ToString(), out var label) ? label : NodeLabel.Codeunit;
 
-    static int WriteNode(ICodeGraphWriter w, NodeLabel label, string name, FSharpValueOption<int> localKey)
+    static int WriteNode(ICodeGraphWriter w, NodeLabel label, string name, FSharpValueOption<int> localKey, string procedureKind = null)
     {
         w.StartWriteNode(label);
         if (name is not null) w.WriteProperty(NodePropertyName.Name, name);
         if (localKey.IsSome) w.WriteProperty(NodePropertyName.LocalKey, localKey.Item);
+        if (procedureKind is not null) w.WriteProperty(NodePropertyName.ProcedureKind, procedureKind);
         return w.StopWriteNode();
     }
+
+    /// <summary>A flow as each enabled detail asks for it: the RDF graph's flow, the procedural model's proceduralFlow.</summary>
+    static void WriteFlow(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w, int source, int target)
+    {
+        if (t.options.GraphDetailingOptions.GenerateFlowEdges) WriteEdge(w, source, EdgeLabel.Flow, target);
+        if (t.options.GraphDetailingOptions.GenerateProceduralFlowEdges) WriteEdge(w, source, EdgeLabel.ProceduralFlow, target);
+    }
+
+    /// <summary>An event publisher (integration, business, internal event) or subscriber procedure.</summary>
+    static string ProcedureKindOf(TranslatedDeclaration d) =>
+        d.Annotations.Any(a => Extensions.IsPublicEvent(a) || Extensions.IsExternalBusinessEvent(a)) ? NodePropertyValues.ProcedureKind.EventPublisher
+        : d.Annotations.Any(Extensions.IsEventSubscriber) ? NodePropertyValues.ProcedureKind.EventSubscriber : null;
 
     static void WriteEdge(ICodeGraphWriter w, int source, EdgeLabel label, int target)
     {
@@ -359,9 +372,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 {
                     var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(manipulation + name + "Dispatch"), manipulation.ToString(), FSharpValueOption<int>.ValueNone);
                     WriteEdge(w, objectNode, EdgeLabel.TableAccess, dispatch);
+                    WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
                     t.tableManipulations[new TableManipulationDispatch(symbol, manipulation, logic)] = dispatch;
                 }
         }
+        // The built-in Database.Commit: the node every Commit() call flows to.
+        var database = new TypeId("Database");
+        t.builtInFunctionIndex = new Dictionary<TypeId, IReadOnlyDictionary<string, int>> { [database] = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { ["Commit"] = WriteNode(w, NodeLabel.StaticMethod, "Commit", FSharpValueOption<int>.ValueNone) } };
         t.moduleIndex = modules.ToFrozenDictionary();
         t.objectIndex = objects.ToFrozenDictionary();
     }
@@ -475,7 +492,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             var nodes = new Dictionary<TranslatedDeclaration, int>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
             foreach (var d in Declarations(item.Item))
             {
-                var node = nodes[d] = WriteNode(w, d.Label, d.Identifier.Name, FSharpValueOption<int>.NewValueSome(d.LocalKey));
+                var node = nodes[d] = WriteNode(w, d.Label, d.Identifier.Name, FSharpValueOption<int>.NewValueSome(d.LocalKey), ProcedureKindOf(d));
                 WriteEdge(w, d.Parent is null ? objectNode : nodes[d.Parent], d.Edge, node);
                 keys[d.LocalKey] = node;
                 if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
@@ -542,7 +559,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// <summary>
     /// Name resolution of one object: a flow from each declaration to what its code calls (its own
     /// procedures, procedures of the objects its variables name, a record's insert/modify/delete
-    /// with or without its trigger), and from each event publisher to the subscribers in this object.
+    /// with or without its trigger, Commit), from a page action to its trigger, and from each event
+    /// publisher to the subscribers in this object.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -552,7 +570,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         var w = t.options.CreateNodeWriter.Get();
         try
         {
-            if (!indices.TryGetValue(symbol, out var keys) || !t.options.GraphDetailingOptions.GenerateFlowEdges) return;
+            if (!indices.TryGetValue(symbol, out var keys) || !(t.options.GraphDetailingOptions.GenerateFlowEdges || t.options.GraphDetailingOptions.GenerateProceduralFlowEdges)) return;
             var globals = new Dictionary<string, ObjectReference>(StringComparer.OrdinalIgnoreCase);
             foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
             // The record a table's or page's own code works on: the table itself, or the page's source table.
@@ -562,6 +580,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
             int? Target(int targetSymbol, string name) =>
                 t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var node) ? node : null;
+            int? BuiltIn(string type, string name) =>
+                t.builtInFunctionIndex.TryGetValue(new TypeId(type), out var members) && members.TryGetValue(name, out var node) ? node : null;
 
             foreach (var d in Declarations(item.Item))
             {
@@ -572,14 +592,15 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     if (subscription is null) continue;
                     var publisher = index.TryObjectSymbol(symbol, subscription.Value.ObjectReference);
                     if (publisher.IsSome && Target(publisher.Item, subscription.Value.Identifier.Name) is int publisherNode)
-                        WriteEdge(w, publisherNode, EdgeLabel.Flow, node);
+                        WriteFlow(t, w, publisherNode, node);
                 }
+                if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
                 if (d.Body is null) continue;
                 var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);
                 if (d.Body.Item1 is { } locals) AddVariables(scope, locals.Value.Item.Item2);
 
-                void Flow(int? target) { if (target is int n) WriteEdge(w, node, EdgeLabel.Flow, n); }
+                void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
 
                 void MemberCall(string variable, string method, Expression arguments)
                 {
@@ -590,7 +611,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         Flow(Target(run.Item, ObjectTriggerKey("OnRun")));
                         return;
                     }
-                    if (!scope.TryGetValue(variable, out var objectRef)) return;
+                    if (!scope.TryGetValue(variable, out var objectRef)) { Flow(BuiltIn(variable, method)); return; }
                     var target = index.TryObjectSymbol(symbol, objectRef);
                     if (target.IsNone) return;
                     if (objectRef.Type == ObjectType.Table && Enum.TryParse<TableManipulation>(method, true, out var manipulation) && RecordManipulations.Contains(manipulation))
@@ -614,7 +635,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             Expr(c.Item.Item2);
                             break;
                         case Expression.Call c:
-                            Flow(Target(symbol, c.Item.Item1.Name));
+                            Flow(Target(symbol, c.Item.Item1.Name) ?? BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);
                             break;
                         case Expression.BinaryOp b: Expr(b.Item.Item1); Expr(b.Item.Item3); break;

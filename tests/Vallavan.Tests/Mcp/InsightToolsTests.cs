@@ -98,9 +98,20 @@ public sealed class InsightToolsTests : IDisposable
 
     static FSharpOption<bool> yes => FSharpOption<bool>.Some(true);
 
-    // The procedural graph the server builds from a workspace holds the declarations but no flow
-    // edges yet (013's translator writes them for the RDF graph only), so the answers here are the
-    // empty sets, hints and errors the tools compute from that graph.
+    [Fact]
+    public async Task Find_flows_links_the_page_action_through_its_trigger_to_the_codeunit_procedure()
+    {
+        var (symbols, graph) = await loadAsync();
+        async Task<string> flows(FlowMcpData.FlowDirection direction) => Assert.IsType<McpData.RdfOutput.turtle>(Assert.IsType<McpData.Result<McpData.RdfOutput>.Success>(
+            await new FindFlowsTool(symbols, graph).FindFlowsAsync(new FlowMcpData.Request(Save, direction, null, null, null, null), default)).data).turtleData;
+        var inbound = await flows(FlowMcpData.FlowDirection.In);
+        Assert.Contains("a :PageAction", inbound);
+        Assert.Contains("\"OnAction\"", inbound);
+        var outbound = await flows(FlowMcpData.FlowDirection.Out);
+        Assert.Contains("a :InsertFalseDispatch", outbound);
+        Assert.Contains("\"Commit\"", outbound);
+        Assert.Contains("\"OnGreeted\"", outbound);
+    }
 
     [Fact]
     public async Task Find_commits_answers_a_member_with_an_exact_count_and_refuses_an_unknown_one()
@@ -108,10 +119,9 @@ public sealed class InsightToolsTests : IDisposable
         var (symbols, graph) = await loadAsync();
         var set = success(await new FindCommitsTool(symbols, graph).FindCommitsAsync(
             new FindCommitsMcpData.Request(Save, null, yes, null), default));
-        Assert.Equal(0, set.Count);
-        Assert.True(set.Items.Value.IsEmpty);
-        Assert.Equal(0, set.Pagination.Value.TotalCount);
-        Assert.Null(set.Hint);
+        Assert.Equal(1, set.Count);
+        Assert.Equal(Save, Assert.Single(set.Items.Value).ProceduralPrismPathUri.Value);
+        Assert.Equal(1, set.Pagination.Value.TotalCount);
 
         var missing = await new FindCommitsTool(symbols, graph).FindCommitsAsync(
             new FindCommitsMcpData.Request("prism:codeunit/Greeter/procedure/Nope", null, null, null), default);
@@ -134,19 +144,19 @@ public sealed class InsightToolsTests : IDisposable
         var (symbols, graph) = await loadAsync();
         var set = success(await new FindEventPublishersTool(symbols, graph).FindEventPublishersAsync(new FindEventPublishersMcpData.Request(
             Save, FSharpOption<InsightMcpData.InsightLevel>.Some(InsightMcpData.InsightLevel.Metrics), null, null), default));
-        Assert.Equal(0, set.Count);
+        Assert.Equal(1, set.Count);
         Assert.Null(set.Items);
         Assert.Null(set.Pagination);
     }
 
     [Fact]
-    public async Task Find_rimd_checks_its_table_filters_before_querying()
+    public async Task Find_rimd_finds_the_insert_and_checks_its_table_filters_before_querying()
     {
         var (symbols, graph) = await loadAsync();
         var tool = new FindRimdTool(symbols, graph);
         var set = success(await tool.FindRimdAsync(new FindRimdMcpData.Request(
             Save, null, null, FSharpOption<string>.Some("Greeting"), null, null, yes, null, null), default));
-        Assert.Equal(0, set.Count);
+        Assert.Equal(FindRimdMcpData.RimdOperation.Insert, Assert.Single(set.Items.Value).Operation.Value);
 
         var badNamespace = await tool.FindRimdAsync(new FindRimdMcpData.Request(
             Save, null, FSharpOption<string>.Some("not a namespace!"), null, null, null, null, null, null), default);
