@@ -19,7 +19,8 @@ public sealed class McpWorkspaceProviderTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    async Task<FSharpResult<WorkspaceSnapshot, string>> load()
+    /// Loads the workspace in <paramref name="root"/> the way the program does.
+    internal static async Task<FSharpResult<WorkspaceSnapshot, string>> Load(string root)
     {
         var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
         IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
@@ -45,8 +46,8 @@ public sealed class McpWorkspaceProviderTests : IDisposable
         Assert.True(((IMcpWorkspaceProvider)provider).Reload().ErrorValue.IsUnsupported);
 
         provider.Reloader = FSharpOption<FSharpFunc<Unit, FSharpAsync<FSharpResult<WorkspaceSnapshot, string>>>>.Some(
-            FuncConvert.FromFunc(() => FSharpAsync.AwaitTask(load())));
-        provider.UpdateSnapshot((await load()).ResultValue);
+            FuncConvert.FromFunc(() => FSharpAsync.AwaitTask(Load(root))));
+        provider.UpdateSnapshot((await Load(root)).ResultValue);
         provider.Availability = WorkspaceAvailability.Available;
         File.WriteAllText(Path.Join(root, "Greeting.al"), "table 50100 Greeting\n{\n    fields\n    {\n        field(1; Code; Code[20]) { }\n    }\n}\n");
 

@@ -177,7 +177,8 @@ public static partial class McpHost {
         continue;
       Type input = method.GetParameters()
         .Select(p => p.ParameterType)
-        .FirstOrDefault(t => t != typeof(CancellationToken) && !typeof(IServiceProvider).IsAssignableFrom(t));
+        .FirstOrDefault(t => t != typeof(CancellationToken) && !typeof(IServiceProvider).IsAssignableFrom(t)
+          && t != typeof(McpServer) && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(RequestContext<>)));
       Type output = method.ReturnType.IsGenericType && method.ReturnType.GetGenericTypeDefinition() == typeof(Task<>)
         ? method.ReturnType.GetGenericArguments()[0]
         : method.ReturnType;

@@ -37,7 +37,7 @@ public static partial class McpHost {
     ( IMcpServerBuilder b
     ) {
     IMcpServerBuilder b1 =
-      b.WithTools(McpRegistry.FreeToolTypes, toolSerializerOptions);
+      b.WithTools((IEnumerable<Type>)McpRegistry.FreeToolTypes, toolSerializerOptions);
 
     IMcpServerBuilder b2 = b1;
     foreach (McpRegistry.GatedGroup group in McpRegistry.GatedGroups) {
@@ -45,7 +45,7 @@ public static partial class McpHost {
       // Empty groups are skipped, so each WithTools call carries at least one type. Groups are
       // registered in GatedGroups order after the free tools.
       if (!group.GroupToolTypes.IsEmpty)
-        b3 = b3.WithTools(group.GroupToolTypes, toolSerializerOptions);
+        b3 = b3.WithTools((IEnumerable<Type>)group.GroupToolTypes, toolSerializerOptions);
 
       // Carries the builder forward whether or not this group added anything, so a skipped group
       // leaves the chain unchanged.
@@ -65,14 +65,14 @@ public static partial class McpHost {
     ( IMcpServerBuilder b
     ) {
     IMcpServerBuilder b1 =
-      b.WithResources(McpRegistry.FreeResourceTypes);
+      b.WithResources((IEnumerable<Type>)McpRegistry.FreeResourceTypes);
 
     IMcpServerBuilder b2 = b1;
     foreach (McpRegistry.GatedGroup group in McpRegistry.GatedGroups) {
       IMcpServerBuilder b3 = b2;
       // Same rule as for tools: a group with no resource types adds no WithResources call.
       if (!group.GroupResourceTypes.IsEmpty)
-        b3 = b3.WithResources(group.GroupResourceTypes);
+        b3 = b3.WithResources((IEnumerable<Type>)group.GroupResourceTypes);
 
       b2 = b3;
       }

@@ -18,6 +18,19 @@ public sealed partial class McpWorkspaceProvider {
 
     public FSharpOption<WorkspaceReload> LatestReload => Volatile.Read(ref latest);
 
+    /// <summary>
+    /// Runs the first load, which publishes the snapshot itself; until it has, Reload answers
+    /// InitialLoadRunning. A load that throws without publishing leaves the workspace Failed.
+    /// </summary>
+    public async Task RunInitialLoadAsync(FSharpFunc<Unit, Task<Unit>> load) {
+        try {
+            await load.Invoke(null);
+        }
+        catch (Exception ex) when (Volatile.Read(ref snapshot) == null) {
+            Volatile.Write(ref availability, WorkspaceAvailability.NewFailed(ex.Message));
+        }
+    }
+
     public FSharpOption<WorkspaceReload> FindReload(int id) {
         lock (reloadGate) {
             return WorkspaceMetricsComparer.FindReloadById(id, FSharpList<FSharpOption<WorkspaceReload>>.Cons(current,

@@ -23,6 +23,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         /// </summary>
         [Serializable]
         [Description("Request to reload the workspace. All fields are optional; pass an empty object ({}) to reload with no extra metadata.")]
+        [CompilationMapping(SourceConstructFlags.RecordType)]
         public sealed record Request
         {
             /// <summary>
@@ -41,6 +42,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             /// </summary>
             [JsonPropertyName("reason")]
             [JsonPropertyOrder(0)]
+            [CompilationMapping(SourceConstructFlags.Field, 0)]
             [Description("Optional: free-form reason for the reload (e.g. 'user edited Customer.al'). Logged locally for diagnostics; has no effect on behaviour.")]
             public FSharpOption<string> Reason { get; }
 
@@ -50,6 +52,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
             /// </summary>
             [JsonPropertyName("reloadId")]
             [JsonPropertyOrder(1)]
+            [CompilationMapping(SourceConstructFlags.Field, 1)]
             [Description("Optional: a reloadId answered as 'running'. The call waits for that reload and answers its result instead of starting one.")]
             public FSharpOption<int> ReloadId { get; }
         }
