@@ -41,7 +41,7 @@ public sealed class CommandLineTests : IDisposable
         var refused = program.Start("license", "install", "MADE-UP-KEY-1234");
         Assert.Equal(-33, refused.Exit);
         Assert.Contains("Status: Invalid", refused.Out);
-        Assert.Contains("License key rejected", refused.Err + refused.Out);
+        Assert.Contains("The license signature is invalid", refused.Err);
 
         var none = program.Start("license", "install");
         Assert.Equal(-1, none.Exit);
