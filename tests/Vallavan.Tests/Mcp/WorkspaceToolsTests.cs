@@ -133,10 +133,12 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         var result = Ok(await new FindObjectDependenciesTool(ws.Index).FindObjectDependenciesAsync(
             new ObjectDependencyMcpData.Request(Vallavan.Services.ModelContextProtocol.Data.McpObjectAddress.NewPrismPath("prism:codeunit/Greeter"), null, null, null, null), default));
 
-        Assert.Contains(result.Dependencies, d => d.ObjectName?.Value == "Greeting" && d.ObjectType == McpObjectKind.Table);
-        var visit = Assert.Single(result.Dependencies, d => d.ObjectName?.Value == "Visit");
-        Assert.True(visit.Resolved);
-        Assert.Equal(ToolsWorkspace.AppId, visit.ModuleId.Value);
+        // Visit is in the codeunit's own namespace, Greeting in the one its using names.
+        Assert.All(new[] { "Visit", "Greeting" }, name =>
+        {
+            var table = Assert.Single(result.Dependencies, d => d.ObjectName?.Value == name);
+            Assert.Equal((true, McpObjectKind.Table, ToolsWorkspace.AppId), (table.Resolved, table.ObjectType, table.ModuleId.Value));
+        });
     }
 
     [Fact]

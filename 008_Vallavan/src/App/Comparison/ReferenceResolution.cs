@@ -24,6 +24,16 @@ namespace App.Comparison;
 static class ReferenceResolution
 {
     /// <summary>
+    /// Namespaces are the same when their segments have the same names, ignoring case as AL does;
+    /// where each was written (a namespace declaration, a using, a qualified reference) plays no
+    /// part.
+    /// </summary>
+    internal static bool SameNamespace(QualifiedName a, QualifiedName b) =>
+        a.Identifiers.Length == b.Identifiers.Length
+        && System.Linq.Enumerable.All(System.Linq.Enumerable.Range(0, a.Identifiers.Length),
+            i => string.Equals(a.Identifiers[i].Name, b.Identifiers[i].Name, StringComparison.OrdinalIgnoreCase));
+
+    /// <summary>
     /// Linear search of an F# list. An empty list, where TailOrNull is null, gives false.
     /// </summary>
     internal static bool ContainsNamespace(Vallavan.Syntax.QualifiedName candidateObjectNamespace, FSharpList<Vallavan.Syntax.QualifiedName> list)
@@ -36,7 +46,7 @@ static class ReferenceResolution
                 var tl = list_.TailOrNull;
                 var hd = list_.HeadOrDefault;
                 var scopedNamespace = hd;
-                if (scopedNamespace.Equals(candidateObjectNamespace))
+                if (SameNamespace(scopedNamespace, candidateObjectNamespace))
                 {
                     return true;
                 }
@@ -107,7 +117,7 @@ static class ReferenceResolution
             return FSharpValueOption<int>.ValueNone;
         }
         declaringObjectScope = matchValue_1;
-        return qualification.Equals(declaringObjectScope.Value)
+        return SameNamespace(qualification, declaringObjectScope.Value)
             ? FSharpValueOption<int>.NewValueSome(candidateObject)
             : FSharpValueOption<int>.ValueNone;
     }
@@ -122,7 +132,7 @@ static class ReferenceResolution
                 var tl = list_.TailOrNull;
                 var hd = list_.HeadOrDefault;
                 var scopedNamespace = hd;
-                if (scopedNamespace.Equals(candidateObjectNamespace))
+                if (SameNamespace(scopedNamespace, candidateObjectNamespace))
                 {
                     return true;
                 }
@@ -164,7 +174,7 @@ static class ReferenceResolution
                 return FSharpValueOption<T>.ValueNone;
             }
             lookupObjectNamespace = matchValue;
-            return partOfReferenceNamespace.Equals(lookupObjectNamespace.Value)
+            return SameNamespace(partOfReferenceNamespace, lookupObjectNamespace.Value)
                 ? FSharpValueOption<T>.NewValueSome(candidate)
                 : FSharpValueOption<T>.ValueNone;
         }
@@ -234,7 +244,7 @@ static class ReferenceResolution
         foreach (var candidate in candidatesInScope)
         {
             var candidateNamespace = input.Namespace(declaringObject.Invoke(candidate));
-            if (candidateNamespace != null && candidateNamespace.Value.Equals(referrerNamespace.Value))
+            if (candidateNamespace != null && SameNamespace(candidateNamespace.Value, referrerNamespace.Value))
                 RecordSameNamespaceCandidate(error, firstSameNamespaceResult, candidate);
             else
                 RecordFirstResult(firstResult, candidate);
