@@ -494,6 +494,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             {
                 var node = nodes[d] = WriteNode(w, d.Label, d.Identifier.Name, FSharpValueOption<int>.NewValueSome(d.LocalKey), ProcedureKindOf(d));
                 WriteEdge(w, d.Parent is null ? objectNode : nodes[d.Parent], d.Edge, node);
+                // A user runs a page action through its dispatch node.
+                if (d.Label == NodeLabel.PageAction)
+                {
+                    var dispatch = WriteNode(w, NodeLabel.ActionDispatch, d.Identifier.Name, FSharpValueOption<int>.ValueNone);
+                    WriteEdge(w, node, EdgeLabel.Dispatcher, dispatch);
+                    WriteFlow(t, w, dispatch, node);
+                }
                 keys[d.LocalKey] = node;
                 if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
                 else if (d.Label == NodeLabel.Trigger && d.Parent is null) names.TryAdd(ObjectTriggerKey(d.Identifier.Name), node);

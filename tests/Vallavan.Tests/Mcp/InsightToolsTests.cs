@@ -129,9 +129,12 @@ public sealed class InsightToolsTests : IDisposable
     }
 
     [Fact]
-    public async Task Find_user_actions_on_an_object_hints_at_its_members_and_runtime_nodes()
+    public async Task Find_user_actions_finds_the_page_action_and_on_an_object_hints_at_its_members_and_runtime_nodes()
     {
         var (symbols, graph) = await loadAsync();
+        var actions = success(await new FindUserActionsTool(symbols, graph).FindUserActionsAsync(
+            new FindUserActionsMcpData.Request(Save, null, yes, null), default));
+        Assert.Equal(1, actions.Count);
         var set = success(await new FindUserActionsTool(symbols, graph).FindUserActionsAsync(
             new FindUserActionsMcpData.Request("prism:page/Greetings", null, null, null), default));
         Assert.Equal(0, set.Count);
