@@ -111,6 +111,9 @@ public sealed class InsightToolsTests : IDisposable
         Assert.Contains("a :InsertFalseDispatch", outbound);
         Assert.Contains("\"Commit\"", outbound);
         Assert.Contains("\"OnGreeted\"", outbound);
+        var fromAction = Assert.IsType<McpData.RdfOutput.turtle>(Assert.IsType<McpData.Result<McpData.RdfOutput>.Success>(await new FindFlowsTool(symbols, graph).FindFlowsAsync(
+            new FlowMcpData.Request("prism:page/Greetings/action/SaveIt", FlowMcpData.FlowDirection.Out, null, null, null, null), default)).data).turtleData;
+        Assert.Contains("\"Save\"", fromAction);
     }
 
     [Fact]
