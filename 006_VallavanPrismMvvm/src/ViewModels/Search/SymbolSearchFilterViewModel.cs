@@ -105,7 +105,7 @@ public sealed partial class SymbolSearchFilterViewModel : ValidatingViewModel
         // grouped list.
         this.kinds = new ObservableCollection<SymbolSearchKindFilterItem>(
             Enum.GetValues<SymbolKind>()
-                .Where( k => k != SymbolKind.None )
+                .Where( k => k != SymbolKind.Any )
                 .OrderBy( k => CategoryOrder( KindCategory( k ) ) )
                 .ThenBy( k => k.ToString() )
                 .Select( k => new SymbolSearchKindFilterItem( k, k.ToString(), KindCategory( k ) ) ) );

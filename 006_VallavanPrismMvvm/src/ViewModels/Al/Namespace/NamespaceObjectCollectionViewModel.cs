@@ -28,7 +28,7 @@ public sealed partial class NamespaceObjectCollectionViewModel : ViewModel
       p => $"ObjectReference.{resolvePath(p)}"
     );
 
-    settings.InitializeDefaults(includeObjectMetadata: false);
+    settings.InitializeDefaults(includePathLevels: true);
 
     // Groups by namespace and object type but not by single object.
     foreach (var level in settings.Levels)
@@ -36,7 +36,7 @@ public sealed partial class NamespaceObjectCollectionViewModel : ViewModel
       switch (level.GetLevel())
       {
         case ObjectIndexLevel.Namespace:
-        case ObjectIndexLevel.ObjectType:
+        case ObjectIndexLevel.Type:
           level.IsEnabled = true;
           break;
         case ObjectIndexLevel.Object:

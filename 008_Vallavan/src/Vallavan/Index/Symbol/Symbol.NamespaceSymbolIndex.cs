@@ -19,6 +19,9 @@ public sealed class NamespaceSymbolIndex
 {
     internal FrozenSet<NamespaceName> all;
 
+    /// <summary>Every namespace in the index, declared ones and their parents.</summary>
+    public FrozenSet<NamespaceName> All => this.all;
+
     internal FrozenSet<NamespaceName> declared;
 
     internal FrozenSet<NamespaceName> roots;
