@@ -657,7 +657,7 @@ public sealed partial class McpHostServiceViewModel : PageViewModel, IDisposable
     /// document snippet.
     /// </summary>
     private bool UsesCodeWorkspaceSettings(McpClientTarget target) =>
-        workspaceSourceType == WorkspaceSourceType.WorkspaceFile
+        workspaceSourceType == WorkspaceSourceType.CodeWorkspaceFile
         && !string.IsNullOrEmpty(WorkspacePath)
         && target.CodeWorkspaceSettingsNote != null;
 
@@ -753,9 +753,8 @@ public sealed partial class McpHostServiceViewModel : PageViewModel, IDisposable
     /// </summary>
     private WorkspacePathForm PathForm => workspaceSourceType switch
     {
-        WorkspaceSourceType.Folder => WorkspacePathForm.Folder,
-        WorkspaceSourceType.WorkspaceFile => WorkspacePathForm.FileInFolder,
-        WorkspaceSourceType.ProjectFile => WorkspacePathForm.FileInFolder,
+        WorkspaceSourceType.Directory => WorkspacePathForm.Folder,
+        WorkspaceSourceType.CodeWorkspaceFile => WorkspacePathForm.FileInFolder,
         _ => WorkspacePathForm.Opaque,
     };
 
