@@ -52,7 +52,7 @@ public sealed class McpHostTests : IDisposable
 
                 // The free reload tool reads the file added since the first load and answers the new figures.
                 var reloaded = await client.CallToolAsync("reload_workspace", new Dictionary<string, object?> { ["request"] = new Dictionary<string, object?>() });
-                Assert.False(reloaded.IsError, string.Join("\n", reloaded.Content.OfType<ModelContextProtocol.Protocol.TextContentBlock>().Select(c => c.Text)));
+                Assert.False(reloaded.IsError ?? false, string.Join("\n", reloaded.Content.OfType<ModelContextProtocol.Protocol.TextContentBlock>().Select(c => c.Text)));
                 Assert.Matches("\"objectCount\":\\s*2\\b", reloaded.StructuredContent.ToString());
                 Assert.Contains("completed", reloaded.StructuredContent.ToString());
 
