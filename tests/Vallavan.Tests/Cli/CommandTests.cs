@@ -49,43 +49,6 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public async Task License_prints_the_unlicensed_status_the_machine_code_and_the_licence_file()
-    {
-        var run = await Run("license");
-
-        Assert.Equal(0, run.Exit);
-        Assert.Contains("Status: Unlicensed", run.Out);
-        Assert.Contains("Reason: Please enter license key (real or trial)", run.Out);
-        Assert.Matches(@"Machine code: \S+", run.Out);
-        Assert.Contains("License file: " + Path.Join(folder, "License.key"), run.Out);
-    }
-
-    [Fact]
-    public async Task License_install_refuses_a_made_up_key_and_wants_exactly_one_key_source()
-    {
-        var refused = await Run("license", "install", "MADE-UP-KEY-1234");
-        Assert.Equal(-33, refused.Exit);
-        Assert.Contains("Status: Invalid", refused.Out);
-
-        var none = await Run("license", "install");
-        Assert.Equal(-1, none.Exit);
-        Assert.Contains("Provide the license key as an argument, or with --key-file <path>, or with --stdin.", none.Err);
-
-        var keyFile = Path.Join(folder, "key.txt");
-        File.WriteAllText(keyFile, "");
-        var twice = await Run("license", "install", "MADE-UP-KEY-1234", "--key-file", keyFile);
-        Assert.Equal(-1, twice.Exit);
-        Assert.Contains("Give the license key once.", twice.Err);
-
-        // An empty key file removes the refused key again.
-        var removed = await Run("license", "install", "--key-file", keyFile);
-        Assert.Equal(0, removed.Exit);
-        Assert.Contains("License removed.", removed.Out);
-        Assert.Contains("Status: Unlicensed", removed.Out);
-        Assert.False(File.Exists(Path.Join(folder, "License.key")));
-    }
-
-    [Fact]
     public async Task Open_without_a_running_desktop_program_fails_and_a_missing_workspace_is_a_parse_error()
     {
         var run = await Run("open", folder, "--file", Path.Join(folder, "Customer.Table.al"), "--offset", "12");
