@@ -28,6 +28,8 @@ public sealed class CommandTests : IDisposable
                 FSharpFunc<Unit, string>.FromConverter(_ => manager.GetLocalMachineCode())),
             Open.command,
             Vallavan.PrismCmd.Record.command,
+            Play.command,
+            McpSchema.command,
         };
         // The developer commands, which the start registers only behind the Developer licence feature.
         foreach (var developerCommand in Developer.commands)
@@ -89,5 +91,38 @@ public sealed class CommandTests : IDisposable
             .Select(c => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(c.Value))));
         Assert.Contains("\"publisher\": \"Me\"", recorded);
         Assert.True(File.Exists(output + ".redactions.txt"));
+    }
+
+    [Fact]
+    public async Task Play_headless_replays_a_recording_with_the_counts_of_the_workspace()
+    {
+        var app = Directory.CreateDirectory(Path.Join(folder, "App")).FullName;
+        File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(app, "Greeter.al"), "codeunit 50100 Greeter\n{\n    procedure Greet() begin end;\n}\n");
+        var loaded = (await Vallavan.Tests.Mcp.McpWorkspaceProviderTests.Load(app)).ResultValue.Symbols;
+        var cache = Directory.CreateDirectory(Path.Join(folder, "cache")).FullName;
+        var recording = Path.Join(folder, "app.prismrec");
+        Assert.Equal(0, (await Run("record", app, "--output", recording, "--package-cache", cache, "--include-al-sources")).Exit);
+
+        var play = await Run("play", recording, "--headless");
+
+        Assert.True(play.Exit == 0, play.Out + play.Err);
+        Assert.Contains("Modules   : " + loaded.AllModules.Count(), play.Out);
+        Assert.NotEmpty(loaded.ObjectSymbols);
+        Assert.Contains("Objects   : " + loaded.ObjectSymbols.Count(), play.Out);
+    }
+
+    [Fact]
+    public async Task Mcp_schema_is_refused_without_a_licence_and_below_the_check_dumps_tools_and_resources()
+    {
+        var output = Path.Join(folder, "schema.json");
+        var refused = await Run("mcp-schema", "--output", output);
+        Assert.Equal(-32, refused.Exit);
+        Assert.False(File.Exists(output));
+
+        Assert.Equal(0, await McpSchema.dumpAsync(Microsoft.FSharp.Core.FSharpOption<string>.Some(output), null, TextWriter.Null, default));
+        using var schema = System.Text.Json.JsonDocument.Parse(File.ReadAllText(output));
+        Assert.Contains(schema.RootElement.GetProperty("tools").EnumerateArray(), t => t.GetProperty("name").GetString() == "find_symbols");
+        Assert.NotEqual(0, schema.RootElement.GetProperty("resources").GetArrayLength());
     }
 }

@@ -23,7 +23,7 @@ public static partial class McpSchema
   /// per section and item under outputDir, all together into outputPath, or to stdout when
   /// neither is given.
   /// </summary>
-  internal static async global::System.Threading.Tasks.Task<int> dumpAsync(FSharpOption<string> outputPath, FSharpOption<string> outputDir, global::System.IO.TextWriter errors, global::System.Threading.CancellationToken ct)
+  public static async global::System.Threading.Tasks.Task<int> dumpAsync(FSharpOption<string> outputPath, FSharpOption<string> outputDir, global::System.IO.TextWriter errors, global::System.Threading.CancellationToken ct)
   {
     var logger = Common.createLogger("", Serilog.Events.LogEventLevel.Warning);
     var graphProvider = new McpGraphServiceProvider();
