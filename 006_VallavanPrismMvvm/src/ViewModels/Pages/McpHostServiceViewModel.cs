@@ -11,6 +11,7 @@ using Vallavan.Services.FeatureTelemetry;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Tools;
 using Vallavan.Workspace;
+using McpPortProbe = Vallavan.PrismCmd.McpPortProbe;
 
 namespace Vallavan.Prism.Mvvm.ViewModels.Pages;
 

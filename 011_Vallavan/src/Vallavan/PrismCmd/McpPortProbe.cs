@@ -14,10 +14,39 @@ namespace Vallavan.PrismCmd
     /// </summary>
     [RequireQualifiedAccess]
     [CompilationMapping(SourceConstructFlags.Module)]
-    internal static class McpPortProbe
+    public static class McpPortProbe
     {
+        /// <summary>The range the desktop program's "find free port" searches (its text names it).</summary>
+        const int DefaultLow = 47821, DefaultHigh = 47920;
+
+        static readonly System.Collections.Concurrent.ConcurrentDictionary<int, (bool Available, DateTime At)> probed = new();
+
+        /// <summary>Free when it can be reserved on the loopback addresses the server binds; the reservation is released at once.</summary>
+        public static bool isAvailable(int port)
+        {
+            var reserved = McpServer.tryReserveLoopbackPort(port);
+            if (reserved.IsOk)
+                McpServer.stopAll(reserved.ResultValue);
+            probed[port] = (reserved.IsOk, DateTime.UtcNow);
+            return reserved.IsOk;
+        }
+
+        /// <summary>The last verdict for the port while it is younger than maxAge, else a fresh probe.</summary>
+        public static bool isAvailableCached(int port, TimeSpan maxAge) =>
+            probed.TryGetValue(port, out var last) && DateTime.UtcNow - last.At < maxAge ? last.Available : isAvailable(port);
+
+        /// <summary>The first free port of the default range, or none.</summary>
+        public static FSharpValueOption<int> tryFindAvailableInDefaultRange()
+        {
+            var found = McpServer.tryReserveFromRange(DefaultLow, DefaultHigh);
+            if (found.IsError)
+                return FSharpValueOption<int>.ValueNone;
+            McpServer.stopAll(found.ResultValue.Item1);
+            return FSharpValueOption<int>.NewValueSome(found.ResultValue.Item2);
+        }
+
         /// <summary>The process id and name of the listener, or none when it cannot be found.</summary>
-        internal static FSharpValueOption<ValueTuple<int, string>> tryGetOwningProcess(int port)
+        public static FSharpValueOption<ValueTuple<int, string>> tryGetOwningProcess(int port)
         {
             try
             {

@@ -49,9 +49,12 @@ public static partial class McpHost {
     services.AddSingleton(lp);
     services.AddSingleton(TimeProvider.System);
 
-    // A telemetry session that the caller registered records tool and resource use.
+    // A telemetry session records tool and resource use: the caller's, else the server's own
+    // (the host service drains it into the usage summary when it stops the server).
     McpTelemetrySession session =
       services.Select(d => d.ImplementationInstance).OfType<McpTelemetrySession>().FirstOrDefault();
+    if (session == null)
+      services.AddSingleton(session = new McpTelemetrySession());
     services.AddSingleton(new Lazy<FSharpOption<McpTelemetrySession>>
       ( () => session == null ? null : FSharpOption<McpTelemetrySession>.Some(session)));
     services.AddSingleton(new Lazy<FSharpList<Tuple<Regex, string, string, Type, MethodInfo, FSharpList<string>>>>
