@@ -1,9 +1,13 @@
+using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Basis.Build;
 using Vallavan.License;
 using Vallavan.PrismCmd;
 using Vallavan.Prism.Mvvm.ViewModels.Pages;
 using Vallavan.Prism.Mvvm.ViewModels.Windows;
+using Vallavan.Services.ModelContextProtocol;
+using Vallavan.Services.ModelContextProtocol.Tools;
+using Vallavan.Workspace;
 
 namespace Vallavan.Prism.Desktop;
 
@@ -22,6 +26,7 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
         PrismPageKind.Features    => typeof(FeatureDashboard),
         PrismPageKind.Environment => typeof(EnvironmentPageViewModel),
         PrismPageKind.Settings    => typeof(WorkspaceSettingsViewModel),
+        PrismPageKind.McpServer   => typeof(McpHostServiceViewModel),
         _                         => null!,
     };
 
@@ -47,6 +52,9 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
             case PrismPageKind.Environment:
                 item.DataContext = dataContext ?? new EnvironmentPageViewModel();
                 EnvironmentPageViewModel.StartMonitoring(item);
+                break;
+            case PrismPageKind.McpServer:
+                item.DataContext = dataContext ?? McpServerPage();
                 break;
             case PrismPageKind.Settings:
                 item.DataContext = dataContext ?? new WorkspaceSettingsViewModel(false, PrismEnv.UserSettingsPath, null, null);
@@ -80,6 +88,22 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
             BuildTimestamp = BuildInfo.BuildDateTimeUtc.ToString("u"),
             BuildExpirationTimestamp = "",
         };
+    }
+
+    /// <summary>
+    /// The MCP server page over a host service of its own (no workspace is open yet), behind the
+    /// licence the command line's MCP server checks; Start runs the HTTP server on the chosen port.
+    /// </summary>
+    static McpHostServiceViewModel McpServerPage()
+    {
+        var licenses = LicenseManager.Instance;
+        var service = McpHostService.New(new McpWorkspaceProvider(), new McpGraphServiceProvider(),
+            new McpLicenseProvider(
+                FSharpFunc<Unit, FSharpOption<string>>.FromConverter(_ => licenses.CurrentLicenseStatus.TryGetLicenseHash),
+                FSharpFunc<PrismFeature, bool>.FromConverter(licenses.IsEnabled)),
+            McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
+        return new McpHostServiceViewModel(service, null, WorkspaceSourceType.Directory,
+            new McpServerPreferences(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "mcp-server.json")));
     }
 
     /// <summary>
