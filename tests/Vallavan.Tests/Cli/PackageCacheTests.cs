@@ -22,9 +22,14 @@ public sealed class PackageCacheTests : IDisposable
     async Task<string> LoadWorkspaceIntoCacheAsync()
     {
         var workspace = program.Workspace();
+        var baseApp = new Extension(Guid.NewGuid(), "Contoso", "Base", new Version(1, 0, 0, 0));
+        // Only the packages the workspace depends on are resolved, and so cached.
+        File.WriteAllText(Path.Join(workspace, "app.json"), $$"""
+            { "id": "{{Guid.NewGuid()}}", "name": "Demo", "publisher": "Contoso", "version": "1.0.0.0",
+              "dependencies": [ { "id": "{{baseApp.Id}}", "name": "Base", "publisher": "Contoso", "version": "1.0.0.0" } ] }
+            """);
         var packages = Directory.CreateDirectory(Path.Join(workspace, ".alpackages")).FullName;
-        File.WriteAllBytes(Path.Join(packages, "Contoso_Base_1.0.0.0.app"),
-            StandInServer.BuildPackage(new Extension(Guid.NewGuid(), "Contoso", "Base", new Version(1, 0, 0, 0))));
+        File.WriteAllBytes(Path.Join(packages, "Contoso_Base_1.0.0.0.app"), StandInServer.BuildPackage(baseApp));
         var cache = Directory.CreateDirectory(Path.Join(program.Home, "cache")).FullName;
         var loaded = await FSharpAsync.StartAsTask(
             Report.loadSymbolsAsync(
@@ -38,7 +43,7 @@ public sealed class PackageCacheTests : IDisposable
     }
 
     [Fact]
-    public async Task List_shows_what_a_workspace_load_cached_and_clear_removes_it()
+    public async Task List_shows_what_a_workspace_load_cached_and_clear_spares_it_while_pinned()
     {
         var cache = await LoadWorkspaceIntoCacheAsync();
 
@@ -65,11 +70,12 @@ public sealed class PackageCacheTests : IDisposable
         Assert.Equal(-41, unconfirmed.Exit);
         Assert.Contains("Re-run with --yes", unconfirmed.Err);
 
+        // The load's session (this live process) still pins the package: it is skipped, not removed.
         var cleared = program.Start("package-cache", "clear", "--cache-path", cache, "--all", "--yes", "--format", "json");
-        Assert.Equal(0, cleared.Exit);
+        Assert.Equal(-40, cleared.Exit);
         using (var document = JsonDocument.Parse(cleared.Out))
-            Assert.Equal(1, document.RootElement.GetProperty("removedCount").GetInt32());
-        Assert.Contains("0 package(s)", program.Start("package-cache", "list", "--cache-path", cache).Out);
+            Assert.Equal(1, document.RootElement.GetProperty("skippedCount").GetInt32());
+        Assert.Contains("1 package(s)", program.Start("package-cache", "list", "--cache-path", cache).Out);
     }
 
     [Fact]

@@ -45,8 +45,10 @@ public sealed partial class PackageCacheAgent
         }
         using (packageLock.Value)
         {
-            FileName commitFileName = FileName.NewFile(key.Combine(new[] { ".prism-commit" }));
-            await run(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PackageCacheAgentClosures.PinCheckedCommit(this, key.Name, key, key, commitFileName)));
+            // A known package's folder is its module agent's local path (where it was extracted).
+            FilePath folder = agent != null ? agent.LocalPath : key;
+            FileName commitFileName = FileName.NewFile(folder.Combine(new[] { ".prism-commit" }));
+            await run(ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new PackageCacheAgentClosures.PinCheckedCommit(this, key.Name, key, folder, commitFileName)));
         }
         if (agent != null)
         {

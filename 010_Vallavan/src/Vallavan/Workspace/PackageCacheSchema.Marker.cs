@@ -20,7 +20,9 @@ public static partial class PackageCacheSchema
         if (!File.Exists(markerPath))
         {
             Directory.CreateDirectory(cacheRoot);
-            using (var writer = new Utf8JsonWriter(File.Create(markerPath), new JsonWriterOptions { Indented = true }))
+            // The writer leaves its stream open: the stream is disposed too, or the file stays locked.
+            using (var stream = File.Create(markerPath))
+            using (var writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Indented = true }))
             {
                 writer.WriteStartObject();
                 writer.WriteNumber("schemaVersion", supported);

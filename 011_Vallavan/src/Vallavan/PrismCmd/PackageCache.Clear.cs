@@ -52,7 +52,7 @@ public static partial class PackageCache
         public override FSharpAsync<PackageJson> Invoke(long size)
         {
             var module = agent.Module;
-            var cacheKey = agent.LocalPath.ToString();
+            var cacheKey = agent.LocalPath.Name;
             var holders = handle.Agent.TryGetPinHolders(agent.LocalPath);
             int localCount = holders.Length;
             int foreignCount = foreignCounts.TryGetValue(cacheKey, out var n) ? n : 0;

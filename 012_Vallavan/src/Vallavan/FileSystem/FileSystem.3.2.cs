@@ -70,9 +70,10 @@ public sealed partial class PhysicalFileProvider
     }
 
     /// <summary>Makes a directory, or an empty file, with the directories above it.</summary>
+    /// Write allows it, as OpenWrite makes missing directories: the package caches grant Write to add packages.
     void IFileProvider.Create(FileName fileName)
     {
-        Typex_IAccessControlToken.RequireAccess(this.accessToken, AccessControl.Create, fileName.Name);
+        Typex_IAccessControlToken.RequireAccess(this.accessToken, AccessControl.Write, fileName.Name);
         var path = this.resolve(fileName.Path.item);
         if (fileName.IsDirectory)
         {
