@@ -33,7 +33,7 @@ namespace Telemetry
             FlowCode guarded = new FlowCode((ref FlowStateMachine sm) => ResumableCode.TryWithDynamic(ref sm, body, FailureHandler.Instance));
             var machine = default(FlowStateMachine);
             machine.Data.CancellationToken = ct;
-            machine.ResumptionDynamicInfo = new FlowMoveNext(guarded.Invoke);
+            machine.ResumptionDynamicInfo = new CancellableTaskHelpers.ResumableMoveNext(guarded.Invoke);
             machine.Data.MethodBuilder = AsyncTaskMethodBuilder<RdfResult>.Create();
             machine.Data.MethodBuilder.Start(ref machine);
             return machine.Data.MethodBuilder.Task;
@@ -64,37 +64,6 @@ namespace Telemetry
             }
 
             internal static readonly FailureHandler Instance = new FailureHandler();
-        }
-
-        internal sealed class FlowMoveNext : ResumptionDynamicInfo<StateData>
-        {
-            internal FlowMoveNext(ResumptionFunc<StateData> initial) : base(initial)
-            {
-            }
-
-            public override void MoveNext(ref FlowStateMachine sm)
-            {
-                Exception failure = null;
-                try
-                {
-                    sm.ResumptionDynamicInfo.ResumptionData = null;
-                    if (ResumptionFunc.Invoke(ref sm))
-                        sm.Data.MethodBuilder.SetResult(sm.Data.Result);
-                    else if (sm.ResumptionDynamicInfo.ResumptionData is ICriticalNotifyCompletion awaiter)
-                        sm.Data.MethodBuilder.AwaitUnsafeOnCompleted(ref awaiter, ref sm);
-                }
-                catch (Exception ex)
-                {
-                    failure = ex;
-                }
-                if (failure != null)
-                    sm.Data.MethodBuilder.SetException(failure);
-            }
-
-            public override void SetStateMachine(ref FlowStateMachine sm, IAsyncStateMachine state)
-            {
-                sm.Data.MethodBuilder.SetStateMachine(state);
-            }
         }
 
         internal sealed partial class GraphPathAwaiterStep
