@@ -8,12 +8,14 @@ namespace Vallavan.Index
   /// One usage edge: the target node and the kind of dependency, with no field attached.
   /// </summary>
   [Serializable]
+  [CompilationMapping(SourceConstructFlags.RecordType)]
   [DebuggerDisplay("{Type}==>{Target}")]
   public readonly struct ObjectGraphUsing
   {
     internal readonly ObjectGraphNode TargetNode;
     internal readonly ObjectDependencyKind UsageKind;
 
+    [CompilationMapping(SourceConstructFlags.Field, 0)]
     public ObjectGraphNode Target
     {
       get
@@ -21,6 +23,7 @@ namespace Vallavan.Index
         return TargetNode;
       }
     }
+    [CompilationMapping(SourceConstructFlags.Field, 1)]
     public ObjectDependencyKind Type
     {
       get
