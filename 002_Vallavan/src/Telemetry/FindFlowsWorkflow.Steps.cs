@@ -310,9 +310,18 @@ namespace Telemetry
             {
                 foreach (Tuple<int, int> frontier in frontierNodes)
                     builder.AddToolFlag(frontier.Item1, ToolSemanticMeta.ToolLabel.Unexplored, true);
+                return new BuildWithContextStep(includeContext, contextNodePaths, builder).Invoke(null);
+            }
+        }
+
+        /// <summary>The context triples when asked for, then the JSON-LD document.</summary>
+        internal sealed partial class BuildWithContextStep
+        {
+            public override FlowCode Invoke(Unit unitVar)
+            {
                 if (includeContext && !contextNodePaths.IsEmpty)
                     builder.AddContextTriples(contextNodePaths);
-                return new FlowCode(new ResultSetter(RdfResult.NewSuccess(McpData.RdfOutput.NewJsonLd(builder.Build()))).Invoke);
+                return new FlowCode(new GeneratedStep(new BuildResultStep(builder)).Invoke);
             }
         }
     }

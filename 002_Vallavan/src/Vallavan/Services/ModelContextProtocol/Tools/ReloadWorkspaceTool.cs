@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Threading;
 using System.Threading.Tasks;
-using Analysis;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Protocol;
 using ModelContextProtocol.Server;
@@ -39,54 +38,15 @@ public sealed class ReloadWorkspaceTool
                    ReadOnly = false,
                    UseStructuredContent = true)]
     [Description("Re-reads the workspace from disk after files were saved and answers the new statistics (objects, modules, namespaces, compilation errors, objects per kind) with a 'diff' against the workspace served before, and the code graph's readiness ('graphStatus'). A reload still running after 20 s answers state 'running' with its 'reloadId': poll mcp://workspace/symbols/status, or call again with that 'reloadId' to wait for its result. See mcp://tools/guide/reload_workspace.")]
-    public async Task<McpData.Result<ReloadWorkspaceMcpData.ReloadResult>> ReloadWorkspaceAsync(
-        RequestContext<CallToolRequestParams> context, ReloadWorkspaceMcpData.Request request, CancellationToken ct)
-    {
-        request ??= new ReloadWorkspaceMcpData.Request(null, null);
-        if (request.Reason != null)
-            logger.Information("reload_workspace requested: {Reason}", request.Reason.Value);
-        WorkspaceReload reload;
-        if (request.ReloadId != null)
-        {
-            FSharpOption<WorkspaceReload> found = workspaceProvider.FindReload(request.ReloadId.Value);
-            if (found == null)
-                return ReloadResponseFactory.UnknownReloadResult(this, request.ReloadId.Value);
-            reload = found.Value;
-        }
-        else
-        {
-            FSharpResult<WorkspaceReload, ReloadRefusal> started = workspaceProvider.Reload();
-            if (started.IsError)
-                return ReloadResponseFactory.RefusalResult(started.ErrorValue);
-            reload = started.ResultValue;
-        }
-
-        ProgressToken? token = context?.Params?.ProgressToken;
-        McpServer server = context?.Server;
-        using var stopProgress = CancellationTokenSource.CreateLinkedTokenSource(ct);
-        Task poller = token.HasValue && server != null
-            ? reportProgress(server, token.Value, reload, stopProgress.Token)
-            : Task.CompletedTask;
-
-        Task finished = await Task.WhenAny(reload.Completion, Task.Delay(hold.hold, ct));
-        stopProgress.Cancel();
-        await poller;
-        ct.ThrowIfCancellationRequested();
-        if (finished != reload.Completion)
-            return ReloadResponseFactory.RunningReloadResult(this, hold, reload);
-
-        FSharpResult<ReloadSummary, string> outcome = await reload.Completion;
-        if (token.HasValue && server != null)
-            await ReloadNotifications.sendBestEffort(logger, server, token.Value, 100.0,
-                outcome.IsOk ? "workspace reload completed" : "workspace reload failed", ct);
-        return ReloadResponseFactory.BuildReloadResult(this, request, reload.id, outcome);
-    }
+    public Task<McpData.Result<ReloadWorkspaceMcpData.ReloadResult>> ReloadWorkspaceAsync(
+        RequestContext<CallToolRequestParams> context, ReloadWorkspaceMcpData.Request request, CancellationToken ct) =>
+        global::Telemetry.ReloadWorkflows.runAsync(this, context, request, ct);
 
     /// <summary>
     /// 0% at the start (or where a joined reload stands), then each rise of the index build's
     /// estimate with its phase as the message, until stopped.
     /// </summary>
-    private async Task reportProgress(McpServer server, ProgressToken token, WorkspaceReload reload, CancellationToken stop)
+    internal async Task<Unit> reportProgress(McpServer server, ProgressToken token, WorkspaceReload reload, CancellationToken stop)
     {
         double last = -1.0;
         while (!stop.IsCancellationRequested && !reload.Completion.IsCompleted)
@@ -102,5 +62,6 @@ public sealed class ReloadWorkspaceTool
             try { await Task.Delay(250, stop); }
             catch (OperationCanceledException) { break; }
         }
+        return null;
     }
 }
