@@ -82,7 +82,7 @@ public class AgentTests
         var agent = new Doubler();
         var busy = FSharpAsync.StartImmediateAsTask(agent.PostAndAsyncReply(AskFor(1000), (FSharpOption<CancellationToken>)null), null);
         var queued = FSharpAsync.StartImmediateAsTask(agent.PostAndAsyncReply(AskFor(5), (FSharpOption<CancellationToken>)null), null);
-        await Task.Delay(200);
+        while (agent.Handled == 0) await Task.Delay(10);
         await agent.DisposeAsync();
         Assert.Equal(2000, await busy);
         await Assert.ThrowsAnyAsync<OperationCanceledException>(() => queued);
