@@ -11,9 +11,8 @@ namespace Analysis
         /// </summary>
         internal static void AddSourceLine(string source, int start, ImmutableArray<Vallavan.Services.WorkspaceQuery.SourceCodeLine>.Builder lines, int lineStart, int lineStop)
         {
-            // Empty spans, where lineStop equals lineStart, and reversed spans add no line, so
-            // blank or zero-width ranges never produce an entry.
-            if (lineStop > lineStart)
+            // An empty span is a blank line and still adds an entry; only reversed spans add none.
+            if (lineStop >= lineStart)
             {
                 // Offsets are rebased to the source start, so a line beginning at lineStart 120
                 // with start 100 is recorded at offset 20; the substring spans lineStart to
@@ -184,7 +183,7 @@ namespace Telemetry
                 {
                     try
                     {
-                        await TextQueryPipeline.runAsync(this.@this.options, sink, descriptor, new PatternMatchPredicate { @this = this.@this }, this.@this.state, this.@this.options.elk);
+                        await TextQueryPipeline.runAsync(this.@this.options, sink, descriptor, new PatternMatchPredicate { @this = this.@this }.Invoke, this.@this.state, this.@this.options.elk);
                         FSharpFunc<Unit, Unit> completer = new SubjectCompleter(this.@this.subject);
                         // Completion is sent under the same lock that LinkPublisher holds for
                         // OnNext, so no match can be delivered after OnCompleted.

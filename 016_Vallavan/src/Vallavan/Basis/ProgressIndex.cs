@@ -51,6 +51,9 @@ public sealed class ProgressIndex : IEquatable<ProgressIndex>, IComparable<Progr
         new ProgressIndex(index + other.index,
             total.IsSome && other.total.IsSome ? FSharpValueOption<uint>.NewValueSome(total.Item + other.total.Item) : FSharpValueOption<uint>.ValueNone);
 
+    /// <summary>n steps further, same total.</summary>
+    public ProgressIndex IncrementBy(uint n) => new ProgressIndex(index + n, total);
+
     public ProgressIndex WithTotal(uint newTotal) => new ProgressIndex(index, FSharpValueOption<uint>.NewValueSome(newTotal));
 
     public bool Equals(ProgressIndex obj) =>

@@ -659,13 +659,13 @@ namespace Vallavan.Services.WorkspaceQuery {
         string[] names = new string[known.Length];
         for (int i = 0; i < names.Length; i++) {
           global::Vallavan.Semantics.DeclarationReference step = known[i];
-          string name = step.Localize.DisplayName(this.symbols);
+          string name = step.Localize.Format(this.symbols, false);
           global::Microsoft.FSharp.Core.FSharpValueOption<int> ukn = step.TryObjectSymbol(this.symbols);
           // A step owned by an object other than the reference object is prefixed with its owner's
           // name, for example "Other.run". A step of the reference object, or a step with no
           // object symbol, keeps its bare name.
           if (ukn.Tag == 1 && ukn.Item != this.objectSymbol) {
-            string parentName = global::Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n7000c3363c511e8f12c5231b(this.symbols, step.ObjectRef, global::Vallavan.Syntax.ObjectReferenceFormat.SimpleNameOrId);
+            string parentName = global::Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n7000c3363c511e8f12c5231b(this.symbols, step.TryObjectRef.Value, global::Vallavan.Syntax.ObjectReferenceFormat.SimpleNameOrId);
             names[i] = parentName + "." + name;
           }
           else

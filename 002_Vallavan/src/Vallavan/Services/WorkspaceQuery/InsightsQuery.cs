@@ -74,4 +74,15 @@ public static class InsightsQuery
         options.Logger?.Debug("Graph insights for {Count} declarations of object {Object}", metrics.Count, options.ObjectSymbol);
         return metrics.ToFrozenDictionary();
     }
+
+    /// <summary>
+    /// The graph nodes of a declaration given as (object symbol, local key): its object's node and
+    /// its own node; None when the graph has either not.
+    /// </summary>
+    public static FSharpOption<(int, int)> tryDeclarationNodes(WorkspaceCodeGraphIndex graphIndex, (int, int) declaration) =>
+        graphIndex.ObjectIndex.TryGetValue(declaration.Item1, out var objectNode)
+        && graphIndex.DeclarationIndices.TryGetValue(declaration.Item1, out var declarations)
+        && declarations.TryGetValue(declaration.Item2, out var node)
+            ? FSharpOption<(int, int)>.Some((objectNode, node))
+            : null;
 }

@@ -34,7 +34,7 @@ internal static class TextQueryPipeline
     internal static async Task<TextQuerySourceCodeBlockInfo> loadObjectSourceAsync(
             WorkspaceSymbolIndex symbols, int objectRef)
     {
-        var includedSourceFile = await FSharpAsync.StartImmediateAsTask(symbols.SourceInfo(objectRef), null);
+        var includedSourceFile = await FSharpAsync.StartImmediateAsTask(Typex_WorkspaceSymbolIndex.__n3da2f17f3fd8be3f449f463f(symbols, objectRef), null);
         var compilationUnit = symbols.CompilationUnit(objectRef);
         string source = await FSharpAsync.StartImmediateAsTask(includedSourceFile.Source.ReadTextAsync(), null);
 
@@ -54,7 +54,7 @@ internal static class TextQueryPipeline
         // Find throws if no object in the compilation unit resolves back to refId. That exception
         // is caught and logged by the scan loop.
         var alObject = SeqModule.Find(
-            FuncConvert.FromFunc<AlObjectInfo, bool>(x => symbols.ExactlyOneObjectSymbol(new QualifiedObjectReference(input.unitInfo.ModuleId, x.NameReference)) == input.refId),
+            FuncConvert.FromFunc<AlObjectInfo, bool>(x => symbols.ContextFreeObjectSymbol(new QualifiedObjectReference(input.unitInfo.ModuleId, x.NameReference)) == input.refId),
             input.unitInfo.AlObjects);
         var alObjectOffset = alObject.StartPosition.StartIndex;
         // Snapshot taken before any line of this object is counted, so it records only whether an
@@ -131,7 +131,7 @@ internal static class TextQueryPipeline
         ct.ThrowIfCancellationRequested();
         // Scan and resolve run concurrently with different widths. The unbounded channel lets the
         // scanners write without blocking on slower resolvers.
-        var channel = Channel.CreateUnbounded<TextQueryFlatLinksBlockInfo>(new UnboundedChannelOptions { SingleReader = false, SingleWriter = false });
+        var channel = System.Threading.Channels.Channel.CreateUnbounded<TextQueryFlatLinksBlockInfo>(new UnboundedChannelOptions { SingleReader = false, SingleWriter = false });
         var writer = channel.Writer;
         var reader = channel.Reader;
         var scanTask = Task.Run(async () =>
@@ -161,7 +161,7 @@ internal static class TextQueryPipeline
                             catch (Exception e)
                             {
                                 var objectInfo = symbols.Object(objectRef).QualifiedNameReference.Object;
-                                logger.Error(e, "{descriptor:l} scan failed for object {Object}", descriptor, objectInfo.Object + " " + objectInfo.Reference);
+                                logger.Error(e, "{descriptor:l} scan failed for object {Object}", descriptor, objectInfo.Type + " " + objectInfo.Reference);
                                 throw;
                             }
                         });
@@ -207,7 +207,7 @@ internal static class TextQueryPipeline
             // context resolution. Both still add their link count to progress.
             if (!input.exhaustedFlag && !ListModule.IsEmpty(input.linkList))
             {
-                var itemInfo = await FSharpAsync.StartImmediateAsTask(options.symbolIndex.ObjectInfo(input.refId), null);
+                var itemInfo = await FSharpAsync.StartImmediateAsTask(options.symbolIndex.WorkspaceObject(input.refId), null);
                 var searchOptions = new LinkContextSearchOptions(
                     input.linkList,
                     options.symbolIndex.ModuleId(input.refId),
@@ -234,7 +234,7 @@ internal static class TextQueryPipeline
         catch (Exception ex)
         {
             var obj = options.symbolIndex.Object(input.refId).QualifiedNameReference.Object;
-            logger.Error(ex, "{descriptor:l} resolve/emit failed for object {Object}", descriptor, obj.Object + " " + obj.Reference);
+            logger.Error(ex, "{descriptor:l} resolve/emit failed for object {Object}", descriptor, obj.Type + " " + obj.Reference);
         }
         // This runs after success or a logged failure alike, because the catch does not rethrow.
         // Every object that reaches resolve is therefore counted exactly once.

@@ -141,7 +141,7 @@ namespace Vallavan.Services.WorkspaceQuery
     [NoEqualityAttribute]
     [NoComparisonAttribute]
     [CompilationMapping(SourceConstructFlags.RecordType)]
-    public sealed class TextQueryOptions
+    public sealed partial class TextQueryOptions
     {
         internal readonly WorkspaceSymbolIndex symbolIndex;
         internal readonly string pattern;
@@ -245,7 +245,7 @@ namespace Vallavan.Services.WorkspaceQuery
     [Serializable]
     [Sealed()]
     [CompilationMapping(SourceConstructFlags.ObjectType)]
-    public sealed class TextQuery
+    public sealed partial class TextQuery
     {
         internal readonly TextQueryOptions options;
         internal readonly Regex linePatternRegex;
@@ -254,15 +254,15 @@ namespace Vallavan.Services.WorkspaceQuery
         /// queries running in parallel.
         /// </summary>
         internal static int instanceCount;
-        internal readonly ProgressIndex progress;
+        internal ProgressIndex progress;
         internal readonly TextQueryState state;
         /// <summary>
         /// The candidate set answers membership tests, while sortedCandidateObjects keeps the same
         /// ids in a fixed order for progress and output.
         /// </summary>
-        internal readonly IImmutableSet<int> candidateObjects;
-        internal readonly IImmutableList<int> sortedCandidateObjects;
-        internal readonly IImmutableSet<CompilationUnitInfo> compilationUnits;
+        internal IImmutableSet<int> candidateObjects;
+        internal IImmutableList<int> sortedCandidateObjects;
+        internal IImmutableSet<CompilationUnitInfo> compilationUnits;
         internal readonly System.Reactive.Subjects.Subject<Link> subject;
         internal readonly Lazy<Task<Unit>> completion;
         public void Start()
