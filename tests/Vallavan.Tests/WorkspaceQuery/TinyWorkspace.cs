@@ -18,9 +18,11 @@ public sealed class TinyWorkspace : IDisposable
 
     public void Dispose() => Directory.Delete(Root, true);
 
-    public static async Task<TinyWorkspace> LoadAsync()
+    /// <param name="extraAl">More AL source, written as Extra.al beside Hello.al.</param>
+    public static async Task<TinyWorkspace> LoadAsync(string extraAl = null)
     {
         var ws = new TinyWorkspace();
+        if (extraAl != null) File.WriteAllText(Path.Combine(ws.Root, "Extra.al"), extraAl);
         File.WriteAllText(Path.Combine(ws.Root, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
         File.WriteAllText(Path.Combine(ws.Root, "Hello.al"), """

@@ -141,7 +141,7 @@ namespace Vallavan.Services.WorkspaceQuery
                 sourceExpr = null;
             }
             FieldVisibility visibility = toVisibility(props);
-            FSharpOption<Expression> showMandatory = Extensions.TryFindExpression(props, "ShowMandatory");
+            FSharpOption<Expression> showMandatory = Extensions.TryFindExpressionProperty(props, "ShowMandatory");
             // Only the shape of the expression is tested here: any boolean literal counts,
             // whatever its value.
             bool isMandatory = showMandatory != null && showMandatory.Value.IsBoolean;
@@ -347,7 +347,7 @@ namespace Vallavan.Services.WorkspaceQuery
         }
 
         internal static FSharpOption<string> FindStringProperty(Property props, string name) {
-            FSharpOption<Property> prop = Extensions.TryFindProperty(props, name);
+            FSharpOption<Property> prop = Extensions.FindProperty(props, name);
             if (prop != null) {
                 Property pr = prop.Value;
                 switch (pr) {

@@ -32,9 +32,9 @@ public static class PageLayoutRenderer
     // ─────────────────────────────────────────────────────────────────────────
 
     internal static string visibilityMark(FieldVisibility _arg1) => 
-        _arg1.IsVisible 
+        _arg1.IsStandard 
             ? ""
-            : _arg1.IsHidden 
+            : _arg1.IsAdditional 
                 ? " [·]"
                 : " [↑]";
 
@@ -51,9 +51,9 @@ public static class PageLayoutRenderer
 
         // Visible fields get no mark. Hidden fields get " [·]", and any other visibility state
         // gets " [↑]". This matches visibilityMark.
-        string visMark = f.visibilityValue.IsVisible 
+        string visMark = f.visibilityValue.IsStandard 
             ? ""
-            : f.visibilityValue.IsHidden
+            : f.visibilityValue.IsAdditional
                 ? " [·]"
                 : " [↑]";
 
@@ -148,7 +148,7 @@ public static class PageLayoutRenderer
 
         // The caption, fill marker and bracketed expression all follow the FastTab keyword on one
         // header line. A tab with no caption is labelled "(structural)".
-        string layoutMark = tab.SizingValue.IsFillsSpace ? "  [fills space]" : "";
+        string layoutMark = tab.SizingValue.IsSizeToFillSpace ? "  [fills space]" : "";
 
         string visibleExpr;
         FSharpOption<string> visExprValue = tab.KindValue;
