@@ -21,4 +21,29 @@ internal static class ComparisonHelpers
             c = LanguagePrimitives.HashCompare.GenericComparisonWithComparerIntrinsic<FSharpList<System.Tuple<int, NodeLabel>>>(comp, @this.rimdOccurrenceList, obj.rimdOccurrenceList);
         return c;
     }
+
+    /// <summary>
+    /// Results order by case (Commit, Rimd, UserAction, EventPublisher), then by payload: a
+    /// declaration's object symbol and local key, for RIMD also its node and operation.
+    /// </summary>
+    internal static int CompareAnalysisResults(StaticAnalysisResult @this, StaticAnalysisResult obj, Unit unitVar) =>
+        CompareAnalysisResultsWith(LanguagePrimitives.GenericComparer, @this, obj, obj, unitVar);
+
+    internal static int CompareAnalysisResultsWith(IComparer comp, StaticAnalysisResult @this, object objRaw, StaticAnalysisResult obj, Unit unitVar)
+    {
+        if (obj is null) return 1;
+        if (@this.Tag != obj.Tag) return @this.Tag < obj.Tag ? -1 : 1;
+        if (@this is StaticAnalysisResult.Rimd rimd)
+            return App.Comparison.RimdResultComparer.CompareRimdResultsGeneric(rimd.Item, ((StaticAnalysisResult.Rimd)obj).Item, unitVar);
+        NodeAnalysisResult a = NodeResultOf(@this), b = NodeResultOf(obj);
+        int c = a.ProceduralObjectSymbol.CompareTo(b.ProceduralObjectSymbol);
+        return c != 0 ? System.Math.Sign(c) : System.Math.Sign(a.ProceduralLocalKey.CompareTo(b.ProceduralLocalKey));
+    }
+
+    static NodeAnalysisResult NodeResultOf(StaticAnalysisResult result) => result switch
+    {
+        StaticAnalysisResult.Commit c => c.Item,
+        StaticAnalysisResult.UserAction u => u.Item,
+        _ => ((StaticAnalysisResult.EventPublisher)result).Item,
+    };
 }
