@@ -36,10 +36,12 @@ namespace Vallavan.Semantics
 				d.CodeCombiners, d.PropertyCombiners, d.PageCombiners, d.ReportCombiners, d.TableCombiners, d.QueryCombiners, d.XmlPortCombiners, d.EnumCombiners, d.DotNetCombiners, d.ObjectCombiners);
 			var builder = NodePathContextBuilder.enm(new NodePathContextBuilder.NodePathContextBuilderOptions(true, true, false, true, FSharpOption<WorkspaceSymbolIndex>.Some(doc), null));
 			PositionalNode[] children = Folder.Folder.fold(obj, top, builder, RecursionControlModule.FullyRecursive, SystemFields.None, Enumerable.Empty<PositionalNode>(), combiners).ToArray();
-			// The root spans from the first node's start to the last node's stop (an object
-			// without nodes gets an empty span at 0), so a key outside every node finds the root.
-			Position start = children.Length == 0 ? new Position(0, 0, 0, 0) : children.MinBy(n => n.startPosition.StartIndex).startPosition;
+			// The root spans the whole object (positions count from the object's start), so a key
+			// anywhere in the object outside every node finds the root.
+			Position start = new Position(0, 0, 0, 0);
 			Position stop = children.Length == 0 ? start : children.MaxBy(n => n.stopPosition.StopIndex).stopPosition;
+			if (doc.TryAlObject(objectSymbol) is { Value: var found } && found.Item2.StopPosition.StopIndex + 1 - found.Item2.StartPosition.StartIndex is var length && length > stop.StopIndex)
+				stop = new Position(stop.Line, stop.Column, length, length);
 			return new PositionalNode(top, start, null, stop, ListModule.OfArray(children));
 		}
 	}
