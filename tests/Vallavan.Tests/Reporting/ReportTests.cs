@@ -1,35 +1,58 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
+using Serilog.Events;
 using Vallavan.Basis;
 using Vallavan.FileSystem;
 using Vallavan.Index.Symbol;
 using Vallavan.Prism.Reporting;
+using Vallavan.PrismCmd;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
 namespace Vallavan.Tests.Reporting;
 
+/// <summary>
+/// The reports as `report &lt;kind&gt;` runs them: 011's generateReportAsync (below the licence gate that
+/// registers the subcommands) loads the workspace written to a temp folder and dispatches to the
+/// kind's save function; each test reads the written file back.
+/// </summary>
 public class ReportTests
 {
+    /// <summary>Runs the report of the kind on the workspace into the file; the command's exit code.</summary>
+    private static Task<int> RunAsync(ReportKind kind, string root, string output, bool sorted = false) =>
+        Report.generateReportAsync(new GenerateReportOptions(kind, root, output, null, LogEventLevel.Warning, false, sorted), CancellationToken.None);
+
+    private static async Task<string> ReportAsync(ReportKind kind, string root, string file, bool sorted = false)
+    {
+        string output = Path.Combine(root, file);
+        Assert.Equal(0, await RunAsync(kind, root, output, sorted));
+        return output;
+    }
+
+    /// <summary>The records of a tab-separated file, read as CSV (quoted values may span lines).</summary>
+    private static string[][] ReadTsv(string path)
+    {
+        using var parser = new CsvHelper.CsvParser(new StreamReader(path), new CsvHelper.Configuration.CsvConfiguration(System.Globalization.CultureInfo.InvariantCulture) { Delimiter = "\t" });
+        var records = new System.Collections.Generic.List<string[]>();
+        while (parser.Read())
+            records.Add(parser.Record!);
+        return records.ToArray();
+    }
+
     [Fact]
     public async Task ATableExtensionIsWrittenAsAnExtendsUsageOfItsTable()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root);
-
-            string report = Path.Combine(root, "usages.csv");
-            await FSharpAsync.StartAsTask(CategorizedObjectUsagesReport.saveCsvFileAsync(
-                new CategorizedObjectUsagesReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
-
-            string[] lines = File.ReadAllLines(report);
+            string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.CategorizedObjectUsages, root, "usages.csv"));
             Assert.StartsWith("SourceObjectModule\tSourceObjectType", lines[0]);
             Assert.Contains(
                 "11111111-2222-3333-4444-555555555555\tTableExtension\t50101\tGreeting Ext\tExtends\t\t11111111-2222-3333-4444-555555555555\tTable\t50100\tGreeting",
@@ -44,17 +67,13 @@ public class ReportTests
     [Fact]
     public async Task ObjectDependenciesCsvNamesSourceKindAndTarget()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root);
-            string report = Path.Combine(root, "dependencies.csv");
-            await FSharpAsync.StartAsTask(ObjectDependenciesReport.saveCsvFileAsync(
-                new ObjectDependenciesReport.CsvOptions(report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index)), null, null);
-
-            string[] lines = File.ReadAllLines(report);
+            string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.ObjectDependencies, root, "dependencies.csv"));
             Assert.Equal("SourceObjectType,SourceNamespace,SourceObjectName,DependencyKind,TargetObjectType,TargetNamespace,TargetObjectName", lines[0]);
-            Assert.Equal("TableExtension,,Greeting Ext,Extension,Table,,Greeting", Assert.Single(lines.Skip(1)));
+            Assert.Contains("TableExtension,,Greeting Ext,Extension,Table,,Greeting", lines.Skip(1));
+            Assert.Contains(lines.Skip(1), l => l.StartsWith("Codeunit,,Caller,") && l.EndsWith(",Codeunit,,Greeter"));
         }
         finally
         {
@@ -65,19 +84,15 @@ public class ReportTests
     [Fact]
     public async Task SolutionMetricsCountEachAppsObjectsByType()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
-            string report = Path.Combine(root, "metrics.xlsx");
-            SolutionMetricsReport.saveExcelFile(new SolutionMetricsReport.Options(report, index, new Progress<ProgressInfo>()));
-
-            using var workbook = new ClosedXML.Excel.XLWorkbook(report);
+            using var workbook = new ClosedXML.Excel.XLWorkbook(await ReportAsync(ReportKind.SolutionMetrics, root, "metrics.xlsx"));
             var metrics = workbook.Worksheet("Metrics");
             string[] header = metrics.Row(1).CellsUsed().Select(c => c.GetString()).ToArray();
             Assert.Equal(new[] { "App", "Codeunit", "Table", "TableExtension", "Total" }, header);
-            Assert.Equal(new[] { "Hello", "2", "1", "1", "4" }, metrics.Row(2).CellsUsed().Select(c => c.GetString()).ToArray());
-            Assert.Equal(5, workbook.Worksheet("Objects").LastRowUsed().RowNumber());
+            Assert.Equal(new[] { "Hello", "3", "1", "1", "5" }, metrics.Row(2).CellsUsed().Select(c => c.GetString()).ToArray());
+            Assert.Equal(6, workbook.Worksheet("Objects").LastRowUsed().RowNumber());
         }
         finally
         {
@@ -88,15 +103,10 @@ public class ReportTests
     [Fact]
     public async Task UnreferencedObjectsAreThoseNoOtherObjectPointsAt()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
-            string report = Path.Combine(root, "unreferenced.csv");
-            await FSharpAsync.StartAsTask(UnreferencedObjectsReport.saveCsvFileAsync(
-                new UnreferencedObjectsReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
-
-            string[] lines = File.ReadAllLines(report);
+            string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.UnreferencedObjects, root, "unreferenced.csv"));
             Assert.Equal("ObjectModule\tObjectType\tObjectId\tObjectName", lines[0]);
             Assert.Equal(new[] { "Hello\tCodeunit\t50103\tCaller", "Hello\tTableExtension\t50101\tGreeting Ext" }, lines.Skip(1).Order().ToArray());
         }
@@ -109,16 +119,10 @@ public class ReportTests
     [Fact]
     public async Task ParseErrorsNameTheFileThatDoesNotParse()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            File.WriteAllText(Path.Combine(root, "Broken.al"), "codeunit 50104 Broken\n{\n    procedure X(\n}\n");
-            WorkspaceSymbolIndex index = await LoadAsync(root);
-            string report = Path.Combine(root, "parse-errors.txt");
-            await FSharpAsync.StartAsTask(ParseErrorsReport.saveTextFileAsync(
-                new ParseErrorsReport.Options(report, index, new Progress<ProgressInfo>())), null, null);
-
-            string[] lines = File.ReadAllLines(report);
+            string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.ParseErrors, root, "parse-errors.txt"));
             Assert.Equal("Total error count: 1", lines[0]);
             Assert.Contains("Module: Hello", lines);
             Assert.Single(lines, l => l.StartsWith("FilePath: ") && l.Contains("Broken.al"));
@@ -132,28 +136,27 @@ public class ReportTests
     [Fact]
     public async Task NameResolutionCsvNamesWhatEachNameResolvesTo()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
-            string report = Path.Combine(root, "names.csv");
-            await FSharpAsync.StartAsTask(NameResolutionReport.saveSortedCsvFileAsync(new NameResolutionReport.CsvFileOptions(
-                report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index, FuncConvert.FromFunc<DeclarationReference, bool>(_ => true),
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null), new Progress<ProgressInfo>())), null, null);
-
-            string[] lines = File.ReadAllLines(report);
-            Assert.StartsWith("SourceModule\tSourceObjectType\tSourceObjectName\tSourceId", lines[0]);
-            string[][] rows = lines.Skip(1).Select(l => l.Split('\t')).ToArray();
+            // The plain CSV quotes values that span lines (a variable's data type); the sorted file escapes them.
+            string[][] lines = ReadTsv(await ReportAsync(ReportKind.NameResolution, root, "names.csv"));
+            Assert.Equal(new[] { "SourceModule", "SourceObjectType", "SourceObjectName", "SourceId" }, lines[0][0..4]);
+            string[][] rows = lines[1..];
             string[] missing = rows.Single(r => r[3] == "Missing");
             Assert.Equal(new[] { "ErrorReference", "IdentifierNotFound", "IdentifierNotFound" }, new[] { missing[8], missing[13], missing[14] });
             Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
-
-            // A report into a folder that does not exist fails with the file system's error.
-            var inMissingFolder = new NameResolutionReport.CsvFileOptions(Path.Combine(root, "no", "names.csv"), "test",
-                WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index, FuncConvert.FromFunc<DeclarationReference, bool>(_ => true),
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Return<Unit>(null), new Progress<ProgressInfo>());
-            await Assert.ThrowsAsync<DirectoryNotFoundException>(() => FSharpAsync.StartAsTask(NameResolutionReport.saveCsvFileAsync(inMissingFolder), null, null));
             Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[2] == "Caller" && r[3] == "Greet")[5..10]);
+
+            // --sorted writes the same rows in ordinal order; unresolved-names keeps only the name that does not resolve.
+            string[] sorted = File.ReadAllLines(await ReportAsync(ReportKind.NameResolution, root, "sorted.csv", sorted: true));
+            Assert.Equal(string.Join('\t', lines[0]), sorted[0]);
+            Assert.Equal(rows.Select(r => string.Join('\t', r.Select(SortedNameResolutionRow.escape))).Order(StringComparer.Ordinal), sorted.Skip(1));
+            string[][] unresolved = ReadTsv(await ReportAsync(ReportKind.UnresolvedNames, root, "unresolved.csv"));
+            Assert.Equal(missing, Assert.Single(unresolved[1..]));
+
+            // A report into a folder that does not exist ends in the command's error exit.
+            Assert.Equal(-1, await RunAsync(ReportKind.NameResolution, root, Path.Combine(root, "no", "names.csv")));
         }
         finally
         {
@@ -164,10 +167,11 @@ public class ReportTests
     [Fact]
     public async Task DeclarationUsagesCsvListsEachDeclarationsUsageSites()
     {
-        string root = Directory.CreateTempSubdirectory("report-").FullName;
+        // Not a subcommand of `report` (Report.isImplemented leaves it out): its save function is called.
+        string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root, Callers);
+            WorkspaceSymbolIndex index = await LoadAsync(root);
             string report = Path.Combine(root, "usages.csv");
             await FSharpAsync.StartAsTask(DeclarationUsagesReport.saveCsvFileAsync(new DeclarationUsagesReport.CsvOptions(
                 report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index,
@@ -186,40 +190,14 @@ public class ReportTests
         }
     }
 
-    /// <summary>A codeunit using the table, and a second one using the first.</summary>
-    private const string Callers = """
-        codeunit 50102 Greeter
-        {
-            var
-                Greetings: Record Greeting;
-
-            trigger OnRun()
-            begin
-                Greet();
-            end;
-
-            procedure Greet()
-            begin
-                Greetings.Code := 'HI';
-                Missing := 1;
-            end;
-        }
-
-        codeunit 50103 Caller
-        {
-            var
-                G: Codeunit Greeter;
-
-            trigger OnRun()
-            begin
-                G.Greet();
-            end;
-        }
-        """;
-
-    /// <summary>A table and an extension of it (and more objects), loaded from the folder into the index.</summary>
-    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root, string more = "")
+    /// <summary>
+    /// A workspace in a new temp folder: a table and an extension of it, a codeunit using the table
+    /// (and a name that does not resolve), a second one calling the first and an on-prem-scoped
+    /// procedure, and a file that does not parse.
+    /// </summary>
+    private static string Write()
     {
+        string root = Directory.CreateTempSubdirectory("report-").FullName;
         File.WriteAllText(Path.Combine(root, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
         File.WriteAllText(Path.Combine(root, "Hello.al"), """
@@ -238,7 +216,52 @@ public class ReportTests
                     field(50100; Note; Text[50]) { }
                 }
             }
-            """ + "\n" + more);
+
+            codeunit 50102 Greeter
+            {
+                var
+                    Greetings: Record Greeting;
+
+                trigger OnRun()
+                begin
+                    Greet();
+                end;
+
+                procedure Greet()
+                begin
+                    Greetings.Code := 'HI';
+                    Missing := 1;
+                end;
+            }
+
+            codeunit 50103 Caller
+            {
+                var
+                    G: Codeunit Greeter;
+                    L: Codeunit Legacy;
+
+                trigger OnRun()
+                begin
+                    G.Greet();
+                    L.Old();
+                end;
+            }
+
+            codeunit 50105 Legacy
+            {
+                [Scope('OnPrem')]
+                procedure Old()
+                begin
+                end;
+            }
+            """);
+        File.WriteAllText(Path.Combine(root, "Broken.al"), "codeunit 50104 Broken\n{\n    procedure X(\n}\n");
+        return root;
+    }
+
+    /// <summary>The workspace in the folder loaded into the index.</summary>
+    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
+    {
         var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
         IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
         var discoveryOptions = new WorkspaceDiscoveryOptions(
