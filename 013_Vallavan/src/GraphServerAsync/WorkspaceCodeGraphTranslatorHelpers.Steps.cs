@@ -334,6 +334,28 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         d.Annotations.Any(a => Extensions.IsPublicEvent(a) || Extensions.IsExternalBusinessEvent(a)) ? NodePropertyValues.ProcedureKind.EventPublisher
         : d.Annotations.Any(Extensions.IsEventSubscriber) ? NodePropertyValues.ProcedureKind.EventSubscriber : null;
 
+    /// <summary>
+    /// A declaration's annotation: its node under the declaration, and its string arguments as
+    /// literals, each on an actualParameter edge with its 1-based seqNo (Scope('OnPrem')).
+    /// </summary>
+    static void WriteAnnotation(ICodeGraphWriter w, int declaration, Annotation a)
+    {
+        var annotation = WriteNode(w, NodeLabel.Annotation, a.Identifier.Name, FSharpValueOption<int>.NewValueSome(a.Identifier.Position.StartIndex));
+        WriteEdge(w, declaration, EdgeLabel.Annotation, annotation);
+        int seqNo = 0;
+        foreach (var argument in a.Arguments.EnumerateArguments())
+        {
+            seqNo++;
+            if (argument is not Expression.String text) continue;
+            w.StartWriteNode(NodeLabel.StringLiteral);
+            w.WriteProperty(NodePropertyName.StringValue, text.Item.Item1);
+            var literal = w.StopWriteNode();
+            w.StartWriteEdge(annotation, EdgeLabel.ActualParameter, literal);
+            w.WriteProperty(EdgePropertyName.SeqNo, seqNo);
+            w.StopWriteEdge();
+        }
+    }
+
     static void WriteEdge(ICodeGraphWriter w, int source, EdgeLabel label, int target)
     {
         w.StartWriteEdge(source, label, target);
@@ -501,6 +523,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     WriteEdge(w, node, EdgeLabel.Dispatcher, dispatch);
                     WriteFlow(t, w, dispatch, node);
                 }
+                foreach (var a in d.Annotations) WriteAnnotation(w, node, a);
                 keys[d.LocalKey] = node;
                 if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
                 else if (d.Label == NodeLabel.Trigger && d.Parent is null) names.TryAdd(ObjectTriggerKey(d.Identifier.Name), node);
@@ -609,8 +632,19 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
                 void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
 
-                void MemberCall(string variable, string method, Expression arguments)
+                // A call of a declaration: the flow, and the call's node (under the caller) naming it.
+                void Call(int? target, Identifier name)
                 {
+                    if (target is not int n) return;
+                    WriteFlow(t, w, node, n);
+                    var call = WriteNode(w, NodeLabel.Call, name.Name, FSharpValueOption<int>.NewValueSome(name.Position.StartIndex));
+                    WriteEdge(w, node, EdgeLabel.Expression, call);
+                    WriteEdge(w, call, EdgeLabel.Declaration, n);
+                }
+
+                void MemberCall(string variable, Identifier methodName, Expression arguments)
+                {
+                    var method = methodName.Name;
                     // Codeunit.Run(Codeunit::X) runs X's OnRun trigger.
                     if (string.Equals(variable, "Codeunit", StringComparison.OrdinalIgnoreCase) && string.Equals(method, "Run", StringComparison.OrdinalIgnoreCase)
                         && CodeunitArgument(arguments.EnumerateArguments().FirstOrDefault()) is { } codeunit && index.TryObjectSymbol(symbol, codeunit) is { IsSome: true } run)
@@ -630,7 +664,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             Flow(dispatch);
                         return;
                     }
-                    Flow(Target(target.Item, method));
+                    Call(Target(target.Item, method), methodName);
                 }
 
                 void Expr(Expression e)
@@ -638,11 +672,12 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     switch (e)
                     {
                         case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier v && b.Item.Item3 is Expression.Call c:
-                            MemberCall(v.Item.Name, c.Item.Item1.Name, c.Item.Item2);
+                            MemberCall(v.Item.Name, c.Item.Item1, c.Item.Item2);
                             Expr(c.Item.Item2);
                             break;
                         case Expression.Call c:
-                            Flow(Target(symbol, c.Item.Item1.Name) ?? BuiltIn("Database", c.Item.Item1.Name));
+                            if (Target(symbol, c.Item.Item1.Name) is int own) Call(own, c.Item.Item1);
+                            else Flow(BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);
                             break;
                         case Expression.BinaryOp b: Expr(b.Item.Item1); Expr(b.Item.Item3); break;

@@ -165,6 +165,35 @@ public class ReportTests
     }
 
     [Fact]
+    public async Task OnPremUsagesNameTheCallOfAnOnPremScopedProcedure()
+    {
+        // The report's code graph is served by the graph-server stand-in, put where the program
+        // looks for the Java runtime it ships with.
+        string java = PrismEnv.JavaExe;
+        if (!File.Exists(java))
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(java)!);
+            File.CreateSymbolicLink(java, Vallavan.Tests.Graph.TurtleSparqlTests.StandIn);
+        }
+        string root = Write();
+        try
+        {
+            string[][] lines = ReadTsv(await ReportAsync(ReportKind.OnPremUsages, root, "onprem.csv"));
+            Assert.Equal(new[] { "UsageModulePublisher", "UsageModuleName" }, lines[0][0..2]);
+            // Caller's OnRun calls Legacy's [Scope('OnPrem')] Old; its call of Greeter's Greet is not on-prem.
+            string[] row = Assert.Single(lines[1..]);
+            Assert.Equal(new[] { "Me", "Hello", "1.0.0.0", "Codeunit", "Caller", "Trigger", "OnRun" }, row[0..7]);
+            Assert.Equal(new[] { "Call", "Old" }, row[8..10]);
+            Assert.Equal(new[] { "Codeunit", "Legacy", "Procedure", "Old" }, row[14..18]);
+            Assert.Equal("false", row[22]);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
     public async Task DeclarationUsagesCsvListsEachDeclarationsUsageSites()
     {
         // Not a subcommand of `report` (Report.isImplemented leaves it out): its save function is called.
