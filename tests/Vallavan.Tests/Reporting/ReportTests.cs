@@ -47,6 +47,18 @@ public class ReportTests
     }
 
     [Fact]
+    public void UnlicensedTheReportCommandOffersNoKind()
+    {
+        using var program = new Vallavan.Tests.Cli.CliProgram();
+        var help = program.Start("report", "--help");
+        Assert.Equal(0, help.Exit);
+        Assert.DoesNotContain("Commands:", help.Out);
+        var refused = program.Start("report", "solution-metrics", program.Home);
+        Assert.Equal(1, refused.Exit);
+        Assert.Contains("Unrecognized command or argument 'solution-metrics'", refused.Err);
+    }
+
+    [Fact]
     public async Task ATableExtensionIsWrittenAsAnExtendsUsageOfItsTable()
     {
         string root = Write();
