@@ -128,14 +128,15 @@ namespace Vallavan.Prism.Reporting
 
         /// <summary>
         /// The identifier a declaration is named by, with its data type (variables, parameters,
-        /// return values, fields) or event name (events); all null for whole objects and errors.
+        /// return values, fields; as source text: Record Customer, Code[20]) or event name
+        /// (events); all null for whole objects and errors.
         /// </summary>
         internal static (Identifier, string, string) declarationTarget(DeclarationReference declaration) => declaration switch
         {
-            DeclarationReference.VariableDeclarationReference v => (v.Item1.Identifier, v.Item1.Type.ToString(), null),
-            DeclarationReference.ParameterDeclarationReference p => (p.Item1.Identifier, p.Item1.Type.ToString(), null),
-            DeclarationReference.ReturnDeclarationReference r => (r.Item1.Identifier, r.Item1.Type.ToString(), null),
-            DeclarationReference.FieldDeclarationReference f => (f.Item.Identifier, f.Item.Type.ToString(), null),
+            DeclarationReference.VariableDeclarationReference v => (v.Item1.Identifier, Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(v.Item1.Type), null),
+            DeclarationReference.ParameterDeclarationReference p => (p.Item1.Identifier, Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(p.Item1.Type), null),
+            DeclarationReference.ReturnDeclarationReference r => (r.Item1.Identifier, Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(r.Item1.Type), null),
+            DeclarationReference.FieldDeclarationReference f => (f.Item.Identifier, Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(f.Item.Type), null),
             DeclarationReference.ProcedureDeclarationReference procedure => (procedure.Item.Item3, null, null),
             DeclarationReference.TriggerDeclarationReference trigger => (trigger.Item2, null, null),
             DeclarationReference.EventDeclarationReference e => (e.Item, null, e.Item.Name),

@@ -151,13 +151,13 @@ public class ReportTests
         string root = Write();
         try
         {
-            // The plain CSV quotes values that span lines (a variable's data type); the sorted file escapes them.
             string[][] lines = ReadTsv(await ReportAsync(ReportKind.NameResolution, root, "names.csv"));
             Assert.Equal(new[] { "SourceModule", "SourceObjectType", "SourceObjectName", "SourceId" }, lines[0][0..4]);
             string[][] rows = lines[1..];
             string[] missing = rows.Single(r => r[3] == "Missing");
             Assert.Equal(new[] { "ErrorReference", "IdentifierNotFound", "IdentifierNotFound" }, new[] { missing[8], missing[13], missing[14] });
             Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
+            Assert.Equal(new[] { "Code[20]", "Record Greeting" }, new[] { rows.Single(r => r[3] == "Code")[11], rows.Single(r => r[3] == "Greetings")[11] });
             Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[2] == "Caller" && r[3] == "Greet")[5..10]);
 
             // --sorted writes the same rows in ordinal order; unresolved-names keeps only the name that does not resolve.
