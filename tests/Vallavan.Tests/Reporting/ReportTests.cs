@@ -26,8 +26,8 @@ namespace Vallavan.Tests.Reporting;
 public class ReportTests
 {
     /// <summary>Runs the report of the kind on the workspace into the file; the command's exit code.</summary>
-    private static Task<int> RunAsync(ReportKind kind, string root, string output, bool sorted = false) =>
-        Report.generateReportAsync(new GenerateReportOptions(kind, root, output, null, LogEventLevel.Warning, false, sorted), CancellationToken.None);
+    private static Task<int> RunAsync(ReportKind kind, string root, string output, bool sorted = false, bool strict = false) =>
+        Report.generateReportAsync(new GenerateReportOptions(kind, root, output, null, LogEventLevel.Warning, strict, sorted), CancellationToken.None);
 
     private static async Task<string> ReportAsync(ReportKind kind, string root, string file, bool sorted = false)
     {
@@ -138,6 +138,10 @@ public class ReportTests
             Assert.Equal("Total error count: 1", lines[0]);
             Assert.Contains("Module: Hello", lines);
             Assert.Single(lines, l => l.StartsWith("FilePath: ") && l.Contains("Broken.al"));
+
+            // --strict refuses a workspace with a parse error: the compilation unit parse error exit.
+            Assert.Equal(-20, await RunAsync(ReportKind.ParseErrors, root, Path.Combine(root, "strict.txt"), strict: true));
+            Assert.False(File.Exists(Path.Combine(root, "strict.txt")));
         }
         finally
         {
