@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
-using Vallavan.Base;
 using Vallavan.FileSystem;
-using Vallavan.Folding;
 using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
@@ -16,7 +14,7 @@ namespace Telemetry {
     /// Static lookup tables shared by the symbol search palette. Every readonly field is set once
     /// during type initialization and must not be reassigned afterwards.
     /// </summary>
-    internal static class PaletteData {
+    internal static partial class PaletteData {
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         internal static readonly Microsoft.FSharp.Collections.FSharpList<System.Tuple<string, Vallavan.Syntax.ObjectType>> ObjectTypeNames;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]

@@ -56,6 +56,9 @@ public abstract class IdNameFilter
     public bool Accept(int? id, string name) =>
         accept(this, id.HasValue ? FSharpValueOption<int>.NewValueSome(id.Value) : FSharpValueOption<int>.ValueNone, name);
 
+    /// <summary>A candidate known by name only, such as a member: only name patterns can accept it.</summary>
+    public bool Accept(string name) => accept(this, FSharpValueOption<int>.ValueNone, name);
+
     public IEnumerable<string> ValidationErrors => this switch
     {
         Error e => [Describe(e.Item)],

@@ -235,11 +235,11 @@ public static partial class PaletteFilterModule
         var keyValue = keyAndValue(token);
         // The key must equal "k" exactly. Unlike ApplyKeyValue, this check does not lowercase the
         // key.
-        return keyValue.IsSome && keyValue.Value.Item1 == KindKey;
+        return keyValue != null && keyValue.Value.Item1 == KindKey;
     }
 
     /// The data-kind token for the given words: `k:table,codeunit`.
-    public static string kindToken(IEnumerable<string> words) => makeToken(KindKey, String.Join(",", words));
+    public static string kindToken(IEnumerable<string> words) => makeToken(KindKey, string.Join(",", words));
 
     /// Whether an object type extends another object.
     internal static bool isExtension(ObjectType objectType) => objectType switch
@@ -271,7 +271,7 @@ public static partial class PaletteFilterModule
             // origins are given, an object with no known module source fails.
             var contextAllowed = filter.originSet.IsEmpty
                 || symbols.TryGetModuleSource(node.ModuleId) is { } source
-                    && (source.Value.IsSource ? filter.originSet.Contains(PaletteOrigin.App) : filter.originSet.Contains(PaletteOrigin.Deps));
+                    && (source.Value.IsWorkspace ? filter.originSet.Contains(PaletteOrigin.App) : filter.originSet.Contains(PaletteOrigin.Deps));
             if (contextAllowed)
             {
                 // When namespaces are given, an object without a namespace fails. It passes if its
@@ -354,8 +354,8 @@ public static partial class PaletteFilterModule
         {
             var holds = flag.flagId.Tag switch
             {
-                PaletteFlagId.Tags.EventPublisher => role.Tag == PaletteMemberKind.Tags.EventPublisher,
-                PaletteFlagId.Tags.EventSubscriber => role.Tag == PaletteMemberKind.Tags.EventSubscriber,
+                _ when flag.flagId.Equals(PaletteFlagId.Publisher) => role.IsEventPublisher,
+                _ when flag.flagId.Equals(PaletteFlagId.Subscriber) => role.IsEventSubscriber,
                 _ => false
             };
             if (holds)

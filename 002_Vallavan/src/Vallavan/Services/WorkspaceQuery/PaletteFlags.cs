@@ -30,7 +30,7 @@ namespace Vallavan.Services.WorkspaceQuery
         /// </summary>
         public static FSharpList<Tuple<PaletteFlagId, string>> isFlags
         {
-            get { return global::Telemetry.AnswerCacheHost.PaletteData.FlagLabels; }
+            get { return global::Telemetry.PaletteData.FlagLabels; }
         }
 
         /// <summary>
@@ -39,12 +39,12 @@ namespace Vallavan.Services.WorkspaceQuery
         /// </summary>
         public static FSharpList<CodeunitSubtype> subtypes
         {
-            get { return global::Telemetry.AnswerCacheHost.PaletteData.CodeunitSubtypes; }
+            get { return global::Telemetry.PaletteData.CodeunitSubtypes; }
         }
 
         internal static UnionCaseInfo[] CodeunitSubtypeCases
         {
-            get { return global::Telemetry.AnswerCacheHost.PaletteData.UnionCases; }
+            get { return global::Telemetry.PaletteData.UnionCases; }
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace Vallavan.Services.WorkspaceQuery
         /// </summary>
         public static FSharpList<string> pageTypes
         {
-            get { return global::Telemetry.AnswerCacheHost.PaletteData.Keywords; }
+            get { return global::Telemetry.PaletteData.Keywords; }
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ using Telemetry;
 
 namespace Vallavan.Services.WorkspaceQuery;
 
-public static class PaletteMemberIndex
+public static partial class PaletteMemberIndex
 {
     internal static Regex matchAll => PaletteData.TokenRegex;
 
@@ -29,18 +29,17 @@ public static class PaletteMemberIndex
         _ when kind is SymbolKind.Procedure => PaletteMemberKind.Procedure,
         _ when kind is SymbolKind.Event => PaletteMemberKind.Event,
         _ when kind is SymbolKind.Trigger => PaletteMemberKind.Trigger,
-        _ when kind is SymbolKind.Global or SymbolKind.Field => PaletteMemberKind.Field,
+        _ when kind is SymbolKind.Field or SymbolKind.FieldModify or SymbolKind.SystemField => PaletteMemberKind.Field,
         _ when kind is SymbolKind.FieldGroup => PaletteMemberKind.FieldGroup,
         _ when kind is SymbolKind.Key => PaletteMemberKind.Key,
-        _ when kind is SymbolKind.Control or SymbolKind.ControlGroup => PaletteMemberKind.Control,
-        _ when kind is SymbolKind.Action or SymbolKind.ActionGroup => PaletteMemberKind.Action,
-        _ when kind is SymbolKind.View or SymbolKind.ViewGroup => PaletteMemberKind.View,
-        _ when kind is SymbolKind.DataItem or SymbolKind.DataItemGroup or SymbolKind.QueryDataItem => PaletteMemberKind.DataItem,
-        _ when kind is SymbolKind.Column or SymbolKind.ColumnGroup => PaletteMemberKind.Column,
-        _ when kind is SymbolKind.Filter => PaletteMemberKind.Filter,
-        _ when kind is SymbolKind.QueryElement or SymbolKind.ReportElement or SymbolKind.ReportElementGroup or SymbolKind.TestRunnerElement or SymbolKind.TestRunnerElementGroup => PaletteMemberKind.Element,
-        _ when kind is SymbolKind.Value => PaletteMemberKind.Value,
-        _ when kind is SymbolKind.FieldCall => PaletteMemberKind.Field,
+        _ when kind is SymbolKind.Control or SymbolKind.ControlModify => PaletteMemberKind.Control,
+        _ when kind is SymbolKind.Action or SymbolKind.ActionModify => PaletteMemberKind.Action,
+        _ when kind is SymbolKind.View or SymbolKind.AnalysisView => PaletteMemberKind.View,
+        _ when kind is SymbolKind.ReportDataItem or SymbolKind.ReportDataItemModify or SymbolKind.QueryDataItem => PaletteMemberKind.DataItem,
+        _ when kind is SymbolKind.ReportColumn or SymbolKind.QueryColumn => PaletteMemberKind.Column,
+        _ when kind is SymbolKind.QueryFilter => PaletteMemberKind.Filter,
+        _ when kind is SymbolKind.XmlPortTableElement or SymbolKind.XmlPortTextElement or SymbolKind.XmlPortFieldElement or SymbolKind.XmlPortTextAttribute or SymbolKind.XmlPortFieldAttribute => PaletteMemberKind.Element,
+        _ when kind is SymbolKind.EnumValue => PaletteMemberKind.Value,
         _ when kind is SymbolKind.TriggerEvent => PaletteMemberKind.TriggerEvent,
         _ => PaletteMemberKind.Other
     };
@@ -52,7 +51,7 @@ public static class PaletteMemberIndex
     /// attribute, or are global on a node that implements an interface, since such procedures can
     /// be reached from outside. Other results are checked only for Global and Value kinds.
     /// </summary>
-    internal static bool checksUsages(FSharpFunc<ObjectSymbolIndexNode, bool> implementsInterface, SymbolKind kind, ObjectSymbolIndexNode node, ObjectIndexSearchResult<SymbolContext> item) => item is ObjectIndexSearchResult<SymbolContext>.ProcedureIndex x ? !x.Item1.IsEventSubscriber && !HasEntryPointAttribute(x.Item1.Annotations) && (!x.Item1.IsGlobal || !implementsInterface.Invoke(node)) : kind is SymbolKind.Global or SymbolKind.Value;
+    internal static bool checksUsages(FSharpFunc<ObjectSymbolIndexNode, bool> implementsInterface, SymbolKind kind, ObjectSymbolIndexNode node, ObjectIndexSearchResult<SymbolContext> item) => item is ObjectIndexSearchResult<SymbolContext>.ProcedureIndex x ? !x.Item1.IsEventSubscriber && !HasEntryPointAttribute(x.Item1.Annotations) && (!x.Item1.Scope.IsGlobal || !implementsInterface.Invoke(node)) : kind is SymbolKind.Field or SymbolKind.EnumValue;
 
     /// <summary>
     /// The match is on the annotation identifier name against the reserved set; the first hit
@@ -60,7 +59,7 @@ public static class PaletteMemberIndex
     /// </summary>
     internal static bool HasEntryPointAttribute(FSharpList<AnnotationSymbolNode<SymbolContext>> list)
     {
-        for (var enumerator = list.GetEnumerator(); enumerator.MoveNext(); )
+        for (var enumerator = ((IEnumerable<AnnotationSymbolNode<SymbolContext>>)list).GetEnumerator(); enumerator.MoveNext(); )
         {
             if (entryPointAttributes.Contains(enumerator.Current.Annotation.Identifier.Name))
             {

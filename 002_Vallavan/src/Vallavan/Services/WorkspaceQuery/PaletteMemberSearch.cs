@@ -71,7 +71,7 @@ public static partial class PaletteMemberSearch
             .Take(limit));
         // Ranges finish in any order, so indices are sorted by range start to rebuild ascending
         // candidate order for narrowing later.
-        return (orderedFinalists, matched.Value, !collect ? Array.Empty<int>() : matchedIndices.ToArray().OrderBy(range => range.from).SelectMany(range => range.indices).ToArray());
+        return (orderedFinalists, matched.Value, !collect ? System.Array.Empty<int>() : matchedIndices.ToArray().OrderBy(range => range.from).SelectMany(range => range.indices).ToArray());
     }
 
     public static (FSharpList<PaletteMemberHit> hits, int matched) runCounted(PaletteMember[] members, PaletteUsage usage, FSharpFunc<PaletteMember, bool> accept, ParsedQuery query, int limit, CancellationToken ct)

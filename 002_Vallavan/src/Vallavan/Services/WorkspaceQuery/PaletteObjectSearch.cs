@@ -38,7 +38,7 @@ public static partial class PaletteObjectSearch
 			case ParsedQuery.Contains contains:
 				return ParsedQueryModule.containsScore(contains.text, node.Name);
 			case ParsedQuery.IdName idName:
-				return idName.filter.Accept(node.Id, node.Name) ? FSharpValueOption<Int32>.NewValueSome(0) : FSharpValueOption<Int32>.ValueNone;
+				return IdNameFilter.accept(idName.filter, node.Id, node.Name) ? FSharpValueOption<Int32>.NewValueSome(0) : FSharpValueOption<Int32>.ValueNone;
 			case ParsedQuery.OfType ofType:
 			{
 				var typed = FSharpValueOption<Int32>.ValueNone;
@@ -115,7 +115,7 @@ public static partial class PaletteObjectSearch
 		if (query.Tag == ParsedQuery.Tags.Empty)
 		{
 			// The empty query proposes no objects.
-			return (FSharpList<PaletteObjectHit>.Empty, 0, Array.Empty<Int32>());
+			return (FSharpList<PaletteObjectHit>.Empty, 0, System.Array.Empty<Int32>());
 		}
 
 		var hits = new List<PaletteObjectHit>();

@@ -12,7 +12,7 @@ using Microsoft.FSharp.Core;
 /// The scoring bonus a palette candidate earns for its module's distance from the one just edited.
 /// </summary>
 [RequireQualifiedAccess]
-public static class PaletteProximity
+public static partial class PaletteProximity
 {
 	internal static System.Int32[] bonusByDistance
 	{

@@ -6,7 +6,7 @@ using Microsoft.FSharp.Core;
 using Vallavan.Index.Symbol;
 
 [Serializable]
-public sealed class PaletteObjectHit
+public sealed partial class PaletteObjectHit
 {
     internal ObjectSymbolIndexNode ObjectNode;
     internal int HitScore;
@@ -26,7 +26,7 @@ public sealed class PaletteObjectHit
     }
 }
 [Serializable]
-public sealed class PaletteUsage
+public sealed partial class PaletteUsage
 {
     /// <summary>
     /// Shared empty instance: its dictionary is never filled here, so Bonus returns zero for every

@@ -12,7 +12,7 @@ using Microsoft.FSharp.Core;
 using String = System.String;
 
 [RequireQualifiedAccess]
-public static class ParsedQueryModule
+public static partial class ParsedQueryModule
 {
 	/// <summary>
 	/// The object type words, in lower case.
