@@ -1,0 +1,98 @@
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Serilog;
+using Vallavan.Index.Symbol;
+using Vallavan.Prism.Mvvm.ViewModels.Windows;
+using Vallavan.PrismCmd;
+using Vallavan.Services.WorkspaceQuery;
+using Vallavan.Syntax.PrismPath;
+using Vallavan.Workspace;
+
+namespace Vallavan.Prism.Desktop;
+
+/// <summary>
+/// The search palette over a workspace folder: the folder is loaded by the command line's symbol loader
+/// (Report.loadSymbolsAsync), and each request of the palette is answered by 002's palette engine: the
+/// filter tokens (PaletteFilterModule.parse), the typed text (ParsedQueryModule.parse), the objects
+/// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index.
+/// </summary>
+public static class SearchPalette
+{
+    const int PageSize = 50;
+
+    public static async Task ShowAsync(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+    {
+        const string caption = "Search a workspace";
+        if (dialogs.OpenDirectoryDialog(caption) is not { } folder) return;
+        var source = WorkspaceSourceRef.FromFilePath(folder);
+        if (source.IsError)
+        {
+            dialogs.InformationDialog(caption, $"{folder} holds no AL workspace (app.json).");
+            return;
+        }
+        var loaded = await FSharpAsync.StartAsTask(Report.loadSymbolsAsync(source.ResultValue, Log.Logger, false, null), null, null);
+        var symbols = loaded.SymbolIndex;
+        var members = PaletteMemberIndex.build(symbols);
+        var palette = new SearchPaletteViewModel(
+            (request, ct) => Search(symbols, members, request, ct),
+            hit =>
+            {
+                // The program has no source window: opening a result names where it is.
+                dialogs.InformationDialog(hit.Name, hit.Target is PrismPath path ? path.UriString : hit.Detail ?? "");
+                return Task.CompletedTask;
+            },
+            Log.Logger, escapeClosesWindow);
+        var window = ShellWindow.Show(palette);
+        window.Closed += async (_, _) =>
+        {
+            palette.LogPaintTimes();
+            await ((IAsyncDisposable)loaded).DisposeAsync();
+        };
+    }
+
+    /// <summary>
+    /// One answer of the palette: the objects and the members the query finds, each group with a Show more row
+    /// while more matched than the request's page shows, and a notice naming the tokens no key understood.
+    /// </summary>
+    public static SearchPaletteResults Search(WorkspaceSymbolIndex symbols, PaletteMember[] members, SearchPaletteRequest request, CancellationToken ct)
+    {
+        var (filter, text) = PaletteFilterModule.parse(request.Query);
+        var query = ParsedQueryModule.parse(text);
+        int limit = PageSize * (request.More + 1);
+        // The desktop program has no editor, so no object is in view.
+        var inView = FuncConvert.FromFunc<ObjectSymbolIndexNode, bool>(_ => false);
+        bool InScope(ObjectSymbolIndexNode node) => PaletteFilterModule.objectScope(symbols, inView, filter, node);
+        bool TypeWanted(ObjectSymbolIndexNode node) => filter.ObjectTypes.IsEmpty || filter.ObjectTypes.Contains(node.ObjectType);
+        // Member kinds, roles and of: ask for members; object kinds alone ask for objects only.
+        bool memberish = !filter.MemberKinds.IsEmpty || !filter.Roles.IsEmpty || !filter.Of.IsEmpty;
+        var groups = new List<SearchPaletteGroup>();
+
+        if (!memberish || !filter.ObjectTypes.IsEmpty)
+        {
+            var accept = FuncConvert.FromFunc<ObjectSymbolIndexNode, bool>(node => TypeWanted(node) && InScope(node)
+                && (filter.Flags.IsEmpty || SetModule.ForAll(FuncConvert.FromFunc<PaletteFlagId, bool>(flag => PaletteFlags.ofObject(node).Any(carried => carried.Id.Equals(flag))), filter.Flags)));
+            var (hits, accepted) = PaletteObjectSearch.runCounted(symbols, PaletteUsage.None, accept, query, limit, ct);
+            groups.Add(Group("Objects", [.. hits.Select(hit => new SearchPaletteHit(hit.Object.Name,
+                hit.Object.Id.IsSome ? $"{hit.Object.ObjectType} {hit.Object.Id.Item}" : $"{hit.Object.ObjectType}", null, null, hit.Object.QualifiedNameReference)
+            { Kind = hit.Object.ObjectType.ToString(), ObjectName = hit.Object.Name })], accepted));
+        }
+
+        if (memberish || filter.ObjectTypes.IsEmpty)
+        {
+            var accept = FuncConvert.FromFunc<PaletteMember, bool>(member =>
+                PaletteFilterModule.acceptsMember(filter, member) && TypeWanted(member.Object) && InScope(member.Object));
+            var (hits, matched) = PaletteMemberSearch.runCounted(members, PaletteUsage.None, accept, query, limit, ct);
+            groups.Add(Group("Members", [.. hits.Select(hit => new SearchPaletteHit(hit.Member.Name, hit.Member.Object.Name, null, null, hit.Member.Path)
+            { Kind = hit.Member.Kind.ToString(), ObjectName = hit.Member.Object.Name })], matched));
+        }
+
+        return new SearchPaletteResults(groups, filter.Invalid.IsEmpty ? null! : "Not understood: " + string.Join(", ", filter.Invalid));
+    }
+
+    static SearchPaletteGroup Group(string title, List<SearchPaletteHit> hits, int total)
+    {
+        if (total > hits.Count) hits.Add(new SearchPaletteHit("Show more", null, null, null, new SearchPaletteShowMore()));
+        return new SearchPaletteGroup(title, hits, false, total);
+    }
+}
