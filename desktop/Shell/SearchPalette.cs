@@ -14,7 +14,7 @@ namespace Vallavan.Prism.Desktop;
 /// <summary>
 /// The search palette over a workspace folder: the folder is loaded by the command line's symbol loader
 /// (Report.loadSymbolsAsync), and each request of the palette is answered by 002's palette engine: the
-/// filter tokens (PaletteFilterModule.parse), the typed text (ParsedQueryModule.parse), the objects
+/// filter tokens (PaletteFilterModule.parse) and the completions of the one being typed, the typed text (ParsedQueryModule.parse), the objects
 /// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index.
 /// </summary>
 public static class SearchPalette
@@ -57,7 +57,9 @@ public static class SearchPalette
     /// </summary>
     public static SearchPaletteResults Search(WorkspaceSymbolIndex symbols, PaletteMember[] members, SearchPaletteRequest request, CancellationToken ct)
     {
-        var (filter, text) = PaletteFilterModule.parse(request.Query);
+        // A token being typed at the end is offered its values, and is not yet a filter.
+        var completions = PaletteFilterModule.completions(symbols, request.Query, 12);
+        var (filter, text) = PaletteFilterModule.parse(completions.IsEmpty ? request.Query : PaletteFilterModule.dropUnfinishedToken(request.Query));
         var query = ParsedQueryModule.parse(text);
         int limit = PageSize * (request.More + 1);
         // The desktop program has no editor, so no object is in view.
@@ -67,6 +69,13 @@ public static class SearchPalette
         // Member kinds, roles and of: ask for members; object kinds alone ask for objects only.
         bool memberish = !filter.MemberKinds.IsEmpty || !filter.Roles.IsEmpty || !filter.Of.IsEmpty;
         var groups = new List<SearchPaletteGroup>();
+        // The completions come first; choosing one makes it a filter.
+        if (!completions.IsEmpty)
+        {
+            groups.Add(new SearchPaletteGroup("Filters", [.. completions.Select(completion =>
+                new SearchPaletteHit(completion.Token, completion.Description, null, null, new SearchPaletteToken(completion.Token)) { Kind = completion.Group.Title })],
+                false, completions.Length, SearchPaletteGroupKind.Results));
+        }
 
         if (!memberish || !filter.ObjectTypes.IsEmpty)
         {

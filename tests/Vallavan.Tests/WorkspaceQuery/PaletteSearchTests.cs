@@ -29,6 +29,7 @@ public sealed class PaletteSearchTests
             ParsedQueryModule.parse(memberText), 10, default);
         var hit = Assert.Single(hits);
         Assert.Equal(("Greet", "Greeter"), (hit.Member.Name, hit.Member.Object.Name));
+        Assert.Equal("of:Greeter", PaletteFilterModule.completions(ws.Index, "k:procedure of:greete", 5).Head.Token);
     }
 
     /// Tokens a space closed become pills, a kind token keeps its words, and a word no key knows is kept as rejected.
