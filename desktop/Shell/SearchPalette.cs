@@ -15,7 +15,8 @@ namespace Vallavan.Prism.Desktop;
 /// The search palette over a workspace folder: the folder is loaded by the command line's symbol loader
 /// (Report.loadSymbolsAsync), and each request of the palette is answered by 002's palette engine: the
 /// filter tokens (PaletteFilterModule.parse) and the completions of the one being typed, the typed text (ParsedQueryModule.parse), the objects
-/// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index.
+/// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index;
+/// the preview of a result is its source (SourceQuery.lookUpSourceCode).
 /// </summary>
 public static class SearchPalette
 {
@@ -42,7 +43,11 @@ public static class SearchPalette
                 dialogs.InformationDialog(hit.Name, hit.Target is PrismPath path ? path.UriString : hit.Detail ?? "");
                 return Task.CompletedTask;
             },
-            Log.Logger, escapeClosesWindow);
+            Log.Logger, escapeClosesWindow,
+            // The preview is the declaration's source, as get_source_code answers it.
+            previewFor: async (hit, ct) => hit.Target is PrismPath path
+                && await FSharpAsync.StartAsTask(SourceQuery.lookUpSourceCode(path, symbols, false), null, ct) is { IsOk: true } found
+                    ? found.ResultValue.Source : "");
         var window = ShellWindow.Show(palette);
         window.Closed += async (_, _) =>
         {
@@ -83,8 +88,8 @@ public static class SearchPalette
                 && (filter.Flags.IsEmpty || SetModule.ForAll(FuncConvert.FromFunc<PaletteFlagId, bool>(flag => PaletteFlags.ofObject(node).Any(carried => carried.Id.Equals(flag))), filter.Flags)));
             var (hits, accepted) = PaletteObjectSearch.runCounted(symbols, PaletteUsage.None, accept, query, limit, ct);
             groups.Add(Group("Objects", [.. hits.Select(hit => new SearchPaletteHit(hit.Object.Name,
-                hit.Object.Id.IsSome ? $"{hit.Object.ObjectType} {hit.Object.Id.Item}" : $"{hit.Object.ObjectType}", null, null, hit.Object.QualifiedNameReference)
-            { Kind = hit.Object.ObjectType.ToString(), ObjectName = hit.Object.Name })], accepted));
+                hit.Object.Id.IsSome ? $"{hit.Object.ObjectType} {hit.Object.Id.Item}" : $"{hit.Object.ObjectType}", null, null, SymbolsQuery.objectHeaderPath(hit.Object))
+            { Kind = hit.Object.ObjectType.ToString(), ObjectName = hit.Object.Name, ObjectPath = SymbolsQuery.objectHeaderPath(hit.Object) })], accepted));
         }
 
         if (memberish || filter.ObjectTypes.IsEmpty)
@@ -93,7 +98,7 @@ public static class SearchPalette
                 PaletteFilterModule.acceptsMember(filter, member) && TypeWanted(member.Object) && InScope(member.Object));
             var (hits, matched) = PaletteMemberSearch.runCounted(members, PaletteUsage.None, accept, query, limit, ct);
             groups.Add(Group("Members", [.. hits.Select(hit => new SearchPaletteHit(hit.Member.Name, hit.Member.Object.Name, null, null, hit.Member.Path)
-            { Kind = hit.Member.Kind.ToString(), ObjectName = hit.Member.Object.Name })], matched));
+            { Kind = hit.Member.Kind.ToString(), ObjectName = hit.Member.Object.Name, ObjectPath = SymbolsQuery.objectHeaderPath(hit.Member.Object) })], matched));
         }
 
         return new SearchPaletteResults(groups, filter.Invalid.IsEmpty ? null! : "Not understood: " + string.Join(", ", filter.Invalid));
