@@ -1,17 +1,22 @@
 using System.Net;
+using System.Text.Json;
+using System.Text.RegularExpressions;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Client;
 using Vallavan.License;
 using Vallavan.Services.ModelContextProtocol;
+using Vallavan.Services.ModelContextProtocol.Resources;
 using Vallavan.Services.ModelContextProtocol.Tools;
+using ModelContextProtocol.Protocol;
 
 namespace Vallavan.Tests.Mcp;
 
 /// The HTTP server as the program builds it, on a loopback port, behind the licence check with no
 /// licence key, over a workspace written to a temp folder: a client sees the tools, reload_workspace
 /// loads the workspace, a tool of a licensed group is refused with the feature_not_licensed error,
-/// and a request naming a foreign host is refused with 403.
+/// a request naming a foreign host is refused with 403, and every free resource and tool answers from
+/// the workspace (feedback goes to the site stand-in on the development site's loopback port).
 public sealed class McpHostTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-").FullName;
@@ -55,6 +60,58 @@ public sealed class McpHostTests : IDisposable
                 Assert.False(reloaded.IsError ?? false, string.Join("\n", reloaded.Content.OfType<ModelContextProtocol.Protocol.TextContentBlock>().Select(c => c.Text)));
                 Assert.Matches("\"objectCount\":\\s*2\\b", reloaded.StructuredContent.ToString());
                 Assert.Contains("completed", reloaded.StructuredContent.ToString());
+
+                // Every free resource (templates with a real section) answers from the workspace.
+                string text(ReadResourceResult r) => string.Join("\n", r.Contents.OfType<TextResourceContents>().Select(c => c.Text));
+                var listed = (await client.ListResourcesAsync()).Select(r => r.Uri)
+                    .Concat((await client.ListResourceTemplatesAsync()).Select(t => t.UriTemplate)).ToHashSet();
+                var free = McpMetadata.ResourceRoutes.Where(r => McpRegistry.FreeResourceTypes.Contains(r.Item2)).Select(r => r.Item1).ToHashSet();
+                Assert.Subset(listed, free);
+                Assert.Equal(McpRegistry.FreeResourceTypes.Length, free.Count);
+                var uris = free.Select(r => r.Replace("{section}", r.Contains("diagnostics") ? "errors" : "find_symbols")).ToList();
+                var expected = new Dictionary<string, string>
+                {
+                    ["mcp://workspace/info"] = "\"path\":\\s*" + Regex.Escape(JsonSerializer.Serialize(folder)) + ",\\s*\"objectCount\":\\s*2", ["mcp://workspace/diagnostics/summary"] = "\"fileCount\":\\s*2",
+                    ["mcp://workspace/symbols/status"] = "active", ["mcp://tools/guide"] = "find_symbols", ["mcp://tools/guide/find_symbols"] = "queryRegex",
+                    ["mcp://workspace/diagnostics/detail/errors"] = "\"errors\":\\s*\\[",
+                };
+                Assert.Superset(expected.Keys.ToHashSet(), uris.ToHashSet());
+                foreach (var uri in uris)
+                {
+                    var body = text(await client.ReadResourceAsync(uri));
+                    Assert.False(body.Length == 0 || ResourceNotFound.tryMessage(body) != null || body.StartsWith('{') && body.Contains("\"pollUri\""), uri + ": " + body);
+                    if (expected.TryGetValue(uri, out var part)) Assert.Matches(part, body);
+                }
+
+                // Every free tool with real arguments, and a bad argument that gets the tool's error result.
+                await using var site = VallavanSiteStandIn.SiteStandIn.Build(["--ports", VallavanSiteStandIn.SiteStandIn.DevelopmentPorts[0].ToString()]);
+                await site.StartAsync();
+                var greeter = Path.Join(folder, "Greeter.al");
+                var calls = new (string Tool, object Request, string Answer)[]
+                {
+                    ("find_symbols", new { queryRegex = "Greet" }, "prism:codeunit/Greeter"),
+                    ("location_to_prism_path", new { file = greeter, position = File.ReadAllText(greeter).IndexOf("Greet()"), positionKind = "absolute" }, "prism:codeunit/Greeter/procedure/Greet"),
+                    ("list_resources", null!, "mcp://workspace/info"),
+                    ("read_resource", new { uri = "mcp://workspace/info" }, "objectCount"),
+                    ("submit_mcp_feedback", new { subjectKind = "tool", subjectName = "find_symbols", outcome = "succeeded", intent = "find the greeter", comment = "found it" }, "feedback service: ok"),
+                };
+                foreach (var (tool, request, answer) in calls)
+                {
+                    var result = await client.CallToolAsync(tool, request == null ? new Dictionary<string, object?>() : new Dictionary<string, object?> { ["request"] = request });
+                    var all = result.StructuredContent + string.Join("\n", result.Content.OfType<TextContentBlock>().Select(c => c.Text));
+                    Assert.False(result.IsError ?? false, tool + ": " + all);
+                    Assert.Contains(answer, all);
+                }
+                Assert.Equal(McpRegistry.FreeToolTypes.Length, calls.Length + 1);
+                foreach (var (tool, request, error) in new (string, object, string)[]
+                {
+                    ("find_symbols", new { queryRegex = "(" }, "invalid"), ("location_to_prism_path", new { file = "Nowhere.al", position = 0, positionKind = "absolute" }, "source_file_not_found"),
+                })
+                {
+                    var bad = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });
+                    Assert.True(bad.IsError);
+                    Assert.Contains(error, bad.StructuredContent.ToString());
+                }
 
                 var refused = await client.CallToolAsync("list_modules", new Dictionary<string, object?>());
                 Assert.True(refused.IsError);

@@ -14,6 +14,7 @@ using Microsoft.FSharp.Core;
 /// </summary>
 [Serializable]
 [Description("Qualitative feedback about a Prism MCP tool, resource, or the server overall.")]
+[CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class SubmitMcpFeedbackRequest :
     IEquatable<SubmitMcpFeedbackRequest>, IStructuralEquatable, IComparable<SubmitMcpFeedbackRequest>, IComparable, IStructuralComparable
 {
@@ -66,22 +67,27 @@ public sealed class SubmitMcpFeedbackRequest :
 
     [Description("What the feedback is about.")]
     [JsonPropertyName("subjectKind")]
+    [CompilationMapping(SourceConstructFlags.Field, 0)]
     public McpFeedbackSubjectKind SubjectKind => subjectKind;
 
     [Description("Name of the tool or resource the feedback is about. For 'server', any short label (e.g. '(overall server)').")]
     [JsonPropertyName("subjectName")]
+    [CompilationMapping(SourceConstructFlags.Field, 1)]
     public string SubjectName => subjectName;
 
     [Description("Outcome of the agent's attempt. Required.")]
     [JsonPropertyName("outcome")]
+    [CompilationMapping(SourceConstructFlags.Field, 2)]
     public McpFeedbackOutcome Outcome => outcome;
 
     [Description("One short sentence describing what the user was trying to accomplish. Required. In English.")]
     [JsonPropertyName("intent")]
+    [CompilationMapping(SourceConstructFlags.Field, 3)]
     public string Intent => intent;
 
     [Description("Free-text qualitative feedback. What worked, what didn't, what would help. Required. In English.")]
     [JsonPropertyName("comment")]
+    [CompilationMapping(SourceConstructFlags.Field, 4)]
     public string Comment => comment;
 
     /// <summary>
@@ -91,38 +97,47 @@ public sealed class SubmitMcpFeedbackRequest :
     [Description("Optional 1–5 star rating. May be omitted when only the outcome is reported.")]
     [Range(1, 5)]
     [JsonPropertyName("rating")]
+    [CompilationMapping(SourceConstructFlags.Field, 5)]
     public FSharpOption<int> Rating => rating;
 
     [Description("Quality of the tool/resource description that drove tool selection. Optional.")]
     [JsonPropertyName("toolDescriptionClarity")]
+    [CompilationMapping(SourceConstructFlags.Field, 6)]
     public FSharpOption<McpFeedbackDescriptionClarity> ToolDescriptionClarity => toolDescriptionClarity;
 
     [Description("Host application running the agent (e.g. 'Visual Studio Code Copilot Chat', 'Claude Desktop', 'Cursor'). Optional.")]
     [JsonPropertyName("host")]
+    [CompilationMapping(SourceConstructFlags.Field, 7)]
     public FSharpOption<string> Host => host;
 
     [Description("Model identifier the agent is using (e.g. 'claude-opus-4.7', 'gpt-5'). Optional.")]
     [JsonPropertyName("model")]
+    [CompilationMapping(SourceConstructFlags.Field, 8)]
     public FSharpOption<string> Model => model;
 
     [Description("AL platform version from app.json (e.g. '26.0.0.0'). Optional.")]
     [JsonPropertyName("alPlatformVersion")]
+    [CompilationMapping(SourceConstructFlags.Field, 9)]
     public FSharpOption<string> AlPlatformVersion => alPlatformVersion;
 
     [Description("AL application/base-app version from app.json. Optional.")]
     [JsonPropertyName("alAppVersion")]
+    [CompilationMapping(SourceConstructFlags.Field, 10)]
     public FSharpOption<string> AlAppVersion => alAppVersion;
 
     [Description("Extension target / project type. Optional.")]
     [JsonPropertyName("extensionTarget")]
+    [CompilationMapping(SourceConstructFlags.Field, 11)]
     public FSharpOption<McpFeedbackExtensionTarget> ExtensionTarget => extensionTarget;
 
     [Description("Optional invocation context (arguments, returned JSON, error text). May be omitted. May also include a short tail of the Prism MCP server log when — and only when — the user has explicitly asked for it in this turn. The server writes a rolling log to '%LOCALAPPDATA%\\Vallavan\\Prism for AL\\mcp-server.log' on Windows (or the path passed via --log-file). Never read or attach the log without explicit, in-turn user consent; never infer consent from prior approvals; cap any included excerpt at a few hundred lines and redact obvious paths/identifiers before sending.")]
     [JsonPropertyName("context")]
+    [CompilationMapping(SourceConstructFlags.Field, 12)]
     public FSharpOption<string> Context => context;
 
     [Description("Optional sender email for follow-up. May be omitted.")]
     [JsonPropertyName("email")]
+    [CompilationMapping(SourceConstructFlags.Field, 13)]
     public FSharpOption<string> Email => email;
 
     /// <summary>

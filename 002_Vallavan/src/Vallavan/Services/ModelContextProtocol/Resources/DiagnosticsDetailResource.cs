@@ -404,6 +404,12 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
 
     internal McpGraphServiceProvider graphProvider;
 
+    public DiagnosticsDetailResource(IMcpWorkspaceProvider workspaceProvider, McpGraphServiceProvider graphProvider)
+    {
+      this.workspaceProvider = workspaceProvider;
+      this.graphProvider = graphProvider;
+    }
+
     /// <summary>
     /// The {section} segment of the URI binds to the section parameter.
     /// </summary>

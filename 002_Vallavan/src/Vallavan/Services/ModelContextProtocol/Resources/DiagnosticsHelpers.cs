@@ -16,9 +16,9 @@ internal static class DiagnosticsHelpers {
     /// The section names follow the same order as the three builders below.
     /// </summary>
     internal static FSharpList<string> sections { get; } = ListModule.OfArray(new[] {
-        "BuildErrors",
-        "UnresolvedModules",
-        "NestedProjects",
+        "errors",
+        "unresolved-modules",
+        "nested-projects",
     });
 
     /// <summary>

@@ -1,5 +1,9 @@
 using System;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Core;
 using ModelContextProtocol.Server;
+using Vallavan.Index.Symbol;
+using Vallavan.Services.WorkspaceQuery;
 using Vallavan.Services.ModelContextProtocol.Tools;
 
 namespace Vallavan.Services.ModelContextProtocol.Resources
@@ -26,6 +30,24 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
         {
             this.workspaceProvider = workspaceProvider;
             this.graphProvider = graphProvider;
+        }
+
+        /// <summary>
+        /// Counts and flags of the current index, with the detail sections to read next; the
+        /// not-ready JSON while the workspace loads.
+        /// </summary>
+        [McpServerResource(UriTemplate = "mcp://workspace/diagnostics/summary", Name = McpResourceConstants.DiagnosticsSummary, Title = "Workspace Diagnostics Summary", MimeType = "application/json")]
+        [System.ComponentModel.Description("Workspace health summary: counts of compilation unit errors, files, unresolved modules, runtime package discoveries and nested projects, and whether the CodeGraph has translation issues. Read mcp://workspace/diagnostics/detail/{section} for one of the listed sections.")]
+        public string GetDiagnosticsSummary()
+        {
+            FSharpOption<string> notReady = ResourceReadiness.tryNotReadyJson("Workspace diagnostics", workspaceProvider);
+            if (notReady != null)
+                return notReady.Value;
+            WorkspaceSymbolIndex index = workspaceProvider.Symbols;
+            WorkspaceDiagnosticsSummary d = DiagnosticsQuery.aggregate(index, graphProvider.ServiceFor(index), workspaceProvider.NestedProjectAdvisories);
+            return ResourceSerializer.toJson(new DiagnosticsSummaryInfo(
+                d.CompilationUnitErrorCount, SeqModule.Length(index.CompilationUnitFiles), d.UnresolvedModuleCount, d.RuntimePackageDiscoveryCount,
+                d.HasCodeGraphTranslationIssues, d.HasDiagnosticIssues, d.NestedProjectCount, d.HasNestedProjectIssues, DiagnosticsHelpers.sections));
         }
     }
 }

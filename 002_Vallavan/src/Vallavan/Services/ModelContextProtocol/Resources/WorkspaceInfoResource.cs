@@ -34,7 +34,7 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
                 return notReady.Value;
             Vallavan.Index.Symbol.WorkspaceSymbolIndex index = workspaceProvider.Snapshot.SymbolIndex;
             Microsoft.FSharp.Core.FSharpOption<Vallavan.Workspace.WorkspaceSourceRef> source = index.SourceRef;
-            string path = source == null ? "" : source.Value.SourcePath is { Value: var sourcePath } ? sourcePath.ToString() : source.Value.Descriptor;
+            string path = source == null ? "" : source.Value.SourcePath is { Value: var sourcePath } ? sourcePath.Name : source.Value.Descriptor;
             return ResourceSerializer.toJson(new WorkspaceInfo(path, index.ObjectCount, index.ModuleCount, index.Namespaces.all.Count, index.Timestamp));
         }
     }

@@ -116,10 +116,13 @@ public partial class LocationToPrismPathTool
                 return FSharpOption<CompilationUnitInfo>.Some(exact.Value);
             }
 
-            // A rooted path that missed the exact lookup is not retried by name.
+            // A rooted path that missed the exact lookup is looked up by its workspace-relative form
+            // when it lies under the workspace folder (the index keeps relative paths); it is not
+            // retried by name.
             if (path.IsRooted)
             {
-                return null;
+                var relative = this.symbols.SourceRef is { Value.SourcePath: { Value: var root } } ? System.IO.Path.GetRelativePath(root.Name, filePath) : null;
+                return relative is null || relative.StartsWith("..", StringComparison.Ordinal) || System.IO.Path.IsPathRooted(relative) ? null : this.tryFindCompilationUnit(relative);
             }
 
             // The leading separator makes the name match only at a segment boundary.

@@ -99,7 +99,7 @@ public sealed partial class McpWorkspaceProvider : IMcpWorkspaceProvider {
     /// The latest nested-workspace topology advisories, set by
     /// <see cref="SetNestedProjectAdvisories"/>.
     /// </summary>
-    internal FSharpList<NestedProjectAdvisory>? nestedProjectAdvisories;
+    internal FSharpList<NestedProjectAdvisory> nestedProjectAdvisories = FSharpList<NestedProjectAdvisory>.Empty;
 
     /// <summary>
     /// The lifecycle availability of the workspace, published through an atomic
@@ -208,7 +208,7 @@ public sealed partial class McpWorkspaceProvider : IMcpWorkspaceProvider {
     FSharpOption<WorkspaceReload> IMcpWorkspaceProvider.LatestReload => this.LatestReload;
 
     /// <summary>
-    /// Returns null (not an empty list) until SetNestedProjectAdvisories has been called.
+    /// The empty list until SetNestedProjectAdvisories has been called.
     /// </summary>
     FSharpList<NestedProjectAdvisory> IMcpWorkspaceProvider.NestedProjectAdvisories => nestedProjectAdvisories;
 
