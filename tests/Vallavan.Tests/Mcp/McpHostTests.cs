@@ -15,8 +15,9 @@ namespace Vallavan.Tests.Mcp;
 /// The HTTP server as the program builds it, on a loopback port, behind the licence check with no
 /// licence key, over a workspace written to a temp folder: a client sees the tools, reload_workspace
 /// loads the workspace, a tool of a licensed group is refused with the feature_not_licensed error,
-/// a request naming a foreign host is refused with 403, and every free resource and tool answers from
-/// the workspace (feedback goes to the site stand-in on the development site's loopback port).
+/// a request naming a foreign host is refused with 403, every listed resource (free or gated) reads
+/// and every free tool answers from the workspace (feedback goes to the site stand-in on the
+/// development site's loopback port), and a bad argument gets the tool's error result.
 public sealed class McpHostTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-").FullName;
@@ -52,7 +53,7 @@ public sealed class McpHostTests : IDisposable
             await using (var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = url })))
             {
                 var tools = (await client.ListToolsAsync((ModelContextProtocol.RequestOptions)null)).Select(t => t.Name).ToHashSet();
-                Assert.Contains("reload_workspace", tools);
+                Assert.Equal(McpMetadata.Tools.Select(t => t.Name).ToHashSet(), tools);
                 Assert.Contains("submit_mcp_feedback", tools);
 
                 // The free reload tool reads the file added since the first load and answers the new figures.
@@ -61,19 +62,20 @@ public sealed class McpHostTests : IDisposable
                 Assert.Matches("\"objectCount\":\\s*2\\b", reloaded.StructuredContent.ToString());
                 Assert.Contains("completed", reloaded.StructuredContent.ToString());
 
-                // Every free resource (templates with a real section) answers from the workspace.
+                // Every resource is listed and readable whatever the licence (the free group among them);
+                // a template is read with a real section or module id and answers from the workspace.
                 string text(ReadResourceResult r) => string.Join("\n", r.Contents.OfType<TextResourceContents>().Select(c => c.Text));
                 var listed = (await client.ListResourcesAsync()).Select(r => r.Uri)
                     .Concat((await client.ListResourceTemplatesAsync()).Select(t => t.UriTemplate)).ToHashSet();
-                var free = McpMetadata.ResourceRoutes.Where(r => McpRegistry.FreeResourceTypes.Contains(r.Item2)).Select(r => r.Item1).ToHashSet();
-                Assert.Subset(listed, free);
-                Assert.Equal(McpRegistry.FreeResourceTypes.Length, free.Count);
-                var uris = free.Select(r => r.Replace("{section}", r.Contains("diagnostics") ? "errors" : "find_symbols")).ToList();
+                Assert.Equal(McpMetadata.ResourceRoutes.Select(r => r.Item1).ToHashSet(), listed);
+                Assert.Equal(McpRegistry.FreeResourceTypes.Length, McpMetadata.ResourceRoutes.Count(r => McpRegistry.FreeResourceTypes.Contains(r.Item2)));
+                var uris = listed.Select(r => r.Replace("{section}", r.Contains("diagnostics") ? "errors" : "find_symbols")
+                    .Replace("{moduleId}", "11111111-2222-3333-4444-555555555555")).ToList();
                 var expected = new Dictionary<string, string>
                 {
                     ["mcp://workspace/info"] = "\"path\":\\s*" + Regex.Escape(JsonSerializer.Serialize(folder)) + ",\\s*\"objectCount\":\\s*2", ["mcp://workspace/diagnostics/summary"] = "\"fileCount\":\\s*2",
                     ["mcp://workspace/symbols/status"] = "active", ["mcp://tools/guide"] = "find_symbols", ["mcp://tools/guide/find_symbols"] = "queryRegex",
-                    ["mcp://workspace/diagnostics/detail/errors"] = "\"errors\":\\s*\\[",
+                    ["mcp://workspace/diagnostics/detail/errors"] = "\"errors\":\\s*\\[", ["mcp://workspace/modules/11111111-2222-3333-4444-555555555555/files"] = "Greeting.al",
                 };
                 Assert.Superset(expected.Keys.ToHashSet(), uris.ToHashSet());
                 foreach (var uri in uris)
