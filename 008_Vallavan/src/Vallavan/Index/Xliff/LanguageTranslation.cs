@@ -97,7 +97,7 @@ public static partial class LanguageTranslation
 
     // The position is all zeros because this reference is built for lookup and does not come from
     // source text.
-    var reference = ObjectReference.NewConditional(nodeKind, Reference.NewNameReference(new QualifiedName([new Identifier(unhashedTransId.ToIdentifierText(), new Position(0, 0, 0, 0))])));
+    var reference = new ObjectReference(nodeKind, Reference.NewNameReference(new QualifiedName([new Identifier(unhashedTransId.ToIdentifierText(), new Position(0, 0, 0, 0))])));
 
     var result = SeqModule.TryExactlyOne(symbols.FindQualified(reference));
 
@@ -178,18 +178,18 @@ public static partial class LanguageTranslation
 
         // Units with a target-scoped note get their notes printed, and their message text is
         // replaced by " *" further down.
-        if (transUnit.Notes.Any(x => x.AppliesTo == "target"))
+        if (transUnit.Notes.Any(x => x.Annotates is { IsSome: true, Value: "target" }))
         {
           // If a note targeting the target text exists, show this just above the message.
           var interestingNotes =
-            transUnit.Notes.Where(x => x.AppliesTo == "target");
+            transUnit.Notes.Where(x => x.Annotates is { IsSome: true, Value: "target" });
 
           sb.Scope($"Notes", FuncConvert.FromAction(() =>
           {
             foreach (var note in interestingNotes)
             {
-              var anno = note.Annotates is null ? "" : $" | re: {note.Annotates}";
-              sb.AppendLine($"{note.FromTool ?? "Unknown"}{anno}: {note.Text}");
+              var anno = note.Annotates.IsNone ? "" : $" | re: {note.Annotates.Value}";
+              sb.AppendLine($"{(note.From.IsSome ? note.From.Value : "Unknown")}{anno}: {note.Text}");
             }
           }));
         }
@@ -201,31 +201,29 @@ public static partial class LanguageTranslation
         if (fileTargetLanguage.IsValueSome)
         {
           var targetLanguage = fileTargetLanguage.Item;
-          // When the lookup fails, trsKvs stays null and an empty list is used, so only the file's
-          // own target language line is written.
-          file.retrieveTranslationsByTranslationUnit(transUnit).TryGetValue(out var trsKvs);
-          var trsMsgs = trsKvs ?? ImmutableArray<KeyValuePair<string, string>>.Empty;
+          // A file holds one target language, so only the file's own target language line is written.
+          var trsMsgs = ImmutableArray<KeyValuePair<string, string>>.Empty;
 
-          var targetLanguages = trsMsgs.Select(kv => kv.Key).Append(targetLanguage.FunctionalBcp47Tag());
+          var targetLanguages = trsMsgs.Select(kv => kv.Key).Append(targetLanguage.Name);
           translMsgBuffer = new StringBuilder();
 
           foreach (var transMsg in trsMsgs)
           {
-            translMsgBuffer.AppendLine($"{file.SourceLanguage.FunctionalBcp47Tag()}→{transMsg.Key} · {transMsg.Value}");
+            translMsgBuffer.AppendLine($"{file.SourceLanguage.Name}→{transMsg.Key} · {transMsg.Value}");
           }
 
           // This line has no line break. The message text or " *" is appended right after it.
-          translMsgBuffer.Append($"{file.SourceLanguage.FunctionalBcp47Tag()}→{targetLanguage.FunctionalBcp47Tag()} · ");
+          translMsgBuffer.Append($"{file.SourceLanguage.Name}→{targetLanguage.Name} · ");
         }
         else
         {
           var emptyTarget = " -- none -- ";
           var targetLanguages = "x";
-          translMsgBuffer = new StringBuilder($"{file.SourceLanguage.FunctionalBcp47Tag()}→{targetLanguages} · {emptyTarget}");
+          translMsgBuffer = new StringBuilder($"{file.SourceLanguage.Name}→{targetLanguages} · {emptyTarget}");
         }
 
-        if (!transUnit.Notes.Any(x => x.AppliesTo == "target"))
-          translMsgBuffer.Append(transUnit.Msgstr.Select(x => x.ToString()).StringJoin(""));
+        if (!transUnit.Notes.Any(x => x.Annotates is { IsSome: true, Value: "target" }))
+          translMsgBuffer.Append((transUnit.Target is null ? "" : transUnit.Target.Value.Text));
         else
           translMsgBuffer.Append($" *");
 
@@ -247,21 +245,6 @@ public static partial class LanguageTranslation
         }
 
         bool hasPrinted = false;
-        if (symbols.AppDescriptor(transUnit.Id.ToString()) is { } appDescriptor)
-        {
-          hasPrinted = true;
-          var hasContext = containingTransUnit.hasLogContext(appDescriptor.Key);
-          if (hasContext)
-          {
-
-            var contextPre = hasContext ? $"|⌁ {containingTransUnit.LogContext()}" : "";
-            postMessageAppendix = $" *{appDescriptor.State()}{appDescriptor.TranslationValueMatchesDefault()}{contextPre}<{appDescriptor.Key}>";
-          }
-          else
-          {
-            postMessageAppendix = $" *{appDescriptor.State()}{appDescriptor.TranslationValueMatchesDefault()}<{appDescriptor.Key}>";
-          }
-        }
 
         // Only a non-empty log context rewrites the member info. An app descriptor with no context
         // leaves it unchanged.
@@ -276,7 +259,7 @@ public static partial class LanguageTranslation
           translationMemberInfo = $"{contextPre}{translationMemberInfo}{contextPost}".Trim();
         }
 
-        var sourceTarget = $"{matchIcon} {sourceLanguage.FunctionalBcp47Tag()} → {translMsgBuffer}";
+        var sourceTarget = $"{matchIcon} {sourceLanguage.Name} → {translMsgBuffer}";
         sb.AppendLine($"{preMessageAppendix}{sourceTarget}{postMessageAppendix}");
         // End-user output pads to the width of int.MaxValue's digits (at least 20 characters);
         // otherwise the literal 20 is printed, left-aligned to 20. That is a fixed-width prefix

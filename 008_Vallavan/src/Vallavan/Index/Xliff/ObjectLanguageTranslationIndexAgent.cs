@@ -3,6 +3,7 @@ using System.Diagnostics;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
+using Agent = Vallavan.Basis.Agent;
 using Vallavan.Syntax.Xliff;
 
 namespace Vallavan.Index.Xliff;
@@ -228,10 +229,10 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
                 Reason =
                     matchedFileName switch
                     {
-                        { IsFileName: true } =>
-                        $"file name mismatch",
+                        { IsObjectNotFound: true } =>
+                        $"object not in file",
 
-                        { IsOriginal: true } =>
+                        { IsNotOriginal: true } =>
                         $"original mismatch",
 
                         _ =>
@@ -245,7 +246,7 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
         // Units are grouped by module, then by component file name, then by file element, so each
         // file element of the index gets a table of its own.
         foreach (var translationModuleGroup in
-            from kv in this.index
+            from kv in this.index.Unsafe
             from translationUnit in kv.Value
             group translationUnit by translationUnit.moduleId)
         {
@@ -327,7 +328,7 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
         {
             return this.PostAndAsyncReply(
                 FuncConvert.FromFunc<Agent.Reply<Unit>, ObjectLanguageTranslationIndexAgentMessage>(
-                    ObjectLanguageTranslationIndexAgentMessage.NewCreate));
+                    ObjectLanguageTranslationIndexAgentMessage.NewCreate), null);
         }
 
         return builder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(unitVar =>
@@ -355,7 +356,7 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
     {
         return this.PostAndAsyncReply(
             FuncConvert.FromFunc<Agent.Reply<Unit>, ObjectLanguageTranslationIndexAgentMessage>(
-                ObjectLanguageTranslationIndexAgentMessage.NewDestroy));
+                ObjectLanguageTranslationIndexAgentMessage.NewDestroy), null);
     }
 
     public async ValueTask DisposeAsync()

@@ -119,7 +119,7 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
         return ImmutableArray.CreateRange(
             SeqModule.Map(
                 FuncConvert.FromFunc<int, ObjectLanguageTranslationKey>(
-                    o => new ObjectLanguageTranslationKey(o, languageMapping, logger)
+                    o => new ObjectLanguageTranslationKey(languageMapping.Source, languageMapping.Target, symbols.ModuleId(o), symbols.ObjectReference(o).Type, symbols.Name(o))
                 ),
                 objects
             )
@@ -178,13 +178,15 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
         );
     }
 
-    public FSharpAsync<Unit> CreateAsync(int @object, LanguageToLanguage languageMapping, bool isExtended)
+    public FSharpAsync<Unit> CreateAsync(int @object, LanguageToLanguage languageMapping, bool isExtended) =>
+        this.CreateAsync(this.CreateObjectKeys(@object, languageMapping, isExtended));
+
+    public FSharpAsync<Unit> CreateAsync(ImmutableArray<ObjectLanguageTranslationKey> keys)
     {
         if (Volatile.Read(ref initState) < 1)
             LanguagePrimitives.IntrinsicFunctions.FailInit();
         Func<Task> create = async () =>
         {
-            var keys = this.CreateObjectKeys(@object, languageMapping, isExtended);
             var builder = new ListCollector<ObjectLanguageTranslationKey>();
             foreach (var key in keys)
             {
@@ -210,9 +212,9 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
                     this.symbols,
                     this.logger
                 );
-                // A key reported as already existing is left out and is neither stored nor
-                // announced.
-                if (result.IsAlreadyExists)
+                // A key whose object has no translation node is left out and is neither stored
+                // nor announced.
+                if (result is null)
                     continue;
                 results.Add(new KeyValuePair<ObjectLanguageTranslationKey, ObjectLanguageTranslationIndexAgent>(
                     key,
@@ -292,17 +294,18 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
             {
                 var instance = (WorkspaceLanguageTranslationIndexAgentMessage.Create)msg;
                 await FSharpAsync.StartAsTask(
-                    this.CreateAsync(instance.Object, instance.LanguageMapping, instance.IsExtended),
+                    this.CreateAsync(instance.Item1),
                     null,
                     null
                 );
+                instance.Item2.Ok(null);
             }
-            else if (msg.IsEvict)
+            else
             {
-                var instance = (WorkspaceLanguageTranslationIndexAgentMessage.Evict)msg;
-                var keys = instance.Objects
-                    .SelectMany(o => this.CreateObjectKeys(o, instance.LanguageMapping, instance.IsExtended))
-                    .ToImmutableArray();
+                // Destroy names its keys; DestroyAll takes every key.
+                var keys = msg is WorkspaceLanguageTranslationIndexAgentMessage.Destroy instance
+                    ? instance.Item
+                    : ImmutableArray.CreateRange(this.objectAgentsUnsafe.Keys);
                 // Eviction removes each key from both the snapshot and the dictionary, then
                 // publishes the snapshot once after the loop.
                 var mutableSnapshot = objectsAgentsSnapshot.ToBuilder();
@@ -314,7 +317,7 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
                     Debug.Assert(removed);
                     this.objectAgentsUnsafe.Remove(key);
                     // Stopping is not awaited, and evicted keys raise no destroyed event.
-                    _ = value.StopAsync(StopDirective.ContinueAndEvict);
+                    _ = value.StopAsync();
                 }
 
                 Interlocked.Exchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable());
@@ -334,7 +337,7 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
             LanguagePrimitives.IntrinsicFunctions.FailInit();
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
             FuncConvert.FromFunc<Unit, FSharpAsync<ErrorDirective>>(
-                _ => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ErrorDirective.Ignore)
+                _ => ExtraTopLevelOperators.DefaultAsyncBuilder.Return(ErrorDirective.Continue)
             )
         );
     }
@@ -372,7 +375,7 @@ public sealed class WorkspaceLanguageTranslationIndexAgent
             // still lists the agent while it is shutting down.
             Func<Task> destroy = async () =>
             {
-                await sourceAgent.StopAsync(StopDirective.Discontinue);
+                await sourceAgent.StopAsync();
                 bool removed = this.objectAgentsUnsafe.Remove(key);
                 Debug.Assert(removed);
                 // With the counter at zero, a removal drops only its own entry from the dictionary

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Threading.Tasks;
+using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using Vallavan.Basis;
+using Vallavan.FileSystem;
+using Vallavan.Index;
+using Vallavan.Index.Symbol;
+using Vallavan.Index.Xliff;
+using Vallavan.Syntax;
+using Vallavan.Syntax.Xliff;
+using Vallavan.Workspace;
+
+namespace Vallavan.Tests.Index;
+
+public class TranslationIndexTests
+{
+    [Fact]
+    public async Task TheObjectsTranslationIndexFindsTheTableCaptionsTranslation()
+    {
+        string root = Directory.CreateTempSubdirectory("xlf-").FullName;
+        try
+        {
+            const string appId = "11111111-2222-3333-4444-555555555555";
+            File.WriteAllText(Path.Combine(root, "app.json"),
+                $$"""{ "id": "{{appId}}", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(root, "Note.al"), "table 50100 \"Customer Note\" { Caption = 'Customer Note'; fields { field(1; Code; Code[20]) { } } }");
+            // The unit's id names the table and its Caption property by their name hashes, as the compiler writes them.
+            string unitId = $"Table {TranslationNodeHash.ofSpan("Customer Note")} - Property {TranslationNodeHash.ofSpan("Caption")}";
+            Directory.CreateDirectory(Path.Combine(root, "Translations"));
+            File.WriteAllText(Path.Combine(root, "Translations", "Hello.de-DE.xlf"), $"""
+                <?xml version="1.0" encoding="utf-8"?>
+                <xliff version="1.2" xmlns="urn:oasis:names:tc:xliff:document:1.2">
+                  <file datatype="xml" source-language="en-US" target-language="de-DE" original="Hello">
+                    <body><group id="body">
+                      <trans-unit id="{unitId}" translate="yes"><source>Customer Note</source><target>Kundennotiz</target></trans-unit>
+                    </group></body>
+                  </file>
+                </xliff>
+                """);
+
+            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
+            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
+            var discoveryOptions = new WorkspaceDiscoveryOptions(
+                FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
+                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
+                Serilog.Core.Logger.None, null, ModuleFormats.All);
+            var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
+                input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
+            var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
+            WorkspaceSymbolIndex index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+
+            var key = new ObjectLanguageTranslationKey(LanguageTag.Of("en-US"), LanguageTag.Of("de-DE"), Guid.Parse(appId), ObjectType.Table, "Customer Note");
+            var agent = (await LanguageTranslation.createSymbolTranslationIndex(key, index, Serilog.Core.Logger.None)).Value;
+
+            Assert.True(agent.IsReady);
+            var text = new PrettyTextBuilder(null);
+            agent.Print(text, true);
+            Assert.Contains("Kundennotiz", text.ToString());
+            Assert.Contains(unitId, text.ToString());
+            await agent.StopAsync();
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+}
