@@ -18,3 +18,10 @@ public static partial class Typex_VirtualDeclaration
     private static FSharpValueOption<Identifier> ToValueOption(FSharpOption<Identifier> field) =>
         field is null ? FSharpValueOption<Identifier>.ValueNone : FSharpValueOption<Identifier>.NewValueSome(field.Value);
 }
+
+public static partial class Typex_VirtualDeclaration
+{
+    /// <summary>A system field has no written name: its identifier is the virtual one of its kind.</summary>
+    public static Identifier VirtualId(SystemField systemField) =>
+        VirtualDeclarations.virtualizeId(VirtualDeclarationKind.NewForSystemField(systemField.Kind), FSharpValueOption<Identifier>.ValueNone);
+}
