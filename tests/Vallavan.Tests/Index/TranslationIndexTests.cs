@@ -52,15 +52,21 @@ public class TranslationIndexTests
             var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
             WorkspaceSymbolIndex index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
 
-            var key = new ObjectLanguageTranslationKey(LanguageTag.Of("en-US"), LanguageTag.Of("de-DE"), Guid.Parse(appId), ObjectType.Table, "Customer Note");
-            var agent = (await LanguageTranslation.createSymbolTranslationIndex(key, index, Serilog.Core.Logger.None)).Value;
+            // The workspace's agent offers the language pair of its one translation file and builds the table's index.
+            var workspaceAgent = new WorkspaceLanguageTranslationIndexAgent(index, Serilog.Core.Logger.None);
+            var mapping = Assert.Single(workspaceAgent.LanguageMappings);
+            Assert.Equal("de-DE", mapping.Target.Name);
+            int table = Assert.Single(index.ObjectSymbols);
+            await FSharpAsync.StartAsTask(workspaceAgent.CreateAsync(table, mapping, false), null, null);
+            var agent = Assert.Single(workspaceAgent.TryFind(table, mapping, false));
 
-            Assert.True(agent.IsReady);
+            Assert.True(workspaceAgent.HasObjectTranslationsReady(table, mapping, false));
             var text = new PrettyTextBuilder(null);
             agent.Print(text, true);
             Assert.Contains("Kundennotiz", text.ToString());
             Assert.Contains(unitId, text.ToString());
             await agent.StopAsync();
+            await workspaceAgent.DisposeAsync();
         }
         finally
         {

@@ -17,7 +17,7 @@ using Vallavan.Workspace;
 namespace Vallavan.Index.Xliff;
 
 [Serializable, Resource(ResourceOptions.Shared), Sealed]
-public sealed class WorkspaceLanguageTranslationIndexAgent
+public sealed partial class WorkspaceLanguageTranslationIndexAgent
     : ChannelAgent<WorkspaceLanguageTranslationIndexAgentMessage>,
       IAgentProtocol<WorkspaceLanguageTranslationIndexAgentMessage>
 {
