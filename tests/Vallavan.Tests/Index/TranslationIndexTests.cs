@@ -24,13 +24,15 @@ public class TranslationIndexTests
         try
         {
             const string appId = "11111111-2222-3333-4444-555555555555";
-            File.WriteAllText(Path.Combine(root, "app.json"),
+            // The app sits in a folder of the workspace, so its translation file is read through the module's provider.
+            string app = Directory.CreateDirectory(Path.Combine(root, "Hello")).FullName;
+            File.WriteAllText(Path.Combine(app, "app.json"),
                 $$"""{ "id": "{{appId}}", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
-            File.WriteAllText(Path.Combine(root, "Note.al"), "table 50100 \"Customer Note\" { Caption = 'Customer Note'; fields { field(1; Code; Code[20]) { } } }");
+            File.WriteAllText(Path.Combine(app, "Note.al"), "table 50100 \"Customer Note\" { Caption = 'Customer Note'; fields { field(1; Code; Code[20]) { } } }");
             // The unit's id names the table and its Caption property by their name hashes, as the compiler writes them.
             string unitId = $"Table {TranslationNodeHash.ofSpan("Customer Note")} - Property {TranslationNodeHash.ofSpan("Caption")}";
-            Directory.CreateDirectory(Path.Combine(root, "Translations"));
-            File.WriteAllText(Path.Combine(root, "Translations", "Hello.de-DE.xlf"), $"""
+            Directory.CreateDirectory(Path.Combine(app, "Translations"));
+            File.WriteAllText(Path.Combine(app, "Translations", "Hello.de-DE.xlf"), $"""
                 <?xml version="1.0" encoding="utf-8"?>
                 <xliff version="1.2" xmlns="urn:oasis:names:tc:xliff:document:1.2">
                   <file datatype="xml" source-language="en-US" target-language="de-DE" original="Hello">
