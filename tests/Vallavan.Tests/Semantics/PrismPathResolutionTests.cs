@@ -66,6 +66,13 @@ public class PrismPathResolutionTests
             Assert.Null(Resolve(Named(PrismPathStepKind.Field, "Missing")));
             // The empty path is the object itself.
             Assert.IsType<NodePath.ObjectStep>(Resolve().Value);
+
+            // A position inside the field's name finds the field's path (the local-key fold); one elsewhere in its
+            // declaration finds it through the enclosing declaration.
+            string text = File.ReadAllText(Path.Combine(root, "Greeting.al"));
+            FSharpValueOption<NodePath> atName = PrismPathHelpers.tryNodePathAtPosition(table, text.IndexOf("Text;") + 1, item, index.Object(table));
+            Assert.Equal("Field(#2=Text)", atName.Value.Label(true));
+            Assert.Equal("Field(#2=Text)", PrismPathHelpers.tryNodePathAtPosition(table, text.IndexOf("[100]"), item, index.Object(table)).Value.Label(true));
         }
         finally
         {
