@@ -1,16 +1,19 @@
+using System.Text;
 using System.Windows;
 using Microsoft.FSharp.Control;
+using Serilog;
 using Vallavan.Basis;
 using Vallavan.Prism.Mvvm.ViewModels.Pages;
+using Vallavan.PrismCmd;
 using Vallavan.Services;
+using Vallavan.Services.FeatureTelemetry;
 
 namespace Vallavan.Prism.Desktop;
 
 /// <summary>
 /// What the Data and privacy page shows: the consent choice saved in the user settings, the
 /// PRISM_AL_SEND_TELEMETRY switch, and the times that <see cref="OutboundActivity"/> recorded for
-/// each flow this session. This program sends no install notice and builds no feature-usage
-/// example post, so those read as not sent and none.
+/// each flow this session. This program sends no install notice, so it reads as not sent.
 /// </summary>
 public sealed class DataAndPrivacySource : IDataAndPrivacySource
 {
@@ -34,7 +37,14 @@ public sealed class DataAndPrivacySource : IDataAndPrivacySource
     public DateTimeOffset? LastSent(RecordedFlow flow) =>
         OutboundActivity.tryLastSent(flow) is { } sent ? sent.Value : null;
 
-    public string? FeatureUsageExample() => null;
+    /// <summary>
+    /// The feature-usage collector's sample post (one pseudonymized event), serialized as it is sent.
+    /// </summary>
+    public string? FeatureUsageExample()
+    {
+        using var collector = FeatureTelemetryCollector.New(new CliFeatureTelemetryContext(TelemetryConsent.mirroredSettingsFile, Log.Logger), Log.Logger);
+        return Encoding.UTF8.GetString(FeatureTelemetryCollector.Serialize(collector.Example()));
+    }
 
     public event EventHandler? Changed;
 }

@@ -14,7 +14,7 @@ namespace Vallavan.Prism.Desktop;
 /// <summary>
 /// The main window's pages: each kind whose page view model compiles gets that type and an
 /// instance as its data context; the other kinds resolve to no page and are not listed. Settings
-/// holds the user settings, with Data and privacy beneath it.
+/// holds the user settings, with Launch settings and Data and privacy beneath it.
 /// </summary>
 public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndPrivacySource privacy, IEscapeClosesWindow escapeClosesWindow)
     : IPageNavigationItemProvider
@@ -58,6 +58,12 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
                 break;
             case PrismPageKind.Settings:
                 item.DataContext = dataContext ?? new WorkspaceSettingsViewModel(false, PrismEnv.UserSettingsPath, null, null);
+                item.Items.Add(new PageNavigationItemViewModel(_ => typeof(LaunchSettingsPage))
+                {
+                    PageKind    = PrismPageKind.Settings,
+                    Title       = "Launch settings",
+                    DataContext = new LaunchSettingsPage(dialogs),
+                });
                 item.Items.Add(new PageNavigationItemViewModel(_ => typeof(DataAndPrivacyViewModel))
                 {
                     PageKind    = PrismPageKind.Settings,

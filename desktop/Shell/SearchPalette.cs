@@ -16,7 +16,7 @@ namespace Vallavan.Prism.Desktop;
 /// (Report.loadSymbolsAsync), and each request of the palette is answered by 002's palette engine: the
 /// filter tokens (PaletteFilterModule.parse) and the completions of the one being typed, the typed text (ParsedQueryModule.parse), the objects
 /// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index;
-/// the preview of a result is its source (SourceQuery.lookUpSourceCode).
+/// the preview of a result is its source (SourceQuery.lookUpSourceCode), and opening it shows that source in a window.
 /// </summary>
 public static class SearchPalette
 {
@@ -37,11 +37,11 @@ public static class SearchPalette
         var members = PaletteMemberIndex.build(symbols);
         var palette = new SearchPaletteViewModel(
             (request, ct) => Search(symbols, members, request, ct),
-            hit =>
+            // Opening a result shows its declaration's source.
+            async hit =>
             {
-                // The program has no source window: opening a result names where it is.
-                dialogs.InformationDialog(hit.Name, hit.Target is PrismPath path ? path.UriString : hit.Detail ?? "");
-                return Task.CompletedTask;
+                if (hit.Target is PrismPath path) await SourceWindow.ShowAsync(path, symbols, dialogs, escapeClosesWindow);
+                else dialogs.InformationDialog(hit.Name, hit.Detail ?? "");
             },
             Log.Logger, escapeClosesWindow,
             // The preview is the declaration's source, as get_source_code answers it.

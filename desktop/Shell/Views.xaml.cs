@@ -1,4 +1,5 @@
 using System.Windows;
+using System.Windows.Controls;
 
 namespace Vallavan.Prism.Desktop;
 
@@ -9,4 +10,10 @@ namespace Vallavan.Prism.Desktop;
 public partial class Views : ResourceDictionary
 {
     public Views() => InitializeComponent();
+
+    /// <summary>A line chosen by Go to line is brought into view.</summary>
+    void ScrollSelectedIntoView(object sender, SelectionChangedEventArgs e)
+    {
+        if (sender is ListBox { SelectedItem: { } line } list) list.ScrollIntoView(line);
+    }
 }
