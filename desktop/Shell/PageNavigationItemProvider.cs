@@ -113,12 +113,18 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
     }
 
     /// <summary>
+    /// The main window turns to the feature dashboard.
+    /// </summary>
+    static void ShowFeatures() =>
+        (System.Windows.Application.Current.MainWindow?.DataContext as NavigationWindowViewModel)?.SelectPageByKind(PrismPageKind.Features);
+
+    /// <summary>
     /// The feature-usage window shows the example post; without one there is nothing to lay out.
     /// </summary>
     void ShowWhatsSent()
     {
         if (privacy.FeatureUsageExample() is { } post)
-            ShellWindow.ShowDialog(new FeatureUsageViewModel(post, () => { }, uri => { if (uri is not null) dialogs.Browse(uri); }, escapeClosesWindow));
+            ShellWindow.ShowDialog(new FeatureUsageViewModel(post, ShowFeatures, uri => { if (uri is not null) dialogs.Browse(uri); }, escapeClosesWindow));
         else
             dialogs.InformationDialog("What feature usage sends", "No feature usage has been recorded to show.");
     }

@@ -62,6 +62,15 @@ public static class SearchPalette
     /// </summary>
     public static SearchPaletteResults Search(WorkspaceSymbolIndex symbols, PaletteMember[] members, SearchPaletteRequest request, CancellationToken ct)
     {
+        // A prism: query (the G shortcut) names one declaration; its row opens the source there.
+        if (request.Query.StartsWith("prism:", StringComparison.OrdinalIgnoreCase))
+        {
+            PrismPath path;
+            try { path = PrismPathModule.parseUriString(request.Query.Trim(), true); }
+            catch (Exception error) { return new SearchPaletteResults([], error.Message); }
+            return new SearchPaletteResults([Group("Prism Path", [new SearchPaletteHit(path.UriString, null, null, null, path) { Kind = "Path" }], 1)], null!);
+        }
+
         // A token being typed at the end is offered its values, and is not yet a filter.
         var completions = PaletteFilterModule.completions(symbols, request.Query, 12);
         var (filter, text) = PaletteFilterModule.parse(completions.IsEmpty ? request.Query : PaletteFilterModule.dropUnfinishedToken(request.Query));
