@@ -14,7 +14,7 @@ namespace Vallavan.Prism.Desktop;
 /// <summary>
 /// The main window's pages: each kind whose page view model compiles gets that type and an
 /// instance as its data context; the other kinds resolve to no page and are not listed. Settings
-/// holds the user settings, with Data and privacy beneath it.
+/// holds the user settings, with Launch settings and Data and privacy beneath it.
 /// </summary>
 public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndPrivacySource privacy, IEscapeClosesWindow escapeClosesWindow)
     : IPageNavigationItemProvider
@@ -58,6 +58,12 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
                 break;
             case PrismPageKind.Settings:
                 item.DataContext = dataContext ?? new WorkspaceSettingsViewModel(false, PrismEnv.UserSettingsPath, null, null);
+                item.Items.Add(new PageNavigationItemViewModel(_ => typeof(LaunchSettingsPage))
+                {
+                    PageKind    = PrismPageKind.Settings,
+                    Title       = "Launch settings",
+                    DataContext = new LaunchSettingsPage(dialogs),
+                });
                 item.Items.Add(new PageNavigationItemViewModel(_ => typeof(DataAndPrivacyViewModel))
                 {
                     PageKind    = PrismPageKind.Settings,
@@ -107,12 +113,18 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
     }
 
     /// <summary>
+    /// The main window turns to the feature dashboard.
+    /// </summary>
+    static void ShowFeatures() =>
+        (System.Windows.Application.Current.MainWindow?.DataContext as NavigationWindowViewModel)?.SelectPageByKind(PrismPageKind.Features);
+
+    /// <summary>
     /// The feature-usage window shows the example post; without one there is nothing to lay out.
     /// </summary>
     void ShowWhatsSent()
     {
         if (privacy.FeatureUsageExample() is { } post)
-            ShellWindow.ShowDialog(new FeatureUsageViewModel(post, () => { }, uri => { if (uri is not null) dialogs.Browse(uri); }, escapeClosesWindow));
+            ShellWindow.ShowDialog(new FeatureUsageViewModel(post, ShowFeatures, uri => { if (uri is not null) dialogs.Browse(uri); }, escapeClosesWindow));
         else
             dialogs.InformationDialog("What feature usage sends", "No feature usage has been recorded to show.");
     }
