@@ -43,16 +43,7 @@ public class TranslationIndexTests
                 </xliff>
                 """);
 
-            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-            var discoveryOptions = new WorkspaceDiscoveryOptions(
-                FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-                Serilog.Core.Logger.None, null, ModuleFormats.All);
-            var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-                input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-            var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-            WorkspaceSymbolIndex index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+            WorkspaceSymbolIndex index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root);
 
             // The workspace's agent offers the language pair of its one translation file and builds the table's index.
             var workspaceAgent = new WorkspaceLanguageTranslationIndexAgent(index, Serilog.Core.Logger.None);

@@ -17,7 +17,7 @@ namespace Vallavan.Tests.Semantics;
 
 public class FindUsagesTests
 {
-    static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
+    internal static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
     {
         var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
         IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
