@@ -39,7 +39,7 @@ public sealed class GraphServerServiceTests
                 end;
             }
             """);
-        var index = await TurtleSparqlTests.LoadWorkspaceAsync(workspace);
+        var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(workspace);
         var java = FSharpOption<JavaRuntimeSettings>.Some(new JavaRuntimeSettings(TurtleSparqlTests.StandIn, null, false));
         var service = GraphServerService.New(new GraphServerServiceOptions(index.FileProvider, Vallavan.FileSystem.FilePath.New(workspace), index, java, java, Serilog.Core.Logger.None), null);
         var data = GraphServerEnv.resolveServiceDataPath(service.Id);

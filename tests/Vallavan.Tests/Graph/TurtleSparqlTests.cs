@@ -221,7 +221,7 @@ public sealed class TurtleSparqlTests : IDisposable
                 }
             }
             """);
-        var index = await LoadWorkspaceAsync(workspace);
+        var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(workspace);
 
         // The workspace goes to Turtle files as the graph service writes them, then to the stand-in.
         var graph = await TurtleUtils.buildFilesAsync(new TurtleUtils.Options(new GraphDetailingOptions(true, false, false), index, Triples, false,
@@ -257,20 +257,6 @@ public sealed class TurtleSparqlTests : IDisposable
             path.Add(node);
         Assert.Equal(4, path.Count);
         Assert.Equal((onAction, modify), (path[0], path[^1]));
-    }
-
-    internal static async Task<Vallavan.Index.Symbol.WorkspaceSymbolIndex> LoadWorkspaceAsync(string folder)
-    {
-        var source = Vallavan.Workspace.WorkspaceSourceRef.FromFilePath(folder).ResultValue;
-        var provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discovery = new Vallavan.Workspace.WorkspaceDiscoveryOptions(
-            FSharpOption<Vallavan.Workspace.WorkspaceSourceRef>.Some(source), provider, null, Vallavan.Workspace.PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<Vallavan.FileSystem.FilePath, FSharpList<Vallavan.Workspace.PackageCachePathResolution>>(_ => FSharpList<Vallavan.Workspace.PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, Vallavan.Workspace.ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<Vallavan.Workspace.SourceFileInfo, FSharpSet<Vallavan.Syntax.PreprocessorSymbol>, FSharpList<Vallavan.Syntax.CompilerDirective>>, Vallavan.Workspace.ParsedCompilationUnitFile>(
-            input => Vallavan.Workspace.CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new Vallavan.Index.Symbol.WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        return (await FSharpAsync.StartAsTask(Vallavan.Index.Symbol.WorkspaceLoader.loadAsync(options, new Progress<Vallavan.Workspace.LoadProgress>(), default), null, null)).Index;
     }
 
     public void Dispose()

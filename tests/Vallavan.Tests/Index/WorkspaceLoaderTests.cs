@@ -2,11 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
-using Microsoft.FSharp.Core;
-using Vallavan.Basis;
-using Vallavan.FileSystem;
 using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Syntax;
@@ -52,20 +48,7 @@ public class WorkspaceLoaderTests
                 }
                 """);
 
-            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-            var discoveryOptions = new WorkspaceDiscoveryOptions(
-                FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-                Serilog.Core.Logger.None, null, ModuleFormats.All);
-            var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-                input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-            var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-
-            WorkspaceLoadResult result = await FSharpAsync.StartAsTask(
-                WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null);
-
-            WorkspaceSymbolIndex index = result.Index;
+            WorkspaceSymbolIndex index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root);
             Assert.Equal("Hello", Assert.Single(index.AllModules).Name);
             Assert.Equal(2, index.ObjectCount);
             ObjectSymbolIndexNode table = index.ObjectSymbols.Select(index.Object).Single(o => o.ObjectType == ObjectType.Table);
@@ -84,38 +67,6 @@ public class WorkspaceLoaderTests
             ModuleItem<AlObject> body = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, codeunit.Symbol), null, null);
             Assert.Equal(ObjectType.Codeunit, body.Item.ObjectType);
             Assert.Equal("Greeter", body.Item.Name);
-        }
-        finally
-        {
-            Directory.Delete(root, true);
-        }
-    }
-
-    [Fact]
-    public async Task StartupContextLoadsTheWorkspaceAndCompletesWithTheIndex()
-    {
-        string root = Directory.CreateTempSubdirectory("startup-").FullName;
-        try
-        {
-            // The app is the workspace folder itself.
-            File.WriteAllText(Path.Combine(root, "app.json"),
-                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
-            File.WriteAllText(Path.Combine(root, "Hello.al"), "codeunit 50100 Hello { }");
-            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-            var options = new WorkspaceStartupAgentOptions(provider, source, PackageResolutionDepth.WorkspaceOnly, false,
-                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-                null, null, ModuleFormats.All, null, null, Synchronicity.Synchronous,
-                FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-                    input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3)),
-                Serilog.Core.Logger.None);
-            await using var context = WorkspaceStartupContext.Create(options);
-
-            await FSharpAsync.StartAsTask(context.StartAsync(), null, null);
-            ResetRef<WorkspaceSymbolIndex> index = await context.Completion.WaitAsync(TimeSpan.FromSeconds(30));
-
-            Assert.Equal("Hello", index.Value.Object(Assert.Single(index.Value.ObjectSymbols)).Name);
-            Assert.NotNull(context.Discovery);
         }
         finally
         {

@@ -20,10 +20,11 @@ public sealed class LicenseManagerTests : IDisposable
 
         manager.Save("  SOME-KEY-TEXT \n");
         Assert.Equal("SOME-KEY-TEXT", File.ReadAllText(manager.LicenseFilePath));
-        var refused = Assert.IsType<PrismLicenseStatus.Licensed>(manager.Load()).Item;
+        var status = manager.Load();
+        var refused = Assert.IsType<PrismLicenseStatus.Licensed>(status).Item;
         Assert.False(refused.IsValid);
         Assert.Equal(LicenseFallbackReason.SignatureInvalid, refused.FallbackReason.Value);
-        Assert.Same(manager.CurrentLicenseStatus, manager.CurrentLicenseStatus);
+        Assert.Same(status, manager.CurrentLicenseStatus);
         Assert.False(manager.IsEnabled(PrismFeature.CodeGraph));
         Assert.False(manager.HasDeveloperFeatures);
 

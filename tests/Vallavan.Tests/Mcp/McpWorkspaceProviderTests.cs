@@ -1,13 +1,8 @@
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Vallavan.FileSystem;
-using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Resources;
 using Vallavan.Services.ModelContextProtocol.Tools;
-using Vallavan.Syntax;
-using Vallavan.Workspace;
 
 namespace Vallavan.Tests.Mcp;
 
@@ -19,20 +14,10 @@ public sealed class McpWorkspaceProviderTests : IDisposable
 
     public void Dispose() => Directory.Delete(root, true);
 
-    /// Loads the workspace in <paramref name="root"/> the way the program does.
+    /// The workspace in <paramref name="root"/> as a snapshot, loaded as the program loads it.
     internal static async Task<FSharpResult<WorkspaceSnapshot, string>> Load(string root)
     {
-        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discovery = new WorkspaceDiscoveryOptions(
-            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        WorkspaceLoadResult result = await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null);
-        return FSharpResult<WorkspaceSnapshot, string>.NewOk(new WorkspaceSnapshot(result.Index, null));
+        return FSharpResult<WorkspaceSnapshot, string>.NewOk(new WorkspaceSnapshot(await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root), null));
     }
 
     [Fact]

@@ -1,13 +1,8 @@
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Vallavan.FileSystem;
-using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Services.ModelContextProtocol.Data;
 using Vallavan.Services.ModelContextProtocol.Tools;
-using Vallavan.Syntax;
-using Vallavan.Workspace;
 
 namespace Vallavan.Tests.Mcp;
 
@@ -71,16 +66,7 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                 }
             }
             """);
-        var source = WorkspaceSourceRef.FromFilePath(Root).ResultValue;
-        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discovery = new WorkspaceDiscoveryOptions(
-            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        Index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+        Index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(Root);
     }
 
     public Task DisposeAsync()

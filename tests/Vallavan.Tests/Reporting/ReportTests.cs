@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Serilog.Events;
@@ -216,7 +215,7 @@ public class ReportTests
         string root = Write();
         try
         {
-            WorkspaceSymbolIndex index = await LoadAsync(root);
+            WorkspaceSymbolIndex index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root);
             string report = Path.Combine(root, "usages.csv");
             await FSharpAsync.StartAsTask(DeclarationUsagesReport.saveCsvFileAsync(new DeclarationUsagesReport.CsvOptions(
                 report, "test", WorkspaceSourceRef.NewDirectory(FilePath.Of(root)), index,
@@ -302,20 +301,5 @@ public class ReportTests
             """);
         File.WriteAllText(Path.Combine(root, "Broken.al"), "codeunit 50104 Broken\n{\n    procedure X(\n}\n");
         return root;
-    }
-
-    /// <summary>The workspace in the folder loaded into the index.</summary>
-    private static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
-    {
-        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discoveryOptions = new WorkspaceDiscoveryOptions(
-            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        return (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
     }
 }

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.FileSystem;
-using Vallavan.Index;
 using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
+using Vallavan.PrismCmd;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
@@ -17,18 +16,16 @@ namespace Vallavan.Tests.Semantics;
 
 public class FindUsagesTests
 {
+    /// <summary>
+    /// The workspace in <paramref name="root"/> loaded as the program loads it (report, the MCP server):
+    /// through Report.loadSymbolsAsync, with the package cache in the workspace's own ".cache" folder.
+    /// </summary>
     internal static async Task<WorkspaceSymbolIndex> LoadAsync(string root)
     {
-        var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-        IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discovery = new WorkspaceDiscoveryOptions(
-            FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        return (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+        var loaded = await FSharpAsync.StartAsTask(Report.loadSymbolsAsync(WorkspaceSourceRef.FromFilePath(root).ResultValue,
+            Serilog.Core.Logger.None, false, FSharpOption<FilePath>.Some(FilePath.Of(Path.Join(root, ".cache")))), null, null);
+        await FSharpAsync.StartAsTask(loaded.PackageCache.Agent.StopAsync(), null, null);
+        return loaded.SymbolIndex;
     }
 
     static async Task<List<Link>> FindAsync(WorkspaceSymbolIndex index, int targetObject, DeclarationReference target)

@@ -5,7 +5,6 @@ using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
-using Vallavan.FileSystem;
 using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
 using Vallavan.Semantics.PrismPath;
@@ -38,16 +37,7 @@ public class PrismPathResolutionTests
                     }
                 }
                 """);
-            var source = WorkspaceSourceRef.FromFilePath(root).ResultValue;
-            IFileProvider provider = await FSharpAsync.StartAsTask(source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-            var discoveryOptions = new WorkspaceDiscoveryOptions(
-                FSharpOption<WorkspaceSourceRef>.Some(source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-                FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-                Serilog.Core.Logger.None, null, ModuleFormats.All);
-            var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-                input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-            var options = new WorkspaceLoadOptions(discoveryOptions, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-            WorkspaceSymbolIndex index = (await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null)).Index;
+            WorkspaceSymbolIndex index = await FindUsagesTests.LoadAsync(root);
 
             int table = Assert.Single(index.ObjectSymbols);
             ModuleItem<AlObject> item = await FSharpAsync.StartAsTask(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(index, table), null, null);

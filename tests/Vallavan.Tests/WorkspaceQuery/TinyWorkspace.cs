@@ -1,20 +1,12 @@
-using Microsoft.FSharp.Collections;
-using Microsoft.FSharp.Control;
-using Microsoft.FSharp.Core;
-using Vallavan.FileSystem;
-using Vallavan.Index;
 using Vallavan.Index.Symbol;
-using Vallavan.Syntax;
-using Vallavan.Workspace;
 
 namespace Vallavan.Tests.WorkspaceQuery;
 
-/// <summary>A one-app workspace written to a temp folder and loaded through the workspace loader.</summary>
+/// <summary>A one-app workspace written to a temp folder and loaded as the program loads it.</summary>
 public sealed class TinyWorkspace : IDisposable
 {
     public string Root { get; } = Directory.CreateTempSubdirectory("tiny-ws-").FullName;
     public WorkspaceSymbolIndex Index { get; private set; }
-    public WorkspaceSourceRef Source { get; private set; }
 
     public void Dispose() => Directory.Delete(Root, true);
 
@@ -47,17 +39,7 @@ public sealed class TinyWorkspace : IDisposable
                 end;
             }
             """);
-        ws.Source = WorkspaceSourceRef.FromFilePath(ws.Root).ResultValue;
-        IFileProvider provider = await FSharpAsync.StartAsTask(ws.Source.CreateFileProviderAsync(Serilog.Core.Logger.None, null, null, null), null, null);
-        var discovery = new WorkspaceDiscoveryOptions(
-            FSharpOption<WorkspaceSourceRef>.Some(ws.Source), provider, null, PackageResolutionDepth.WorkspaceOnly, false,
-            FuncConvert.FromFunc<FilePath, FSharpList<PackageCachePathResolution>>(_ => FSharpList<PackageCachePathResolution>.Empty),
-            Serilog.Core.Logger.None, null, ModuleFormats.All);
-        var parser = FuncConvert.FromFunc<Tuple<SourceFileInfo, FSharpSet<PreprocessorSymbol>, FSharpList<CompilerDirective>>, ParsedCompilationUnitFile>(
-            input => CompilationUnitParsers.defaultParser(Serilog.Core.Logger.None, input.Item1, input.Item2, input.Item3));
-        var options = new WorkspaceLoadOptions(discovery, null, parser, null, null, null, null, Serilog.Core.Logger.None, null, null);
-        WorkspaceLoadResult result = await FSharpAsync.StartAsTask(WorkspaceLoader.loadAsync(options, new Progress<LoadProgress>(), default), null, null);
-        ws.Index = result.Index;
+        ws.Index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(ws.Root);
         return ws;
     }
 }
