@@ -156,13 +156,15 @@ public sealed class InsightToolsTests : IDisposable
     }
 
     [Fact]
-    public async Task Find_rimd_finds_the_insert_and_checks_its_table_filters_before_querying()
+    public async Task Find_rimd_finds_the_insert_with_its_nearest_procedure_and_checks_its_table_filters_before_querying()
     {
         var (symbols, graph) = await loadAsync();
         var tool = new FindRimdTool(symbols, graph);
         var set = success(await tool.FindRimdAsync(new FindRimdMcpData.Request(
-            Save, null, null, FSharpOption<string>.Some("Greeting"), null, null, yes, null, null), default));
-        Assert.Equal(FindRimdMcpData.RimdOperation.Insert, Assert.Single(set.Items.Value).Operation.Value);
+            "prism:page/Greetings/action/SaveIt", null, null, FSharpOption<string>.Some("Greeting"), null, null, yes, yes, null), default));
+        var insert = Assert.Single(set.Items.Value);
+        Assert.Equal(FindRimdMcpData.RimdOperation.Insert, insert.Operation.Value);
+        Assert.Equal(Save, Assert.Single(insert.Procedurals.Value).PrismPathUri.Value);
 
         var badNamespace = await tool.FindRimdAsync(new FindRimdMcpData.Request(
             Save, null, FSharpOption<string>.Some("not a namespace!"), null, null, null, null, null, null), default);

@@ -9,10 +9,11 @@ namespace Vallavan.Graph;
 public static class Typex_NodeLabel_Classification
 {
     /// <summary>
-    /// Only the dispatch labels (entries into another object's runtime) count as procedural scope
-    /// labels; every other ProceduralNodeLabel yields false.
+    /// Only procedures and triggers count as procedural scope labels; every other
+    /// ProceduralNodeLabel yields false.
     /// </summary>
-    public static bool IsProceduralScopeLabel(ProceduralNodeLabel label) => label.ToString().EndsWith("Dispatch", System.StringComparison.Ordinal);
+    public static bool IsProceduralScopeLabel(ProceduralNodeLabel label) => label is ProceduralNodeLabel.Procedure
+        or ProceduralNodeLabel.Trigger;
 
     public static NodeKind KindOf(NodeLabel label) => NodeKind.Of(label);
 
