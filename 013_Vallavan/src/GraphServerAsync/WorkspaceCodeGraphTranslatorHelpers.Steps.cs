@@ -365,9 +365,48 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     static readonly TableManipulation[] RecordManipulations = { TableManipulation.Insert, TableManipulation.Modify, TableManipulation.Delete };
     static readonly (ThreeValuedLogic Logic, string Name)[] RunTriggers = { (ThreeValuedLogic.True, "True"), (ThreeValuedLogic.False, "False"), (ThreeValuedLogic.Undefined, "Maybe") };
 
+    /// <summary>The record reads (FindRimdMcpData.RimdOperation.Read).</summary>
+    static readonly HashSet<string> RecordReads = new(StringComparer.OrdinalIgnoreCase) { "Get", "Find", "FindFirst", "FindLast", "FindSet", "Count", "IsEmpty", "Next" };
+
+    /// <summary>
+    /// The record methods that insert, modify or delete, with the position of their run-trigger
+    /// argument; Truncate runs no trigger.
+    /// </summary>
+    static readonly Dictionary<string, (TableManipulation Manipulation, int RunTriggerArgument)> RecordManipulationMethods = new(StringComparer.OrdinalIgnoreCase)
+    {
+        ["Insert"] = (TableManipulation.Insert, 0), ["Modify"] = (TableManipulation.Modify, 0), ["ModifyAll"] = (TableManipulation.Modify, 2),
+        ["Delete"] = (TableManipulation.Delete, 0), ["DeleteAll"] = (TableManipulation.Delete, 0), ["Truncate"] = (TableManipulation.Delete, -1),
+    };
+
+    /// <summary>The table's node a record method flows to: its read, its rename or the manipulation its run-trigger argument picks.</summary>
+    static int? RecordOperation(WorkspaceCodeGraphTranslator t, int table, string method, Expression arguments)
+    {
+        if (RecordReads.Contains(method)) return t.tableReads.TryGetValue(table, out var read) ? read : null;
+        if (string.Equals(method, "Rename", StringComparison.OrdinalIgnoreCase)) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
+        if (!RecordManipulationMethods.TryGetValue(method, out var m)) return null;
+        var argument = m.RunTriggerArgument < 0 ? null : arguments.EnumerateArguments().ElementAtOrDefault(m.RunTriggerArgument);
+        var runTrigger = argument is null || argument.IsFalseExpression ? ThreeValuedLogic.False
+            : argument.IsTrueExpression ? ThreeValuedLogic.True : ThreeValuedLogic.Undefined;
+        return t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, m.Manipulation, runTrigger), out var dispatch) ? dispatch : null;
+    }
+
+    /// <summary>
+    /// The nodes that run a table's trigger (TableManipulationModule.toTableTrigger): OnInsert,
+    /// OnModify and OnDelete run from the run-trigger and maybe forms of their manipulation,
+    /// OnRename from the rename.
+    /// </summary>
+    static IEnumerable<int> TriggerDispatches(WorkspaceCodeGraphTranslator t, int table, string trigger)
+    {
+        if (string.Equals(trigger, "OnRename", StringComparison.OrdinalIgnoreCase) && t.tableRenames.TryGetValue(table, out var rename)) yield return rename;
+        foreach (var manipulation in RecordManipulations)
+            if (string.Equals(trigger, "On" + manipulation, StringComparison.OrdinalIgnoreCase))
+                foreach (var logic in new[] { ThreeValuedLogic.True, ThreeValuedLogic.Undefined })
+                    if (t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, manipulation, logic), out var dispatch)) yield return dispatch;
+    }
+
     /// <summary>
     /// Workspace level: a node per module and per object (modules contain their objects), and
-    /// under each table the nodes its insert/modify/delete dispatches flow to.
+    /// under each table the nodes its reads, insert/modify/delete dispatches and renames flow to.
     /// </summary>
     static void WriteWorkspaceNodes(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w)
     {
@@ -397,6 +436,12 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
                     t.tableManipulations[new TableManipulationDispatch(symbol, manipulation, logic)] = dispatch;
                 }
+            foreach (var (label, name, nodes) in new[] { (NodeLabel.ReadDispatch, "Read", t.tableReads), (NodeLabel.RenameDispatch, "Rename", t.tableRenames) })
+            {
+                var dispatch = nodes[symbol] = WriteNode(w, label, name, FSharpValueOption<int>.ValueNone);
+                WriteEdge(w, objectNode, EdgeLabel.TableAccess, dispatch);
+                WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
+            }
         }
         // The built-in Database.Commit: the node every Commit() call flows to.
         var database = new TypeId("Database");
@@ -408,7 +453,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     static WorkspaceCodeGraphIndex BuildIndex(WorkspaceCodeGraphTranslator t)
     {
         static FrozenDictionary<K, int> Empty<K>() => FrozenDictionary<K, int>.Empty;
-        var table = new TableDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), t.tableManipulations.ToFrozenDictionary(),
+        var table = new TableDispatchIndex(Empty<int>(), t.tableReads.ToFrozenDictionary(), t.tableRenames.ToFrozenDictionary(), t.tableManipulations.ToFrozenDictionary(),
             Empty<TableFieldDispatch>(), Empty<TableEvent>(), Empty<TableFieldEvent>());
         var page = new PageDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(),
             Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(),
@@ -588,9 +633,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// Name resolution of one object: a flow from each declaration to what its code calls (its own
-    /// procedures, procedures of the objects its variables name, a record's insert/modify/delete
-    /// with or without its trigger, Commit), from a page action to its trigger, and from each event
-    /// publisher to the subscribers in this object.
+    /// procedures, procedures of the objects its variables name, a record's reads, renames and its
+    /// insert/modify/delete with or without its trigger, Commit), from a page action to its trigger,
+    /// from each event publisher to the subscribers in this object, and to a table's triggers from
+    /// the manipulations that run them.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -625,6 +671,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         WriteFlow(t, w, publisherNode, node);
                 }
                 if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
+                if (item.Item is AlObject.Table && d.Label == NodeLabel.Trigger && d.Parent is null)
+                    foreach (var dispatch in TriggerDispatches(t, symbol, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
                 if (d.Body is null) continue;
                 var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);
@@ -655,13 +703,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     if (!scope.TryGetValue(variable, out var objectRef)) { Flow(BuiltIn(variable, method)); return; }
                     var target = index.TryObjectSymbol(symbol, objectRef);
                     if (target.IsNone) return;
-                    if (objectRef.Type == ObjectType.Table && Enum.TryParse<TableManipulation>(method, true, out var manipulation) && RecordManipulations.Contains(manipulation))
+                    if (objectRef.Type == ObjectType.Table && RecordOperation(t, target.Item, method, arguments) is int operation)
                     {
-                        var first = arguments.EnumerateArguments().FirstOrDefault();
-                        var runTrigger = first is null || first.IsFalseExpression ? ThreeValuedLogic.False
-                            : first.IsTrueExpression ? ThreeValuedLogic.True : ThreeValuedLogic.Undefined;
-                        if (t.tableManipulations.TryGetValue(new TableManipulationDispatch(target.Item, manipulation, runTrigger), out var dispatch))
-                            Flow(dispatch);
+                        Flow(operation);
                         return;
                     }
                     Call(Target(target.Item, method), methodName);
@@ -677,6 +721,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             break;
                         case Expression.Call c:
                             if (Target(symbol, c.Item.Item1.Name) is int own) Call(own, c.Item.Item1);
+                            // A record method without a variable works on Rec.
+                            else if (scope.TryGetValue("Rec", out var rec) && index.TryObjectSymbol(symbol, rec) is { IsSome: true } recTable
+                                && RecordOperation(t, recTable.Item, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
                             else Flow(BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);
                             break;

@@ -23,8 +23,10 @@ public sealed class InsightToolsTests : IDisposable
 
     const string Save = "prism:codeunit/Greeter/procedure/Save";
 
-    async Task<(WorkspaceSymbolIndex, McpGraphServiceProvider)> loadAsync()
+    /// <param name="extraAl">More AL source, written as Extra.al beside Hello.al.</param>
+    async Task<(WorkspaceSymbolIndex, McpGraphServiceProvider)> loadAsync(string extraAl = null)
     {
+        if (extraAl != null) File.WriteAllText(Path.Join(root, "Extra.al"), extraAl);
         File.WriteAllText(Path.Join(root, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
         File.WriteAllText(Path.Join(root, "Hello.al"), """
@@ -179,5 +181,38 @@ public sealed class InsightToolsTests : IDisposable
             Vallavan.Syntax.PrismPath.PrismPathModule.parseUriString(Save, true), symbols, g), null, null)).ResultValue;
         var identity = (await InsightMcpData.resolveNodeIdentitiesAsync(g, SetModule.Singleton(node), default)).Invoke(node).Value;
         Assert.Equal("Greeter", symbols.Object(identity.Item2.Item).Name);
+    }
+
+    [Fact]
+    public async Task Find_rimd_finds_reads_modify_all_and_what_the_table_trigger_it_runs_does()
+    {
+        var (symbols, graph) = await loadAsync("""
+            table 50101 Tally
+            {
+                fields { field(1; Code; Code[20]) { } }
+
+                trigger OnModify()
+                var
+                    G: Record Greeting;
+                begin
+                    G.Insert();
+                end;
+            }
+
+            codeunit 50101 Counter
+            {
+                procedure Bump()
+                var
+                    T: Record Tally;
+                begin
+                    if T.FindSet() then
+                        T.ModifyAll(Code, 'X', true);
+                end;
+            }
+            """);
+        var set = success(await new FindRimdTool(symbols, graph).FindRimdAsync(new FindRimdMcpData.Request(
+            "prism:codeunit/Counter/procedure/Bump", null, null, null, null, null, yes, yes, null), default));
+        Assert.Equal(new[] { "Insert Greeting prism:table/Tally/trigger/OnModify", "Modify Tally prism:codeunit/Counter/procedure/Bump", "Read Tally prism:codeunit/Counter/procedure/Bump" },
+            set.Items.Value.Select(i => $"{i.Operation.Value} {i.TableName.Value} {Assert.Single(i.Procedurals.Value).PrismPathUri.Value}").Order());
     }
 }

@@ -25,6 +25,9 @@ public sealed partial class WorkspaceCodeGraphTranslator
     /// <summary>Table manipulation nodes written for each table, by dispatch (table, manipulation, run trigger).</summary>
     internal readonly ConcurrentDictionary<TableManipulationDispatch, int> tableManipulations = new();
 
+    /// <summary>The read and the rename node written for each table, by table symbol.</summary>
+    internal readonly ConcurrentDictionary<int, int> tableReads = new(), tableRenames = new();
+
     public WorkspaceCodeGraphTranslator(WorkspaceCodeGraphTranslatorOptions options)
     {
         this.options = options;
