@@ -159,8 +159,9 @@ namespace GraphServerAsync
         }
 
         /// <summary>
-        /// The immediate insights of one object: the search starts from the nodes of the object's
-        /// declarations; an object with no declarations in the graph has none.
+        /// The immediate insights of one object, given by its node in the graph: the search starts
+        /// from the nodes of the object's declarations; an object with no declarations in the graph
+        /// has none.
         /// </summary>
         [Serializable]
         internal sealed class le : FSharpFunc<ProceduralGraphClient, FSharpAsync<FrozenDictionary<int, FrozenSet<Insight>>>>
@@ -170,7 +171,8 @@ namespace GraphServerAsync
             internal le(ProceduralGraphServer @this, int baseObject) { this.@this = @this; this.baseObject = baseObject; }
             public override FSharpAsync<FrozenDictionary<int, FrozenSet<Insight>>> Invoke(ProceduralGraphClient graphClient)
             {
-                var starts = @this.proceduralGraph.Value.DeclarationIndices.TryGetValue(baseObject, out var declarations)
+                var starts = @this.codeGraphIndex.Value.ReverseObjectIndex.TryGetValue(baseObject, out var symbol)
+                    && @this.proceduralGraph.Value.DeclarationIndices.TryGetValue(symbol, out var declarations)
                     ? ListModule.OfSeq(declarations.Values.Order()) : FSharpList<int>.Empty;
                 return graphClient.FindImmediateInsightsAsync(starts);
             }

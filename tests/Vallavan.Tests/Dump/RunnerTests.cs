@@ -26,4 +26,43 @@ public sealed class RunnerTests
         Assert.Contains("\"usageCount\":1", File.ReadAllText(Path.Join(root, "usages", "filterParameters.ndjson")));
         Assert.Contains("\"declarationPath\":\"Run\"", File.ReadAllText(Path.Join(root, "usages", "usages.ndjson")));
     }
+
+    /// The insights dump over the procedural graph the dump command starts: each object gets the
+    /// insights of its own code (the codeunit's read, modification and commit; none on the table or
+    /// its extension).
+    [Fact]
+    public async Task Runner_dumps_each_objects_own_insights_from_the_procedural_graph()
+    {
+        using var ws = await TinyWorkspace.LoadAsync("""
+            tableextension 50100 GreetingExt extends Greeting
+            {
+                fields { field(50100; Note; Text[50]) { } }
+            }
+
+            codeunit 50101 Poster
+            {
+                procedure Post()
+                var
+                    G: Record Greeting;
+                begin
+                    if G.FindSet() then
+                        G.Modify(true);
+                    Message('Posted');
+                    Commit();
+                end;
+            }
+            """);
+        ICodeGraphService graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(ws.Index, Serilog.Core.Logger.None), null);
+        await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, null), null, null);
+        string root = Path.Join(ws.Root, ".dump");
+        await FSharpAsync.StartAsTask(Runner.runAsync(ws.Index, FSharpOption<ICodeGraphService>.Some(graph),
+            new Runner.DumpRequest(root, Runner.DumpScope.Insights, Runner.InsightsScope.All, [])), null, null);
+
+        var rows = File.ReadLines(Path.Join(root, "insights", "insights.ndjson")).Skip(1)
+            .Select(l => System.Text.Json.JsonDocument.Parse(l).RootElement)
+            .Select(r => string.Join(" ", new[] { "objectName", "proceduralName", "insightKind", "rimdTable", "rimdLabel" }
+                .Select(f => r.TryGetProperty(f, out var v) ? v.GetString() : "-")));
+        Assert.Equal(new[] { "Poster Post Commit - -", "Poster Post Rimd Greeting ModifyTrueDispatch", "Poster Post Rimd Greeting ReadDispatch" }, rows.Order());
+        Assert.Equal("Rimd (3, ValueSome 4)", Insight.NewRimd(3, FSharpValueOption<int>.NewValueSome(4)).ToString());
+    }
 }

@@ -16,6 +16,7 @@ namespace Vallavan.Graph;
 /// </summary>
 [Serializable]
 [RequireQualifiedAccess]
+[global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.SumType)]
 [global::System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
 public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComparable<Insight>, IComparable, IStructuralComparable
 {
@@ -90,24 +91,28 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
     /// <summary>
     /// Constructs a new instance of the <see cref="Commit"/> class.
     /// </summary>
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 0)]
     [global::System.Diagnostics.DebuggerNonUserCode]
     public static Insight NewCommit(int _procedural) => new Commit(_procedural);
 
     /// <summary>
     /// Constructs a new instance of the <see cref="UserAction"/> class.
     /// </summary>
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 1)]
     [global::System.Diagnostics.DebuggerNonUserCode]
     public static Insight NewUserAction(int _runtime) => new UserAction(_runtime);
 
     /// <summary>
     /// Constructs a new instance of the <see cref="EventPublisher"/> class.
     /// </summary>
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 2)]
     [global::System.Diagnostics.DebuggerNonUserCode]
     public static Insight NewEventPublisher(int _procedure) => new EventPublisher(_procedure);
 
     /// <summary>
     /// Constructs a new instance of the <see cref="Rimd"/> class.
     /// </summary>
+    [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.UnionCase, 3)]
     [global::System.Diagnostics.DebuggerNonUserCode]
     public static Insight NewRimd(int _runtime, FSharpValueOption<int> _procedural) => new Rimd(_runtime, _procedural);
 
@@ -400,6 +405,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
         /// <summary>
         /// Procedural node ID.
         /// </summary>
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0, 0)]
         [global::System.Diagnostics.DebuggerNonUserCode]
         public int procedural
         {
@@ -433,6 +439,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
         /// <summary>
         /// Runtime node ID.
         /// </summary>
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1, 0)]
         [global::System.Diagnostics.DebuggerNonUserCode]
         public int runtime
         {
@@ -466,6 +473,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
         /// <summary>
         /// Procedure node ID.
         /// </summary>
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2, 0)]
         [global::System.Diagnostics.DebuggerNonUserCode]
         public int procedure
         {
@@ -499,6 +507,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
         /// <summary>
         /// Runtime node ID.
         /// </summary>
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3, 0)]
         [global::System.Diagnostics.DebuggerNonUserCode]
         public int runtime
         {
@@ -512,6 +521,7 @@ public abstract class Insight : IEquatable<Insight>, IStructuralEquatable, IComp
         /// <summary>
         /// optional procedural node ID.
         /// </summary>
+        [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 3, 1)]
         [global::System.Diagnostics.DebuggerNonUserCode]
         public Microsoft.FSharp.Core.FSharpValueOption<int> procedural
         {

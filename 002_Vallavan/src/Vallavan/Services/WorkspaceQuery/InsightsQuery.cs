@@ -36,7 +36,9 @@ public static class InsightsQuery
             if (options.GraphIndex.DeclarationIndices.TryGetValue(obj, out var declarations))
                 foreach (var (start, node) in declarations)
                     declarationOfNode[node] = start;
-            var found = await FSharpAsync.StartAsTask(options.GraphService.FindImmediateInsightsAsync(obj), null, FSharpOption<CancellationToken>.Some(ct));
+            if (!options.GraphIndex.ObjectIndex.TryGetValue(obj, out var objectNode))
+                continue;
+            var found = await FSharpAsync.StartAsTask(options.GraphService.FindImmediateInsightsAsync(objectNode), null, FSharpOption<CancellationToken>.Some(ct));
             foreach (var (node, insights) in found)
                 insightsOfNode[node] = insights;
         }

@@ -75,8 +75,9 @@ namespace Vallavan.Services.Dump.Canonical.Insights
           FSharpValueOption<GraphNode> runtime = Forest.tryFind(rimd.runtime, forest);
           if (runtime.IsValueSome)
           {
-            if (runtime.Item is GraphNode.Runtime runtimeNode)
-              rimdLabel = runtimeNode.label.ToString();
+            // A graph gives a runtime node as a Runtime or as a Generic node, each with its label.
+            if (runtime.Item is GraphNode.Runtime or GraphNode.Generic)
+              rimdLabel = runtime.Item.Label.ToString();
             FSharpValueOption<int> table = resolveObjectSymbol(graphIndex, forest, runtime.Item);
             if (table.IsValueSome)
               rimdTable = symbols.Name(table.Item);
