@@ -20,9 +20,9 @@ namespace Telemetry
       // The stage is published after each field is set, so a reader that sees 2, 3 or 4 can rely
       // on the trace, the current site, or the change event respectively being assigned.
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 2);
-      // The default site starts in Development (its base URL is on localhost, where the stand-in
-      // answers) with whatever global Serilog logger exists when this constructor runs.
-      Vallavan.Services.VallavanSite.current = new Vallavan.Services.VallavanSite(Vallavan.Services.SiteEnvironment.Development, Serilog.Log.Logger);
+      // The default site starts in Production with whatever global Serilog logger exists when this
+      // constructor runs.
+      Vallavan.Services.VallavanSite.current = new Vallavan.Services.VallavanSite(Vallavan.Services.SiteEnvironment.Production, Serilog.Log.Logger);
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 3);
       Vallavan.Services.VallavanSite.environmentChanged = new Microsoft.FSharp.Control.FSharpEvent<Vallavan.Services.SiteEnvironment>();
       System.Threading.Volatile.Write(ref Vallavan.Services.VallavanSite.initStage, 4);

@@ -5,6 +5,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Client;
 using Vallavan.License;
+using Vallavan.Services;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Resources;
 using Vallavan.Services.ModelContextProtocol.Tools;
@@ -22,7 +23,11 @@ public sealed class McpHostTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-").FullName;
 
-    public void Dispose() => Directory.Delete(folder, true);
+    public void Dispose()
+    {
+        VallavanSite.Current.ResetCurrent();
+        Directory.Delete(folder, true);
+    }
 
     [Fact]
     public async Task Server_on_loopback_reloads_its_workspace_and_refuses_unlicensed_tools()
@@ -88,6 +93,7 @@ public sealed class McpHostTests : IDisposable
                 // Every free tool with real arguments, and a bad argument that gets the tool's error result.
                 await using var site = VallavanSiteStandIn.SiteStandIn.Build(["--ports", VallavanSiteStandIn.SiteStandIn.DevelopmentPorts[0].ToString()]);
                 await site.StartAsync();
+                VallavanSite.SetCurrent(SiteEnvironment.Development, Serilog.Core.Logger.None);
                 var greeter = Path.Join(folder, "Greeter.al");
                 var calls = new (string Tool, object Request, string Answer)[]
                 {

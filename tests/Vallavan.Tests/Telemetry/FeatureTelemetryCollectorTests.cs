@@ -8,8 +8,7 @@ using Vallavan.Workspace;
 namespace Vallavan.Tests.Telemetry;
 
 /// A feature event reaches the collector through the messenger, waits in its pending queue and is
-/// written to this run's telemetry file when the collector saves; nothing is sent, and the site
-/// the sender would use is on loopback.
+/// written to this run's telemetry file when the collector saves; nothing is sent.
 public sealed class FeatureTelemetryCollectorTests
 {
     sealed class Context : IFeatureTelemetryContext
@@ -26,7 +25,6 @@ public sealed class FeatureTelemetryCollectorTests
     [Fact]
     public void Triggered_event_is_pending_in_the_saved_leftover()
     {
-        Assert.True(VallavanSite.Current.Environment.Root(null).IsLoopback);
         string file = Path.Combine(TelemetryStore.DefaultFolder, FeatureTelemetry.ProcessId + ".json");
         var collector = FeatureTelemetryCollector.New(new Context(), Serilog.Core.Logger.None);
         FeatureTelemetry.Trigger(TelemetryEventKind.McpServerStarted);
