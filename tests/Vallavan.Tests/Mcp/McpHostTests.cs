@@ -114,6 +114,7 @@ public sealed class McpHostTests : IDisposable
                 foreach (var (tool, request, error) in new (string, object, string)[]
                 {
                     ("find_symbols", new { queryRegex = "(" }, "invalid"), ("location_to_prism_path", new { file = "Nowhere.al", position = 0, positionKind = "absolute" }, "source_file_not_found"),
+                    ("read_resource", new { uri = "mcp://workspace/modules/" + Guid.Empty + "/files" }, "No module with ID"),
                 })
                 {
                     var bad = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });

@@ -29,6 +29,9 @@ public sealed partial class ReadResourceTool(
     Lazy<FSharpList<Tuple<Regex, string, string, Type, MethodInfo, FSharpList<string>>>> resourceRoutes = resourceRoutes;
     Lazy<FSharpOption<McpTelemetrySession>> telemetrySession = telemetrySession;
 
+    /// <summary>How long one read may take: the tool guide's "at most 20 s per call".</summary>
+    internal static readonly TimeSpan ResourceReadTimeout = TimeSpan.FromSeconds(20);
+
     [McpServerTool(
         Name = "read_resource",
         Destructive = false,
@@ -44,6 +47,11 @@ public sealed partial class ReadResourceTool(
         var uri = request.uri;
         var started = Stopwatch.GetTimestamp();
 
+        // Links the caller's token so either caller cancellation or the read timeout ends the
+        // read.
+        using var cts = CancellationTokenSource.CreateLinkedTokenSource(ct);
+        cts.CancelAfter(ResourceReadTimeout);
+
         // The first route whose URI template matches the URI serves it; its template variables
         // bind by name to the resource method's parameters.
         foreach (var route in resourceRoutes.Value) {
@@ -52,26 +60,39 @@ public sealed partial class ReadResourceTool(
                 continue;
             var method = route.Item5;
             var args = Array.ConvertAll(method.GetParameters(), p =>
-                p.ParameterType == typeof(CancellationToken) ? ct
+                p.ParameterType == typeof(CancellationToken) ? cts.Token
                 : p.ParameterType == typeof(IServiceProvider) ? serviceProvider
                 : (object)Uri.UnescapeDataString(match.Groups[p.Name!].Value));
             var owner = method.IsStatic ? null : ActivatorUtilities.GetServiceOrCreateInstance(serviceProvider, route.Item4);
             object value;
             try {
-                value = method.Invoke(owner, args);
+                value = await Task.Run(() => method.Invoke(owner, args), cts.Token).WaitAsync(cts.Token);
                 if (value is Task<string> pending)
-                    value = await pending;
+                    value = await pending.WaitAsync(cts.Token);
+            }
+            catch (OperationCanceledException) when (!ct.IsCancellationRequested) {
+                record(route.Item2, true);
+                return McpErrorModule.failureWith<ReadResourceMcpData.ReadResourceResult>(
+                    "Reading '" + uri + "' took longer than " + ResourceReadTimeout.TotalSeconds + " s.", McpError.UnknownError);
             }
             catch (TargetInvocationException ex) when (ex.InnerException is not OperationCanceledException) {
                 record(route.Item2, true);
                 return McpErrorModule.ofException<ReadResourceMcpData.ReadResourceResult>(ex.InnerException ?? ex);
             }
-            record(route.Item2, false);
+            var text = value as string ?? value?.ToString() ?? "";
+            // A resource that finds nothing at the URI answers the not_found envelope: the read is
+            // the same failure as a URI no resource matches.
+            var notFound = ResourceNotFound.tryMessage(text);
+            record(route.Item2, notFound != null);
+            if (notFound != null)
+                return McpErrorModule.failureWith<ReadResourceMcpData.ReadResourceResult>(notFound.Value, McpError.InvalidRequest);
             var mimeType = method.GetCustomAttribute<McpServerResourceAttribute>()?.MimeType ?? "text/plain";
             return Result<ReadResourceMcpData.ReadResourceResult>.NewSuccess(
-                new ReadResourceMcpData.ReadResourceResult(uri, mimeType, value as string ?? value?.ToString() ?? ""));
+                new ReadResourceMcpData.ReadResourceResult(uri, mimeType, text));
         }
 
+        // Also reached when no resource handler is available, so the client sees the URI it asked
+        // for.
         return McpErrorModule.failureWith<ReadResourceMcpData.ReadResourceResult>(
             "No resource matches '" + uri + "'. Call list_resources for the available URIs and URI templates.",
             McpError.InvalidRequest);
