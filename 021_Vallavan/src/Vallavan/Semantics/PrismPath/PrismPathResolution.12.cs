@@ -274,7 +274,7 @@ public static partial class PrismPathResolution
 					// Catch turns an exception raised while loading into Choice2Of2, so
 					// ResolveLoadedObject decides which failures surface and which become empty
 					// results.
-					FSharpAsync<FSharpChoice<ModuleItem<AlObject>, Exception>> objectSymbolAlObject = FSharpAsync.Catch(Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(symbols, x3));
+					FSharpAsync<FSharpChoice<ModuleItem<AlObject>, Exception>> objectSymbolAlObject = FSharpAsync.Catch(Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n8587971cf247e3f6d12ad34a(symbols, x3));
 					// The object is loaded lazily: the load starts only when the returned async
 					// runs, not when Invoke is called.
 					return AsyncPrimitives.MakeAsync(new BindLoadedObject(symbols, t, x3, objectSymbolAlObject));
