@@ -10,9 +10,6 @@ public sealed class CliProgram : IDisposable
 {
     public readonly string Home = Directory.CreateTempSubdirectory("cli-home-").FullName;
 
-    // The local application data folder exists on a user's machine; .NET names no folder that is missing.
-    public CliProgram() => Directory.CreateDirectory(Path.Join(Home, "local"));
-
     public void Dispose() => Directory.Delete(Home, true);
 
     public sealed record Run(int Exit, string Out, string Err);

@@ -152,7 +152,7 @@ public static class PrismEnv {
         Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Vallavan", "PrismAL");
 
     public static string LocalApplicationDataPath =>
-        Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Vallavan", "PrismAL");
+        Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "Vallavan", "PrismAL");
 
     public static FSharpOption<string> VirtualizedLocalApplicationDataPath {
         get {
@@ -160,7 +160,7 @@ public static class PrismEnv {
             if (publisherHash == null) {
                 return FSharpOption<string>.None;
             }
-            string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            string localAppData = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
             // Points to the per-package redirected copy of local app data, keyed by the publisher
             // hash, alongside the unredirected LocalApplicationDataPath.
             return FSharpOption<string>.Some(Path.Join(localAppData, "Packages", "PrismForAL_" + publisherHash.Value, "LocalCache", "Local", "Vallavan", "PrismAL"));
