@@ -46,12 +46,15 @@ public sealed class PackageCacheTests : IDisposable
     public async Task List_shows_what_a_workspace_load_cached_and_clear_spares_it_while_pinned()
     {
         var cache = await LoadWorkspaceIntoCacheAsync();
+        int pins() => Directory.GetFiles(Path.Join(cache, ".locks"), "*.pin", SearchOption.AllDirectories).Length;
+        int held = pins();
 
         var json = program.Start("package-cache", "list", "--cache-path", cache, "--format", "json");
         Assert.Equal(0, json.Exit);
         using (var document = JsonDocument.Parse(json.Out))
         {
             Assert.Equal(1, document.RootElement.GetProperty("packageCount").GetInt32());
+            Assert.Equal(1, document.RootElement.GetProperty("pinnedCount").GetInt32());
             var package = Assert.Single(document.RootElement.GetProperty("packages").EnumerateArray());
             Assert.Equal("Contoso", package.GetProperty("publisher").GetString());
             Assert.Equal("Base", package.GetProperty("name").GetString());
@@ -63,7 +66,7 @@ public sealed class PackageCacheTests : IDisposable
 
         var dryRun = program.Start("package-cache", "clear", "--cache-path", cache, "--all", "--dry-run");
         Assert.Equal(0, dryRun.Exit);
-        Assert.Contains("wouldRemove: Contoso Base 1.0.0.0", dryRun.Out);
+        Assert.Contains("skippedPinned: Contoso Base 1.0.0.0", dryRun.Out);
 
         // Without a terminal to ask and without --yes nothing is removed.
         var unconfirmed = program.Start("package-cache", "clear", "--cache-path", cache, "--publisher", "contoso");
@@ -76,6 +79,8 @@ public sealed class PackageCacheTests : IDisposable
         using (var document = JsonDocument.Parse(cleared.Out))
             Assert.Equal(1, document.RootElement.GetProperty("skippedCount").GetInt32());
         Assert.Contains("1 package(s)", program.Start("package-cache", "list", "--cache-path", cache).Out);
+        // The runs released the pins they took; only this process's pins are left.
+        Assert.Equal(held, pins());
     }
 
     [Fact]

@@ -55,7 +55,8 @@ public static partial class PackageCache
             var cacheKey = agent.LocalPath.Name;
             var holders = handle.Agent.TryGetPinHolders(agent.LocalPath);
             int localCount = holders.Length;
-            int foreignCount = foreignCounts.TryGetValue(cacheKey, out var n) ? n : 0;
+            // The counts are keyed, as the pin files are named, by the package's folder name.
+            int foreignCount = foreignCounts.TryGetValue(agent.LocalPath.LastNameAsPath.Name, out var n) ? n : 0;
             PinOwnerJson[] owners = ListModule.ToArray(ListModule.Map(LocalPinOwnerMapper.Instance, holders));
             CommitJson commit = null;
             if (agent.Commit != null)
@@ -133,11 +134,16 @@ public static partial class PackageCache
         else
         {
             if (!selected.IsEmpty && !confirm(assumeYes, selected.Length, asJson))
+            {
+                await FSharpAsync.StartAsTask(handle.Agent.StopAsync(), null, null);
                 return (int)PrismCmdExit.PackageCacheClearAborted;
+            }
             outcomes = await FSharpAsync.StartImmediateAsTask(
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ClearPackagesAsyncFactory(handle, selected)), null);
         }
 
+        // Stopping the cache releases the pins this run took on the packages it read.
+        await FSharpAsync.StartAsTask(handle.Agent.StopAsync(), null, null);
         int removed = ListModule.Filter(IsRemovedOutcome.Instance, outcomes).Length;
         int skipped = ListModule.Filter(IsSkippedOutcome.Instance, outcomes).Length;
         int failed = ListModule.Filter(IsFailedOutcome.Instance, outcomes).Length;

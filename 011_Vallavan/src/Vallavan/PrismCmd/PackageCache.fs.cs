@@ -192,6 +192,8 @@ public static partial class PackageCache
                                 Console.Error.WriteLine("Wrote " + this.outputFile);
                             }
                         }
+                        // Stopping the cache releases the pins this run took on the packages it read.
+                        FSharpAsync.RunSynchronously(result.Item1.Agent.StopAsync(), null, null);
                         this.Data.Result = 0;
                         this.awaiter = default;
                         completed = true;
