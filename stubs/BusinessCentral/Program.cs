@@ -1,4 +1,4 @@
-// Stand-in for a Business Central service, as a program: serves on 127.0.0.1 until stopped.
+// Stand-in for a Business Central service, as a program: serves on 127.0.0.1 until stopped (Ctrl+C, SIGTERM).
 // Usage: BusinessCentral [--port N] [--instance BC] [--user U] [--password P] [--company NAME]
 //                        [--extension ID,PUBLISHER,NAME,VERSION]...
 using BusinessCentral.StandIn;
@@ -25,7 +25,8 @@ for (int i = 0; i + 1 < args.Length; i += 2)
 }
 await using var server = await StandInServer.StartAsync(options);
 Console.WriteLine("Business Central stand-in listening on " + server.Address + options.Instance + "/");
-var stop = new TaskCompletionSource();
-Console.CancelKeyPress += (_, e) => { e.Cancel = true; stop.TrySetResult(); };
+// The host turns Ctrl+C and SIGTERM into a stop; the program ends once it is stopping.
+var stop = new TaskCompletionSource(TaskCreationOptions.RunContinuationsAsynchronously);
+server.Stopping.Register(() => stop.TrySetResult());
 await stop.Task;
 return 0;

@@ -49,6 +49,9 @@ public sealed class StandInServer : IAsyncDisposable
     /// <summary>The server's root, e.g. http://127.0.0.1:7048/.</summary>
     public Uri Address { get; }
 
+    /// <summary>Signalled when the server begins to stop, as on Ctrl+C or SIGTERM.</summary>
+    public CancellationToken Stopping => app.Lifetime.ApplicationStopping;
+
     public static async Task<StandInServer> StartAsync(StandInOptions options)
     {
         var builder = WebApplication.CreateSlimBuilder();
