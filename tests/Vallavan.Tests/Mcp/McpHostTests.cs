@@ -5,6 +5,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using ModelContextProtocol.Client;
 using Vallavan.License;
+using Vallavan.Services;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Resources;
 using Vallavan.Services.ModelContextProtocol.Tools;
@@ -22,7 +23,11 @@ public sealed class McpHostTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-").FullName;
 
-    public void Dispose() => Directory.Delete(folder, true);
+    public void Dispose()
+    {
+        VallavanSite.Current.ResetCurrent();
+        Directory.Delete(folder, true);
+    }
 
     [Fact]
     public async Task Server_on_loopback_reloads_its_workspace_and_refuses_unlicensed_tools()
@@ -88,6 +93,7 @@ public sealed class McpHostTests : IDisposable
                 // Every free tool with real arguments, and a bad argument that gets the tool's error result.
                 await using var site = VallavanSiteStandIn.SiteStandIn.Build(["--ports", VallavanSiteStandIn.SiteStandIn.DevelopmentPorts[0].ToString()]);
                 await site.StartAsync();
+                VallavanSite.SetCurrent(SiteEnvironment.Development, Serilog.Core.Logger.None);
                 var greeter = Path.Join(folder, "Greeter.al");
                 var calls = new (string Tool, object Request, string Answer)[]
                 {
@@ -108,6 +114,7 @@ public sealed class McpHostTests : IDisposable
                 foreach (var (tool, request, error) in new (string, object, string)[]
                 {
                     ("find_symbols", new { queryRegex = "(" }, "invalid"), ("location_to_prism_path", new { file = "Nowhere.al", position = 0, positionKind = "absolute" }, "source_file_not_found"),
+                    ("read_resource", new { uri = "mcp://workspace/modules/" + Guid.Empty + "/files" }, "No module with ID"),
                 })
                 {
                     var bad = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });
