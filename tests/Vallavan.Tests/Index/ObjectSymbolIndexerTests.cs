@@ -35,7 +35,7 @@ public class ObjectSymbolIndexerTests
                 key(PK; "No.") { }
             }
 
-            procedure Rename(NewName: Text[100])
+            procedure Rename(NewName: Text[100]): Boolean
             begin
                 Name := NewName;
             end;
@@ -65,6 +65,7 @@ public class ObjectSymbolIndexerTests
         var procedure = Assert.Single(nodes.OfType<ObjectIndexSearchResult<SymbolContext>.ProcedureIndex>()).Item1;
         Assert.Equal("Rename", procedure.Identifier.Name);
         Assert.Equal(Context, procedure.Context.Value);
+        Assert.NotNull(procedure.ReturnType); // a return type after parameters
         Assert.Equal("Caption", Assert.Single(nodes.OfType<ObjectIndexSearchResult<SymbolContext>.PropertyIndex>()).Item1.Identifier.Name);
     }
 

@@ -8,7 +8,7 @@ namespace Vallavan.Folder;
 
 /// <summary>
 /// Ready-made combiner sets: every callback combines the results of the node's children in
-/// source order (leaves and empty nodes give the zero result). Callers start from these and
+/// source order, but a procedure header's return type first (leaves and empty nodes give the zero result). Callers start from these and
 /// replace the callbacks of the node kinds they are interested in.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -84,7 +84,8 @@ public static class SuperCombiner
                 Common.func<C, ParameterEvaluation, Identifier, Folded<TypeDefinition, A>, ImmutableArray<Position>, A>((c, a0, a1, a2, a3) => Common.combine(zero, append, a2.Result)),
                 Common.func<C, FSharpOption<Folded<VariableDeclarations, A>>, Folded<Statement, A>, ImmutableArray<Position>, A>((c, a0, a1, a2) => Common.combine(zero, append, Common.resultOrZero(zero, a0), a1.Result)),
                 Common.func<C, FSharpOption<Identifier>, Folded<TypeDefinition, A>, A>((c, a0, a1) => Common.combine(zero, append, a1.Result)),
-                Common.func<C, Folded<FSharpList<Annotation>, A>, ProcedureScope, Identifier, Folded<ParameterDeclaration, A>, Folded<FSharpOption<ReturnType>, A>, ImmutableArray<Position>, A>((c, a0, a1, a2, a3, a4, a5) => Common.combine(zero, append, a0.Result, a3.Result, a4.Result)),
+                // A procedure header's return type comes first: the symbol indexer reads it as the header's first result.
+                Common.func<C, Folded<FSharpList<Annotation>, A>, ProcedureScope, Identifier, Folded<ParameterDeclaration, A>, Folded<FSharpOption<ReturnType>, A>, ImmutableArray<Position>, A>((c, a0, a1, a2, a3, a4, a5) => Common.combine(zero, append, a4.Result, a0.Result, a3.Result)),
                 Common.func<C, A>((c) => Common.combine(zero, append)),
                 Common.func<C, Folded<ProcedureDeclaration, A>, Folded<ProcedureDeclaration, A>, A>((c, a0, a1) => Common.combine(zero, append, a0.Result, a1.Result)),
                 Common.func<C, ProcedureDeclaration, Folded<Tuple<FSharpList<Annotation>, ProcedureScope, Identifier, ParameterDeclaration, FSharpOption<ReturnType>, ImmutableArray<Position>>, A>, FSharpOption<Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, A>>, ImmutableArray<Position>, A>((c, a0, a1, a2, a3) => Common.combine(zero, append, a1.Result, Common.resultOrZero(zero, a2))),
