@@ -8,14 +8,15 @@ namespace Vallavan.Tests.Dump;
 
 public sealed class RunnerTests
 {
-    /// The runner's symbol index and usages dump of a tiny workspace passes verify; a bad path gets an "invalid" row.
+    /// The runner's symbol index and usages dump of a tiny workspace passes verify; a bad path gets an "invalid" row;
+    /// a call has its line and text, an extension its object and relation.
     [Fact]
     public async Task Runner_dumps_symbol_index_and_usages_that_verify()
     {
-        using var ws = await TinyWorkspace.LoadAsync();
+        using var ws = await TinyWorkspace.LoadAsync("tableextension 50101 GreetingExt extends Greeting { }");
         string root = Path.Join(ws.Root, ".dump");
         var request = new Runner.DumpRequest(root, Runner.DumpScope.SymbolIndex | Runner.DumpScope.Usages, Runner.InsightsScope.All,
-            ["prism:codeunit/Greeter/procedure/Greet", "prism:codeunit/"]);
+            ["prism:codeunit/Greeter/procedure/Greet", "prism:codeunit/", "prism:table/Greeting"]);
         var result = await FSharpAsync.StartAsTask(Runner.runAsync(ws.Index, FSharpOption<ICodeGraphService>.None, request), null, null);
 
         var verify = Verify.verify(root);
@@ -23,7 +24,22 @@ public sealed class RunnerTests
         string targets = File.ReadAllText(Path.Join(root, "usages", "filterTargets.ndjson"));
         Assert.Contains("\"resolved\"", targets);
         Assert.Contains("\"invalid\"", targets);
-        Assert.Contains("\"usageCount\":1", File.ReadAllText(Path.Join(root, "usages", "filterParameters.ndjson")));
-        Assert.Contains("\"declarationPath\":\"Run\"", File.ReadAllText(Path.Join(root, "usages", "usages.ndjson")));
+        Assert.Contains("\"usageCount\":2", File.ReadAllText(Path.Join(root, "usages", "filterParameters.ndjson")));
+        string usages = File.ReadAllText(Path.Join(root, "usages", "usages.ndjson"));
+        Assert.Contains("\"lineNo\":17,\"declarationPath\":\"Run\",\"usageFlags\":\"Current\",\"objectKind\":\"Codeunit\"", usages);
+        Assert.Contains("\"lineText\":\"Greet('World');\"", usages);
+        Assert.Contains("\"declarationPath\":\"\",\"relation\":\"Extends\",\"objectKind\":\"TableExtension\"", usages);
+    }
+
+    /// A usages dump with no target writes no stream, but its manifest.
+    [Fact]
+    public async Task Runner_writes_the_manifest_of_a_dump_without_streams()
+    {
+        using var ws = await TinyWorkspace.LoadAsync();
+        string root = Path.Join(ws.Root, ".dump");
+        var request = new Runner.DumpRequest(root, Runner.DumpScope.Usages, Runner.InsightsScope.All, []);
+        await FSharpAsync.StartAsTask(Runner.runAsync(ws.Index, FSharpOption<ICodeGraphService>.None, request), null, null);
+
+        Assert.True(Verify.verify(root).AllOk);
     }
 }

@@ -97,10 +97,14 @@ public static class Manifest
         return merged;
     }
 
-    /// <summary>Writes manifest.json for the sections, in their order, and returns it.</summary>
+    /// <summary>
+    /// Writes manifest.json for the sections, in their order, and returns it; the root is created
+    /// when no stream was written into it.
+    /// </summary>
     public static ManifestDocument write(string root, ManifestSection[] sections)
     {
         var doc = new ManifestDocument(SchemaVersion, rootSha(sections), sections);
+        Directory.CreateDirectory(root);
         File.WriteAllText(Path.Combine(root, FileName), JsonSerializer.Serialize(doc, RecordContracts.manifestJsonOptions) + "\n", new UTF8Encoding(false));
         return doc;
     }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Threading;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
+using Telemetry;
 using Vallavan.Semantics;
 using Vallavan.Syntax.PrismPath;
 
@@ -35,14 +38,18 @@ namespace Vallavan.Services.Dump.Canonical.Usages
         /// <summary>
         /// One site row for a usage link, with its sort key values in the order of the usages
         /// stream's keys (targetPath, objectKey, localKey, lineNo, declarationPath, usageFlags,
-        /// relation, lineText). Object and module come from the index when the link's object is known.
+        /// relation, lineText). Object and module come from the index when the link's object is
+        /// known: the object a usage sits in, or the object that extends or implements the target
+        /// as a whole, with that relation. A code-level usage has its line in the object's file and
+        /// that line's text, as find_references gives them.
         /// </summary>
         internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link)
         {
             var symbols = ctx.index;
             LinkInfo? info = link is Link.ExternalReferenceLink e ? e.Item : null;
             Link local = info?.Local ?? link;
-            FSharpValueOption<int> sym = info is { } i ? symbols.TryContextFreeObjectSymbol(i.Object) : FSharpValueOption<int>.ValueNone;
+            bool external = link is Link.ExternalReferenceLink or Link.ExternalObjectLink;
+            FSharpValueOption<int> sym = external ? link.TryContextFreeObjectSymbol(symbols) : FSharpValueOption<int>.ValueNone;
             string objectKey = null, moduleKey = null, objectKind = null, objectName = null, moduleName = null;
             if (sym.IsSome)
             {
@@ -53,18 +60,22 @@ namespace Vallavan.Services.Dump.Canonical.Usages
                 objectName = symbols.NamespaceQualifiedName(s).ToAlString(null);
                 moduleName = symbols.Module(s).Name;
             }
-            else if (info is { } j)
-                objectName = j.Object.ToString();
+            else if (external)
+                objectName = link.ObjectReference.ToString();
             int? localKey = local is Link.CodeLineLink cl ? cl.Item : null;
-            int? lineNo = info is { LineNo.IsSome: true } l ? l.LineNo.Value : null;
+            var lines = new ReferenceClosures.LineTableMachine { syms = symbols, links = FSharpList<Link>.Cons(link, FSharpList<Link>.Empty) };
+            var lineNos = lines.RunAsync(CancellationToken.None).GetAwaiter().GetResult();
+            var lineKey = ReferenceClosures.lineKey(symbols, link);
+            int? lineNo = lineKey.IsSome && lineNos.TryGetValue(lineKey.Item, out int n) ? n : null;
+            string lineText = lineKey.IsSome && lines.texts.TryGetValue(lineKey.Item, out string text) ? text.Trim() : null;
             string declarationPath = info is { Resolution.IsDefaultOrEmpty: false } r
                 ? r.Resolution[0].Localize.Format(symbols, false)
-                : local.ToString();
+                : link is Link.ExternalObjectLink ? "" : local.ToString();
             string usageFlags = info is { } v ? v.View.ToString() : null;
+            string relation = link is Link.ExternalObjectLink { metadata.IsSome: true } o ? o.metadata.Item.Name : null;
             bool? isSkipped = info is { IsSkipped.IsSome: true } k ? k.IsSkipped.Value : null;
-            string lineText = info is { Source.IsSome: true } t ? t.Source.Value : null;
-            var record = new UsageSiteRecord(targetPath, objectKey, moduleKey, localKey, lineNo, declarationPath, usageFlags, null, isSkipped, objectKind, objectName, moduleName, lineText);
-            var keys = new[] { targetPath, objectKey ?? "", localKey is int lk ? padded(lk) : "", lineNo is int ln ? padded(ln) : "", declarationPath ?? "", usageFlags ?? "", "", lineText ?? "" };
+            var record = new UsageSiteRecord(targetPath, objectKey, moduleKey, localKey, lineNo, declarationPath, usageFlags, relation, isSkipped, objectKind, objectName, moduleName, lineText);
+            var keys = new[] { targetPath, objectKey ?? "", localKey is int lk ? padded(lk) : "", lineNo is int ln ? padded(ln) : "", declarationPath ?? "", usageFlags ?? "", relation ?? "", lineText ?? "" };
             return Tuple.Create(record, keys);
         }
     }
