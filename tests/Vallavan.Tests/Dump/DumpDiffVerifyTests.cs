@@ -59,6 +59,27 @@ public sealed class DumpDiffVerifyTests : IDisposable
         Assert.Contains("RESULT: differs", ignored.Report);
     }
 
+    /// A full dump just written verifies clean (numeric keys in their numbers' order), and a dump of
+    /// the same workspace in another folder compares equal (files keyed relative to the workspace).
+    [Fact]
+    public async Task A_fresh_dump_verifies_and_equals_the_dump_of_a_copy_in_another_folder()
+    {
+        string[] dumps = new string[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var app = Directory.CreateDirectory(Path.Join(folder, "copy" + i, "App")).FullName;
+            File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Join(app, "Greeter.al"), "codeunit 50100 Greeter\n{\n    procedure A() begin end;\n    procedure B() begin end;\n    procedure LongerName(X: Integer): Text begin end;\n    procedure C() begin end;\n}\n");
+            dumps[i] = Path.Join(folder, "dump" + i);
+            Assert.Equal(0, await new RootCommand { Vallavan.PrismCmd.Dump.command }.Parse(["dump", app, dumps[i]]).InvokeAsync());
+        }
+
+        var verify = await Run("verify", dumps[0]);
+        Assert.True(verify.Exit == 0, verify.Report);
+        var diff = await Run("diff", dumps[0], dumps[1]);
+        Assert.True(diff.Exit == 0, diff.Report);
+    }
+
     [Fact]
     public async Task Verify_fails_on_a_stream_changed_after_the_manifest_was_written()
     {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -104,8 +105,9 @@ public static class StreamDiff
     }
 
     /// <summary>
-    /// The record's sort key: per key field of the header, the field's text (a string's value, any
-    /// other value's JSON, "" when absent or null).
+    /// The record's sort key: per key field of the header, the field's text (a string's value, an
+    /// integer zero-padded to ten digits as the writers key numbers, so that ordinal order is the
+    /// numbers' order, any other value's JSON, "" when absent or null).
     /// </summary>
     public static string[] sortKeyOf(RecordContracts.StreamHeader header, string json)
     {
@@ -119,6 +121,7 @@ public static class StreamDiff
                 {
                     JsonValueKind.String => value.GetString(),
                     JsonValueKind.Null => "",
+                    JsonValueKind.Number when value.TryGetInt64(out long number) => number.ToString("D10", CultureInfo.InvariantCulture),
                     _ => value.GetRawText()
                 }
                 : "";
