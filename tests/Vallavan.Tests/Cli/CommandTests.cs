@@ -102,7 +102,11 @@ public sealed class CommandTests : IDisposable
         var loaded = (await Vallavan.Tests.Mcp.McpWorkspaceProviderTests.Load(app)).ResultValue.Symbols;
         var cache = Directory.CreateDirectory(Path.Join(folder, "cache")).FullName;
         var recording = Path.Join(folder, "app.prismrec");
-        Assert.Equal(0, (await Run("record", app, "--output", recording, "--package-cache", cache, "--include-al-sources")).Exit);
+        // A .code-workspace and user settings: play writes both back from the recording.
+        File.WriteAllText(Path.Join(folder, "demo.code-workspace"), """{ "folders": [ { "path": "App" } ] }""");
+        File.WriteAllText(Path.Join(folder, "settings.json"), """{ "al.enableCodeAnalysis": true }""");
+        Assert.Equal(0, (await Run("record", Path.Join(folder, "demo.code-workspace"), "--output", recording, "--package-cache", cache,
+            "--user-settings", Path.Join(folder, "settings.json"), "--include-al-sources")).Exit);
 
         var play = await Run("play", recording, "--headless");
 

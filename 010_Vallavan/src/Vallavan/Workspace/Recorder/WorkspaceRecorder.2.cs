@@ -44,8 +44,9 @@ public sealed partial class WorkspaceRecorder
 
     /// <summary>
     /// Writes a FileRef element for the entry (kind, name, sha256 and the issue, if any) and keeps
-    /// its bytes once per SHA-256 for the FileContents element; with writeContents false only the
-    /// reference is written.
+    /// its bytes once per SHA-256 for the FileContents element. The bytes of every entry are kept,
+    /// whatever writeContents says (the recorder's option for scanned files, false for the user
+    /// settings and the .code-workspace file): playback writes back each file that is referenced.
     /// </summary>
     internal void writeFileEntry(WorkspaceRecorderFileEntry entry, bool writeContents)
     {
@@ -57,8 +58,7 @@ public sealed partial class WorkspaceRecorder
             if (entry.Issue.IsSome && entry.Issue.Value.Note.IsSome)
                 writeAttr("issue", entry.Issue.Value.Note.Value);
         }));
-        if (writeContents)
-            fileContentBySha256.TryAdd(entry.Sha256, new WorkspaceRecorderFileContent(entry.Sha256, entry.Bytes));
+        fileContentBySha256.TryAdd(entry.Sha256, new WorkspaceRecorderFileContent(entry.Sha256, entry.Bytes));
     }
 
     /// <summary>

@@ -39,7 +39,10 @@ public sealed class WorkspaceRecorderOptions
 
     public FilePath UserSettingsPath { get; }
 
-    /// <summary>Whether file bytes are kept for the FileContents element.</summary>
+    /// <summary>
+    /// Passed with each scanned file to writeFileEntry, which keeps the bytes of every entry for
+    /// the FileContents element (playback needs them all).
+    /// </summary>
     public bool WriteContents { get; }
 
     /// <summary>Whether Directory elements are named by their last segment only.</summary>
