@@ -12,4 +12,6 @@ public sealed class FeatureTelemetryPrismMessage
     {
         eut = payload;
     }
+
+    public FeatureTelemetryPayload Payload => eut;
 }
