@@ -1,4 +1,4 @@
-using Vallavan.Remoting.Interface.Models.Rpc;
+using Vallavan.Remoting.Services;
 
 namespace Vallavan.Prism.Desktop;
 
@@ -7,26 +7,33 @@ public sealed partial class App
     PrismForALServer? remoting;
 
     /// <summary>
-    /// The command line's server, listening from the start on this UI thread. The shell has no
-    /// workspace window yet (006 holds no workspace window view model), so no workspace has an MCP
-    /// host (GetMcpEndpoint answers NotOpen) and a workspace operation fails with that reason,
-    /// which the caller receives as the call's error.
+    /// The command line's server, listening from the start on this UI thread. Its workspace calls go
+    /// to the open workspaces: GotoDefinition opens the workspace when it is not open; the others
+    /// need it open and otherwise fail with that reason, which the caller receives as the call's
+    /// error. ObjectSweep stays refused: it measures views (outline scrolling, row costs, the server
+    /// log) that neither 006 nor this shell holds.
     /// </summary>
-    partial void StartRemoting()
+    partial void StartRemoting(Workspaces workspaces)
     {
         remoting = new PrismForALServer(
-            mcpEndpointOf: _ => new RpcMcpEndpoint { State = RpcMcpEndpointState.NotOpen },
-            goToDefinition: (request, _) => NoWorkspaceWindow(request.WorkspaceUri),
-            goToPrismPath: (workspace, _) => NoWorkspaceWindow(workspace),
-            closeWorkspace: NoWorkspaceWindow,
-            findObjectUsages: (request, _) => NoWorkspaceWindow(request.WorkspaceUri),
-            immediateInsights: (request, _) => NoWorkspaceWindow(request.WorkspaceUri),
-            workspaceDiagnostics: (request, _) => NoWorkspaceWindow(request.WorkspaceUri),
-            objectSweep: (request, _) => NoWorkspaceWindow(request.WorkspaceUri));
+            mcpEndpointOf: workspace => OpenWorkspace.EndpointOf(workspaces.Find(workspace)?.Workspace),
+            goToDefinition: async (request, ct) =>
+            {
+                var window = workspaces.Open(request.WorkspaceUri.LocalPath);
+                if (await window.Workspace.DefinitionAtAsync(request, ct) is { } path) await window.ShowAsync(path);
+            },
+            goToPrismPath: (workspace, path) => workspaces.Get(workspace).ShowAsync(path),
+            closeWorkspace: workspace =>
+            {
+                workspaces.Get(workspace).CloseWindow();
+                return Task.CompletedTask;
+            },
+            findObjectUsages: (request, ct) => workspaces.Get(request.WorkspaceUri).Workspace.WriteObjectUsagesAsync(request, ct),
+            immediateInsights: (request, ct) => workspaces.Get(request.WorkspaceUri).Workspace.WriteImmediateInsightsAsync(request, ct),
+            workspaceDiagnostics: (request, ct) => workspaces.Get(request.WorkspaceUri).Workspace.WriteDiagnosticsAsync(request, ct),
+            objectSweep: (request, _) => Task.FromException(new NotSupportedException(
+                $"The object sweep of {request.WorkspaceUri} is not supported: it measures views (outline scrolling, row costs, the server log) that this program does not hold.")));
         remoting.Start();
         Exit += (_, _) => remoting.Dispose();
     }
-
-    static Task NoWorkspaceWindow(Uri workspace) =>
-        Task.FromException(new InvalidOperationException($"No workspace window is open for {workspace}."));
 }

@@ -8,7 +8,7 @@ namespace Vallavan.Prism.Desktop;
 /// <summary>
 /// The desktop program's start: creates the program's services and the main window bound to
 /// <see cref="NavigationWindowViewModel"/>, asks for telemetry consent while no choice is saved,
-/// and starts the command line's remoting server.
+/// starts the command line's remoting server and opens the workspace given as the first argument.
 /// </summary>
 public sealed partial class App : Application
 {
@@ -33,18 +33,22 @@ public sealed partial class App : Application
         };
 
         var consent = new TelemetryConsentSettings(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "user.config"));
-        var pages = new PageNavigationItemProvider(dialogs, new DataAndPrivacySource(consent), escapeClosesWindow);
+        var workspaces = new Workspaces(dialogs, escapeClosesWindow);
+        var pages = new PageNavigationItemProvider(dialogs, new DataAndPrivacySource(consent), escapeClosesWindow, workspaces);
         var navigation = new NavigationWindowViewModel(pages, escapeClosesWindow, PrismEnv.ProductName);
         navigation.SelectInitialPage();
         MainWindow = ShellWindow.Show(navigation);
 
-        if (!consent.HasChoice) TelemetryConsentDialog.Ask(dialogs, consent);
+        if (!consent.HasChoice)
+            ShellWindow.ShowDialog(new TelemetryConsentViewModel(consent, escapeClosesWindow, TelemetryConsentDialog.Title));
 
-        StartRemoting();
+        StartRemoting(workspaces);
+        // The workspace given as the first argument (play starts the program with it) is opened.
+        if (e.Args.Length > 0) workspaces.Open(e.Args[0]);
     }
 
     /// <summary>
     /// Starts the server that answers the command line (App.Remoting.cs).
     /// </summary>
-    partial void StartRemoting();
+    partial void StartRemoting(Workspaces workspaces);
 }

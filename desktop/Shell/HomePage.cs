@@ -5,12 +5,15 @@ namespace Vallavan.Prism.Desktop;
 
 /// <summary>
 /// The home page: where a workspace is fetched from, here a Business Central service (the
-/// open-from-BC window), and the search palette over a workspace folder.
+/// open-from-BC window), and a workspace folder opened as a workspace.
 /// </summary>
-public sealed class HomePage(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+public sealed class HomePage(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow, Workspaces workspaces)
 {
-    public IRelayCommand OpenFromBcCommand { get; } = new RelayCommand(() => OpenFromService.Show(dialogs, escapeClosesWindow));
+    public IRelayCommand OpenFromBcCommand { get; } = new RelayCommand(() => OpenFromService.Show(dialogs, escapeClosesWindow, workspaces));
 
-    /// <summary>Loads a workspace folder and opens the search palette over it.</summary>
-    public IAsyncRelayCommand SearchWorkspaceCommand { get; } = new AsyncRelayCommand(() => SearchPalette.ShowAsync(dialogs, escapeClosesWindow));
+    /// <summary>Opens a workspace folder in its workspace window (where Search opens the palette over it).</summary>
+    public IRelayCommand SearchWorkspaceCommand { get; } = new RelayCommand(() =>
+    {
+        if (dialogs.OpenDirectoryDialog("Search a workspace") is { } folder) workspaces.Open(folder);
+    });
 }

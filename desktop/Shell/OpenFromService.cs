@@ -13,10 +13,10 @@ namespace Vallavan.Prism.Desktop;
 /// The open-from-Business-Central window's steps: the connection string is read as the service's
 /// URL (with its credentials) by BcServiceInfo.ServiceInfo.TryParse; then the service's installed
 /// extensions are downloaded by 007's client (BcServiceClient.Context.DownloadSymbolFiles) into
-/// the chosen folder's .alpackages, with the download progress window showing each file. The
-/// program has no workspace window, so it then names the folder to open.
+/// the chosen folder's .alpackages, with the download progress window showing each file; the
+/// folder is then opened as the workspace.
 /// </summary>
-public sealed class OpenFromService(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow) : IOpenFromService
+public sealed class OpenFromService(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow, Workspaces workspaces) : IOpenFromService
 {
     public OpenFromServiceWindowViewModel Window { get; private set; } = null!;
 
@@ -25,9 +25,9 @@ public sealed class OpenFromService(IDialogService dialogs, IEscapeClosesWindow 
     /// <summary>
     /// Shows the window; the view model and this service call each other.
     /// </summary>
-    public static void Show(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+    public static void Show(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow, Workspaces workspaces)
     {
-        var service = new OpenFromService(dialogs, escapeClosesWindow);
+        var service = new OpenFromService(dialogs, escapeClosesWindow, workspaces);
         service.Window = new OpenFromServiceWindowViewModel(service, escapeClosesWindow);
         ShellWindow.Show(service.Window);
     }
@@ -70,16 +70,17 @@ public sealed class OpenFromService(IDialogService dialogs, IEscapeClosesWindow 
         try
         {
             var download = client.DownloadSymbolFiles(connection.Item.Item1, connection.Item.Item2, provider, FSharpOption<IProgress<BcServiceClient.DownloadProgress>>.Some(progress.ProgressHandler));
-            var extensions = await Task.Run(() => FSharpAsync.StartAsTask(download, null, null));
-            progressWindow.Close();
-            dialogs.InformationDialog(Window.WindowTitle!, $"Downloaded the symbols of {extensions.Length} extensions to {packages}.", $"Open the folder {Folder} as the workspace.");
-            Window.CloseWindow();
+            await Task.Run(() => FSharpAsync.StartAsTask(download, null, null));
         }
         catch (Exception error)
         {
             progressWindow.Close();
             dialogs.ExceptionToast("The symbols could not be downloaded.", error);
+            return;
         }
+        progressWindow.Close();
+        Window.CloseWindow();
+        workspaces.Open(Folder);
     }
 
     public Task PickDownloadPath()

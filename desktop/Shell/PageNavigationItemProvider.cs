@@ -1,22 +1,19 @@
-using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Basis.Build;
 using Vallavan.License;
 using Vallavan.PrismCmd;
 using Vallavan.Prism.Mvvm.ViewModels.Pages;
 using Vallavan.Prism.Mvvm.ViewModels.Windows;
-using Vallavan.Services.ModelContextProtocol;
-using Vallavan.Services.ModelContextProtocol.Tools;
-using Vallavan.Workspace;
 
 namespace Vallavan.Prism.Desktop;
 
 /// <summary>
 /// The main window's pages: each kind whose page view model compiles gets that type and an
-/// instance as its data context; the other kinds resolve to no page and are not listed. Settings
-/// holds the user settings, with Launch settings and Data and privacy beneath it.
+/// instance as its data context; the other kinds resolve to no page and are not listed (the MCP
+/// server page belongs to each workspace window). Settings holds the user settings, with Launch
+/// settings and Data and privacy beneath it.
 /// </summary>
-public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndPrivacySource privacy, IEscapeClosesWindow escapeClosesWindow)
+public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndPrivacySource privacy, IEscapeClosesWindow escapeClosesWindow, Workspaces workspaces)
     : IPageNavigationItemProvider
 {
     static Type PageType(PrismPageKind kind) => kind switch
@@ -26,7 +23,6 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
         PrismPageKind.Features    => typeof(FeatureDashboard),
         PrismPageKind.Environment => typeof(EnvironmentPageViewModel),
         PrismPageKind.Settings    => typeof(WorkspaceSettingsViewModel),
-        PrismPageKind.McpServer   => typeof(McpHostServiceViewModel),
         _                         => null!,
     };
 
@@ -41,7 +37,7 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
         switch (kind)
         {
             case PrismPageKind.Home:
-                item.DataContext = dataContext ?? new HomePage(dialogs, escapeClosesWindow);
+                item.DataContext = dataContext ?? new HomePage(dialogs, escapeClosesWindow, workspaces);
                 break;
             case PrismPageKind.About:
                 item.DataContext = dataContext ?? About();
@@ -52,9 +48,6 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
             case PrismPageKind.Environment:
                 item.DataContext = dataContext ?? new EnvironmentPageViewModel();
                 EnvironmentPageViewModel.StartMonitoring(item);
-                break;
-            case PrismPageKind.McpServer:
-                item.DataContext = dataContext ?? McpServerPage();
                 break;
             case PrismPageKind.Settings:
                 item.DataContext = dataContext ?? new WorkspaceSettingsViewModel(false, PrismEnv.UserSettingsPath, null, null);
@@ -94,22 +87,6 @@ public sealed class PageNavigationItemProvider(IDialogService dialogs, IDataAndP
             BuildTimestamp = BuildInfo.BuildDateTimeUtc.ToString("u"),
             BuildExpirationTimestamp = "",
         };
-    }
-
-    /// <summary>
-    /// The MCP server page over a host service of its own (no workspace is open yet), behind the
-    /// licence the command line's MCP server checks; Start runs the HTTP server on the chosen port.
-    /// </summary>
-    static McpHostServiceViewModel McpServerPage()
-    {
-        var licenses = LicenseManager.Instance;
-        var service = McpHostService.New(new McpWorkspaceProvider(), new McpGraphServiceProvider(),
-            new McpLicenseProvider(
-                FSharpFunc<Unit, FSharpOption<string>>.FromConverter(_ => licenses.CurrentLicenseStatus.TryGetLicenseHash),
-                FSharpFunc<PrismFeature, bool>.FromConverter(licenses.IsEnabled)),
-            McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
-        return new McpHostServiceViewModel(service, null, WorkspaceSourceType.Directory,
-            new McpServerPreferences(Path.Join(PrismEnv.LocalApplicationDataMirrorPath, "mcp-server.json")));
     }
 
     /// <summary>

@@ -4,16 +4,13 @@ using Microsoft.FSharp.Core;
 using Serilog;
 using Vallavan.Index.Symbol;
 using Vallavan.Prism.Mvvm.ViewModels.Windows;
-using Vallavan.PrismCmd;
 using Vallavan.Services.WorkspaceQuery;
 using Vallavan.Syntax.PrismPath;
-using Vallavan.Workspace;
 
 namespace Vallavan.Prism.Desktop;
 
 /// <summary>
-/// The search palette over a workspace folder: the folder is loaded by the command line's symbol loader
-/// (Report.loadSymbolsAsync), and each request of the palette is answered by 002's palette engine: the
+/// The search palette over an open workspace's symbols: each request of the palette is answered by 002's palette engine: the
 /// filter tokens (PaletteFilterModule.parse) and the completions of the one being typed, the typed text (ParsedQueryModule.parse), the objects
 /// (PaletteObjectSearch) and the members (PaletteMemberIndex, PaletteMemberSearch) of the loaded index;
 /// the preview of a result is its source (SourceQuery.lookUpSourceCode), and opening it shows that source in a window.
@@ -22,18 +19,8 @@ public static class SearchPalette
 {
     const int PageSize = 50;
 
-    public static async Task ShowAsync(IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+    public static void Show(WorkspaceSymbolIndex symbols, IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
     {
-        const string caption = "Search a workspace";
-        if (dialogs.OpenDirectoryDialog(caption) is not { } folder) return;
-        var source = WorkspaceSourceRef.FromFilePath(folder);
-        if (source.IsError)
-        {
-            dialogs.InformationDialog(caption, $"{folder} holds no AL workspace (app.json).");
-            return;
-        }
-        var loaded = await FSharpAsync.StartAsTask(Report.loadSymbolsAsync(source.ResultValue, Log.Logger, false, null), null, null);
-        var symbols = loaded.SymbolIndex;
         var members = PaletteMemberIndex.build(symbols);
         var palette = new SearchPaletteViewModel(
             (request, ct) => Search(symbols, members, request, ct),
@@ -48,12 +35,7 @@ public static class SearchPalette
             previewFor: async (hit, ct) => hit.Target is PrismPath path
                 && await FSharpAsync.StartAsTask(SourceQuery.lookUpSourceCode(path, symbols, false), null, ct) is { IsOk: true } found
                     ? found.ResultValue.Source : "");
-        var window = ShellWindow.Show(palette);
-        window.Closed += async (_, _) =>
-        {
-            palette.LogPaintTimes();
-            await ((IAsyncDisposable)loaded).DisposeAsync();
-        };
+        ShellWindow.Show(palette).Closed += (_, _) => palette.LogPaintTimes();
     }
 
     /// <summary>

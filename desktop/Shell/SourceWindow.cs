@@ -45,14 +45,21 @@ public sealed partial class SourceWindow : WindowViewModel
     /// </summary>
     public static async Task<bool> ShowAsync(PrismPath path, WorkspaceSymbolIndex symbols, IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
     {
+        if (await OpenAsync(path, symbols, dialogs, escapeClosesWindow) is not { } error) return true;
+        dialogs.InformationDialog(path.UriString, error);
+        return false;
+    }
+
+    /// <summary>
+    /// Shows the source of the declaration at <paramref name="path"/>; the reason when the workspace
+    /// has none there, null when shown.
+    /// </summary>
+    public static async Task<string?> OpenAsync(PrismPath path, WorkspaceSymbolIndex symbols, IDialogService dialogs, IEscapeClosesWindow escapeClosesWindow)
+    {
         var found = await FSharpAsync.StartAsTask(SourceQuery.lookUpSourceCode(path, symbols, false), null, null);
-        if (found.IsError)
-        {
-            dialogs.InformationDialog(path.UriString, found.ErrorValue);
-            return false;
-        }
+        if (found.IsError) return found.ErrorValue;
         ShellWindow.Show(new SourceWindow(path, found.ResultValue.Source, symbols, dialogs, escapeClosesWindow));
-        return true;
+        return null;
     }
 
     [RelayCommand]
