@@ -73,10 +73,9 @@ public sealed partial class WorkspaceSymbolIndexBuilder
     /// </summary>
     internal void AddModuleFile(ModuleFile moduleFile)
     {
-        FilePath path = moduleFile.Filestamp.PhysicalOrVirtualPath;
         if (moduleFile.Module.IsError)
         {
-            indexFileErrorByFilePath[path] = moduleFile.Module.ErrorValue;
+            indexFileErrorByFilePath[moduleFile.Filestamp.Path] = moduleFile.Module.ErrorValue;
             return;
         }
 
@@ -96,13 +95,16 @@ public sealed partial class WorkspaceSymbolIndexBuilder
             moduleDependencyGraph.Add(module.Id, default, dependency.Id);
     }
 
-    /// <summary>A compilation unit that did not parse: counted, kept by name up to the limit, logged.</summary>
+    /// <summary>
+    /// A compilation unit that did not parse: counted, kept by name up to the limit, logged. File
+    /// errors are keyed by the workspace path (Filestamp.Path), under which their readers look.
+    /// </summary>
     internal void AddFailedCompilationUnit(FileStamp filestamp, Exception error)
     {
         failedCompilationUnitCount++;
         if (namedFailedCompilationUnits.Count < maxNamedFailedCompilationUnits)
             namedFailedCompilationUnits.Add((filestamp, error));
-        indexFileErrorByFilePath[filestamp.PhysicalOrVirtualPath] = error;
+        indexFileErrorByFilePath[filestamp.Path] = error;
         logFailedCompilationUnit(filestamp, error);
     }
 
@@ -112,7 +114,7 @@ public sealed partial class WorkspaceSymbolIndexBuilder
         FSharpList<SymbolIndexingException> list = ListModule.OfSeq(errors);
         string message = SymbolIndexingException.ToMessage(list)?.Value ?? "";
         var error = new SymbolIndexingException(message, errors.Count == 1 ? errors[0] : new AggregateException(errors));
-        indexFileErrorByFilePath[filestamp.PhysicalOrVirtualPath] = error;
+        indexFileErrorByFilePath[filestamp.Path] = error;
         logger.Warning("Left objects of {Path} out of the workspace: {Error}", filestamp.PhysicalOrVirtualPath.Name, message);
     }
 

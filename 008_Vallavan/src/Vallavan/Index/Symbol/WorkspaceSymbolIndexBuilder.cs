@@ -343,7 +343,9 @@ public sealed partial class WorkspaceSymbolIndexBuilder
         string location;
         try
         {
-          var fileProvider = options.workspaceFileScope.FileProvider;
+          // The workspace scope's provider gains its module providers only when the scan ends,
+          // after the files are indexed; the discovery's provider holds the workspace's files.
+          var fileProvider = options.workspaceFileScope.Discovery?.FileProvider ?? options.workspaceFileScope.FileProvider;
           // When the file no longer exists, the offset refers to an older text and cannot be
           // mapped to a line, so only the raw character offset is logged.
           location = fileProvider.Exists(FileName.NewFile(filestamp.Path)) switch
