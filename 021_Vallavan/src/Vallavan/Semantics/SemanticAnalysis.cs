@@ -15,7 +15,9 @@ namespace Vallavan.Semantics;
 /// holds it (parameters, local variables), then in its object (global variables, procedures and
 /// fields of the object and of its base and extensions, the fields of a page's source table); a
 /// member access resolves its left side to a scope and looks the member up in the object of that
-/// scope's type. Names found nowhere are built-in functions when called, unresolved otherwise.
+/// scope's type (an object not in the index is not found). Rec and xRec are the record of the table
+/// or of the page's source table. Names found nowhere are built-in functions when called,
+/// unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class SemanticAnalysis
@@ -42,6 +44,9 @@ public static class SemanticAnalysis
         }
         if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
             return ResolveScoped(path, sc.Item.Node.Lhs, id, index);
+        if (path is NodePath.ScopeStep sl && sl.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
+            && ResolveScopeType(path, sl.Item.Node, index) is { } scopeType)
+            return scopeType;
         return ResolveUnqualified(path, id, isCall, index);
     }
 
@@ -94,10 +99,17 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
+        // Rec and xRec are the record of the table itself or of the page's source table.
+        var recTable = NameIs(id, "Rec") || NameIs(id, "xRec") ? TryRecTable(path.ObjectSymbol, index) : FSharpValueOption<int>.ValueNone;
+        if (recTable.IsSome)
+            return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(recTable.Item));
         return isCall
             ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
+
+    static FSharpValueOption<int> TryRecTable(int owner, WorkspaceSymbolIndex index) =>
+        index.IsTable(owner) ? FSharpValueOption<int>.NewValueSome(owner) : TrySourceTable(owner, index);
 
     static DeclarationReference FindLocal(ParameterDeclaration parameters, FSharpOption<VariableDeclarations> locals, Identifier id)
     {
@@ -175,12 +187,11 @@ public static class SemanticAnalysis
             if (objectRef.IsSome)
             {
                 var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
-                if (symbol.IsSome)
-                {
-                    var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index);
-                    if (member != null)
-                        return member.Value;
-                }
+                if (symbol.IsNone)
+                    return DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(objectRef.Item));
+                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index);
+                if (member != null)
+                    return member.Value;
             }
         }
         // Members not declared by the object are the type's own methods (Insert, Run, SetRange...).
@@ -215,6 +226,20 @@ public static class SemanticAnalysis
         return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
 
+    /// <summary>
+    /// The type left of Type::Name: the object the step names through its data type, or the enum
+    /// of the value; null when the left is neither.
+    /// </summary>
+    static DeclarationReference ResolveScopeType(NodePath path, ScopeExpression step, WorkspaceSymbolIndex index)
+    {
+        var typeName = ((Expression.Identifier)step.Lhs).Item;
+        if (step.Rhs is Expression.Identifier name && BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName) != null
+            && ResolveScoped(path, step.Lhs, name.Item, index) is DeclarationReference.ObjectReference named)
+            return named;
+        var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName)))));
+        return enumSymbol.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(enumSymbol.Item)) : null;
+    }
+
     // ---- scopes
 
     /// <summary>The scope an expression opens for a member access on it, if it has one.</summary>
@@ -238,7 +263,7 @@ public static class SemanticAnalysis
                 if (NameIs(name, "Rec") || NameIs(name, "xRec"))
                 {
                     int owner = nodePath.ObjectSymbol;
-                    var table = index.IsTable(owner) ? FSharpValueOption<int>.NewValueSome(owner) : TrySourceTable(owner, index);
+                    var table = TryRecTable(owner, index);
                     if (table.IsSome)
                         return Typed(nodePath.TryTypeDefinition(index.TryBasisObjectSymbol(table.Item) is { IsSome: true } b ? b.Item : table.Item, index), owner, null, index);
                 }
