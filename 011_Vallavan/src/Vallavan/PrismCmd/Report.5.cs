@@ -111,7 +111,8 @@ namespace Vallavan.PrismCmd
                           FSharpOption<JavaRuntimeSettings>.Some(new JavaRuntimeSettings(null, FSharpOption<uint>.Some(2000u), false)),
                           logger
                       ),
-                      null
+                      // The service runs under the run's id, so its data is the data path above.
+                      FSharpOption<CodeGraphServiceId>.Some(graphServiceId)
                   );
 
                  // The service is placed under supervision before it starts, so ShuttingDown

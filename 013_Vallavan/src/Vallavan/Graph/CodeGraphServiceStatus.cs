@@ -10,7 +10,10 @@ public static class CodeGraphServiceStatus
 {
     public static class Tags
     {
-        /// <summary>The service is deactivating: its server stops and its data goes.</summary>
-        public const int ShuttingDown = 4;
+        /// <summary>
+        /// The service has shut down (CodeGraphStatus.Exit, the status its disposal ends in): its
+        /// server has stopped and its data goes.
+        /// </summary>
+        public const int ShuttingDown = 6;
     }
 }
