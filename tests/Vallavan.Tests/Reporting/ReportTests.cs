@@ -134,7 +134,20 @@ public class ReportTests
         string root = Write();
         try
         {
-            string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.ParseErrors, root, "parse-errors.txt"));
+            // The console's table of failed compilation units (on stderr) has the file's row.
+            var table = new StringWriter();
+            TextWriter stderr = Console.Error;
+            Console.SetError(table);
+            string[] lines;
+            try
+            {
+                lines = File.ReadAllLines(await ReportAsync(ReportKind.ParseErrors, root, "parse-errors.txt"));
+            }
+            finally
+            {
+                Console.SetError(stderr);
+            }
+            Assert.Contains("| Broken.al ", table.ToString());
             Assert.Equal("Total error count: 1", lines[0]);
             Assert.Contains("Module: Hello", lines);
             Assert.Single(lines, l => l.StartsWith("FilePath: ") && l.Contains("Broken.al"));
@@ -153,6 +166,8 @@ public class ReportTests
     public async Task NameResolutionCsvNamesWhatEachNameResolvesTo()
     {
         string root = Write();
+        File.WriteAllText(Path.Combine(root, "Card.al"),
+            "enum 50106 Mood { value(0; Happy) { } }\npage 50107 \"Greeting Card\" { SourceTable = Greeting; trigger OnOpenPage() begin Rec.Init(); Message(Format(Mood::Happy)); end; }\n");
         try
         {
             string[][] lines = ReadTsv(await ReportAsync(ReportKind.NameResolution, root, "names.csv"));
@@ -163,6 +178,9 @@ public class ReportTests
             Assert.Equal(new[] { "Hello", "Table", "Greeting", "FieldDeclarationReference", "Code" }, rows.Single(r => r[3] == "Code")[5..10]);
             Assert.Equal(new[] { "Code[20]", "Record Greeting" }, new[] { rows.Single(r => r[3] == "Code")[11], rows.Single(r => r[3] == "Greetings")[11] });
             Assert.Equal(new[] { "Hello", "Codeunit", "Greeter", "ProcedureDeclarationReference", "Greet" }, rows.Single(r => r[2] == "Caller" && r[3] == "Greet")[5..10]);
+            // A page's Rec is its source table's record; the type left of Mood::Happy is the enum.
+            Assert.Equal(new[] { "Table", "Greeting", "ObjectReference" }, rows.Single(r => r[3] == "Rec")[6..9]);
+            Assert.Equal(new[] { "Enum", "Mood", "ObjectReference" }, rows.Single(r => r[3] == "Mood")[6..9]);
 
             // --sorted writes the same rows in ordinal order; unresolved-names keeps only the name that does not resolve.
             string[] sorted = File.ReadAllLines(await ReportAsync(ReportKind.NameResolution, root, "sorted.csv", sorted: true));
@@ -205,6 +223,26 @@ public class ReportTests
         }
         finally
         {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
+    public async Task WithoutItsJavaRuntimeOnPremUsagesEndsInTheErrorExit()
+    {
+        // The graph server cannot start: the error is printed and the command's error exit returned.
+        string java = PrismEnv.JavaExe, aside = java + ".aside";
+        if (File.Exists(java))
+            File.Move(java, aside);
+        string root = Write();
+        try
+        {
+            Assert.Equal(-1, await RunAsync(ReportKind.OnPremUsages, root, Path.Combine(root, "onprem.csv")));
+        }
+        finally
+        {
+            if (File.Exists(aside))
+                File.Move(aside, java);
             Directory.Delete(root, true);
         }
     }
