@@ -13,6 +13,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
     [McpData.DuPrismPathField("prismPath", "prismPathUri")]
     [System.Text.Json.Serialization.JsonConverter(typeof(McpObjectAddressJsonConverter))]
     [DebuggerDisplay("{__DebugDisplay(),nq}")]
+    [CompilationMapping(SourceConstructFlags.SumType)]
     public abstract class McpObjectAddress : IEquatable<McpObjectAddress>, IStructuralEquatable, IComparable<McpObjectAddress>, IComparable, IStructuralComparable
     {
         /// <summary>
@@ -27,6 +28,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
 
         /// <summary>Structured reference: objectName + objectKind + moduleId.</summary>
         [Description("Structured reference: objectName + objectKind + moduleId.")]
+        [CompilationMapping(SourceConstructFlags.UnionCase, 0)]
         public static McpObjectAddress NewRef(McpObjectRef _objectRef) => new Ref(_objectRef);
 
         /// <summary>Whether the value is the 'Ref' case.</summary>
@@ -35,6 +37,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
 
         /// <summary>Object-level Prism Path URI (e.g. prism:table/Sales%20Order), obtained from a tool — never constructed. Must be object-level, not declaration-level.</summary>
         [Description("Object-level Prism Path URI (e.g. prism:table/Sales%20Order), obtained from a tool — never constructed. Must be object-level, not declaration-level.")]
+        [CompilationMapping(SourceConstructFlags.UnionCase, 1)]
         public static McpObjectAddress NewPrismPath(string _prismPathUri) => new PrismPath(_prismPathUri);
 
         /// <summary>Whether the value is the 'PrismPath' case.</summary>
@@ -266,6 +269,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                 this._objectRef = _objectRef;
             }
 
+            [CompilationMapping(SourceConstructFlags.Field, 0, 0)]
             public McpObjectRef objectRef => _objectRef;
         }
 
@@ -286,6 +290,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                 this._prismPathUri = _prismPathUri;
             }
 
+            [CompilationMapping(SourceConstructFlags.Field, 1, 0)]
             public string prismPathUri => _prismPathUri;
         }
 
