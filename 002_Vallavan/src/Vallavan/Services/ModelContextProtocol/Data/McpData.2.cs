@@ -1163,7 +1163,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
             [global::System.Diagnostics.DebuggerNonUserCode]
             public static global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput NewJsonLd(JsonObject _jsonLdData)
             {
-                return new global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput(_jsonLdData);
+                return new global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd(_jsonLdData);
             }
 
             [global::System.Diagnostics.DebuggerNonUserCode]
@@ -1173,12 +1173,12 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                 [global::System.Diagnostics.DebuggerNonUserCode]
                 get
                 {
-                    return this is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput;
+                    return this is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd;
                 }
             }
 
             /// <summary>
-            /// 1 for JSON-LD and 0 for Turtle. Any case that is not JsonLdOutput counts as Turtle.
+            /// 1 for JSON-LD and 0 for Turtle. Any case that is not JsonLd counts as Turtle.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -1188,7 +1188,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                 get
                 {
                     int num;
-                    if (this is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)
+                    if (this is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)
                     {
                         num = 1;
                     }
@@ -1245,7 +1245,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                     }
                     else
                     {
-                        global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)(object)this;
+                        global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)(object)this;
                         num = 1;
                         // The JsonObject is hashed through the caller's comparer. Whether two
                         // separate but identical JSON trees hash alike depends on that comparer
@@ -1274,7 +1274,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                         int num;
                         global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput result = this;
                         int num2;
-                        if (result is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)
+                        if (result is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)
                         {
                             num2 = 1;
                         }
@@ -1286,7 +1286,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                         int num3;
                         global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput result2 = obj;
                         int num4;
-                        if (result2 is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)
+                        if (result2 is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)
                         {
                             num4 = 1;
                         }
@@ -1311,8 +1311,8 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                             }
                             else
                             {
-                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj2 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)(object)this;
-                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj3 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)(object)obj;
+                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj2 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)(object)this;
+                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj3 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)(object)obj;
                                 return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<JsonObject>(comp, obj2._jsonLdData, obj3._jsonLdData);
                             }
                         }
@@ -1354,7 +1354,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                         int num;
                         global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput result = this;
                         int num2;
-                        if (result is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)
+                        if (result is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)
                         {
                             num2 = 1;
                         }
@@ -1366,7 +1366,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                         int num3;
                         global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput result2 = obj;
                         int num4;
-                        if (result2 is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)
+                        if (result2 is global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)
                         {
                             num4 = 1;
                         }
@@ -1387,8 +1387,8 @@ namespace Vallavan.Services.ModelContextProtocol.Data
                             }
                             else
                             {
-                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj2 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)(object)this;
-                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj3 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput)(object)obj;
+                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj2 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)(object)this;
+                                global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj3 = (global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd)(object)obj;
                                 // JSON-LD data is compared through F# ER equality on JsonObject.
                                 // The comparison does not look at RDF meaning.
                                 return LanguagePrimitives.HashCompare.GenericEqualityERIntrinsic<JsonObject>(obj2._jsonLdData, obj3._jsonLdData);
@@ -1456,14 +1456,14 @@ namespace Vallavan.Services.ModelContextProtocol.Data
             [global::System.Runtime.CompilerServices.SpecialName]
             [global::System.Diagnostics.DebuggerDisplay("{__DebugDisplay(),nq}")]
             [global::System.Diagnostics.DebuggerTypeProxy(typeof(global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdDebugView))]
-            public class JsonLdOutput : global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput
+            public class JsonLd : global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput
             {
                 [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
                 internal readonly JsonObject _jsonLdData;
 
                 [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput))]
                 [global::System.Diagnostics.DebuggerNonUserCode]
-                internal JsonLdOutput(JsonObject _jsonLdData)
+                internal JsonLd(JsonObject _jsonLdData)
                   : base()
                 {
                     this._jsonLdData = _jsonLdData;
@@ -1502,11 +1502,11 @@ namespace Vallavan.Services.ModelContextProtocol.Data
             internal class JsonLdDebugView
             {
                 [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-                internal global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput _obj;
+                internal global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd _obj;
 
                 [global::System.Diagnostics.CodeAnalysis.DynamicDependency(global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicFields | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.PublicProperties | global::System.Diagnostics.CodeAnalysis.DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput))]
                 [global::System.Diagnostics.DebuggerNonUserCode]
-                public JsonLdDebugView(global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLdOutput obj)
+                public JsonLdDebugView(global::Vallavan.Services.ModelContextProtocol.Data.McpData.RdfOutput.JsonLd obj)
                 {
                     this._obj = obj;
                 }
