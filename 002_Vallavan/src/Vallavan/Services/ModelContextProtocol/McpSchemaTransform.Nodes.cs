@@ -96,10 +96,10 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>
         /// Rewrites one schema node in place. With the CLR type known: a representable DU becomes
         /// its oneOf envelope, a string-converted enum a string enum of its wire names, a record's
-        /// properties are rewritten with their field types (prism path pattern, minItems and
-        /// description stamped where absent; every field that is not an option is required), and
-        /// a sequence's items with the element type. Without a type the node's subschemas are
-        /// rewritten as they stand. An object with properties is closed
+        /// properties (see recordFields) are rewritten with their field types (prism path pattern,
+        /// minItems and description stamped where absent; every field that is not an option is
+        /// required), and a sequence's items with the element type. Without a type the node's
+        /// subschemas are rewritten as they stand. An object with properties is closed
         /// (additionalProperties:false) unless it says otherwise.
         /// </summary>
         internal static void transformNode(FSharpValueOption<Type> clrType, JsonNode node)
@@ -127,7 +127,7 @@ namespace Vallavan.Services.ModelContextProtocol
                     applyStringEnumSchema(u, obj);
                     return;
                 }
-                if (FSharpType.IsRecord(u, RecordBindingFlags) && getProp(obj, "properties") is JsonObject props)
+                if (getProp(obj, "properties") is JsonObject props)
                 {
                     transformRecordProperties(u, obj, props);
                 }
@@ -154,6 +154,16 @@ namespace Vallavan.Services.ModelContextProtocol
             }
         }
 
+        /// <summary>
+        /// The fields of a record: an F# record's fields, or else the public instance properties
+        /// of the class or C# record (the request and result types written without F# record
+        /// attributes), by which the serializer reads and writes it.
+        /// </summary>
+        internal static System.Reflection.PropertyInfo[] recordFields(Type t) =>
+            FSharpType.IsRecord(t, RecordBindingFlags)
+                ? FSharpType.GetRecordFields(t, RecordBindingFlags)
+                : t.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance);
+
         internal static void transformRecordProperties(Type recordType, JsonObject obj, JsonObject props)
         {
             var fields = recordFieldsCache.GetOrAdd(recordType, RecordFieldTypeMapBuilder);
@@ -166,7 +176,11 @@ namespace Vallavan.Services.ModelContextProtocol
                 var fieldType = fields.TryFind(kv.Key);
                 var optional = (fieldType != null && (isOption(fieldType.Value) || isVOption(fieldType.Value)))
                     || isOptionalBySchema(kv.Value);
-                if (kv.Value is JsonObject fieldSchema)
+                // A string-converted enum the exporter gives no schema ("true") gets an empty
+                // object to rewrite into its string enum, as resolveSchemaForType gives it.
+                if (kv.Value is not JsonObject && fieldType != null && unwrapNullable(fieldType.Value) is { IsEnum: true } e && hasStringEnumConverter(e))
+                    props[kv.Key] = new JsonObject();
+                if (props[kv.Key] is JsonObject fieldSchema)
                 {
                     transformNode(fieldType != null ? FSharpValueOption<Type>.NewValueSome(fieldType.Value) : FSharpValueOption<Type>.ValueNone, fieldSchema);
                     if (prismPaths.Contains(kv.Key) && getProp(fieldSchema, "pattern") == null)

@@ -138,10 +138,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to field type for each field of a record type.</summary>
         internal static FSharpMap<string, Type> RecordFieldTypeMapBuilder(Type t)
         {
-            // Non-record types give an empty map rather than throwing, and the other builders do
-            // the same.
-            if (!FSharpType.IsRecord(t, RecordBindingFlags)) return MapModule.Empty<string, Type>();
-            var pairs = FSharpType.GetRecordFields(t, RecordBindingFlags)
+            var pairs = recordFields(t)
                 .Select(p =>
                 {
                     var jpn = p.GetCustomAttribute<JsonPropertyNameAttribute>();
@@ -157,8 +154,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to property for each field of a record type.</summary>
         internal static FSharpMap<string, PropertyInfo> RecordPropertyMapBuilder(Type t)
         {
-            if (!FSharpType.IsRecord(t, RecordBindingFlags)) return MapModule.Empty<string, PropertyInfo>();
-            var pairs = FSharpType.GetRecordFields(t, RecordBindingFlags)
+            var pairs = recordFields(t)
                 .Select(p =>
                 {
                     var jpn = p.GetCustomAttribute<JsonPropertyNameAttribute>();
@@ -172,8 +168,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire names of a record's fields that carry a prism path URI attribute.</summary>
         internal static FSharpSet<string> RecordFieldNameSetBuilder(Type t)
         {
-            if (!FSharpType.IsRecord(t, RecordBindingFlags)) return SetModule.Empty<string>();
-            var names = FSharpType.GetRecordFields(t, RecordBindingFlags)
+            var names = recordFields(t)
                 .Where(p => p.GetCustomAttribute<McpData.PrismPathUriAttribute>() != null)
                 .Select(p =>
                 {
@@ -187,8 +182,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to minimum item count for a record's fields that carry a min-items attribute.</summary>
         internal static FSharpMap<string, int> MinItemsMapBuilder(Type t)
         {
-            if (!FSharpType.IsRecord(t, RecordBindingFlags)) return MapModule.Empty<string, int>();
-            var pairs = FSharpType.GetRecordFields(t, RecordBindingFlags)
+            var pairs = recordFields(t)
                 .Select(p =>
                 {
                     var m = p.GetCustomAttribute<McpData.MinItemsAttribute>();
