@@ -116,13 +116,14 @@ public partial class LocationToPrismPathTool
                 return FSharpOption<CompilationUnitInfo>.Some(exact.Value);
             }
 
-            // A rooted path that missed the exact lookup is looked up by its workspace-relative form
-            // when it lies under the workspace folder (the index keeps relative paths); it is not
-            // retried by name.
+            // A rooted path that missed the exact lookup is the indexed file with that physical path
+            // (the index keeps the workspace's virtual paths: relative to the folder, or under each
+            // folder's name in a .code-workspace); it is not retried by name.
             if (path.IsRooted)
             {
-                var relative = this.symbols.SourceRef is { Value.SourcePath: { Value: var root } } ? System.IO.Path.GetRelativePath(root.Name, filePath) : null;
-                return relative is null || relative.StartsWith("..", StringComparison.Ordinal) || System.IO.Path.IsPathRooted(relative) ? null : this.tryFindCompilationUnit(relative);
+                var physical = this.symbols.IndexedCompilationUnits.FirstOrDefault(cu => cu.Filestamp.PhysicalPath is { } p
+                    && string.Equals(p.Value.Name, path.Name, global::Vallavan.FileSystem.PathComparison.Platform.StringComparison));
+                return physical is null ? null : FSharpOption<CompilationUnitInfo>.Some(physical);
             }
 
             // The leading separator makes the name match only at a segment boundary.
