@@ -42,6 +42,8 @@ namespace Vallavan.Services.WorkspaceQuery
     /// <summary>
     /// A named member of the object the prefix declares (or, for a trigger, of the field, control
     /// or action it names), looked up in the symbol index and expressed in that object's context.
+    /// The controls and actions of an area are named uniquely in their object, so a step after an
+    /// area is looked up in the object.
     /// </summary>
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
@@ -57,7 +59,9 @@ namespace Vallavan.Services.WorkspaceQuery
       if (prefix is not DeclarationReference.ObjectReference)
         return step.Kind == PrismPathStepKind.Trigger
           ? FindTriggerDeclaration(name, containerTriggers(node, prefix.Localize))
-          : FSharpResult<TmpResult, string>.NewError("A " + step.Kind + " step cannot follow: " + prefix.Localize);
+          : isArea(node, prefix.Localize)
+            ? resolveDeclStep(step, TmpResult.NewDeclaration(DeclarationReference.NewObjectReference(node.QualifiedNameReference)), symbols, graphIndex, null)
+            : FSharpResult<TmpResult, string>.NewError("A " + step.Kind + " step cannot follow: " + prefix.Localize);
       FSharpResult<TmpResult, string> found<N>(FSharpOption<N> n, Func<N, DeclarationReference> toRef) where N : ISymbolNode<SymbolContext> =>
         n == null
           ? FSharpResult<TmpResult, string>.NewError(step.Kind + " not found: " + name)
@@ -73,6 +77,10 @@ namespace Vallavan.Services.WorkspaceQuery
         case PrismPathStepKind.Variable: return found(node.TryGetProtectedVariable(name), v => v.ToVariableDeclarationReference());
         case PrismPathStepKind.Control: return found(node.TryGetPageControl(name), c => c.ToPageControlDeclarationReference(symbol, symbols));
         case PrismPathStepKind.Action: return found(node.TryGetPageAction(name), a => a.ToPageActionDeclarationReference());
+        case PrismPathStepKind.Area:
+          return node.TryGetPageAction(name) is { Value: PageActionAreaSymbolNode<SymbolContext> } actionArea
+            ? found(actionArea, a => a.ToPageActionDeclarationReference())
+            : found(node.TryGetPageControl(name) is { Value: PageControlAreaSymbolNode<SymbolContext> } area ? area : null, c => c.ToPageControlDeclarationReference(symbol, symbols));
         case PrismPathStepKind.View: return found(node.TryGetPageView(name), v => v.ToPageViewDeclarationReference());
         case PrismPathStepKind.AnalysisView: return found(node.TryGetAnalysisView(name), v => v.ToAnalysisViewDeclarationReference());
         case PrismPathStepKind.Column: return found(node.TryGetReportColumn(name), c => c.ToReportColumnDeclarationReference());
@@ -98,6 +106,15 @@ namespace Vallavan.Services.WorkspaceQuery
       }
     }
 
+    // Whether a member reference names an area of the object's actions or layout.
+    static bool isArea(ObjectSymbolIndexNode node, DeclarationReference member) =>
+      member.TryGetIdentifier is { } name && member switch
+      {
+        DeclarationReference.PageActionDeclarationReference => node.TryGetPageAction(name.Value.Name) is { Value: PageActionAreaSymbolNode<SymbolContext> },
+        DeclarationReference.PageControlDeclarationReference => node.TryGetPageControl(name.Value.Name) is { Value: PageControlAreaSymbolNode<SymbolContext> },
+        _ => false,
+      };
+
     // The triggers of the field, control or action a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
@@ -108,6 +125,7 @@ namespace Vallavan.Services.WorkspaceQuery
       {
         DeclarationReference.FieldDeclarationReference when node.TryGetField(name.Value.Name) is { } f => f.Value.Triggers,
         DeclarationReference.PageControlDeclarationReference when node.TryGetPageControl(name.Value.Name) is { } c => c.Value.Triggers,
+        DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }
