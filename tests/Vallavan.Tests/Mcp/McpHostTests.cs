@@ -127,4 +127,42 @@ public sealed class McpHostTests : IDisposable
             await app.StopAsync();
         }
     }
+
+    /// Licensed tools as a client calls them (every feature enabled below the licence check), with
+    /// only their required arguments: an object address of either form answers from the workspace
+    /// and an unknown object gets the tool's own error; a JSON-LD answer carries its document.
+    [Fact]
+    public async Task Licensed_tools_take_an_object_address_and_answer_json_ld()
+    {
+        File.WriteAllText(Path.Join(folder, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(folder, "Greeter.al"), "codeunit 50100 Greeter\n{\n    procedure Greet() begin end;\n}\n");
+        var workspace = new McpWorkspaceProvider();
+        workspace.UpdateSnapshot((await McpWorkspaceProviderTests.Load(folder)).ResultValue);
+        workspace.Availability = WorkspaceAvailability.Available;
+        var graphProvider = new McpGraphServiceProvider();
+        var licensed = new McpLicenseProvider(FuncConvert.FromFunc<Unit, FSharpOption<string>>(_ => null), FuncConvert.FromFunc<PrismFeature, bool>(_ => true));
+        await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0",
+            new McpCodeGraphProvider(graphProvider), licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
+        await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
+        async Task<(bool, string)> call(string tool, object request)
+        {
+            var result = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });
+            return (result.IsError ?? false, result.StructuredContent.ToString());
+        }
+
+        var byRef = new { kind = "ref", objectRef = new { objectName = "Greeter", objectKind = "Codeunit", moduleId = "11111111-2222-3333-4444-555555555555" } };
+        foreach (var address in new object[] { byRef, new { kind = "prismPath", prismPathUri = "prism:codeunit/Greeter" } })
+        {
+            var (failed, source) = await call("object_to_source", new { @object = address });
+            Assert.False(failed, source);
+            Assert.Contains("procedure Greet()", source);
+        }
+        var (unknown, error) = await call("object_to_source", new { @object = new { kind = "prismPath", prismPathUri = "prism:codeunit/Nobody" } });
+        Assert.True(unknown);
+        Assert.Contains("al_object_not_found", error);
+
+        var (_, graph) = await call("get_module_graph", new { format = "json-ld" });
+        Assert.Matches("\"jsonLdData\":\\s*\\{.*\"@graph\":.*\"name\":\\s*\"Hello\"", graph);
+    }
 }
