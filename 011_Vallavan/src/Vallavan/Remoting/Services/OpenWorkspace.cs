@@ -177,7 +177,9 @@ public sealed class OpenWorkspace : IAsyncDisposable
         var rows = new List<(int Node, Insight Insight)>();
         foreach (int symbol in ObjectsOf(snapshot.Symbols, request.ObjectTypeName, request.ObjectName, request.ModuleId))
         {
-            var insights = await FSharpAsync.StartAsTask(graph.FindImmediateInsightsAsync(symbol), null, FSharpOption<CancellationToken>.Some(cancellationToken));
+            // The graph answers an object by its node.
+            if (graph.GraphIndex is null || !graph.GraphIndex.Value.ObjectIndex.TryGetValue(symbol, out var objectNode)) continue;
+            var insights = await FSharpAsync.StartAsTask(graph.FindImmediateInsightsAsync(objectNode), null, FSharpOption<CancellationToken>.Some(cancellationToken));
             rows.AddRange(insights.SelectMany(node => node.Value.Select(insight => (node.Key, insight))));
         }
         var pathOf = await InsightMcpData.resolvePrismPathsAsync(snapshot.Symbols, graph,
