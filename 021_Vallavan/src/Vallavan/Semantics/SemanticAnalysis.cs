@@ -15,9 +15,10 @@ namespace Vallavan.Semantics;
 /// holds it (parameters, local variables), then in its object (global variables, procedures and
 /// fields of the object and of its base and extensions, the fields of a page's source table); a
 /// member access resolves its left side to a scope and looks the member up in the object of that
-/// scope's type (an object not in the index is not found). Rec and xRec are the record of the table
-/// or of the page's source table. Names found nowhere are built-in functions when called,
-/// unresolved otherwise.
+/// scope's type (an object not in the index is not found), a page's also among its controls. Rec
+/// and xRec are the record of the table or of the page's source table, CurrPage the page, a data
+/// type name left of a dot (Codeunit.Run) the data type. Names found nowhere are built-in functions
+/// when called, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class SemanticAnalysis
@@ -103,6 +104,12 @@ public static class SemanticAnalysis
         var recTable = NameIs(id, "Rec") || NameIs(id, "xRec") ? TryRecTable(path.ObjectSymbol, index) : FSharpValueOption<int>.ValueNone;
         if (recTable.IsSome)
             return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(recTable.Item));
+        // CurrPage is the page itself, or the page a page extension extends.
+        if (NameIs(id, "CurrPage") && index.TryBasisObjectSymbol(path.ObjectSymbol) is { IsSome: true } page && index.Type(page.Item) == ObjectType.Page)
+            return DeclarationReference.NewPageDataReference(index.QualifiedObjectReference(page.Item));
+        if (path is NodePath.DotStep dot && dot.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
+            && BuiltInFunction.__ne01dcfa893dbad92ea547652(id) is { } dataType)
+            return DeclarationReference.NewDataTypeDeclarationReference(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone);
         return isCall
             ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
@@ -176,6 +183,16 @@ public static class SemanticAnalysis
         }));
     }
 
+    /// <summary>A control of the page, its base or one of its extensions that the module can see.</summary>
+    static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index)
+    {
+        var basis = index.TryBasisObjectSymbol(objectSymbol);
+        return index.SearchWith(moduleId, basis.IsSome ? basis.Item : objectSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
+            node.TryGetPageControl(id.Name) is { } control
+                ? FSharpOption<DeclarationReference>.Some(control.Value.ToPageControlDeclarationReference(node.Symbol, index).Globalize(node.QualifiedNameReference))
+                : null));
+    }
+
     // ---- qualified names
 
     static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
@@ -189,7 +206,7 @@ public static class SemanticAnalysis
                 var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
                 if (symbol.IsNone)
                     return DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(objectRef.Item));
-                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index);
+                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
                 if (member != null)
                     return member.Value;
             }
@@ -312,6 +329,8 @@ public static class SemanticAnalysis
                 return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
             case DeclarationReference.FieldDeclarationReference f:
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
+            case DeclarationReference.PageDataReference page:
+                return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
             default:
                 return null;
         }
