@@ -166,7 +166,7 @@ public class ReportTests
     {
         string root = Write();
         File.WriteAllText(Path.Combine(root, "Card.al"),
-            "enum 50106 Mood { value(0; Happy) { } }\npage 50107 \"Greeting Card\" { SourceTable = Greeting; trigger OnOpenPage() begin Rec.Init(); CurrPage.Update(false); Codeunit.Run(Codeunit::Greeter); Message(Format(Mood::Happy)); end; }\n");
+            "enum 50106 Mood { value(0; Happy) { } }\npage 50107 \"Greeting Card\" { SourceTable = Greeting; layout { area(Content) { part(Lines; \"Greeting Card\") { } } } trigger OnOpenPage() begin Rec.Init(); CurrPage.Lines.Update(false); Codeunit.Run(Codeunit::Greeter); Message(Format(Mood::Happy)); end; }\n");
         try
         {
             string[][] lines = ReadTsv(await ReportAsync(ReportKind.NameResolution, root, "names.csv"));

@@ -308,7 +308,7 @@ public static class SemanticAnalysis
     static FSharpOption<ScopeModule.Scope> Typed(FSharpOption<TypeDefinition> td, int referrer, FSharpOption<ScopeModule.ScopeMetadata> metadata, WorkspaceSymbolIndex index) =>
         td == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateTyped(td.Value, referrer, metadata, index));
 
-    /// <summary>The typed scope of a variable, parameter, field or return value; var parameters say so in the metadata.</summary>
+    /// <summary>The typed scope of a variable, parameter, field, return value or page (var parameters say so in the metadata); a page control's own scope.</summary>
     static FSharpOption<ScopeModule.Scope> ScopeOf(NodePath nodePath, DeclarationReference declaration, WorkspaceSymbolIndex index)
     {
         int referrer = nodePath.ObjectSymbol;
@@ -331,6 +331,8 @@ public static class SemanticAnalysis
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
                 return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
+            case DeclarationReference.PageControlDeclarationReference control:
+                return FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateControl(control.item.Identifier, control.item.Content));
             default:
                 return null;
         }
