@@ -125,7 +125,7 @@ public static class Producer
   public static IComparer<string> hexComparer { get; } = new Producer.OrdinalStringComparer();
 
   /// <summary>
-  /// Producer-side input: the workspace symbol index and the dump root.
+  /// Producer-side input: the workspace symbol index, the dump root and the workspace root.
   /// </summary>
   [Serializable]
   [CompilationMapping(SourceConstructFlags.RecordType)]
@@ -136,11 +136,17 @@ public static class Producer
     /// </summary>
     internal readonly WorkspaceSymbolIndex index;
     internal readonly string dumpRoot;
+    /// <summary>
+    /// The root file paths are named relative to (Normalization.workspaceRelative), so dumps of one
+    /// workspace in two folders compare equal; null names them absolute.
+    /// </summary>
+    internal readonly string workspaceRoot;
 
-    public WorkspaceContext(WorkspaceSymbolIndex index, string dumpRoot)
+    public WorkspaceContext(WorkspaceSymbolIndex index, string dumpRoot, string workspaceRoot = null)
     {
       this.index = index;
       this.dumpRoot = dumpRoot;
+      this.workspaceRoot = workspaceRoot;
     }
   }
 }

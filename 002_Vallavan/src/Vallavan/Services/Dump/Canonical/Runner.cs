@@ -48,11 +48,10 @@ public static partial class Runner
         {
             // One context serves every step, so all streams land under the same dump root and
             // share the symbol index.
-            var symbolCtx = new WorkspaceContext(symbolIndex, request.DumpRoot);
             // Files are named relative to the workspace root, so two dumps of one workspace in two
             // folders compare equal.
             var workspaceRoot = symbolIndex.SourceRef == null ? null : Provenance.ProvenanceCollector.resolveRoot(symbolIndex.SourceRef.Value);
-            Vallavan.FileSystem.FilePath.VirtualRoot.Value = workspaceRoot?.Value.Item2;
+            var symbolCtx = new WorkspaceContext(symbolIndex, request.DumpRoot, workspaceRoot?.Value.Item2);
             List<ManifestSection> sections = [];
 
             FSharpAsync<Unit> symbolIndexStep = (request.Scope & DumpScope.SymbolIndex) != 0

@@ -2412,9 +2412,11 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         [Serializable]
         internal sealed class NonEmptyPathFilter : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>, bool>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal NonEmptyPathFilter()
+            internal NonEmptyPathFilter(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
             public override bool Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo> kvp)
             {
@@ -2422,9 +2424,8 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 Vallavan.FileSystem.FilePath virtualize = key.Virtualize;
                 // The check runs on the fully canonicalised form. A path that becomes empty only
                 // after canonicalisation is also dropped.
-                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(virtualize.Name)));
+                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, virtualize.Name)));
             }
-            internal static readonly CompilationUnitStreams.NonEmptyPathFilter Instance = new CompilationUnitStreams.NonEmptyPathFilter();
         }
         /// <summary>
         /// Projects a by-file entry to its info record plus a one-element key array holding the
@@ -2433,9 +2434,11 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         [Serializable]
         internal sealed class CompilationUnitInfoProjection : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>, Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]>>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal CompilationUnitInfoProjection()
+            internal CompilationUnitInfoProjection(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
 
             public override Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]> Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo> kvp)
@@ -2444,7 +2447,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 // The canonicalisation chain here must match the one in the filters and in the
                 // other streams. Otherwise the same file would get different keys in different
                 // streams.
-                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(kvp.Key.Virtualize.Name)));
+                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, kvp.Key.Virtualize.Name)));
                 Identity.KeyHex filePathKeyResult = filePathKeyResultString.item;
                 filePathKeyResultKeyHex = filePathKeyResult.item;
                 Vallavan.Workspace.CompilationUnitInfo info = kvp.Value;
@@ -2459,7 +2462,6 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
           filePathKeyResultKeyHex
                 });
             }
-            internal static readonly CompilationUnitStreams.CompilationUnitInfoProjection Instance = new CompilationUnitStreams.CompilationUnitInfoProjection();
         }
         /// <summary>
         /// Projects a by-object entry to its record. The object key comes from the workspace
@@ -2487,7 +2489,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 // The file key is taken from the unit's Filestamp path, not from a dictionary key.
                 // It goes through the same canonicalisation as the by-file streams, so the keys
                 // match.
-                Identity.FilePathKey fileKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(info.Filestamp.Path.Virtualize.Name)));
+                Identity.FilePathKey fileKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, info.Filestamp.Path.Virtualize.Name)));
                 Identity.KeyHex fileKeyResult = fileKeyResultString.item;
                 fileKeyResultKeyHex = fileKeyResult.item;
                 string moduleKeyResultKeyHex;
@@ -2503,17 +2505,18 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         [Serializable]
         internal sealed class NonEmptyGuidPathFilter : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>, bool>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal NonEmptyGuidPathFilter()
+            internal NonEmptyGuidPathFilter(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
             public override bool Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Guid> kvp)
             {
                 Vallavan.FileSystem.FilePath key = kvp.Key;
                 Vallavan.FileSystem.FilePath virtualize = key.Virtualize;
-                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(virtualize.Name)));
+                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, virtualize.Name)));
             }
-            internal static readonly CompilationUnitStreams.NonEmptyGuidPathFilter Instance = new CompilationUnitStreams.NonEmptyGuidPathFilter();
         }
         /// <summary>
         /// Projects a file-to-module entry. The key array holds the file key only, so the module is
@@ -2522,14 +2525,16 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         [Serializable]
         internal sealed class ModuleRelationshipProjection : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>, Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]>>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal ModuleRelationshipProjection()
+            internal ModuleRelationshipProjection(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
             public override Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]> Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Guid> kvp)
             {
                 string filePathKeyResultKeyHex;
-                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(kvp.Key.Virtualize.Name)));
+                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, kvp.Key.Virtualize.Name)));
                 Identity.KeyHex filePathKeyResult = filePathKeyResultString.item;
                 filePathKeyResultKeyHex = filePathKeyResult.item;
                 string filePathKeyResultKeyHex1 = filePathKeyResultKeyHex;
@@ -2543,22 +2548,22 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 });
             }
 
-            internal static readonly CompilationUnitStreams.ModuleRelationshipProjection Instance = new CompilationUnitStreams.ModuleRelationshipProjection();
         }
         [Serializable]
         internal sealed class NonEmptyFileFilter : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>, bool>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal NonEmptyFileFilter()
+            internal NonEmptyFileFilter(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
             public override bool Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile> kvp)
             {
                 Vallavan.FileSystem.FilePath key = kvp.Key;
                 Vallavan.FileSystem.FilePath virtualize = key.Virtualize;
-                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(virtualize.Name)));
+                return !string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, virtualize.Name)));
             }
-            internal static readonly CompilationUnitStreams.NonEmptyFileFilter Instance = new CompilationUnitStreams.NonEmptyFileFilter();
         }
         /// <summary>
         /// Projects a unit file to its record. The type text and parse-error details come from
@@ -2567,14 +2572,16 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         [Serializable]
         internal sealed class FileRecordProjection : FSharpFunc<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>, Tuple<CompilationUnitStreams.CuFileRecord, string[]>>
         {
+            public Producer.WorkspaceContext ctx;
             [DebuggerNonUserCode]
-            internal FileRecordProjection()
+            internal FileRecordProjection(Producer.WorkspaceContext ctx)
             {
+                this.ctx = ctx;
             }
             public override Tuple<CompilationUnitStreams.CuFileRecord, string[]> Invoke(KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile> kvp)
             {
                 string filePathKeyResultKeyHex;
-                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(kvp.Key.Virtualize.Name)));
+                Identity.FilePathKey filePathKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, kvp.Key.Virtualize.Name)));
                 Identity.KeyHex filePathKeyResult = filePathKeyResultString.item;
                 filePathKeyResultKeyHex = filePathKeyResult.item;
                 Vallavan.Workspace.CompilationUnitFile cuf = kvp.Value;
@@ -2590,7 +2597,6 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
           filePathKeyResultKeyHex
                 });
             }
-            internal static readonly CompilationUnitStreams.FileRecordProjection Instance = new CompilationUnitStreams.FileRecordProjection();
         }
         /// <summary>
         /// Projects a by-object unit file. The parse-error type is computed but deliberately not
@@ -2613,7 +2619,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 objectKeyResultKeyHex = objectKeyResult.item;
                 Vallavan.Workspace.CompilationUnitFile cuf = kvp.Value;
                 string fileKeyResultKeyHex;
-                Identity.FilePathKey fileKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(cuf.Filestamp.Path.Virtualize.Name)));
+                Identity.FilePathKey fileKeyResultString = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, cuf.Filestamp.Path.Virtualize.Name)));
                 Identity.KeyHex fileKeyResult = fileKeyResultString.item;
                 fileKeyResultKeyHex = fileKeyResult.item;
                 string moduleKeyResultKeyHex;
@@ -2634,8 +2640,8 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         /// </summary>
         internal static ValueTuple<int, string> dumpCuByFilePath(Producer.WorkspaceContext ctx)
         {
-            CompilationUnitStreams.CompilationUnitInfoProjection filePathKeyInput = CompilationUnitStreams.CompilationUnitInfoProjection.Instance;
-            IEnumerable<Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]>> rows1 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>, Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>>(CompilationUnitStreams.NonEmptyPathFilter.Instance, ctx.index.Data.CompilationUnitsByFilePath));
+            CompilationUnitStreams.CompilationUnitInfoProjection filePathKeyInput = new CompilationUnitStreams.CompilationUnitInfoProjection(ctx);
+            IEnumerable<Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]>> rows1 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>, Tuple<CompilationUnitStreams.CompilationUnitInfoRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo>>(new CompilationUnitStreams.NonEmptyPathFilter(ctx), ctx.index.Data.CompilationUnitsByFilePath));
             return CompilationUnitStreams.writeStream<CompilationUnitStreams.CompilationUnitInfoRecord>(ctx, "symbolIndex/compilationUnits/compilationUnitsByFilePath", new string[]
             {
         "filePathKey"
@@ -2659,8 +2665,8 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         /// </summary>
         internal static ValueTuple<int, string> dumpCuModuleRelationship(Producer.WorkspaceContext ctx)
         {
-            CompilationUnitStreams.ModuleRelationshipProjection filePathKeyInput = CompilationUnitStreams.ModuleRelationshipProjection.Instance;
-            IEnumerable<Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]>> rows3 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>, Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>>(CompilationUnitStreams.NonEmptyGuidPathFilter.Instance, ctx.index.Data.CompilationUnitModuleRelationship));
+            CompilationUnitStreams.ModuleRelationshipProjection filePathKeyInput = new CompilationUnitStreams.ModuleRelationshipProjection(ctx);
+            IEnumerable<Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]>> rows3 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>, Tuple<CompilationUnitStreams.CuModuleRelationshipRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Guid>>(new CompilationUnitStreams.NonEmptyGuidPathFilter(ctx), ctx.index.Data.CompilationUnitModuleRelationship));
             return CompilationUnitStreams.writeStream<CompilationUnitStreams.CuModuleRelationshipRecord>(ctx, "symbolIndex/compilationUnits/compilationUnitModuleRelationship", new string[]
             {
         "filePathKey"
@@ -2692,8 +2698,8 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         /// </summary>
         internal static ValueTuple<int, string> dumpCuFilesByFilePath(Producer.WorkspaceContext ctx)
         {
-            CompilationUnitStreams.FileRecordProjection filePathKeyInput = CompilationUnitStreams.FileRecordProjection.Instance;
-            IEnumerable<Tuple<CompilationUnitStreams.CuFileRecord, string[]>> rows4 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>, Tuple<CompilationUnitStreams.CuFileRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>>(CompilationUnitStreams.NonEmptyFileFilter.Instance, ctx.index.Data.CompilationUnitFilesByFilePath));
+            CompilationUnitStreams.FileRecordProjection filePathKeyInput = new CompilationUnitStreams.FileRecordProjection(ctx);
+            IEnumerable<Tuple<CompilationUnitStreams.CuFileRecord, string[]>> rows4 = SeqModule.Map<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>, Tuple<CompilationUnitStreams.CuFileRecord, string[]>>(filePathKeyInput, SeqModule.Filter<KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitFile>>(new CompilationUnitStreams.NonEmptyFileFilter(ctx), ctx.index.Data.CompilationUnitFilesByFilePath));
             return CompilationUnitStreams.writeStream<CompilationUnitStreams.CuFileRecord>(ctx, "symbolIndex/compilationUnits/compilationUnitFilesByFilePath", new string[]
             {
         "filePathKey"
@@ -2736,12 +2742,12 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 {
                     KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo> enum1 = enumerator.Current;
                     Vallavan.FileSystem.FilePath v = enum1.Key.Virtualize;
-                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(v.Name))))
+                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, v.Name))))
                     {
                         continue;
                     }
                     string fileKey;
-                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(enum1.Key.Virtualize.Name)));
+                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, enum1.Key.Virtualize.Name)));
                     fileKey = fileKeyInput.item.item;
                     // The ordinal restarts at 0 for each file. It is the object's position in that
                     // file's AlObjects list, so it is stable only as long as that list order is
@@ -2889,12 +2895,12 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                 {
                     KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo> enum1 = enumerator.Current;
                     Vallavan.FileSystem.FilePath v = enum1.Key.Virtualize;
-                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(v.Name))))
+                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, v.Name))))
                     {
                         continue;
                     }
                     string fileKey;
-                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(enum1.Key.Virtualize.Name)));
+                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, enum1.Key.Virtualize.Name)));
                     fileKey = fileKeyInput.item.item;
                     // The ordinal is the directive's index within this file's CompilerDirectives
                     // list, starting at 0 for each file.
@@ -2935,13 +2941,13 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                     KeyValuePair<Vallavan.FileSystem.FilePath, Vallavan.Workspace.CompilationUnitInfo> enum1 = enumerator.Current;
                     Vallavan.FileSystem.FilePath v = enum1.Key.Virtualize;
 
-                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(v.Name))))
+                    if (string.IsNullOrEmpty(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, v.Name))))
                     {
                         continue;
                     }
 
                     string fileKey;
-                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(enum1.Key.Virtualize.Name)));
+                    Identity.FilePathKey fileKeyInput = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, enum1.Key.Virtualize.Name)));
                     fileKey = fileKeyInput.item.item;
                     // The ordinal is the span's index within this file's SkippedCode list,
                     // starting at 0 for each file.

@@ -186,7 +186,7 @@ public static partial class ErrorStreams {
   /// </summary>
   internal static (int, string) dumpIndexFileErrors(Producer.WorkspaceContext ctx) {
     FrozenDictionary<FilePath, Exception> errors = ctx.index.Data.IndexFileErrorByFilePath;
-    var allErrors = SeqModule.Map<KeyValuePair<FilePath, Exception>, Tuple<IndexFileErrorRecord, string[]>>(IndexFileErrorMapper.Instance, errors);
+    var allErrors = SeqModule.Map<KeyValuePair<FilePath, Exception>, Tuple<IndexFileErrorRecord, string[]>>(new IndexFileErrorMapper(ctx), errors);
     // The key column name must match the JSON name of FilePathKey, and the key array built in
     // IndexFileErrorMapper must list the same columns in the same order.
     return writeStream<IndexFileErrorRecord>(ctx, "symbolIndex/errors/indexFileErrorByFilePath", new[] { "filePathKey" }, allErrors);
@@ -258,19 +258,20 @@ public static partial class ErrorStreams {
 
   [Serializable]
   internal sealed class IndexFileErrorMapper : FSharpFunc<KeyValuePair<FilePath, Exception>, Tuple<IndexFileErrorRecord, string[]>> {
-    internal static readonly IndexFileErrorMapper Instance = new IndexFileErrorMapper();
 
-    internal IndexFileErrorMapper() {
+    public Producer.WorkspaceContext ctx;
+    internal IndexFileErrorMapper(Producer.WorkspaceContext ctx) {
+      this.ctx = ctx;
     }
 
     public override Tuple<IndexFileErrorRecord, string[]> Invoke(KeyValuePair<FilePath, Exception> kvp) {
       var filePath = kvp.Key;
-      // The key comes from the virtualized path, so records stay comparable across machines with
-      // different roots.
+      // The key comes from the virtualized path relative to the workspace root, so records stay
+      // comparable across machines with different roots.
       var fp = filePath.Virtualize;
       // Path canonicalization has to finish before the key is composed. Two failed files whose
       // paths canonicalize the same way end up with duplicate keys.
-      var keyed = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(fp.Name)));
+      var keyed = Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, fp.Name)));
       var filePathKey = keyed.Item.Item;
       var ex = kvp.Value;
       // FullName includes the namespace, which makes types with the same short name distinct. It

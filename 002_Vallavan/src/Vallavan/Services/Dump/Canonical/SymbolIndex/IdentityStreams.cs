@@ -329,17 +329,17 @@ public static partial class IdentityStreams
                    Normalization
                      .canonicalizeExtractedAppPath(
                        Normalization
-                         .canonicalFilePath(fp.Virtualize.Name))))
+                         .workspaceRelative(ctx.workspaceRoot, fp.Virtualize.Name))))
                .Select(
                  fp => {
-                   // Canonicalization order is canonicalFilePath first, then
+                   // Canonicalization order is workspaceRelative first, then
                    // canonicalizeExtractedAppPath, applied to the virtualized name. The stored
                    // normalizedPath and the key input are both this result.
                    var dump =
                      Normalization
                        .canonicalizeExtractedAppPath(
                          Normalization
-                           .canonicalFilePath(fp.Virtualize.Name));
+                           .workspaceRelative(ctx.workspaceRoot, fp.Virtualize.Name));
 
                    // The key is composed from the same canonical string as normalizedPath, so one
                    // normalized path always maps to one filePathKey.
@@ -348,7 +348,7 @@ public static partial class IdentityStreams
                        .composeFilePathKey(
                          Normalization
                            .canonicalizeExtractedAppPath(
-                             Normalization.canonicalFilePath(fp.Virtualize.Name)));
+                             Normalization.workspaceRelative(ctx.workspaceRoot, fp.Virtualize.Name)));
 
                    var tmp = fk.item.item;
 

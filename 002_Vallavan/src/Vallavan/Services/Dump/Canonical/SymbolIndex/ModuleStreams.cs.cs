@@ -316,13 +316,13 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         string _2_1;
         FSharpOption<FileSystem.DirectoryInfo> _3 = info.RootDirectory;
         // A provider without a root gets a null rootPath. Otherwise the virtualized path name goes
-        // first through canonicalFilePath and then through canonicalizeExtractedAppPath, in that
+        // first through workspaceRelative and then through canonicalizeExtractedAppPath, in that
         // order.
         if (_3 != null)
         {
           FSharpOption<FileSystem.DirectoryInfo> _2_4 = _3;
           FileSystem.DirectoryInfo _3_1 = _2_4.Value;
-          _2_1 = Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(_3_1.Path.Virtualize.Name));
+          _2_1 = Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, _3_1.Path.Virtualize.Name));
         }
         else
         {

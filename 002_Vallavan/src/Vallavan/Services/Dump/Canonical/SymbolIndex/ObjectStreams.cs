@@ -304,7 +304,7 @@ public static partial class ObjectStreams
                     QualifiedName: n.QualifiedName.ToAlString(FSharpOption<char>.None),
                     NamespaceKey: Identity.composeNamespaceKey(Producer.canonicalNamespace(n.NamespaceName is { } ns ? ns.Value : NamespaceName.Global)).Item.Item,
                     ObjectId: nullableInt(n.Id),
-                    FilePathKey: Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.canonicalFilePath(n.Path.Virtualize.Name))).Item.Item,
+                    FilePathKey: Identity.composeFilePathKey(Normalization.canonicalizeExtractedAppPath(Normalization.workspaceRelative(ctx.workspaceRoot, n.Path.Virtualize.Name))).Item.Item,
                     BaseObjectRefKey: n.BaseObjectReference is { } bor ? Producer.qualifiableRefKey(new Vallavan.Workspace.QualifiableObjectReference(FSharpValueOption<Guid>.ValueNone, bor.Value)).Item.Item : null,
                     ParseError: n.ParseError,
                     StartOffset: pstart,

@@ -45,7 +45,7 @@ public static partial class TranslationStreams {
         {
             IEnumerable<Tuple<TranslationFileMetadataRecord, string[]>> rows =
                 SeqModule.Map(
-                    TranslationFileMetadataMapper.Instance,
+                    new TranslationFileMetadataMapper(ctx),
                     ctx.index.Data.TranslationFileMetadata);
             // "filePathKey" must match the JSON property name on TranslationFileMetadataRecord.
             return writeStream<TranslationFileMetadataRecord>(
@@ -677,26 +677,27 @@ public static partial class TranslationStreams {
     }
 
     /// <summary>
-    /// Stateless mapper from index metadata to a record and its key, shared through Instance.
+    /// Mapper from index metadata to a record and its key, made per call for the context's workspace root.
     /// </summary>
     [Serializable]
     internal sealed class TranslationFileMetadataMapper : FSharpFunc<TranslationFileMetadata, Tuple<TranslationFileMetadataRecord, string[]>> {
-        internal static readonly TranslationFileMetadataMapper Instance = new TranslationFileMetadataMapper();
 
-        internal TranslationFileMetadataMapper() {
+        public Producer.WorkspaceContext ctx;
+        internal TranslationFileMetadataMapper(Producer.WorkspaceContext ctx) {
+            this.ctx = ctx;
         }
 
         public override Tuple<TranslationFileMetadataRecord, string[]> Invoke(TranslationFileMetadata tfm)
             {
                 // The path key is built from the virtualized file name, canonicalized twice
-                // (general file path, then extracted-app path) before hashing, so the same
+                // (relative to the workspace root, then extracted-app path) before hashing, so the same
                 // translation file yields the same key whatever its physical location; changing
                 // any step in this chain changes every filePathKey in the stream.
                 FilePath virtualFilePath = tfm.File.Virtualize;
                 Identity.KeyHex filePathKeyHex =
                     Identity.composeFilePathKey(
                         Normalization.canonicalizeExtractedAppPath(
-                            Normalization.canonicalFilePath(virtualFilePath.Name))).item;
+                            Normalization.workspaceRelative(ctx.workspaceRoot, virtualFilePath.Name))).item;
                 string filePathKey = filePathKeyHex.item;
                 // The module key comes from the module id's string form after GUID
                 // canonicalization, so differently formatted ids for the same module produce one
