@@ -106,8 +106,8 @@ public static class StreamDiff
 
     /// <summary>
     /// The record's sort key: per key field of the header, the field's text (a string's value, an
-    /// integer zero-padded to ten digits as the writers key numbers, so that ordinal order is the
-    /// numbers' order, any other value's JSON, "" when absent or null).
+    /// integer zero-padded to eight digits as the writers key numbers (UsagesStream.padded), so that
+    /// ordinal order is the numbers' order, any other value's JSON, "" when absent or null).
     /// </summary>
     public static string[] sortKeyOf(RecordContracts.StreamHeader header, string json)
     {
@@ -121,7 +121,7 @@ public static class StreamDiff
                 {
                     JsonValueKind.String => value.GetString(),
                     JsonValueKind.Null => "",
-                    JsonValueKind.Number when value.TryGetInt64(out long number) => number.ToString("D10", CultureInfo.InvariantCulture),
+                    JsonValueKind.Number when value.TryGetInt64(out long number) => number.ToString("D8", CultureInfo.InvariantCulture),
                     _ => value.GetRawText()
                 }
                 : "";

@@ -44,7 +44,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                         string name = nameOf(p);
                         signatures.Add(Tuple.Create(new ProcedureSignatureRecord(objectKey, name, i + 1, scopeText(p.Scope),
                             string.Join("; ", p.Parameters.Select(parameterText)), returnTypeText(p.ReturnType), annotationsText(p.Annotations),
-                            p.IsEventPublisher, p.IsEventSubscriber, p.IsImplementedInCodeunit), new[] { objectKey, name, (i + 1).ToString("D10", System.Globalization.CultureInfo.InvariantCulture) }));
+                            p.IsEventPublisher, p.IsEventSubscriber, p.IsImplementedInCodeunit), new[] { objectKey, name, (i + 1).ToString("D8", System.Globalization.CultureInfo.InvariantCulture) }));
                     }
                 foreach (var trigger in node.Triggers)
                     addMember(members, objectKey, "Trigger", trigger, null);
