@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Threading;
-using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Telemetry;
 using Vallavan.Semantics;
@@ -41,9 +39,9 @@ namespace Vallavan.Services.Dump.Canonical.Usages
         /// relation, lineText). Object and module come from the index when the link's object is
         /// known: the object a usage sits in, or the object that extends or implements the target
         /// as a whole, with that relation. A code-level usage has its line in the object's file and
-        /// that line's text, as find_references gives them.
+        /// that line's text from the target's line table, as find_references gives them.
         /// </summary>
-        internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link)
+        internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link, ReferenceClosures.LineTableMachine lines, IReadOnlyDictionary<(int, int), int> lineNos)
         {
             var symbols = ctx.index;
             LinkInfo? info = link is Link.ExternalReferenceLink e ? e.Item : null;
@@ -63,8 +61,6 @@ namespace Vallavan.Services.Dump.Canonical.Usages
             else if (external)
                 objectName = link.ObjectReference.ToString();
             int? localKey = local is Link.CodeLineLink cl ? cl.Item : null;
-            var lines = new ReferenceClosures.LineTableMachine { syms = symbols, links = FSharpList<Link>.Cons(link, FSharpList<Link>.Empty) };
-            var lineNos = lines.RunAsync(CancellationToken.None).GetAwaiter().GetResult();
             var lineKey = ReferenceClosures.lineKey(symbols, link);
             int? lineNo = lineKey.IsSome && lineNos.TryGetValue(lineKey.Item, out int n) ? n : null;
             string lineText = lineKey.IsSome && lines.texts.TryGetValue(lineKey.Item, out string text) ? text.Trim() : null;

@@ -1204,12 +1204,18 @@ namespace Vallavan.Services.Dump.Canonical.Usages
 
             public string targetPath;
 
+            public Telemetry.ReferenceClosures.LineTableMachine lines;
+
+            public IReadOnlyDictionary<(int, int), int> lineNos;
+
             [System.Diagnostics.DebuggerNonUserCode]
-            internal LinkSiteCollector(Producer.WorkspaceContext ctx, List<Tuple<UsageSiteRecord, string[]>> sites, string targetPath)
+            internal LinkSiteCollector(Producer.WorkspaceContext ctx, List<Tuple<UsageSiteRecord, string[]>> sites, string targetPath, Telemetry.ReferenceClosures.LineTableMachine lines, IReadOnlyDictionary<(int, int), int> lineNos)
             {
                 this.ctx = ctx;
                 this.sites = sites;
                 this.targetPath = targetPath;
+                this.lines = lines;
+                this.lineNos = lineNos;
             }
 
             /// <summary>
@@ -1222,7 +1228,9 @@ namespace Vallavan.Services.Dump.Canonical.Usages
                     UsagesStream.toRecord(
                         ctx,
                         targetPath,
-                        link));
+                        link,
+                        lines,
+                        lineNos));
                 return
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -1314,13 +1322,20 @@ namespace Vallavan.Services.Dump.Canonical.Usages
             /// </summary>
             public override FSharpAsync<Unit> Invoke(UsagesQueryPipelineResult queryResult)
             {
+                // One line table serves all of this target's links, read under the run's
+                // cancellation, as find_references reads it.
+                var lines = new Telemetry.ReferenceClosures.LineTableMachine { syms = symbols, logger = Log.Logger, links = ListModule.OfArray(queryResult.usages) };
                 FSharpAsync<Unit> computation1 =
+                    ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(FSharpAsync.CancellationToken, FuncConvert.FromFunc((CancellationToken ct) =>
+                    ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(FSharpAsync.AwaitTask(lines.RunAsync(ct)), FuncConvert.FromFunc((IReadOnlyDictionary<(int, int), int> lineNos) =>
                     ExtraTopLevelOperators.DefaultAsyncBuilder.For<Link>(
                         queryResult.usages,
                         new LinkSiteCollector(
                             ctx,
                             sites,
-                            targetPath));
+                            targetPath,
+                            lines,
+                            lineNos))))));
                 FSharpAsync<Unit> computation2 =
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(
                     new DeclarationTargetRowWriter(
