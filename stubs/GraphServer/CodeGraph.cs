@@ -206,11 +206,12 @@ internal sealed class CodeGraph
 
     static readonly string[] KindNames = { "Commit", "EventPublisher", "Rimd", "UserAction" };
 
-    /// <summary>The insights of the nodes an object contains: a node has the commits, publishers and
-    /// record operations it reaches along the predicate, and the user actions that reach it.</summary>
+    /// <summary>The insights of an object's declarations (its procedures, triggers and page actions, as
+    /// the procedural graph's start from them): a declaration has the commits, publishers and record
+    /// operations it reaches along the predicate, and the user actions that reach it.</summary>
     internal object ObjectInsights(int objectNode, int commitNode, string predicate)
     {
-        var members = Reach(objectNode, Al + "contains", true);
+        var members = Reach(objectNode, Al + "contains", true).Where(n => TypeOf(n) is "Procedure" or "Trigger" or "PageAction");
         var initial = new List<object>();
         var initialIds = new Dictionary<(int, int), int>();
         var propagated = new List<object>();

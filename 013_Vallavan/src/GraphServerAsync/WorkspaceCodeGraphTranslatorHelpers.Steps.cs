@@ -11,6 +11,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Graph;
+using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
@@ -362,46 +363,41 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         w.StopWriteEdge();
     }
 
-    static readonly TableManipulation[] RecordManipulations = { TableManipulation.Insert, TableManipulation.Modify, TableManipulation.Delete };
     static readonly (ThreeValuedLogic Logic, string Name)[] RunTriggers = { (ThreeValuedLogic.True, "True"), (ThreeValuedLogic.False, "False"), (ThreeValuedLogic.Undefined, "Maybe") };
 
     /// <summary>The record reads (FindRimdMcpData.RimdOperation.Read).</summary>
     static readonly HashSet<string> RecordReads = new(StringComparer.OrdinalIgnoreCase) { "Get", "Find", "FindFirst", "FindLast", "FindSet", "Count", "IsEmpty", "Next" };
 
     /// <summary>
-    /// The record methods that insert, modify or delete, with the position of their run-trigger
-    /// argument; Truncate runs no trigger.
+    /// The table's node a record method flows to: its read, its rename, the manipulation of a table
+    /// trigger's function (TableTrigger.TryOfFunctionName) that its run-trigger argument picks, or
+    /// Truncate's delete, which runs no trigger (RimdOperation.Delete).
     /// </summary>
-    static readonly Dictionary<string, (TableManipulation Manipulation, int RunTriggerArgument)> RecordManipulationMethods = new(StringComparer.OrdinalIgnoreCase)
-    {
-        ["Insert"] = (TableManipulation.Insert, 0), ["Modify"] = (TableManipulation.Modify, 0), ["ModifyAll"] = (TableManipulation.Modify, 2),
-        ["Delete"] = (TableManipulation.Delete, 0), ["DeleteAll"] = (TableManipulation.Delete, 0), ["Truncate"] = (TableManipulation.Delete, -1),
-    };
-
-    /// <summary>The table's node a record method flows to: its read, its rename or the manipulation its run-trigger argument picks.</summary>
     static int? RecordOperation(WorkspaceCodeGraphTranslator t, int table, string method, Expression arguments)
     {
         if (RecordReads.Contains(method)) return t.tableReads.TryGetValue(table, out var read) ? read : null;
-        if (string.Equals(method, "Rename", StringComparison.OrdinalIgnoreCase)) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
-        if (!RecordManipulationMethods.TryGetValue(method, out var m)) return null;
-        var argument = m.RunTriggerArgument < 0 ? null : arguments.EnumerateArguments().ElementAtOrDefault(m.RunTriggerArgument);
+        var trigger = TableTrigger.TryOfFunctionName(method)?.Value;
+        if (trigger is { IsOnRename: true }) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
+        if (trigger is null && !string.Equals(method, "Truncate", StringComparison.OrdinalIgnoreCase)) return null;
+        var argument = trigger?.RunTriggerArg(method, arguments.EnumerateArguments())?.Value;
         var runTrigger = argument is null || argument.IsFalseExpression ? ThreeValuedLogic.False
             : argument.IsTrueExpression ? ThreeValuedLogic.True : ThreeValuedLogic.Undefined;
-        return t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, m.Manipulation, runTrigger), out var dispatch) ? dispatch : null;
+        var manipulation = trigger is null ? TableManipulation.Delete : TableManipulationModule.ofTableTrigger(trigger);
+        return t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, manipulation, runTrigger), out var dispatch) ? dispatch : null;
     }
 
     /// <summary>
-    /// The nodes that run a table's trigger (TableManipulationModule.toTableTrigger): OnInsert,
-    /// OnModify and OnDelete run from the run-trigger and maybe forms of their manipulation,
-    /// OnRename from the rename.
+    /// The nodes that run a table's trigger, or a table extension's (TableManipulationModule.ofTableTrigger,
+    /// ofTableExtensionTrigger): an insert, modify or delete trigger runs from the run-trigger and
+    /// maybe forms of its manipulation, a rename trigger from the rename.
     /// </summary>
     static IEnumerable<int> TriggerDispatches(WorkspaceCodeGraphTranslator t, int table, string trigger)
     {
-        if (string.Equals(trigger, "OnRename", StringComparison.OrdinalIgnoreCase) && t.tableRenames.TryGetValue(table, out var rename)) yield return rename;
-        foreach (var manipulation in RecordManipulations)
-            if (string.Equals(trigger, "On" + manipulation, StringComparison.OrdinalIgnoreCase))
-                foreach (var logic in new[] { ThreeValuedLogic.True, ThreeValuedLogic.Undefined })
-                    if (t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, manipulation, logic), out var dispatch)) yield return dispatch;
+        var manipulation = TableTrigger.TryOfName(trigger) is { } tableTrigger ? TableManipulationModule.ofTableTrigger(tableTrigger.Value)
+            : TableManipulationModule.ofTableExtensionTrigger(TableExtensionTrigger.OfName(trigger));
+        if (manipulation == TableManipulation.Rename && t.tableRenames.TryGetValue(table, out var rename)) yield return rename;
+        foreach (var logic in new[] { ThreeValuedLogic.True, ThreeValuedLogic.Undefined })
+            if (t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, manipulation, logic), out var dispatch)) yield return dispatch;
     }
 
     /// <summary>
@@ -428,7 +424,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             var objectNode = objects[symbol] = w.StopWriteNode();
             WriteEdge(w, moduleNode, EdgeLabel.ContainsObject, objectNode);
             if (index.Type(symbol) != ObjectType.Table) continue;
-            foreach (var manipulation in RecordManipulations)
+            foreach (var manipulation in TableManipulationModule.createUpdateDelete)
                 foreach (var (logic, name) in RunTriggers)
                 {
                     var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(manipulation + name + "Dispatch"), manipulation.ToString(), FSharpValueOption<int>.ValueNone);
@@ -653,6 +649,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             var record = item.Item is AlObject.Table ? item.Item.NameReference
                 : item.Item is AlObject.Page ? SourceTable(Extensions.GetLeadingProperty(item.Item)) : null;
             if (record is not null) globals["Rec"] = globals["xRec"] = record;
+            // The table whose manipulations run this object's triggers: a table's own, a table extension's extended table.
+            var triggerTable = item.Item is AlObject.Table ? symbol
+                : item.Item is AlObject.TableExtension && Extensions.TryGetExtendedObject(item.Item) is { } extended && index.TryObjectSymbol(symbol, extended.Value) is { IsSome: true } extendedTable ? extendedTable.Item : (int?)null;
 
             int? Target(int targetSymbol, string name) =>
                 t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var node) ? node : null;
@@ -671,8 +670,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         WriteFlow(t, w, publisherNode, node);
                 }
                 if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
-                if (item.Item is AlObject.Table && d.Label == NodeLabel.Trigger && d.Parent is null)
-                    foreach (var dispatch in TriggerDispatches(t, symbol, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
+                if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)
+                    foreach (var dispatch in TriggerDispatches(t, table, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
                 if (d.Body is null) continue;
                 var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);
@@ -718,6 +717,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier v && b.Item.Item3 is Expression.Call c:
                             MemberCall(v.Item.Name, c.Item.Item1, c.Item.Item2);
                             Expr(c.Item.Item2);
+                            break;
+                        // A record method written without parentheses (Item.IsEmpty, Item.Modify;) is its call with no arguments.
+                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier v && b.Item.Item3 is Expression.Identifier m
+                            && scope.TryGetValue(v.Item.Name, out var recordRef) && recordRef.Type == ObjectType.Table && index.TryObjectSymbol(symbol, recordRef) is { IsSome: true } recordTable:
+                            Flow(RecordOperation(t, recordTable.Item, m.Item.Name, Expression.ExpressionEmpty));
                             break;
                         case Expression.Call c:
                             if (Target(symbol, c.Item.Item1.Name) is int own) Call(own, c.Item.Item1);

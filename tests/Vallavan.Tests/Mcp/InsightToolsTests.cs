@@ -202,4 +202,39 @@ public sealed class InsightToolsTests : IDisposable
         Assert.Equal(new[] { "Insert Greeting prism:table/Tally/trigger/OnModify", "Modify Tally prism:codeunit/Counter/procedure/Bump", "Read Tally prism:codeunit/Counter/procedure/Bump" },
             set.Items.Value.Select(i => $"{i.Operation.Value} {i.TableName.Value} {Assert.Single(i.Procedurals.Value).PrismPathUri.Value}").Order());
     }
+
+    [Fact]
+    public async Task Find_rimd_counts_a_record_method_without_parentheses_and_reaches_a_table_extension_trigger()
+    {
+        var (symbols, graph) = await loadAsync("""
+            table 50102 Audit
+            {
+                fields { field(1; Code; Code[20]) { } }
+            }
+
+            tableextension 50100 GreetingExt extends Greeting
+            {
+                trigger OnAfterModify()
+                var
+                    A: Record Audit;
+                begin
+                    A.Modify;
+                end;
+            }
+
+            codeunit 50102 Editor
+            {
+                procedure Edit()
+                var
+                    G: Record Greeting;
+                begin
+                    G.Modify(true);
+                end;
+            }
+            """);
+        var set = success(await new FindRimdTool(symbols, graph).FindRimdAsync(new FindRimdMcpData.Request(
+            "prism:codeunit/Editor/procedure/Edit", null, null, null, null, null, yes, yes, null), default));
+        Assert.Equal(new[] { "Modify Audit prism:tableextension/GreetingExt/trigger/OnAfterModify", "Modify Greeting prism:codeunit/Editor/procedure/Edit" },
+            set.Items.Value.Select(i => $"{i.Operation.Value} {i.TableName.Value} {Assert.Single(i.Procedurals.Value).PrismPathUri.Value}").Order());
+    }
 }

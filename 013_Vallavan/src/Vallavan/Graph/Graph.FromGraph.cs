@@ -15,14 +15,14 @@ namespace Vallavan.Graph
 	public static class TableManipulationModule
 	{
 		/// <summary>
-		/// Contains five members, including Create and Rename, in that order.
+		/// Contains the five members, Insert, Modify, Delete, Rename and Truncate, in that order.
 		/// </summary>
 		[CompilationMapping(SourceConstructFlags.Value)]
 		public static FSharpList<TableManipulation> all
 		{
 			get
 			{
-				return GraphServerAsync.TableManipulationStatics.allManipulations;
+				return ListModule.OfArray(Enum.GetValues<TableManipulation>());
 			}
 		}
 		/// <summary>
@@ -33,7 +33,7 @@ namespace Vallavan.Graph
 		{
 			get
 			{
-				return GraphServerAsync.TableManipulationStatics.createUpdateDeleteManipulations;
+				return ListModule.OfArray(new[] { TableManipulation.Insert, TableManipulation.Modify, TableManipulation.Delete });
 			}
 		}
 		/// <summary>
