@@ -168,7 +168,7 @@ public static class PrismEnv {
     }
 
     public static string MyDocumentsPath =>
-        Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "Vallavan", "PrismAL");
+        Path.Join(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments, Environment.SpecialFolderOption.Create), "Vallavan", "PrismAL");
 
     public static string LocalApplicationDataMirrorPath => Path.Join(MyDocumentsPath, "LocalApplicationDataMirror");
 
