@@ -30,16 +30,8 @@ public sealed class PackageCacheTests : IDisposable
             """);
         var packages = Directory.CreateDirectory(Path.Join(workspace, ".alpackages")).FullName;
         File.WriteAllBytes(Path.Join(packages, "Contoso_Base_1.0.0.0.app"), StandInServer.BuildPackage(baseApp));
-        var cache = Directory.CreateDirectory(Path.Join(program.Home, "cache")).FullName;
-        var loaded = await FSharpAsync.StartAsTask(
-            Report.loadSymbolsAsync(
-                WorkspaceSourceRef.NewDirectory(FilePath.New(new[] { workspace })),
-                Common.createLogger("", LogEventLevel.Warning),
-                false,
-                FSharpOption<FilePath>.Some(FilePath.New(new[] { cache }))),
-            null, null);
-        await FSharpAsync.StartAsTask(loaded.PackageCache.Agent.StopAsync(), null, null);
-        return cache;
+        await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(workspace);
+        return Path.Join(workspace, ".cache");
     }
 
     [Fact]
@@ -79,6 +71,8 @@ public sealed class PackageCacheTests : IDisposable
         using (var document = JsonDocument.Parse(cleared.Out))
             Assert.Equal(1, document.RootElement.GetProperty("skippedCount").GetInt32());
         Assert.Contains("1 package(s)", program.Start("package-cache", "list", "--cache-path", cache).Out);
+        // A list that fails (its output folder is missing) releases its pins too.
+        Assert.Equal(-1, program.Start("package-cache", "list", "--cache-path", cache, "--output", Path.Join(program.Home, "missing", "list.json")).Exit);
         // The runs released the pins they took; only this process's pins are left.
         Assert.Equal(held, pins());
     }

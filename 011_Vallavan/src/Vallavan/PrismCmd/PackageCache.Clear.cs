@@ -121,39 +121,45 @@ public static partial class PackageCache
         var logger = Common.createLogger("", LogEventLevel.Warning);
         var read = await FSharpAsync.StartImmediateAsTask(readCacheAsync(cachePathOverride, logger), null);
         var handle = read.Item1;
-        FSharpList<PackageJson> selected = clearAll ? read.Item3 : select(filters, read.Item3);
-        string root = cachePathOverride != null
-            ? cachePathOverride.Value.Name
-            : SharedPackageCache.resolveDefaultRoot(logger).Item1.Name;
+        try
+        {
+            FSharpList<PackageJson> selected = clearAll ? read.Item3 : select(filters, read.Item3);
+            string root = cachePathOverride != null
+                ? cachePathOverride.Value.Name
+                : SharedPackageCache.resolveDefaultRoot(logger).Item1.Name;
 
-        FSharpList<ClearedPackageJson> outcomes;
-        if (dryRun)
-        {
-            outcomes = ListModule.Map(PackageToClearedMapper.Instance, selected);
-        }
-        else
-        {
-            if (!selected.IsEmpty && !confirm(assumeYes, selected.Length, asJson))
+            FSharpList<ClearedPackageJson> outcomes;
+            if (dryRun)
             {
-                await FSharpAsync.StartAsTask(handle.Agent.StopAsync(), null, null);
-                return (int)PrismCmdExit.PackageCacheClearAborted;
+                outcomes = ListModule.Map(PackageToClearedMapper.Instance, selected);
             }
-            outcomes = await FSharpAsync.StartImmediateAsTask(
-                ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ClearPackagesAsyncFactory(handle, selected)), null);
-        }
+            else
+            {
+                if (!selected.IsEmpty && !confirm(assumeYes, selected.Length, asJson))
+                {
+                    return (int)PrismCmdExit.PackageCacheClearAborted;
+                }
+                outcomes = await FSharpAsync.StartImmediateAsTask(
+                    ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new ClearPackagesAsyncFactory(handle, selected)), null);
+            }
 
-        // Stopping the cache releases the pins this run took on the packages it read.
-        await FSharpAsync.StartAsTask(handle.Agent.StopAsync(), null, null);
-        int removed = ListModule.Filter(IsRemovedOutcome.Instance, outcomes).Length;
-        int skipped = ListModule.Filter(IsSkippedOutcome.Instance, outcomes).Length;
-        int failed = ListModule.Filter(IsFailedOutcome.Instance, outcomes).Length;
-        long reclaimed = ListModule.Filter(IsRemovedOutcome.Instance, outcomes).Sum(o => o.sizeInBytes);
-        var result = new ClearResultJson(OutputVersion, root, read.Item2, dryRun, selected.Length, removed, skipped, failed, reclaimed, outcomes);
-        if (asJson)
-            Console.Out.WriteLine(serialize(result));
-        else
-            renderClear(result);
-        return !dryRun && removed < selected.Length ? (int)PrismCmdExit.PackageCacheClearIncomplete : (int)PrismCmdExit.Ok;
+            int removed = ListModule.Filter(IsRemovedOutcome.Instance, outcomes).Length;
+            int skipped = ListModule.Filter(IsSkippedOutcome.Instance, outcomes).Length;
+            int failed = ListModule.Filter(IsFailedOutcome.Instance, outcomes).Length;
+            long reclaimed = ListModule.Filter(IsRemovedOutcome.Instance, outcomes).Sum(o => o.sizeInBytes);
+            var result = new ClearResultJson(OutputVersion, root, read.Item2, dryRun, selected.Length, removed, skipped, failed, reclaimed, outcomes);
+            if (asJson)
+                Console.Out.WriteLine(serialize(result));
+            else
+                renderClear(result);
+            return !dryRun && removed < selected.Length ? (int)PrismCmdExit.PackageCacheClearIncomplete : (int)PrismCmdExit.Ok;
+        }
+        finally
+        {
+            // Stopping the cache releases the pins this run took on the packages it read, whichever
+            // way the run ends.
+            await FSharpAsync.StartAsTask(handle.Agent.StopAsync(), null, null);
+        }
     }
 
     /// <summary>

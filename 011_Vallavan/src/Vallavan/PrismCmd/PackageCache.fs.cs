@@ -111,6 +111,7 @@ public static partial class PackageCache
                 bool completed = false;
                 bool faulted = false;
                 Exception error = null;
+                SharedPackageCacheHandle handle = null;
                 // The logger is created only on the first entry. On resumption at point 1 the
                 // field already holds it, and recreating it would swap the instance passed to
                 // readCacheAsync.
@@ -137,6 +138,7 @@ public static partial class PackageCache
                     if (ready)
                     {
                         Tuple<SharedPackageCacheHandle, bool, FSharpList<PackageCache.PackageJson>> result = this.awaiter.GetResult();
+                        handle = result.Item1;
                         FSharpList<PackageCache.PackageJson> selected = PackageCache.select(this.filters, result.Item3);
                         // With an override, its Name is reported. Otherwise the default root is
                         // resolved a second time here, separately from readCacheAsync.
@@ -192,8 +194,6 @@ public static partial class PackageCache
                                 Console.Error.WriteLine("Wrote " + this.outputFile);
                             }
                         }
-                        // Stopping the cache releases the pins this run took on the packages it read.
-                        FSharpAsync.RunSynchronously(result.Item1.Agent.StopAsync(), null, null);
                         this.Data.Result = 0;
                         this.awaiter = default;
                         completed = true;
@@ -209,6 +209,13 @@ public static partial class PackageCache
                 {
                     faulted = true;
                     error = ex;
+                }
+                finally
+                {
+                    // Stopping the cache releases the pins this run took on the packages it read,
+                    // whichever way the run ends.
+                    if (handle != null)
+                        FSharpAsync.RunSynchronously(handle.Agent.StopAsync(), null, null);
                 }
                 if (faulted)
                 {
