@@ -7,8 +7,9 @@ namespace Vallavan.Prism.Desktop;
 
 /// <summary>
 /// The desktop program's start: creates the program's services and the main window bound to
-/// <see cref="NavigationWindowViewModel"/>, asks for telemetry consent while no choice is saved,
-/// starts the command line's remoting server and opens the workspace given as the first argument.
+/// <see cref="NavigationWindowViewModel"/>, starts the command line's remoting server (before the
+/// consent question, so the command line's call that started the program is answered), asks for
+/// telemetry consent while no choice is saved and opens the workspace given as the first argument.
 /// </summary>
 public sealed partial class App : Application
 {
@@ -39,10 +40,10 @@ public sealed partial class App : Application
         navigation.SelectInitialPage();
         MainWindow = ShellWindow.Show(navigation);
 
+        StartRemoting(workspaces);
         if (!consent.HasChoice)
             ShellWindow.ShowDialog(new TelemetryConsentViewModel(consent, escapeClosesWindow, TelemetryConsentDialog.Title));
 
-        StartRemoting(workspaces);
         // The workspace given as the first argument (play starts the program with it) is opened.
         if (e.Args.Length > 0) workspaces.Open(e.Args[0]);
     }

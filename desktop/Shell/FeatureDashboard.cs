@@ -56,7 +56,9 @@ public sealed class FeatureDashboard : IRecipient<FeatureTelemetryPrismMessage>
     }
 
     /// <summary>
-    /// The saved counts and dismissals; from then on a changed count or dismissal is saved.
+    /// The saved counts and dismissals; from then on a changed count or dismissal is saved once the
+    /// dispatcher's current work is done, so a use's save sees the first and last use times that
+    /// Trigger sets after the count.
     /// </summary>
     async Task LoadAsync()
     {
@@ -66,7 +68,7 @@ public sealed class FeatureDashboard : IRecipient<FeatureTelemetryPrismMessage>
         foreach (var card in cards.Values)
             card.PropertyChanged += (_, args) =>
             {
-                if (args.PropertyName is nameof(FeatureCardViewModel.Usages) or nameof(FeatureCardViewModel.IsDismissed)) Save();
+                if (args.PropertyName is nameof(FeatureCardViewModel.Usages) or nameof(FeatureCardViewModel.IsDismissed)) dispatcher.BeginInvoke(Save);
             };
     }
 

@@ -200,9 +200,11 @@ public sealed partial class OpenFromServiceWindowViewModel : WindowViewModel, ID
     partial void OnOnPremFolderNameChanged(string value) => UpdateNext();
     
     [ObservableProperty]
+    [NotifyPropertyChangedFor(nameof(ApplicationUri))]
     public partial string CloudTenant { get; set; }
 
     [ObservableProperty]
+    [NotifyPropertyChangedFor(nameof(ApplicationUri))]
     public partial string Environment { get; set; }
     /// <summary>
     /// Cloud folder names follow the environment alone, using the same rule: only a folder name
