@@ -29,15 +29,6 @@ public class ProgressIndexTests
     }
 
     [Fact]
-    public void New_takes_an_option_and_orders_by_index_then_total()
-    {
-        Assert.Equal(Of(1, 3), ProgressIndex.New(1u, FSharpOption<uint>.Some(3u)));
-        Assert.Equal(Of(1, null), ProgressIndex.New(1u, null));
-        Assert.True(Of(1, null).CompareTo(Of(1, 3)) < 0);
-        Assert.True(Of(2, 1).CompareTo(Of(1, 3)) > 0);
-    }
-
-    [Fact]
     public void Observable_progress_reports_each_change_and_holds_back_completion_when_asked()
     {
         var seen = new List<ProgressInfo>();

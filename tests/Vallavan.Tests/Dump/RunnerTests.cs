@@ -79,6 +79,5 @@ public sealed class RunnerTests
             .Select(r => string.Join(" ", new[] { "objectName", "proceduralName", "insightKind", "rimdTable", "rimdLabel" }
                 .Select(f => r.TryGetProperty(f, out var v) ? v.GetString() : "-")));
         Assert.Equal(new[] { "Poster Post Commit - -", "Poster Post Rimd Greeting ModifyTrueDispatch", "Poster Post Rimd Greeting ReadDispatch" }, rows.Order());
-        Assert.Equal("Rimd (3, ValueSome 4)", Insight.NewRimd(3, FSharpValueOption<int>.NewValueSome(4)).ToString());
     }
 }

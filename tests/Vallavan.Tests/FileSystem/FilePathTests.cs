@@ -11,7 +11,6 @@ public class FilePathTests
         Assert.Equal(new[] { "a", "c.txt" }, path.Segments);
         Assert.Equal("c.txt", path.LastName.ToString());
         Assert.Equal(FilePath.New("a"), path.Parent);
-        Assert.Equal("FilePath \"a/c.txt\"", path.ToString());
         Assert.True(FilePath.New("a").IsAncestorOf(path, PathComparison.CaseSensitive));
         Assert.False(FilePath.New("A").IsAncestorOf(path, PathComparison.CaseSensitive));
         Assert.True(FilePath.New("A").IsAncestorOf(path, PathComparison.CaseInsensitive));

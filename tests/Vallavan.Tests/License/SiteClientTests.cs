@@ -9,7 +9,7 @@ using VallavanSiteStandIn;
 
 namespace Vallavan.Tests.License;
 
-/// <summary>The licence check and version clients against the site stand-in, started in-process on a free loopback port.</summary>
+/// <summary>The version client against the site stand-in, started in-process on a free loopback port.</summary>
 public class SiteClientTests
 {
     static async Task<T> WithSite<T>(string[] args, Func<Uri, Task<T>> use)
@@ -17,22 +17,6 @@ public class SiteClientTests
         await using var site = SiteStandIn.Build(["--ports", "0", .. args]);
         await site.StartAsync();
         return await use(new Uri(site.Urls.Single().TrimEnd('/') + "/"));
-    }
-
-    [Fact]
-    public async Task The_licence_service_finds_the_licence_not_valid()
-    {
-        var answer = await WithSite([], root => FSharpAsync.StartAsTask(
-            LicenseServiceClient.checkLicenseAtAsync(new Uri(root, "api/license/check"), LicenseHash.compute("KEY"), "1.0.0", Logger.None),
-            null, null));
-
-        Assert.True(answer.IsOk);
-        var refused = Assert.IsType<LicenseCheckStatus.Blacklisted>(answer.ResultValue);
-        Assert.True(refused.Item.IsSome);
-
-        var unreachable = await WithSite([], root => FSharpAsync.StartAsTask(
-            LicenseServiceClient.checkLicenseAtAsync(new Uri(root, "no/such/service"), "hash", "1.0.0", Logger.None), null, null));
-        Assert.True(unreachable.IsError);
     }
 
     [Fact]

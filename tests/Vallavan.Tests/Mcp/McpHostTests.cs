@@ -16,8 +16,8 @@ namespace Vallavan.Tests.Mcp;
 /// The HTTP server as the program builds it, on a loopback port, behind the licence check with no
 /// licence key, over a workspace written to a temp folder: a client sees the tools, reload_workspace
 /// loads the workspace, a tool of a licensed group is refused with the feature_not_licensed error,
-/// a request naming a foreign host is refused with 403, every listed resource (free or gated) reads
-/// and every free tool answers from the workspace (feedback goes to the site stand-in on the
+/// a request naming a foreign host is refused with 403, every listed resource (free or gated) reads,
+/// the free tools without a test of their own answer (feedback goes to the site stand-in on the
 /// development site's loopback port), and a bad argument gets the tool's error result.
 public sealed class McpHostTests : IDisposable
 {
@@ -90,17 +90,13 @@ public sealed class McpHostTests : IDisposable
                     if (expected.TryGetValue(uri, out var part)) Assert.Matches(part, body);
                 }
 
-                // Every free tool with real arguments, and a bad argument that gets the tool's error result.
+                // The free tools that SourceAndSymbolToolsTests does not call, and a bad argument that gets the tool's error result.
                 await using var site = VallavanSiteStandIn.SiteStandIn.Build(["--ports", VallavanSiteStandIn.SiteStandIn.DevelopmentPorts[0].ToString()]);
                 await site.StartAsync();
                 VallavanSite.SetCurrent(SiteEnvironment.Development, Serilog.Core.Logger.None);
-                var greeter = Path.Join(folder, "Greeter.al");
                 var calls = new (string Tool, object Request, string Answer)[]
                 {
-                    ("find_symbols", new { queryRegex = "Greet" }, "prism:codeunit/Greeter"),
-                    ("location_to_prism_path", new { file = greeter, position = File.ReadAllText(greeter).IndexOf("Greet()"), positionKind = "absolute" }, "prism:codeunit/Greeter/procedure/Greet"),
                     ("list_resources", null!, "mcp://workspace/info"),
-                    ("read_resource", new { uri = "mcp://workspace/info" }, "objectCount"),
                     ("submit_mcp_feedback", new { subjectKind = "tool", subjectName = "find_symbols", outcome = "succeeded", intent = "find the greeter", comment = "found it" }, "feedback service: ok"),
                 };
                 foreach (var (tool, request, answer) in calls)
@@ -110,17 +106,9 @@ public sealed class McpHostTests : IDisposable
                     Assert.False(result.IsError ?? false, tool + ": " + all);
                     Assert.Contains(answer, all);
                 }
-                Assert.Equal(McpRegistry.FreeToolTypes.Length, calls.Length + 1);
-                foreach (var (tool, request, error) in new (string, object, string)[]
-                {
-                    ("find_symbols", new { queryRegex = "(" }, "invalid"), ("location_to_prism_path", new { file = "Nowhere.al", position = 0, positionKind = "absolute" }, "source_file_not_found"),
-                    ("read_resource", new { uri = "mcp://workspace/modules/" + Guid.Empty + "/files" }, "No module with ID"),
-                })
-                {
-                    var bad = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });
-                    Assert.True(bad.IsError);
-                    Assert.Contains(error, bad.StructuredContent.ToString());
-                }
+                var bad = await client.CallToolAsync("find_symbols", new Dictionary<string, object?> { ["request"] = new { queryRegex = "(" } });
+                Assert.True(bad.IsError);
+                Assert.Contains("invalid", bad.StructuredContent.ToString());
 
                 var refused = await client.CallToolAsync("list_modules", new Dictionary<string, object?>());
                 Assert.True(refused.IsError);

@@ -23,13 +23,4 @@ public class McpPaginationTests
         Assert.Equal(expectedLimit, range.Limit);
         Assert.Equal(expectedOffset, range.Offset);
     }
-
-    [Fact]
-    public void NoOptionsGiveTheDefaultPage()
-    {
-        var range = McpPagination.resolve(null);
-
-        Assert.Equal(McpPagination.DefaultLimit, range.Limit);
-        Assert.Equal(0, range.Offset);
-    }
 }

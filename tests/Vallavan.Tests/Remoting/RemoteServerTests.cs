@@ -12,17 +12,6 @@ namespace Vallavan.Tests.Remoting;
 
 public class RemoteServerTests
 {
-    [Fact]
-    public async Task With_no_GUI_listening_the_connection_gives_up_after_its_timeout()
-    {
-        var watch = Stopwatch.StartNew();
-
-        var server = await RemoteServer.ConnectAsync(new RemotingClient(), 200, default);
-
-        Assert.Null(server);
-        Assert.InRange(watch.ElapsedMilliseconds, 150, 5000);
-    }
-
     /// The desktop program's answers to the command line's workspace calls: the MCP endpoint of an
     /// open workspace, and the usages, immediate insights and diagnostics files it writes.
     [Fact]

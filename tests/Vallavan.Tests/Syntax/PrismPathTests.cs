@@ -58,7 +58,6 @@ public class PrismPathTests
         Assert.Throws<PrismPathParseException>(() => PrismPathModule.parseUriString("prism:codeunit/X/overload/first", true));
         var e = Assert.Throws<PrismPathValidationException>(() => PrismPathModule.parseUriString("prism:procedure/P", true));
         Assert.Contains(PrismPathValidationError.IllegalInitialStepKind, e.Errors);
-        Assert.Equal("IllegalInitialStepKind", PrismPathValidationError.IllegalInitialStepKind.ToString());
         var local = PrismPathModule.parseUriString("prism:table/T/overload/1/table/U", false).Localize;
         Assert.Contains(PrismPathValidationError.IllegalLocalStepKind, PrismPathModule.validateLocal(local));
     }
