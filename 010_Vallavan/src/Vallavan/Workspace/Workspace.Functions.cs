@@ -35,13 +35,13 @@ public static class Typex_WorkspaceDefintion
             else
             {
                 IFileProvider baseProvider = relativeByName
-                    ? UpFileProvider.New(instance, FilePath.Make(
+                    ? Typex_IFileProviderExtensions_2.MountAt(instance, FilePath.Make(
                         !String.IsNullOrWhiteSpace(@this.Name) ? @this.Name
                       : System.IO.Path.IsPathRooted(@this.Path) ? @this.FullPath.Name
                       : String.IsNullOrWhiteSpace(@this.Path) ? @this.FullPath.LastName.ToString()
                       : PathSyntax.PathSegments(@this.Path)[0] == "." ? @this.FullPath.LastName.ToString()
                       : @this.Path.Replace(".", "․")
-                    ) is { } folderPath ? folderPath.Value : Vallavan.FileSystem.FilePath.New(Guid.NewGuid().ToString()))
+                    ) is { } folderPath ? folderPath.Value : Vallavan.FileSystem.FilePath.FromGuid)
                     : instance;
                 rtn = FSharpOption<IFileProvider>.Some(baseProvider);
             }

@@ -253,7 +253,7 @@ internal sealed partial class UpFileProvider : IFileProvider
 
     /// <summary>
     /// Maps a name in the outer (virtual) space to the wrapped provider's space. The empty
-    /// directory is the virtual root; a path under contextPath loses its first segment; contextPath
+    /// directory is the virtual root; a path under contextPath loses contextPath's names; contextPath
     /// itself maps to the wrapped root; anything else is Void and has no counterpart.
     /// </summary>
     internal MappedFileName resolveInput(FileName fileName)
@@ -266,9 +266,10 @@ internal sealed partial class UpFileProvider : IFileProvider
         }
         else if (PathSyntax.IsAncestorOf(this.contextPath.item, fileName.Path.item, this.fileProvider.Comparison))
         {
-            // Stripping the first name removes the one extra parent folder; if nothing can be
-            // stripped, the name has no counterpart and resolves to Void.
-            var op = fileName.TryStripFirstName;
+            // Stripping the context path's names removes its extra parent folders; if nothing is
+            // left, the name has no counterpart and resolves to Void.
+            var op = FSharpOption<FileName>.Some(fileName);
+            for (uint i = 0; op != null && i < this.segmentCount; i++) op = op.Value.TryStripFirstName;
             if (op != null)
             {
                 var fileName_ = op.Value;

@@ -300,6 +300,10 @@ public readonly partial struct FilePath
     /// </summary>
     public static FilePath FromOption(FSharpOption<FilePath> fpOpt) => fpOpt is null ? Empty : fpOpt.Value;
     /// <summary>
+    /// A path of one name, a new GUID, so no other path has it.
+    /// </summary>
+    public static FilePath FromGuid => New(Guid.NewGuid().ToString());
+    /// <summary>
     /// Uses the OS temp directory. The text returned usually ends with a separator, which Make then
     /// normalises.
     /// </summary>

@@ -38,6 +38,11 @@ public static class Typex_IFileProviderExtensions_2{
      /// </summary>
     [global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 1 })]
     public static IFileProvider ScopeToPath(IFileProvider @this, FilePath path) => (path.item == "") ? @this : new DownFileProvider(@this, path);/// <summary>
+     ///   Returns a file provider that shows the current one under the specified mount path,
+     ///   however many names it has.
+     /// </summary>
+    [global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 1 })]
+    public static IFileProvider MountAt(IFileProvider @this, FilePath path) => UpFileProvider.New(@this, path);/// <summary>
                                                                                                                                       ///   Returns a stream that LZ4-compresses the data written to the specified file.
                                                                                                                                       /// </summary>
     [global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 2 })]
