@@ -741,8 +741,9 @@ namespace App.NameResolution
       public override FSharpAsync<StartupContext> Invoke(IFileProvider appJsonAugmentation)
       {
         // The generated manifest is combined first. This way the package augmentation on the next
-        // step can see it as a workspace file.
-        var combinedFileProvider = fileProvider.Combine(appJsonAugmentation);
+        // step can see it as a workspace file. The files are mounted under the manifest's
+        // "workspace" folder, so they (the packages among them) are the generated module's.
+        var combinedFileProvider = Typex_IFileProviderExtensions_2.MountAt(fileProvider, FilePath.New("workspace")).Combine(appJsonAugmentation);
         logger.Debug("Creating workspace augmentation for packages");
         // This augmentation receives the combined provider, not the raw one. Without that, it
         // would not see the generated app.json.
