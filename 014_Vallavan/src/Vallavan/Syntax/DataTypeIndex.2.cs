@@ -2,6 +2,7 @@ using System;
 using System.Collections.Frozen;
 using System.Collections.Generic;
 using System.Collections.Immutable;
+using System.IO;
 using System.Linq;
 using System.Threading;
 
@@ -20,22 +21,30 @@ public sealed partial class DataTypeIndex
     }
 
     /// <summary>
-    /// Builds the tables from the known data types. No method or member metadata ships with the
-    /// program, so the method and member tables start empty.
+    /// Builds the tables from the known data types and from the built-in methods that ship with the
+    /// program (BuiltInMethods.txt: "kind Type: names" lines, see its head).
     /// </summary>
     private static DataTypeIndex Build()
     {
         ImmutableArray<DataType> dataTypes = DataType.ObjectDataTypes;
+        using var reader = new StreamReader(typeof(DataTypeIndex).Assembly.GetManifestResourceStream("Vallavan.Syntax.BuiltInMethods.txt"));
+        var entries = (from line in reader.ReadToEnd().Split('\n').Select(l => l.Trim())
+                       where line.Length > 0 && line[0] != '#'
+                       let head = line[..line.IndexOf(':')].Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                       from name in line[(line.IndexOf(':') + 1)..].Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                       select (Kind: head[0], Type: head[1], Name: name)).ToArray();
+        IEnumerable<IGrouping<string, (string Kind, string Type, string Name)>> ByType(string kind) =>
+            entries.Where(e => e.Kind == kind).GroupBy(e => e.Type, StringComparer.OrdinalIgnoreCase);
+        FrozenDictionary<string, ImmutableArray<BuiltInFunctionDefinition>> Methods(IEnumerable<(string Kind, string Type, string Name)> methods) =>
+            methods.GroupBy(e => e.Name, StringComparer.OrdinalIgnoreCase).ToFrozenDictionary(
+                g => g.Key, g => g.Select(e => new BuiltInFunctionDefinition(e.Name, new TypeId(e.Type))).ToImmutableArray(), StringComparer.OrdinalIgnoreCase);
         return new DataTypeIndex
         {
-            unqualifiedStaticMethods = FrozenDictionary.ToFrozenDictionary(
-                new Dictionary<string, ImmutableArray<BuiltInFunctionDefinition>>(), StringComparer.OrdinalIgnoreCase),
-            instanceMethods = FrozenDictionary.ToFrozenDictionary(
-                new Dictionary<TypeId, FrozenDictionary<string, ImmutableArray<BuiltInFunctionDefinition>>>()),
-            dataTypeStaticMethods = FrozenDictionary.ToFrozenDictionary(
-                new Dictionary<string, FrozenDictionary<string, ImmutableArray<BuiltInFunctionDefinition>>>(), StringComparer.OrdinalIgnoreCase),
-            dataTypeMembers = FrozenDictionary.ToFrozenDictionary(
-                new Dictionary<string, FrozenDictionary<string, DataTypeMember>>(), StringComparer.OrdinalIgnoreCase),
+            unqualifiedStaticMethods = Methods(entries.Where(e => e.Kind == "global")),
+            instanceMethods = ByType("method").ToFrozenDictionary(g => new TypeId(g.Key), Methods),
+            dataTypeStaticMethods = ByType("static").ToFrozenDictionary(g => g.Key, Methods, StringComparer.OrdinalIgnoreCase),
+            dataTypeMembers = ByType("property").ToFrozenDictionary(
+                g => g.Key, g => g.ToFrozenDictionary(e => e.Name, e => new DataTypeMember(e.Name, new TypeId(e.Type)), StringComparer.OrdinalIgnoreCase), StringComparer.OrdinalIgnoreCase),
             dataTypeByTypeId = dataTypes.DistinctBy(dt => dt.TypeId).ToFrozenDictionary(dt => dt.TypeId),
             dataTypeByName = dataTypes.ToFrozenDictionary(dt => dt.Name, StringComparer.OrdinalIgnoreCase),
         };
