@@ -17,8 +17,8 @@ namespace Vallavan.Semantics;
 /// member access resolves its left side to a scope and looks the member up in the object of that
 /// scope's type (an object not in the index is not found), a page's also among its controls. Rec
 /// and xRec are the record of the table or of the page's source table, CurrPage the page, a data
-/// type name left of a dot (Codeunit.Run) the data type. Names found nowhere are built-in functions
-/// when called, unresolved otherwise.
+/// type name left of a dot (Codeunit.Run) the data type. Names found nowhere are built-in methods
+/// where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class SemanticAnalysis
@@ -61,10 +61,14 @@ public static class SemanticAnalysis
 
     static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index)
     {
+        bool inDataItem = false;
         for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
         {
             switch (p)
             {
+                case NodePath.ReportDataItemStep:
+                    inDataItem = true;
+                    break;
                 case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
                 {
                     var header = proc.item.Item1;
@@ -110,7 +114,23 @@ public static class SemanticAnalysis
         if (path is NodePath.DotStep dot && dot.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
             && BuiltInFunction.__ne01dcfa893dbad92ea547652(id) is { } dataType)
             return DeclarationReference.NewDataTypeDeclarationReference(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone);
-        return isCall
+        // A name among the arguments of a record's method (Item.SetRange(Status, ...)) is a field of that record.
+        if (!isCall && path is NodePath.CallStep args && args.Item.Up is NodePath.DotStep on && Same(on.Item.Node.Rhs, args.Item.Node.Function)
+            && eyu(on, on.Item.Node.Lhs, index) is { } receiver && receiver.Value.TryTableSymbol(index) is { IsSome: true } table)
+        {
+            member = TryFindMember(path.ModuleId, table.Item, id, false, index);
+            if (member != null)
+                return member.Value;
+        }
+        // Names found nowhere are built-ins where the index lists them: the functions callable without
+        // a qualifier, the methods of the object's own type (a table's Insert, a page's Update) and,
+        // where a record is implicit (a page's source table, a report data item), the record's.
+        var builtIns = DataTypeIndex.Instance;
+        var basis = index.TryBasisObjectSymbol(path.ObjectSymbol);
+        var ownType = ObjectTypeModule.TryTypeId(index.Type(basis.IsSome ? basis.Item : path.ObjectSymbol));
+        return !builtIns.UnqualifiedStaticMethods(id.Name).IsEmpty
+            || (ownType.IsSome && !builtIns.InstanceMethods(ownType.Item, id.Name).IsEmpty)
+            || ((sourceTable.IsSome || inDataItem) && !builtIns.InstanceMethods(ObjectTypeModule.TryTypeId(ObjectType.Table).Item, id.Name).IsEmpty)
             ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
@@ -197,6 +217,7 @@ public static class SemanticAnalysis
 
     static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
     {
+        var builtIns = DataTypeIndex.Instance;
         var typed = ScopeModule.MatchTypedScope(scope);
         if (typed.IsSome)
         {
@@ -209,13 +230,26 @@ public static class SemanticAnalysis
                 var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
                 if (member != null)
                     return member.Value;
+                // Every table has the system fields (SystemId, SystemModifiedAt...).
+                if (objectRef.Item.Type == ObjectType.Table && SystemField.TryParse(id.Name) is { IsSome: true } systemField)
+                    return DeclarationReference.NewSystemFieldDeclarationReference(systemField.Item).Globalize(index.QualifiedObjectReference(symbol.Item));
+                // Members not declared by the object are its data type's methods or properties where
+                // the index lists them (Insert, Run, ReadIsolation...); a test page's members keep the built-in answer.
+                var typeId = ObjectTypeModule.TryTypeId(objectRef.Item.Type);
+                if (typeId.IsSome && typed.Item.Item1 is not (TypeDefinition.TypeTestPage or TypeDefinition.TypeTestRequestPage)
+                    && builtIns.InstanceMethods(typeId.Item, id.Name).IsEmpty && builtIns.TryDataTypeMember(builtIns.TryDataType(typeId.Item).Value, id.Name) == null)
+                    return DeclarationReference.NewErrorReference(UnresolvedReason.NewNotResolvableInObject(objectRef.Item));
             }
         }
-        // Members not declared by the object are the type's own methods (Insert, Run, SetRange...).
+        // A data type's members are its static methods where the index lists them (Database.Commit).
+        var dataType = ScopeModule.MatchDataTypeScope(scope);
+        if (dataType.IsSome && builtIns.DataTypeStaticMethods(dataType.Item.Item1, id.Name).IsEmpty)
+            return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+        // Members of values of the other types are the type's own methods (Text's, JsonObject's...).
         return DeclarationReference.NewBuiltInFunctionDeclarationReference(id, FSharpOption<ScopeModule.Scope>.Some(scope));
     }
 
-    /// <summary>Type::Name: an object named through its data type, or a value of an enum.</summary>
+    /// <summary>Type::Name: an object named through its data type, or a value of an enum (named, or the type of a field).</summary>
     static DeclarationReference ResolveScoped(NodePath path, Expression lhs, Identifier id, WorkspaceSymbolIndex index)
     {
         if (lhs is Expression.Identifier typeName)
@@ -240,21 +274,30 @@ public static class SemanticAnalysis
                     return DeclarationReference.NewEnumValueDeclarationReference(value.Value.Identifier).Globalize(index.QualifiedObjectReference(enumSymbol.Item));
             }
         }
+        // A value of the enum a field or variable is typed with (Item.Status::Open, Status::Open).
+        if (eyu(path, lhs, index) is { } scope && ScopeModule.MatchTypedScope(scope.Value) is { IsSome: true } typed
+            && Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
+            && index.TryObjectSymbol(typed.Item.Item2, enumRef.Item) is { IsSome: true } enumType
+            && index.Object(enumType.Item).TryGetEnumValue(id.Name) is { } enumValue)
+            return DeclarationReference.NewEnumValueDeclarationReference(enumValue.Value.Identifier).Globalize(index.QualifiedObjectReference(enumType.Item));
         return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
 
     /// <summary>
-    /// The type left of Type::Name: the object the step names through its data type, or the enum
-    /// of the value; null when the left is neither.
+    /// The type left of Type::Name: the object the step names through its data type, the enum of
+    /// the value, or else the data type itself (its object missing); null when the left is none.
     /// </summary>
     static DeclarationReference ResolveScopeType(NodePath path, ScopeExpression step, WorkspaceSymbolIndex index)
     {
         var typeName = ((Expression.Identifier)step.Lhs).Item;
-        if (step.Rhs is Expression.Identifier name && BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName) != null
+        var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName);
+        if (step.Rhs is Expression.Identifier name && dataType != null
             && ResolveScoped(path, step.Lhs, name.Item, index) is DeclarationReference.ObjectReference named)
             return named;
         var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName)))));
-        return enumSymbol.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(enumSymbol.Item)) : null;
+        return enumSymbol.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(enumSymbol.Item))
+            : dataType != null ? DeclarationReference.NewDataTypeDeclarationReference(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone)
+            : null;
     }
 
     // ---- scopes
