@@ -51,6 +51,11 @@ namespace Vallavan.Services.WorkspaceQuery
       if (step.Value is not PrismPathStepValue.Name stepName)
         return FSharpResult<TmpResult, string>.NewError("Expected a name in step: " + step);
       string name = stepName.Text;
+      // A data type's static or instance method, as the data type index lists them (datatype/Database/staticmethod/Commit).
+      if (prefix is DeclarationReference.DataTypeDeclarationReference dataType && step.Kind is PrismPathStepKind.StaticMethod or PrismPathStepKind.InstanceMethod)
+        return (step.Kind == PrismPathStepKind.StaticMethod ? DataTypeIndex.Instance.DataTypeStaticMethods(dataType.Item1, name) : DataTypeIndex.Instance.InstanceMethods(dataType.Item1.TypeId, name)).IsEmpty
+          ? FSharpResult<TmpResult, string>.NewError(step.Kind + " not found: " + name)
+          : FSharpResult<TmpResult, string>.NewOk(TmpResult.NewDeclaration(DeclarationReference.NewDataTypeBuiltInFunctionDeclarationReference(dataType.Item1, new Identifier(name, new Position(0, 0, 0, 0)))));
       FSharpValueOption<int> objectSymbol = prefix.TryObjectSymbol(symbols);
       if (!objectSymbol.IsSome)
         return FSharpResult<TmpResult, string>.NewError("A " + step.Kind + " step cannot follow: " + prefix);
