@@ -198,6 +198,46 @@ public class ReportTests
     }
 
     [Fact]
+    public async Task UnresolvedNamesAreMissingMembersNotBuiltInsNorFieldArgumentsEnumFieldValuesOrDataTypes()
+    {
+        string root = Write();
+        File.WriteAllText(Path.Combine(root, "Checks.al"), """
+            enum 50110 Stage { value(0; Open) { } }
+            table 50111 Thing { fields { field(1; Code; Code[20]) { } field(2; Status; Enum Stage) { } } }
+            codeunit 50112 Checks
+            {
+                var
+                    Thing: Record Thing;
+                    Util: Codeunit Greeter;
+
+                trigger OnRun()
+                begin
+                    Thing.SetRange(Status, Thing.Status::Open);
+                    if Thing.FindFirst() then
+                        Codeunit.Run(Codeunit::Greeter);
+                    Message('Done');
+                    Util.NoSuchProc();
+                    Thing.Descriptin := 'y';
+                    NoSuchLocalProc();
+                    Codeunit.Run(Codeunit::"No Such Codeunit");
+                end;
+            }
+            """);
+        try
+        {
+            string[][] rows = ReadTsv(await ReportAsync(ReportKind.UnresolvedNames, root, "unresolved.csv"))[1..];
+            // Only the mistakes: Greeter's Missing and, here, the missing procedure, field, local call and object.
+            Assert.Equal(new[] { "Descriptin", "Missing", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
+            Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
+    [Fact]
     public async Task OnPremUsagesNameTheCallOfAnOnPremScopedProcedure()
     {
         // The report's code graph is served by the graph-server stand-in, put where the program
