@@ -112,6 +112,7 @@ public sealed class TurtleSparqlTests : IDisposable
             Edge(w, release, EdgeLabel.Flow, log);
         }, counter);
         Assert.Equal((4, 4), (counter.NodeCount, counter.EdgeCount));
+        Assert.Equal(new[] { 0, 1, 2, 3 }, new[] { codeunit, post, release, log }); // ids run from 0 below NodeCount
 
         // DeclarationNode: the procedure with local key 2 under the codeunit, found through the
         // :contains super edges the writer asserted beside the :procedure edges.
