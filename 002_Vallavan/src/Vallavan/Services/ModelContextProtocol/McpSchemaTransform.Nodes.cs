@@ -96,10 +96,10 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>
         /// Rewrites one schema node in place. With the CLR type known: a representable DU becomes
         /// its oneOf envelope, a string-converted enum a string enum of its wire names, a record's
-        /// properties (see recordFields) are rewritten with their field types (prism path pattern,
-        /// minItems and description stamped where absent; every field that is not an option is
-        /// required), and a sequence's items with the element type. Without a type the node's
-        /// subschemas are rewritten as they stand. An object with properties is closed
+        /// properties (see isRecord) are rewritten with their field types (prism path pattern,
+        /// minItems and description stamped where absent; every field that is not an option or
+        /// Nullable is required), and a sequence's items with the element type. Without a type the
+        /// node's subschemas are rewritten as they stand. An object with properties is closed
         /// (additionalProperties:false) unless it says otherwise.
         /// </summary>
         internal static void transformNode(FSharpValueOption<Type> clrType, JsonNode node)
@@ -127,7 +127,7 @@ namespace Vallavan.Services.ModelContextProtocol
                     applyStringEnumSchema(u, obj);
                     return;
                 }
-                if (getProp(obj, "properties") is JsonObject props)
+                if (isRecord(u) && getProp(obj, "properties") is JsonObject props)
                 {
                     transformRecordProperties(u, obj, props);
                 }
@@ -155,9 +155,16 @@ namespace Vallavan.Services.ModelContextProtocol
         }
 
         /// <summary>
+        /// Whether a type is a record: an F# record, or a record written in C# (a record class, or
+        /// a class with value equality of its own type, as the request and result types are).
+        /// </summary>
+        internal static bool isRecord(Type t) =>
+            FSharpType.IsRecord(t, RecordBindingFlags)
+            || t.IsClass && t.GetInterfaces().Any(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEquatable<>) && i.GetGenericArguments()[0] == t);
+
+        /// <summary>
         /// The fields of a record: an F# record's fields, or else the public instance properties
-        /// of the class or C# record (the request and result types written without F# record
-        /// attributes), by which the serializer reads and writes it.
+        /// of the record written in C#, by which the serializer reads and writes it.
         /// </summary>
         internal static System.Reflection.PropertyInfo[] recordFields(Type t) =>
             FSharpType.IsRecord(t, RecordBindingFlags)
@@ -174,8 +181,11 @@ namespace Vallavan.Services.ModelContextProtocol
             foreach (var kv in props.ToArray())
             {
                 var fieldType = fields.TryFind(kv.Key);
-                var optional = (fieldType != null && (isOption(fieldType.Value) || isVOption(fieldType.Value)))
-                    || isOptionalBySchema(kv.Value);
+                // A field's type alone decides where it is known; its schema only where it is not.
+                var optional = fieldType != null
+                    ? isOption(fieldType.Value) || isVOption(fieldType.Value) || Nullable.GetUnderlyingType(fieldType.Value) != null
+                    : isOptionalBySchema(kv.Value);
+                var admitsNull = optional && isOptionalBySchema(kv.Value);
                 // A string-converted enum the exporter gives no schema ("true") gets an empty
                 // object to rewrite into its string enum, as resolveSchemaForType gives it.
                 if (kv.Value is not JsonObject && fieldType != null && unwrapNullable(fieldType.Value) is { IsEnum: true } e && hasStringEnumConverter(e))
@@ -183,6 +193,13 @@ namespace Vallavan.Services.ModelContextProtocol
                 if (props[kv.Key] is JsonObject fieldSchema)
                 {
                     transformNode(fieldType != null ? FSharpValueOption<Type>.NewValueSome(fieldType.Value) : FSharpValueOption<Type>.ValueNone, fieldSchema);
+                    // An optional field keeps the null its schema admitted, which the rewrite of a
+                    // string enum drops.
+                    if (admitsNull && getProp(fieldSchema, "enum") is JsonArray values && !enumAdmitsNull(values))
+                    {
+                        values.Add(null);
+                        fieldSchema["type"] = new JsonArray(JsonValue.Create("string"), JsonValue.Create("null"));
+                    }
                     if (prismPaths.Contains(kv.Key) && getProp(fieldSchema, "pattern") == null)
                         fieldSchema["pattern"] = JsonValue.Create("^prism:[A-Za-z][A-Za-z0-9]*/[^/\\s]+(?:/[A-Za-z][A-Za-z0-9]*/[^/\\s]+)*$");
                     var min = minItems.TryFind(kv.Key);

@@ -138,6 +138,9 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to field type for each field of a record type.</summary>
         internal static FSharpMap<string, Type> RecordFieldTypeMapBuilder(Type t)
         {
+            // Non-record types give an empty map rather than throwing, and the other builders do
+            // the same.
+            if (!isRecord(t)) return MapModule.Empty<string, Type>();
             var pairs = recordFields(t)
                 .Select(p =>
                 {
@@ -154,6 +157,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to property for each field of a record type.</summary>
         internal static FSharpMap<string, PropertyInfo> RecordPropertyMapBuilder(Type t)
         {
+            if (!isRecord(t)) return MapModule.Empty<string, PropertyInfo>();
             var pairs = recordFields(t)
                 .Select(p =>
                 {
@@ -168,6 +172,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire names of a record's fields that carry a prism path URI attribute.</summary>
         internal static FSharpSet<string> RecordFieldNameSetBuilder(Type t)
         {
+            if (!isRecord(t)) return SetModule.Empty<string>();
             var names = recordFields(t)
                 .Where(p => p.GetCustomAttribute<McpData.PrismPathUriAttribute>() != null)
                 .Select(p =>
@@ -182,6 +187,7 @@ namespace Vallavan.Services.ModelContextProtocol
         /// <summary>Wire name to minimum item count for a record's fields that carry a min-items attribute.</summary>
         internal static FSharpMap<string, int> MinItemsMapBuilder(Type t)
         {
+            if (!isRecord(t)) return MapModule.Empty<string, int>();
             var pairs = recordFields(t)
                 .Select(p =>
                 {
