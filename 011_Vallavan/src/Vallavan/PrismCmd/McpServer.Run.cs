@@ -209,6 +209,9 @@ namespace Vallavan.PrismCmd
             if (refusal != null)
                 return refusal.Value;
 
+            // The loads draw their progress displays on the console; stdout belongs to the
+            // protocol messages, so they draw on the status writer.
+            Spectre.Console.AnsiConsole.Console = Spectre.Console.AnsiConsole.Create(new Spectre.Console.AnsiConsoleSettings { Out = new Spectre.Console.AnsiConsoleOutput(errors) });
             var sourceRef = Dump.resolveSourceRef(workspace);
             var providers = buildWorkspaceLifecycle(sourceRef, logger, packageCachePathOverride, errors);
             var latest = new FSharpRef<ProductVersionStatus>(ProductVersionStatus.Unchecked);

@@ -229,9 +229,6 @@ namespace Vallavan.PrismCmd
         /// </summary>
         internal static Tuple<McpWorkspaceProvider, McpGraphServiceProvider, McpCodeGraphProvider> buildWorkspaceLifecycle(WorkspaceSourceRef sourceRef, ILogger logger, FSharpOption<FilePath> packageCachePathOverride, TextWriter errors)
         {
-            // The loads below draw their progress displays on the console; stdout belongs to the
-            // server (the stdio server's protocol messages), so they draw on the status writer.
-            Spectre.Console.AnsiConsole.Console = Spectre.Console.AnsiConsole.Create(new Spectre.Console.AnsiConsoleSettings { Out = new Spectre.Console.AnsiConsoleOutput(errors) });
             var workspaceProvider = new McpWorkspaceProvider();
             var graphProvider = new McpGraphServiceProvider();
             var codeGraphProvider = new McpCodeGraphProvider(graphProvider);
