@@ -131,7 +131,7 @@ public ImmutableArray<DeclarationReference> DeclarationReferences(WorkspaceSymbo
     // A capacity of 4 is an initial size only; the builder grows if more references are added.
     var builder = ImmutableArray.CreateBuilder<DeclarationReference>(4);
     DeclarationReferencesImpl(builder, index);
-    // DeclarationReferencesImpl adds references innermost first, so reversing leaves the outermost
+    // DeclarationReferencesImpl adds references outermost first, so reversing leaves the outermost
     // declaration at the last index, which TryDeclarationReference reads as the topmost.
     builder.Reverse();
     return BlockBuilder.moveOrCopyToImmutable(builder);

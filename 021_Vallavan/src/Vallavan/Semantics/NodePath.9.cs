@@ -115,7 +115,8 @@ public abstract partial class NodePath
     }
 
     /// <summary>
-    /// Adds the declaration that each step declares, from this step up to Top, innermost first.
+    /// Adds the declaration that each step declares, from Top down to this step, outermost first
+    /// (DeclarationReferences reverses them, so the innermost comes first and the topmost last).
     /// Steps that declare nothing are passed over.
     /// </summary>
     internal void DeclarationReferencesImpl(ImmutableArray<DeclarationReference>.Builder acc, WorkspaceSymbolIndex index)
@@ -141,12 +142,18 @@ public abstract partial class NodePath
             XmlPortFieldElementStep s => DeclarationReference.NewXmlPortFieldElementDeclarationReference(s.item.node),
             XmlPortTextAttributeStep s => DeclarationReference.NewXmlPortTextAttributeDeclarationReference(s.item.node),
             XmlPortFieldAttributeStep s => DeclarationReference.NewXmlPortFieldAttributeDeclarationReference(s.item.node),
+            // A group declares nothing, as an area does not: controls and actions are named
+            // uniquely in their object, and their paths name no group.
+            PageActionStep { item.node.Action: not ConcretePageAction.PageActionGroup } s => DeclarationReference.NewPageActionDeclarationReference(Vallavan.Syntax.Extensions.ActionName(s.item.node.Action)),
+            PageControlStep { item.node.Control: not ConcretePageControl.PageGroupControl } s => DeclarationReference.NewPageControlDeclarationReference(new PageControlNode(Vallavan.Syntax.Extensions.ControlName(s.item.node.Control),
+                s.item.node.SubObjectReference != null && TryFindQualified(s.item.node.SubObjectReference.Value, index) is { IsSome: true } content
+                    ? FSharpOption<Workspace.QualifiedObjectReference>.Some(content.Value) : null)),
             _ => FSharpOption<DeclarationReference>.None,
         };
-        if (declared != null)
-            global::Helpers.CodeHelpers.AddDeclarationReference(this, acc, index, declared.Value);
-        else if (this is not Top)
+        if (this is not Top)
             UpOf(this).DeclarationReferencesImpl(acc, index);
+        if (declared != null)
+            acc.Add(declared.Value);
     }
 
 }

@@ -191,7 +191,8 @@ namespace Vallavan.Services.WorkspaceQuery
                     continue;
                 }
                 var (decl, containers) = declaration.Item;
-                var declarationKey = Key.NewDeclaration(sym, decl.Format(symbols, false));
+                // A declaration is told apart by the ones around it too (the OnValidate triggers of two fields).
+                var declarationKey = Key.NewDeclaration(sym, string.Join("/", containers.Append(decl).Select(d => d.Format(symbols, false))));
                 // A link that names no usage inside its declaration is the declaration itself
                 // being the reference site (a variable of the queried type, for example).
                 bool declarationIsSite = usageOf(local).IsNone;

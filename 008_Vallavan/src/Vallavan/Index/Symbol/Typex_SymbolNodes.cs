@@ -44,13 +44,19 @@ public static partial class Typex_SymbolNodes
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.FieldGroup);
             case SymbolKind.Procedure:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Procedure);
+            case SymbolKind.Variable:
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Variable);
+            case SymbolKind.Parameter:
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Parameter);
             case SymbolKind.Trigger:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Trigger);
             case SymbolKind.View:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.View);
             case SymbolKind.Control:
+            case SymbolKind.PageControl:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Control);
             case SymbolKind.Action:
+            case SymbolKind.PageAction:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Action);
             case SymbolKind.ReportColumn:
             case SymbolKind.QueryColumn:

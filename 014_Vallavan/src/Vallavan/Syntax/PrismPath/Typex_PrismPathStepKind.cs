@@ -12,11 +12,11 @@ namespace Vallavan.Syntax.PrismPath;
 public static class Typex_PrismPathStepKind
 {
     private static readonly FrozenDictionary<PrismPathStepKind, string> names =
-        Enum.GetValues<PrismPathStepKind>().Distinct().ToFrozenDictionary(k => k, k => k.ToString().ToLowerInvariant());
+        Enum.GetValues<PrismPathStepKind>().Distinct().ToFrozenDictionary(k => k, k => k == PrismPathStepKind.Lambda ? "runtime" : k.ToString().ToLowerInvariant());
 
     /// <summary>
-    /// The URI name: the member name in lower case ("table", "procedure", "staticmethod").
-    /// A value outside the enum gets its number.
+    /// The URI name: the member name in lower case ("table", "procedure", "staticmethod"), but
+    /// "runtime" for a runtime dispatch (Lambda). A value outside the enum gets its number.
     /// </summary>
     public static string GetName(PrismPathStepKind kind) =>
         names.TryGetValue(kind, out var name) ? name : ((int)kind).ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -58,16 +58,17 @@ public static class Typex_PrismPathStepKind
     };
 
     /// <summary>
-    /// Whether a declaration of this kind opens a code scope of its own (procedures, triggers,
-    /// events, methods): Some true for those, Some false for the other declaration kinds, and
-    /// ValueNone for the kinds that name no declaration (overload indices and code nodes).
+    /// Whether a declaration of this kind opens a code scope that sits in its object itself
+    /// (procedures, events, methods), so a path from it down is complete: Some true for those,
+    /// Some false for the other declaration kinds (a trigger among them, which may belong to a
+    /// field, control or action), and ValueNone for the kinds that name no declaration (overload
+    /// indices and code nodes).
     /// </summary>
     public static FSharpValueOption<bool> TryIsScope(PrismPathStepKind kind)
     {
         switch (kind)
         {
             case PrismPathStepKind.Procedure:
-            case PrismPathStepKind.Trigger:
             case PrismPathStepKind.Event:
             case PrismPathStepKind.Method:
             case PrismPathStepKind.StaticMethod:
