@@ -97,16 +97,20 @@ namespace Telemetry
         internal static string tryPrismPath(GraphNodePath path, ICodeGraphService graphService, NodeIdsToPrismPathsTool tool)
         {
             GraphNode node = GraphNodePathModule.bottom(path);
+            // A runtime dispatch node that comes as a generic node gives no step of its own.
+            bool dispatch = node.Tag == GraphNode.Tags.Generic && NodeKind.Of(node.Label).IsRuntime;
             bool addressable = node.Tag switch
             {
                 GraphNode.Tags.Object => true,
                 GraphNode.Tags.Runtime => true,
-                GraphNode.Tags.Generic => NodeKind.Of(node.Label).IsDeclaration,
+                GraphNode.Tags.Generic => NodeKind.Of(node.Label).IsDeclaration || dispatch,
                 _ => false,
             };
             if (!addressable || graphService.GraphIndex == null)
                 return null;
             var prismPath = GraphNodePathHelper.convertGraphNodePathToPrismPath(path, graphService.GraphIndex.Value, tool.symbols);
+            if (dispatch)
+                prismPath = Vallavan.Semantics.PrismPath.PrismPathResolution.appendRuntimeStep(node.Label.ToString(), prismPath);
             return prismPath.Steps.IsEmpty ? null : prismPath.Short.ToUriString(false);
         }
 

@@ -101,6 +101,11 @@ namespace Vallavan.Services.WorkspaceQuery
           if (node.TryGetControlModification(name) is { } control)
             return found(control, c => c.ToControlChangeDeclarationReference());
           return ResolveModification(name, node, null);
+        case PrismPathStepKind.Lambda:
+          // A runtime dispatch of the object: its node in the code graph's dispatch index.
+          return graphIndex != null && graphIndex.Value.DispatchIndex.TryFindObjectLevelNode(name, symbol, symbols) is { IsSome: true } dispatch
+            ? FSharpResult<TmpResult, string>.NewOk(TmpResult.NewRuntimeNode(dispatch.Value))
+            : FSharpResult<TmpResult, string>.NewError("Runtime node not found: " + name);
         default:
           return FSharpResult<TmpResult, string>.NewError("Unsupported step in an index lookup: " + step.Kind);
       }

@@ -1,8 +1,8 @@
 namespace Vallavan.Syntax.PrismPath;
 
 /// <summary>
-/// The kind of one step of a prism path. Its URI name is the member name in lower case
-/// (<see cref="Typex_PrismPathStepKind.GetName"/>).
+/// The kind of one step of a prism path. Its URI name is the member name in lower case, "runtime"
+/// for Lambda (<see cref="Typex_PrismPathStepKind.GetName"/>).
 /// </summary>
 /// <remarks>
 /// Two groups of values are fixed by readers that cast integers:
@@ -90,6 +90,6 @@ public enum PrismPathStepKind
     ReturnValue = 71,
     Annotation = 72,
     Permission = 73,
-    /// <summary>A runtime dispatch below a code node; its value is the dispatched name.</summary>
+    /// <summary>A runtime dispatch below a code node (URI name "runtime"); its value is the dispatched name.</summary>
     Lambda = 74,
 }
