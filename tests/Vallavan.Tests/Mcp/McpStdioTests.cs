@@ -80,6 +80,8 @@ public sealed class McpStdioTests : IDisposable
     {
         if (args is not ["mcp-stdio-host", var root])
             return 0;
+        // The console as mcp-server-stdio sets it for its run: progress displays on stderr.
+        Spectre.Console.AnsiConsole.Console = Spectre.Console.AnsiConsole.Create(new Spectre.Console.AnsiConsoleSettings { Out = new Spectre.Console.AnsiConsoleOutput(Console.Error) });
         var lifecycle = (Tuple<McpWorkspaceProvider, McpGraphServiceProvider, McpCodeGraphProvider>)typeof(Vallavan.PrismCmd.McpServer)
             .GetMethod("buildWorkspaceLifecycle", BindingFlags.NonPublic | BindingFlags.Static)!
             .Invoke(null, [WorkspaceSourceRef.FromFilePath(root).ResultValue, Serilog.Core.Logger.None, null, Console.Error])!;

@@ -158,11 +158,11 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         var line = Assert.Single(declaration.Results);
         Assert.Equal(("Greet('World');", 16), (line.LineText, line.LineNo.Value));
 
-        // An object-level path finds the procedure declaring a variable of the table type: the
-        // declaration is itself the site, with no code line.
+        // An object-level path finds a procedure's variable of the table type: the declaration is
+        // itself the site, with no code line.
         var table = new FindReferencesMcpData.Request("prism:table/Visit", null, null, null, null, null, null, null, null, null);
         var variable = Assert.Single(Assert.Single(Assert.Single(Ok(await new FindReferencesTool(ws.Index, Serilog.Core.Logger.None).FindReferencesAsync(table, default)).Modules.Value).Objects).Declarations);
-        Assert.Equal(("Greet", true), (variable.Name, variable.IsResult));
+        Assert.Equal(("Visit", true), (variable.Name, variable.IsResult));
         Assert.Empty(variable.Results);
     }
 }

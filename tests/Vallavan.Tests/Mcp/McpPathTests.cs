@@ -1,0 +1,84 @@
+using System.Text.RegularExpressions;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using ModelContextProtocol.Client;
+using Vallavan.Graph;
+using Vallavan.License;
+using Vallavan.Services.ModelContextProtocol;
+using Vallavan.Services.ModelContextProtocol.Tools;
+
+namespace Vallavan.Tests.Mcp;
+
+/// Licensed tools over HTTP below the licence check, the code graph ready, on a table whose field
+/// has an OnValidate trigger and a page whose action's OnAction calls a codeunit: a required
+/// argument left out is refused, an optional enum takes null, the declaration paths find_references
+/// gives for both triggers resolve in get_source_code, and a table's runtime dispatch path answers.
+public sealed class McpPathTests : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    [Fact]
+    public async Task Required_arguments_null_enums_trigger_paths_and_runtime_paths()
+    {
+        File.WriteAllText(Path.Join(folder, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(folder, "Entry.al"), """
+            table 50100 Entry
+            {
+                fields { field(1; Name; Text[50]) { trigger OnValidate() var W: Codeunit Worker; begin W.DoWork(); end; } }
+            }
+            codeunit 50100 Worker
+            {
+                procedure DoWork() var E: Record Entry; begin if E.Get('1') then; end;
+            }
+            page 50100 EntryCard
+            {
+                SourceTable = Entry;
+                actions { area(Processing) { action(Run) { trigger OnAction() var W: Codeunit Worker; begin W.DoWork(); end; } } }
+            }
+            """);
+        var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
+        var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
+        await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
+        var (workspace, graphProvider) = (new McpWorkspaceProvider(), new McpGraphServiceProvider());
+        var codeGraph = new McpCodeGraphProvider(graphProvider);
+        McpStartupReadiness.codeGraphReady(workspace, graphProvider, codeGraph, index, graph);
+        var licensed = new McpLicenseProvider(FuncConvert.FromFunc<Unit, FSharpOption<string>>(_ => null), FuncConvert.FromFunc<PrismFeature, bool>(_ => true));
+        try
+        {
+            await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
+            await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
+            async Task<(bool Failed, string Answer)> call(string tool, object request)
+            {
+                var result = await client.CallToolAsync(tool, new Dictionary<string, object?> { ["request"] = request });
+                return (result.IsError ?? false, result.StructuredContent.ToString());
+            }
+
+            var (refused, why) = await call("find_references", new { });
+            Assert.True(refused);
+            Assert.Contains("invalid_request", why);
+            var nullFormat = await call("find_flows", new { prismPathUri = "prism:codeunit/Worker/procedure/DoWork", direction = "out", format = (string?)null });
+            Assert.False(nullFormat.Failed, nullFormat.Answer);
+
+            var (_, references) = await call("find_references", new { prismPathUri = "prism:codeunit/Worker/procedure/DoWork" });
+            var triggers = Regex.Matches(references, "\"(prism:[^\"]+/trigger/[^\"]+)\"").Select(m => m.Groups[1].Value).Order().ToList();
+            Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:table/Entry/field/Name/trigger/OnValidate"], triggers);
+            foreach (var path in triggers)
+            {
+                var (failed, source) = await call("get_source_code", new { prismPathUri = path });
+                Assert.False(failed, source);
+                Assert.Contains("W.DoWork();", source);
+            }
+
+            var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
+            Assert.False(noFlows, flows);
+            Assert.Contains("DoWork", flows);
+        }
+        finally
+        {
+            await graph.DisposeAsync();
+        }
+    }
+}
