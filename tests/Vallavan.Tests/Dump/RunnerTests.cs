@@ -43,11 +43,12 @@ public sealed class RunnerTests
         Assert.True(Verify.verify(root).AllOk);
     }
 
-    /// The insights dump over the procedural graph the dump command starts: each object gets the
-    /// insights of its own code (the codeunit's read, modification and commit; none on the table or
-    /// its extension).
+    /// The insights and usages dump over the procedural graph the dump command starts: each object
+    /// gets the insights of its own code (the codeunit's read, modification and commit; none on the
+    /// table or its extension); a usage is keyed by its declaration with the ones around
+    /// it (the two variables G); and the graph node of a page action's OnAction declares the trigger.
     [Fact]
-    public async Task Runner_dumps_each_objects_own_insights_from_the_procedural_graph()
+    public async Task Runner_dumps_each_objects_own_insights_and_usages_keyed_by_their_declaration_path()
     {
         using var ws = await TinyWorkspace.LoadAsync("""
             tableextension 50100 GreetingExt extends Greeting
@@ -66,18 +67,37 @@ public sealed class RunnerTests
                     Message('Posted');
                     Commit();
                 end;
+
+                procedure Unpost()
+                var
+                    G: Record Greeting;
+                begin
+                end;
+            }
+
+            page 50102 Card
+            {
+                actions { area(Processing) { action(PostIt) { trigger OnAction() begin Message('Hi'); end; } } }
             }
             """);
         ICodeGraphService graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(ws.Index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, null), null, null);
         string root = Path.Join(ws.Root, ".dump");
         await FSharpAsync.StartAsTask(Runner.runAsync(ws.Index, FSharpOption<ICodeGraphService>.Some(graph),
-            new Runner.DumpRequest(root, Runner.DumpScope.Insights, Runner.InsightsScope.All, [])), null, null);
+            new Runner.DumpRequest(root, Runner.DumpScope.Insights | Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Greeting"])), null, null);
+
+        string usages = File.ReadAllText(Path.Join(root, "usages", "usages.ndjson"));
+        Assert.Contains("\"declarationPath\":\"Post/G\"", usages);
+        Assert.Contains("\"declarationPath\":\"Unpost/G\"", usages);
+        int page = ws.Index.ObjectSymbols.Single(s => ws.Index.Type(s) == Vallavan.Syntax.ObjectType.Page);
+        int onAction = graph.GraphIndex.Value.DeclarationIndices[page].MaxBy(p => p.Key).Value;
+        var declaration = await FSharpAsync.StartAsTask(graph.GetDeclarationReferenceAsync(onAction, ws.Index), null, null);
+        Assert.IsType<Vallavan.Semantics.DeclarationReference.TriggerDeclarationReference>(declaration.Value.Localize);
 
         var rows = File.ReadLines(Path.Join(root, "insights", "insights.ndjson")).Skip(1)
             .Select(l => System.Text.Json.JsonDocument.Parse(l).RootElement)
             .Select(r => string.Join(" ", new[] { "objectName", "proceduralName", "insightKind", "rimdTable", "rimdLabel" }
                 .Select(f => r.TryGetProperty(f, out var v) ? v.GetString() : "-")));
-        Assert.Equal(new[] { "Poster Post Commit - -", "Poster Post Rimd Greeting ModifyTrueDispatch", "Poster Post Rimd Greeting ReadDispatch" }, rows.Order());
+        Assert.Equal(new[] { "Poster Post Commit - -", "Poster Post Rimd Greeting ModifyTrueDispatch", "Poster Post Rimd Greeting ReadDispatch" }, rows.Where(r => !r.StartsWith("Card ")).Order());
     }
 }

@@ -116,7 +116,7 @@ public FSharpOption<DeclarationReference> TryDeclarationReference(WorkspaceSymbo
     var references = DeclarationReferences(symbols);
     if (references.IsEmpty)
         return null;
-    // After the reversal in DeclarationReferences the last element is the topmost declaration. An
+    // After the reversal in DeclarationReferences the last element is the innermost declaration. An
     // empty list has already returned None above, so this index is never -1.
     var topmost = references[references.Length - 1];
     // The topmost reference is globalized only when this path's own object resolves in the
@@ -131,8 +131,8 @@ public ImmutableArray<DeclarationReference> DeclarationReferences(WorkspaceSymbo
     // A capacity of 4 is an initial size only; the builder grows if more references are added.
     var builder = ImmutableArray.CreateBuilder<DeclarationReference>(4);
     DeclarationReferencesImpl(builder, index);
-    // DeclarationReferencesImpl adds references outermost first, so reversing leaves the outermost
-    // declaration at the last index, which TryDeclarationReference reads as the topmost.
+    // DeclarationReferencesImpl adds references innermost first, so reversing leaves the innermost
+    // declaration at the last index, which TryDeclarationReference reads.
     builder.Reverse();
     return BlockBuilder.moveOrCopyToImmutable(builder);
 }

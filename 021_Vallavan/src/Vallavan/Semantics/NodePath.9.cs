@@ -115,8 +115,7 @@ public abstract partial class NodePath
     }
 
     /// <summary>
-    /// Adds the declaration that each step declares, from Top down to this step, outermost first
-    /// (DeclarationReferences reverses them, so the innermost comes first and the topmost last).
+    /// Adds the declaration that each step declares, from this step up to Top, innermost first.
     /// Steps that declare nothing are passed over.
     /// </summary>
     internal void DeclarationReferencesImpl(ImmutableArray<DeclarationReference>.Builder acc, WorkspaceSymbolIndex index)
@@ -150,10 +149,10 @@ public abstract partial class NodePath
                     ? FSharpOption<Workspace.QualifiedObjectReference>.Some(content.Value) : null)),
             _ => FSharpOption<DeclarationReference>.None,
         };
-        if (this is not Top)
-            UpOf(this).DeclarationReferencesImpl(acc, index);
         if (declared != null)
-            acc.Add(declared.Value);
+            global::Helpers.CodeHelpers.AddDeclarationReference(this, acc, index, declared.Value);
+        else if (this is not Top)
+            UpOf(this).DeclarationReferencesImpl(acc, index);
     }
 
 }

@@ -134,8 +134,8 @@ namespace Vallavan.Services.WorkspaceQuery
             local is Link.ExternalObjectLink ? FSharpOption<string>.Some(local.Group) : null;
 
         /// <summary>
-        /// The declaration a usage sits in (the innermost one of its resolution) and the ones
-        /// around it, outermost first.
+        /// The declaration a usage sits in (the innermost one of its resolution, which is outermost
+        /// first) and the ones around it, outermost first.
         /// </summary>
         public static FSharpValueOption<Tuple<DeclarationReference, FSharpList<DeclarationReference>>> declarationOf(Link link)
         {
@@ -144,10 +144,10 @@ namespace Vallavan.Services.WorkspaceQuery
                 return FSharpValueOption<Tuple<DeclarationReference, FSharpList<DeclarationReference>>>.ValueNone;
             ImmutableArray<DeclarationReference> resolution = info.Item.Resolution;
             var containers = FSharpList<DeclarationReference>.Empty;
-            for (int i = 1; i < resolution.Length; i++)
+            for (int i = resolution.Length - 2; i >= 0; i--)
                 containers = FSharpList<DeclarationReference>.Cons(resolution[i].Localize, containers);
             return FSharpValueOption<Tuple<DeclarationReference, FSharpList<DeclarationReference>>>.NewValueSome(
-                Tuple.Create(resolution[0].Localize, containers));
+                Tuple.Create(resolution[resolution.Length - 1].Localize, containers));
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using Microsoft.FSharp.Core;
 using Telemetry;
 using Vallavan.Semantics;
@@ -39,7 +40,9 @@ namespace Vallavan.Services.Dump.Canonical.Usages
         /// relation, lineText). Object and module come from the index when the link's object is
         /// known: the object a usage sits in, or the object that extends or implements the target
         /// as a whole, with that relation. A code-level usage has its line in the object's file and
-        /// that line's text from the target's line table, as find_references gives them.
+        /// that line's text from the target's line table, as find_references gives them. The
+        /// declaration path names the declaration a usage sits in with the ones around it,
+        /// outermost first (Sell/B), so same-named declarations in two procedures stay apart.
         /// </summary>
         internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link, ReferenceClosures.LineTableMachine lines, IReadOnlyDictionary<(int, int), int> lineNos)
         {
@@ -65,7 +68,7 @@ namespace Vallavan.Services.Dump.Canonical.Usages
             int? lineNo = lineKey.IsSome && lineNos.TryGetValue(lineKey.Item, out int n) ? n : null;
             string lineText = lineKey.IsSome && lines.texts.TryGetValue(lineKey.Item, out string text) ? text.Trim() : null;
             string declarationPath = info is { Resolution.IsDefaultOrEmpty: false } r
-                ? r.Resolution[0].Localize.Format(symbols, false)
+                ? string.Join("/", r.Resolution.Select(d => d.Localize.Format(symbols, false)))
                 : link is Link.ExternalObjectLink ? "" : local.ToString();
             string usageFlags = info is { } v ? v.View.ToString() : null;
             string relation = link is Link.ExternalObjectLink { metadata.IsSome: true } o ? o.metadata.Item.Name : null;
