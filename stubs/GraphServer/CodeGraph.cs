@@ -73,9 +73,9 @@ internal sealed class CodeGraph
 
     internal int? Parent(int node) => parents.TryGetValue(node, out var p) ? p : null;
 
-    /// <summary>Breadth-first walk from start: the edges that reach a new node, with the depth of
-    /// that node; once limit nodes are reached, the nodes left unexpanded are frontier nodes with
-    /// the count of their neighbours not yet reached.</summary>
+    /// <summary>Breadth-first walk from start, each node queued once: every edge between reached
+    /// nodes, with one past the depth of the node it leaves; once limit nodes are reached, the
+    /// nodes with neighbours not yet reached are frontier nodes with the count of those.</summary>
     internal IEnumerable<object> Explore(int start, bool outward, int limit, string predicate)
     {
         var depth = new Dictionary<int, int> { [start] = 0 };
@@ -84,20 +84,17 @@ internal sealed class CodeGraph
         while (queue.Count > 0)
         {
             var node = queue.Dequeue();
-            if (depth.Count >= limit)
-            {
-                var open = Next(predicate, node, outward).Count(n => !depth.ContainsKey(n));
-                if (open > 0) yield return new { Node = node, ObjectCount = open };
-                continue;
-            }
             foreach (var next in Next(predicate, node, outward))
             {
-                if (depth.ContainsKey(next) || depth.Count >= limit) continue;
-                depth[next] = depth[node] + 1;
-                queue.Enqueue(next);
+                if (!depth.ContainsKey(next))
+                {
+                    if (depth.Count >= limit) continue;
+                    depth[next] = depth[node] + 1;
+                    queue.Enqueue(next);
+                }
                 yield return outward
-                    ? new { Source = node, Target = next, Depth = depth[next] }
-                    : new { Source = next, Target = node, Depth = depth[next] };
+                    ? new { Source = node, Target = next, Depth = depth[node] + 1 }
+                    : new { Source = next, Target = node, Depth = depth[node] + 1 };
             }
             if (depth.Count >= limit)
             {

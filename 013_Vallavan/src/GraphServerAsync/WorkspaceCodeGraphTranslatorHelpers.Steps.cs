@@ -11,6 +11,7 @@ using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
 using Vallavan.Graph;
+using Vallavan.Index;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
@@ -369,15 +370,18 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     static readonly HashSet<string> RecordReads = new(StringComparer.OrdinalIgnoreCase) { "Get", "Find", "FindFirst", "FindLast", "FindSet", "Count", "IsEmpty", "Next" };
 
     /// <summary>
-    /// The table's node a record method flows to: its read, its rename, the manipulation of a table
-    /// trigger's function (TableTrigger.TryOfFunctionName) that its run-trigger argument picks, or
-    /// Truncate's delete, which runs no trigger (RimdOperation.Delete).
+    /// The table's node a record method flows to: its read, its rename, the validation of the field
+    /// Validate names, the manipulation of a table trigger's function (TableTrigger.TryOfFunctionName)
+    /// that its run-trigger argument picks, or Truncate's delete, which runs no trigger (RimdOperation.Delete).
     /// </summary>
     static int? RecordOperation(WorkspaceCodeGraphTranslator t, int table, string method, Expression arguments)
     {
         if (RecordReads.Contains(method)) return t.tableReads.TryGetValue(table, out var read) ? read : null;
         var trigger = TableTrigger.TryOfFunctionName(method)?.Value;
         if (trigger is { IsOnRename: true }) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
+        if (string.Equals(method, "Validate", StringComparison.OrdinalIgnoreCase))
+            return arguments.EnumerateArguments().FirstOrDefault() is Expression.Identifier field
+                && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(table, field.Item.Name), out var validation) ? validation : null;
         if (trigger is null && !string.Equals(method, "Truncate", StringComparison.OrdinalIgnoreCase)) return null;
         var argument = trigger?.RunTriggerArg(method, arguments.EnumerateArguments())?.Value;
         var runTrigger = argument is null || argument.IsFalseExpression ? ThreeValuedLogic.False
@@ -402,7 +406,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// Workspace level: a node per module and per object (modules contain their objects), and
-    /// under each table the nodes its reads, insert/modify/delete dispatches and renames flow to.
+    /// under each table the nodes its reads, insert/modify/delete dispatches, renames and field
+    /// validations flow to, and the database event nodes they raise.
     /// </summary>
     static void WriteWorkspaceNodes(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w)
     {
@@ -438,6 +443,26 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 WriteEdge(w, objectNode, EdgeLabel.TableAccess, dispatch);
                 WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
             }
+            // Its database events (DatabaseTriggerEvent): its insert, modify, delete and rename raise theirs whether
+            // they run its trigger or not, and the validation of each field (its own or an extension's) the field's.
+            int Event(DatabaseTriggerEvent e, IEnumerable<int> raisedBy)
+            {
+                var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(Typex_DatabaseTriggerEvent.DispatchName(e)), Typex_DatabaseTriggerEvent.ToEventName(e), FSharpValueOption<int>.ValueNone);
+                WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
+                foreach (var raise in raisedBy) WriteFlow(t, w, raise, dispatch);
+                return dispatch;
+            }
+            foreach (var manipulation in TableManipulationModule.createUpdateDelete.Append(TableManipulation.Rename))
+                foreach (var e in new[] { "OnBefore", "OnAfter" }.Select(when => Typex_DatabaseTriggerEvent.ParseEvent(when + manipulation + "Event")))
+                    t.tableEvents[new TableEvent(symbol, e)] = Event(e, manipulation == TableManipulation.Rename ? [t.tableRenames[symbol]]
+                        : RunTriggers.Select(r => t.tableManipulations[new TableManipulationDispatch(symbol, manipulation, r.Logic)]));
+            foreach (var field in index.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => index.Object(o).Fields).Select(f => f.Identifier.Name))
+            {
+                var validation = t.tableFieldValidations[new TableFieldDispatch(symbol, field)] = WriteNode(w, NodeLabel.TableFieldValidationDispatch, field, FSharpValueOption<int>.ValueNone);
+                WriteEdge(w, objectNode, EdgeLabel.Dispatcher, validation);
+                foreach (var e in new[] { DatabaseTriggerEvent.OnBeforeValidateEvent, DatabaseTriggerEvent.OnAfterValidateEvent })
+                    t.tableFieldEvents[new TableFieldEvent(symbol, field, e)] = Event(e, [validation]);
+            }
         }
         // The built-in Database.Commit: the node every Commit() call flows to.
         var database = new TypeId("Database");
@@ -450,7 +475,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     {
         static FrozenDictionary<K, int> Empty<K>() => FrozenDictionary<K, int>.Empty;
         var table = new TableDispatchIndex(Empty<int>(), t.tableReads.ToFrozenDictionary(), t.tableRenames.ToFrozenDictionary(), t.tableManipulations.ToFrozenDictionary(),
-            Empty<TableFieldDispatch>(), Empty<TableEvent>(), Empty<TableFieldEvent>());
+            t.tableFieldValidations.ToFrozenDictionary(), t.tableEvents.ToFrozenDictionary(), t.tableFieldEvents.ToFrozenDictionary());
         var page = new PageDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(),
             Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(),
             Empty<DeclarationNameDispatchKey>(), Empty<PageEvent>(), Empty<PageFieldEvent>());
@@ -584,13 +609,6 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    static ObjectReference SourceTable(Property p) => p switch
-    {
-        Property.PropertySequence s => SourceTable(s.Item.Item1) ?? SourceTable(s.Item.Item2),
-        Property.ObjectReferenceProperty r when string.Equals(r.Item.Item1.Name, "SourceTable", StringComparison.OrdinalIgnoreCase) => r.Item.Item2,
-        _ => null,
-    };
-
     /// <summary>Object triggers are kept beside the procedures under a key no procedure name takes.</summary>
     static string ObjectTriggerKey(string trigger) => "trigger " + trigger;
 
@@ -630,9 +648,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// <summary>
     /// Name resolution of one object: a flow from each declaration to what its code calls (its own
     /// procedures, procedures of the objects its variables name, a record's reads, renames and its
-    /// insert/modify/delete with or without its trigger, Commit), from a page action to its trigger,
-    /// from each event publisher to the subscribers in this object, and to a table's triggers from
-    /// the manipulations that run them.
+    /// insert/modify/delete with or without its trigger, its fields' validations, Commit), from a page
+    /// action to its trigger, from each event publisher or table database event to the subscribers in
+    /// this object, and to a table's triggers from the manipulations that run them.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -645,9 +663,12 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             if (!indices.TryGetValue(symbol, out var keys) || !(t.options.GraphDetailingOptions.GenerateFlowEdges || t.options.GraphDetailingOptions.GenerateProceduralFlowEdges)) return;
             var globals = new Dictionary<string, ObjectReference>(StringComparer.OrdinalIgnoreCase);
             foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
-            // The record a table's or page's own code works on: the table itself, or the page's source table.
+            // The record a table's or page's own code works on: the table itself, a table extension's
+            // extended table, or the source table of the page (of a page extension's base page).
             var record = item.Item is AlObject.Table ? item.Item.NameReference
-                : item.Item is AlObject.Page ? SourceTable(Extensions.GetLeadingProperty(item.Item)) : null;
+                : item.Item is AlObject.TableExtension ? Extensions.TryGetExtendedObject(item.Item)?.Value
+                : item.Item is AlObject.Page or AlObject.PageExtension && index.TryBasisObjectSymbol(symbol) is { IsSome: true } page
+                    ? index.Object(page.Item).TryGetObjectReferenceProperty("SourceTable")?.Value : null;
             if (record is not null) globals["Rec"] = globals["xRec"] = record;
             // The table whose manipulations run this object's triggers: a table's own, a table extension's extended table.
             var triggerTable = item.Item is AlObject.Table ? symbol
@@ -668,6 +689,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     var publisher = index.TryObjectSymbol(symbol, subscription.Value.ObjectReference);
                     if (publisher.IsSome && Target(publisher.Item, subscription.Value.Identifier.Name) is int publisherNode)
                         WriteFlow(t, w, publisherNode, node);
+                    // A table's database event, or a field's validate event, is raised at its dispatch node.
+                    else if (publisher.IsSome && Typex_DatabaseTriggerEvent.TryParseEvent(subscription.Value.Identifier.Name) is { IsSome: true } e
+                        && (subscription.Value.Field is { } field ? t.tableFieldEvents.TryGetValue(new TableFieldEvent(publisher.Item, field.Value.Name, e.Item), out var raised)
+                            : t.tableEvents.TryGetValue(new TableEvent(publisher.Item, e.Item), out raised)))
+                        WriteFlow(t, w, raised, node);
                 }
                 if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
                 if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)

@@ -55,12 +55,15 @@ public sealed class GraphServerServiceTests
             var procedures = graph.DeclarationIndices[codeunit].OrderBy(p => p.Key).Select(p => p.Value).ToList();
             int modify = graph.DispatchIndex.Table.Manipulation[new TableManipulationDispatch(table, TableManipulation.Modify, Vallavan.Basis.ThreeValuedLogic.True)];
 
-            // Out of Touch: the procedure it calls and the record modification that one makes.
+            var events = new[] { Vallavan.Index.DatabaseTriggerEvent.OnBeforeModifyEvent, Vallavan.Index.DatabaseTriggerEvent.OnAfterModifyEvent }
+                .Select(e => graph.DispatchIndex.Table.Event[new TableEvent(table, e)]);
+
+            // Out of Touch: the procedure it calls, the record modification that one makes and the modify events that raises.
             var reader = await FSharpAsync.StartAsTask(service.FindNodesAsync(procedures[0], Vallavan.License.FlowDirection.Out, CodeGraphDetail.Full, null, null), null, null);
             var nodes = new List<int>();
             await foreach (var node in reader.ReadAllAsync())
                 nodes.Add(node);
-            Assert.Equal(new[] { procedures[1], modify }.Order(), nodes.Order());
+            Assert.Equal(new[] { procedures[1], modify }.Concat(events).Order(), nodes.Order());
 
             // The shortest path from Touch to the modification.
             var path = new List<int>();

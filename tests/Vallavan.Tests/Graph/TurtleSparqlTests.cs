@@ -242,8 +242,10 @@ public sealed class TurtleSparqlTests : IDisposable
             rows.Add(row);
         // The call chain, the event raised and its subscriber in the other codeunit, the record
         // modification (with its trigger) and deletion (without) they reach, and the page's own
-        // modification of its source table record (without trigger) and the codeunit it runs.
-        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "Modify", "OnAfterTouch", "OnRun", "Stamp", "Touch" },
+        // modification of its source table record (without trigger) and the codeunit it runs, and the
+        // table's database events the modifications and the deletion raise.
+        Assert.Equal(new[] { "Delete", "HandleTouch", "Modify", "Modify", "OnAfterDeleteEvent", "OnAfterModifyEvent", "OnAfterTouch",
+            "OnBeforeDeleteEvent", "OnBeforeModifyEvent", "OnRun", "Stamp", "Touch" },
             rows.Select(r => r.GetProperty("name").GetString()).Order());
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("ModifyTrueDispatch"));
         Assert.Contains(rows, r => r.GetProperty("type").GetString()!.EndsWith("DeleteFalseDispatch"));

@@ -1,0 +1,86 @@
+using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
+using Microsoft.FSharp.Control;
+using Microsoft.FSharp.Core;
+using ModelContextProtocol.Client;
+using Vallavan.Graph;
+using Vallavan.Graph.Server;
+using Vallavan.License;
+using Vallavan.Services.ModelContextProtocol;
+using Vallavan.Services.ModelContextProtocol.Tools;
+using Vallavan.Tests.Graph;
+
+namespace Vallavan.Tests.Mcp;
+
+/// find_flows over HTTP below the licence check, on the procedural graph and on the graph server
+/// stand-in: a table extension's OnAfterInsert modifies Rec, which raises the table's
+/// OnAfterModifyEvent for its subscriber, and both paths give the same flows, an edge to a node
+/// reached before (the table's OnInsert inserting a ledger entry the procedure inserts too) among them.
+public sealed class McpFlowsTests : IDisposable
+{
+    readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
+
+    public void Dispose() => Directory.Delete(folder, true);
+
+    [Fact]
+    public async Task Table_extension_Rec_and_database_event_subscribers_flow_alike_on_both_graph_paths()
+    {
+        File.WriteAllText(Path.Join(folder, "app.json"),
+            """{ "id": "11111111-2222-3333-4444-555555555557", "name": "Hive", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(folder, "Hive.al"), """
+            table 50100 Beehive
+            {
+                fields { field(1; Code; Code[20]) { } }
+                trigger OnInsert() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
+            }
+            table 50101 "Honey Ledger" { fields { field(1; "Entry No."; Integer) { } } }
+            tableextension 50100 "Beehive Ext" extends Beehive
+            {
+                trigger OnAfterInsert() begin Rec.Modify(false); end;
+            }
+            codeunit 50100 Keeper
+            {
+                procedure Harvest(var Hive: Record Beehive) var Ledger: Record "Honey Ledger"; begin Hive.Insert(true); Ledger.Insert(true); end;
+
+                [EventSubscriber(ObjectType::Table, Database::Beehive, 'OnAfterModifyEvent', '', false, false)]
+                local procedure OnHiveModified(var Rec: Record Beehive) begin end;
+            }
+            """);
+        var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
+        var java = FSharpOption<JavaRuntimeSettings>.Some(new JavaRuntimeSettings(TurtleSparqlTests.StandIn, null, false));
+        var standIn = GraphServerService.New(new GraphServerServiceOptions(index.FileProvider, Vallavan.FileSystem.FilePath.New(folder), index, java, java, Serilog.Core.Logger.None), null);
+        var paths = new (ICodeGraphService, CodeGraphDetail)[]
+            { (ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null), CodeGraphDetail.Procedural), (standIn, CodeGraphDetail.Full) };
+        var licensed = new McpLicenseProvider(FuncConvert.FromFunc<Unit, FSharpOption<string>>(_ => null), FuncConvert.FromFunc<PrismFeature, bool>(_ => true));
+        var flows = new List<List<string>>();
+        try
+        {
+            foreach (var (graph, detail) in paths)
+            {
+                await FSharpAsync.StartAsTask(graph.StartAsync(detail, new Progress<CodeGraphStartProgressInfo>()), null, null);
+                var (workspace, graphProvider) = (new McpWorkspaceProvider(), new McpGraphServiceProvider());
+                var codeGraph = new McpCodeGraphProvider(graphProvider);
+                McpStartupReadiness.codeGraphReady(workspace, graphProvider, codeGraph, index, graph);
+                await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
+                await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
+                var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?>
+                    { ["request"] = new { prismPathUri = "prism:codeunit/Keeper/procedure/Harvest", direction = "out" } });
+                var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
+                // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
+                string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
+                string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
+                flows.Add(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)).Order().ToList());
+            }
+            Assert.Contains("Beehive Ext/OnAfterInsert -> Beehive/Modify", flows[0]);
+            Assert.Contains("Beehive/Modify -> Beehive/OnAfterModifyEvent", flows[0]);
+            Assert.Contains("Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified", flows[0]);
+            Assert.Equal(flows[0], flows[1]);
+        }
+        finally
+        {
+            foreach (var (graph, _) in paths) await graph.DisposeAsync();
+            var data = GraphServerEnv.resolveServiceDataPath(standIn.Id);
+            if (Directory.Exists(data)) Directory.Delete(data, recursive: true);
+        }
+    }
+}
