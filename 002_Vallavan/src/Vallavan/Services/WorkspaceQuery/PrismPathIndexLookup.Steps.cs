@@ -41,9 +41,9 @@ namespace Vallavan.Services.WorkspaceQuery
 
     /// <summary>
     /// A named member of the object the prefix declares (or, for a trigger, of the field, control
-    /// or action it names), looked up in the symbol index and expressed in that object's context.
-    /// The controls and actions of an area are named uniquely in their object, so a step after an
-    /// area is looked up in the object.
+    /// or action it names, or of the field or control it modifies), looked up in the symbol index
+    /// and expressed in that object's context. The controls and actions of an area are named
+    /// uniquely in their object, so a step after an area is looked up in the object.
     /// </summary>
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
@@ -125,15 +125,18 @@ namespace Vallavan.Services.WorkspaceQuery
         _ => false,
       };
 
-    // The triggers of the field, control or action a member reference names.
+    // The triggers of the field, field modification, control, control change or action a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
-      FSharpOption<Identifier> name = member.TryGetIdentifier;
+      // A control change names no identifier of its own; its control's name is the one modified.
+      FSharpOption<Identifier> name = member is DeclarationReference.PageControlChangeDeclarationReference { Item: PageControlOrAreaNode.Control change } ? FSharpOption<Identifier>.Some(change.Item) : member.TryGetIdentifier;
       if (name == null)
         return FSharpList<TriggerSymbolNode<SymbolContext>>.Empty;
       return member switch
       {
         DeclarationReference.FieldDeclarationReference when node.TryGetField(name.Value.Name) is { } f => f.Value.Triggers,
+        DeclarationReference.FieldModificationDeclarationReference when node.TryGetFieldModification(name.Value.Name) is { } m => m.Value.Triggers,
+        DeclarationReference.PageControlChangeDeclarationReference when node.TryGetControlModification(name.Value.Name) is { } cm => cm.Value.Triggers,
         DeclarationReference.PageControlDeclarationReference when node.TryGetPageControl(name.Value.Name) is { } c => c.Value.Triggers,
         DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
