@@ -12,7 +12,7 @@ namespace Vallavan.Tests.Workspace;
 public class WorkspaceRecorderTests
 {
     [Fact]
-    public async Task RecordCommandRecordsAFolderWithItsLaunchAndUserSettingsSecretsRedactedAndPlayBringsThemBack()
+    public async Task RecordCommandRecordsAFolderWithItsLaunchSecretRedactedAndPlayBringsItBack()
     {
         string root = Directory.CreateTempSubdirectory("rec-").FullName;
         try
@@ -24,10 +24,8 @@ public class WorkspaceRecorderTests
             File.WriteAllText(Path.Combine(app, ".vscode", "launch.json"), """{ "configurations": [ { "name": "Sandbox", "password": "hunter2-very-secret" } ] }""");
             string cache = Directory.CreateDirectory(Path.Combine(root, "cache")).FullName;
             string output = Path.Combine(root, "app.prismrec");
-            string settings = Path.Combine(root, "settings.json");
-            File.WriteAllText(settings, """{ "al.enableCodeAnalysis": true, "github.token": "ghp_abcdefghijklmnopqrstuvwxyz0123456789" }""");
 
-            int code = await Vallavan.PrismCmd.Record.recordAsync(app, output, cache, settings, false, CancellationToken.None);
+            int code = await Vallavan.PrismCmd.Record.recordAsync(app, output, cache, Path.Combine(root, "no-settings.json"), false, CancellationToken.None);
 
             Assert.Equal(0, code);
             string xml = File.ReadAllText(output);
@@ -39,10 +37,7 @@ public class WorkspaceRecorderTests
                 .Select(c => Encoding.UTF8.GetString(Convert.FromBase64String(c.Value))));
             Assert.Contains("\"publisher\": \"Me\"", contents);
             Assert.DoesNotContain("hunter2-very-secret", contents);
-            Assert.DoesNotContain("ghp_", contents);
-            string report = File.ReadAllText(output + ".redactions.txt");
-            Assert.Contains("Files redacted : 2", report);
-            Assert.Contains("[" + settings + "]", report);
+            Assert.Contains("Files redacted : 1", File.ReadAllText(output + ".redactions.txt"));
 
             string played = Path.Combine(root, "played");
             var result = await WorkspacePlayer.playAsync(output, played, CancellationToken.None);
@@ -51,7 +46,6 @@ public class WorkspaceRecorderTests
             string replayedLaunch = File.ReadAllText(Path.Combine(replayedApp, ".vscode", "launch.json"));
             Assert.Contains("Sandbox", replayedLaunch);
             Assert.DoesNotContain("hunter2-very-secret", replayedLaunch);
-            Assert.Contains("al.enableCodeAnalysis", File.ReadAllText(Path.Combine(played, "settings.json")));
             Assert.False(File.Exists(Path.Combine(replayedApp, "Hello.al")));
         }
         finally

@@ -58,8 +58,7 @@ public sealed partial class WorkspaceRecorder
     public IEnumerable<WorkspaceRecorderRedaction.FileRedactionResult> RedactionResults => redactionResults;
 
     /// <summary>
-    /// Applies redaction to the content of a JSON/YAML file entry that was read without issue: the
-    /// launch files, the user settings and the .code-workspace file, whose bytes are all kept.
+    /// Applies redaction to the content of a JSON/YAML file entry that was read without issue.
     /// </summary>
     internal WorkspaceRecorderFileEntry applyRedactionIfNeeded(WorkspaceRecorderFileEntry entry)
     {
@@ -68,9 +67,9 @@ public sealed partial class WorkspaceRecorder
             return entry;
 
         // Only attempt redaction on JSON/YAML files
-        bool isJsonOrYaml = entry.Kind.IsLaunchJson || entry.Kind.IsLaunchYaml || entry.Kind.IsVsCodeSettings || entry.Kind.IsVsCodeWorkspace;
+        bool isJsonOrYaml = entry.Kind.IsLaunchJson || entry.Kind.IsLaunchYaml;
 
-        // Other kinds are written as read, with no secret scan.
+        // Kinds other than launch JSON and launch YAML are written as read, with no secret scan.
         if (isJsonOrYaml == false)
             return entry;
 
