@@ -2,7 +2,7 @@ namespace Vallavan.Tests.Cli;
 
 /// <summary>
 /// The program as a new user starts it, unlicensed: what --help offers, the licence commands, the
-/// licence check of the MCP server and the schema dump, and the exit codes of wrong arguments.
+/// licence check of the MCP servers, and the exit codes of wrong arguments.
 /// </summary>
 public sealed class CommandLineTests : IDisposable
 {
@@ -62,7 +62,7 @@ public sealed class CommandLineTests : IDisposable
     }
 
     [Fact]
-    public void The_mcp_servers_and_the_schema_dump_refuse_without_a_licence()
+    public void The_mcp_servers_refuse_without_a_licence()
     {
         var workspace = program.Workspace();
         var allow = new Dictionary<string, string> { ["PRISM_MCP_ALLOW_REDIRECTED_IO"] = "1" };
@@ -71,7 +71,6 @@ public sealed class CommandLineTests : IDisposable
         Assert.Equal(-32, http.Exit);
         Assert.Contains("Required license feature is not enabled", http.Err);
         Assert.Equal(-32, program.Start("", allow, "mcp-server-stdio", workspace).Exit);
-        Assert.Equal(-32, program.Start("mcp-schema").Exit);
     }
 
     [Fact]

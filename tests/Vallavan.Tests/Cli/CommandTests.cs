@@ -76,21 +76,38 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
-    public async Task Record_writes_the_recording_and_its_redaction_report()
+    public async Task Record_writes_the_recording_with_its_launch_secret_redacted_and_its_report_and_play_brings_it_back()
     {
-        var app = Directory.CreateDirectory(Path.Join(folder, "App")).FullName;
+        var app = Directory.CreateDirectory(Path.Join(folder, "App", ".vscode")).Parent!.FullName;
         File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
+        File.WriteAllText(Path.Join(app, "Hello.al"), "codeunit 50100 Hello { }");
+        File.WriteAllText(Path.Join(app, ".vscode", "launch.json"), """{ "configurations": [ { "name": "Sandbox", "password": "hunter2-very-secret" } ] }""");
         var cache = Directory.CreateDirectory(Path.Join(folder, "cache")).FullName;
         var output = Path.Join(folder, "app.prismrec");
+        File.WriteAllText(Path.Join(folder, "settings.json"), """{ "al.enableCodeAnalysis": true }""");
 
-        var run = await Run("record", app, "--output", output, "--package-cache", cache);
+        var run = await Run("record", app, "--output", output, "--package-cache", cache, "--user-settings", Path.Join(folder, "settings.json"));
 
         Assert.Equal(0, run.Exit);
         Assert.Contains("Recording written to: " + output, run.Out);
-        var recorded = string.Concat(System.Xml.Linq.XDocument.Load(output).Descendants("FileContent")
-            .Select(c => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(c.Value))));
+        var xml = System.Xml.Linq.XDocument.Load(output);
+        var kinds = xml.Descendants("FileRef").Select(f => (string)f.Attribute("kind")).ToList();
+        Assert.Contains("AppJson", kinds);
+        Assert.Contains("LaunchJson", kinds);
+        Assert.DoesNotContain("Al", kinds);
+        var recorded = string.Concat(xml.Descendants("FileContent").Select(c => System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(c.Value))));
         Assert.Contains("\"publisher\": \"Me\"", recorded);
-        Assert.True(File.Exists(output + ".redactions.txt"));
+        Assert.DoesNotContain("hunter2-very-secret", recorded);
+        Assert.Contains("Files redacted : 1", File.ReadAllText(output + ".redactions.txt"));
+
+        var played = Path.Join(folder, "played");
+        var result = await Vallavan.Workspace.Recorder.WorkspacePlayer.playAsync(output, played, CancellationToken.None);
+        var replayedApp = Vallavan.Workspace.Recorder.WorkspacePlayer.CombinePath(Path.Join(played, "workspace"), result.WorkspaceRoot);
+        Assert.Equal(File.ReadAllText(Path.Join(app, "app.json")), File.ReadAllText(Path.Join(replayedApp, "app.json")));
+        var replayedLaunch = File.ReadAllText(Path.Join(replayedApp, ".vscode", "launch.json"));
+        Assert.Contains("Sandbox", replayedLaunch);
+        Assert.DoesNotContain("hunter2-very-secret", replayedLaunch);
+        Assert.False(File.Exists(Path.Join(replayedApp, "Hello.al")));
     }
 
     [Fact]

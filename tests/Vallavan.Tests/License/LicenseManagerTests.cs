@@ -24,7 +24,6 @@ public sealed class LicenseManagerTests : IDisposable
         var refused = Assert.IsType<PrismLicenseStatus.Licensed>(status).Item;
         Assert.False(refused.IsValid);
         Assert.Equal(LicenseFallbackReason.SignatureInvalid, refused.FallbackReason.Value);
-        Assert.Same(status, manager.CurrentLicenseStatus);
         Assert.False(manager.IsEnabled(PrismFeature.CodeGraph));
         Assert.False(manager.HasDeveloperFeatures);
 

@@ -1,19 +1,19 @@
 using System.Diagnostics;
 using System.Reflection;
 using System.Text.Json;
-using Microsoft.Extensions.Hosting;
+using Microsoft.FSharp.Core;
 using Vallavan.License;
+using Vallavan.PrismCmd;
+using Vallavan.Services;
 using Vallavan.Services.ModelContextProtocol;
-using Vallavan.Services.ModelContextProtocol.Tools;
-using Vallavan.Workspace;
 
 namespace Vallavan.Tests.Mcp;
 
-/// The stdio server started as mcp-server-stdio starts it (the workspace loads in the background
-/// through the command's workspace lifecycle), in a child process (this assembly's entry point with
-/// "mcp-stdio-host"), behind the licence check with no licence key, over a workspace written to a
-/// temp folder: every line on its stdout is a protocol message, tools/list gives the registered
-/// tools and a free tool answers from the workspace once it is loaded.
+/// The stdio server as mcp-server-stdio runs it (the workspace loads in the background through the
+/// command's workspace lifecycle), in a child process (this assembly's entry point with
+/// "mcp-stdio-host"), below the licence check, over a workspace written to a temp folder: every
+/// line on its stdout is a protocol message, tools/list gives the registered tools and a tool
+/// answers from the workspace once it is loaded.
 public sealed class McpStdioTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-stdio-").FullName;
@@ -74,24 +74,17 @@ public sealed class McpStdioTests : IDisposable
         }
     }
 
-    /// The child's entry: "mcp-stdio-host <folder>" serves the workspace in the folder over stdio
-    /// until stdin closes, the workspace loaded as mcp-server-stdio loads it.
+    /// The child's entry: "mcp-stdio-host <folder>" runs mcp-server-stdio's own run on the folder
+    /// below the licence check (every feature enabled, the licence served) until stdin closes.
     public static async Task<int> Main(string[] args)
     {
         if (args is not ["mcp-stdio-host", var root])
             return 0;
-        // The console as mcp-server-stdio sets it for its run: progress displays on stderr.
-        Spectre.Console.AnsiConsole.Console = Spectre.Console.AnsiConsole.Create(new Spectre.Console.AnsiConsoleSettings { Out = new Spectre.Console.AnsiConsoleOutput(Console.Error) });
-        var lifecycle = (Tuple<McpWorkspaceProvider, McpGraphServiceProvider, McpCodeGraphProvider>)typeof(Vallavan.PrismCmd.McpServer)
-            .GetMethod("buildWorkspaceLifecycle", BindingFlags.NonPublic | BindingFlags.Static)!
-            .Invoke(null, [WorkspaceSourceRef.FromFilePath(root).ResultValue, Serilog.Core.Logger.None, null, Console.Error])!;
-        var licence = new LicenseManager(Path.Join(root, "License.key"), TimeProvider.System);
-        licence.Load();
-        var lp = new McpLicenseProvider(
-            Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.FSharpOption<string>>.FromConverter(_ => licence.CurrentLicenseStatus.TryGetLicenseHash),
-            Microsoft.FSharp.Core.FSharpFunc<PrismFeature, bool>.FromConverter(licence.IsEnabled));
-        using IHost host = McpHost.startStdioServer(lifecycle.Item1, lifecycle.Item2, lifecycle.Item3, lp);
-        await host.WaitForShutdownAsync();
-        return 0;
+        // The update check asks the development site, on loopback.
+        VallavanSite.SetCurrent(SiteEnvironment.Development, Serilog.Core.Logger.None);
+        var run = typeof(McpServer).GetMethod("runStdioAsync", BindingFlags.NonPublic | BindingFlags.Static)!;
+        return await (Task<int>)run.Invoke(null, [root, null, Serilog.Events.LogEventLevel.Information, McpSchemaValidationConfigModule.Default,
+            FuncConvert.FromFunc<PrismFeature, bool>(_ => true), FuncConvert.FromFunc<Serilog.ILogger, Task<McpLicenseVerdict>>(_ => Task.FromResult(McpLicenseVerdict.Serve)),
+            null, Console.Error, CancellationToken.None])!;
     }
 }

@@ -53,7 +53,7 @@ public sealed class SourceAndSymbolToolsTests
     }
 
     [Fact]
-    public async Task Location_to_prism_path_names_the_declaration_at_an_offset_and_refuses_an_unknown_file()
+    public async Task Location_to_prism_path_names_the_declaration_at_an_offset_of_a_relative_or_full_file_path_and_refuses_an_unknown_file()
     {
         using var ws = await TinyWorkspace.LoadAsync();
         string text = File.ReadAllText(Path.Combine(ws.Root, "Hello.al"));
@@ -61,8 +61,9 @@ public sealed class SourceAndSymbolToolsTests
         var found = Data(await tool.LocationToPrismPathAsync(
             new LocationToPrismPathMcpData.Request("Hello.al", text.IndexOf("codeunit 50100"), McpData.PositionKind.Absolute), default));
         Assert.Equal("prism:codeunit/Greeter", found.PrismPathUri);
+        // A file path given in full, as open gives it.
         var inBody = Data(await tool.LocationToPrismPathAsync(
-            new LocationToPrismPathMcpData.Request("Hello.al", text.IndexOf("exit('Hello"), McpData.PositionKind.Absolute), default));
+            new LocationToPrismPathMcpData.Request(Path.Combine(ws.Root, "Hello.al"), text.IndexOf("exit('Hello"), McpData.PositionKind.Absolute), default));
         Assert.Equal("prism:codeunit/Greeter/procedure/Greet", inBody.PrismPathUri);
         var missing = await tool.LocationToPrismPathAsync(new LocationToPrismPathMcpData.Request("Nowhere.al", 0, McpData.PositionKind.Absolute), default);
         Assert.IsNotType<McpData.Result<LocationToPrismPathMcpData.Result>.Success>(missing, exactMatch: false);

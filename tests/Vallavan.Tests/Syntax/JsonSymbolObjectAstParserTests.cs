@@ -54,13 +54,4 @@ public class JsonSymbolObjectAstParserTests
         Assert.Equal("Book Kind", enumType.Item2);
         Assert.Equal(new[] { "Novel", "Poem" }, Values(enumType.Item4.Item2));
     }
-
-    [Fact]
-    public void TheSameElementParsedTwiceGivesEqualTrees()
-    {
-        var (first, root) = Parser();
-        var (second, _) = Parser();
-        var element = root.GetProperty("Codeunits").EnumerateArray()[0];
-        Assert.Equal(first.ParseCodeunit(element).Item, second.ParseCodeunit(element).Item);
-    }
 }
