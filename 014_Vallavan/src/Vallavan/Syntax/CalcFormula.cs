@@ -40,10 +40,10 @@ public sealed class CalcFormula : IEquatable<CalcFormula>, IStructuralEquatable
     public bool Reverse => reverse;
 
     [CompilationMapping(SourceConstructFlags.Field, 2)]
-    public QualifiedName Field => field;
+    public QualifiedName Field => this.field;
 
-    /// <summary>The table the formula reads: Field without its last identifier (the field name).</summary>
-    public QualifiedName Table => new QualifiedName(field.Identifiers.IsEmpty ? field.Identifiers : field.Identifiers.RemoveAt(field.Identifiers.Length - 1));
+    /// <summary>The table the formula reads: Field without its last identifier (the field name); all of it for count and exist, which name no field.</summary>
+    public QualifiedName Table => new QualifiedName(this.field.Identifiers.IsEmpty || method.IsCount || method.IsExist ? this.field.Identifiers : this.field.Identifiers.RemoveAt(this.field.Identifiers.Length - 1));
 
     [CompilationMapping(SourceConstructFlags.Field, 3)]
     public FSharpList<Condition> Conditions => conditions;

@@ -27,7 +27,7 @@ public sealed class Condition : IEquatable<Condition>, IStructuralEquatable
     }
 
     [CompilationMapping(SourceConstructFlags.Field, 0)]
-    public Identifier Field => field;
+    public Identifier Field => this.field;
 
     [CompilationMapping(SourceConstructFlags.Field, 1)]
     public ConditionExpression Expression => expression;

@@ -22,7 +22,7 @@ public sealed class QueryColumnIndexNode<c> : AbstractContainerIndexNode<c>, IAb
     }
 
     /// <summary>None for a column computed by a method only.</summary>
-    public FSharpOption<Identifier> Field => field;
+    public FSharpOption<Identifier> Field => this.field;
 
     public FSharpOption<QueryDataItemIndexNode<c>> DataItem => null;
     public FSharpOption<QueryColumnIndexNode<c>> Column => FSharpOption<QueryColumnIndexNode<c>>.Some(this);

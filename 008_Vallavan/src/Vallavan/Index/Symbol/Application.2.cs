@@ -40,7 +40,7 @@ public sealed partial class QueryColumnSymbolNode<c>
     }
 
     /// <summary>The source field of the column; None for a column computed by a method only.</summary>
-    public FSharpOption<Identifier> Field => field;
+    public FSharpOption<Identifier> Field => this.field;
 
     /// <summary>The table of the data item the column belongs to, set when the data item is registered.</summary>
     public FSharpOption<ObjectReference> DataItemTable => dataItemTable;

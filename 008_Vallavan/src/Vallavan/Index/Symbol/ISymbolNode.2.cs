@@ -79,7 +79,7 @@ public sealed partial class QueryFilterSymbolNode<c>
         this.pos = pos;
     }
 
-    public Identifier Field => field;
+    public Identifier Field => this.field;
 
     public ImmutableArray<Position> Positions => pos;
 
