@@ -198,12 +198,30 @@ public class ReportTests
     }
 
     [Fact]
-    public async Task UnresolvedNamesAreMissingMembersNotBuiltInsNorFieldArgumentsEnumFieldValuesOrDataTypes()
+    public async Task UnresolvedNamesAreMissingMembersNotBuiltInsRelationsSystemNamesEnumFieldValuesOrDataTypes()
     {
-        string root = Write();
+        // Two apps in a .code-workspace: Hello (Write's, with the checks below) and Ext, which depends on it.
+        string root = Write(), ws = Directory.CreateTempSubdirectory("report-ws-").FullName;
         File.WriteAllText(Path.Combine(root, "Checks.al"), """
             enum 50110 Stage { value(0; Open) { } }
-            table 50111 Thing { fields { field(1; Code; Code[20]) { } field(2; Status; Enum Stage) { } } }
+            table 50111 Thing { fields { field(1; Code; Code[20]) { } field(2; Status; Enum Stage) { } field(3; Amount; Decimal) { } } }
+            table 50113 Plant
+            {
+                fields
+                {
+                    field(1; Code; Code[20]) { TableRelation = Thing.Code where(Amount = const(1)); }
+                    field(2; Name; Text[50]) { }
+                    field(3; Things; Integer) { FieldClass = FlowField; CalcFormula = count(Thing where(Status = field(Stage))); }
+                    field(4; Stage; Enum Stage) { }
+                }
+
+                trigger OnInsert()
+                begin
+                    if IsNullGuid(SystemId) then
+                        Stage := Enum::Stage.FromInteger(0);
+                    Nme := '';
+                end;
+            }
             codeunit 50112 Checks
             {
                 var
@@ -223,17 +241,71 @@ public class ReportTests
                 end;
             }
             """);
+        Directory.CreateDirectory(Path.Combine(ws, "Ext"));
+        File.WriteAllText(Path.Combine(ws, "Ext", "app.json"), """
+            { "id": "11111111-2222-3333-4444-666666666666", "name": "Ext", "publisher": "Me", "version": "1.0.0.0",
+              "dependencies": [ { "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" } ] }
+            """);
+        File.WriteAllText(Path.Combine(ws, "Ext", "Ext.al"), """
+            page 50200 "Thing Lines" { PageType = ListPart; SourceTable = Thing; layout { area(Content) { repeater(Lines) { field(Status; Rec.Status) { } } } } }
+            page 50201 "Plant Card" { SourceTable = Plant; layout { area(Content) { part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } } }
+            report 50202 "Plant List"
+            {
+                dataset
+                {
+                    dataitem(PlantItem; Plant)
+                    {
+                        column(PlantName; Name) { }
+                        trigger OnAfterGetRecord()
+                        begin
+                            if Name = '' then
+                                CurrReport.Skip();
+                        end;
+                    }
+                }
+            }
+            codeunit 50203 "Plant Tests"
+            {
+                Subtype = Test;
+
+                [EventSubscriber(ObjectType::Table, Database::Plant, 'OnAfterInsertEvent', '', false, false)]
+                local procedure OnPlantInserted(var Rec: Record Plant)
+                var
+                    Info: ModuleInfo;
+                    Id: Integer;
+                    InS: InStream;
+                    FileName: Text;
+                begin
+                    NavApp.GetCurrentModuleInfo(Info);
+                    Session.StartSession(Id, Codeunit::"Plant Tests");
+                    TaskScheduler.CreateTask(Codeunit::"Plant Tests", 0, true);
+                    Rec.ReadIsolation := IsolationLevel::ReadCommitted;
+                    Rec.Name := Format(System.Today());
+                    Register(this);
+                    DownloadFromStream(InS, '', '', '', FileName);
+                    UploadIntoStream('', InS);
+                end;
+
+                local procedure Register(Tests: Codeunit "Plant Tests")
+                begin
+                end;
+            }
+            """);
+        string workspace = Path.Combine(ws, "All.code-workspace"), output = Path.Combine(ws, "unresolved.csv");
+        File.WriteAllText(workspace, $$"""{ "folders": [ { "path": "{{root}}" }, { "path": "Ext" } ] }""");
         try
         {
-            string[][] rows = ReadTsv(await ReportAsync(ReportKind.UnresolvedNames, root, "unresolved.csv"))[1..];
-            // Only the mistakes: Greeter's Missing and, here, the missing procedure, field, local call and object.
-            Assert.Equal(new[] { "Descriptin", "Missing", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            Assert.Equal(0, await RunAsync(ReportKind.UnresolvedNames, workspace, output));
+            string[][] rows = ReadTsv(output)[1..];
+            // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme and the missing procedure, field, local call and object.
+            Assert.Equal(new[] { "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
         }
         finally
         {
             Directory.Delete(root, true);
+            Directory.Delete(ws, true);
         }
     }
 

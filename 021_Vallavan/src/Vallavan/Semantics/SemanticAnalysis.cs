@@ -16,9 +16,10 @@ namespace Vallavan.Semantics;
 /// fields of the object and of its base and extensions, the fields of a page's source table); a
 /// member access resolves its left side to a scope and looks the member up in the object of that
 /// scope's type (an object not in the index is not found), a page's also among its controls. Rec
-/// and xRec are the record of the table or of the page's source table, CurrPage the page, a data
-/// type name left of a dot (Codeunit.Run) the data type. Names found nowhere are built-in methods
-/// where the data type index lists them, unresolved otherwise.
+/// and xRec are the record of the table or of the page's source table, CurrPage the page, CurrReport
+/// the report, this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
+/// A relation, CalcFormula or part link names its table and that table's fields. Names found nowhere
+/// are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class SemanticAnalysis
@@ -57,17 +58,25 @@ public static class SemanticAnalysis
 
     static bool NameIs(Identifier id, string name) => string.Equals(id.Name, name, StringComparison.OrdinalIgnoreCase);
 
+    /// <summary>The data type a name names: an object data type or another the data type index lists (NavApp, ObjectType).</summary>
+    static FSharpOption<DataType> DataTypeNamed(Identifier id) => DataTypeIndex.Instance.TryDataType(id.Name);
+
     // ---- unqualified names
 
     static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index)
     {
-        bool inDataItem = false;
+        // A property's option value (Subtype = Test) names nothing.
+        if (path is NodePath.ExpressionPropertyStep { Item.Node: Property.LiteralOrEnumLiteralProperty })
+            return DeclarationReference.NewNativeConstantReference(id);
+        if (TryRelatedName(path, id, index) is { } related)
+            return related;
+        ObjectReference dataItemTable = null;
         for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
         {
             switch (p)
             {
-                case NodePath.ReportDataItemStep:
-                    inDataItem = true;
+                case NodePath.ReportDataItemStep d:
+                    dataItemTable ??= d.Item.Node.tableReference;
                     break;
                 case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
                 {
@@ -104,15 +113,32 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
+        // A report data item's triggers and columns read the fields of its table without a qualifier.
+        var dataItemSymbol = dataItemTable == null ? FSharpValueOption<int>.ValueNone : index.TryObjectSymbol(path.ObjectSymbol, dataItemTable);
+        if (dataItemSymbol.IsSome)
+        {
+            member = TryFindMember(path.ModuleId, dataItemSymbol.Item, id, isCall, index);
+            if (member != null)
+                return member.Value;
+        }
         // Rec and xRec are the record of the table itself or of the page's source table.
         var recTable = NameIs(id, "Rec") || NameIs(id, "xRec") ? TryRecTable(path.ObjectSymbol, index) : FSharpValueOption<int>.ValueNone;
         if (recTable.IsSome)
             return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(recTable.Item));
-        // CurrPage is the page itself, or the page a page extension extends.
+        // The record's system fields without a qualifier (SystemId in a table's trigger).
+        var record = dataItemSymbol.IsSome ? dataItemSymbol : TryRecTable(path.ObjectSymbol, index);
+        if (record.IsSome && SystemField.TryParse(id.Name) is { IsSome: true } systemField)
+            return DeclarationReference.NewSystemFieldDeclarationReference(systemField.Item).Globalize(index.QualifiedObjectReference(record.Item));
+        // this is the object itself (G.Register(this)).
+        if (NameIs(id, "this"))
+            return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(path.ObjectSymbol));
+        // CurrPage is the page itself, or the page a page extension extends; CurrReport likewise the report.
         if (NameIs(id, "CurrPage") && index.TryBasisObjectSymbol(path.ObjectSymbol) is { IsSome: true } page && index.Type(page.Item) == ObjectType.Page)
             return DeclarationReference.NewPageDataReference(index.QualifiedObjectReference(page.Item));
+        if (NameIs(id, "CurrReport") && index.TryBasisObjectSymbol(path.ObjectSymbol) is { IsSome: true } report && index.Type(report.Item) == ObjectType.Report)
+            return DeclarationReference.NewReportTypeReference(index.QualifiedObjectReference(report.Item));
         if (path is NodePath.DotStep dot && dot.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
-            && BuiltInFunction.__ne01dcfa893dbad92ea547652(id) is { } dataType)
+            && DataTypeNamed(id) is { } dataType)
             return DeclarationReference.NewDataTypeDeclarationReference(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone);
         // A name among the arguments of a record's method (Item.SetRange(Status, ...)) is a field of that record.
         if (!isCall && path is NodePath.CallStep args && args.Item.Up is NodePath.DotStep on && Same(on.Item.Node.Rhs, args.Item.Node.Function)
@@ -130,7 +156,7 @@ public static class SemanticAnalysis
         var ownType = ObjectTypeModule.TryTypeId(index.Type(basis.IsSome ? basis.Item : path.ObjectSymbol));
         return !builtIns.UnqualifiedStaticMethods(id.Name).IsEmpty
             || (ownType.IsSome && !builtIns.InstanceMethods(ownType.Item, id.Name).IsEmpty)
-            || ((sourceTable.IsSome || inDataItem) && !builtIns.InstanceMethods(ObjectTypeModule.TryTypeId(ObjectType.Table).Item, id.Name).IsEmpty)
+            || ((sourceTable.IsSome || dataItemTable != null) && !builtIns.InstanceMethods(ObjectTypeModule.TryTypeId(ObjectType.Table).Item, id.Name).IsEmpty)
             ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
@@ -254,7 +280,7 @@ public static class SemanticAnalysis
     {
         if (lhs is Expression.Identifier typeName)
         {
-            var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName.Item);
+            var dataType = DataTypeNamed(typeName.Item);
             if (dataType != null)
             {
                 var oref = dataType.Value.TryGetObjectNameReference(new QualifiedName(ImmutableArray.Create(id)));
@@ -265,6 +291,9 @@ public static class SemanticAnalysis
                         ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(symbol.Item))
                         : DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(oref.Item));
                 }
+                // A value of a system option type (ObjectType::Codeunit, IsolationLevel::ReadCommitted).
+                if (DataTypeIndex.Instance.TryDataTypeMember(dataType.Value, id.Name) != null)
+                    return DeclarationReference.NewNativeConstantReference(id);
             }
             var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName.Item)))));
             if (enumSymbol.IsSome)
@@ -285,13 +314,13 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// The type left of Type::Name: the object the step names through its data type, the enum of
-    /// the value, or else the data type itself (its object missing); null when the left is none.
+    /// the value, or else the data type itself (its object missing, or an option type); null when the left is none.
     /// </summary>
     static DeclarationReference ResolveScopeType(NodePath path, ScopeExpression step, WorkspaceSymbolIndex index)
     {
         var typeName = ((Expression.Identifier)step.Lhs).Item;
-        var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(typeName);
-        if (step.Rhs is Expression.Identifier name && dataType != null
+        var dataType = DataTypeNamed(typeName);
+        if (step.Rhs is Expression.Identifier name && dataType != null && dataType.Value.ObjectType.IsSome
             && ResolveScoped(path, step.Lhs, name.Item, index) is DeclarationReference.ObjectReference named)
             return named;
         var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName)))));
@@ -327,9 +356,13 @@ public static class SemanticAnalysis
                     if (table.IsSome)
                         return Typed(nodePath.TryTypeDefinition(index.TryBasisObjectSymbol(table.Item) is { IsSome: true } b ? b.Item : table.Item, index), owner, null, index);
                 }
-                var dataType = BuiltInFunction.__ne01dcfa893dbad92ea547652(name);
+                var dataType = DataTypeNamed(name);
                 return dataType == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateDataType(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone));
             }
+            // An object named through its data type (Enum::"Plant Kind".FromInteger): the data type's static methods.
+            case Expression.BinaryOp op when op.Item.Item2 == BinaryOperator.Scope && op.Item.Item1 is Expression.Identifier typeName
+                && op.Item.Item3 is Expression.Identifier objectName && DataTypeNamed(typeName.Item) is { } objectDataType:
+                return FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateDataType(objectDataType.Value, FSharpValueOption<QualifiedName>.NewValueSome(new QualifiedName(ImmutableArray.Create(objectName.Item)))));
             case Expression.BinaryOp op when op.Item.Item2 == BinaryOperator.Dot:
             {
                 var left = eyu(nodePath, op.Item.Item1, index);
@@ -374,6 +407,8 @@ public static class SemanticAnalysis
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
                 return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
+            case DeclarationReference.ReportTypeReference report:
+                return Typed(nodePath.TryTypeDefinition(report.item, index), referrer, null, index);
             case DeclarationReference.PageControlDeclarationReference control:
                 return FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateControl(control.item.Identifier, control.item.Content));
             default:
@@ -426,6 +461,49 @@ public static class SemanticAnalysis
         return table.IsSome
             ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(table.Item))
             : DeclarationReference.NewErrorReference(UnresolvedReason.NewRelationTableNotFoundInIndex(relatedTableField));
+    }
+
+    /// <summary>
+    /// A name a table relation, a CalcFormula or a page part's link writes: the table it names, or a
+    /// field of that table (the related field, the field a where condition filters); null for the
+    /// others (field(...) and a relation's if conditions name the object's own fields).
+    /// </summary>
+    static DeclarationReference TryRelatedName(NodePath path, Identifier id, WorkspaceSymbolIndex index)
+    {
+        Condition condition = null;
+        if (path is NodePath.ConditionStep cs)
+        {
+            if (!Same(cs.Item.Node.Field, id))
+                return null;
+            (condition, path) = (cs.Item.Node, cs.Item.Up);
+        }
+        FSharpValueOption<int> table;
+        switch (path)
+        {
+            case NodePath.TableRelationStep tr when condition == null || tr.Item.Node.Filters.Contains(condition):
+                var relationTable = eya(path, path.ObjectSymbol, tr.Item.Node.RelatedTableField, index);
+                if (condition == null && Same(tr.Item.Node.RelatedTableField.Identifiers[0], id))
+                    return relationTable;
+                table = relationTable.TryObjectSymbol(index);
+                break;
+            case NodePath.CalcFormulaPropertyStep cf:
+                var tableRef = new ObjectReference(ObjectType.Table, Reference.NewNameReference(cf.Item.Node.Formula.Table));
+                table = index.TryObjectSymbol(path.ObjectSymbol, tableRef);
+                if (condition == null && cf.Item.Node.Formula.Table.Identifiers.Any(t => Same(t, id)))
+                    return table.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(table.Item))
+                        : DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(tableRef));
+                break;
+            case NodePath.LinkPropertyStep link when condition != null && link.Item.Up is NodePath.PageControlStep c && c.Item.Node.SubObjectReference != null:
+                var part = index.TryObjectSymbol(path.ObjectSymbol, c.Item.Node.SubObjectReference.Value);
+                table = part.IsSome ? TrySourceTable(part.Item, index) : FSharpValueOption<int>.ValueNone;
+                break;
+            default:
+                return null;
+        }
+        if (table.IsNone)
+            return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+        var field = TryFindMember(path.ModuleId, table.Item, id, false, index);
+        return field != null ? field.Value : DeclarationReference.NewErrorReference(UnresolvedReason.NewFieldNotFoundInIndex(index.ObjectReference(table.Item), id.Name));
     }
 
     /// <summary>A relation's table and, when it names one, the related field in it.</summary>
