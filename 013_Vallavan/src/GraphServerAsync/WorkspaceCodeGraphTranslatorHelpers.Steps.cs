@@ -370,11 +370,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// The table's node a record method flows to: its read, its rename, the manipulation of a table
-    /// trigger's function (TableTrigger.TryOfFunctionName) that its run-trigger argument picks, or
-    /// Truncate's delete, which runs no trigger (RimdOperation.Delete).
+    /// trigger's function (TableTrigger.TryOfFunctionName) that its run-trigger argument picks,
+    /// Truncate's delete, which runs no trigger (RimdOperation.Delete), or Validate's field validation.
     /// </summary>
-    static int? RecordOperation(WorkspaceCodeGraphTranslator t, int table, string method, Expression arguments)
+    static int? RecordOperation(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w, int table, string method, Expression arguments)
     {
+        if (string.Equals(method, "Validate", StringComparison.OrdinalIgnoreCase))
+            return arguments.EnumerateArguments().FirstOrDefault() is Expression.Identifier field ? FieldValidation(t, w, table, field.Item.Name) : null;
         if (RecordReads.Contains(method)) return t.tableReads.TryGetValue(table, out var read) ? read : null;
         var trigger = TableTrigger.TryOfFunctionName(method)?.Value;
         if (trigger is { IsOnRename: true }) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
@@ -384,6 +386,28 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             : argument.IsTrueExpression ? ThreeValuedLogic.True : ThreeValuedLogic.Undefined;
         var manipulation = trigger is null ? TableManipulation.Delete : TableManipulationModule.ofTableTrigger(trigger);
         return t.tableManipulations.TryGetValue(new TableManipulationDispatch(table, manipulation, runTrigger), out var dispatch) ? dispatch : null;
+    }
+
+    /// <summary>A field's triggers that Validate runs: a table's or table extension's field's, a field modification's.</summary>
+    static readonly HashSet<string> ValidateTriggers = new(StringComparer.OrdinalIgnoreCase) { "OnValidate", "OnBeforeValidate", "OnAfterValidate" };
+
+    /// <summary>
+    /// The table's TableFieldValidationDispatch node of a field, under the table, written when first
+    /// asked for: Validate(field, …) flows to it, and it to the field's validate triggers.
+    /// </summary>
+    static int? FieldValidation(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w, int table, string field)
+    {
+        if (!t.objectIndex.TryGetValue(table, out var tableNode)) return null;
+        var key = new TableFieldDispatch(table, field.ToUpperInvariant());
+        lock (t.tableFieldValidations)
+        {
+            if (!t.tableFieldValidations.TryGetValue(key, out var dispatch))
+            {
+                t.tableFieldValidations[key] = dispatch = WriteNode(w, NodeLabel.TableFieldValidationDispatch, field, FSharpValueOption<int>.ValueNone);
+                WriteEdge(w, tableNode, EdgeLabel.Dispatcher, dispatch);
+            }
+            return dispatch;
+        }
     }
 
     /// <summary>
@@ -465,7 +489,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             t.dotNetIndex, t.translateObjectSyntaxNodesErrors.ToFrozenDictionary(), t.translateObjectNameResolutionErrors.ToFrozenDictionary());
     }
 
-    /// <summary>A declaration of an object: a procedure, an object trigger, a page action or an action's trigger.</summary>
+    /// <summary>
+    /// A declaration of an object: a procedure, an object trigger, a page action, a field, field
+    /// modification, page control or control modification that has triggers, or one of their triggers.
+    /// </summary>
     sealed record TranslatedDeclaration(NodeLabel Label, EdgeLabel Edge, Identifier Identifier, TranslatedDeclaration Parent,
         FSharpList<Annotation> Annotations, ParameterDeclaration Parameters, Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>> Body)
     {
@@ -526,8 +553,56 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case PageActionArea._PageActionArea area: Actions(area.Item.Item2); break;
             }
         }
+        // A field, field modification, control or control modification holds its triggers, as an action does.
+        void Holder(NodeLabel label, EdgeLabel edge, Identifier name, Property properties)
+        {
+            var at = result.Count;
+            var holder = new TranslatedDeclaration(label, edge, name, null, FSharpList<Annotation>.Empty, null, null);
+            Triggers(properties, holder);
+            if (result.Count > at) result.Insert(at, holder);
+        }
+        void Fields(Field f)
+        {
+            switch (f)
+            {
+                case Field.FieldSequence s: Fields(s.Item.Item1); Fields(s.Item.Item2); break;
+                case Field._Field field: Holder(NodeLabel.Field, EdgeLabel.Field, field.Item.Item1.Item2, field.Item.Item2); break;
+                case Field.FieldModification m: Holder(NodeLabel.FieldModification, EdgeLabel.FieldModification, m.Item.Item1, m.Item.Item2); break;
+            }
+        }
+        void Controls(PageControl c)
+        {
+            foreach (var control in Extensions.ConcreteControls(c))
+                switch (control)
+                {
+                    case ConcretePageControl.FieldControl field: Holder(NodeLabel.FieldControl, EdgeLabel.Control, field.Name, field.Properties); break;
+                    case ConcretePageControl.UserControl user: Holder(NodeLabel.UserControl, EdgeLabel.Control, user.Name, user.Properties); break;
+                    case ConcretePageControl.PageGroupControl group: Controls(group.Controls); break;
+                }
+        }
+        void ControlAreas(PageControlArea a)
+        {
+            switch (a)
+            {
+                case PageControlArea.PageControlAreaSequence s: ControlAreas(s.Item.Item1); ControlAreas(s.Item.Item2); break;
+                case PageControlArea._PageControlArea area: Controls(area.Item.Item2); break;
+            }
+        }
+        void ControlChanges(ControlChange c)
+        {
+            switch (c)
+            {
+                case ControlChange.ControlChangeSequence s: ControlChanges(s.Item.Item1); ControlChanges(s.Item.Item2); break;
+                case ControlChange._ControlChange { Item.Item1: ConcreteControlChange.Add add }: Controls(add.Item.Item3); break;
+                case ControlChange._ControlChange { Item.Item1: ConcreteControlChange.Modify m }: Holder(NodeLabel.ModifyControl, EdgeLabel.ControlChange, m.Item.Item1, m.Item.Item2); break;
+            }
+        }
 
         try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
+        if (o is AlObject.Table table) Fields(table.Item3.Item2.Item.Item1);
+        if (o is AlObject.TableExtension tableExtension) Fields(tableExtension.Item4.Item2.Item.Item1);
+        if (o is AlObject.Page { Item3.Item2: { } layout }) ControlAreas(layout.Value.Item.Item1);
+        if (o is AlObject.PageExtension { Item4.Item2: { } changes }) ControlChanges(changes.Value.Item);
         if (o is AlObject.Page page && page.Item3.Item3 is { } pageActions) Areas(pageActions.Value.Item.Item1);
         if (o is AlObject.PageExtension or AlObject.Table or AlObject.TableExtension or AlObject.Page or AlObject.Report
             or AlObject.ReportExtension or AlObject.Codeunit or AlObject.Query or AlObject.XmlPort or AlObject.Interface)
@@ -539,8 +614,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         t.options.SymbolIndex.ContextFreeObjectSymbol(new QualifiedObjectReference(item.ModuleId, item.Item.NameReference));
 
     /// <summary>
-    /// Syntax graph of one object: its declarations under the object node (or, for an action's
-    /// trigger, under the action), recorded by local key and by name for name resolution.
+    /// Syntax graph of one object: its declarations under the object node (or, for the trigger of an
+    /// action, field or control, under it), recorded by local key and by name for name resolution.
     /// </summary>
     static void TranslateObjectSyntax(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -623,16 +698,18 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     static void AddVariable(Dictionary<string, ObjectReference> scope, Identifier name, TypeDefinition type)
     {
+        // A variable of no object type is kept too (without an object), so that its name is no call.
         var target = Extensions.__n4513c889cf724ffe3b16df8f(type);
-        if (target.IsSome) scope[name.Name] = target.Item;
+        scope[name.Name] = target.IsSome ? target.Item : null;
     }
 
     /// <summary>
     /// Name resolution of one object: a flow from each declaration to what its code calls (its own
     /// procedures, procedures of the objects its variables name, a record's reads, renames and its
-    /// insert/modify/delete with or without its trigger, Commit), from a page action to its trigger,
-    /// from each event publisher to the subscribers in this object, and to a table's triggers from
-    /// the manipulations that run them.
+    /// insert/modify/delete with or without its trigger, a field's validation, Commit), from a page
+    /// action to its trigger, from each event publisher to the subscribers in this object, to a
+    /// table's triggers from the manipulations that run them, and to a field's validate triggers from
+    /// its validation.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -672,6 +749,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
                 if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)
                     foreach (var dispatch in TriggerDispatches(t, table, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
+                if (triggerTable is int validated && d.Parent is { Label: NodeLabel.Field or NodeLabel.FieldModification } field && ValidateTriggers.Contains(d.Identifier.Name)
+                    && FieldValidation(t, w, validated, field.Identifier.Name) is int validation) WriteFlow(t, w, validation, node);
                 if (d.Body is null) continue;
                 var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);
@@ -700,9 +779,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         return;
                     }
                     if (!scope.TryGetValue(variable, out var objectRef)) { Flow(BuiltIn(variable, method)); return; }
-                    var target = index.TryObjectSymbol(symbol, objectRef);
-                    if (target.IsNone) return;
-                    if (objectRef.Type == ObjectType.Table && RecordOperation(t, target.Item, method, arguments) is int operation)
+                    if (objectRef is null || index.TryObjectSymbol(symbol, objectRef) is not { IsSome: true } target) return;
+                    if (objectRef.Type == ObjectType.Table && RecordOperation(t, w, target.Item, method, arguments) is int operation)
                     {
                         Flow(operation);
                         return;
@@ -718,16 +796,22 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             MemberCall(v.Item.Name, c.Item.Item1, c.Item.Item2);
                             Expr(c.Item.Item2);
                             break;
-                        // A record method written without parentheses (Item.IsEmpty, Item.Modify;) is its call with no arguments.
-                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier v && b.Item.Item3 is Expression.Identifier m
-                            && scope.TryGetValue(v.Item.Name, out var recordRef) && recordRef.Type == ObjectType.Table && index.TryObjectSymbol(symbol, recordRef) is { IsSome: true } recordTable:
-                            Flow(RecordOperation(t, recordTable.Item, m.Item.Name, Expression.ExpressionEmpty));
+                        // A member written without parentheses (Item.IsEmpty, Item.Modify;, W.Knot;) is its call with no arguments.
+                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item3 is Expression.Identifier m:
+                            if (b.Item.Item1 is Expression.Identifier owner) MemberCall(owner.Item.Name, m.Item, Expression.ExpressionEmpty);
+                            else Expr(b.Item.Item1);
                             break;
+                        // A name without parentheses that is no variable (Knot;, Modify;, exit(IsEmpty)) is its call with no arguments.
+                        case Expression.Identifier name when !scope.ContainsKey(name.Item.Name):
+                            Expr(Expression.NewCall((name.Item, Expression.ExpressionEmpty, System.Collections.Immutable.ImmutableArray<Position>.Empty)));
+                            break;
+                        // Option and enum values (Type::Modify) and object names (Codeunit::X) call nothing.
+                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon: break;
                         case Expression.Call c:
                             if (Target(symbol, c.Item.Item1.Name) is int own) Call(own, c.Item.Item1);
                             // A record method without a variable works on Rec.
                             else if (scope.TryGetValue("Rec", out var rec) && index.TryObjectSymbol(symbol, rec) is { IsSome: true } recTable
-                                && RecordOperation(t, recTable.Item, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
+                                && RecordOperation(t, w, recTable.Item, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
                             else Flow(BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);
                             break;

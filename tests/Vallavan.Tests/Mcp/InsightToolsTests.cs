@@ -237,4 +237,68 @@ public sealed class InsightToolsTests : IDisposable
         Assert.Equal(new[] { "Modify Audit prism:tableextension/GreetingExt/trigger/OnAfterModify", "Modify Greeting prism:codeunit/Editor/procedure/Edit" },
             set.Items.Value.Select(i => $"{i.Operation.Value} {i.TableName.Value} {Assert.Single(i.Procedurals.Value).PrismPathUri.Value}").Order());
     }
+
+    [Fact]
+    public async Task Find_rimd_reaches_through_field_control_and_extension_triggers_and_calls_without_parentheses()
+    {
+        var (symbols, graph) = await loadAsync("""
+            table 50103 Beehive
+            {
+                fields
+                {
+                    field(1; "Hull Code"; Code[20])
+                    {
+                        trigger OnValidate()
+                        var
+                            W: Codeunit "Hive Mgt";
+                        begin
+                            W.Tie;
+                            Modify;
+                        end;
+                    }
+                }
+            }
+
+            codeunit 50103 "Hive Mgt"
+            {
+                procedure Tie()
+                begin
+                    Knot;
+                end;
+
+                local procedure Knot()
+                var
+                    G: Record Greeting;
+                begin
+                    G.Insert();
+                end;
+            }
+
+            page 50103 "Beehive Card"
+            {
+                SourceTable = Beehive;
+
+                layout
+                {
+                    area(Content)
+                    {
+                        field(HullBox; Rec."Hull Code")
+                        {
+                            trigger OnValidate()
+                            begin
+                                Rec.Validate("Hull Code", 'H1');
+                            end;
+                        }
+                    }
+                }
+            }
+            """);
+        async Task<IEnumerable<string>> rimd(string path) => success(await new FindRimdTool(symbols, graph).FindRimdAsync(
+            new FindRimdMcpData.Request(path, null, null, null, null, null, yes, yes, null), default)).Items.Value
+            .Select(i => $"{i.Operation.Value} {i.TableName.Value} {Assert.Single(i.Procedurals.Value).PrismPathUri.Value}").Order();
+
+        // The control's OnValidate validates the field, whose OnValidate calls W.Tie; and Modify;, and Tie calls Knot;.
+        Assert.Equal(new[] { "Insert Greeting prism:codeunit/Hive%20Mgt/procedure/Knot", "Modify Beehive prism:table/Beehive/field/Hull%20Code/trigger/OnValidate" },
+            await rimd("prism:page/Beehive%20Card/control/HullBox/trigger/OnValidate"));
+    }
 }

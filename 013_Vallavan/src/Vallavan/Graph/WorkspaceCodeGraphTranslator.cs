@@ -28,6 +28,9 @@ public sealed partial class WorkspaceCodeGraphTranslator
     /// <summary>The read and the rename node written for each table, by table symbol.</summary>
     internal readonly ConcurrentDictionary<int, int> tableReads = new(), tableRenames = new();
 
+    /// <summary>The field validation node written for a table's field, by table and upper-cased field name (written under its lock).</summary>
+    internal readonly Dictionary<TableFieldDispatch, int> tableFieldValidations = new();
+
     public WorkspaceCodeGraphTranslator(WorkspaceCodeGraphTranslatorOptions options)
     {
         this.options = options;

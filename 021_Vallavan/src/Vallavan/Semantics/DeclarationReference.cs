@@ -948,6 +948,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
         DotNetTypeDeclarationReference v => FSharpOption<Identifier>.Some(v.item1),
         QueryColumnDeclarationReference v => FSharpOption<Identifier>.Some(v.item1),
         PageControlDeclarationReference v => FSharpOption<Identifier>.Some(v.item.Identifier),
+        PageControlChangeDeclarationReference v => FSharpOption<Identifier>.Some(v.item.Identifier),
         ConstantReference v => FSharpOption<Identifier>.Some(v.item),
         NativeConstantReference v => FSharpOption<Identifier>.Some(v.item),
         FieldModificationDeclarationReference v => FSharpOption<Identifier>.Some(v.item),

@@ -125,7 +125,7 @@ namespace Vallavan.Services.WorkspaceQuery
         _ => false,
       };
 
-    // The triggers of the field, control or action a member reference names.
+    // The triggers of the field, control, action or field or control modification a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
       FSharpOption<Identifier> name = member.TryGetIdentifier;
@@ -136,6 +136,8 @@ namespace Vallavan.Services.WorkspaceQuery
         DeclarationReference.FieldDeclarationReference when node.TryGetField(name.Value.Name) is { } f => f.Value.Triggers,
         DeclarationReference.PageControlDeclarationReference when node.TryGetPageControl(name.Value.Name) is { } c => c.Value.Triggers,
         DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
+        DeclarationReference.FieldModificationDeclarationReference when node.TryGetFieldModification(name.Value.Name) is { } m => m.Value.Triggers,
+        DeclarationReference.PageControlChangeDeclarationReference when node.TryGetControlModification(name.Value.Name) is { } c => c.Value.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }
