@@ -128,8 +128,7 @@ namespace Vallavan.Services.WorkspaceQuery
     // The triggers of the field, field modification, control, control change or action a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
-      // A control change names no identifier of its own; its control's name is the one modified.
-      FSharpOption<Identifier> name = member is DeclarationReference.PageControlChangeDeclarationReference { Item: PageControlOrAreaNode.Control change } ? FSharpOption<Identifier>.Some(change.Item) : member.TryGetIdentifier;
+      FSharpOption<Identifier> name = member.TryGetIdentifier;
       if (name == null)
         return FSharpList<TriggerSymbolNode<SymbolContext>>.Empty;
       return member switch
