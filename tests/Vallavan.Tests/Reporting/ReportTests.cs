@@ -204,14 +204,14 @@ public class ReportTests
         string root = Write(), ws = Directory.CreateTempSubdirectory("report-ws-").FullName;
         File.WriteAllText(Path.Combine(root, "Checks.al"), """
             enum 50110 Stage { value(0; Open) { } }
-            table 50111 Thing { fields { field(1; Code; Code[20]) { } field(2; Status; Enum Stage) { } field(3; Amount; Decimal) { } } }
+            table 50111 Thing { fields { field(1; Code; Code[20]) { } field(2; Status; Enum Stage) { } field(3; Amount; Decimal) { } field(4; Grade; Option) { OptionMembers = Low,High; } } }
             table 50113 Plant
             {
                 fields
                 {
-                    field(1; Code; Code[20]) { TableRelation = Thing.Code where(Amount = const(1)); }
+                    field(1; Code; Code[20]) { TableRelation = Thing.Code where(Amount = const(1), Status = const(Open)); }
                     field(2; Name; Text[50]) { }
-                    field(3; Things; Integer) { FieldClass = FlowField; CalcFormula = count(Thing where(Status = field(Stage))); }
+                    field(3; Things; Integer) { FieldClass = FlowField; CalcFormula = count(Thing where(Status = field(Stage), Grade = const(High))); }
                     field(4; Stage; Enum Stage) { }
                 }
 
@@ -248,7 +248,12 @@ public class ReportTests
             """);
         File.WriteAllText(Path.Combine(ws, "Ext", "Ext.al"), """
             page 50200 "Thing Lines" { PageType = ListPart; SourceTable = Thing; layout { area(Content) { repeater(Lines) { field(Status; Rec.Status) { } } } } }
-            page 50201 "Plant Card" { SourceTable = Plant; layout { area(Content) { part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } } }
+            page 50201 "Plant Card"
+            {
+                SourceTable = Plant;
+                layout { area(Content) { part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } }
+                actions { area(Processing) { action(Things) { RunObject = page "Thing Lines"; RunPageLink = Status = field(Stage); } } }
+            }
             report 50202 "Plant List"
             {
                 dataset
@@ -256,6 +261,7 @@ public class ReportTests
                     dataitem(PlantItem; Plant)
                     {
                         column(PlantName; Name) { }
+                        dataitem(ThingItem; Thing) { DataItemLink = Status = field(Stage); }
                         trigger OnAfterGetRecord()
                         begin
                             if Name = '' then

@@ -18,8 +18,9 @@ namespace Vallavan.Semantics;
 /// scope's type (an object not in the index is not found), a page's also among its controls. Rec
 /// and xRec are the record of the table or of the page's source table, CurrPage the page, CurrReport
 /// the report, this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
-/// A relation, CalcFormula or part link names its table and that table's fields. Names found nowhere
-/// are built-in methods where the data type index lists them, unresolved otherwise.
+/// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
+/// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
+/// Names found nowhere are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
 public static class SemanticAnalysis
@@ -68,6 +69,14 @@ public static class SemanticAnalysis
         // A property's option value (Subtype = Test) names nothing.
         if (path is NodePath.ExpressionPropertyStep { Item.Node: Property.LiteralOrEnumLiteralProperty })
             return DeclarationReference.NewNativeConstantReference(id);
+        // A const(...) value is a value of the filtered field's enum; an option's (or an unknown type's) names nothing.
+        if (path is NodePath.ConditionStep { Item.Node.Expression: ConditionExpression.CONST { Item: Expression.Identifier value } } cv && Same(value.Item, id))
+        {
+            var filtered = Expression.NewIdentifier(cv.Item.Node.Field);
+            return eyu(path, filtered, index) is { } f && ScopeModule.MatchTypedScope(f.Value) is { IsSome: true } typed
+                && Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum }
+                ? ResolveScoped(path, filtered, id, index) : DeclarationReference.NewNativeConstantReference(id);
+        }
         if (TryRelatedName(path, id, index) is { } related)
             return related;
         ObjectReference dataItemTable = null;
@@ -464,15 +473,18 @@ public static class SemanticAnalysis
     }
 
     /// <summary>
-    /// A name a table relation, a CalcFormula or a page part's link writes: the table it names, or a
-    /// field of that table (the related field, the field a where condition filters); null for the
-    /// others (field(...) and a relation's if conditions name the object's own fields).
+    /// A name a table relation, a CalcFormula or a page part's or action's link writes: the table it names,
+    /// or a field of that table (the related field, the field a where condition filters; a data item link's
+    /// field(...) the parent data item's); null for the others (field(...) and a relation's if conditions
+    /// name the object's own fields, a data item link's filtered field the data item's).
     /// </summary>
     static DeclarationReference TryRelatedName(NodePath path, Identifier id, WorkspaceSymbolIndex index)
     {
         Condition condition = null;
         if (path is NodePath.ConditionStep cs)
         {
+            if (cs.Item.Node.Expression is ConditionExpression.FIELD fv && Same(fv.Item1, id) && cs.Item.Up is NodePath.LinkPropertyStep { Item.Up: NodePath.ReportDataItemStep own })
+                return ResolveUnqualified(own.Item.Up, id, false, index);
             if (!Same(cs.Item.Node.Field, id))
                 return null;
             (condition, path) = (cs.Item.Node, cs.Item.Up);
@@ -493,8 +505,9 @@ public static class SemanticAnalysis
                     return table.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(table.Item))
                         : DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(tableRef));
                 break;
-            case NodePath.LinkPropertyStep link when condition != null && link.Item.Up is NodePath.PageControlStep c && c.Item.Node.SubObjectReference != null:
-                var part = index.TryObjectSymbol(path.ObjectSymbol, c.Item.Node.SubObjectReference.Value);
+            case NodePath.LinkPropertyStep link when condition != null && (link.Item.Up is NodePath.PageControlStep c ? c.Item.Node.SubObjectReference
+                : link.Item.Up is NodePath.PageActionStep a ? a.Item.Node.RunObjectReference : null) is { } linked:
+                var part = index.TryObjectSymbol(path.ObjectSymbol, linked.Value);
                 table = part.IsSome ? TrySourceTable(part.Item, index) : FSharpValueOption<int>.ValueNone;
                 break;
             default:
