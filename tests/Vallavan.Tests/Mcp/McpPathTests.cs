@@ -10,11 +10,11 @@ using Vallavan.Services.ModelContextProtocol.Tools;
 namespace Vallavan.Tests.Mcp;
 
 /// Licensed tools over HTTP below the licence check, the code graph ready, on a table whose field
-/// has an OnValidate trigger, a table extension whose field modification has an OnAfterValidate and
-/// a page whose action's OnAction, all calling a codeunit: a required argument left out is refused,
-/// an optional enum takes null, the declaration paths find_references gives for the triggers (and
-/// the path of a page extension's control change trigger) resolve in get_source_code, and a table's
-/// runtime dispatch path answers.
+/// has an OnValidate trigger, a table extension whose field modification and a page extension whose
+/// control change have an OnAfterValidate and a page whose action's OnAction, all calling a codeunit:
+/// a required argument left out is refused, an optional enum takes null, the declaration paths
+/// find_references gives for the triggers resolve in get_source_code, and a table's runtime
+/// dispatch path answers.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -47,7 +47,7 @@ public sealed class McpPathTests : IDisposable
             }
             pageextension 50100 EntryCardExt extends EntryCard
             {
-                layout { modify(NameBox) { trigger OnAfterValidate() begin Rec.TestField(Name); end; } }
+                layout { modify(NameBox) { trigger OnAfterValidate() var W: Codeunit Worker; begin W.DoWork(); end; } }
             }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
@@ -75,13 +75,13 @@ public sealed class McpPathTests : IDisposable
 
             var (_, references) = await call("find_references", new { prismPathUri = "prism:codeunit/Worker/procedure/DoWork" });
             var triggers = Regex.Matches(references, "\"(prism:[^\"]+/trigger/[^\"]+)\"").Select(m => m.Groups[1].Value).Order().ToList();
-            Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:table/Entry/field/Name/trigger/OnValidate",
-                "prism:tableextension/EntryExt/modify/Name/trigger/OnAfterValidate"], triggers);
-            foreach (var path in triggers.Append("prism:pageextension/EntryCardExt/modify/NameBox/trigger/OnAfterValidate"))
+            Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:pageextension/EntryCardExt/modify/NameBox/trigger/OnAfterValidate",
+                "prism:table/Entry/field/Name/trigger/OnValidate", "prism:tableextension/EntryExt/modify/Name/trigger/OnAfterValidate"], triggers);
+            foreach (var path in triggers)
             {
                 var (failed, source) = await call("get_source_code", new { prismPathUri = path });
                 Assert.False(failed, source);
-                Assert.Contains(path.Contains("NameBox") ? "Rec.TestField(Name);" : "W.DoWork();", source);
+                Assert.Contains("W.DoWork();", source);
             }
 
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
