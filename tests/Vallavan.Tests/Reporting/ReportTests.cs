@@ -251,8 +251,14 @@ public class ReportTests
             page 50201 "Plant Card"
             {
                 SourceTable = Plant;
-                layout { area(Content) { part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } }
+                layout { area(Content) { field(NameBox; Rec.Name) { } part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } }
                 actions { area(Processing) { action(Things) { RunObject = page "Thing Lines"; RunPageLink = Status = field(Stage); } } }
+            }
+            tableextension 50204 PlantExt extends Plant { trigger OnAfterInsert() begin Rec.Modify(false); xRec.Name := ''; end; }
+            pageextension 50205 PlantCardExt extends "Plant Card"
+            {
+                layout { modify(NameBox) { trigger OnAfterValidate() begin Rec.Modify(); end; } }
+                actions { modify(Things) { Visible = false; } }
             }
             report 50202 "Plant List"
             {

@@ -16,10 +16,12 @@ namespace Vallavan.Semantics;
 /// fields of the object and of its base and extensions, the fields of a page's source table); a
 /// member access resolves its left side to a scope and looks the member up in the object of that
 /// scope's type (an object not in the index is not found), a page's also among its controls. Rec
-/// and xRec are the record of the table or of the page's source table, CurrPage the page, CurrReport
-/// the report, this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
+/// and xRec are the record of the table (or the one a table extension extends) or of the page's source
+/// table, CurrPage the page, CurrReport the report, this the object, a data type name left of a dot
+/// (Codeunit.Run, NavApp.X) the data type.
 /// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
 /// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
+/// A control or action change's names (modify(X), addafter(X)) are the base page's controls or actions.
 /// Names found nowhere are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -79,6 +81,10 @@ public static class SemanticAnalysis
         }
         if (TryRelatedName(path, id, index) is { } related)
             return related;
+        // A control or action change's name (modify(X), addafter(X)) is the base page's control or action.
+        if (path is NodePath.PageControlChangeStep or NodePath.PageActionChangeStep)
+            return TryFindControl(path.ModuleId, path.ObjectSymbol, id, index, path is NodePath.PageActionChangeStep)?.Value
+                ?? DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
         ObjectReference dataItemTable = null;
         for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
         {
@@ -130,7 +136,7 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
-        // Rec and xRec are the record of the table itself or of the page's source table.
+        // Rec and xRec are the record of the table itself (a table extension's: the extended table) or of the page's source table.
         var recTable = NameIs(id, "Rec") || NameIs(id, "xRec") ? TryRecTable(path.ObjectSymbol, index) : FSharpValueOption<int>.ValueNone;
         if (recTable.IsSome)
             return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(recTable.Item));
@@ -171,7 +177,7 @@ public static class SemanticAnalysis
     }
 
     static FSharpValueOption<int> TryRecTable(int owner, WorkspaceSymbolIndex index) =>
-        index.IsTable(owner) ? FSharpValueOption<int>.NewValueSome(owner) : TrySourceTable(owner, index);
+        index.TryBasisObjectSymbol(owner) is { IsSome: true } table && index.IsTable(table.Item) ? table : TrySourceTable(owner, index);
 
     static DeclarationReference FindLocal(ParameterDeclaration parameters, FSharpOption<VariableDeclarations> locals, Identifier id)
     {
@@ -238,13 +244,15 @@ public static class SemanticAnalysis
         }));
     }
 
-    /// <summary>A control of the page, its base or one of its extensions that the module can see.</summary>
-    static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index)
+    /// <summary>A control (or an action) of the page, its base or one of its extensions that the module can see.</summary>
+    static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index, bool action = false)
     {
         var basis = index.TryBasisObjectSymbol(objectSymbol);
         return index.SearchWith(moduleId, basis.IsSome ? basis.Item : objectSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
-            node.TryGetPageControl(id.Name) is { } control
+            !action && node.TryGetPageControl(id.Name) is { } control
                 ? FSharpOption<DeclarationReference>.Some(control.Value.ToPageControlDeclarationReference(node.Symbol, index).Globalize(node.QualifiedNameReference))
+                : action && node.TryGetPageAction(id.Name) is { } pageAction
+                ? FSharpOption<DeclarationReference>.Some(pageAction.Value.ToPageActionDeclarationReference().Globalize(node.QualifiedNameReference))
                 : null));
     }
 
