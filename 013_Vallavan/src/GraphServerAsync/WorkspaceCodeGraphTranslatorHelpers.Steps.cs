@@ -381,7 +381,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         if (trigger is { IsOnRename: true }) return t.tableRenames.TryGetValue(table, out var rename) ? rename : null;
         if (string.Equals(method, "Validate", StringComparison.OrdinalIgnoreCase))
             return arguments.EnumerateArguments().FirstOrDefault() is Expression.Identifier field
-                && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(table, field.Item.Name), out var validation) ? validation : null;
+                && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(table, field.Item.Name.ToUpperInvariant()), out var validation) ? validation : null;
         if (trigger is null && !string.Equals(method, "Truncate", StringComparison.OrdinalIgnoreCase)) return null;
         var argument = trigger?.RunTriggerArg(method, arguments.EnumerateArguments())?.Value;
         var runTrigger = argument is null || argument.IsFalseExpression ? ThreeValuedLogic.False
@@ -461,10 +461,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         : RunTriggers.Select(r => t.tableManipulations[new TableManipulationDispatch(symbol, manipulation, r.Logic)]));
             foreach (var field in index.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => index.Object(o).Fields).Select(f => f.Identifier.Name))
             {
-                var validation = t.tableFieldValidations[new TableFieldDispatch(symbol, field)] = WriteNode(w, NodeLabel.TableFieldValidationDispatch, field, FSharpValueOption<int>.ValueNone);
+                var validation = t.tableFieldValidations[new TableFieldDispatch(symbol, field.ToUpperInvariant())] = WriteNode(w, NodeLabel.TableFieldValidationDispatch, field, FSharpValueOption<int>.ValueNone);
                 WriteEdge(w, objectNode, EdgeLabel.Dispatcher, validation);
                 foreach (var e in new[] { DatabaseTriggerEvent.OnBeforeValidateEvent, DatabaseTriggerEvent.OnAfterValidateEvent })
-                    t.tableFieldEvents[new TableFieldEvent(symbol, field, e)] = Event(e, [validation]);
+                    t.tableFieldEvents[new TableFieldEvent(symbol, field.ToUpperInvariant(), e)] = Event(e, [validation]);
             }
         }
         // The built-in Database.Commit: the node every Commit() call flows to.
@@ -747,7 +747,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         WriteFlow(t, w, publisherNode, node);
                     // A table's database event, or a field's validate event, is raised at its dispatch node.
                     else if (publisher.IsSome && Typex_DatabaseTriggerEvent.TryParseEvent(subscription.Value.Identifier.Name) is { IsSome: true } e
-                        && (subscription.Value.Field is { } field ? t.tableFieldEvents.TryGetValue(new TableFieldEvent(publisher.Item, field.Value.Name, e.Item), out var raised)
+                        && (subscription.Value.Field is { } field ? t.tableFieldEvents.TryGetValue(new TableFieldEvent(publisher.Item, field.Value.Name.ToUpperInvariant(), e.Item), out var raised)
                             : t.tableEvents.TryGetValue(new TableEvent(publisher.Item, e.Item), out raised)))
                         WriteFlow(t, w, raised, node);
                 }
@@ -755,7 +755,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)
                     foreach (var dispatch in TriggerDispatches(t, table, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
                 if (triggerTable is int validated && d.Parent is { Label: NodeLabel.Field or NodeLabel.FieldModification } holder && ValidateTriggers.Contains(d.Identifier.Name)
-                    && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(validated, holder.Identifier.Name), out var validation)) WriteFlow(t, w, validation, node);
+                    && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(validated, holder.Identifier.Name.ToUpperInvariant()), out var validation)) WriteFlow(t, w, validation, node);
                 if (d.Body is null) continue;
                 var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);

@@ -203,7 +203,7 @@ namespace Vallavan.Graph
             // only in fieldValidationMap, so it never reaches fieldEventMap.
             if (label == NodeLabel.TableFieldValidationDispatch)
             {
-                return fieldValidationMap.TryGetValue(new TableFieldDispatch(objectIndex, field.Name), out node)
+                return fieldValidationMap.TryGetValue(new TableFieldDispatch(objectIndex, field.Name.ToUpperInvariant()), out node)
                     ? FSharpValueOption<int>.NewValueSome(node)
                     : FSharpValueOption<int>.ValueNone;
             }
@@ -216,9 +216,9 @@ namespace Vallavan.Graph
                 return FSharpValueOption<int>.ValueNone;
             }
 
-            // The key is the object index, the field name and the event together, so the same
+            // The key is the object index, the upper-cased field name and the event together, so the same
             // field under two events gives two separate entries.
-            return fieldEventMap.TryGetValue(new TableFieldEvent(objectIndex, field.Name, eventOption.Item), out node)
+            return fieldEventMap.TryGetValue(new TableFieldEvent(objectIndex, field.Name.ToUpperInvariant(), eventOption.Item), out node)
                 ? FSharpValueOption<int>.NewValueSome(node)
                 : FSharpValueOption<int>.ValueNone;
         }

@@ -28,7 +28,7 @@ public sealed partial class WorkspaceCodeGraphTranslator
     /// <summary>The read and the rename node written for each table, by table symbol.</summary>
     internal readonly ConcurrentDictionary<int, int> tableReads = new(), tableRenames = new();
 
-    /// <summary>The database event nodes written for each table, and for each of its fields the validation and validate event nodes.</summary>
+    /// <summary>The database event nodes written for each table, and for each of its fields (by its upper-cased name, as AL names are case-insensitive) the validation and validate event nodes.</summary>
     internal readonly ConcurrentDictionary<TableEvent, int> tableEvents = new();
     internal readonly ConcurrentDictionary<TableFieldDispatch, int> tableFieldValidations = new();
     internal readonly ConcurrentDictionary<TableFieldEvent, int> tableFieldEvents = new();
