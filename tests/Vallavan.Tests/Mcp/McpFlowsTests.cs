@@ -13,9 +13,11 @@ using Vallavan.Tests.Graph;
 namespace Vallavan.Tests.Mcp;
 
 /// find_flows over HTTP below the licence check, on the procedural graph and on the graph server
-/// stand-in: a table extension's OnAfterInsert modifies Rec, which raises the table's
-/// OnAfterModifyEvent for its subscriber, and both paths give the same flows, an edge to a node
-/// reached before (the table's OnInsert inserting a ledger entry the procedure inserts too) among them.
+/// stand-in: a page control's OnValidate validates the field (named in another case), whose
+/// OnValidate calls Knot; and W.Knot; without parentheses; the table's Knot inserts Rec, whose table
+/// extension's OnAfterInsert modifies Rec, which raises the table's OnAfterModifyEvent for its
+/// subscriber; both paths give the same flows, an edge to a node reached before (the table's
+/// OnInsert inserting a ledger entry Keeper's Knot inserts too) among them.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -23,24 +25,34 @@ public sealed class McpFlowsTests : IDisposable
     public void Dispose() => Directory.Delete(folder, true);
 
     [Fact]
-    public async Task Table_extension_Rec_and_database_event_subscribers_flow_alike_on_both_graph_paths()
+    public async Task Field_control_and_extension_triggers_calls_without_parentheses_and_database_event_subscribers_flow_alike_on_both_graph_paths()
     {
         File.WriteAllText(Path.Join(folder, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555557", "name": "Hive", "publisher": "Me", "version": "1.0.0.0" }""");
         File.WriteAllText(Path.Join(folder, "Hive.al"), """
             table 50100 Beehive
             {
-                fields { field(1; Code; Code[20]) { } }
+                fields
+                {
+                    field(1; Code; Code[20]) { }
+                    field(2; "Hull Code"; Code[20]) { trigger OnValidate() var W: Codeunit Keeper; begin Knot; W.Knot; end; }
+                }
                 trigger OnInsert() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
+                local procedure Knot() begin Insert(true); end;
             }
             table 50101 "Honey Ledger" { fields { field(1; "Entry No."; Integer) { } } }
             tableextension 50100 "Beehive Ext" extends Beehive
             {
                 trigger OnAfterInsert() begin Rec.Modify(false); end;
             }
+            page 50100 "Beehive Card"
+            {
+                SourceTable = Beehive;
+                layout { area(Content) { field(HullBox; Rec."Hull Code") { trigger OnValidate() begin Rec.Validate("hull code", 'H1'); end; } } }
+            }
             codeunit 50100 Keeper
             {
-                procedure Harvest(var Hive: Record Beehive) var Ledger: Record "Honey Ledger"; begin Hive.Insert(true); Ledger.Insert(true); end;
+                procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
 
                 [EventSubscriber(ObjectType::Table, Database::Beehive, 'OnAfterModifyEvent', '', false, false)]
                 local procedure OnHiveModified(var Rec: Record Beehive) begin end;
@@ -64,16 +76,15 @@ public sealed class McpFlowsTests : IDisposable
                 await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
                 await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
                 var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?>
-                    { ["request"] = new { prismPathUri = "prism:codeunit/Keeper/procedure/Harvest", direction = "out" } });
+                    { ["request"] = new { prismPathUri = "prism:page/Beehive%20Card/control/HullBox/trigger/OnValidate", direction = "out" } });
                 var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
                 // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
                 string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
                 string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
                 flows.Add(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)).Order().ToList());
             }
-            Assert.Contains("Beehive Ext/OnAfterInsert -> Beehive/Modify", flows[0]);
-            Assert.Contains("Beehive/Modify -> Beehive/OnAfterModifyEvent", flows[0]);
-            Assert.Contains("Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified", flows[0]);
+            Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
+                "Hull Code/OnValidate -> Keeper/Knot", "Beehive Ext/OnAfterInsert -> Beehive/Modify", "Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified" }.Except(flows[0]));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
