@@ -11,7 +11,8 @@ namespace Vallavan.Tests.Mcp;
 
 /// Licensed tools over HTTP below the licence check, the code graph ready, on a table whose field
 /// has an OnValidate trigger, a table extension whose field modification and a page extension whose
-/// control change have an OnAfterValidate and a page whose action's OnAction, all calling a codeunit:
+/// control change have an OnAfterValidate (and whose action change an OnAfterAction) and a page
+/// whose action's OnAction, all calling a codeunit:
 /// a required argument left out is refused, an optional enum takes null, the declaration paths
 /// find_references gives for the triggers resolve in get_source_code, and a table's runtime
 /// dispatch path answers.
@@ -48,6 +49,7 @@ public sealed class McpPathTests : IDisposable
             pageextension 50100 EntryCardExt extends EntryCard
             {
                 layout { modify(NameBox) { trigger OnAfterValidate() var W: Codeunit Worker; begin W.DoWork(); end; } }
+                actions { modify(Run) { trigger OnAfterAction() var W: Codeunit Worker; begin W.DoWork(); end; } }
             }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
@@ -76,7 +78,8 @@ public sealed class McpPathTests : IDisposable
             var (_, references) = await call("find_references", new { prismPathUri = "prism:codeunit/Worker/procedure/DoWork" });
             var triggers = Regex.Matches(references, "\"(prism:[^\"]+/trigger/[^\"]+)\"").Select(m => m.Groups[1].Value).Order().ToList();
             Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:pageextension/EntryCardExt/modify/NameBox/trigger/OnAfterValidate",
-                "prism:table/Entry/field/Name/trigger/OnValidate", "prism:tableextension/EntryExt/modify/Name/trigger/OnAfterValidate"], triggers);
+                "prism:pageextension/EntryCardExt/modify/Run/trigger/OnAfterAction", "prism:table/Entry/field/Name/trigger/OnValidate",
+                "prism:tableextension/EntryExt/modify/Name/trigger/OnAfterValidate"], triggers);
             foreach (var path in triggers)
             {
                 var (failed, source) = await call("get_source_code", new { prismPathUri = path });

@@ -956,6 +956,7 @@ public abstract partial class DeclarationReference : IEquatable<DeclarationRefer
         EnumValueDeclarationReference v => FSharpOption<Identifier>.Some(v.item),
         EventDeclarationReference v => FSharpOption<Identifier>.Some(v.item),
         PageActionDeclarationReference v => FSharpOption<Identifier>.Some(v.item),
+        PageActionChangeDeclarationReference v => FSharpOption<Identifier>.Some(v.item.Identifier),
         PageViewDeclarationReference v => FSharpOption<Identifier>.Some(v.item),
         PageViewChangeDeclarationReference v => FSharpOption<Identifier>.Some(v.item),
         AnalysisViewDeclarationReference v => FSharpOption<Identifier>.Some(v.item),

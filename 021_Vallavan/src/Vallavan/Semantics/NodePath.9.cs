@@ -147,9 +147,11 @@ public abstract partial class NodePath
             PageControlStep { item.node.Control: not ConcretePageControl.PageGroupControl } s => DeclarationReference.NewPageControlDeclarationReference(new PageControlNode(Vallavan.Syntax.Extensions.ControlName(s.item.node.Control),
                 s.item.node.SubObjectReference != null && TryFindQualified(s.item.node.SubObjectReference.Value, index) is { IsSome: true } content
                     ? FSharpOption<Workspace.QualifiedObjectReference>.Some(content.Value) : null)),
-            // Only a modify declares its control; an added control declares itself, a move nothing.
+            // Only a modify declares its control or action; an added one declares itself, a move nothing.
             PageControlChangeStep { item.node.Change: ConcreteControlChange.Modify m } =>
                 DeclarationReference.NewPageControlChangeDeclarationReference(PageControlOrAreaNode.NewControl(m.Item.Item1)),
+            PageActionChangeStep { item.node.Change: ConcreteActionChange.Modify m } =>
+                DeclarationReference.NewPageActionChangeDeclarationReference(PageActionOrAreaNode.NewAction(m.Item.name)),
             _ => FSharpOption<DeclarationReference>.None,
         };
         if (declared != null)

@@ -42,6 +42,7 @@ public static partial class Typex_SymbolNodes
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.SystemField);
             case SymbolKind.ModifyField:
             case SymbolKind.PageControlChange:
+            case SymbolKind.PageActionChange:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Modify);
             case SymbolKind.Key:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Key);
