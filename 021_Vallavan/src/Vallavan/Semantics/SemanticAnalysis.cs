@@ -176,8 +176,37 @@ public static class SemanticAnalysis
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
 
-    static FSharpValueOption<int> TryRecTable(int owner, WorkspaceSymbolIndex index) =>
-        index.TryBasisObjectSymbol(owner) is { IsSome: true } table && index.IsTable(table.Item) ? table : TrySourceTable(owner, index);
+    /// <summary>The record Rec names: the table itself (a table extension's: the extended table), a codeunit's TableNo table, a page's source table.</summary>
+    internal static FSharpValueOption<int> TryRecTable(int owner, WorkspaceSymbolIndex index) =>
+        index.TryBasisObjectSymbol(owner) is { IsSome: true } table && index.IsTable(table.Item) ? table
+        : index.Type(owner) == ObjectType.Codeunit && index.Object(owner).TryGetObjectReferenceProperty("TableNo") is { } tableNo ? index.TryObjectSymbol(owner, tableNo.Value)
+        : TrySourceTable(owner, index);
+
+    /// <summary>
+    /// The overload a call takes, as an index into the overloads' parameter lists: the one with as many
+    /// parameters as the call has arguments; where several have that count, the one whose parameter types
+    /// are the declared types of the arguments that have one (variables, parameters, fields); else, and
+    /// for a name that is no call (no arguments), the first.
+    /// </summary>
+    public static int OverloadIndex(IReadOnlyList<ParameterDeclaration> overloads, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType)
+    {
+        if (arguments == null || overloads.Count < 2)
+            return 0;
+        var args = arguments.EnumerateArguments().ToList();
+        int first = -1;
+        for (int i = 0; i < overloads.Count; i++)
+        {
+            var parameters = Extensions.ParameterDeclarationMeta.OfParameters(overloads[i]).ToList();
+            if (parameters.Count != args.Count)
+                continue;
+            if (first < 0)
+                first = i;
+            if (args.Select((a, j) => declaredType(a) is not { } type || string.Equals(Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(type.Value),
+                    Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(parameters[j].TypeDefinition), StringComparison.OrdinalIgnoreCase)).All(m => m))
+                return i;
+        }
+        return Math.Max(first, 0);
+    }
 
     static DeclarationReference FindLocal(ParameterDeclaration parameters, FSharpOption<VariableDeclarations> locals, Identifier id)
     {
