@@ -150,7 +150,7 @@ internal static class ReferenceClosures
                 int objectStart = objectInfo.StartPosition.StartIndex;
                 foreach (var (link, _) in group)
                 {
-                    var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
+                    var usage = usageAt(link);
                     if (usage.IsNone)
                         continue;
                     var position = usage.Item.Position;
@@ -187,10 +187,23 @@ internal static class ReferenceClosures
         public override Task<IReadOnlyDictionary<(int, int), int>> Invoke(CancellationToken ct) => machine.RunAsync(ct);
     }
 
+    /// <summary>
+    /// The identifier a code-level usage's line is found by: the name used in a procedure or
+    /// trigger, or for a usage a page control's line places (field(Copies; Rec.Copies)) the
+    /// control's name on that line.
+    /// </summary>
+    static FSharpValueOption<Vallavan.Syntax.Identifier> usageAt(Link link)
+    {
+        var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
+        return usage.IsNone && UsageForest.split(link).Item1 is Link.CodeLineLink && UsageForest.declarationOf(link) is { IsSome: true } d
+            && d.Item.Item1 is DeclarationReference.PageControlDeclarationReference && d.Item.Item1.TryGetIdentifier is { } control
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(control.Value) : usage;
+    }
+
     /// <summary>The line-table key of a code-level usage: its object and the parser's line.</summary>
     internal static FSharpValueOption<(int, int)> lineKey(WorkspaceSymbolIndex syms, Link link)
     {
-        var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
+        var usage = usageAt(link);
         var sym = link.TryContextFreeObjectSymbol(syms);
         return usage.IsSome && sym.IsSome
             ? FSharpValueOption<(int, int)>.NewValueSome((sym.Item, usage.Item.Position.Line))

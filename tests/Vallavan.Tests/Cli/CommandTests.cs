@@ -108,6 +108,7 @@ public sealed class CommandTests : IDisposable
         Assert.Contains("Sandbox", replayedLaunch);
         Assert.DoesNotContain("hunter2-very-secret", replayedLaunch);
         Assert.False(File.Exists(Path.Join(replayedApp, "Hello.al")));
+        Assert.Equal(File.ReadAllText(Path.Join(folder, "settings.json")), File.ReadAllText(Path.Join(played, "settings.json")));
     }
 
     [Fact]

@@ -46,7 +46,8 @@ public sealed class RunnerTests
     /// The insights and usages dump over the procedural graph the dump command starts: each object
     /// gets the insights of its own code (the codeunit's read, modification and commit; none on the
     /// table or its extension); a usage is keyed by its declaration with the ones around
-    /// it (the two variables G); and the graph node of a page action's OnAction declares the trigger.
+    /// it (the two variables G), a page's SourceTable by the property, and a page control's usage
+    /// has its line and text; and the graph node of a page action's OnAction declares the trigger.
     [Fact]
     public async Task Runner_dumps_each_objects_own_insights_and_usages_keyed_by_their_declaration_path()
     {
@@ -77,6 +78,8 @@ public sealed class RunnerTests
 
             page 50102 Card
             {
+                SourceTable = Greeting;
+                layout { area(Content) { field(CodeBox; Rec.Code) { } } }
                 actions { area(Processing) { action(PostIt) { trigger OnAction() begin Message('Hi'); end; } } }
             }
             """);
@@ -84,11 +87,14 @@ public sealed class RunnerTests
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, null), null, null);
         string root = Path.Join(ws.Root, ".dump");
         await FSharpAsync.StartAsTask(Runner.runAsync(ws.Index, FSharpOption<ICodeGraphService>.Some(graph),
-            new Runner.DumpRequest(root, Runner.DumpScope.Insights | Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Greeting"])), null, null);
+            new Runner.DumpRequest(root, Runner.DumpScope.Insights | Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Greeting", "prism:table/Greeting/field/Code"])), null, null);
 
         string usages = File.ReadAllText(Path.Join(root, "usages", "usages.ndjson"));
         Assert.Contains("\"declarationPath\":\"Post/G\"", usages);
         Assert.Contains("\"declarationPath\":\"Unpost/G\"", usages);
+        Assert.Contains("\"declarationPath\":\"Property SourceTable\"", usages);
+        Assert.Contains("\"lineNo\":27,\"declarationPath\":\"CodeBox\"", usages);
+        Assert.Contains("\"lineText\":\"layout { area(Content) { field(CodeBox; Rec.Code) { } } }\"", usages);
         int page = ws.Index.ObjectSymbols.Single(s => ws.Index.Type(s) == Vallavan.Syntax.ObjectType.Page);
         int onAction = graph.GraphIndex.Value.DeclarationIndices[page].MaxBy(p => p.Key).Value;
         var declaration = await FSharpAsync.StartAsTask(graph.GetDeclarationReferenceAsync(onAction, ws.Index), null, null);
