@@ -303,14 +303,34 @@ public class ReportTests
                 end;
             }
             """);
+        // A value an enumextension adds, a query's fields, columns and filters, an xmlport table element, a report extension's add(X).
+        File.WriteAllText(Path.Combine(ws, "Ext", "Forms.al"), """
+            enumextension 50260 StageExt extends Stage { value(1; Closed) { } }
+            query 50261 "Thing Totals" { elements { dataitem(ThingRow; Thing) { column(Status; Status) { } column(Total; Amount) { Method = Sum; } filter(CodeFilter; Code) { } } } }
+            xmlport 50262 "Thing Export" { schema { textelement(Root) { tableelement(ThingRow; Thing) { fieldattribute(Code; ThingRow.Code) { } } } } }
+            reportextension 50263 "Plant List Ext" extends "Plant List" { dataset { add(PlantItem) { column(PlantStage; Stage) { } } } }
+            codeunit 50264 "Thing Forms"
+            {
+                procedure Sum(Thing: Record Thing): Decimal
+                var
+                    Totals: Query "Thing Totals";
+                begin
+                    if (Thing.Status = Thing.Status::Closed) or (Thing.Status = Stage::Closed) then
+                        exit(0);
+                    Totals.SetRange(CodeFilter, Thing.Code);
+                    if Totals.Read() then
+                        exit(Totals.Total + Totals.Totl);
+                end;
+            }
+            """);
         string workspace = Path.Combine(ws, "All.code-workspace"), output = Path.Combine(ws, "unresolved.csv");
         File.WriteAllText(workspace, $$"""{ "folders": [ { "path": "{{root}}" }, { "path": "Ext" } ] }""");
         try
         {
             Assert.Equal(0, await RunAsync(ReportKind.UnresolvedNames, workspace, output));
             string[][] rows = ReadTsv(output)[1..];
-            // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme and the missing procedure, field, local call and object.
-            Assert.Equal(new[] { "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme, the missing procedure, field, local call and object, the query's Totl.
+            Assert.Equal(new[] { "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
         }

@@ -22,6 +22,10 @@ namespace Vallavan.Semantics;
 /// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
 /// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
 /// A control or action change's names (modify(X), addafter(X)) are the base page's controls or actions.
+/// A report or query data item's columns and triggers read its table's fields, a report extension's
+/// add(X) anchor is the base report's data item (its columns read that data item's table's fields), an
+/// xmlport's table element a record of its table; a query's columns and filters are its members.
+/// Enum::Value is a value of the enum or of an extension of it that the module sees.
 /// Names found nowhere are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -85,6 +89,9 @@ public static class SemanticAnalysis
         if (path is NodePath.PageControlChangeStep or NodePath.PageActionChangeStep)
             return TryFindControl(path.ModuleId, path.ObjectSymbol, id, index, path is NodePath.PageActionChangeStep)?.Value
                 ?? DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+        // A report extension's add(X) anchor is the base report's data item.
+        if (path is NodePath.ReportAddColumnsStep add && Same(add.Item.Node.Anchor, id))
+            return TryFindDataItem(path.ModuleId, path.ObjectSymbol, id, index)?.Value ?? DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
         ObjectReference dataItemTable = null;
         for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
         {
@@ -92,6 +99,12 @@ public static class SemanticAnalysis
             {
                 case NodePath.ReportDataItemStep d:
                     dataItemTable ??= d.Item.Node.tableReference;
+                    break;
+                case NodePath.QueryDataItemStep q:
+                    dataItemTable ??= q.Item.Node.tableReference;
+                    break;
+                case NodePath.ReportAddColumnsStep a when TryFindDataItem(p.ModuleId, p.ObjectSymbol, a.Item.Node.Anchor, index)?.Value.Localize is DeclarationReference.ReportDataItemDeclarationReference anchor:
+                    dataItemTable ??= Extensions.__n4513c889cf724ffe3b16df8f(anchor.item.Type).Item;
                     break;
                 case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
                 {
@@ -117,6 +130,9 @@ public static class SemanticAnalysis
             if (v.Scope.Tag == VariableScope.Tags.Global && NameIs(v.Identifier, id.Name))
                 return DeclarationReference.NewVariableDeclarationReference(new TypedIdentifier(v.Identifier, v.TypeDefinition), v.Scope);
         }
+        // An xmlport's table element is a record of its table (fieldattribute(No; DeliveryOrder."No.")).
+        if (index.Object(path.ObjectSymbol).TryGetXmlPortTableElement(id.Name) is { } tableElement)
+            return tableElement.Value.ToXmlPortTableElementDeclarationReference(path.ObjectSymbol, index).Globalize(index.QualifiedObjectReference(path.ObjectSymbol));
         var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index);
         if (member != null)
             return member.Value;
@@ -128,7 +144,7 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
-        // A report data item's triggers and columns read the fields of its table without a qualifier.
+        // A report or query data item's triggers and columns (a report extension's added columns: its anchor's) read the fields of its table without a qualifier.
         var dataItemSymbol = dataItemTable == null ? FSharpValueOption<int>.ValueNone : index.TryObjectSymbol(path.ObjectSymbol, dataItemTable);
         if (dataItemSymbol.IsSome)
         {
@@ -163,6 +179,12 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
+        // Among those of a query's method (Q.SetRange(StatusFilter, ...)) it is a column or filter of that query.
+        if (!isCall && path is NodePath.CallStep queryArgs && queryArgs.Item.Up is NodePath.DotStep queryOn && Same(queryOn.Item.Node.Rhs, queryArgs.Item.Node.Function)
+            && eyu(queryOn, queryOn.Item.Node.Lhs, index) is { } query && ScopeModule.MatchTypedScope(query.Value) is { IsSome: true } typedQuery
+            && Typex_AlSyntax.TryReferencedObjectSymbol(typedQuery.Item.Item1, typedQuery.Item.Item2, index) is { IsSome: true } querySymbol
+            && TryFindQueryElement(querySymbol.Item, id, index) is { } queryElement)
+            return queryElement.Value;
         // Names found nowhere are built-ins where the index lists them: the functions callable without
         // a qualifier, the methods of the object's own type (a table's Insert, a page's Update) and,
         // where a record is implicit (a page's source table, a report data item), the record's.
@@ -285,6 +307,34 @@ public static class SemanticAnalysis
                 : null));
     }
 
+    /// <summary>A data item of the report (a report extension's: of its base report) or of one of its extensions that the module can see.</summary>
+    static FSharpOption<DeclarationReference> TryFindDataItem(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index)
+    {
+        var basis = index.TryBasisObjectSymbol(objectSymbol);
+        return index.SearchWith(moduleId, basis.IsSome ? basis.Item : objectSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
+            node.TryGetReportDataItem(id.Name) is { } dataItem
+                ? FSharpOption<DeclarationReference>.Some(dataItem.Value.ToReportDataItemDeclarationReference(node.Symbol, index).Globalize(node.QualifiedNameReference))
+                : null));
+    }
+
+    /// <summary>A column or filter of the query.</summary>
+    static FSharpOption<DeclarationReference> TryFindQueryElement(int querySymbol, Identifier id, WorkspaceSymbolIndex index)
+    {
+        var node = index.Object(querySymbol);
+        return node.TryGetQueryColumn(id.Name) is { } column
+            ? FSharpOption<DeclarationReference>.Some(column.Value.ToQueryColumnDeclarationReference(querySymbol).Globalize(node.QualifiedNameReference))
+            : node.TryGetQueryFilter(id.Name) is { } filter
+            ? FSharpOption<DeclarationReference>.Some(filter.Value.ToQueryFilterDeclarationReference().Globalize(node.QualifiedNameReference))
+            : null;
+    }
+
+    /// <summary>A value of the enum or of one of its extensions that the module can see, wrapped with the object that declares it.</summary>
+    static FSharpOption<DeclarationReference> TryFindEnumValue(Guid moduleId, int enumSymbol, Identifier id, WorkspaceSymbolIndex index) =>
+        index.SearchWith(moduleId, enumSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
+            node.TryGetEnumValue(id.Name) is { } value
+                ? FSharpOption<DeclarationReference>.Some(DeclarationReference.NewEnumValueDeclarationReference(value.Value.Identifier).Globalize(node.QualifiedNameReference))
+                : null));
+
     // ---- qualified names
 
     static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
@@ -302,6 +352,9 @@ public static class SemanticAnalysis
                 var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
                 if (member != null)
                     return member.Value;
+                // A query's columns and filters are its members (Q.TotalAmount).
+                if (!isCall && TryFindQueryElement(symbol.Item, id, index) is { } queryElement)
+                    return queryElement.Value;
                 // Every table has the system fields (SystemId, SystemModifiedAt...).
                 if (objectRef.Item.Type == ObjectType.Table && SystemField.TryParse(id.Name) is { IsSome: true } systemField)
                     return DeclarationReference.NewSystemFieldDeclarationReference(systemField.Item).Globalize(index.QualifiedObjectReference(symbol.Item));
@@ -344,17 +397,17 @@ public static class SemanticAnalysis
             var enumSymbol = index.TryObjectSymbol(path.ObjectSymbol, new ObjectReference(ObjectType.Enum, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(typeName.Item)))));
             if (enumSymbol.IsSome)
             {
-                var value = index.Object(enumSymbol.Item).TryGetEnumValue(id.Name);
+                var value = TryFindEnumValue(path.ModuleId, enumSymbol.Item, id, index);
                 if (value != null)
-                    return DeclarationReference.NewEnumValueDeclarationReference(value.Value.Identifier).Globalize(index.QualifiedObjectReference(enumSymbol.Item));
+                    return value.Value;
             }
         }
         // A value of the enum a field or variable is typed with (Item.Status::Open, Status::Open).
         if (eyu(path, lhs, index) is { } scope && ScopeModule.MatchTypedScope(scope.Value) is { IsSome: true } typed
             && Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
             && index.TryObjectSymbol(typed.Item.Item2, enumRef.Item) is { IsSome: true } enumType
-            && index.Object(enumType.Item).TryGetEnumValue(id.Name) is { } enumValue)
-            return DeclarationReference.NewEnumValueDeclarationReference(enumValue.Value.Identifier).Globalize(index.QualifiedObjectReference(enumType.Item));
+            && TryFindEnumValue(path.ModuleId, enumType.Item, id, index) is { } enumValue)
+            return enumValue.Value;
         return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
 
@@ -451,6 +504,8 @@ public static class SemanticAnalysis
                 return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
             case DeclarationReference.FieldDeclarationReference f:
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
+            case DeclarationReference.XmlPortTableElementDeclarationReference element:
+                return Typed(FSharpOption<TypeDefinition>.Some(element.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
                 return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
             case DeclarationReference.ReportTypeReference report:
