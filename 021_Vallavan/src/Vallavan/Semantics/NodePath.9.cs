@@ -134,6 +134,7 @@ public abstract partial class NodePath
             EnumValueStep s => DeclarationReference.NewEnumValueDeclarationReference(s.item.node),
             PageViewStep s => DeclarationReference.NewPageViewDeclarationReference(s.item.node),
             AnalysisViewStep s => DeclarationReference.NewAnalysisViewDeclarationReference(s.item.node),
+            ReportDataItemStep s => DeclarationReference.NewReportDataItemDeclarationReference(new TypedIdentifier(s.item.node.DataItem, s.item.node.TypeDefinition(ObjectSymbol, index))),
             ReportColumnStep s => DeclarationReference.NewReportColumnDeclarationReference(s.item.node),
             ReportModifyElementStep s => DeclarationReference.NewReportModifyElementDeclarationReference(s.item.node),
             QueryFilterStep s => DeclarationReference.NewQueryFilterDeclarationReference(s.item.node),

@@ -40,10 +40,11 @@ namespace Vallavan.Services.WorkspaceQuery
     }
 
     /// <summary>
-    /// A named member of the object the prefix declares (or, for a trigger, of the field, control
-    /// or action it names or modifies), looked up in the symbol index
+    /// A named member of the object the prefix declares (or, for a trigger, of the field, control,
+    /// action or report data item it names or modifies), looked up in the symbol index
     /// and expressed in that object's context. The controls and actions of an area are named
-    /// uniquely in their object, so a step after an area is looked up in the object.
+    /// uniquely in their object, so a step after an area, or after a page extension's add or move,
+    /// is looked up in the object.
     /// </summary>
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
@@ -88,9 +89,15 @@ namespace Vallavan.Services.WorkspaceQuery
             : found(node.TryGetPageControl(name) is { Value: PageControlAreaSymbolNode<SymbolContext> } area ? area : null, c => c.ToPageControlDeclarationReference(symbol, symbols));
         case PrismPathStepKind.View: return found(node.TryGetPageView(name), v => v.ToPageViewDeclarationReference());
         case PrismPathStepKind.AnalysisView: return found(node.TryGetAnalysisView(name), v => v.ToAnalysisViewDeclarationReference());
-        case PrismPathStepKind.Column: return found(node.TryGetReportColumn(name), c => c.ToReportColumnDeclarationReference());
+        case PrismPathStepKind.Column:
+          return node.TryGetQueryColumn(name) is { } queryColumn
+            ? found(queryColumn, c => c.ToQueryColumnDeclarationReference(symbol))
+            : found(node.TryGetReportColumn(name), c => c.ToReportColumnDeclarationReference());
         case PrismPathStepKind.Filter: return found(node.TryGetQueryFilter(name), f => f.ToQueryFilterDeclarationReference());
-        case PrismPathStepKind.DataItem: return found(node.TryGetReportDataItem(name), d => d.ToReportDataItemDeclarationReference(symbol, symbols));
+        case PrismPathStepKind.DataItem:
+          return node.TryGetQueryDataItem(name) is { } queryDataItem
+            ? found(queryDataItem, d => d.ToQueryDataItemDeclarationReference(NodePath.NewTop(new ObjectMetadataStep(node.ModuleId, symbol)), symbols))
+            : found(node.TryGetReportDataItem(name), d => d.ToReportDataItemDeclarationReference(symbol, symbols));
         case PrismPathStepKind.TableElement: return found(node.TryGetXmlPortTableElement(name), t => t.ToXmlPortTableElementDeclarationReference(symbol, symbols));
         case PrismPathStepKind.TextElement: return found(node.TryGetXmlPortTextElement(name), t => t.ToXmlPortTextElementDeclarationReference());
         case PrismPathStepKind.TextAttribute: return found(node.TryGetXmlPortTextAttribute(name), t => t.ToXmlPortTextAttributeDeclarationReference());
@@ -106,6 +113,10 @@ namespace Vallavan.Services.WorkspaceQuery
           if (node.TryGetControlModification(name) is { } control)
             return found(control, c => c.ToControlChangeDeclarationReference());
           return ResolveModification(name, node, null);
+        case PrismPathStepKind.Add or PrismPathStepKind.AddFirst or PrismPathStepKind.AddLast or PrismPathStepKind.AddBefore or PrismPathStepKind.AddAfter
+          or PrismPathStepKind.MoveFirst or PrismPathStepKind.MoveLast or PrismPathStepKind.MoveBefore or PrismPathStepKind.MoveAfter:
+          // What a page extension adds or moves is named uniquely in its object, so the next step is looked up in the object.
+          return FSharpResult<TmpResult, string>.NewOk(prefixResult);
         case PrismPathStepKind.Lambda:
           // A runtime dispatch of the object: its node in the code graph's dispatch index.
           return graphIndex != null && graphIndex.Value.DispatchIndex.TryFindObjectLevelNode(name, symbol, symbols) is { IsSome: true } dispatch
@@ -125,7 +136,7 @@ namespace Vallavan.Services.WorkspaceQuery
         _ => false,
       };
 
-    // The triggers of the field, field modification, control, control change, action or action change a member reference names.
+    // The triggers of the field, field modification, control, control change, action, action change or report data item a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
       FSharpOption<Identifier> name = member.TryGetIdentifier;
@@ -139,6 +150,7 @@ namespace Vallavan.Services.WorkspaceQuery
         DeclarationReference.PageControlDeclarationReference when node.TryGetPageControl(name.Value.Name) is { } c => c.Value.Triggers,
         DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
         DeclarationReference.PageActionChangeDeclarationReference when node.TryGetActionModification(name.Value.Name) is { } am => am.Value.Triggers,
+        DeclarationReference.ReportDataItemDeclarationReference when node.TryGetReportDataItem(name.Value.Name) is { } d => d.Value.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }
