@@ -112,8 +112,8 @@ internal static class ReferenceClosures
     };
 
     /// <summary>
-    /// The line of every code-level usage in its file, keyed by the object and the usage's line
-    /// as the parser gives it, and the text of those lines; objects whose file cannot be read are
+    /// The line of every code-level usage and key field list in its file, keyed by the object and
+    /// the usage's line as the parser gives it, and the text of those lines; objects whose file cannot be read are
     /// left out, so their usages carry no line.
     /// </summary>
     internal sealed class LineTableMachine
@@ -150,7 +150,7 @@ internal static class ReferenceClosures
                 int objectStart = objectInfo.StartPosition.StartIndex;
                 foreach (var (link, _) in group)
                 {
-                    var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
+                    var usage = lineIdentifier(link);
                     if (usage.IsNone)
                         continue;
                     var position = usage.Item.Position;
@@ -187,10 +187,19 @@ internal static class ReferenceClosures
         public override Task<IReadOnlyDictionary<(int, int), int>> Invoke(CancellationToken ct) => machine.RunAsync(ct);
     }
 
-    /// <summary>The line-table key of a code-level usage: its object and the parser's line.</summary>
+    /// <summary>
+    /// The identifier a usage is listed at: the usage inside its procedure or trigger, or for a
+    /// key's field list the key.
+    /// </summary>
+    internal static FSharpValueOption<Vallavan.Syntax.Identifier> lineIdentifier(Link link) =>
+        UsageForest.usageOf(UsageForest.split(link).Item1) is { IsSome: true } usage ? usage
+        : UsageForest.declarationOf(link) is { IsSome: true } d && d.Item.Item1 is DeclarationReference.KeyDeclarationReference key
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(key.Item) : FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone;
+
+    /// <summary>The line-table key of a code-level usage or a key's field list: its object and the parser's line.</summary>
     internal static FSharpValueOption<(int, int)> lineKey(WorkspaceSymbolIndex syms, Link link)
     {
-        var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
+        var usage = lineIdentifier(link);
         var sym = link.TryContextFreeObjectSymbol(syms);
         return usage.IsSome && sym.IsSome
             ? FSharpValueOption<(int, int)>.NewValueSome((sym.Item, usage.Item.Position.Line))

@@ -131,6 +131,7 @@ public abstract partial class NodePath
             FieldStep s => DeclarationReference.NewFieldDeclarationReference(new TypedIdentifier(s.item.node.Item2, s.item.node.Item3)),
             SystemFieldStep s => DeclarationReference.NewSystemFieldDeclarationReference(s.item.node),
             FieldModificationStep s => DeclarationReference.NewFieldModificationDeclarationReference(s.item.node),
+            KeyStep s => DeclarationReference.NewKeyDeclarationReference(s.item.node.Identifier),
             EnumValueStep s => DeclarationReference.NewEnumValueDeclarationReference(s.item.node),
             PageViewStep s => DeclarationReference.NewPageViewDeclarationReference(s.item.node),
             AnalysisViewStep s => DeclarationReference.NewAnalysisViewDeclarationReference(s.item.node),

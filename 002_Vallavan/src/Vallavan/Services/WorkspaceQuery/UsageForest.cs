@@ -194,8 +194,9 @@ namespace Vallavan.Services.WorkspaceQuery
                 // A declaration is told apart by the ones around it too (the OnValidate triggers of two fields).
                 var declarationKey = Key.NewDeclaration(sym, string.Join("/", containers.Append(decl).Select(d => d.Format(symbols, false))));
                 // A link that names no usage inside its declaration is the declaration itself
-                // being the reference site (a variable of the queried type, for example).
-                bool declarationIsSite = usageOf(local).IsNone;
+                // being the reference site (a variable of the queried type, for example); a key's
+                // field list is a line inside the key.
+                bool declarationIsSite = usageOf(local).IsNone && decl is not DeclarationReference.KeyDeclarationReference;
                 if (!nodes.TryGetValue(declarationKey, out Node declarationNode))
                     topology.Link(objectKey, declarationKey, null);
                 if (declarationNode == null || (declarationIsSite && !declarationNode.isResult))
