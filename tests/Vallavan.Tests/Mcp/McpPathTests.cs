@@ -11,11 +11,14 @@ namespace Vallavan.Tests.Mcp;
 
 /// Licensed tools over HTTP below the licence check, the code graph ready, on a table whose field
 /// has an OnValidate trigger, a table extension whose field modification and a page extension whose
-/// control change have an OnAfterValidate (and whose action change an OnAfterAction) and a page
-/// whose action's OnAction, all calling a codeunit:
+/// control change have an OnAfterValidate (and whose action change an OnAfterAction, whose added
+/// action an OnAction), a page whose action's OnAction and a report data item's OnAfterGetRecord,
+/// all calling a codeunit:
 /// a required argument left out is refused, an optional enum takes null, the declaration paths
-/// find_references gives for the triggers resolve in get_source_code, and a table's runtime
-/// dispatch path answers.
+/// find_references gives for the triggers resolve in get_source_code, as do the paths
+/// location_to_prism_path gives in the data item's and the added action's trigger and find_symbols
+/// for a query column, a field's reference in a key lists the key with its line, and a table's
+/// runtime dispatch path answers.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -31,6 +34,15 @@ public sealed class McpPathTests : IDisposable
             table 50100 Entry
             {
                 fields { field(1; Name; Text[50]) { trigger OnValidate() var W: Codeunit Worker; begin W.DoWork(); end; } }
+                keys { key(ByName; Name) { } }
+            }
+            report 50100 EntryReport
+            {
+                dataset { dataitem(EntryItem; Entry) { trigger OnAfterGetRecord() var R: Codeunit Worker; begin R.DoWork(); end; } }
+            }
+            query 50100 EntryQuery
+            {
+                elements { dataitem(EntryQ; Entry) { column(QName; Name) { } } }
             }
             codeunit 50100 Worker
             {
@@ -49,7 +61,11 @@ public sealed class McpPathTests : IDisposable
             pageextension 50100 EntryCardExt extends EntryCard
             {
                 layout { modify(NameBox) { trigger OnAfterValidate() var W: Codeunit Worker; begin W.DoWork(); end; } }
-                actions { modify(Run) { trigger OnAfterAction() var W: Codeunit Worker; begin W.DoWork(); end; } }
+                actions
+                {
+                    modify(Run) { trigger OnAfterAction() var W: Codeunit Worker; begin W.DoWork(); end; }
+                    addlast(Processing) { action(PressNow) { trigger OnAction() var P: Codeunit Worker; begin P.DoWork(); end; } }
+                }
             }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
@@ -77,15 +93,25 @@ public sealed class McpPathTests : IDisposable
 
             var (_, references) = await call("find_references", new { prismPathUri = "prism:codeunit/Worker/procedure/DoWork" });
             var triggers = Regex.Matches(references, "\"(prism:[^\"]+/trigger/[^\"]+)\"").Select(m => m.Groups[1].Value).Order().ToList();
-            Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:pageextension/EntryCardExt/modify/NameBox/trigger/OnAfterValidate",
-                "prism:pageextension/EntryCardExt/modify/Run/trigger/OnAfterAction", "prism:table/Entry/field/Name/trigger/OnValidate",
+            Assert.Equal(["prism:page/EntryCard/action/Run/trigger/OnAction", "prism:pageextension/EntryCardExt/action/PressNow/trigger/OnAction",
+                "prism:pageextension/EntryCardExt/modify/NameBox/trigger/OnAfterValidate", "prism:pageextension/EntryCardExt/modify/Run/trigger/OnAfterAction",
+                "prism:report/EntryReport/dataitem/EntryItem/trigger/OnAfterGetRecord", "prism:table/Entry/field/Name/trigger/OnValidate",
                 "prism:tableextension/EntryExt/modify/Name/trigger/OnAfterValidate"], triggers);
-            foreach (var path in triggers)
+            string text = File.ReadAllText(Path.Join(folder, "Entry.al"));
+            var (_, located) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("R.DoWork"), positionKind = "absolute" });
+            var (_, locatedAdded) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("P.DoWork"), positionKind = "absolute" });
+            var (_, symbols) = await call("find_symbols", new { queryRegex = "^QName$" });
+            var given = new[] { located, locatedAdded, symbols }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
+            Assert.Equal(["prism:report/EntryReport/dataitem/EntryItem/trigger/OnAfterGetRecord",
+                "prism:pageextension/EntryCardExt/addlast/Processing/action/PressNow/trigger/OnAction", "prism:query/EntryQuery/column/QName"], given);
+            foreach (var (path, expected) in triggers.Concat(given).Zip(Enumerable.Repeat(".DoWork();", triggers.Count + 2).Append("column(QName; Name)")))
             {
                 var (failed, source) = await call("get_source_code", new { prismPathUri = path });
                 Assert.False(failed, source);
-                Assert.Contains("W.DoWork();", source);
+                Assert.Contains(expected, source);
             }
+            var (_, fieldReferences) = await call("find_references", new { prismPathUri = "prism:table/Entry/field/Name" });
+            Assert.Contains("""{"name":"ByName","prismPathUri":"prism:table/Entry/key/ByName","results":[{"lineNo":3,"lineText":"keys { key(ByName; Name) { } }"}]}""", fieldReferences);
 
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
             Assert.False(noFlows, flows);
