@@ -112,8 +112,8 @@ internal static class ReferenceClosures
     };
 
     /// <summary>
-    /// The line of every code-level usage in its file, keyed by the object and the usage's line
-    /// as the parser gives it, and the text of those lines; objects whose file cannot be read are
+    /// The line of every code-level usage and key field list in its file, keyed by the object and
+    /// the usage's line as the parser gives it, and the text of those lines; objects whose file cannot be read are
     /// left out, so their usages carry no line.
     /// </summary>
     internal sealed class LineTableMachine
@@ -150,7 +150,7 @@ internal static class ReferenceClosures
                 int objectStart = objectInfo.StartPosition.StartIndex;
                 foreach (var (link, _) in group)
                 {
-                    var usage = usageAt(link);
+                    var usage = lineIdentifier(link);
                     if (usage.IsNone)
                         continue;
                     var position = usage.Item.Position;
@@ -188,22 +188,21 @@ internal static class ReferenceClosures
     }
 
     /// <summary>
-    /// The identifier a code-level usage's line is found by: the name used in a procedure or
-    /// trigger, or for a usage a page control's line places (field(Copies; Rec.Copies)) the
-    /// control's name on that line.
+    /// The identifier a usage's line is found by: the name used in a procedure or trigger; for a
+    /// key's field list the key; for a usage a page control's line places (field(Copies; Rec.Copies))
+    /// the control's name on that line.
     /// </summary>
-    static FSharpValueOption<Vallavan.Syntax.Identifier> usageAt(Link link)
-    {
-        var usage = UsageForest.usageOf(UsageForest.split(link).Item1);
-        return usage.IsNone && UsageForest.split(link).Item1 is Link.CodeLineLink && UsageForest.declarationOf(link) is { IsSome: true } d
-            && d.Item.Item1 is DeclarationReference.PageControlDeclarationReference && d.Item.Item1.TryGetIdentifier is { } control
-            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(control.Value) : usage;
-    }
+    internal static FSharpValueOption<Vallavan.Syntax.Identifier> lineIdentifier(Link link) =>
+        UsageForest.usageOf(UsageForest.split(link).Item1) is { IsSome: true } usage ? usage
+        : UsageForest.declarationOf(link) is not { IsSome: true } d ? FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone
+        : d.Item.Item1 is DeclarationReference.KeyDeclarationReference key ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(key.Item)
+        : UsageForest.split(link).Item1 is Link.CodeLineLink && d.Item.Item1 is DeclarationReference.PageControlDeclarationReference && d.Item.Item1.TryGetIdentifier is { } control
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(control.Value) : FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone;
 
-    /// <summary>The line-table key of a code-level usage: its object and the parser's line.</summary>
+    /// <summary>The line-table key of a code-level usage or a key's field list: its object and the parser's line.</summary>
     internal static FSharpValueOption<(int, int)> lineKey(WorkspaceSymbolIndex syms, Link link)
     {
-        var usage = usageAt(link);
+        var usage = lineIdentifier(link);
         var sym = link.TryContextFreeObjectSymbol(syms);
         return usage.IsSome && sym.IsSome
             ? FSharpValueOption<(int, int)>.NewValueSome((sym.Item, usage.Item.Position.Line))
