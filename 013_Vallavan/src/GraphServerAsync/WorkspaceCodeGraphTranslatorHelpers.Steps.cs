@@ -495,7 +495,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// A declaration of an object: a procedure, an object trigger, a page action, a field, field
-    /// modification, page control or control modification that has triggers, or one of their triggers.
+    /// modification, page control, control modification, action modification or report data item
+    /// that has triggers, or one of their triggers.
     /// </summary>
     sealed record TranslatedDeclaration(NodeLabel Label, EdgeLabel Edge, Identifier Identifier, TranslatedDeclaration Parent,
         FSharpList<Annotation> Annotations, ParameterDeclaration Parameters, Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>> Body)
@@ -557,7 +558,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case PageActionArea._PageActionArea area: Actions(area.Item.Item2); break;
             }
         }
-        // A field, field modification, control or control modification holds its triggers, as an action does.
+        // A field, field modification, control, control or action modification or data item holds its triggers, as an action does.
         void Holder(NodeLabel label, EdgeLabel edge, Identifier name, Property properties)
         {
             var at = result.Count;
@@ -601,6 +602,29 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case ControlChange._ControlChange { Item.Item1: ConcreteControlChange.Modify m }: Holder(NodeLabel.ModifyControl, EdgeLabel.ControlChange, m.Item.Item1, m.Item.Item2); break;
             }
         }
+        void ActionChanges(ActionChange c)
+        {
+            switch (c)
+            {
+                case ActionChange.ActionChangeSequence s: ActionChanges(s.Item.Item1); ActionChanges(s.Item.Item2); break;
+                case ActionChange._ActionChange { Item.Item1: ConcreteActionChange.Add add }: Actions(add.Item.action); break;
+                case ActionChange._ActionChange { Item.Item1: ConcreteActionChange.Modify m }: Holder(NodeLabel.ModifyAction, EdgeLabel.ActionChange, m.Item.name, m.Item.properties); break;
+            }
+        }
+        // A report data item, then the data items nested in it.
+        void DataItem(ReportDataItem d)
+        {
+            Holder(NodeLabel.ReportDataItem, EdgeLabel.DataItem, d.Identifier, d.Properties);
+            DataItems(d.Elements);
+        }
+        void DataItems(ReportDataItemElement e)
+        {
+            switch (e)
+            {
+                case ReportDataItemElement.ReportDataItemElementSequence s: DataItems(s.Item.Item1); DataItems(s.Item.Item2); break;
+                case ReportDataItemElement.ReportElementCase { Item: ReportElement.DataItem d }: DataItem(d.Item); break;
+            }
+        }
 
         try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
         if (o is AlObject.Table table) Fields(table.Item3.Item2.Item.Item1);
@@ -608,6 +632,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         if (o is AlObject.Page { Item3.Item2: { } layout }) ControlAreas(layout.Value.Item.Item1);
         if (o is AlObject.PageExtension { Item4.Item2: { } changes }) ControlChanges(changes.Value.Item);
         if (o is AlObject.Page page && page.Item3.Item3 is { } pageActions) Areas(pageActions.Value.Item.Item1);
+        if (o is AlObject.PageExtension { Item4.Item3: { } actionChanges }) ActionChanges(actionChanges.Value.Item);
+        if (o is AlObject.Report { Item3.Item2: { } dataSet }) foreach (var d in Extensions.unpackList(dataSet.Value.Item.Item1)) DataItem(d);
         if (o is AlObject.PageExtension or AlObject.Table or AlObject.TableExtension or AlObject.Page or AlObject.Report
             or AlObject.ReportExtension or AlObject.Codeunit or AlObject.Query or AlObject.XmlPort or AlObject.Interface)
             Procedures(Extensions.GetProcedure(o));
@@ -619,7 +645,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// Syntax graph of one object: its declarations under the object node (or, for the trigger of an
-    /// action, field or control, under it), recorded by local key and by name for name resolution.
+    /// action, field, control or data item, under it), recorded by local key and by name for name
+    /// resolution (a name's overloads in declaration order, the object's and its data items' triggers).
     /// </summary>
     static void TranslateObjectSyntax(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -630,14 +657,14 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         {
             var objectNode = t.objectIndex[symbol];
             var keys = new Dictionary<int, int>();
-            var names = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase);
+            var names = new Dictionary<string, List<(int Node, ParameterDeclaration Parameters)>>(StringComparer.OrdinalIgnoreCase);
             var nodes = new Dictionary<TranslatedDeclaration, int>(System.Collections.Generic.ReferenceEqualityComparer.Instance);
             foreach (var d in Declarations(item.Item))
             {
                 var node = nodes[d] = WriteNode(w, d.Label, d.Identifier.Name, FSharpValueOption<int>.NewValueSome(d.LocalKey), ProcedureKindOf(d));
                 WriteEdge(w, d.Parent is null ? objectNode : nodes[d.Parent], d.Edge, node);
-                // A user runs a page action through its dispatch node.
-                if (d.Label == NodeLabel.PageAction)
+                // A user runs a page action (or an action a page extension modifies) through its dispatch node.
+                if (d.Label is NodeLabel.PageAction or NodeLabel.ModifyAction)
                 {
                     var dispatch = WriteNode(w, NodeLabel.ActionDispatch, d.Identifier.Name, FSharpValueOption<int>.ValueNone);
                     WriteEdge(w, node, EdgeLabel.Dispatcher, dispatch);
@@ -645,8 +672,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 }
                 foreach (var a in d.Annotations) WriteAnnotation(w, node, a);
                 keys[d.LocalKey] = node;
-                if (d.Label == NodeLabel.Procedure) names.TryAdd(d.Identifier.Name, node);
-                else if (d.Label == NodeLabel.Trigger && d.Parent is null) names.TryAdd(ObjectTriggerKey(d.Identifier.Name), node);
+                var name = d.Label == NodeLabel.Procedure ? d.Identifier.Name
+                    : d.Label == NodeLabel.Trigger && d.Parent is null or { Label: NodeLabel.ReportDataItem } ? ObjectTriggerKey(d.Identifier.Name) : null;
+                if (name is not null) (names.TryGetValue(name, out var overloads) ? overloads : names[name] = new()).Add((node, d.Parameters));
             }
             indices[symbol] = keys;
             t.declarationNames[symbol] = names;
@@ -663,19 +691,23 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    /// <summary>Object triggers are kept beside the procedures under a key no procedure name takes.</summary>
+    /// <summary>Object triggers (and a report's data items' triggers) are kept beside the procedures under a key no procedure name takes.</summary>
     static string ObjectTriggerKey(string trigger) => "trigger " + trigger;
 
-    /// <summary>The codeunit named by Codeunit::X or Codeunit::"X" or by its number.</summary>
-    static ObjectReference CodeunitArgument(Expression e) => e switch
+    /// <summary>The triggers running an object runs: a codeunit's OnRun, a page's triggers, a report's and its data items'.</summary>
+    static IEnumerable<int> ObjectRunTriggers(WorkspaceCodeGraphTranslator t, int symbol) =>
+        t.declarationNames.TryGetValue(symbol, out var names) ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : [];
+
+    /// <summary>The object of the type named by Codeunit::X, Report::"X", Page::X or by its number.</summary>
+    static ObjectReference ObjectArgument(ObjectType type, Expression e) => e switch
     {
         Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon && b.Item.Item3 is Expression.Identifier name =>
-            new ObjectReference(ObjectType.Codeunit, Reference.NewNameReference(new QualifiedName(System.Collections.Immutable.ImmutableArray.Create(name.Item)))),
-        Expression.Integer id => new ObjectReference(ObjectType.Codeunit, Reference.NewIdReference(id.Item.Item1)),
+            new ObjectReference(type, Reference.NewNameReference(new QualifiedName(System.Collections.Immutable.ImmutableArray.Create(name.Item)))),
+        Expression.Integer id => new ObjectReference(type, Reference.NewIdReference(id.Item.Item1)),
         _ => null,
     };
 
-    static void AddVariables(Dictionary<string, ObjectReference> scope, VariableDeclaration v)
+    static void AddVariables(Dictionary<string, (ObjectReference Object, TypeDefinition Type)> scope, VariableDeclaration v)
     {
         switch (v)
         {
@@ -684,7 +716,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    static void AddParameters(Dictionary<string, ObjectReference> scope, ParameterDeclaration p)
+    static void AddParameters(Dictionary<string, (ObjectReference Object, TypeDefinition Type)> scope, ParameterDeclaration p)
     {
         switch (p)
         {
@@ -693,20 +725,22 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    static void AddVariable(Dictionary<string, ObjectReference> scope, Identifier name, TypeDefinition type)
+    static void AddVariable(Dictionary<string, (ObjectReference Object, TypeDefinition Type)> scope, Identifier name, TypeDefinition type)
     {
-        // A variable of no object type is kept too (without an object), so that its name is no call.
+        // A variable of no object type is kept too (without an object), so that its name is no call; its type chooses the overload it is passed to.
         var target = Extensions.__n4513c889cf724ffe3b16df8f(type);
-        scope[name.Name] = target.IsSome ? target.Item : null;
+        scope[name.Name] = (target.IsSome ? target.Item : null, type);
     }
 
     /// <summary>
-    /// Name resolution of one object: a flow from each declaration to what its code calls (its own
-    /// procedures, procedures of the objects its variables name, a record's reads, renames and its
-    /// insert/modify/delete with or without its trigger, its fields' validations, Commit), from a page
-    /// action to its trigger, from each event publisher or table database event to the subscribers in
-    /// this object, to a table's triggers from the manipulations that run them, and to a field's
-    /// validate triggers from its validation.
+    /// Name resolution of one object: a flow from each declaration to what its code calls (the overload
+    /// of its own procedures, of procedures of the objects its variables name, that the call takes
+    /// (SemanticAnalysis.OverloadIndex); a record's reads, renames and its insert/modify/delete with or
+    /// without its trigger, its fields' validations, Commit; the triggers Codeunit.Run, Report.Run or
+    /// Page.Run runs), from a page action (or action modification) to its trigger, from an interface's
+    /// procedure to the same-named procedure of each codeunit implementing it, from each event publisher
+    /// or table database event to the subscribers in this object, to a table's triggers from the
+    /// manipulations that run them, and to a field's validate triggers from its validation.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -717,21 +751,19 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         try
         {
             if (!indices.TryGetValue(symbol, out var keys) || !(t.options.GraphDetailingOptions.GenerateFlowEdges || t.options.GraphDetailingOptions.GenerateProceduralFlowEdges)) return;
-            var globals = new Dictionary<string, ObjectReference>(StringComparer.OrdinalIgnoreCase);
+            var globals = new Dictionary<string, (ObjectReference Object, TypeDefinition Type)>(StringComparer.OrdinalIgnoreCase);
             foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
-            // The record a table's or page's own code works on: the table itself, a table extension's
-            // extended table, or the source table of the page (of a page extension's base page).
-            var record = item.Item is AlObject.Table ? item.Item.NameReference
-                : item.Item is AlObject.TableExtension ? Extensions.TryGetExtendedObject(item.Item)?.Value
-                : item.Item is AlObject.Page or AlObject.PageExtension && index.TryBasisObjectSymbol(symbol) is { IsSome: true } page
-                    ? index.Object(page.Item).TryGetObjectReferenceProperty("SourceTable")?.Value : null;
-            if (record is not null) globals["Rec"] = globals["xRec"] = record;
+            // The record an object's own code works on, as name resolution binds Rec (a table's, a table
+            // extension's extended table, a TableNo codeunit's table, a page's or page extension's source table).
+            if (SemanticAnalysis.TryRecTable(symbol, index) is { IsSome: true } record) globals["Rec"] = globals["xRec"] = (index.ObjectReference(record.Item), null);
             // The table whose manipulations run this object's triggers: a table's own, a table extension's extended table.
             var triggerTable = item.Item is AlObject.Table ? symbol
                 : item.Item is AlObject.TableExtension && Extensions.TryGetExtendedObject(item.Item) is { } extended && index.TryObjectSymbol(symbol, extended.Value) is { IsSome: true } extendedTable ? extendedTable.Item : (int?)null;
 
-            int? Target(int targetSymbol, string name) =>
-                t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var node) ? node : null;
+            // The overload of the name that a call with the arguments takes (no arguments: the first).
+            int? Target(int targetSymbol, string name, Expression arguments = null, Func<Expression, FSharpOption<TypeDefinition>> declaredType = null) =>
+                t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var overloads)
+                    ? overloads[SemanticAnalysis.OverloadIndex(overloads.ConvertAll(o => o.Parameters), arguments, declaredType)].Node : null;
             int? BuiltIn(string type, string name) =>
                 t.builtInFunctionIndex.TryGetValue(new TypeId(type), out var members) && members.TryGetValue(name, out var node) ? node : null;
 
@@ -751,17 +783,23 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             : t.tableEvents.TryGetValue(new TableEvent(publisher.Item, e.Item), out raised)))
                         WriteFlow(t, w, raised, node);
                 }
-                if (d.Parent is { Label: NodeLabel.PageAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
+                if (d.Parent is { Label: NodeLabel.PageAction or NodeLabel.ModifyAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
                 if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)
                     foreach (var dispatch in TriggerDispatches(t, table, d.Identifier.Name)) WriteFlow(t, w, dispatch, node);
                 if (triggerTable is int validated && d.Parent is { Label: NodeLabel.Field or NodeLabel.FieldModification } holder && ValidateTriggers.Contains(d.Identifier.Name)
                     && t.tableFieldValidations.TryGetValue(new TableFieldDispatch(validated, holder.Identifier.Name.ToUpperInvariant()), out var validation)) WriteFlow(t, w, validation, node);
-                if (d.Body is null) continue;
-                var scope = new Dictionary<string, ObjectReference>(globals, StringComparer.OrdinalIgnoreCase);
+                var scope = new Dictionary<string, (ObjectReference Object, TypeDefinition Type)>(globals, StringComparer.OrdinalIgnoreCase);
                 if (d.Parameters is not null) AddParameters(scope, d.Parameters);
+                // An interface's procedure flows to the same-named procedure of each codeunit implementing the interface: the overload a call passing its parameters takes.
+                if (item.Item is AlObject.Interface) foreach (var implementation in index.InterfaceImplementations(symbol))
+                    Flow(Target(implementation, d.Identifier.Name, Extensions.ParameterDeclarationMeta.OfParameters(d.Parameters).Aggregate(Expression.ExpressionEmpty,
+                        (a, p) => Expression.NewExpressionSequence((a, Expression.NewIdentifier(p.Identifier), System.Collections.Immutable.ImmutableArray<Position>.Empty))), DeclaredType));
+                if (d.Body is null) continue;
                 if (d.Body.Item1 is { } locals) AddVariables(scope, locals.Value.Item.Item2);
 
                 void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
+                FSharpOption<TypeDefinition> DeclaredType(Expression e) =>
+                    e is Expression.Identifier v && scope.TryGetValue(v.Item.Name, out var declared) && declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null;
 
                 // A call of a declaration: the flow, and the call's node (under the caller) naming it.
                 void Call(int? target, Identifier name)
@@ -776,21 +814,22 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 void MemberCall(string variable, Identifier methodName, Expression arguments)
                 {
                     var method = methodName.Name;
-                    // Codeunit.Run(Codeunit::X) runs X's OnRun trigger.
-                    if (string.Equals(variable, "Codeunit", StringComparison.OrdinalIgnoreCase) && string.Equals(method, "Run", StringComparison.OrdinalIgnoreCase)
-                        && CodeunitArgument(arguments.EnumerateArguments().FirstOrDefault()) is { } codeunit && index.TryObjectSymbol(symbol, codeunit) is { IsSome: true } run)
+                    // Codeunit.Run(Codeunit::X) runs X's OnRun trigger, Report.Run or RunModal(Report::X) X's triggers and
+                    // its data items', Page.Run or RunModal(Page::X) X's triggers.
+                    if (variable.ToUpperInvariant() is "CODEUNIT" or "REPORT" or "PAGE" && method.ToUpperInvariant() is "RUN" or "RUNMODAL"
+                        && ObjectArgument(Enum.Parse<ObjectType>(variable, true), arguments.EnumerateArguments().FirstOrDefault()) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
                     {
-                        Flow(Target(run.Item, ObjectTriggerKey("OnRun")));
+                        foreach (var trigger in ObjectRunTriggers(t, run.Item)) Flow(trigger);
                         return;
                     }
-                    if (!scope.TryGetValue(variable, out var objectRef)) { Flow(BuiltIn(variable, method)); return; }
-                    if (objectRef is null || index.TryObjectSymbol(symbol, objectRef) is not { IsSome: true } target) return;
+                    if (!scope.TryGetValue(variable, out var declared)) { Flow(BuiltIn(variable, method)); return; }
+                    if (declared.Object is not { } objectRef || index.TryObjectSymbol(symbol, objectRef) is not { IsSome: true } target) return;
                     if (objectRef.Type == ObjectType.Table && RecordOperation(t, target.Item, method, arguments) is int operation)
                     {
                         Flow(operation);
                         return;
                     }
-                    Call(Target(target.Item, method), methodName);
+                    Call(Target(target.Item, method, arguments, DeclaredType), methodName);
                 }
 
                 void Expr(Expression e)
@@ -813,9 +852,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         // Option and enum values (Type::Modify) and object names (Codeunit::X) call nothing.
                         case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon: break;
                         case Expression.Call c:
-                            if (Target(symbol, c.Item.Item1.Name) is int own) Call(own, c.Item.Item1);
-                            // A record method without a variable works on Rec.
-                            else if (scope.TryGetValue("Rec", out var rec) && index.TryObjectSymbol(symbol, rec) is { IsSome: true } recTable
+                            if (Target(symbol, c.Item.Item1.Name, c.Item.Item2, DeclaredType) is int own) Call(own, c.Item.Item1);
+                            // A record method without a variable works on Rec (where Rec names a record: not a RecordRef or Variant).
+                            else if (scope.TryGetValue("Rec", out var rec) && rec.Object is { } recRecord && index.TryObjectSymbol(symbol, recRecord) is { IsSome: true } recTable
                                 && RecordOperation(t, recTable.Item, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
                             else Flow(BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);

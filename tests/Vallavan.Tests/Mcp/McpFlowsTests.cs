@@ -17,7 +17,11 @@ namespace Vallavan.Tests.Mcp;
 /// OnValidate calls Knot; and W.Knot; without parentheses; the table's Knot inserts Rec, whose table
 /// extension's OnAfterInsert modifies Rec, which raises the table's OnAfterModifyEvent for its
 /// subscriber; both paths give the same flows, an edge to a node reached before (the table's
-/// OnInsert inserting a ledger entry Keeper's Knot inserts too) among them.
+/// OnInsert inserting a ledger entry Keeper's Knot inserts too) among them. A page action's
+/// Report.Run runs a data item's OnAfterGetRecord, which calls Knot's second overload; it runs a
+/// TableNo codeunit whose Rec.Modify modifies the table and calls an interface, whose procedure
+/// flows to its implementation; a page extension's added action and its modification of the page's
+/// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -25,7 +29,7 @@ public sealed class McpFlowsTests : IDisposable
     public void Dispose() => Directory.Delete(folder, true);
 
     [Fact]
-    public async Task Field_control_and_extension_triggers_calls_without_parentheses_and_database_event_subscribers_flow_alike_on_both_graph_paths()
+    public async Task Field_control_and_extension_triggers_calls_without_parentheses_database_event_subscribers_overloads_runs_and_interfaces_flow_alike_on_both_graph_paths()
     {
         File.WriteAllText(Path.Join(folder, "app.json"),
             """{ "id": "11111111-2222-3333-4444-555555555557", "name": "Hive", "publisher": "Me", "version": "1.0.0.0" }""");
@@ -49,10 +53,29 @@ public sealed class McpFlowsTests : IDisposable
             {
                 SourceTable = Beehive;
                 layout { area(Content) { field(HullBox; Rec."Hull Code") { trigger OnValidate() begin Rec.Validate("hull code", 'H1'); end; } } }
+                actions { area(Processing) { action(PrintNow) { trigger OnAction() begin Report.Run(Report::"Hive Report"); end; } } }
             }
+            pageextension 50100 "Beehive Card Ext" extends "Beehive Card"
+            {
+                actions
+                {
+                    addlast(Processing) { action(PressNow) { trigger OnAction() begin Press(); end; } }
+                    modify(PrintNow) { trigger OnAfterAction() begin Press(); end; }
+                }
+                local procedure Press() begin Rec.Modify(true); end;
+            }
+            report 50100 "Hive Report"
+            {
+                dataset { dataitem(Header; Beehive) { trigger OnAfterGetRecord() var W: Codeunit Keeper; begin W.Knot(Header); end; } }
+            }
+            codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
+            interface IStamp { procedure Stamp(var Hive: Record Beehive); }
+            codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
+                procedure Knot(var Hive: Record Beehive) var Stamp: Interface IStamp; begin Codeunit.Run(Codeunit::Stamper, Hive); Stamp.Stamp(Hive); end;
+                local procedure Tally(Rec: RecordRef) begin Commit(); end;
 
                 [EventSubscriber(ObjectType::Table, Database::Beehive, 'OnAfterModifyEvent', '', false, false)]
                 local procedure OnHiveModified(var Rec: Record Beehive) begin end;
@@ -75,16 +98,24 @@ public sealed class McpFlowsTests : IDisposable
                 McpStartupReadiness.codeGraphReady(workspace, graphProvider, codeGraph, index, graph);
                 await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
                 await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
-                var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?>
-                    { ["request"] = new { prismPathUri = "prism:page/Beehive%20Card/control/HullBox/trigger/OnValidate", direction = "out" } });
-                var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
-                // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
-                string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
-                string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
-                flows.Add(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)).Order().ToList());
+                var found = new SortedSet<string>();
+                foreach (var start in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
+                    "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction" })
+                {
+                    var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction = "out" } });
+                    var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
+                    // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
+                    string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
+                    string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
+                    found.UnionWith(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)));
+                }
+                flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
-                "Hull Code/OnValidate -> Keeper/Knot", "Beehive Ext/OnAfterInsert -> Beehive/Modify", "Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified" }.Except(flows[0]));
+                "Hull Code/OnValidate -> Keeper/Knot", "Beehive Ext/OnAfterInsert -> Beehive/Modify", "Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified",
+                "PrintNow/OnAction -> Header/OnAfterGetRecord", "Header/OnAfterGetRecord -> Keeper/Knot", "Keeper/Knot -> Stamper/OnRun", "Stamper/OnRun -> Beehive/Modify",
+                "Keeper/Knot -> IStamp/Stamp", "IStamp/Stamp -> Hive Stamp/Stamp", "Hive Stamp/Stamp -> Beehive/Rename",
+                "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify" }.Except(flows[0]));
             Assert.Equal(flows[0], flows[1]);
         }
         finally

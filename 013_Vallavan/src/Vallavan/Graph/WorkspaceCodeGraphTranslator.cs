@@ -19,8 +19,8 @@ namespace Vallavan.Graph;
 /// </summary>
 public sealed partial class WorkspaceCodeGraphTranslator
 {
-    /// <summary>Declaration nodes by object symbol and declaration name (case-insensitive), for call resolution.</summary>
-    internal readonly ConcurrentDictionary<int, IReadOnlyDictionary<string, int>> declarationNames = new();
+    /// <summary>Declaration nodes by object symbol and declaration name (case-insensitive), each name's overloads in declaration order with their parameters, for call resolution.</summary>
+    internal readonly ConcurrentDictionary<int, IReadOnlyDictionary<string, List<(int Node, ParameterDeclaration Parameters)>>> declarationNames = new();
 
     /// <summary>Table manipulation nodes written for each table, by dispatch (table, manipulation, run trigger).</summary>
     internal readonly ConcurrentDictionary<TableManipulationDispatch, int> tableManipulations = new();
