@@ -18,7 +18,7 @@ namespace Vallavan.Tests.Mcp;
 /// extension's OnAfterInsert modifies Rec, which raises the table's OnAfterModifyEvent for its
 /// subscriber; both paths give the same flows, an edge to a node reached before (the table's
 /// OnInsert inserting a ledger entry Keeper's Knot inserts too) among them. A page action's
-/// Report.Run runs a data item's OnAfterGetRecord, which calls Knot's second overload; it runs a
+/// Report.Run runs a data item's OnAfterGetRecord (a path of its own too), which calls Knot's second overload; it runs a
 /// TableNo codeunit whose Rec.Modify modifies the table and calls an interface, whose procedure
 /// flows to its implementation; a page extension's added action and its modification of the page's
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole.
@@ -100,7 +100,8 @@ public sealed class McpFlowsTests : IDisposable
                 await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
                 var found = new SortedSet<string>();
                 foreach (var start in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
-                    "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction" })
+                    "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
+                    "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
                 {
                     var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction = "out" } });
                     var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();

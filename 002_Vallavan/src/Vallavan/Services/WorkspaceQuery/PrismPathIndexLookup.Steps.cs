@@ -41,7 +41,7 @@ namespace Vallavan.Services.WorkspaceQuery
 
     /// <summary>
     /// A named member of the object the prefix declares (or, for a trigger, of the field, control
-    /// or action it names or modifies), looked up in the symbol index
+    /// or action it names or modifies, or of the report data item it names), looked up in the symbol index
     /// and expressed in that object's context. The controls and actions of an area are named
     /// uniquely in their object, so a step after an area is looked up in the object.
     /// </summary>
@@ -125,7 +125,7 @@ namespace Vallavan.Services.WorkspaceQuery
         _ => false,
       };
 
-    // The triggers of the field, field modification, control, control change, action or action change a member reference names.
+    // The triggers of the field, field modification, control, control change, action, action change or report data item a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
       FSharpOption<Identifier> name = member.TryGetIdentifier;
@@ -139,6 +139,7 @@ namespace Vallavan.Services.WorkspaceQuery
         DeclarationReference.PageControlDeclarationReference when node.TryGetPageControl(name.Value.Name) is { } c => c.Value.Triggers,
         DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
         DeclarationReference.PageActionChangeDeclarationReference when node.TryGetActionModification(name.Value.Name) is { } am => am.Value.Triggers,
+        DeclarationReference.ReportDataItemDeclarationReference when node.TryGetReportDataItem(name.Value.Name) is { } di => di.Value.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }
