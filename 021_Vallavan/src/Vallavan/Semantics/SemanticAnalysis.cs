@@ -35,9 +35,11 @@ public static class SemanticAnalysis
     {
         NodePath path = nodePath;
         bool isCall = false;
+        NodePath.CallStep called = null;
         if (path is NodePath.CallStep call && Same(call.Item.Node.Function, id))
         {
             isCall = true;
+            called = call;
             path = call.Item.Up;
         }
         if (path is NodePath.DotStep dot && Same(dot.Item.Node.Rhs, id))
@@ -45,14 +47,14 @@ public static class SemanticAnalysis
             FSharpOption<ScopeModule.Scope> scope = eyu(path, dot.Item.Node.Lhs, index);
             return scope == null
                 ? DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound)
-                : ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index);
+                : ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index, called);
         }
         if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
             return ResolveScoped(path, sc.Item.Node.Lhs, id, index);
         if (path is NodePath.ScopeStep sl && sl.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
             && ResolveScopeType(path, sl.Item.Node, index) is { } scopeType)
             return scopeType;
-        return ResolveUnqualified(path, id, isCall, index);
+        return ResolveUnqualified(path, id, isCall, index, called);
     }
 
     internal static DeclarationReference eyv(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) => EvaluateIdentifier(nodePath, id, index);
@@ -66,7 +68,7 @@ public static class SemanticAnalysis
 
     // ---- unqualified names
 
-    static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         // A property's option value (Subtype = Test) names nothing.
         if (path is NodePath.ExpressionPropertyStep { Item.Node: Property.LiteralOrEnumLiteralProperty })
@@ -117,14 +119,14 @@ public static class SemanticAnalysis
             if (v.Scope.Tag == VariableScope.Tags.Global && NameIs(v.Identifier, id.Name))
                 return DeclarationReference.NewVariableDeclarationReference(new TypedIdentifier(v.Identifier, v.TypeDefinition), v.Scope);
         }
-        var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index);
+        var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index, call);
         if (member != null)
             return member.Value;
         // A page or page extension reads the fields of its source table without a qualifier.
         var sourceTable = TrySourceTable(path.ObjectSymbol, index);
         if (sourceTable.IsSome)
         {
-            member = TryFindMember(path.ModuleId, sourceTable.Item, id, isCall, index);
+            member = TryFindMember(path.ModuleId, sourceTable.Item, id, isCall, index, call);
             if (member != null)
                 return member.Value;
         }
@@ -132,7 +134,7 @@ public static class SemanticAnalysis
         var dataItemSymbol = dataItemTable == null ? FSharpValueOption<int>.ValueNone : index.TryObjectSymbol(path.ObjectSymbol, dataItemTable);
         if (dataItemSymbol.IsSome)
         {
-            member = TryFindMember(path.ModuleId, dataItemSymbol.Item, id, isCall, index);
+            member = TryFindMember(path.ModuleId, dataItemSymbol.Item, id, isCall, index, call);
             if (member != null)
                 return member.Value;
         }
@@ -252,9 +254,10 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// A procedure or field declared in the object, its base or one of its extensions that the
-    /// module can see, wrapped with the object that declares it.
+    /// module can see, wrapped with the object that declares it; of a procedure's overloads the one
+    /// the call takes (the first where the name is no call).
     /// </summary>
-    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         var basis = index.TryBasisObjectSymbol(objectSymbol);
         int baseSymbol = basis.IsSome ? basis.Item : objectSymbol;
@@ -262,7 +265,9 @@ public static class SemanticAnalysis
         {
             var procedures = node.GetProcedures(id.Name);
             if (!procedures.IsDefaultOrEmpty)
-                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[0].Header).Globalize(node.QualifiedNameReference));
+                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[call == null ? 0
+                    : OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), Extensions.__n33b58a44e3c2127bae3c9f11(call.Item.Node.Arguments), a => DeclaredType(call, a, index))].Header)
+                    .Globalize(node.QualifiedNameReference));
             if (!isCall)
             {
                 var field = node.TryGetField(id.Name);
@@ -272,6 +277,16 @@ public static class SemanticAnalysis
             return null;
         }));
     }
+
+    /// <summary>The declared type of a call's argument that names a variable, parameter or field; none for any other.</summary>
+    static FSharpOption<TypeDefinition> DeclaredType(NodePath.CallStep call, Expression argument, WorkspaceSymbolIndex index) =>
+        argument is not Expression.Identifier name ? null : EvaluateIdentifier(call, name.Item, index).Localize switch
+        {
+            DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
+            DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
+            DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
+            _ => null,
+        };
 
     /// <summary>A control (or an action) of the page, its base or one of its extensions that the module can see.</summary>
     static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index, bool action = false)
@@ -287,7 +302,7 @@ public static class SemanticAnalysis
 
     // ---- qualified names
 
-    static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         var builtIns = DataTypeIndex.Instance;
         var typed = ScopeModule.MatchTypedScope(scope);
@@ -299,7 +314,7 @@ public static class SemanticAnalysis
                 var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
                 if (symbol.IsNone)
                     return DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(objectRef.Item));
-                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
+                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index, call) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
                 if (member != null)
                     return member.Value;
                 // Every table has the system fields (SystemId, SystemModifiedAt...).
@@ -420,7 +435,8 @@ public static class SemanticAnalysis
                 };
                 if (left == null || member == null)
                     return null;
-                return ScopeOf(nodePath, ResolveMember(nodePath, left.Value, member, op.Item.Item3 is Expression.Call, index), index);
+                return ScopeOf(nodePath, ResolveMember(nodePath, left.Value, member, op.Item.Item3 is Expression.Call, index,
+                    op.Item.Item3 is Expression.Call ? (NodePath.CallStep)nodePath.AddExpressionContext(op.Item.Item3) : null), index);
             }
             default:
                 return null;
