@@ -45,9 +45,12 @@ public static class SemanticAnalysis
         if (path is NodePath.DotStep dot && Same(dot.Item.Node.Rhs, id))
         {
             FSharpOption<ScopeModule.Scope> scope = eyu(path, dot.Item.Node.Lhs, index);
-            return scope == null
-                ? DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound)
-                : ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index, called);
+            // A member of a built-in call's result (Format(X).Split(',')) is a built-in, as a member of a value of a non-object type is.
+            return scope != null ? ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index, called)
+                : dot.Item.Node.Lhs is Expression.Call result
+                    && EvaluateIdentifier(path.AddExpressionContext(result), result.Item.Item1, index) is DeclarationReference.BuiltInFunctionDeclarationReference
+                ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
+                : DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound);
         }
         if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
             return ResolveScoped(path, sc.Item.Node.Lhs, id, index);
@@ -101,6 +104,9 @@ public static class SemanticAnalysis
                     var local = FindLocal(header.Item4, proc.item.Item2?.Value.Item1, id);
                     if (local != null)
                         return local;
+                    // The named return value (Result: Dictionary of [...]).
+                    if (header.Item5?.Value is ReturnType.NamedReturn named && NameIs(named.Item.Item1, id.Name))
+                        return DeclarationReference.NewReturnDeclarationReference(new TypedIdentifier(named.Item.Item1, named.Item.Item2), ReturnKind.Procedure);
                     break;
                 }
                 case NodePath.TriggerStep ts:
@@ -401,6 +407,12 @@ public static class SemanticAnalysis
                 return eyu(nodePath, b.Item.Item1, index);
             case Expression.ArrayRef a:
                 return eyu(nodePath, a.Item.Item1, index);
+            // A call's result (ToJson(Order).WriteTo): a procedure's return type.
+            case Expression.Call c:
+            {
+                var callPath = nodePath.AddExpressionContext(c);
+                return ScopeOf(callPath, EvaluateIdentifier(callPath, c.Item.Item1, index), index);
+            }
             case Expression.Identifier i:
             {
                 var name = i.Item;
@@ -446,7 +458,7 @@ public static class SemanticAnalysis
     static FSharpOption<ScopeModule.Scope> Typed(FSharpOption<TypeDefinition> td, int referrer, FSharpOption<ScopeModule.ScopeMetadata> metadata, WorkspaceSymbolIndex index) =>
         td == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateTyped(td.Value, referrer, metadata, index));
 
-    /// <summary>The typed scope of a variable, parameter, field, return value or page (var parameters say so in the metadata); a page control's own scope.</summary>
+    /// <summary>The typed scope of a variable, parameter, field, return value, procedure's result or page (var parameters say so in the metadata); a page control's own scope.</summary>
     static FSharpOption<ScopeModule.Scope> ScopeOf(NodePath nodePath, DeclarationReference declaration, WorkspaceSymbolIndex index)
     {
         int referrer = nodePath.ObjectSymbol;
@@ -465,6 +477,8 @@ public static class SemanticAnalysis
                     FSharpOption<ScopeModule.ScopeMetadata>.Some(new ScopeModule.ScopeMetadata(p.item2.Tag == ParameterEvaluation.Tags.ByReference)), index);
             case DeclarationReference.ReturnDeclarationReference r:
                 return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
+            case DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null:
+                return Typed(FSharpOption<TypeDefinition>.Some(Extensions.__nf8233ba114ac1ba418c43d3d(procedure.item.Item5.Value)), referrer, null, index);
             case DeclarationReference.FieldDeclarationReference f:
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
