@@ -12,13 +12,14 @@ namespace Vallavan.Semantics;
 
 /// <summary>
 /// Name resolution over a node path: an identifier is looked up in the procedure or trigger that
-/// holds it (parameters, local variables), then in its object (global variables, procedures and
-/// fields of the object and of its base and extensions, the fields of a page's source table); a
-/// member access resolves its left side to a scope and looks the member up in the object of that
-/// scope's type (an object not in the index is not found), a page's also among its controls. Rec
-/// and xRec are the record of the table (or the one a table extension extends) or of the page's source
-/// table, CurrPage the page, CurrReport the report, this the object, a data type name left of a dot
-/// (Codeunit.Run, NavApp.X) the data type.
+/// holds it (parameters, local variables, the named return value), then in its object (global
+/// variables, procedures and fields of the object and of its base and extensions, the fields of a
+/// page's source table); a member access resolves its left side to a scope and looks the member up in
+/// the object of that scope's type (an object not in the index is not found), a page's also among its
+/// controls; a call's result is scoped by its procedure's return type. A call names the overload its
+/// arguments fit. Rec and xRec are the record of the table (or the one a table extension extends), of
+/// a codeunit's TableNo table or of the page's source table, CurrPage the page, CurrReport the report,
+/// this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
 /// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
 /// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
 /// A control or action change's names (modify(X), addafter(X)) are the base page's controls or actions.
