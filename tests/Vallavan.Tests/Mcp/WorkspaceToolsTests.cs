@@ -55,6 +55,16 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                 procedure Run()
                 begin
                     Greet('World');
+                    Log('Ran');
+                    Log('Ran', 2);
+                end;
+
+                procedure Log(Line: Text)
+                begin
+                end;
+
+                procedure Log(Line: Text; Level: Integer)
+                begin
                 end;
             }
 
@@ -157,6 +167,14 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         Assert.Equal("Run", declaration.Name);
         var line = Assert.Single(declaration.Results);
         Assert.Equal(("Greet('World');", 16), (line.LineText, line.LineNo.Value));
+
+        // A call of an overload is among that overload's references, not the first's.
+        async Task<IEnumerable<string>> Calls(string overload) =>
+            Ok(await new FindReferencesTool(ws.Index, Serilog.Core.Logger.None).FindReferencesAsync(new FindReferencesMcpData.Request(
+                "prism:codeunit/Greeter/procedure/Log/overload/" + overload, null, null, null, null, null, null, null, null, null), default))
+            .Modules.Value.SelectMany(m => m.Objects).SelectMany(o => o.Declarations).SelectMany(d => d.Results).Select(r => r.LineText);
+        Assert.Equal(["Log('Ran', 2);"], await Calls("2"));
+        Assert.Equal(["Log('Ran');"], await Calls("1"));
 
         // An object-level path finds a procedure's variable of the table type: the declaration is
         // itself the site, with no code line.

@@ -239,6 +239,35 @@ public class ReportTests
                     NoSuchLocalProc();
                     Codeunit.Run(Codeunit::"No Such Codeunit");
                 end;
+
+                procedure Totals() Result: Dictionary of [Code[20], Decimal]
+                begin
+                    Result.Add('A', 1);
+                end;
+
+                procedure ToJson() Json: JsonObject
+                var
+                    Body: Text;
+                    Parts: List of [Text];
+                    Info: ErrorInfo;
+                begin
+                    Json.Add('No', 1);
+                    ToJson().WriteTo(Body);
+                    Parts := Format(Body).Split(',');
+                    Info.ErrorType := ErrorType::Client;
+                    Info.ErrorType := ErrorType::Clent;
+                end;
+            }
+            codeunit 50114 "Thing Post"
+            {
+                TableNo = Thing;
+
+                trigger OnRun()
+                begin
+                    Rec.TestField(Code);
+                    if Rec.Status = Rec.Status::Open then
+                        Rec.Modify();
+                end;
             }
             """);
         Directory.CreateDirectory(Path.Combine(ws, "Ext"));
@@ -309,8 +338,9 @@ public class ReportTests
         {
             Assert.Equal(0, await RunAsync(ReportKind.UnresolvedNames, workspace, output));
             string[][] rows = ReadTsv(output)[1..];
-            // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme and the missing procedure, field, local call and object.
-            Assert.Equal(new[] { "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme and the missing procedure, field, local call, object
+            // and ErrorType value; not a named return value, a member of a call's result, Rec in a TableNo codeunit.
+            Assert.Equal(new[] { "Clent", "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
         }
