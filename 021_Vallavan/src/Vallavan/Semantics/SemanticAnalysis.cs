@@ -12,19 +12,20 @@ namespace Vallavan.Semantics;
 
 /// <summary>
 /// Name resolution over a node path: an identifier is looked up in the procedure or trigger that
-/// holds it (parameters, local variables), then in its object (global variables, procedures and
-/// fields of the object and of its base and extensions, the fields of a page's source table); a
-/// member access resolves its left side to a scope and looks the member up in the object of that
-/// scope's type (an object not in the index is not found), a page's also among its controls. Rec
-/// and xRec are the record of the table (or the one a table extension extends) or of the page's source
-/// table, CurrPage the page, CurrReport the report, this the object, a data type name left of a dot
-/// (Codeunit.Run, NavApp.X) the data type.
+/// holds it (parameters, local variables, the named return value), then in its object (global
+/// variables, procedures and fields of the object and of its base and extensions, the fields of a
+/// page's source table); a member access resolves its left side to a scope and looks the member up in
+/// the object of that scope's type (an object not in the index is not found), a page's also among its
+/// controls; a call's result is scoped by its procedure's return type. A call names the overload its
+/// arguments fit. Rec and xRec are the record of the table (or the one a table extension extends), of
+/// a codeunit's TableNo table or of the page's source table, CurrPage the page, CurrReport the report,
+/// this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
 /// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
 /// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
 /// A control or action change's names (modify(X), addafter(X)) are the base page's controls or actions.
 /// A report or query data item's columns and triggers read its table's fields, a report extension's
 /// add(X) anchor is the base report's data item (its columns read that data item's table's fields), an
-/// xmlport's table element a record of its table; a query's columns and filters are its members.
+/// xmlport's table element and a report's data item a record of its table; a query's columns and filters are its members.
 /// Enum::Value is a value of the enum or of an extension of it that the module sees.
 /// Names found nowhere are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
@@ -39,24 +40,29 @@ public static class SemanticAnalysis
     {
         NodePath path = nodePath;
         bool isCall = false;
+        NodePath.CallStep called = null;
         if (path is NodePath.CallStep call && Same(call.Item.Node.Function, id))
         {
             isCall = true;
+            called = call;
             path = call.Item.Up;
         }
         if (path is NodePath.DotStep dot && Same(dot.Item.Node.Rhs, id))
         {
             FSharpOption<ScopeModule.Scope> scope = eyu(path, dot.Item.Node.Lhs, index);
-            return scope == null
-                ? DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound)
-                : ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index);
+            // A member of a built-in call's result (Format(X).Split(',')) is a built-in, as a member of a value of a non-object type is.
+            return scope != null ? ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index, called)
+                : dot.Item.Node.Lhs is Expression.Call result
+                    && EvaluateIdentifier(path.AddExpressionContext(result), result.Item.Item1, index) is DeclarationReference.BuiltInFunctionDeclarationReference
+                ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
+                : DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound);
         }
         if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
             return ResolveScoped(path, sc.Item.Node.Lhs, id, index);
         if (path is NodePath.ScopeStep sl && sl.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
             && ResolveScopeType(path, sl.Item.Node, index) is { } scopeType)
             return scopeType;
-        return ResolveUnqualified(path, id, isCall, index);
+        return ResolveUnqualified(path, id, isCall, index, called);
     }
 
     internal static DeclarationReference eyv(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) => EvaluateIdentifier(nodePath, id, index);
@@ -70,7 +76,7 @@ public static class SemanticAnalysis
 
     // ---- unqualified names
 
-    static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static DeclarationReference ResolveUnqualified(NodePath path, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         // A property's option value (Subtype = Test) names nothing.
         if (path is NodePath.ExpressionPropertyStep { Item.Node: Property.LiteralOrEnumLiteralProperty })
@@ -112,6 +118,9 @@ public static class SemanticAnalysis
                     var local = FindLocal(header.Item4, proc.item.Item2?.Value.Item1, id);
                     if (local != null)
                         return local;
+                    // The named return value (Result: Dictionary of [...]).
+                    if (header.Item5?.Value is ReturnType.NamedReturn named && NameIs(named.Item.Item1, id.Name))
+                        return DeclarationReference.NewReturnDeclarationReference(new TypedIdentifier(named.Item.Item1, named.Item.Item2), ReturnKind.Procedure);
                     break;
                 }
                 case NodePath.TriggerStep ts:
@@ -133,14 +142,17 @@ public static class SemanticAnalysis
         // An xmlport's table element is a record of its table (fieldattribute(No; DeliveryOrder."No.")).
         if (index.Object(path.ObjectSymbol).TryGetXmlPortTableElement(id.Name) is { } tableElement)
             return tableElement.Value.ToXmlPortTableElementDeclarationReference(path.ObjectSymbol, index).Globalize(index.QualifiedObjectReference(path.ObjectSymbol));
-        var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index);
+        // A report's data item (a report extension's: its base report's) is a record of its table (G.Price(PlantItem)).
+        if (index.Type(path.ObjectSymbol) is ObjectType.Report or ObjectType.ReportExtension && TryFindDataItem(path.ModuleId, path.ObjectSymbol, id, index) is { } dataItem)
+            return dataItem.Value;
+        var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index, call);
         if (member != null)
             return member.Value;
         // A page or page extension reads the fields of its source table without a qualifier.
         var sourceTable = TrySourceTable(path.ObjectSymbol, index);
         if (sourceTable.IsSome)
         {
-            member = TryFindMember(path.ModuleId, sourceTable.Item, id, isCall, index);
+            member = TryFindMember(path.ModuleId, sourceTable.Item, id, isCall, index, call);
             if (member != null)
                 return member.Value;
         }
@@ -148,7 +160,7 @@ public static class SemanticAnalysis
         var dataItemSymbol = dataItemTable == null ? FSharpValueOption<int>.ValueNone : index.TryObjectSymbol(path.ObjectSymbol, dataItemTable);
         if (dataItemSymbol.IsSome)
         {
-            member = TryFindMember(path.ModuleId, dataItemSymbol.Item, id, isCall, index);
+            member = TryFindMember(path.ModuleId, dataItemSymbol.Item, id, isCall, index, call);
             if (member != null)
                 return member.Value;
         }
@@ -274,9 +286,10 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// A procedure or field declared in the object, its base or one of its extensions that the
-    /// module can see, wrapped with the object that declares it.
+    /// module can see, wrapped with the object that declares it; of a procedure's overloads the one
+    /// the call takes (the first where the name is no call).
     /// </summary>
-    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         var basis = index.TryBasisObjectSymbol(objectSymbol);
         int baseSymbol = basis.IsSome ? basis.Item : objectSymbol;
@@ -284,7 +297,9 @@ public static class SemanticAnalysis
         {
             var procedures = node.GetProcedures(id.Name);
             if (!procedures.IsDefaultOrEmpty)
-                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[0].Header).Globalize(node.QualifiedNameReference));
+                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[call == null ? 0
+                    : OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), Extensions.__n33b58a44e3c2127bae3c9f11(call.Item.Node.Arguments), a => DeclaredType(call, a, index))].Header)
+                    .Globalize(node.QualifiedNameReference));
             if (!isCall)
             {
                 var field = node.TryGetField(id.Name);
@@ -294,6 +309,16 @@ public static class SemanticAnalysis
             return null;
         }));
     }
+
+    /// <summary>The declared type of a call's argument that names a variable, parameter or field; none for any other.</summary>
+    static FSharpOption<TypeDefinition> DeclaredType(NodePath.CallStep call, Expression argument, WorkspaceSymbolIndex index) =>
+        argument is not Expression.Identifier name ? null : EvaluateIdentifier(call, name.Item, index).Localize switch
+        {
+            DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
+            DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
+            DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
+            _ => null,
+        };
 
     /// <summary>A control (or an action) of the page, its base or one of its extensions that the module can see.</summary>
     static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index, bool action = false)
@@ -337,7 +362,7 @@ public static class SemanticAnalysis
 
     // ---- qualified names
 
-    static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index)
+    static DeclarationReference ResolveMember(NodePath path, ScopeModule.Scope scope, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
         var builtIns = DataTypeIndex.Instance;
         var typed = ScopeModule.MatchTypedScope(scope);
@@ -349,7 +374,7 @@ public static class SemanticAnalysis
                 var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
                 if (symbol.IsNone)
                     return DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(objectRef.Item));
-                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
+                var member = TryFindMember(path.ModuleId, symbol.Item, id, isCall, index, call) ?? (isCall ? null : TryFindControl(path.ModuleId, symbol.Item, id, index));
                 if (member != null)
                     return member.Value;
                 // A query's columns and filters are its members (Q.TotalAmount).
@@ -439,6 +464,12 @@ public static class SemanticAnalysis
                 return eyu(nodePath, b.Item.Item1, index);
             case Expression.ArrayRef a:
                 return eyu(nodePath, a.Item.Item1, index);
+            // A call's result (ToJson(Order).WriteTo): a procedure's return type.
+            case Expression.Call c:
+            {
+                var callPath = nodePath.AddExpressionContext(c);
+                return ScopeOf(callPath, EvaluateIdentifier(callPath, c.Item.Item1, index), index);
+            }
             case Expression.Identifier i:
             {
                 var name = i.Item;
@@ -473,7 +504,8 @@ public static class SemanticAnalysis
                 };
                 if (left == null || member == null)
                     return null;
-                return ScopeOf(nodePath, ResolveMember(nodePath, left.Value, member, op.Item.Item3 is Expression.Call, index), index);
+                return ScopeOf(nodePath, ResolveMember(nodePath, left.Value, member, op.Item.Item3 is Expression.Call, index,
+                    op.Item.Item3 is Expression.Call ? (NodePath.CallStep)nodePath.AddExpressionContext(op.Item.Item3) : null), index);
             }
             default:
                 return null;
@@ -483,7 +515,7 @@ public static class SemanticAnalysis
     static FSharpOption<ScopeModule.Scope> Typed(FSharpOption<TypeDefinition> td, int referrer, FSharpOption<ScopeModule.ScopeMetadata> metadata, WorkspaceSymbolIndex index) =>
         td == null ? null : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateTyped(td.Value, referrer, metadata, index));
 
-    /// <summary>The typed scope of a variable, parameter, field, return value or page (var parameters say so in the metadata); a page control's own scope.</summary>
+    /// <summary>The typed scope of a variable, parameter, field, return value, procedure's result or page (var parameters say so in the metadata); a page control's own scope.</summary>
     static FSharpOption<ScopeModule.Scope> ScopeOf(NodePath nodePath, DeclarationReference declaration, WorkspaceSymbolIndex index)
     {
         int referrer = nodePath.ObjectSymbol;
@@ -502,10 +534,14 @@ public static class SemanticAnalysis
                     FSharpOption<ScopeModule.ScopeMetadata>.Some(new ScopeModule.ScopeMetadata(p.item2.Tag == ParameterEvaluation.Tags.ByReference)), index);
             case DeclarationReference.ReturnDeclarationReference r:
                 return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
+            case DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null:
+                return Typed(FSharpOption<TypeDefinition>.Some(Extensions.__nf8233ba114ac1ba418c43d3d(procedure.item.Item5.Value)), referrer, null, index);
             case DeclarationReference.FieldDeclarationReference f:
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
             case DeclarationReference.XmlPortTableElementDeclarationReference element:
                 return Typed(FSharpOption<TypeDefinition>.Some(element.item.Type), referrer, null, index);
+            case DeclarationReference.ReportDataItemDeclarationReference dataItem:
+                return Typed(FSharpOption<TypeDefinition>.Some(dataItem.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
                 return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
             case DeclarationReference.ReportTypeReference report:
