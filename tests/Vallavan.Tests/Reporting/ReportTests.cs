@@ -265,7 +265,7 @@ public class ReportTests
                 trigger OnRun()
                 begin
                     Rec.TestField(Code);
-                    if Rec.Status = Rec.Status::Open then
+                    if (Rec.Status = Rec.Status::Open) and (Rec.Grade in [Rec.Grade::High, Rec.Grade::Hgh]) then
                         Rec.Modify();
                 end;
             }
@@ -359,8 +359,8 @@ public class ReportTests
             Assert.Equal(0, await RunAsync(ReportKind.UnresolvedNames, workspace, output));
             string[][] rows = ReadTsv(output)[1..];
             // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme, the missing procedure, field, local call, object
-            // and ErrorType value, the query's Totl; not a named return value, a member of a call's result, Rec in a TableNo codeunit.
-            Assert.Equal(new[] { "Clent", "Descriptin", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            // ErrorType and option value, the query's Totl; not a named return value, a member of a call's result, Rec in a TableNo codeunit.
+            Assert.Equal(new[] { "Clent", "Descriptin", "Hgh", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
         }

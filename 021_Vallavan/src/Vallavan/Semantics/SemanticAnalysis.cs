@@ -26,7 +26,8 @@ namespace Vallavan.Semantics;
 /// A report or query data item's columns and triggers read its table's fields, a report extension's
 /// add(X) anchor is the base report's data item (its columns read that data item's table's fields), an
 /// xmlport's table element and a report's data item a record of its table; a query's columns and filters are its members.
-/// Enum::Value is a value of the enum or of an extension of it that the module sees.
+/// Enum::Value is a value of the enum or of an extension of it that the module sees; Field::Value of an
+/// option field one of its members.
 /// Names found nowhere are built-in methods where the data type index lists them, unresolved otherwise.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
@@ -427,12 +428,16 @@ public static class SemanticAnalysis
                     return value.Value;
             }
         }
-        // A value of the enum a field or variable is typed with (Item.Status::Open, Status::Open).
-        if (eyu(path, lhs, index) is { } scope && ScopeModule.MatchTypedScope(scope.Value) is { IsSome: true } typed
-            && Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
-            && index.TryObjectSymbol(typed.Item.Item2, enumRef.Item) is { IsSome: true } enumType
-            && TryFindEnumValue(path.ModuleId, enumType.Item, id, index) is { } enumValue)
-            return enumValue.Value;
+        // A value of the enum a field or variable is typed with (Item.Status::Open, Status::Open); one of its option's members names nothing.
+        if (eyu(path, lhs, index) is { } scope && ScopeModule.MatchTypedScope(scope.Value) is { IsSome: true } typed)
+        {
+            if (Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
+                && index.TryObjectSymbol(typed.Item.Item2, enumRef.Item) is { IsSome: true } enumType
+                && TryFindEnumValue(path.ModuleId, enumType.Item, id, index) is { } enumValue)
+                return enumValue.Value;
+            if (typed.Item.Item1 is TypeDefinition.TypeOption option && option.item1.Any(member => member != null && NameIs(member.Value, id.Name)))
+                return DeclarationReference.NewNativeConstantReference(id);
+        }
         return DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
 
