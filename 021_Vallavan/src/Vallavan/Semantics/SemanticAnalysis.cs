@@ -165,7 +165,7 @@ public static class SemanticAnalysis
             if (member != null)
                 return member.Value;
         }
-        // Rec and xRec are the record of the table itself (a table extension's: the extended table) or of the page's source table.
+        // Rec and xRec are the record of the table itself (a table extension's: the extended table), of a codeunit's TableNo table or of the page's source table.
         var recTable = NameIs(id, "Rec") || NameIs(id, "xRec") ? TryRecTable(path.ObjectSymbol, index) : FSharpValueOption<int>.ValueNone;
         if (recTable.IsSome)
             return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(recTable.Item));
