@@ -82,11 +82,15 @@ public sealed class CommandTests : IDisposable
         File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
         File.WriteAllText(Path.Join(app, "Hello.al"), "codeunit 50100 Hello { }");
         File.WriteAllText(Path.Join(app, ".vscode", "launch.json"), """{ "configurations": [ { "name": "Sandbox", "password": "hunter2-very-secret" } ] }""");
-        var cache = Directory.CreateDirectory(Path.Join(folder, "cache")).FullName;
         var output = Path.Join(folder, "app.prismrec");
         File.WriteAllText(Path.Join(folder, "settings.json"), """{ "al.enableCodeAnalysis": true }""");
 
-        var run = await Run("record", app, "--output", output, "--package-cache", cache, "--user-settings", Path.Join(folder, "settings.json"));
+        // No --package-cache: the override variable names a cache folder that does not exist yet, as a new user's default one.
+        var overridden = Environment.GetEnvironmentVariable("PRISM_AL_PACKAGE_CACHE_PATH");
+        Environment.SetEnvironmentVariable("PRISM_AL_PACKAGE_CACHE_PATH", Path.Join(folder, "cache"));
+        (int Exit, string Out, string Err) run;
+        try { run = await Run("record", app, "--output", output, "--user-settings", Path.Join(folder, "settings.json")); }
+        finally { Environment.SetEnvironmentVariable("PRISM_AL_PACKAGE_CACHE_PATH", overridden); }
 
         Assert.Equal(0, run.Exit);
         Assert.Contains("Recording written to: " + output, run.Out);
@@ -132,6 +136,10 @@ public sealed class CommandTests : IDisposable
         Assert.Contains("Modules   : " + loaded.AllModules.Count(), play.Out);
         Assert.NotEmpty(loaded.ObjectSymbols);
         Assert.Contains("Objects   : " + loaded.ObjectSymbols.Count(), play.Out);
+
+        var junk = await Run("play", Path.Join(folder, "settings.json"), "--headless");
+        Assert.Equal(-1, junk.Exit);
+        Assert.Contains("Play failed: ", junk.Err);
     }
 
     [Fact]

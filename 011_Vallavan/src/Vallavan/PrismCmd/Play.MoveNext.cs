@@ -93,7 +93,8 @@ namespace Vallavan.PrismCmd
         }
         catch (Exception error)
         {
-          Data.MethodBuilder.SetException(error);
+          Console.Error.WriteLine("Play failed: " + error.Message);
+          Data.MethodBuilder.SetResult((int)PrismCmdExit.GenericError);
         }
       }
     }

@@ -31,6 +31,8 @@ namespace Vallavan.PrismCmd
               : EnvironmentVariables.PackageCachePathOverride.IsValueSome
                 ? EnvironmentVariables.PackageCachePathOverride.Value
                 : PackageConstants.DefaultPackageCacheDirectory;
+            // Made (with its schema marker) as the cache attach of dump makes it: a new user has none yet.
+            PackageCacheSchema.ensureCompatible(Path.GetFullPath(cachePath), Serilog.Log.Logger);
             string settingsPath = !string.IsNullOrWhiteSpace(userSettingsPath) ? userSettingsPath : PrismEnv.UserSettingsPath;
             recorder = new WorkspaceRecorder(new WorkspaceRecorderOptions(
               new IncludeFilePredicate(includeAlSources),
@@ -73,7 +75,8 @@ namespace Vallavan.PrismCmd
         }
         catch (Exception error)
         {
-          Data.MethodBuilder.SetException(error);
+          Console.Error.WriteLine("Record failed: " + error.Message);
+          Data.MethodBuilder.SetResult((int)PrismCmdExit.GenericError);
         }
       }
     }
