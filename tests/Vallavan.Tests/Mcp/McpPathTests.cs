@@ -68,6 +68,27 @@ public sealed class McpPathTests : IDisposable
                 }
             }
             """);
+        // A field trigger in a group, a nested data item's trigger, a local variable, a report extension's modify trigger, an xmlport element's trigger.
+        File.WriteAllText(Path.Join(folder, "Marks.al"), """
+            codeunit 50101 Helper { procedure Mark(N: Integer) var Seen: Integer; begin Seen := N; end; }
+            page 50101 EntryList
+            {
+                SourceTable = Entry;
+                layout { area(Content) { group(Main) { field(KeyBox; Rec.Name) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(1); end; } } } }
+            }
+            report 50101 EntryTree
+            {
+                dataset { dataitem(Outer; Entry) { dataitem(Inner; Entry) { trigger OnAfterGetRecord() var H: Codeunit Helper; begin H.Mark(2); end; } } }
+            }
+            reportextension 50100 EntryTreeExt extends EntryTree
+            {
+                dataset { modify(Outer) { trigger OnAfterAfterGetRecord() var H: Codeunit Helper; begin H.Mark(3); end; } }
+            }
+            xmlport 50100 EntryPort
+            {
+                schema { textelement(Root) { tableelement(Row; Entry) { textelement(Note) { trigger OnBeforePassVariable() var H: Codeunit Helper; begin H.Mark(4); end; } } } }
+            }
+            """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
@@ -110,6 +131,30 @@ public sealed class McpPathTests : IDisposable
                 Assert.False(failed, source);
                 Assert.Contains(expected, source);
             }
+            string marks = File.ReadAllText(Path.Join(folder, "Marks.al"));
+            string[] at = ["H.Mark(1)", "H.Mark(2)", "Seen: Integer", "H.Mark(3)", "H.Mark(4)"];
+            var marked = new List<string>();
+            foreach (var request in at.Select(s => (object)new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf(s), positionKind = "absolute" }))
+                marked.Add(Regex.Match((await call("location_to_prism_path", request)).Answer, "\"(prism:[^\"]+)\"").Groups[1].Value);
+            foreach (var trigger in new[] { "^OnAfterAfterGetRecord$", "^OnBeforePassVariable$" })
+                marked.Add(Regex.Match((await call("find_symbols", new { queryRegex = trigger })).Answer, "\"(prism:[^\"]+)\"").Groups[1].Value);
+            Assert.Equal(["prism:page/EntryList/area/Content/control/Main/control/KeyBox/trigger/OnValidate",
+                "prism:report/EntryTree/dataitem/Outer/dataitem/Inner/trigger/OnAfterGetRecord", "prism:codeunit/Helper/procedure/Mark/variable/Seen",
+                "prism:reportextension/EntryTreeExt/modify/Outer/trigger/OnAfterAfterGetRecord", "prism:xmlport/EntryPort/textelement/Root/tableelement/Row/textelement/Note/trigger/OnBeforePassVariable",
+                "prism:reportextension/EntryTreeExt/modify/Outer/trigger/OnAfterAfterGetRecord", "prism:xmlport/EntryPort/textelement/Note/trigger/OnBeforePassVariable"], marked);
+            foreach (var (path, expected) in marked.Zip(at.Append("H.Mark(3)").Append("H.Mark(4)")))
+            {
+                var (failed, source) = await call("get_source_code", new { prismPathUri = path });
+                Assert.False(failed, source);
+                Assert.Contains(expected, source);
+            }
+            var (markFailed, markReferences) = await call("find_references", new { prismPathUri = "prism:codeunit/Helper/procedure/Mark" });
+            Assert.False(markFailed, markReferences);
+            Assert.Contains("\"prism:reportextension/EntryTreeExt/modify/Outer/trigger/OnAfterAfterGetRecord\"", markReferences);
+            var (nowhere, nowhereAnswer) = await call("get_source_code", new { prismPathUri = "prism:codeunit/Worker/addlast/Nowhere/procedure/DoWork" });
+            Assert.True(nowhere);
+            Assert.Contains("not found", nowhereAnswer);
+
             var (_, fieldReferences) = await call("find_references", new { prismPathUri = "prism:table/Entry/field/Name" });
             Assert.Contains("""{"name":"ByName","prismPathUri":"prism:table/Entry/key/ByName","results":[{"lineNo":3,"lineText":"keys { key(ByName; Name) { } }"}]}""", fieldReferences);
 

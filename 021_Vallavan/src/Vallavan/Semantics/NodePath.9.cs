@@ -143,6 +143,7 @@ public abstract partial class NodePath
             XmlPortFieldElementStep s => DeclarationReference.NewXmlPortFieldElementDeclarationReference(s.item.node),
             XmlPortTextAttributeStep s => DeclarationReference.NewXmlPortTextAttributeDeclarationReference(s.item.node),
             XmlPortFieldAttributeStep s => DeclarationReference.NewXmlPortFieldAttributeDeclarationReference(s.item.node),
+            XmlPortTableElementStep s => DeclarationReference.NewXmlPortTableElementDeclarationReference(new TypedIdentifier(s.item.node.Name, s.item.node.TypeDefinition(ObjectSymbol, index))),
             // A group declares nothing, as an area does not: controls and actions are named
             // uniquely in their object, and their paths name no group.
             PageActionStep { item.node.Action: not ConcretePageAction.PageActionGroup } s => DeclarationReference.NewPageActionDeclarationReference(Vallavan.Syntax.Extensions.ActionName(s.item.node.Action)),

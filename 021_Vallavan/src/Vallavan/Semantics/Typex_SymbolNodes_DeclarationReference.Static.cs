@@ -483,11 +483,9 @@ public static partial class Typex_SymbolNodes_DeclarationReference
                 case DeclarationReference.ConstantReference: return NewValueSome(SymbolKind.Constant);
                 case DeclarationReference.NativeConstantReference: return NewValueSome(SymbolKind.NativeConstant);
                 case DeclarationReference.XmlPortTableElementDeclarationReference: return NewValueSome(SymbolKind.XmlPortTableElement);
-                // Text and field attributes both map to the same XmlPortAttribute kind, so the
-                // kind alone cannot tell them apart.
-                case DeclarationReference.XmlPortTextAttributeDeclarationReference: return NewValueSome(SymbolKind.XmlPortAttribute);
+                case DeclarationReference.XmlPortTextAttributeDeclarationReference: return NewValueSome(SymbolKind.XmlPortTextAttribute);
                 case DeclarationReference.XmlPortTextElementDeclarationReference: return NewValueSome(SymbolKind.XmlPortTextElement);
-                case DeclarationReference.XmlPortFieldAttributeDeclarationReference: return NewValueSome(SymbolKind.XmlPortAttribute);
+                case DeclarationReference.XmlPortFieldAttributeDeclarationReference: return NewValueSome(SymbolKind.XmlPortFieldAttribute);
                 case DeclarationReference.XmlPortFieldElementDeclarationReference: return NewValueSome(SymbolKind.XmlPortFieldElement);
                 case DeclarationReference.TriggerDeclarationReference: return NewValueSome(SymbolKind.Trigger);
                 case DeclarationReference.EventDeclarationReference: return NewValueSome(SymbolKind.Event);

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Immutable;
 using System.Globalization;
 using Microsoft.FSharp.Collections;
+using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Graph;
 using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 using Vallavan.Syntax.PrismPath;
+using Vallavan.Workspace;
 
 namespace Vallavan.Services.WorkspaceQuery
 {
@@ -41,10 +43,11 @@ namespace Vallavan.Services.WorkspaceQuery
 
     /// <summary>
     /// A named member of the object the prefix declares (or, for a trigger, of the field, control,
-    /// action or report data item it names or modifies), looked up in the symbol index
-    /// and expressed in that object's context. The controls and actions of an area are named
-    /// uniquely in their object, so a step after an area, or after a page extension's add or move,
-    /// is looked up in the object.
+    /// action, report data item or xmlport element it names or modifies; for a variable or parameter,
+    /// of the procedure or trigger it names), looked up in the symbol index
+    /// and expressed in that object's context. The controls and actions of an area or group, a data
+    /// item's data items and columns and an xmlport element's elements are named uniquely in their
+    /// object, so a step after these, or after an extension's add or move, is looked up in the object.
     /// </summary>
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
@@ -65,6 +68,9 @@ namespace Vallavan.Services.WorkspaceQuery
       if (prefix is not DeclarationReference.ObjectReference)
         return step.Kind == PrismPathStepKind.Trigger
           ? FindTriggerDeclaration(name, containerTriggers(node, prefix.Localize))
+          : step.Kind is PrismPathStepKind.Variable or PrismPathStepKind.Parameter
+            && prefix.Localize is DeclarationReference.ProcedureDeclarationReference or DeclarationReference.TriggerDeclarationReference
+          ? resolveLocal(step, name, node, prefix, symbols)
           : isArea(node, prefix.Localize)
             ? resolveDeclStep(step, TmpResult.NewDeclaration(DeclarationReference.NewObjectReference(node.QualifiedNameReference)), symbols, graphIndex, null)
             : FSharpResult<TmpResult, string>.NewError("A " + step.Kind + " step cannot follow: " + prefix.Localize);
@@ -115,8 +121,13 @@ namespace Vallavan.Services.WorkspaceQuery
           return ResolveModification(name, node, null);
         case PrismPathStepKind.Add or PrismPathStepKind.AddFirst or PrismPathStepKind.AddLast or PrismPathStepKind.AddBefore or PrismPathStepKind.AddAfter
           or PrismPathStepKind.MoveFirst or PrismPathStepKind.MoveLast or PrismPathStepKind.MoveBefore or PrismPathStepKind.MoveAfter:
-          // What a page extension adds or moves is named uniquely in its object, so the next step is looked up in the object.
-          return FSharpResult<TmpResult, string>.NewOk(prefixResult);
+          // What an extension adds or moves is named uniquely in its object, so the next step is looked up in the object,
+          // once the anchor is found as the Area step finds a name (or as a data item), in the base object or an extension the module sees.
+          return symbols.TryBasisObjectSymbol(symbol) is { IsValueSome: true } basis && basis.Item != symbol
+            && symbols.SearchWith(node.ModuleId, basis.Item, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<bool>>.FromConverter(n =>
+                 n.TryGetPageAction(name) != null || n.TryGetPageControl(name) != null || n.TryGetReportDataItem(name) != null ? FSharpOption<bool>.Some(true) : null)) != null
+            ? FSharpResult<TmpResult, string>.NewOk(prefixResult)
+            : FSharpResult<TmpResult, string>.NewError(step.Kind + " not found: " + name);
         case PrismPathStepKind.Lambda:
           // A runtime dispatch of the object: its node in the code graph's dispatch index.
           return graphIndex != null && graphIndex.Value.DispatchIndex.TryFindObjectLevelNode(name, symbol, symbols) is { IsSome: true } dispatch
@@ -127,16 +138,31 @@ namespace Vallavan.Services.WorkspaceQuery
       }
     }
 
-    // Whether a member reference names an area of the object's actions or layout.
+    // Whether a member reference names an area or a group of the object's actions or layout, a report or query data item or an xmlport element.
     static bool isArea(ObjectSymbolIndexNode node, DeclarationReference member) =>
       member.TryGetIdentifier is { } name && member switch
       {
-        DeclarationReference.PageActionDeclarationReference => node.TryGetPageAction(name.Value.Name) is { Value: PageActionAreaSymbolNode<SymbolContext> },
-        DeclarationReference.PageControlDeclarationReference => node.TryGetPageControl(name.Value.Name) is { Value: PageControlAreaSymbolNode<SymbolContext> },
+        DeclarationReference.PageActionDeclarationReference => node.TryGetPageAction(name.Value.Name) is { Value: PageActionAreaSymbolNode<SymbolContext> or PageActionGroupSymbolNode<SymbolContext> },
+        DeclarationReference.PageControlDeclarationReference => node.TryGetPageControl(name.Value.Name) is { Value: PageControlAreaSymbolNode<SymbolContext> or PageGroupControlSymbolNode<SymbolContext> },
+        DeclarationReference.ReportDataItemDeclarationReference or DeclarationReference.QueryDataItemDeclarationReference or DeclarationReference.XmlPortTableElementDeclarationReference
+          or DeclarationReference.XmlPortTextElementDeclarationReference or DeclarationReference.XmlPortFieldElementDeclarationReference => true,
         _ => false,
       };
 
-    // The triggers of the field, field modification, control, control change, action, action change or report data item a member reference names.
+    // A local variable or parameter of the procedure or trigger a member reference names, as the semantic analysis finds its name there.
+    static FSharpResult<TmpResult, string> resolveLocal(PrismPathStep step, string name, ObjectSymbolIndexNode node, DeclarationReference scope, WorkspaceSymbolIndex symbols)
+    {
+      ModuleItem<AlObject> body = FSharpAsync.RunSynchronously(Typex_WorkspaceSymbolIndex.LoadModuleItemAsync(symbols, node.Symbol), null, null);
+      DeclarationReference local = Vallavan.Semantics.PrismPath.PrismPathHelpers.tryNodePath(node.Symbol, scope.TryGetIdentifier.Value.Position.StartIndex, body) is { IsSome: true } path
+        ? SemanticAnalysis.EvaluateIdentifier(path.Item, new Identifier(name, new Position(0, 0, 0, 0)), symbols) : null;
+      return local is DeclarationReference.VariableDeclarationReference { Item2.IsLocal: true } && step.Kind == PrismPathStepKind.Variable
+        || local is DeclarationReference.ParameterDeclarationReference && step.Kind == PrismPathStepKind.Parameter
+        ? FSharpResult<TmpResult, string>.NewOk(TmpResult.NewDeclaration(DeclarationReference.NewExternalReference(node.QualifiedNameReference, local)))
+        : FSharpResult<TmpResult, string>.NewError(step.Kind + " not found: " + name);
+    }
+
+    // The triggers of the field, field modification, control, control change, action, action change, report data item,
+    // report data item modification or xmlport element a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
       FSharpOption<Identifier> name = member.TryGetIdentifier;
@@ -151,6 +177,12 @@ namespace Vallavan.Services.WorkspaceQuery
         DeclarationReference.PageActionDeclarationReference when node.TryGetPageAction(name.Value.Name) is { Value: IContainerSymbolNode<SymbolContext> a } => a.Triggers,
         DeclarationReference.PageActionChangeDeclarationReference when node.TryGetActionModification(name.Value.Name) is { } am => am.Value.Triggers,
         DeclarationReference.ReportDataItemDeclarationReference when node.TryGetReportDataItem(name.Value.Name) is { } d => d.Value.Triggers,
+        DeclarationReference.ReportModifyElementDeclarationReference when node.TryGetReportDataItemModification(name.Value.Name) is { } rm => rm.Value.Triggers,
+        DeclarationReference.XmlPortTableElementDeclarationReference when node.TryGetXmlPortTableElement(name.Value.Name) is { } xt => xt.Value.Triggers,
+        DeclarationReference.XmlPortTextElementDeclarationReference when node.TryGetXmlPortTextElement(name.Value.Name) is { } xe => xe.Value.Triggers,
+        DeclarationReference.XmlPortFieldElementDeclarationReference when node.TryGetXmlPortFieldElement(name.Value.Name) is { } xf => xf.Value.Triggers,
+        DeclarationReference.XmlPortTextAttributeDeclarationReference when node.TryGetXmlPortTextAttribute(name.Value.Name) is { } xa => xa.Value.Triggers,
+        DeclarationReference.XmlPortFieldAttributeDeclarationReference when node.TryGetXmlPortFieldAttribute(name.Value.Name) is { } xb => xb.Value.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }

@@ -1,4 +1,5 @@
 using System;
+using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Control;
 using Microsoft.FSharp.Core;
 using Vallavan.Basis;
@@ -53,6 +54,9 @@ namespace Vallavan.Services.WorkspaceQuery {
                 FSharpValueOption<(int, int)> declared = FSharpValueOption<(int, int)>.ValueNone;
                 if (identifier != null && owner.data.declarationSymbolIds.TryGetValue(identifier.Value.Position.StartIndex, out int symbolId))
                     declared = owner.TryDeclarationRange(symbolId);
+                // A local variable or parameter has no span in the index: it is read with its procedure or trigger.
+                if (declared.IsNone && declRef.Localize is DeclarationReference.VariableDeclarationReference { Item2.IsLocal: true } or DeclarationReference.ParameterDeclarationReference)
+                    return new LookUpSourceWorkflow(new PrismPath(ListModule.Take(path.Length - 1, path.Steps)), symbols, includeMetadata).Invoke(null);
                 if (declared.IsNone)
                     return AsyncPrimitives.MakeAsync(new ReadyResultC(FSharpResult<SourceQueryResult, string>.NewError(
                         "The index records no source span for " + path.ToUriString(false) + ".")));

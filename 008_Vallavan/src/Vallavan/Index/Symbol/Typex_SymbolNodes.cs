@@ -43,6 +43,7 @@ public static partial class Typex_SymbolNodes
             case SymbolKind.ModifyField:
             case SymbolKind.PageControlChange:
             case SymbolKind.PageActionChange:
+            case SymbolKind.ModifyElement:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Modify);
             case SymbolKind.Key:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Key);
@@ -71,12 +72,15 @@ public static partial class Typex_SymbolNodes
             case SymbolKind.QueryDataItem:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.DataItem);
             case SymbolKind.XmlPortTableElement:
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.TableElement);
             case SymbolKind.XmlPortTextElement:
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.TextElement);
             case SymbolKind.XmlPortFieldElement:
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Element);
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.FieldElement);
             case SymbolKind.XmlPortTextAttribute:
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.TextAttribute);
             case SymbolKind.XmlPortFieldAttribute:
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Attribute);
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.FieldAttribute);
             case SymbolKind.EnumValue:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.EnumValue);
             case SymbolKind.QueryFilter:
