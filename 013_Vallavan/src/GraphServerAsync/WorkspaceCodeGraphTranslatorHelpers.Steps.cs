@@ -763,7 +763,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             // The overload of the name that a call with the arguments takes (no arguments: the first).
             int? Target(int targetSymbol, string name, Expression arguments = null, Func<Expression, FSharpOption<TypeDefinition>> declaredType = null) =>
                 t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var overloads)
-                    ? overloads[SemanticAnalysis.OverloadIndex(overloads.ConvertAll(o => o.Parameters), arguments, declaredType)].Node : null;
+                    ? overloads[SemanticAnalysis.OverloadIndex(overloads.ConvertAll(o => o.Parameters), arguments, declaredType, index, symbol, targetSymbol)].Node : null;
             int? BuiltIn(string type, string name) =>
                 t.builtInFunctionIndex.TryGetValue(new TypeId(type), out var members) && members.TryGetValue(name, out var node) ? node : null;
 
@@ -798,8 +798,17 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 if (d.Body.Item1 is { } locals) AddVariables(scope, locals.Value.Item.Item2);
 
                 void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
-                FSharpOption<TypeDefinition> DeclaredType(Expression e) =>
-                    e is Expression.Identifier v && scope.TryGetValue(v.Item.Name, out var declared) && declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null;
+                // An argument's declared type, as name resolution types it: a variable's or parameter's, a field's of Rec's table (a name no variable) or of a record (Rec."No.").
+                FSharpOption<TypeDefinition> DeclaredType(Expression e) => e switch
+                {
+                    Expression.Identifier v when scope.TryGetValue(v.Item.Name, out var declared) => declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null,
+                    Expression.Identifier field => FieldType("Rec", field.Item),
+                    Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier record && b.Item.Item3 is Expression.Identifier field => FieldType(record.Item.Name, field.Item),
+                    _ => null,
+                };
+                FSharpOption<TypeDefinition> FieldType(string record, Identifier field) =>
+                    scope.TryGetValue(record, out var declared) && declared.Object is { Type: ObjectType.Table } table && index.TryObjectSymbol(symbol, table) is { IsSome: true } recordTable
+                        ? SemanticAnalysis.FieldType(item.ModuleId, recordTable.Item, field, index) : null;
 
                 // A call of a declaration: the flow, and the call's node (under the caller) naming it.
                 void Call(int? target, Identifier name)

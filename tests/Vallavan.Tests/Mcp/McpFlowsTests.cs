@@ -21,7 +21,9 @@ namespace Vallavan.Tests.Mcp;
 /// Report.Run runs a data item's OnAfterGetRecord (a path of its own too), which calls Knot's second overload; it runs a
 /// TableNo codeunit whose Rec.Modify modifies the table and calls an interface, whose procedure
 /// flows to its implementation; a page extension's added action and its modification of the page's
-/// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole.
+/// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
+/// local, a table's field and Rec's field flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
+/// Note; to Note().
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -40,9 +42,11 @@ public sealed class McpFlowsTests : IDisposable
                 {
                     field(1; Code; Code[20]) { }
                     field(2; "Hull Code"; Code[20]) { trigger OnValidate() var W: Codeunit Keeper; begin Knot; W.Knot; end; }
+                    field(3; Remark; Text[50]) { }
                 }
                 trigger OnInsert() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
                 local procedure Knot() begin Insert(true); end;
+                local procedure Jot() var K: Codeunit Keeper; begin K.Note(Remark); K.Note(Rec.Remark); end;
             }
             table 50101 "Honey Ledger" { fields { field(1; "Entry No."; Integer) { } } }
             tableextension 50100 "Beehive Ext" extends Beehive
@@ -76,6 +80,11 @@ public sealed class McpFlowsTests : IDisposable
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
                 procedure Knot(var Hive: Record Beehive) var Stamp: Interface IStamp; begin Codeunit.Run(Codeunit::Stamper, Hive); Stamp.Stamp(Hive); end;
                 local procedure Tally(Rec: RecordRef) begin Commit(); end;
+                procedure Note(Level: Integer) begin end;
+                procedure Note(Line: Text) begin end;
+                procedure Note() begin end;
+                local procedure Scrawl() var Line: Text[20]; begin Note(Line); end;
+                local procedure Tidy() begin Note; end;
 
                 [EventSubscriber(ObjectType::Table, Database::Beehive, 'OnAfterModifyEvent', '', false, false)]
                 local procedure OnHiveModified(var Rec: Record Beehive) begin end;
@@ -98,18 +107,23 @@ public sealed class McpFlowsTests : IDisposable
                 McpStartupReadiness.codeGraphReady(workspace, graphProvider, codeGraph, index, graph);
                 await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
                 await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
-                var found = new SortedSet<string>();
-                foreach (var start in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
-                    "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
-                    "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
+                async Task<IEnumerable<string>> Flows(string start, string direction)
                 {
-                    var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction = "out" } });
+                    var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction } });
                     var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
                     // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
                     string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
                     string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
-                    found.UnionWith(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)));
+                    return Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value));
                 }
+                var found = new SortedSet<string>();
+                foreach (var start in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
+                    "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
+                    "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
+                    found.UnionWith(await Flows(start, "out"));
+                // The flows into each overload of Keeper's Note.
+                foreach (var overload in new[] { "1", "2", "3" })
+                    found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -117,6 +131,8 @@ public sealed class McpFlowsTests : IDisposable
                 "PrintNow/OnAction -> Header/OnAfterGetRecord", "Header/OnAfterGetRecord -> Keeper/Knot", "Keeper/Knot -> Stamper/OnRun", "Stamper/OnRun -> Beehive/Modify",
                 "Keeper/Knot -> IStamp/Stamp", "IStamp/Stamp -> Hive Stamp/Stamp", "Hive Stamp/Stamp -> Beehive/Rename",
                 "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify" }.Except(flows[0]));
+            // A Text[20] local, the table's field and Rec's field take Note(Line: Text), Note; takes Note().
+            Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally

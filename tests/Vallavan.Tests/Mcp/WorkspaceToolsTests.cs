@@ -66,6 +66,26 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                 procedure Log(Line: Text; Level: Integer)
                 begin
                 end;
+
+                procedure Tell(Level: Integer) begin end;
+                procedure Tell(Line: Text) begin end;
+                procedure Tell(Code: Code[20]) begin end;
+                procedure Tell(Greeting: Record Greeting) begin end;
+                procedure Tell() begin end;
+
+                procedure Chat()
+                var
+                    Line: Text[20];
+                    Code: Code[10];
+                    Numbered: Record 50100 temporary;
+                    G: Record Greeting;
+                begin
+                    Tell(Line);
+                    Tell(G.Note);
+                    Tell(Code);
+                    Tell(Numbered);
+                    Tell;
+                end;
             }
 
             table 50101 Visit
@@ -73,7 +93,15 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                 fields
                 {
                     field(1; "No."; Integer) { }
+                    field(2; Remark; Text[30]) { }
                 }
+
+                procedure Chat()
+                var
+                    G: Codeunit Greeter;
+                begin
+                    G.Tell(Remark);
+                end;
             }
             """);
         Index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(Root);
@@ -169,12 +197,19 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         Assert.Equal(("Greet('World');", 16), (line.LineText, line.LineNo.Value));
 
         // A call of an overload is among that overload's references, not the first's.
-        async Task<IEnumerable<string>> Calls(string overload) =>
+        async Task<IEnumerable<string>> Calls(string overload, string procedure = "Log") =>
             Ok(await new FindReferencesTool(ws.Index, Serilog.Core.Logger.None).FindReferencesAsync(new FindReferencesMcpData.Request(
-                "prism:codeunit/Greeter/procedure/Log/overload/" + overload, null, null, null, null, null, null, null, null, null), default))
+                "prism:codeunit/Greeter/procedure/" + procedure + "/overload/" + overload, null, null, null, null, null, null, null, null, null), default))
             .Modules.Value.SelectMany(m => m.Objects).SelectMany(o => o.Declarations).SelectMany(d => d.Results).Select(r => r.LineText);
         Assert.Equal(["Log('Ran', 2);"], await Calls("2"));
         Assert.Equal(["Log('Ran');"], await Calls("1"));
+        // A Text[20] local, a table's field and a record's field fit Text, a Code[10] Code[20], a numbered
+        // temporary record its table's record; a name without parentheses takes the overload without parameters.
+        Assert.Empty(await Calls("1", "Tell"));
+        Assert.Equal(["G.Tell(Remark);", "Tell(G.Note);", "Tell(Line);"], (await Calls("2", "Tell")).Order());
+        Assert.Equal(["Tell(Code);"], await Calls("3", "Tell"));
+        Assert.Equal(["Tell(Numbered);"], await Calls("4", "Tell"));
+        Assert.Equal(["Tell;"], await Calls("5", "Tell"));
 
         // An object-level path finds a procedure's variable of the table type: the declaration is
         // itself the site, with no code line.

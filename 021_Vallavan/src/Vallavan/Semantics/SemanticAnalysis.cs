@@ -220,10 +220,13 @@ public static class SemanticAnalysis
     /// <summary>
     /// The overload a call takes, as an index into the overloads' parameter lists: the one with as many
     /// parameters as the call has arguments; where several have that count, the one whose parameter types
-    /// are the declared types of the arguments that have one (variables, parameters, fields); else, and
-    /// for a name that is no call (no arguments), the first.
+    /// the declared types of the arguments that have one (variables, parameters, fields) fit: Text any
+    /// Text and Code any Code whatever their length, a record a record of the same table (temporary or
+    /// not, named or numbered: the caller's reference and the callee's each resolved in its object), any
+    /// other the same type; else, and without arguments, the first.
     /// </summary>
-    public static int OverloadIndex(IReadOnlyList<ParameterDeclaration> overloads, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType)
+    public static int OverloadIndex(IReadOnlyList<ParameterDeclaration> overloads, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType,
+        WorkspaceSymbolIndex index, int caller, int callee)
     {
         if (arguments == null || overloads.Count < 2)
             return 0;
@@ -236,11 +239,18 @@ public static class SemanticAnalysis
                 continue;
             if (first < 0)
                 first = i;
-            if (args.Select((a, j) => declaredType(a) is not { } type || string.Equals(Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(type.Value),
-                    Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(parameters[j].TypeDefinition), StringComparison.OrdinalIgnoreCase)).All(m => m))
+            if (args.Select((a, j) => declaredType(a) is not { } type || Fits(type.Value, parameters[j].TypeDefinition)).All(m => m))
                 return i;
         }
         return Math.Max(first, 0);
+
+        bool Fits(TypeDefinition argument, TypeDefinition parameter) =>
+            (argument is TypeDefinition.TypeText && parameter is TypeDefinition.TypeText) || (argument is TypeDefinition.TypeCode && parameter is TypeDefinition.TypeCode)
+            || (argument is TypeDefinition.TypeRecord or TypeDefinition.TypeTemporaryRecord && parameter is TypeDefinition.TypeRecord or TypeDefinition.TypeTemporaryRecord
+                && index.TryObjectSymbol(caller, Extensions.__n4513c889cf724ffe3b16df8f(argument).Item) is { IsSome: true } table
+                && table.Equals(index.TryObjectSymbol(callee, Extensions.__n4513c889cf724ffe3b16df8f(parameter).Item)))
+            || string.Equals(Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(argument),
+                Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(parameter), StringComparison.OrdinalIgnoreCase);
     }
 
     static DeclarationReference FindLocal(ParameterDeclaration parameters, FSharpOption<VariableDeclarations> locals, Identifier id)
@@ -288,7 +298,7 @@ public static class SemanticAnalysis
     /// <summary>
     /// A procedure or field declared in the object, its base or one of its extensions that the
     /// module can see, wrapped with the object that declares it; of a procedure's overloads the one
-    /// the call takes (the first where the name is no call).
+    /// the call takes (a name without parentheses takes the one a call without arguments takes).
     /// </summary>
     static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
     {
@@ -298,9 +308,9 @@ public static class SemanticAnalysis
         {
             var procedures = node.GetProcedures(id.Name);
             if (!procedures.IsDefaultOrEmpty)
-                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[call == null ? 0
-                    : OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), Extensions.__n33b58a44e3c2127bae3c9f11(call.Item.Node.Arguments), a => DeclaredType(call, a, index))].Header)
-                    .Globalize(node.QualifiedNameReference));
+                return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(),
+                    call == null ? Expression.ExpressionEmpty : Extensions.__n33b58a44e3c2127bae3c9f11(call.Item.Node.Arguments), a => DeclaredType(call, a, index),
+                    index, call?.ObjectSymbol ?? objectSymbol, node.Symbol)].Header).Globalize(node.QualifiedNameReference));
             if (!isCall)
             {
                 var field = node.TryGetField(id.Name);
@@ -311,15 +321,26 @@ public static class SemanticAnalysis
         }));
     }
 
-    /// <summary>The declared type of a call's argument that names a variable, parameter or field; none for any other.</summary>
+    /// <summary>The declared type of a call's argument that names a variable, parameter or field, or a field of a record (Rec."No."); none for any other.</summary>
     static FSharpOption<TypeDefinition> DeclaredType(NodePath.CallStep call, Expression argument, WorkspaceSymbolIndex index) =>
-        argument is not Expression.Identifier name ? null : EvaluateIdentifier(call, name.Item, index).Localize switch
+        TypeOf(argument switch
         {
-            DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
-            DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
-            DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
+            Expression.Identifier name => EvaluateIdentifier(call, name.Item, index),
+            Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item3 is Expression.Identifier member => EvaluateIdentifier(call.AddExpressionContext(b), member.Item, index),
             _ => null,
-        };
+        });
+
+    /// <summary>The declared type of a field of the table, as an argument naming it has it (for the code graph).</summary>
+    internal static FSharpOption<TypeDefinition> FieldType(Guid moduleId, int table, Identifier field, WorkspaceSymbolIndex index) =>
+        TypeOf(TryFindMember(moduleId, table, field, false, index)?.Value);
+
+    static FSharpOption<TypeDefinition> TypeOf(DeclarationReference declaration) => declaration?.Localize switch
+    {
+        DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
+        DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
+        DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
+        _ => null,
+    };
 
     /// <summary>A control (or an action) of the page, its base or one of its extensions that the module can see.</summary>
     static FSharpOption<DeclarationReference> TryFindControl(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index, bool action = false)
