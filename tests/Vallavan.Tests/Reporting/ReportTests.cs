@@ -79,11 +79,13 @@ public class ReportTests
     public async Task ObjectDependenciesCsvNamesSourceKindAndTarget()
     {
         string root = Write();
+        File.WriteAllText(Path.Combine(root, "Relation.al"), "table 50108 Salutation { fields { field(1; Greeting; Code[20]) { TableRelation = Greeting.Code; } } }\n");
         try
         {
             string[] lines = File.ReadAllLines(await ReportAsync(ReportKind.ObjectDependencies, root, "dependencies.csv"));
             Assert.Equal("SourceObjectType,SourceNamespace,SourceObjectName,DependencyKind,TargetObjectType,TargetNamespace,TargetObjectName", lines[0]);
             Assert.Contains("TableExtension,,Greeting Ext,Extension,Table,,Greeting", lines.Skip(1));
+            Assert.Contains("Table,,Salutation,TableRelationProperty,Table,,Greeting", lines.Skip(1));
             Assert.Contains(lines.Skip(1), l => l.StartsWith("Codeunit,,Caller,") && l.EndsWith(",Codeunit,,Greeter"));
         }
         finally
@@ -254,6 +256,7 @@ public class ReportTests
                     Json.Add('No', 1);
                     ToJson().WriteTo(Body);
                     Parts := Format(Body).Split(',');
+                    Body := Body.Trim().ToUpper();
                     Info.ErrorType := ErrorType::Client;
                     Info.ErrorType := ErrorType::Clent;
                 end;
@@ -276,12 +279,13 @@ public class ReportTests
               "dependencies": [ { "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" } ] }
             """);
         File.WriteAllText(Path.Combine(ws, "Ext", "Ext.al"), """
-            page 50200 "Thing Lines" { PageType = ListPart; SourceTable = Thing; layout { area(Content) { repeater(Lines) { field(Status; Rec.Status) { } } } } }
+            page 50200 "Thing Lines" { PageType = ListPart; SourceTable = Thing; layout { area(Content) { repeater(Lines) { field(Status; Rec.Status) { } } } } procedure Reload() begin end; }
             page 50201 "Plant Card"
             {
                 SourceTable = Plant;
                 layout { area(Content) { field(NameBox; Rec.Name) { } part(Lines; "Thing Lines") { SubPageLink = Status = field(Stage); } } }
                 actions { area(Processing) { action(Things) { RunObject = page "Thing Lines"; RunPageLink = Status = field(Stage); } } }
+                trigger OnAfterGetRecord() begin CurrPage.Lines.Page.Reload(); CurrPage.Lines.Page.Update(false); CurrPage.Lines.Page.Relaod(); end;
             }
             tableextension 50204 PlantExt extends Plant { trigger OnAfterInsert() begin Rec.Modify(false); xRec.Name := ''; end; }
             pageextension 50205 PlantCardExt extends "Plant Card"
@@ -359,8 +363,9 @@ public class ReportTests
             Assert.Equal(0, await RunAsync(ReportKind.UnresolvedNames, workspace, output));
             string[][] rows = ReadTsv(output)[1..];
             // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme, the missing procedure, field, local call, object
-            // ErrorType and option value, the query's Totl; not a named return value, a member of a call's result, Rec in a TableNo codeunit.
-            Assert.Equal(new[] { "Clent", "Descriptin", "Hgh", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
+            // ErrorType and option value, the query's Totl, the part's page's Relaod; not a named return value, a member of a call's result
+            // (a built-in's on a value too), a procedure or built-in of a part's page, Rec in a TableNo codeunit.
+            Assert.Equal(new[] { "Clent", "Descriptin", "Hgh", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Relaod", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
         }

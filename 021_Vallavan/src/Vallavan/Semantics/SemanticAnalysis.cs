@@ -51,11 +51,7 @@ public static class SemanticAnalysis
         if (path is NodePath.DotStep dot && Same(dot.Item.Node.Rhs, id))
         {
             FSharpOption<ScopeModule.Scope> scope = eyu(path, dot.Item.Node.Lhs, index);
-            // A member of a built-in call's result (Format(X).Split(',')) is a built-in, as a member of a value of a non-object type is.
             return scope != null ? ResolveMember(path, scope.Value, id, isCall || dot.Item.Node.IsCallSyntax, index, called)
-                : dot.Item.Node.Lhs is Expression.Call result
-                    && EvaluateIdentifier(path.AddExpressionContext(result), result.Item.Item1, index) is DeclarationReference.BuiltInFunctionDeclarationReference
-                ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
                 : DeclarationReference.NewErrorReference(UnresolvedReason.ScopeNotFound);
         }
         if (path is NodePath.ScopeStep sc && sc.Item.Node.Rhs is Expression.Identifier rhs && Same(rhs.Item, id))
@@ -333,6 +329,12 @@ public static class SemanticAnalysis
                 : null));
     }
 
+    /// <summary>The page a part control of the page (of its base or an extension its module sees) shows: CurrPage.Lines.Page.</summary>
+    internal static FSharpValueOption<int> TryPartPage(int page, Identifier control, WorkspaceSymbolIndex index) =>
+        TryFindControl(index.ModuleId(page), page, control, index)?.Value.Localize is DeclarationReference.PageControlDeclarationReference { item.Content: { } part }
+            && index.TryContextFreeObjectSymbol(part.Value) is { IsSome: true } partPage && index.Type(partPage.Item) == ObjectType.Page
+            ? partPage : FSharpValueOption<int>.ValueNone;
+
     /// <summary>A data item of the report (a report extension's: of its base report) or of one of its extensions that the module can see.</summary>
     static FSharpOption<DeclarationReference> TryFindDataItem(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index)
     {
@@ -553,6 +555,13 @@ public static class SemanticAnalysis
                 return Typed(nodePath.TryTypeDefinition(report.item, index), referrer, null, index);
             case DeclarationReference.PageControlDeclarationReference control:
                 return FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateControl(control.item.Identifier, control.item.Content));
+            // A part control's Page is the part's page (CurrPage.Lines.Page.Refresh(): a control of this object's page); the result of another built-in
+            // (Format(X).Split(','), Txt.Trim().ToUpper()) a value of no known type, whose members are built-ins.
+            case DeclarationReference.BuiltInFunctionDeclarationReference builtIn:
+                return NameIs(builtIn.item1, "Page") && builtIn.item2 != null && ScopeModule.MatchControlScope(builtIn.item2.Value) is { IsSome: true } part
+                    && TryPartPage(nodePath.ObjectSymbol, part.Item.Item1, index) is { IsSome: true } partPage
+                    ? Typed(nodePath.TryTypeDefinition(partPage.Item, index), partPage.Item, null, index)
+                    : FSharpOption<ScopeModule.Scope>.Some(ScopeModule.Scope.CreateTyped((FSharpOption<TypeDefinition>)null, referrer, null, index));
             default:
                 return null;
         }

@@ -122,11 +122,12 @@ public sealed partial class WorkspaceSymbolIndexBuilder
                 switch (result)
                 {
                     case ObjectDependencyResult.Dependency dependency:
-                        ObjectGraphNode target = dependency.Item1.Node;
-                        if (target is ObjectGraphNode.Syntactic syntactic
-                            && ObjectSymbolizer.TryObjectSymbol(context, symbol, syntactic.item) is { IsValueSome: true } resolved)
-                            target = ObjectGraphNode.NewSymbolic(resolved.Item);
-                        AddUsing(symbol, dependency.Item1.Kind, target);
+                        AddResolvedUsing(symbol, dependency.Item1.Kind, dependency.Item1.Node);
+                        break;
+                    // A relation's table is the first name of Table or Table.Field.
+                    case ObjectDependencyResult.TableRelation relation:
+                        AddResolvedUsing(symbol, ObjectDependencyKind.TableRelationProperty, ObjectGraphNode.NewSyntactic(new ObjectReference(ObjectType.Table,
+                            Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(relation.tableOrField.Identifiers[0]))))));
                         break;
                     case ObjectDependencyResult.PotentialEnumReference enumReference:
                         if (!objectsWithPotentialEnumReferences.TryGetValue(enumReference.Item, out HashSet<int> users))
@@ -146,6 +147,14 @@ public sealed partial class WorkspaceSymbolIndexBuilder
         }
 
         ambiguousObjectDependencyResultsTemp.Clear();
+
+        void AddResolvedUsing(int source, ObjectDependencyKind kind, ObjectGraphNode target)
+        {
+            if (target is ObjectGraphNode.Syntactic syntactic
+                && ObjectSymbolizer.TryObjectSymbol(context, source, syntactic.item) is { IsValueSome: true } resolved)
+                target = ObjectGraphNode.NewSymbolic(resolved.Item);
+            AddUsing(source, kind, target);
+        }
     }
 
     internal void AddUsing(int source, ObjectDependencyKind kind, ObjectGraphNode target)
