@@ -75,8 +75,9 @@ internal sealed class CodeGraph
 
     /// <summary>Breadth-first walk from start, each node queued once: every edge between reached
     /// nodes, with one past the depth of the node it leaves; once limit nodes are reached, the
-    /// nodes with neighbours not yet reached are frontier nodes with the count of those.</summary>
-    internal IEnumerable<object> Explore(int start, bool outward, int limit, string predicate)
+    /// nodes with neighbours not yet reached are frontier nodes with the count of those. A node at
+    /// maxDepth is not walked: with neighbours, it is a frontier node with their count.</summary>
+    internal IEnumerable<object> Explore(int start, bool outward, int limit, int? maxDepth, string predicate)
     {
         var depth = new Dictionary<int, int> { [start] = 0 };
         var queue = new Queue<int>();
@@ -84,6 +85,12 @@ internal sealed class CodeGraph
         while (queue.Count > 0)
         {
             var node = queue.Dequeue();
+            if (depth[node] >= maxDepth)
+            {
+                var unwalked = Next(predicate, node, outward).Count;
+                if (unwalked > 0) yield return new { Node = node, ObjectCount = unwalked };
+                continue;
+            }
             foreach (var next in Next(predicate, node, outward))
             {
                 if (!depth.ContainsKey(next))

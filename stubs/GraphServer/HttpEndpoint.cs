@@ -1,7 +1,7 @@
 // Stand-in for the HTTP side of the code graph server (graph-server-main.jar, not in the
 // repository), on 127.0.0.1 only. Under /{dataset}/ it answers what part 013's clients send:
 //   POST|GET query            SPARQL (application/sparql-query body, or query=), run by dotNetRdf
-//   GET explore               startNodeId, direction (In|Out), limit, predicateUri
+//   GET explore               startNodeId, direction (In|Out), limit, predicateUri, maxDepth (optional)
 //   GET shortestPath          startNodeId, endNodeId, predicateUri
 //   GET graphNodePath         nodeId: the node's path up its containers
 //   POST graphNodePath        a JSON array of node ids: one path each
@@ -33,7 +33,7 @@ internal static class HttpEndpoint
         app.MapPost(root + "/query", async (HttpContext context) => await sparql.AnswerAsync(context));
         app.MapGet(root + "/query", async (HttpContext context) => await sparql.AnswerAsync(context));
 
-        app.MapGet(root + "/explore", (int startNodeId, string direction, int limit, string predicateUri) =>
+        app.MapGet(root + "/explore", (int startNodeId, string direction, int limit, string predicateUri, int? maxDepth) =>
         {
             var outward = direction switch
             {
@@ -41,7 +41,7 @@ internal static class HttpEndpoint
                 "In" => false,
                 _ => throw new BadHttpRequestException("direction must be In or Out"),
             };
-            return Json(graph.Explore(startNodeId, outward, limit, predicateUri).ToList());
+            return Json(graph.Explore(startNodeId, outward, limit, maxDepth, predicateUri).ToList());
         });
 
         app.MapGet(root + "/shortestPath", (int startNodeId, int endNodeId, string predicateUri) =>

@@ -278,8 +278,9 @@ namespace GraphServerAsync
                 // because the explore endpoint always receives a limit parameter.
                 int limitValue = limit != null ? limit.Value : 100000000;
                 Uri requestUri = UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(UrisModule.op_AmpEquals(Client.serverInfo.uri("explore"), "startNodeId", (object)originNode), "direction", (object)directionText), "limit", (object)limitValue), "predicateUri", (object)new Uri(string.Concat(RdfNamespaces.al.uri, Vallavan.Graph.SemanticMeta.edgeLabels.Literal(EdgeLabel.ProceduralFlow))));
-                // maxDepth is carried past the request into the reader because the filter is
-                // applied per element after download.
+                // maxDepth goes to the server, which leaves edges beyond it unwalked and marks the nodes
+                // at it frontier; it is carried into the reader too, which drops any edge beyond it.
+                if (maxDepth != null) requestUri = UrisModule.op_AmpEquals(requestUri, "maxDepth", (object)maxDepth.Value);
                 return AsyncSeqExtensions.asyncSeq.Bind<Stream, Vallavan.Graph.GraphSearchStep>(Client.httpGetAsync(requestUri), new ProceduralResponseReader(maxDepth, span, cancellationToken));
             }
         }
@@ -317,8 +318,7 @@ namespace GraphServerAsync
                 // integers or the element falls through to the frontier check below.
                 if (TryGetInt(elem, "Source", out int source) && TryGetInt(elem, "Target", out int target) && TryGetInt(elem, "Depth", out int depth))
                 {
-                    // Depth filtering happens on the client: the server is not given maxDepth, so
-                    // out-of-range edges are still streamed and then dropped here.
+                    // Edges beyond maxDepth are dropped here, whether or not the server honoured it.
                     return App.Comparison.AsyncContinuationHelpers.IsWithinDepth(maxDepth, depth)
                         ? AsyncSeq.singleton<Vallavan.Graph.GraphSearchStep>(Vallavan.Graph.GraphSearchStep.NewTraversal(source, target, depth))
                         : AsyncSeq.empty<Vallavan.Graph.GraphSearchStep>();

@@ -495,8 +495,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// A declaration of an object: a procedure, an object trigger, a page action, a field, field
-    /// modification, page control, control modification, action modification or report data item
-    /// that has triggers, or one of their triggers.
+    /// modification, page control, control modification, action modification, report data item, data
+    /// item modification or xmlport element or attribute that has triggers, or one of their triggers.
     /// </summary>
     sealed record TranslatedDeclaration(NodeLabel Label, EdgeLabel Edge, Identifier Identifier, TranslatedDeclaration Parent,
         FSharpList<Annotation> Annotations, ParameterDeclaration Parameters, Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>> Body)
@@ -558,7 +558,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case PageActionArea._PageActionArea area: Actions(area.Item.Item2); break;
             }
         }
-        // A field, field modification, control, control or action modification or data item holds its triggers, as an action does.
+        // A field, field modification, control, control or action modification, data item, data item modification or xmlport element holds its triggers, as an action does.
         void Holder(NodeLabel label, EdgeLabel edge, Identifier name, Property properties)
         {
             var at = result.Count;
@@ -625,6 +625,29 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case ReportDataItemElement.ReportElementCase { Item: ReportElement.DataItem d }: DataItem(d.Item); break;
             }
         }
+        // A report extension's added data items and its data item modifications.
+        void DataSetChanges(DataSetChange c)
+        {
+            switch (c)
+            {
+                case DataSetChange.DataSetChangeSequence s: DataSetChanges(s.Item.Item1); DataSetChanges(s.Item.Item2); break;
+                case DataSetChange._DataSetChange { Item.Item1: ConcreteDataSetChange.AddDataItems add }: foreach (var d in Extensions.unpackList(add.Item.Item3)) DataItem(d); break;
+                case DataSetChange._DataSetChange { Item.Item1: ConcreteDataSetChange.Modify m }: Holder(NodeLabel.ModifyDataItem, EdgeLabel.DataSetChange, m.Item.Item1, m.Item.Item2); break;
+            }
+        }
+        // An xmlport element or attribute, then the ones nested in it.
+        void XmlPortNodes(XmlPortNode n)
+        {
+            switch (n)
+            {
+                case XmlPortNode.XmlPortNodeSequence s: XmlPortNodes(s.Item.Item1); XmlPortNodes(s.Item.Item2); break;
+                case XmlPortNode._XmlPortNode { Item.Item1: AbstractXmlPortNode.TableElement e }: Holder(NodeLabel.TableElement, EdgeLabel.Node, e.Item.Item1, e.Item.Item4); XmlPortNodes(e.Item.Item3); break;
+                case XmlPortNode._XmlPortNode { Item.Item1: AbstractXmlPortNode.TextElement e }: Holder(NodeLabel.TextElement, EdgeLabel.Node, e.Item.Item1, e.Item.Item3); XmlPortNodes(e.Item.Item2); break;
+                case XmlPortNode._XmlPortNode { Item.Item1: AbstractXmlPortNode.FieldElement e }: Holder(NodeLabel.FieldElement, EdgeLabel.Node, e.Name, e.Properties); XmlPortNodes(e.Children); break;
+                case XmlPortNode._XmlPortNode { Item.Item1: AbstractXmlPortNode.TextAttribute a }: Holder(NodeLabel.TextAttribute, EdgeLabel.Node, a.Item.Item1, a.Item.Item2); break;
+                case XmlPortNode._XmlPortNode { Item.Item1: AbstractXmlPortNode.FieldAttribute a }: Holder(NodeLabel.FieldAttribute, EdgeLabel.Node, a.Name, a.Properties); break;
+            }
+        }
 
         try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
         if (o is AlObject.Table table) Fields(table.Item3.Item2.Item.Item1);
@@ -634,6 +657,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         if (o is AlObject.Page page && page.Item3.Item3 is { } pageActions) Areas(pageActions.Value.Item.Item1);
         if (o is AlObject.PageExtension { Item4.Item3: { } actionChanges }) ActionChanges(actionChanges.Value.Item);
         if (o is AlObject.Report { Item3.Item2: { } dataSet }) foreach (var d in Extensions.unpackList(dataSet.Value.Item.Item1)) DataItem(d);
+        if (o is AlObject.ReportExtension { Item4.Item2: { } dataSetChanges }) DataSetChanges(dataSetChanges.Value.Item);
+        if (o is AlObject.XmlPort { Item3.Item2: { } schema }) XmlPortNodes(schema.Value.Item.Item1);
         if (o is AlObject.PageExtension or AlObject.Table or AlObject.TableExtension or AlObject.Page or AlObject.Report
             or AlObject.ReportExtension or AlObject.Codeunit or AlObject.Query or AlObject.XmlPort or AlObject.Interface)
             Procedures(Extensions.GetProcedure(o));
@@ -645,8 +670,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// Syntax graph of one object: its declarations under the object node (or, for the trigger of an
-    /// action, field, control or data item, under it), recorded by local key and by name for name
-    /// resolution (a name's overloads in declaration order, the object's and its data items' triggers).
+    /// action, field, control, data item or xmlport element, under it), recorded by local key and by name
+    /// for name resolution (a name's overloads in declaration order, the triggers running the object runs:
+    /// its own, its data items', data item modifications' and xmlport elements').
     /// </summary>
     static void TranslateObjectSyntax(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -673,7 +699,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 foreach (var a in d.Annotations) WriteAnnotation(w, node, a);
                 keys[d.LocalKey] = node;
                 var name = d.Label == NodeLabel.Procedure ? d.Identifier.Name
-                    : d.Label == NodeLabel.Trigger && d.Parent is null or { Label: NodeLabel.ReportDataItem } ? ObjectTriggerKey(d.Identifier.Name) : null;
+                    : d.Label == NodeLabel.Trigger && d.Parent is null or { Label: NodeLabel.ReportDataItem or NodeLabel.ModifyDataItem or NodeLabel.TableElement
+                        or NodeLabel.TextElement or NodeLabel.FieldElement or NodeLabel.TextAttribute or NodeLabel.FieldAttribute } ? ObjectTriggerKey(d.Identifier.Name) : null;
                 if (name is not null) (names.TryGetValue(name, out var overloads) ? overloads : names[name] = new()).Add((node, d.Parameters));
             }
             indices[symbol] = keys;
@@ -691,14 +718,18 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    /// <summary>Object triggers (and a report's data items' triggers) are kept beside the procedures under a key no procedure name takes.</summary>
+    /// <summary>Object triggers (and those of a report's data items, a report extension's data item modifications, an xmlport's elements) are kept beside the procedures under a key no procedure name takes.</summary>
     static string ObjectTriggerKey(string trigger) => "trigger " + trigger;
 
-    /// <summary>The triggers running an object runs: a codeunit's OnRun, a page's triggers, a report's and its data items'.</summary>
+    /// <summary>
+    /// The triggers running an object runs: a codeunit's OnRun, a page's triggers, a report's and its data items',
+    /// an xmlport's and its elements', and those of the object's extensions (as a table's manipulations run its extensions' triggers).
+    /// </summary>
     static IEnumerable<int> ObjectRunTriggers(WorkspaceCodeGraphTranslator t, int symbol) =>
-        t.declarationNames.TryGetValue(symbol, out var names) ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : [];
+        t.options.SymbolIndex.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => t.declarationNames.TryGetValue(o, out var names)
+            ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : []);
 
-    /// <summary>The object of the type named by Codeunit::X, Report::"X", Page::X or by its number.</summary>
+    /// <summary>The object of the type named by Codeunit::X, Report::"X", Page::X, Xmlport::X or by its number.</summary>
     static ObjectReference ObjectArgument(ObjectType type, Expression e) => e switch
     {
         Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon && b.Item.Item3 is Expression.Identifier name =>
@@ -736,8 +767,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// Name resolution of one object: a flow from each declaration to what its code calls (the overload
     /// of its own procedures, of procedures of the objects its variables name, that the call takes
     /// (SemanticAnalysis.OverloadIndex); a record's reads, renames and its insert/modify/delete with or
-    /// without its trigger, its fields' validations, Commit; the triggers Codeunit.Run, Report.Run or
-    /// Page.Run runs), from a page action (or action modification) to its trigger, from an interface's
+    /// without its trigger, its fields' validations, Commit; the triggers Codeunit.Run, Report.Run,
+    /// Page.Run or Xmlport.Run runs), from a page action (or action modification) to its trigger, from an interface's
     /// procedure to the same-named procedure of each codeunit implementing it, from each event publisher
     /// or table database event to the subscribers in this object, to a table's triggers from the
     /// manipulations that run them, and to a field's validate triggers from its validation.
@@ -815,8 +846,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 {
                     var method = methodName.Name;
                     // Codeunit.Run(Codeunit::X) runs X's OnRun trigger, Report.Run or RunModal(Report::X) X's triggers and
-                    // its data items', Page.Run or RunModal(Page::X) X's triggers.
-                    if (variable.ToUpperInvariant() is "CODEUNIT" or "REPORT" or "PAGE" && method.ToUpperInvariant() is "RUN" or "RUNMODAL"
+                    // its data items', Page.Run or RunModal(Page::X) X's triggers, Xmlport.Run(Xmlport::X) X's and its elements'.
+                    if (variable.ToUpperInvariant() is "CODEUNIT" or "REPORT" or "PAGE" or "XMLPORT" && method.ToUpperInvariant() is "RUN" or "RUNMODAL"
                         && ObjectArgument(Enum.Parse<ObjectType>(variable, true), arguments.EnumerateArguments().FirstOrDefault()) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
                     {
                         foreach (var trigger in ObjectRunTriggers(t, run.Item)) Flow(trigger);

@@ -22,6 +22,8 @@ namespace Vallavan.Tests.Mcp;
 /// TableNo codeunit whose Rec.Modify modifies the table and calls an interface, whose procedure
 /// flows to its implementation; a page extension's added action and its modification of the page's
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole.
+/// A report extension's added data item and its modify(Header) run with the report, an xmlport's
+/// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -71,6 +73,10 @@ public sealed class McpFlowsTests : IDisposable
             codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
             interface IStamp { procedure Stamp(var Hive: Record Beehive); }
             codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
+            reportextension 50160 "Hive Report Ext" extends "Hive Report" { dataset { addlast(Header) { dataitem(Cell; "Honey Ledger") { trigger OnAfterGetRecord() var C: Codeunit Comb; begin C.Fill(); end; } }
+                modify(Header) { trigger OnBeforePreDataItem() var C: Codeunit Comb; begin C.Seal(); end; } } }
+            xmlport 50160 "Hive Export" { schema { textelement(Root) { tableelement(HiveRow; Beehive) { fieldelement(HullNo; HiveRow."Hull Code") { trigger OnBeforePassField() var C: Codeunit Comb; begin C.Drain(); end; } } } } }
+            codeunit 50160 Comb { procedure Fill() begin end; procedure Seal() begin end; procedure Drain() begin end; procedure Export() begin Xmlport.Run(Xmlport::"Hive Export"); end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -99,16 +105,19 @@ public sealed class McpFlowsTests : IDisposable
                 await using var app = await McpHost.startHttpServerAsync(workspace, graphProvider, "http://127.0.0.1:0", codeGraph, licensed, McpUpdateCheckSource.NotChecked, Serilog.Log.Logger);
                 await using var client = await McpClient.CreateAsync(new HttpClientTransport(new HttpClientTransportOptions { Endpoint = new Uri(app.Urls.First()) }));
                 var found = new SortedSet<string>();
-                foreach (var start in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
+                foreach (var (start, maxDepth) in new[] { "page/Beehive%20Card/control/HullBox/trigger/OnValidate", "page/Beehive%20Card/action/PrintNow/trigger/OnAction",
                     "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
-                    "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
+                    "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord",
+                    "reportextension/Hive%20Report%20Ext/dataitem/Cell/trigger/OnAfterGetRecord", "codeunit/Comb/procedure/Export" }.Select(s => (s, int.MaxValue))
+                    .Append(("page/Beehive%20Card/action/PrintNow/trigger/OnAction", 1)))
                 {
-                    var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction = "out" } });
+                    var result = await client.CallToolAsync("find_flows", new Dictionary<string, object?> { ["request"] = new { prismPathUri = "prism:" + start, direction = "out", maxDepth } });
                     var turtle = JsonNode.Parse(result.StructuredContent.ToString())!["result"]!["data"]!["turtleData"]!.GetValue<string>();
                     // Each node as its container's name and its own (Beehive/Modify), each flow as "source -> target".
                     string name(string id) => Regex.Match(turtle, $"aln:{id} :name \"([^\"]*)\"").Groups[1].Value;
                     string node(string id) => name(Regex.Match(turtle, $@"aln:(\d+) :contains aln:{id} ").Groups[1].Value) + "/" + name(id);
                     found.UnionWith(Regex.Matches(turtle, @"aln:(\d+) :proceduralFlow aln:(\d+) ").Select(m => node(m.Groups[1].Value) + " -> " + node(m.Groups[2].Value)));
+                    found.UnionWith(Regex.Matches(turtle, @"aln:(\d+) tool:unexplored true").Select(m => "unexplored " + node(m.Groups[1].Value)));
                 }
                 flows.Add(found.ToList());
             }
@@ -116,7 +125,10 @@ public sealed class McpFlowsTests : IDisposable
                 "Hull Code/OnValidate -> Keeper/Knot", "Beehive Ext/OnAfterInsert -> Beehive/Modify", "Beehive/OnAfterModifyEvent -> Keeper/OnHiveModified",
                 "PrintNow/OnAction -> Header/OnAfterGetRecord", "Header/OnAfterGetRecord -> Keeper/Knot", "Keeper/Knot -> Stamper/OnRun", "Stamper/OnRun -> Beehive/Modify",
                 "Keeper/Knot -> IStamp/Stamp", "IStamp/Stamp -> Hive Stamp/Stamp", "Hive Stamp/Stamp -> Beehive/Rename",
-                "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify" }.Except(flows[0]));
+                "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify",
+                "PrintNow/OnAction -> Cell/OnAfterGetRecord", "Cell/OnAfterGetRecord -> Comb/Fill", "PrintNow/OnAction -> Header/OnBeforePreDataItem", "Header/OnBeforePreDataItem -> Comb/Seal",
+                "Comb/Export -> HullNo/OnBeforePassField", "HullNo/OnBeforePassField -> Comb/Drain",
+                "unexplored Header/OnAfterGetRecord", "unexplored Cell/OnAfterGetRecord", "unexplored Header/OnBeforePreDataItem" }.Except(flows[0]));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
