@@ -112,7 +112,7 @@ internal static class ReferenceClosures
     };
 
     /// <summary>
-    /// The line of every code-level usage and key field list in its file, keyed by the object and
+    /// The line of every usage lineIdentifier places in its file, keyed by the object and
     /// the usage's line as the parser gives it, and the text of those lines; objects whose file cannot be read are
     /// left out, so their usages carry no line.
     /// </summary>
@@ -156,8 +156,9 @@ internal static class ReferenceClosures
                     var position = usage.Item.Position;
                     string name = usage.Item.Name;
                     // The parser counts positions from the object's start; a position that already
-                    // points at the name in the file is taken as it is.
-                    int index = objectStart + position.StartIndex;
+                    // points at the name in the file is taken as it is; a line with no start is
+                    // counted from the object's first line.
+                    int index = position.StartIndex < 0 ? lineStartAfter(text, objectStart, position.Line) : objectStart + position.StartIndex;
                     if (!matchesAt(text, index, name) && matchesAt(text, position.StartIndex, name))
                         index = position.StartIndex;
                     if (index < 0 || index > text.Length)
@@ -171,6 +172,13 @@ internal static class ReferenceClosures
                 }
             }
             return table;
+        }
+
+        static int lineStartAfter(string text, int index, int lines)
+        {
+            for (; lines > 0 && index >= 0; lines--)
+                index = text.IndexOf('\n', index) is int newline and >= 0 ? newline + 1 : -1;
+            return index;
         }
 
         static bool matchesAt(string text, int index, string name) =>
@@ -188,18 +196,22 @@ internal static class ReferenceClosures
     }
 
     /// <summary>
-    /// The identifier a usage's line is found by: the name used in a procedure or trigger; for a
-    /// key's field list the key; for a usage a page control's line places (field(Copies; Rec.Copies))
-    /// the control's name on that line.
+    /// The identifier a usage's line is found by: the name used in a procedure, trigger or property
+    /// (tabledata Patient = RIMD), else the property's name (SourceTable); else the name of the
+    /// declaration the usage sits in (a key for its field list, a page control, a query data item or
+    /// column, a report column); else, for a usage placed by its line alone (a page extension's
+    /// addafter(AdmitNow)), that line, with no name and no start.
     /// </summary>
     internal static FSharpValueOption<Vallavan.Syntax.Identifier> lineIdentifier(Link link) =>
         UsageForest.usageOf(UsageForest.split(link).Item1) is { IsSome: true } usage ? usage
-        : UsageForest.declarationOf(link) is not { IsSome: true } d ? FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone
-        : d.Item.Item1 is DeclarationReference.KeyDeclarationReference key ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(key.Item)
-        : UsageForest.split(link).Item1 is Link.CodeLineLink && d.Item.Item1 is DeclarationReference.PageControlDeclarationReference && d.Item.Item1.TryGetIdentifier is { } control
-            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(control.Value) : FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone;
+        : UsageForest.split(link).Item1 is Link.PropertyLink property
+            ? property.innerIdentifier.IsSome ? property.innerIdentifier : FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(property.declarationIdentifier)
+        : UsageForest.declarationOf(link) is { IsSome: true } d && d.Item.Item1.TryGetIdentifier is { } declared ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(declared.Value)
+        : UsageForest.split(link).Item1 is Link.CodeLineLink line
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(new Vallavan.Syntax.Identifier("", new Vallavan.Syntax.Position(line.Item, 0, -1, -1)))
+            : FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone;
 
-    /// <summary>The line-table key of a code-level usage or a key's field list: its object and the parser's line.</summary>
+    /// <summary>The line-table key of a usage lineIdentifier places: its object and the parser's line.</summary>
     internal static FSharpValueOption<(int, int)> lineKey(WorkspaceSymbolIndex syms, Link link)
     {
         var usage = lineIdentifier(link);

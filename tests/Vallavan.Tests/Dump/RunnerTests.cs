@@ -46,8 +46,9 @@ public sealed class RunnerTests
     /// The insights and usages dump over the procedural graph the dump command starts: each object
     /// gets the insights of its own code (the codeunit's read, modification and commit; none on the
     /// table or its extension); a usage is keyed by its declaration with the ones around
-    /// it (the two variables G), a page's SourceTable by the property, and a page control's usage
-    /// has its line and text; and the graph node of a page action's OnAction declares the trigger.
+    /// it (the two variables G), a page's SourceTable by the property, a query's data item by its
+    /// name, and a page control's and a query column's usage has its line and text; and the graph
+    /// node of a page action's OnAction declares the trigger.
     [Fact]
     public async Task Runner_dumps_each_objects_own_insights_and_usages_keyed_by_their_declaration_path()
     {
@@ -82,6 +83,11 @@ public sealed class RunnerTests
                 layout { area(Content) { field(CodeBox; Rec.Code) { } } }
                 actions { area(Processing) { action(PostIt) { trigger OnAction() begin Message('Hi'); end; } } }
             }
+
+            query 50103 Greetings
+            {
+                elements { dataitem(GreetingQ; Greeting) { column(CodeCol; Code) { } } }
+            }
             """);
         ICodeGraphService graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(ws.Index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, null), null, null);
@@ -95,6 +101,8 @@ public sealed class RunnerTests
         Assert.Contains("\"declarationPath\":\"Property SourceTable\"", usages);
         Assert.Contains("\"lineNo\":27,\"declarationPath\":\"CodeBox\"", usages);
         Assert.Contains("\"lineText\":\"layout { area(Content) { field(CodeBox; Rec.Code) { } } }\"", usages);
+        Assert.Contains("\"declarationPath\":\"GreetingQ\",", usages);
+        Assert.Contains("\"lineNo\":33,\"declarationPath\":\"GreetingQ/CodeCol\"", usages);
         int page = ws.Index.ObjectSymbols.Single(s => ws.Index.Type(s) == Vallavan.Syntax.ObjectType.Page);
         int onAction = graph.GraphIndex.Value.DeclarationIndices[page].MaxBy(p => p.Key).Value;
         var declaration = await FSharpAsync.StartAsTask(graph.GetDeclarationReferenceAsync(onAction, ws.Index), null, null);

@@ -16,9 +16,10 @@ namespace Vallavan.Tests.Mcp;
 /// all calling a codeunit:
 /// a required argument left out is refused, an optional enum takes null, the declaration paths
 /// find_references gives for the triggers resolve in get_source_code, as do the paths
-/// location_to_prism_path gives in the data item's and the added action's trigger and find_symbols
-/// for a query column, a field's reference in a key lists the key with its line, and a table's
-/// runtime dispatch path answers.
+/// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
+/// data item and find_symbols for a query column, location_to_prism_path on the query column gives
+/// its path, a field's reference in a key lists the key with its line, a table's in a permission
+/// set the entry's line, and a table's runtime dispatch path answers.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -67,6 +68,7 @@ public sealed class McpPathTests : IDisposable
                     addlast(Processing) { action(PressNow) { trigger OnAction() var P: Codeunit Worker; begin P.DoWork(); end; } }
                 }
             }
+            permissionset 50100 EntryAccess { Permissions = tabledata Entry = RIMD; }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
@@ -101,10 +103,13 @@ public sealed class McpPathTests : IDisposable
             var (_, located) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("R.DoWork"), positionKind = "absolute" });
             var (_, locatedAdded) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("P.DoWork"), positionKind = "absolute" });
             var (_, symbols) = await call("find_symbols", new { queryRegex = "^QName$" });
-            var given = new[] { located, locatedAdded, symbols }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
+            var (_, locatedItem) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("EntryQ;"), positionKind = "absolute" });
+            var (_, locatedColumn) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("QName;"), positionKind = "absolute" });
+            Assert.Contains("\"prism:query/EntryQuery/dataitem/EntryQ/column/QName\"", locatedColumn);
+            var given = new[] { located, locatedAdded, symbols, locatedItem }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
             Assert.Equal(["prism:report/EntryReport/dataitem/EntryItem/trigger/OnAfterGetRecord",
-                "prism:pageextension/EntryCardExt/addlast/Processing/action/PressNow/trigger/OnAction", "prism:query/EntryQuery/column/QName"], given);
-            foreach (var (path, expected) in triggers.Concat(given).Zip(Enumerable.Repeat(".DoWork();", triggers.Count + 2).Append("column(QName; Name)")))
+                "prism:pageextension/EntryCardExt/addlast/Processing/action/PressNow/trigger/OnAction", "prism:query/EntryQuery/column/QName", "prism:query/EntryQuery/dataitem/EntryQ"], given);
+            foreach (var (path, expected) in triggers.Concat(given).Zip(Enumerable.Repeat(".DoWork();", triggers.Count + 2).Append("column(QName; Name)").Append("dataitem(EntryQ; Entry)")))
             {
                 var (failed, source) = await call("get_source_code", new { prismPathUri = path });
                 Assert.False(failed, source);
@@ -112,6 +117,8 @@ public sealed class McpPathTests : IDisposable
             }
             var (_, fieldReferences) = await call("find_references", new { prismPathUri = "prism:table/Entry/field/Name" });
             Assert.Contains("""{"name":"ByName","prismPathUri":"prism:table/Entry/key/ByName","results":[{"lineNo":3,"lineText":"keys { key(ByName; Name) { } }"}]}""", fieldReferences);
+            var (_, tableReferences) = await call("find_references", new { prismPathUri = "prism:table/Entry" });
+            Assert.Contains("""{"name":"EntryAccess","results":[{"lineNo":36,"lineText":"permissionset 50100 EntryAccess { Permissions = tabledata Entry = RIMD; }"}]}""", tableReferences);
 
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
             Assert.False(noFlows, flows);

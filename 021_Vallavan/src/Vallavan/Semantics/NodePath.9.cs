@@ -138,6 +138,8 @@ public abstract partial class NodePath
             ReportDataItemStep s => DeclarationReference.NewReportDataItemDeclarationReference(new TypedIdentifier(s.item.node.DataItem, s.item.node.TypeDefinition(ObjectSymbol, index))),
             ReportColumnStep s => DeclarationReference.NewReportColumnDeclarationReference(s.item.node),
             ReportModifyElementStep s => DeclarationReference.NewReportModifyElementDeclarationReference(s.item.node),
+            QueryDataItemStep s => DeclarationReference.NewQueryDataItemDeclarationReference(new TypedIdentifier(s.item.node.Name, TypeDefinition(s.item.node.TableReference, ObjectSymbol, index))),
+            QueryColumnStep s => DeclarationReference.NewQueryColumnDeclarationReference(s.item.node.Name, s.item.node.DataItemTable, ObjectSymbol, s.item.node.Field, s.item.node.Method),
             QueryFilterStep s => DeclarationReference.NewQueryFilterDeclarationReference(s.item.node),
             XmlPortTextElementStep s => DeclarationReference.NewXmlPortTextElementDeclarationReference(s.item.node),
             XmlPortFieldElementStep s => DeclarationReference.NewXmlPortFieldElementDeclarationReference(s.item.node),

@@ -287,16 +287,16 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// This builds a deferred chooser for a query element that has properties. The element's
-        /// own folded result is preferred over the properties result.
+        /// This builds a deferred chooser for a query data item: its own name, then its elements,
+        /// then its properties.
         /// </summary>
         [global::System.Serializable]
         internal sealed class QueryElementPropertyFirstBuilder : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.ObjectReference, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.QueryElement, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>>
         {
-            internal static readonly QueryElementPropertyFirstBuilder Instance = new QueryElementPropertyFirstBuilder();
+            public int localKey;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal QueryElementPropertyFirstBuilder() { }
+            internal QueryElementPropertyFirstBuilder(int localKey) { this.localKey = localKey; }
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
             public override global::Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> Invoke(NodePath ctx, global::Vallavan.Syntax.Identifier id, global::Vallavan.Syntax.ObjectReference tref, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.QueryElement, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> qeacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> pracc)
@@ -309,8 +309,7 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// This is the closure produced by QueryElementPropertyFirstBuilder. Only qeacc and pracc
-        /// affect the value it returns.
+        /// This is the closure produced by QueryElementPropertyFirstBuilder.
         /// </summary>
         [global::System.Serializable]
         internal sealed class QueryElementPropertyFirst : global::Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>
@@ -331,12 +330,13 @@ namespace Vallavan.Semantics.PrismPath
             }
 
             /// <summary>
-            /// The identifier, the object reference and the positions are not read. The query
-            /// element's result wins over the properties result whenever it holds a value.
+            /// The object reference and the positions are not read. The data item's own name wins,
+            /// then the query elements' result, then the properties result.
             /// </summary>
             public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> _arg1)
             {
-                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> elmexpr = this.qeacc.Result;
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> own = PrismPathHelpers.coi(this.parent.localKey, this.id, this.ctx);
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> elmexpr = own.IsSome ? own : this.qeacc.Result;
                 global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> props = this.pracc.Result;
                 // If both results hold a path, the query element's path is the one returned and
                 // the property path is discarded.
@@ -346,20 +346,21 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// This picks between an optional field's folded result and its properties' result, with
-        /// the field taking priority. The identifier, the context and the positions are not read.
+        /// This picks for a query column: its own name, then its optional field's folded result,
+        /// then its properties' result. The positions are not read.
         /// </summary>
         [global::System.Serializable]
         internal sealed class OptionalFieldPropertyFirst : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>
         {
-            internal static readonly OptionalFieldPropertyFirst Instance = new OptionalFieldPropertyFirst();
+            public int localKey;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal OptionalFieldPropertyFirst() { }
+            internal OptionalFieldPropertyFirst(int localKey) { this.localKey = localKey; }
 
             public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Syntax.Identifier id, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Identifier>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> fieldacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> pracc, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> _arg2)
             {
-                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = fieldacc.Result;
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> own = PrismPathHelpers.coi(localKey, id, ctx);
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = own.IsSome ? own : fieldacc.Result;
                 global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> props = pracc.Result;
                 // The field result wins when it is ValueSome. Otherwise the properties result is
                 // returned as it stands.
@@ -368,20 +369,21 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// This chooses a field's folded result over its properties' folded result. The name, the
-        /// context and the positions play no part in the choice.
+        /// This chooses for a query filter: its own name, then its field's folded result, then its
+        /// properties' folded result. The positions play no part in the choice.
         /// </summary>
         [global::System.Serializable]
         internal sealed class FieldPropertyFirst : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>
         {
-            internal static readonly FieldPropertyFirst Instance = new FieldPropertyFirst();
+            public int localKey;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal FieldPropertyFirst() { }
+            internal FieldPropertyFirst(int localKey) { this.localKey = localKey; }
 
             public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Syntax.Identifier name, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> fieldacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> pracc, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> _arg3)
             {
-                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = fieldacc.Result;
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> own = PrismPathHelpers.coi(localKey, name, ctx);
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = own.IsSome ? own : fieldacc.Result;
                 global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> props = pracc.Result;
                 // This follows the same rule as the optional field case: the field result is
                 // preferred, and the properties result is the fallback, whether or not it holds a

@@ -253,9 +253,9 @@ public static partial class PrismPathHelpers
                 new ld(Found.ValueNone),
                 new QueryElementPairFirst(),
                 new AbstractQueryElementResult(),
-                new QueryElementPropertyFirstBuilder(),
-                new OptionalFieldPropertyFirst(),
-                new FieldPropertyFirst()),
+                new QueryElementPropertyFirstBuilder(localKey),
+                new OptionalFieldPropertyFirst(localKey),
+                new FieldPropertyFirst(localKey)),
             new XmlPortCombiners<NodePath, Found>(
                 new XmlPortNodeResult(),
                 new ld(Found.ValueNone),

@@ -39,12 +39,12 @@ namespace Vallavan.Services.Dump.Canonical.Usages
         /// stream's keys (targetPath, objectKey, localKey, lineNo, declarationPath, usageFlags,
         /// relation, lineText). Object and module come from the index when the link's object is
         /// known: the object a usage sits in, or the object that extends or implements the target
-        /// as a whole, with that relation. A code-level usage (a page control's too) has its line in
-        /// the object's file and that line's text from the target's line table, as find_references
+        /// as a whole, with that relation. A usage has its line in the object's file and that line's
+        /// text from the target's line table (see ReferenceClosures.lineIdentifier), as find_references
         /// gives them. The declaration path names the declaration a usage sits in with the ones
         /// around it, outermost first (Sell/B), so same-named declarations in two procedures stay
-        /// apart; a property's usage sitting in no declaration is named by the property (Property
-        /// SourceTable), with no offset that an edit above it would move.
+        /// apart; a usage sitting in no declaration is named by its kind (CodeLine), a property's
+        /// with the property (Property SourceTable), with no offset that an edit above it would move.
         /// </summary>
         internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link, ReferenceClosures.LineTableMachine lines, IReadOnlyDictionary<(int, int), int> lineNos)
         {
@@ -71,7 +71,7 @@ namespace Vallavan.Services.Dump.Canonical.Usages
             string lineText = lineKey.IsSome && lines.texts.TryGetValue(lineKey.Item, out string text) ? text.Trim() : null;
             string declarationPath = info is { Resolution.IsDefaultOrEmpty: false } r
                 ? string.Join("/", r.Resolution.Select(d => d.Localize.Format(symbols, false)))
-                : link is Link.ExternalObjectLink ? "" : local is Link.PropertyLink p ? $"{local.Group} {p.declarationIdentifier.Name}" : local.ToString();
+                : link is Link.ExternalObjectLink ? "" : local is Link.PropertyLink p ? $"{local.Group} {p.declarationIdentifier.Name}" : local.Group;
             string usageFlags = info is { } v ? v.View.ToString() : null;
             string relation = link is Link.ExternalObjectLink { metadata.IsSome: true } o ? o.metadata.Item.Name : null;
             bool? isSkipped = info is { IsSkipped.IsSome: true } k ? k.IsSkipped.Value : null;
