@@ -17,8 +17,7 @@ namespace Vallavan.Tests.Mcp;
 /// a required argument left out is refused, an optional enum takes null, the declaration paths
 /// find_references gives for the triggers resolve in get_source_code, as do the paths
 /// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
-/// data item and find_symbols for a query column, location_to_prism_path on the query column gives
-/// its path, a field's reference in a key lists the key with its line, a table's in a permission
+/// data item and column and find_symbols for a query column, a field's reference in a key lists the key with its line, a table's in a permission
 /// set the entry's line, and a table's runtime dispatch path answers.
 public sealed class McpPathTests : IDisposable
 {
@@ -126,11 +125,11 @@ public sealed class McpPathTests : IDisposable
             var (_, symbols) = await call("find_symbols", new { queryRegex = "^QName$" });
             var (_, locatedItem) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("EntryQ;"), positionKind = "absolute" });
             var (_, locatedColumn) = await call("location_to_prism_path", new { file = Path.Join(folder, "Entry.al"), position = text.IndexOf("QName;"), positionKind = "absolute" });
-            Assert.Contains("\"prism:query/EntryQuery/dataitem/EntryQ/column/QName\"", locatedColumn);
-            var given = new[] { located, locatedAdded, symbols, locatedItem }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
+            var given = new[] { located, locatedAdded, symbols, locatedItem, locatedColumn }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
             Assert.Equal(["prism:report/EntryReport/dataitem/EntryItem/trigger/OnAfterGetRecord",
-                "prism:pageextension/EntryCardExt/addlast/Processing/action/PressNow/trigger/OnAction", "prism:query/EntryQuery/column/QName", "prism:query/EntryQuery/dataitem/EntryQ"], given);
-            foreach (var (path, expected) in triggers.Concat(given).Zip(Enumerable.Repeat(".DoWork();", triggers.Count + 2).Append("column(QName; Name)").Append("dataitem(EntryQ; Entry)")))
+                "prism:pageextension/EntryCardExt/addlast/Processing/action/PressNow/trigger/OnAction", "prism:query/EntryQuery/column/QName", "prism:query/EntryQuery/dataitem/EntryQ",
+                "prism:query/EntryQuery/dataitem/EntryQ/column/QName"], given);
+            foreach (var (path, expected) in triggers.Concat(given).Zip(Enumerable.Repeat(".DoWork();", triggers.Count + 2).Append("column(QName; Name)").Append("dataitem(EntryQ; Entry)").Append("column(QName; Name)")))
             {
                 var (failed, source) = await call("get_source_code", new { prismPathUri = path });
                 Assert.False(failed, source);
