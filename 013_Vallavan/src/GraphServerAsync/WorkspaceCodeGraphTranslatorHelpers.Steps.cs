@@ -752,6 +752,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         {
             if (!indices.TryGetValue(symbol, out var keys) || !(t.options.GraphDetailingOptions.GenerateFlowEdges || t.options.GraphDetailingOptions.GenerateProceduralFlowEdges)) return;
             var globals = new Dictionary<string, (ObjectReference Object, TypeDefinition Type)>(StringComparer.OrdinalIgnoreCase);
+            // A report's data items and an xmlport's table elements are records of their tables (a global variable hides one), as name resolution finds them.
+            foreach (var r in SemanticAnalysis.DataSetRecords(symbol, index)) AddVariable(globals, r.Identifier, r.Type);
             foreach (var v in Extensions.GetVariableDeclarations(item.Item)) AddVariable(globals, v.Identifier, v.TypeDefinition);
             // The record an object's own code works on, as name resolution binds Rec (a table's, a table
             // extension's extended table, a TableNo codeunit's table, a page's or page extension's source table).
@@ -832,14 +834,40 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         return;
                     }
                     if (!scope.TryGetValue(variable, out var declared)) { Flow(BuiltIn(variable, method)); return; }
-                    if (declared.Object is not { } objectRef || index.TryObjectSymbol(symbol, objectRef) is not { IsSome: true } target) return;
-                    if (objectRef.Type == ObjectType.Table && RecordOperation(t, target.Item, method, arguments) is int operation)
-                    {
-                        Flow(operation);
-                        return;
-                    }
-                    Call(Target(target.Item, method, arguments, DeclaredType), methodName);
+                    if (declared.Object is { } objectRef && index.TryObjectSymbol(symbol, objectRef) is { IsSome: true } target) ObjectCall(target.Item, methodName, arguments);
                 }
+
+                // A call of a member of an object: a record's operation or procedure, another object's procedure.
+                void ObjectCall(int target, Identifier methodName, Expression arguments)
+                {
+                    if (index.Type(target) == ObjectType.Table && RecordOperation(t, target, methodName.Name, arguments) is int operation) Flow(operation);
+                    else Call(Target(target, methodName.Name, arguments, DeclaredType), methodName);
+                }
+
+                // The object a chain's member is called on, as name resolution scopes it: a variable's, a call's result (the return type of the
+                // overload it takes: GetVisit(No).Close(), Mgr.GetVisit(No).Close()), a part control's page (CurrPage.Lines.Page.Refresh()).
+                int? Receiver(Expression e)
+                {
+                    switch (e)
+                    {
+                        case Expression.Identifier v:
+                            return scope.TryGetValue(v.Item.Name, out var declared) && declared.Object is { } objectRef && index.TryObjectSymbol(symbol, objectRef) is { IsSome: true } o ? o.Item : null;
+                        case Expression.Call c:
+                            return Result(symbol, c.Item.Item1, c.Item.Item2);
+                        case Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Call c } b:
+                            return Receiver(b.Item.Item1) is int owner ? Result(owner, c.Item.Item1, c.Item.Item2) : null;
+                        case Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item1: Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item1: Expression.Identifier currPage,
+                            Item.Item3: Expression.Identifier control }, Item.Item3: Expression.Identifier page } when currPage.Item.Name.Equals("CurrPage", StringComparison.OrdinalIgnoreCase)
+                            && page.Item.Name.Equals("Page", StringComparison.OrdinalIgnoreCase):
+                            return SemanticAnalysis.TryPartPage(symbol, control.Item, index) is { IsSome: true } part ? part.Item : null;
+                        default: return null;
+                    }
+                }
+                int? Result(int owner, Identifier name, Expression arguments) =>
+                    index.Object(owner).GetProcedures(name.Name) is { IsEmpty: false } procedures
+                    && procedures[SemanticAnalysis.OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, DeclaredType, index, symbol, owner)].Header.Item5 is { } result
+                    && Extensions.__n4513c889cf724ffe3b16df8f(Extensions.__nf8233ba114ac1ba418c43d3d(result.Value)) is { IsSome: true } type
+                    && index.TryObjectSymbol(owner, type.Item) is { IsSome: true } resultObject ? resultObject.Item : null;
 
                 void Expr(Expression e)
                 {
@@ -849,10 +877,20 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                             MemberCall(v.Item.Name, c.Item.Item1, c.Item.Item2);
                             Expr(c.Item.Item2);
                             break;
+                        // A member of another chain calls the member of the object the chain ends in, never this object's.
+                        case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item3 is Expression.Call c:
+                            if (Receiver(b.Item.Item1) is int receiver) ObjectCall(receiver, c.Item.Item1, c.Item.Item2);
+                            Expr(b.Item.Item1);
+                            Expr(c.Item.Item2);
+                            break;
                         // A member written without parentheses (Item.IsEmpty, Item.Modify;, W.Knot;) is its call with no arguments.
                         case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item3 is Expression.Identifier m:
                             if (b.Item.Item1 is Expression.Identifier owner) MemberCall(owner.Item.Name, m.Item, Expression.ExpressionEmpty);
-                            else Expr(b.Item.Item1);
+                            else
+                            {
+                                if (Receiver(b.Item.Item1) is int on) ObjectCall(on, m.Item, Expression.ExpressionEmpty);
+                                Expr(b.Item.Item1);
+                            }
                             break;
                         // A name without parentheses that is no variable (Knot;, Modify;, exit(IsEmpty)) is its call with no arguments.
                         case Expression.Identifier name when !scope.ContainsKey(name.Item.Name):

@@ -24,6 +24,7 @@ namespace Vallavan.Tests.Mcp;
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
 /// local, a table's field and Rec's field flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
 /// Note; to Note().
+/// A part's CurrPage.Combs.Page.Refresh(), a call's result's Get(1).Stamp(Hive) and a data item's Comb.Modify(true) reach the part page's, the result's and the record's, not the caller's.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -75,6 +76,16 @@ public sealed class McpFlowsTests : IDisposable
             codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
             interface IStamp { procedure Stamp(var Hive: Record Beehive); }
             codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
+            page 50101 "Comb Part" { PageType = ListPart; SourceTable = Beehive; procedure Refresh() begin end; }
+            page 50102 "Hive Board"
+            {
+                layout { area(Content) { part(Combs; "Comb Part") { } } }
+                actions { area(Processing) { action(Redo) { trigger OnAction() var Hive: Record Beehive; begin CurrPage.Combs.Page.Refresh(); Get(1).Stamp(Hive); end; } } }
+                local procedure Refresh() begin end;
+                local procedure Get(No: Integer): Codeunit "Hive Stamp" begin end;
+                local procedure Stamp(var Hive: Record Beehive) begin end;
+            }
+            report 50101 "Comb Report" { dataset { dataitem(Comb; Beehive) { trigger OnAfterGetRecord() begin Comb.Modify(true); end; } } }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -121,6 +132,7 @@ public sealed class McpFlowsTests : IDisposable
                     "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
                     "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
                     found.UnionWith(await Flows(start, "out"));
+                foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Comb%20Report/dataitem/Comb/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
                 // The flows into each overload of Keeper's Note.
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
@@ -133,6 +145,8 @@ public sealed class McpFlowsTests : IDisposable
                 "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify" }.Except(flows[0]));
             // A Text[20] local, the table's field and Rec's field take Note(Line: Text), Note; takes Note().
             Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
+            Assert.Equal(["Comb/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Comb Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
+                flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Comb/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally

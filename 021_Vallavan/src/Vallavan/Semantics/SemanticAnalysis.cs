@@ -136,12 +136,9 @@ public static class SemanticAnalysis
             if (v.Scope.Tag == VariableScope.Tags.Global && NameIs(v.Identifier, id.Name))
                 return DeclarationReference.NewVariableDeclarationReference(new TypedIdentifier(v.Identifier, v.TypeDefinition), v.Scope);
         }
-        // An xmlport's table element is a record of its table (fieldattribute(No; DeliveryOrder."No.")).
-        if (index.Object(path.ObjectSymbol).TryGetXmlPortTableElement(id.Name) is { } tableElement)
-            return tableElement.Value.ToXmlPortTableElementDeclarationReference(path.ObjectSymbol, index).Globalize(index.QualifiedObjectReference(path.ObjectSymbol));
-        // A report's data item (a report extension's: its base report's) is a record of its table (G.Price(PlantItem)).
-        if (index.Type(path.ObjectSymbol) is ObjectType.Report or ObjectType.ReportExtension && TryFindDataItem(path.ModuleId, path.ObjectSymbol, id, index) is { } dataItem)
-            return dataItem.Value;
+        // An xmlport's table element (fieldattribute(No; DeliveryOrder."No.")) or a report's data item (G.Price(PlantItem)) is a record of its table.
+        if (TryFindDataSetRecord(path.ModuleId, path.ObjectSymbol, id, index) is { } dataSetRecord)
+            return dataSetRecord.Value;
         var member = TryFindMember(path.ModuleId, path.ObjectSymbol, id, isCall, index, call);
         if (member != null)
             return member.Value;
@@ -364,6 +361,27 @@ public static class SemanticAnalysis
             node.TryGetReportDataItem(id.Name) is { } dataItem
                 ? FSharpOption<DeclarationReference>.Some(dataItem.Value.ToReportDataItemDeclarationReference(node.Symbol, index).Globalize(node.QualifiedNameReference))
                 : null));
+    }
+
+    /// <summary>An xmlport's table element, or a data item of a report (a report extension's: of its base report or an extension the module sees): a record of its table.</summary>
+    static FSharpOption<DeclarationReference> TryFindDataSetRecord(Guid moduleId, int objectSymbol, Identifier id, WorkspaceSymbolIndex index) =>
+        index.Object(objectSymbol).TryGetXmlPortTableElement(id.Name) is { } tableElement
+            ? FSharpOption<DeclarationReference>.Some(tableElement.Value.ToXmlPortTableElementDeclarationReference(objectSymbol, index).Globalize(index.QualifiedObjectReference(objectSymbol)))
+            : index.Type(objectSymbol) is ObjectType.Report or ObjectType.ReportExtension ? TryFindDataItem(moduleId, objectSymbol, id, index) : null;
+
+    /// <summary>The records an object's code names by its xmlport table elements or report data items (for the code graph), each as TryFindDataSetRecord finds it.</summary>
+    internal static IEnumerable<TypedIdentifier> DataSetRecords(int objectSymbol, WorkspaceSymbolIndex index)
+    {
+        var (moduleId, basis) = (index.ModuleId(objectSymbol), index.TryBasisObjectSymbol(objectSymbol));
+        var names = index.Type(objectSymbol) is ObjectType.Report or ObjectType.ReportExtension
+            ? index.SearchNodeBlock(moduleId, basis.IsSome ? basis.Item : objectSymbol).SelectMany(n => index.Object(n).GetReportDataItems().Select(d => d.Identifier))
+            : index.Object(objectSymbol).Data.XmlPortTableElementMap.Values.Select(e => e.Identifier);
+        foreach (var name in names)
+            switch (TryFindDataSetRecord(moduleId, objectSymbol, name, index)?.Value.Localize)
+            {
+                case DeclarationReference.XmlPortTableElementDeclarationReference element: yield return element.item; break;
+                case DeclarationReference.ReportDataItemDeclarationReference dataItem: yield return dataItem.item; break;
+            }
     }
 
     /// <summary>A column or filter of the query.</summary>
