@@ -24,7 +24,6 @@ namespace Vallavan.Tests.Mcp;
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
 /// local, a table's field and Rec's field flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
 /// Note; to Note().
-/// A part's CurrPage.Combs.Page.Refresh(), a call's result's Get(1).Stamp(Hive) and a data item's Comb.Modify(true) reach the part page's, the result's and the record's, not the caller's.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -73,19 +72,19 @@ public sealed class McpFlowsTests : IDisposable
             {
                 dataset { dataitem(Header; Beehive) { trigger OnAfterGetRecord() var W: Codeunit Keeper; begin W.Knot(Header); end; } }
             }
-            codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
-            interface IStamp { procedure Stamp(var Hive: Record Beehive); }
-            codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
-            page 50101 "Comb Part" { PageType = ListPart; SourceTable = Beehive; procedure Refresh() begin end; }
+            page 50101 "Frame Part" { PageType = ListPart; SourceTable = Beehive; procedure Refresh() begin end; }
             page 50102 "Hive Board"
             {
-                layout { area(Content) { part(Combs; "Comb Part") { } } }
-                actions { area(Processing) { action(Redo) { trigger OnAction() var Hive: Record Beehive; begin CurrPage.Combs.Page.Refresh(); Get(1).Stamp(Hive); end; } } }
+                layout { area(Content) { part(Frames; "Frame Part") { } } }
+                actions { area(Processing) { action(Redo) { trigger OnAction() var Hive: Record Beehive; begin CurrPage.Frames.Page.Refresh(); Get(1).Stamp(Hive); end; } } }
                 local procedure Refresh() begin end;
                 local procedure Get(No: Integer): Codeunit "Hive Stamp" begin end;
                 local procedure Stamp(var Hive: Record Beehive) begin end;
             }
-            report 50101 "Comb Report" { dataset { dataitem(Comb; Beehive) { trigger OnAfterGetRecord() begin Comb.Modify(true); end; } } }
+            report 50101 "Brood Report" { dataset { dataitem(Brood; Beehive) { trigger OnAfterGetRecord() begin Brood.Modify(true); end; } } }
+            codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
+            interface IStamp { procedure Stamp(var Hive: Record Beehive); }
+            codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -132,10 +131,10 @@ public sealed class McpFlowsTests : IDisposable
                     "pageextension/Beehive%20Card%20Ext/action/PressNow/trigger/OnAction", "pageextension/Beehive%20Card%20Ext/modify/PrintNow/trigger/OnAfterAction",
                     "report/Hive%20Report/dataitem/Header/trigger/OnAfterGetRecord" })
                     found.UnionWith(await Flows(start, "out"));
-                foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Comb%20Report/dataitem/Comb/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
                 // The flows into each overload of Keeper's Note.
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
+                foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -145,8 +144,9 @@ public sealed class McpFlowsTests : IDisposable
                 "PressNow/OnAction -> Beehive Card Ext/Press", "PrintNow/OnAfterAction -> Beehive Card Ext/Press", "Beehive Card Ext/Press -> Beehive/Modify" }.Except(flows[0]));
             // A Text[20] local, the table's field and Rec's field take Note(Line: Text), Note; takes Note().
             Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
-            Assert.Equal(["Comb/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Comb Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
-                flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Comb/")));
+            // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
+            Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
+                flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
