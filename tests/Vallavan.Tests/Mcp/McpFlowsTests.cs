@@ -73,6 +73,16 @@ public sealed class McpFlowsTests : IDisposable
             {
                 dataset { dataitem(Header; Beehive) { trigger OnAfterGetRecord() var W: Codeunit Keeper; begin W.Knot(Header); end; } }
             }
+            page 50101 "Frame Part" { PageType = ListPart; SourceTable = Beehive; procedure Refresh() begin end; }
+            page 50102 "Hive Board"
+            {
+                layout { area(Content) { part(Frames; "Frame Part") { } } }
+                actions { area(Processing) { action(Redo) { trigger OnAction() var Hive: Record Beehive; begin CurrPage.Frames.Page.Refresh(); Get(1).Stamp(Hive); end; } } }
+                local procedure Refresh() begin end;
+                local procedure Get(No: Integer): Codeunit "Hive Stamp" begin end;
+                local procedure Stamp(var Hive: Record Beehive) begin end;
+            }
+            report 50101 "Brood Report" { dataset { dataitem(Brood; Beehive) { trigger OnAfterGetRecord() begin Brood.Modify(true); end; } } }
             codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
             interface IStamp { procedure Stamp(var Hive: Record Beehive); }
             codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
@@ -132,6 +142,7 @@ public sealed class McpFlowsTests : IDisposable
                 // The flows into each overload of Keeper's Note.
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
+                foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -144,6 +155,9 @@ public sealed class McpFlowsTests : IDisposable
                 "unexplored Header/OnAfterGetRecord", "unexplored Cell/OnAfterGetRecord", "unexplored Header/OnBeforePreDataItem" }.Except(flows[0]));
             // A Text[20] local, the table's field and Rec's field take Note(Line: Text), Note; takes Note().
             Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
+            // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
+            Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
+                flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
