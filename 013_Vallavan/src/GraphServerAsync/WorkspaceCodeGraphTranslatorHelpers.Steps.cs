@@ -729,6 +729,20 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         t.options.SymbolIndex.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => t.declarationNames.TryGetValue(o, out var names)
             ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : []);
 
+    /// <summary>
+    /// The methods that run an object of each type, called on the type's name with the object first (Report.SaveAs(Report::X, ...))
+    /// or on a variable of it (ReleaseCU.Run(Order), PartPort.Import()); RunRequestPage runs a report's request page only.
+    /// </summary>
+    static readonly Dictionary<ObjectType, HashSet<string>> RunMethods = new()
+    {
+        [ObjectType.Codeunit] = new(StringComparer.OrdinalIgnoreCase) { "Run" },
+        [ObjectType.Page] = new(StringComparer.OrdinalIgnoreCase) { "Run", "RunModal" },
+        [ObjectType.Report] = new(StringComparer.OrdinalIgnoreCase) { "Run", "RunModal", "Execute", "Print", "SaveAs", "SaveAsPdf", "SaveAsExcel", "SaveAsWord", "SaveAsHtml", "SaveAsXml" },
+        [ObjectType.XmlPort] = new(StringComparer.OrdinalIgnoreCase) { "Run", "Import", "Export" },
+    };
+
+    static bool RunsObject(ObjectType type, string method) => RunMethods.TryGetValue(type, out var methods) && methods.Contains(method);
+
     /// <summary>The object of the type named by Codeunit::X, Report::"X", Page::X, Xmlport::X or by its number.</summary>
     static ObjectReference ObjectArgument(ObjectType type, Expression e) => e switch
     {
@@ -768,7 +782,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// of its own procedures, of procedures of the objects its variables name, that the call takes
     /// (SemanticAnalysis.OverloadIndex); a record's reads, renames and its insert/modify/delete with or
     /// without its trigger, its fields' validations, Commit; the triggers Codeunit.Run, Report.Run,
-    /// Page.Run or Xmlport.Run runs), from a page action (or action modification) to its trigger, from an interface's
+    /// Page.Run or Xmlport.Run runs, or another run method (RunMethods) on the type's name or a variable of it), from a page action (or action modification) to its trigger, from an interface's
     /// procedure to the same-named procedure of each codeunit implementing it, from each event publisher
     /// or table database event to the subscribers in this object, to a table's triggers from the
     /// manipulations that run them, and to a field's validate triggers from its validation.
@@ -856,10 +870,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 void MemberCall(string variable, Identifier methodName, Expression arguments)
                 {
                     var method = methodName.Name;
-                    // Codeunit.Run(Codeunit::X) runs X's OnRun trigger, Report.Run or RunModal(Report::X) X's triggers and
-                    // its data items', Page.Run or RunModal(Page::X) X's triggers, Xmlport.Run(Xmlport::X) X's and its elements'.
-                    if (variable.ToUpperInvariant() is "CODEUNIT" or "REPORT" or "PAGE" or "XMLPORT" && method.ToUpperInvariant() is "RUN" or "RUNMODAL"
-                        && ObjectArgument(Enum.Parse<ObjectType>(variable, true), arguments.EnumerateArguments().FirstOrDefault()) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
+                    // Codeunit.Run(Codeunit::X) runs X's OnRun trigger, Report.Run, RunModal, SaveAs... (Report::X) X's triggers and
+                    // its data items', Page.Run or RunModal(Page::X) X's triggers, Xmlport.Run, Import or Export(Xmlport::X) X's and its elements';
+                    // a run of a variable of the type (ReleaseCU.Run(Order), OrderReport.RunModal()) its declared object's (RunMethods).
+                    if ((Enum.TryParse<ObjectType>(variable, true, out var type) && RunsObject(type, method) ? ObjectArgument(type, arguments.EnumerateArguments().FirstOrDefault())
+                        : scope.TryGetValue(variable, out var runner) && runner.Object is { } o && RunsObject(o.Type, method) ? o : null) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
                     {
                         foreach (var trigger in ObjectRunTriggers(t, run.Item)) Flow(trigger);
                         return;

@@ -24,7 +24,8 @@ namespace Vallavan.Tests.Mcp;
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
 /// local, a table's field and Rec's field flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
 /// Note; to Note(). A report extension's added data item and its modify(Header) run with the report, an xmlport's
-/// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored.
+/// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored. A codeunit
+/// variable's Run(Rec), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -90,6 +91,14 @@ public sealed class McpFlowsTests : IDisposable
                 modify(Header) { trigger OnBeforePreDataItem() var C: Codeunit Comb; begin C.Seal(); end; } } }
             xmlport 50160 "Hive Export" { schema { textelement(Root) { tableelement(HiveRow; Beehive) { fieldelement(HullNo; HiveRow."Hull Code") { trigger OnBeforePassField() var C: Codeunit Comb; begin C.Drain(); end; } } } } }
             codeunit 50160 Comb { procedure Fill() begin end; procedure Seal() begin end; procedure Drain() begin end; procedure Export() begin Xmlport.Run(Xmlport::"Hive Export"); end; }
+            codeunit 50170 "Order Desk"
+            {
+                procedure Dispatch(var Hive: Record Beehive; InStr: InStream) var Release: Codeunit "Hive Release"; Printout: Report "Order Sheet";
+                begin Release.Run(Hive); Printout.SetTableView(Hive); Printout.RunModal(); Xmlport.Import(Xmlport::"Part Import", InStr); end;
+            }
+            codeunit 50171 "Hive Release" { TableNo = Beehive; trigger OnRun() begin end; }
+            report 50170 "Order Sheet" { dataset { dataitem(Sheet; Beehive) { trigger OnAfterGetRecord() begin end; } } }
+            xmlport 50170 "Part Import" { schema { textelement(PartRoot) { trigger OnAfterAssignVariable() begin end; } } }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -143,6 +152,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
                 foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
+                found.UnionWith(await Flows("codeunit/Order%20Desk/procedure/Dispatch", "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -158,6 +168,9 @@ public sealed class McpFlowsTests : IDisposable
             // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
             Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
                 flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
+            // A codeunit variable's Run(Hive), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
+            Assert.Equal(["Order Desk/Dispatch -> Hive Release/OnRun", "Order Desk/Dispatch -> PartRoot/OnAfterAssignVariable", "Order Desk/Dispatch -> Sheet/OnAfterGetRecord"],
+                flows[0].Where(f => f.StartsWith("Order Desk/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
