@@ -356,6 +356,23 @@ public class ReportTests
                 end;
             }
             """);
+        // Issue 58: a line's SetRange in its header of a same-named field, filter(A | B) values, currXMLport.Skip(), a query's DataItemLink to an earlier data item.
+        File.WriteAllText(Path.Combine(ws, "Ext", "Jobs.al"), """
+            table 50270 "Job Header"
+            {
+                fields { field(1; "No."; Code[20]) { } field(2; Lines; Integer) { FieldClass = FlowField; CalcFormula = count("Job Line" where(Status = filter(Open | Closed))); } }
+                procedure CountLines(): Integer
+                var
+                    Line: Record "Job Line";
+                begin
+                    Line.SetRange("No.", "No.");
+                    exit(Line.Count());
+                end;
+            }
+            table 50271 "Job Line" { fields { field(1; "No."; Code[20]) { } field(2; Status; Enum Stage) { } } }
+            xmlport 50272 "Job Export" { schema { textelement(Root) { tableelement(JobRow; "Job Header") { trigger OnAfterGetRecord() begin currXMLport.Skip(); end; } } } }
+            query 50273 "Job Lines" { elements { dataitem(HeaderItem; "Job Header") { dataitem(LineItem; "Job Line") { DataItemLink = "No." = HeaderItem."No."; column(LineStatus; Status) { } } } } }
+            """);
         string workspace = Path.Combine(ws, "All.code-workspace"), output = Path.Combine(ws, "unresolved.csv");
         File.WriteAllText(workspace, $$"""{ "folders": [ { "path": "{{root}}" }, { "path": "Ext" } ] }""");
         try
@@ -364,10 +381,13 @@ public class ReportTests
             string[][] rows = ReadTsv(output)[1..];
             // Only the mistakes: Greeter's Missing, Plant's (a table with a CalcFormula) Nme, the missing procedure, field, local call, object
             // ErrorType and option value, the query's Totl, the part's page's Relaod; not a named return value, a member of a call's result
-            // (a built-in's on a value too), a procedure or built-in of a part's page, Rec in a TableNo codeunit.
+            // (a built-in's on a value too), a procedure or built-in of a part's page, Rec in a TableNo codeunit, any name of Jobs.al.
             Assert.Equal(new[] { "Clent", "Descriptin", "Hgh", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Relaod", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
+            // Job Header's Line.SetRange("No.", "No."): the field argument is Job Line's field, the value Job Header's own.
+            Assert.Equal(0, await RunAsync(ReportKind.NameResolution, workspace, Path.Combine(ws, "names.csv")));
+            Assert.Equal(new[] { "Job Line", "Job Header" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Header" && r[3] == "No.").Select(r => r[7]));
         }
         finally
         {

@@ -19,9 +19,12 @@ namespace Vallavan.Semantics;
 /// controls; a call's result is scoped by its procedure's return type. A call names the overload its
 /// arguments fit. Rec and xRec are the record of the table (or the one a table extension extends), of
 /// a codeunit's TableNo table or of the page's source table, CurrPage the page, CurrReport the report,
-/// this the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
+/// this (an xmlport's CurrXMLport too) the object, a data type name left of a dot (Codeunit.Run, NavApp.X) the data type.
+/// A record's or query's method's field argument (the first of SetRange, each of CalcFields) is the
+/// receiver's field, column or filter before the caller's names; its other arguments where the caller names none.
 /// A relation, CalcFormula or part or action link names its table and that table's fields, a data item
-/// link's field(...) the parent data item's; a const(...) value is one of the filtered field's enum.
+/// link's field(...) the parent data item's, a query's (MechanicItem.Code) the earlier data item and its
+/// table's field; a const(...) value, or a name in a filter(...), is one of the filtered field's enum.
 /// A control or action change's names (modify(X), addafter(X)) are the base page's controls or actions.
 /// A report or query data item's columns and triggers read its table's fields, a report extension's
 /// add(X) anchor is the base report's data item (its columns read that data item's table's fields), an
@@ -78,8 +81,9 @@ public static class SemanticAnalysis
         // A property's option value (Subtype = Test) names nothing.
         if (path is NodePath.ExpressionPropertyStep { Item.Node: Property.LiteralOrEnumLiteralProperty })
             return DeclarationReference.NewNativeConstantReference(id);
-        // A const(...) value is a value of the filtered field's enum; an option's (or an unknown type's) names nothing.
-        if (path is NodePath.ConditionStep { Item.Node.Expression: ConditionExpression.CONST { Item: Expression.Identifier value } } cv && Same(value.Item, id))
+        // A const(...) value, or a name in a filter(...) (A | B, <> A, A .. B), is a value of the filtered field's enum; an option's (or an unknown type's) names nothing.
+        if (path is NodePath.ConditionStep cv && (cv.Item.Node.Expression is ConditionExpression.CONST { Item: Expression.Identifier value } ? Same(value.Item, id)
+            : cv.Item.Node.Expression is ConditionExpression.FILTER && !Same(cv.Item.Node.Field, id)))
         {
             var filtered = Expression.NewIdentifier(cv.Item.Node.Field);
             return eyu(path, filtered, index) is { } f && ScopeModule.MatchTypedScope(f.Value) is { IsSome: true } typed
@@ -95,6 +99,9 @@ public static class SemanticAnalysis
         // A report extension's add(X) anchor is the base report's data item.
         if (path is NodePath.ReportAddColumnsStep add && Same(add.Item.Node.Anchor, id))
             return TryFindDataItem(path.ModuleId, path.ObjectSymbol, id, index)?.Value ?? DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
+        // A field argument of a record's or query's method (Job.SetRange("Plate No.", ...)) is the receiver's before any name of the caller.
+        if (!isCall && TryReceiverMember(path, id, index, true) is { } fieldArgument)
+            return fieldArgument.Value;
         ObjectReference dataItemTable = null;
         for (NodePath p = path; p != null; p = p.TryUp.IsSome ? p.TryUp.Item : null)
         {
@@ -166,8 +173,8 @@ public static class SemanticAnalysis
         var record = dataItemSymbol.IsSome ? dataItemSymbol : TryRecTable(path.ObjectSymbol, index);
         if (record.IsSome && SystemField.TryParse(id.Name) is { IsSome: true } systemField)
             return DeclarationReference.NewSystemFieldDeclarationReference(systemField.Item).Globalize(index.QualifiedObjectReference(record.Item));
-        // this is the object itself (G.Register(this)).
-        if (NameIs(id, "this"))
+        // this is the object itself (G.Register(this)), an xmlport's CurrXMLport likewise.
+        if (IsSelf(path, id, index))
             return DeclarationReference.NewObjectReference(index.QualifiedObjectReference(path.ObjectSymbol));
         // CurrPage is the page itself, or the page a page extension extends; CurrReport likewise the report.
         if (NameIs(id, "CurrPage") && index.TryBasisObjectSymbol(path.ObjectSymbol) is { IsSome: true } page && index.Type(page.Item) == ObjectType.Page)
@@ -177,20 +184,9 @@ public static class SemanticAnalysis
         if (path is NodePath.DotStep dot && dot.Item.Node.Lhs is Expression.Identifier lhs && Same(lhs.Item, id)
             && DataTypeNamed(id) is { } dataType)
             return DeclarationReference.NewDataTypeDeclarationReference(dataType.Value, FSharpValueOption<QualifiedName>.ValueNone);
-        // A name among the arguments of a record's method (Item.SetRange(Status, ...)) is a field of that record.
-        if (!isCall && path is NodePath.CallStep args && args.Item.Up is NodePath.DotStep on && Same(on.Item.Node.Rhs, args.Item.Node.Function)
-            && eyu(on, on.Item.Node.Lhs, index) is { } receiver && receiver.Value.TryTableSymbol(index) is { IsSome: true } table)
-        {
-            member = TryFindMember(path.ModuleId, table.Item, id, false, index);
-            if (member != null)
-                return member.Value;
-        }
-        // Among those of a query's method (Q.SetRange(StatusFilter, ...)) it is a column or filter of that query.
-        if (!isCall && path is NodePath.CallStep queryArgs && queryArgs.Item.Up is NodePath.DotStep queryOn && Same(queryOn.Item.Node.Rhs, queryArgs.Item.Node.Function)
-            && eyu(queryOn, queryOn.Item.Node.Lhs, index) is { } query && ScopeModule.MatchTypedScope(query.Value) is { IsSome: true } typedQuery
-            && Typex_AlSyntax.TryReferencedObjectSymbol(typedQuery.Item.Item1, typedQuery.Item.Item2, index) is { IsSome: true } querySymbol
-            && TryFindQueryElement(querySymbol.Item, id, index) is { } queryElement)
-            return queryElement.Value;
+        // Another argument of a record's or query's method that the caller does not name is the receiver's too.
+        if (!isCall && TryReceiverMember(path, id, index, false) is { } argument)
+            return argument.Value;
         // Names found nowhere are built-ins where the index lists them: the functions callable without
         // a qualifier, the methods of the object's own type (a table's Insert, a page's Update) and,
         // where a record is implicit (a page's source table, a report data item), the record's.
@@ -203,6 +199,32 @@ public static class SemanticAnalysis
             ? DeclarationReference.NewBuiltInFunctionDeclarationReference(id, null)
             : DeclarationReference.NewErrorReference(UnresolvedReason.IdentifierNotFound);
     }
+
+    /// <summary>A record method's arguments that name fields: the first of these methods', each of those.</summary>
+    static readonly HashSet<string> FirstFieldArgument = new(StringComparer.OrdinalIgnoreCase)
+        { "SetRange", "SetFilter", "TestField", "Validate", "ModifyAll", "FieldNo", "FieldCaption", "FieldError", "GetFilter", "GetRangeMin", "GetRangeMax" };
+    static readonly HashSet<string> FieldArguments = new(StringComparer.OrdinalIgnoreCase) { "SetCurrentKey", "CalcFields", "CalcSums", "SetAutoCalcFields", "SetLoadFields" };
+
+    /// <summary>
+    /// A name among the arguments of a record's method (Item.SetRange(Status, ...)): a field of that record;
+    /// among those of a query's method (Q.SetRange(StatusFilter, ...)): a column or filter of that query.
+    /// With fieldArgument, only an argument that names a field (FirstFieldArgument, FieldArguments).
+    /// </summary>
+    static FSharpOption<DeclarationReference> TryReceiverMember(NodePath path, Identifier id, WorkspaceSymbolIndex index, bool fieldArgument)
+    {
+        if (path is not NodePath.CallStep args || args.Item.Up is not NodePath.DotStep on || !Same(on.Item.Node.Rhs, args.Item.Node.Function)
+            || (fieldArgument && !FieldArguments.Contains(args.Item.Node.Function.Name) && !(FirstFieldArgument.Contains(args.Item.Node.Function.Name)
+                && Extensions.__n33b58a44e3c2127bae3c9f11(args.Item.Node.Arguments).EnumerateArguments().FirstOrDefault() is Expression.Identifier first && Same(first.Item, id)))
+            || eyu(on, on.Item.Node.Lhs, index) is not { } receiver)
+            return null;
+        return receiver.Value.TryTableSymbol(index) is { IsSome: true } table && TryFindMember(path.ModuleId, table.Item, id, false, index) is { } field ? field
+            : ScopeModule.MatchTypedScope(receiver.Value) is { IsSome: true } typed && Typex_AlSyntax.TryReferencedObjectSymbol(typed.Item.Item1, typed.Item.Item2, index) is { IsSome: true } query
+            ? TryFindQueryElement(query.Item, id, index) : null;
+    }
+
+    /// <summary>this, and in an xmlport CurrXMLport: the object itself.</summary>
+    static bool IsSelf(NodePath path, Identifier id, WorkspaceSymbolIndex index) =>
+        NameIs(id, "this") || (NameIs(id, "CurrXMLport") && index.Type(path.ObjectSymbol) == ObjectType.XmlPort);
 
     /// <summary>The record Rec names: the table itself (a table extension's: the extended table), a codeunit's TableNo table, a page's source table.</summary>
     internal static FSharpValueOption<int> TryRecTable(int owner, WorkspaceSymbolIndex index) =>
@@ -519,7 +541,7 @@ public static class SemanticAnalysis
             case Expression.Identifier i:
             {
                 var name = i.Item;
-                if (NameIs(name, "this"))
+                if (IsSelf(nodePath, name, index))
                     return Typed(nodePath.TryTypeDefinition(nodePath.ObjectSymbol, index), nodePath.ObjectSymbol, null, index);
                 var declaration = EvaluateIdentifier(nodePath, name, index);
                 var scope = ScopeOf(nodePath, declaration, index);
@@ -588,6 +610,8 @@ public static class SemanticAnalysis
                 return Typed(FSharpOption<TypeDefinition>.Some(element.item.Type), referrer, null, index);
             case DeclarationReference.ReportDataItemDeclarationReference dataItem:
                 return Typed(FSharpOption<TypeDefinition>.Some(dataItem.item.Type), referrer, null, index);
+            case DeclarationReference.QueryDataItemDeclarationReference queryDataItem:
+                return Typed(FSharpOption<TypeDefinition>.Some(queryDataItem.item.Type), referrer, null, index);
             case DeclarationReference.PageDataReference page:
                 return Typed(nodePath.TryTypeDefinition(page.item, index), referrer, null, index);
             case DeclarationReference.ReportTypeReference report:
@@ -666,6 +690,13 @@ public static class SemanticAnalysis
         {
             if (cs.Item.Node.Expression is ConditionExpression.FIELD fv && Same(fv.Item1, id) && cs.Item.Up is NodePath.LinkPropertyStep { Item.Up: NodePath.ReportDataItemStep own })
                 return ResolveUnqualified(own.Item.Up, id, false, index);
+            // A query's data item link names an earlier data item and a field of its table (MechanicItem.Code): a record and its field.
+            if (cs.Item.Node.Expression is ConditionExpression.DataItemField linked && (Same(linked.Item1, id) || Same(linked.Item2, id))
+                && index.Object(path.ObjectSymbol).TryGetQueryDataItem(linked.Item1.Name) is { } dataItem)
+            {
+                var record = dataItem.Value.ToQueryDataItemDeclarationReference(path, index).Globalize(index.QualifiedObjectReference(path.ObjectSymbol));
+                return Same(linked.Item1, id) ? record : ResolveMember(path, ScopeOf(path, record, index).Value, id, false, index);
+            }
             if (!Same(cs.Item.Node.Field, id))
                 return null;
             (condition, path) = (cs.Item.Node, cs.Item.Up);
