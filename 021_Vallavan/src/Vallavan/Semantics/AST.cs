@@ -176,6 +176,11 @@ namespace Vallavan.Semantics
             this.Content = content;
         }
 
+        /// <summary>Equal by value, as the record it is: the control a path names is the one a name resolves to.</summary>
+        public override bool Equals(object obj) => obj is PageControlNode other && Identifier.Equals(other.Identifier) && Equals(Content, other.Content);
+
+        public override int GetHashCode() => HashCode.Combine(Identifier, Content);
+
         public override string ToString()
         {
             // "%+A" prints the structured form of the node, including its Identifier and Content,
