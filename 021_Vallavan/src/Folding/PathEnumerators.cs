@@ -33,8 +33,8 @@ namespace Folding
 
         /// <summary>
         /// The identifiers of the member-access chain the path stands in, outermost qualifier
-        /// first: at the step of <c>A.B</c> inside <c>A.B.C</c> it gives A, B, C. A path that is
-        /// not at a member access gives nothing.
+        /// first: at the step of <c>A.B</c> inside <c>A.B.C</c> it gives A, B, C; at a scope access
+        /// (<c>Codeunit::X</c>) the name right of it. Any other path gives nothing.
         /// </summary>
         internal sealed class PathIdentifierEnumerator : IEnumerable<Identifier>
         {
@@ -44,6 +44,12 @@ namespace Folding
 
             public IEnumerator<Identifier> GetEnumerator()
             {
+                if (nodePath is NodePath.ScopeStep scope)
+                {
+                    foreach (var qualifier in Qualifiers(scope.Item.Node.Rhs))
+                        yield return qualifier;
+                    yield break;
+                }
                 if (nodePath is not NodePath.DotStep first)
                     yield break;
                 foreach (var qualifier in Qualifiers(first.Item.Node.Lhs))

@@ -134,10 +134,14 @@ namespace Vallavan.Semantics {
               if (__result__ != null) {
                 Vallavan.Syntax.DataType ti = __result__.Value;
                 Vallavan.Syntax.Expression e2 = e2acc.Source;
-                // The right operand is passed on only when it has tag 13; other right-hand shapes
-                // are ignored.
+                // The right operand is passed on only when it has tag 13 or is a name; other
+                // right-hand shapes are ignored.
                 if (e2.Tag == 13) {
                   FindUsages.dzp(options, results, sourceObjectRef, targetSymbol, ctx, function, ti, e2, null);
+                }
+                // Type::Name (Codeunit::"Post Visit", Database::Visit): the name the scope's qualifiers give, of the type's objects.
+                else if (e2 is Vallavan.Syntax.Expression.Identifier) {
+                  FindUsages.dzm(options, results, sourceObjectRef, targetSymbol, ctx, __result__, null);
                 }
               }
             }
