@@ -18,7 +18,8 @@ namespace Vallavan.Tests.Mcp;
 /// find_references gives for the triggers resolve in get_source_code, as do the paths
 /// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
 /// data item and column and find_symbols for a query column, a field's reference in a key lists the key with its line, a table's in a permission
-/// set the entry's line, and a table's runtime dispatch path answers.
+/// set the entry's line, and a table's runtime dispatch path answers; find_references on a page's
+/// controls lists an extension's addafter and modify of them, on a page and a table the code naming them.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -89,6 +90,20 @@ public sealed class McpPathTests : IDisposable
             {
                 schema { textelement(Root) { tableelement(Row; Entry) { textelement(Note) { trigger OnBeforePassVariable() var H: Codeunit Helper; begin H.Mark(4); end; } } } }
             }
+            """);
+        // A page extension's control changes (addafter(RegBox), modify(RateBox)); a page and a table named in code (Page::VisitCard, Database::Visit).
+        File.WriteAllText(Path.Join(folder, "Visits.al"), """
+            table 50110 Visit { fields { field(1; Reg; Code[10]) { } field(2; Rate; Decimal) { } } }
+            page 50110 VisitCard
+            {
+                SourceTable = Visit;
+                layout { area(Content) { field(RegBox; Rec.Reg) { } field(RateBox; Rec.Rate) { } } }
+            }
+            pageextension 50110 VisitCardExt extends VisitCard
+            {
+                layout { addafter(RegBox) { field(RegAgain; Rec.Reg) { } } modify(RateBox) { Visible = false; } }
+            }
+            codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
@@ -167,6 +182,14 @@ public sealed class McpPathTests : IDisposable
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
             Assert.False(noFlows, flows);
             Assert.Contains("DoWork", flows);
+
+            // The control changes are references of the base page's controls; the page and the table named in code, of the objects.
+            var (_, regBox) = await call("find_references", new { prismPathUri = "prism:page/VisitCard/area/Content/control/RegBox" });
+            Assert.Contains("\"lineText\":\"layout { addafter(RegBox) { field(RegAgain; Rec.Reg) { } } modify(RateBox) { Visible = false; } }\"", regBox);
+            var (_, rateBox) = await call("find_references", new { prismPathUri = "prism:page/VisitCard/area/Content/control/RateBox" });
+            Assert.Contains("\"prism:pageextension/VisitCardExt/modify/RateBox\"", rateBox);
+            foreach (var named in new[] { "prism:page/VisitCard", "prism:table/Visit" })
+                Assert.Contains("\"prism:codeunit/VisitRunner/procedure/RunAll\"", (await call("find_references", new { prismPathUri = named })).Answer);
         }
         finally
         {
