@@ -789,14 +789,17 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             // The record an object's own code works on, as name resolution binds Rec (a table's, a table
             // extension's extended table, a TableNo codeunit's table, a page's or page extension's source table).
             if (SemanticAnalysis.TryRecTable(symbol, index) is { IsSome: true } record) globals["Rec"] = globals["xRec"] = (index.ObjectReference(record.Item), null);
+            // this is the object itself, as name resolution binds it (this.WriteNote() calls the object's own procedure).
+            globals["this"] = (index.ObjectReference(symbol), null);
             // The table whose manipulations run this object's triggers: a table's own, a table extension's extended table.
             var triggerTable = item.Item is AlObject.Table ? symbol
                 : item.Item is AlObject.TableExtension && Extensions.TryGetExtendedObject(item.Item) is { } extended && index.TryObjectSymbol(symbol, extended.Value) is { IsSome: true } extendedTable ? extendedTable.Item : (int?)null;
 
-            // The overload of the name that a call with the arguments takes (no arguments: the first).
+            // The overload of the name that a call with the arguments takes (no arguments: the first), declared in the object, its base or
+            // an extension of the base the module sees, as name resolution looks members up (SemanticAnalysis.SearchMembers).
             int? Target(int targetSymbol, string name, Expression arguments = null, Func<Expression, FSharpOption<TypeDefinition>> declaredType = null) =>
-                t.declarationNames.TryGetValue(targetSymbol, out var names) && names.TryGetValue(name, out var overloads)
-                    ? overloads[SemanticAnalysis.OverloadIndex(overloads.ConvertAll(o => o.Parameters), arguments, declaredType, index, symbol, targetSymbol)].Node : null;
+                SemanticAnalysis.SearchMembers(item.ModuleId, targetSymbol, index, o => t.declarationNames.TryGetValue(o.Symbol, out var names) && names.TryGetValue(name, out var overloads)
+                    ? FSharpOption<int>.Some(overloads[SemanticAnalysis.OverloadIndex(overloads.ConvertAll(p => p.Parameters), arguments, declaredType, index, symbol, o.Symbol)].Node) : null)?.Value;
             int? BuiltIn(string type, string name) =>
                 t.builtInFunctionIndex.TryGetValue(new TypeId(type), out var members) && members.TryGetValue(name, out var node) ? node : null;
 
@@ -895,10 +898,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     }
                 }
                 int? Result(int owner, Identifier name, Expression arguments) =>
-                    index.Object(owner).GetProcedures(name.Name) is { IsEmpty: false } procedures
-                    && procedures[SemanticAnalysis.OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, DeclaredType, index, symbol, owner)].Header.Item5 is { } result
+                    SemanticAnalysis.SearchMembers(item.ModuleId, owner, index, o => o.GetProcedures(name.Name) is { IsEmpty: false } procedures
+                    && procedures[SemanticAnalysis.OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, DeclaredType, index, symbol, o.Symbol)].Header.Item5 is { } result
                     && Extensions.__n4513c889cf724ffe3b16df8f(Extensions.__nf8233ba114ac1ba418c43d3d(result.Value)) is { IsSome: true } type
-                    && index.TryObjectSymbol(owner, type.Item) is { IsSome: true } resultObject ? resultObject.Item : null;
+                    && index.TryObjectSymbol(o.Symbol, type.Item) is { IsSome: true } resultObject ? FSharpOption<int>.Some(resultObject.Item) : null)?.Value;
 
                 void Expr(Expression e)
                 {

@@ -24,7 +24,9 @@ namespace Vallavan.Tests.Mcp;
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
 /// local, a table's field and Rec's field flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
 /// Note; to Note(). A report extension's added data item and its modify(Header) run with the report, an xmlport's
-/// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored.
+/// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored. A table extension's
+/// procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its result's from the
+/// page's extension, and this.Pour() flow to their declarations.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -54,6 +56,11 @@ public sealed class McpFlowsTests : IDisposable
             {
                 trigger OnAfterInsert() begin Rec.Modify(false); end;
             }
+            table 50170 Wax { fields { field(1; Code; Code[20]) { } } }
+            tableextension 50170 "Wax Ext" extends Wax { procedure Melt() begin end; }
+            page 50170 "Wax Card" { SourceTable = Wax; actions { area(Processing) { } } procedure Mold(): Codeunit "Wax Works" begin end; }
+            pageextension 50170 "Wax Card Ext" extends "Wax Card" { actions { addlast(Processing) { action(MeltNow) { trigger OnAction() begin Rec.Melt(); Mold().Pour(); end; } } } }
+            codeunit 50170 "Wax Works" { procedure Pour() begin end; procedure Heat(var W: Record Wax) begin W.Melt(); this.Pour(); end; }
             page 50100 "Beehive Card"
             {
                 SourceTable = Beehive;
@@ -143,6 +150,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
                 foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
+                foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -158,6 +166,9 @@ public sealed class McpFlowsTests : IDisposable
             // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
             Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
                 flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
+            // The table extension's Melt on a record, the base page's Mold and its result's Pour from the page extension, this.Pour(): the object's own.
+            Assert.Equal(["MeltNow/OnAction -> Wax Card/Mold", "MeltNow/OnAction -> Wax Ext/Melt", "MeltNow/OnAction -> Wax Works/Pour", "Wax Works/Heat -> Wax Ext/Melt",
+                "Wax Works/Heat -> Wax Works/Pour"], flows[0].Where(f => f.StartsWith("MeltNow/") || f.StartsWith("Wax Works/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally

@@ -293,11 +293,8 @@ public static class SemanticAnalysis
     /// module can see, wrapped with the object that declares it; of a procedure's overloads the one
     /// the call takes (a name without parentheses takes the one a call without arguments takes).
     /// </summary>
-    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null)
-    {
-        var basis = index.TryBasisObjectSymbol(objectSymbol);
-        int baseSymbol = basis.IsSome ? basis.Item : objectSymbol;
-        return index.SearchWith(moduleId, baseSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<DeclarationReference>>.FromConverter(node =>
+    static FSharpOption<DeclarationReference> TryFindMember(Guid moduleId, int objectSymbol, Identifier id, bool isCall, WorkspaceSymbolIndex index, NodePath.CallStep call = null) =>
+        SearchMembers(moduleId, objectSymbol, index, node =>
         {
             var procedures = node.GetProcedures(id.Name);
             if (!procedures.IsDefaultOrEmpty)
@@ -311,8 +308,14 @@ public static class SemanticAnalysis
                     return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewFieldDeclarationReference(field.Value.NativeId).Globalize(node.QualifiedNameReference));
             }
             return null;
-        }));
-    }
+        });
+
+    /// <summary>
+    /// The first of what find gives on the object's base (the object itself where it extends nothing or its base does not
+    /// resolve), then on the base's extensions the module can see: where a member is looked up (for the code graph too).
+    /// </summary>
+    internal static FSharpOption<T> SearchMembers<T>(Guid moduleId, int objectSymbol, WorkspaceSymbolIndex index, Func<ObjectSymbolIndexNode, FSharpOption<T>> find) =>
+        index.SearchWith(moduleId, index.TryBasisObjectSymbol(objectSymbol) is { IsSome: true } basis ? basis.Item : objectSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<T>>.FromConverter(node => find(node)));
 
     /// <summary>The declared type of a call's argument that names a variable, parameter or field, or a field of a record (Rec."No."); none for any other.</summary>
     static FSharpOption<TypeDefinition> DeclaredType(NodePath.CallStep call, Expression argument, WorkspaceSymbolIndex index) =>
