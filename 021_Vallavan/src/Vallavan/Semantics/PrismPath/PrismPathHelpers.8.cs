@@ -468,21 +468,22 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// This chooses between a table node's folded child result and its properties' result, with
-        /// the node result first. Unlike the builders, it returns the answer directly and takes no
-        /// position array.
+        /// This chooses for an xmlport table element: its own name, then its folded child result,
+        /// then its properties' result. Unlike the builders, it returns the answer directly and
+        /// takes no position array.
         /// </summary>
         [global::System.Serializable]
         internal sealed class XmlTablePropertyFirst : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.ObjectReference, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.XmlPortNode, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>
         {
-            internal static readonly XmlTablePropertyFirst Instance = new XmlTablePropertyFirst();
+            public int localKey;
 
             [global::System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal XmlTablePropertyFirst() { }
+            internal XmlTablePropertyFirst(int localKey) { this.localKey = localKey; }
 
             public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Syntax.Identifier name, global::Vallavan.Syntax.ObjectReference table, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.XmlPortNode, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> nacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> pacc)
             {
-                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = nacc.Result;
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> own = PrismPathHelpers.coi(localKey, name, ctx);
+                global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> fld = own.IsSome ? own : nacc.Result;
                 global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> props = pacc.Result;
                 // When the node result is ValueNone, the properties result is returned, and that
                 // can also be ValueNone.

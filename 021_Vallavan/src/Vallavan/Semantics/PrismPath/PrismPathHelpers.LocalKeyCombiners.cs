@@ -261,7 +261,7 @@ public static partial class PrismPathHelpers
                 new ld(Found.ValueNone),
                 new XmlPortNodePairFirst(),
                 new AbstractXmlPortNodeResult(),
-                new XmlTablePropertyFirst(),
+                new XmlTablePropertyFirst(localKey),
                 Common.func<NodePath, Identifier, Folded<XmlPortNode, Found>, Folded<Property, Found>, Found>((c, a0, a1, a2) => firstOf(TestId(localKey, a0, c), firstOf(a1.Result, a2.Result))),
                 Common.func<NodePath, Identifier, Folded<Expression, Found>, Folded<XmlPortNode, Found>, Folded<Property, Found>, Position, Found>((c, a0, a1, a2, a3, a4) => firstOf(TestId(localKey, a0, c), firstOf(a1.Result, firstOf(a2.Result, a3.Result)))),
                 new PropertiesLookupA(localKey),
