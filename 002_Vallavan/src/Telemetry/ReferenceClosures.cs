@@ -197,21 +197,37 @@ internal static class ReferenceClosures
 
     /// <summary>
     /// The identifier a usage's line is found by: the name used in a procedure, trigger or property
-    /// (tabledata Patient = RIMD), else the property's name (SourceTable); else the name of the
-    /// declaration the usage sits in (a key for its field list, a page control, a query data item or
-    /// column, a report column); else, for a usage placed by its line alone (a page extension's
+    /// (tabledata Patient = RIMD, a CalcFormula's where field), else the property's name (SourceTable);
+    /// for a whole object's relation (extends, implements) the object's first line; for a code line
+    /// placed by its offset the offset, keyed by its complement apart from the parser's lines; else the
+    /// name of the declaration the usage sits in (a key for its field list, a page control, a query data
+    /// item or column, a report column); else, for a usage placed by its line alone (a page extension's
     /// addafter(AdmitNow)), that line, with no name and no start.
     /// </summary>
     internal static FSharpValueOption<Vallavan.Syntax.Identifier> lineIdentifier(Link link) =>
         UsageForest.usageOf(UsageForest.split(link).Item1) is { IsSome: true } usage ? usage
         : UsageForest.split(link).Item1 is Link.PropertyLink property
             ? property.innerIdentifier.IsSome ? property.innerIdentifier : FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(property.declarationIdentifier)
+        : UsageForest.split(link).Item1 is Link.ExternalObjectLink
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(new Vallavan.Syntax.Identifier("", new Vallavan.Syntax.Position(0, 0, -1, -1)))
+        : placedByOffset(link) && UsageForest.split(link).Item1 is Link.CodeLineLink at
+            ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(new Vallavan.Syntax.Identifier("", new Vallavan.Syntax.Position(~at.Item, 0, at.Item, -1)))
         : UsageForest.declarationOf(link) is { IsSome: true } d && d.Item.Item1.TryGetIdentifier is { } declared ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(declared.Value)
         : UsageForest.split(link).Item1 is Link.CodeLineLink line
             ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(new Vallavan.Syntax.Identifier("", new Vallavan.Syntax.Position(line.Item, 0, -1, -1)))
             : FSharpValueOption<Vallavan.Syntax.Identifier>.ValueNone;
 
-    /// <summary>The line-table key of a usage lineIdentifier places: its object and the parser's line.</summary>
+    /// <summary>
+    /// Whether a code line is placed by its character offset from the object's start: FindUsages'
+    /// searches of code ("Visit Kind".Ordinals(), Page.Run, is/as, an event subscriber) place one so
+    /// in the procedure or trigger around it; SemanticAnalysis.resolveExternalReference places one in
+    /// no procedure or trigger by its line.
+    /// </summary>
+    internal static bool placedByOffset(Link link) =>
+        UsageForest.split(link).Item1 is Link.CodeLineLink && UsageForest.declarationOf(link) is { IsSome: true } d
+        && d.Item.Item1 is DeclarationReference.ProcedureDeclarationReference or DeclarationReference.TriggerDeclarationReference;
+
+    /// <summary>The line-table key of a usage lineIdentifier places: its object and the line lineIdentifier gives.</summary>
     internal static FSharpValueOption<(int, int)> lineKey(WorkspaceSymbolIndex syms, Link link)
     {
         var usage = lineIdentifier(link);

@@ -772,6 +772,10 @@ public static class SemanticAnalysis
                     return Link.NewPropertyLink(name.Item, inner);
                 case NodePath.RootPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
                     return Link.NewPropertyLink(name.Item, inner);
+                case NodePath.LinkPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
+                case NodePath.CalcFormulaPropertyStep prop when Extensions.PropertyName(prop.Item.Node.Property) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
             }
         }
         // A usage outside any declaration is placed by its line.

@@ -195,8 +195,9 @@ namespace Vallavan.Services.WorkspaceQuery
                 var declarationKey = Key.NewDeclaration(sym, string.Join("/", containers.Append(decl).Select(d => d.Format(symbols, false))));
                 // A link that names no usage inside its declaration is the declaration itself
                 // being the reference site (a variable of the queried type, for example); a key's
-                // field list is a line inside the key.
-                bool declarationIsSite = usageOf(local).IsNone && decl is not DeclarationReference.KeyDeclarationReference;
+                // field list is a line inside the key, a code line placed by its offset one inside its
+                // procedure or trigger.
+                bool declarationIsSite = usageOf(local).IsNone && decl is not DeclarationReference.KeyDeclarationReference && !Telemetry.ReferenceClosures.placedByOffset(link);
                 if (!nodes.TryGetValue(declarationKey, out Node declarationNode))
                     topology.Link(objectKey, declarationKey, null);
                 if (declarationNode == null || (declarationIsSite && !declarationNode.isResult))

@@ -44,7 +44,8 @@ namespace Vallavan.Services.Dump.Canonical.Usages
         /// gives them. The declaration path names the declaration a usage sits in with the ones
         /// around it, outermost first (Sell/B), so same-named declarations in two procedures stay
         /// apart; a usage sitting in no declaration is named by its kind (CodeLine), a property's
-        /// with the property (Property SourceTable), with no offset that an edit above it would move.
+        /// with the property (Property SourceTable), with no offset that an edit above it would move;
+        /// a code line placed by its offset has no localKey (ReferenceClosures.placedByOffset).
         /// </summary>
         internal static Tuple<UsageSiteRecord, string[]> toRecord(Producer.WorkspaceContext ctx, string targetPath, Link link, ReferenceClosures.LineTableMachine lines, IReadOnlyDictionary<(int, int), int> lineNos)
         {
@@ -65,7 +66,7 @@ namespace Vallavan.Services.Dump.Canonical.Usages
             }
             else if (external)
                 objectName = link.ObjectReference.ToString();
-            int? localKey = local is Link.CodeLineLink cl ? cl.Item : null;
+            int? localKey = local is Link.CodeLineLink cl && !ReferenceClosures.placedByOffset(link) ? cl.Item : null;
             var lineKey = ReferenceClosures.lineKey(symbols, link);
             int? lineNo = lineKey.IsSome && lineNos.TryGetValue(lineKey.Item, out int n) ? n : null;
             string lineText = lineKey.IsSome && lines.texts.TryGetValue(lineKey.Item, out string text) ? text.Trim() : null;
