@@ -4,6 +4,7 @@ using Microsoft.FSharp.Core;
 using ModelContextProtocol.Client;
 using Vallavan.Graph;
 using Vallavan.License;
+using Vallavan.Services.Dump.Canonical;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Tools;
 
@@ -18,7 +19,8 @@ namespace Vallavan.Tests.Mcp;
 /// find_references gives for the triggers resolve in get_source_code, as do the paths
 /// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
 /// data item and column and find_symbols for a query column, a field's reference in a key lists the key with its line, a table's in a permission
-/// set the entry's line, and a table's runtime dispatch path answers.
+/// set the entry's line, and a table's runtime dispatch path answers; an xmlport table element gives its own
+/// path, and an enum's Ordinals() in a procedure, an extends and a CalcFormula's where field have their own lines.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -88,6 +90,29 @@ public sealed class McpPathTests : IDisposable
             xmlport 50100 EntryPort
             {
                 schema { textelement(Root) { tableelement(Row; Entry) { textelement(Note) { trigger OnBeforePassVariable() var H: Codeunit Helper; begin H.Mark(4); end; } } } }
+            }
+            """);
+        // Lines of usages: an enum's Ordinals() in a procedure (placed by its offset), a field in a CalcFormula's where.
+        File.WriteAllText(Path.Join(folder, "Lines.al"), """
+            enum 50102 Shade { value(0; Dim) { } }
+            codeunit 50102 Painter
+            {
+                procedure Paint() var N: Integer;
+                begin
+                    N := Shade.Ordinals().Count();
+                end;
+            }
+            table 50102 Tally
+            {
+                fields
+                {
+                    field(1; Name; Text[50]) { }
+                    field(2; Hits; Integer)
+                    {
+                        FieldClass = FlowField;
+                        CalcFormula = count(Entry where(Name = field(Name)));
+                    }
+                }
             }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
@@ -167,6 +192,19 @@ public sealed class McpPathTests : IDisposable
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
             Assert.False(noFlows, flows);
             Assert.Contains("DoWork", flows);
+
+            // An xmlport table element's own path; the line of an offset-placed usage (find_references), of an
+            // extension's extends and of a CalcFormula's where field (the usages dump).
+            var (_, rowPath) = await call("location_to_prism_path", new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf("Row; Entry"), positionKind = "absolute" });
+            Assert.Contains("\"prism:xmlport/EntryPort/textelement/Root/tableelement/Row\"", rowPath);
+            var (_, shadeReferences) = await call("find_references", new { prismPathUri = "prism:enum/Shade" });
+            Assert.Contains("""{"lineNo":5,"lineText":"N := Shade.Ordinals().Count();"}""", shadeReferences);
+            string dump = Path.Join(folder, ".dump");
+            await FSharpAsync.StartAsTask(Runner.runAsync(index, FSharpOption<ICodeGraphService>.None,
+                new Runner.DumpRequest(dump, Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Entry", "prism:table/Entry/field/Name"])), null, null);
+            string[] usages = File.ReadAllLines(Path.Join(dump, "usages", "usages.ndjson"));
+            Assert.Contains(usages, u => u.EndsWith("\"lineText\":\"tableextension 50100 EntryExt extends Entry\"}"));
+            Assert.Contains(usages, u => u.Contains("prism:table/Entry/field/Name") && u.EndsWith("\"lineText\":\"CalcFormula = count(Entry where(Name = field(Name)));\"}"));
         }
         finally
         {
