@@ -4,6 +4,7 @@ using Microsoft.FSharp.Core;
 using ModelContextProtocol.Client;
 using Vallavan.Graph;
 using Vallavan.License;
+using Vallavan.Services.Dump.Canonical;
 using Vallavan.Services.ModelContextProtocol;
 using Vallavan.Services.ModelContextProtocol.Tools;
 
@@ -19,7 +20,8 @@ namespace Vallavan.Tests.Mcp;
 /// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
 /// data item and column and find_symbols for a query column, a field's reference in a key lists the key with its line, a table's in a permission
 /// set the entry's line, and a table's runtime dispatch path answers; find_references on a page's
-/// controls lists an extension's addafter and modify of them, on a page and a table the code naming them.
+/// controls lists an extension's addafter and modify of them, on a page and a table the code naming them; an xmlport
+/// table element gives its own path, and an enum's Ordinals() in a procedure, an extends and a CalcFormula's where field have their own lines.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -104,6 +106,29 @@ public sealed class McpPathTests : IDisposable
                 layout { addafter(RegBox) { field(RegAgain; Rec.Reg) { } } modify(RateBox) { Visible = false; } }
             }
             codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }
+            """);
+        // Lines of usages: an enum's Ordinals() in a procedure (placed by its offset), a field in a CalcFormula's where.
+        File.WriteAllText(Path.Join(folder, "Lines.al"), """
+            enum 50102 Shade { value(0; Dim) { } }
+            codeunit 50102 Painter
+            {
+                procedure Paint() var N: Integer;
+                begin
+                    N := Shade.Ordinals().Count();
+                end;
+            }
+            table 50102 Tally
+            {
+                fields
+                {
+                    field(1; Name; Text[50]) { }
+                    field(2; Hits; Integer)
+                    {
+                        FieldClass = FlowField;
+                        CalcFormula = count(Entry where(Name = field(Name)));
+                    }
+                }
+            }
             """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
@@ -190,6 +215,18 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains("\"prism:pageextension/VisitCardExt/modify/RateBox\"", rateBox);
             foreach (var named in new[] { "prism:page/VisitCard", "prism:table/Visit" })
                 Assert.Contains("\"prism:codeunit/VisitRunner/procedure/RunAll\"", (await call("find_references", new { prismPathUri = named })).Answer);
+            // An xmlport table element's own path; the line of an offset-placed usage (find_references), of an
+            // extension's extends and of a CalcFormula's where field (the usages dump).
+            var (_, rowPath) = await call("location_to_prism_path", new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf("Row; Entry"), positionKind = "absolute" });
+            Assert.Contains("\"prism:xmlport/EntryPort/textelement/Root/tableelement/Row\"", rowPath);
+            var (_, shadeReferences) = await call("find_references", new { prismPathUri = "prism:enum/Shade" });
+            Assert.Contains("""{"lineNo":5,"lineText":"N := Shade.Ordinals().Count();"}""", shadeReferences);
+            string dump = Path.Join(folder, ".dump");
+            await FSharpAsync.StartAsTask(Runner.runAsync(index, FSharpOption<ICodeGraphService>.None,
+                new Runner.DumpRequest(dump, Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Entry", "prism:table/Entry/field/Name"])), null, null);
+            string[] usages = File.ReadAllLines(Path.Join(dump, "usages", "usages.ndjson"));
+            Assert.Contains(usages, u => u.EndsWith("\"lineText\":\"tableextension 50100 EntryExt extends Entry\"}"));
+            Assert.Contains(usages, u => u.Contains("prism:table/Entry/field/Name") && u.EndsWith("\"lineText\":\"CalcFormula = count(Entry where(Name = field(Name)));\"}"));
         }
         finally
         {
