@@ -19,7 +19,9 @@ namespace Vallavan.Tests.Mcp;
 /// location_to_prism_path gives in the data item's and the added action's trigger and on a query's
 /// data item and column and find_symbols for a query column, a field's reference in a key lists the key with its line, a table's in a permission
 /// set the entry's line, and a table's runtime dispatch path answers; find_references on a page's
-/// controls lists an extension's addafter and modify of them, on a page and a table the code naming them.
+/// controls lists an extension's addafter and modify of them, on a page and a table the code naming them. A request page
+/// control's trigger, the request page's own trigger and a trigger added after a control of a page the workspace lacks
+/// answer at the paths location_to_prism_path gives.
 public sealed class McpPathTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-paths-").FullName;
@@ -105,6 +107,22 @@ public sealed class McpPathTests : IDisposable
             }
             codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }
             """);
+        // A request page control's trigger and the request page's own; a page extension adding after a control of a page the workspace lacks.
+        File.WriteAllText(Path.Join(folder, "Sheets.al"), """
+            report 50102 EntrySheet
+            {
+                requestpage
+                {
+                    layout { area(Content) { field(ShowBox; Show) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(5); end; } } }
+                    trigger OnOpenPage() var H: Codeunit Helper; begin H.Mark(7); end;
+                }
+                var Show: Boolean;
+            }
+            pageextension 50102 MissingCardExt extends "Missing Card"
+            {
+                layout { addafter(Name) { field(Nick; Rec.Name) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(6); end; } } }
+            }
+            """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
@@ -173,6 +191,16 @@ public sealed class McpPathTests : IDisposable
             var (nowhere, nowhereAnswer) = await call("get_source_code", new { prismPathUri = "prism:codeunit/Worker/addlast/Nowhere/procedure/DoWork" });
             Assert.True(nowhere);
             Assert.Contains("not found", nowhereAnswer);
+            string sheets = File.ReadAllText(Path.Join(folder, "Sheets.al"));
+            foreach (var (mark, expected) in new[] { ("H.Mark(5)", "prism:report/EntrySheet/requestpage/requestpage/area/Content/control/ShowBox/trigger/OnValidate"),
+                ("H.Mark(7)", "prism:report/EntrySheet/requestpage/requestpage/trigger/OnOpenPage"), ("H.Mark(6)", "prism:pageextension/MissingCardExt/addafter/Name/control/Nick/trigger/OnValidate") })
+            {
+                var sheetPath = Regex.Match((await call("location_to_prism_path", new { file = Path.Join(folder, "Sheets.al"), position = sheets.IndexOf(mark), positionKind = "absolute" })).Answer, "\"(prism:[^\"]+)\"").Groups[1].Value;
+                Assert.Equal(expected, sheetPath);
+                var (failed, source) = await call("get_source_code", new { prismPathUri = sheetPath });
+                Assert.False(failed, source);
+                Assert.Contains(mark, source);
+            }
 
             var (_, fieldReferences) = await call("find_references", new { prismPathUri = "prism:table/Entry/field/Name" });
             Assert.Contains("""{"name":"ByName","prismPathUri":"prism:table/Entry/key/ByName","results":[{"lineNo":3,"lineText":"keys { key(ByName; Name) { } }"}]}""", fieldReferences);

@@ -45,9 +45,9 @@ namespace Vallavan.Services.WorkspaceQuery
     /// A named member of the object the prefix declares (or, for a trigger, of the field, control,
     /// action, report data item or xmlport element it names or modifies; for a variable or parameter,
     /// of the procedure or trigger it names), looked up in the symbol index
-    /// and expressed in that object's context. The controls and actions of an area or group, a data
-    /// item's data items and columns and an xmlport element's elements are named uniquely in their
-    /// object, so a step after these, or after an extension's add or move, is looked up in the object.
+    /// and expressed in that object's context. The controls and actions of an area, group or request
+    /// page, a data item's data items and columns and an xmlport element's elements are named uniquely in
+    /// their object, so a step after these, or after an extension's add or move, is looked up in the object.
     /// </summary>
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
@@ -93,6 +93,7 @@ namespace Vallavan.Services.WorkspaceQuery
           return node.TryGetPageAction(name) is { Value: PageActionAreaSymbolNode<SymbolContext> } actionArea
             ? found(actionArea, a => a.ToPageActionDeclarationReference())
             : found(node.TryGetPageControl(name) is { Value: PageControlAreaSymbolNode<SymbolContext> } area ? area : null, c => c.ToPageControlDeclarationReference(symbol, symbols));
+        case PrismPathStepKind.RequestPage: return found(node.RequestPage, r => r.ToRequestPageDeclarationReference());
         case PrismPathStepKind.View: return found(node.TryGetPageView(name), v => v.ToPageViewDeclarationReference());
         case PrismPathStepKind.AnalysisView: return found(node.TryGetAnalysisView(name), v => v.ToAnalysisViewDeclarationReference());
         case PrismPathStepKind.Column:
@@ -122,8 +123,9 @@ namespace Vallavan.Services.WorkspaceQuery
         case PrismPathStepKind.Add or PrismPathStepKind.AddFirst or PrismPathStepKind.AddLast or PrismPathStepKind.AddBefore or PrismPathStepKind.AddAfter
           or PrismPathStepKind.MoveFirst or PrismPathStepKind.MoveLast or PrismPathStepKind.MoveBefore or PrismPathStepKind.MoveAfter:
           // What an extension adds or moves is named uniquely in its object, so the next step is looked up in the object,
-          // once the anchor is found as the Area step finds a name (or as a data item), in the base object or an extension the module sees.
-          return symbols.TryBasisObjectSymbol(symbol) is { IsValueSome: true } basis && basis.Item != symbol
+          // once the anchor is found as the Area step finds a name (or as a data item), in the base object or an extension the module sees;
+          // where the base object is not indexed, the anchor cannot be looked for and the step passes.
+          return symbols.TryBasisObjectSymbol(symbol) is not { IsValueSome: true } basis || basis.Item != symbol
             && symbols.SearchWith(node.ModuleId, basis.Item, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<bool>>.FromConverter(n =>
                  n.TryGetPageAction(name) != null || n.TryGetPageControl(name) != null || n.TryGetReportDataItem(name) != null ? FSharpOption<bool>.Some(true) : null)) != null
             ? FSharpResult<TmpResult, string>.NewOk(prefixResult)
@@ -138,14 +140,14 @@ namespace Vallavan.Services.WorkspaceQuery
       }
     }
 
-    // Whether a member reference names an area or a group of the object's actions or layout, a report or query data item or an xmlport element.
+    // Whether a member reference names an area or a group of the object's actions or layout, a report or query data item, an xmlport element or a request page.
     static bool isArea(ObjectSymbolIndexNode node, DeclarationReference member) =>
       member.TryGetIdentifier is { } name && member switch
       {
         DeclarationReference.PageActionDeclarationReference => node.TryGetPageAction(name.Value.Name) is { Value: PageActionAreaSymbolNode<SymbolContext> or PageActionGroupSymbolNode<SymbolContext> },
         DeclarationReference.PageControlDeclarationReference => node.TryGetPageControl(name.Value.Name) is { Value: PageControlAreaSymbolNode<SymbolContext> or PageGroupControlSymbolNode<SymbolContext> },
         DeclarationReference.ReportDataItemDeclarationReference or DeclarationReference.QueryDataItemDeclarationReference or DeclarationReference.XmlPortTableElementDeclarationReference
-          or DeclarationReference.XmlPortTextElementDeclarationReference or DeclarationReference.XmlPortFieldElementDeclarationReference => true,
+          or DeclarationReference.XmlPortTextElementDeclarationReference or DeclarationReference.XmlPortFieldElementDeclarationReference or DeclarationReference.RequestPageDeclarationReference => true,
         _ => false,
       };
 
@@ -162,7 +164,7 @@ namespace Vallavan.Services.WorkspaceQuery
     }
 
     // The triggers of the field, field modification, control, control change, action, action change, report data item,
-    // report data item modification or xmlport element a member reference names.
+    // report data item modification, xmlport element or request page a member reference names.
     static FSharpList<TriggerSymbolNode<SymbolContext>> containerTriggers(ObjectSymbolIndexNode node, DeclarationReference member)
     {
       FSharpOption<Identifier> name = member.TryGetIdentifier;
@@ -183,6 +185,7 @@ namespace Vallavan.Services.WorkspaceQuery
         DeclarationReference.XmlPortFieldElementDeclarationReference when node.TryGetXmlPortFieldElement(name.Value.Name) is { } xf => xf.Value.Triggers,
         DeclarationReference.XmlPortTextAttributeDeclarationReference when node.TryGetXmlPortTextAttribute(name.Value.Name) is { } xa => xa.Value.Triggers,
         DeclarationReference.XmlPortFieldAttributeDeclarationReference when node.TryGetXmlPortFieldAttribute(name.Value.Name) is { } xb => xb.Value.Triggers,
+        DeclarationReference.RequestPageDeclarationReference when node.RequestPage is { } rp => rp.Value.Triggers,
         _ => FSharpList<TriggerSymbolNode<SymbolContext>>.Empty,
       };
     }
