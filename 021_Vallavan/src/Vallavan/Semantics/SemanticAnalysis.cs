@@ -234,30 +234,37 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// The overload a call takes, as an index into the overloads' parameter lists: the one with as many
-    /// parameters as the call has arguments; where several have that count, the one whose parameter types
-    /// the declared types of the arguments that have one (variables, parameters, fields) fit: Text any
-    /// Text and Code any Code whatever their length, a record a record of the same table (temporary or
-    /// not, named or numbered: the caller's reference and the callee's each resolved in its object), any
-    /// other the same type; else, and without arguments, the first.
+    /// parameters as the call has arguments; where several have that count, the first whose parameter types
+    /// the types of the arguments that have one (ArgumentType) fit: Text any Text and Code any Code whatever
+    /// their length, a record a record of the same table (temporary or not, named or numbered: the caller's
+    /// reference and the callee's each resolved in its object), any other the same type; failing that, the
+    /// first they fit through AL's implicit conversions (Integer to Decimal or BigInteger, Code, Label or
+    /// TextConst to Text, Text to Code); else, and without arguments, the first.
     /// </summary>
     public static int OverloadIndex(IReadOnlyList<ParameterDeclaration> overloads, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType,
         WorkspaceSymbolIndex index, int caller, int callee)
     {
         if (arguments == null || overloads.Count < 2)
             return 0;
-        var args = arguments.EnumerateArguments().ToList();
+        var args = arguments.EnumerateArguments().Select(a => ArgumentType(a, declaredType)).ToList();
         int first = -1;
-        for (int i = 0; i < overloads.Count; i++)
-        {
-            var parameters = Extensions.ParameterDeclarationMeta.OfParameters(overloads[i]).ToList();
-            if (parameters.Count != args.Count)
-                continue;
-            if (first < 0)
-                first = i;
-            if (args.Select((a, j) => declaredType(a) is not { } type || Fits(type.Value, parameters[j].TypeDefinition)).All(m => m))
-                return i;
-        }
+        for (int pass = 0; pass < 2; pass++)
+            for (int i = 0; i < overloads.Count; i++)
+            {
+                var parameters = Extensions.ParameterDeclarationMeta.OfParameters(overloads[i]).ToList();
+                if (parameters.Count != args.Count)
+                    continue;
+                if (first < 0)
+                    first = i;
+                if (args.Select((type, j) => type == null || Fits(type.Value, parameters[j].TypeDefinition) || (pass == 1 && Converts(type.Value, parameters[j].TypeDefinition))).All(m => m))
+                    return i;
+            }
         return Math.Max(first, 0);
+
+        static bool Converts(TypeDefinition argument, TypeDefinition parameter) =>
+            (argument is TypeDefinition.TypeInteger && parameter is TypeDefinition.TypeDecimal or TypeDefinition.TypeBigInteger)
+            || (argument is TypeDefinition.TypeCode or TypeDefinition.TypeLabel or TypeDefinition.TypeTextConst && parameter is TypeDefinition.TypeText)
+            || (argument is TypeDefinition.TypeText && parameter is TypeDefinition.TypeCode);
 
         bool Fits(TypeDefinition argument, TypeDefinition parameter) =>
             (argument is TypeDefinition.TypeText && parameter is TypeDefinition.TypeText) || (argument is TypeDefinition.TypeCode && parameter is TypeDefinition.TypeCode)
@@ -339,14 +346,60 @@ public static class SemanticAnalysis
     internal static FSharpOption<T> SearchMembers<T>(Guid moduleId, int objectSymbol, WorkspaceSymbolIndex index, Func<ObjectSymbolIndexNode, FSharpOption<T>> find) =>
         index.SearchWith(moduleId, index.TryBasisObjectSymbol(objectSymbol) is { IsSome: true } basis ? basis.Item : objectSymbol, FSharpFunc<ObjectSymbolIndexNode, FSharpOption<T>>.FromConverter(node => find(node)));
 
-    /// <summary>The declared type of a call's argument that names a variable, parameter or field, or a field of a record (Rec."No."); none for any other.</summary>
-    static FSharpOption<TypeDefinition> DeclaredType(NodePath.CallStep call, Expression argument, WorkspaceSymbolIndex index) =>
-        TypeOf(argument switch
+    /// <summary>
+    /// The type of a call's argument, by which an overload is chosen: a literal's (text, integer, decimal, boolean, date,
+    /// time, datetime); an arithmetic expression's, a number (Div and Mod an Integer, + with a text a Text, of Integers an
+    /// Integer or BigInteger but by /, else a Decimal; of dates and times none); else the type declaredType gives (a
+    /// name's, a field's, a call's return type), failing which Format's Text.
+    /// </summary>
+    static FSharpOption<TypeDefinition> ArgumentType(Expression argument, Func<Expression, FSharpOption<TypeDefinition>> declaredType)
+    {
+        var at = ImmutableArray<Position>.Empty;
+        var type = argument switch
         {
-            Expression.Identifier name => EvaluateIdentifier(call, name.Item, index),
-            Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item3 is Expression.Identifier member => EvaluateIdentifier(call.AddExpressionContext(b), member.Item, index),
-            _ => null,
-        });
+            Expression.String => TypeDefinition.NewTypeText(null, at),
+            Expression.Integer => TypeDefinition.NewTypeInteger(at),
+            Expression.BigInt => TypeDefinition.NewTypeBigInteger(at),
+            Expression.Real => TypeDefinition.NewTypeDecimal(at),
+            Expression.True or Expression.False => TypeDefinition.NewTypeBoolean(at),
+            Expression.Date => TypeDefinition.NewTypeDate(at),
+            Expression.Time => TypeDefinition.NewTypeTime(at),
+            Expression.DateTime => TypeDefinition.NewTypeDateTime(at),
+            Expression.BracketedExpression b => ArgumentType(b.Item.Item1, declaredType)?.Value,
+            Expression.UnaryOp { Item.Item1: UnaryOperator.Minus or UnaryOperator.Plus } u => ArgumentType(u.Item.Item2, declaredType)?.Value,
+            Expression.BinaryOp { Item.Item2: BinaryOperator.Add or BinaryOperator.Subtract or BinaryOperator.Multiply or BinaryOperator.Divide or BinaryOperator.Div or BinaryOperator.Modulo } b =>
+                (b.Item.Item2, ArgumentType(b.Item.Item1, declaredType)?.Value, ArgumentType(b.Item.Item3, declaredType)?.Value) switch
+                {
+                    (BinaryOperator.Div or BinaryOperator.Modulo, _, _) => TypeDefinition.NewTypeInteger(at),
+                    (BinaryOperator.Add, TypeDefinition.TypeText or TypeDefinition.TypeCode or TypeDefinition.TypeLabel or TypeDefinition.TypeTextConst, _)
+                        or (BinaryOperator.Add, _, TypeDefinition.TypeText or TypeDefinition.TypeCode or TypeDefinition.TypeLabel or TypeDefinition.TypeTextConst) => TypeDefinition.NewTypeText(null, at),
+                    (not BinaryOperator.Divide, TypeDefinition.TypeInteger, TypeDefinition.TypeInteger) => TypeDefinition.NewTypeInteger(at),
+                    (not BinaryOperator.Divide, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger) => TypeDefinition.NewTypeBigInteger(at),
+                    (_, TypeDefinition.TypeDate or TypeDefinition.TypeTime or TypeDefinition.TypeDateTime, _) => null,
+                    _ => TypeDefinition.NewTypeDecimal(at),
+                },
+            _ => declaredType(argument)?.Value ?? (argument is Expression.Call c && NameIs(c.Item.Item1, "Format") ? TypeDefinition.NewTypeText(null, at) : null),
+        };
+        return type == null ? null : FSharpOption<TypeDefinition>.Some(type);
+    }
+
+    /// <summary>
+    /// The declared type of a call's argument that names a variable, parameter or field, a member of a
+    /// record or object (Rec."No."), or calls a procedure (its return type, of the overload the call takes); none for any other.
+    /// </summary>
+    static FSharpOption<TypeDefinition> DeclaredType(NodePath path, Expression argument, WorkspaceSymbolIndex index) => argument switch
+    {
+        Expression.Identifier name => TypeOf(EvaluateIdentifier(path, name.Item, index)),
+        Expression.Call c => TypeOf(EvaluateIdentifier(path.AddExpressionContext(c), c.Item.Item1, index)),
+        Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot => DeclaredType(path.AddExpressionContext(b), b.Item.Item3, index),
+        _ => null,
+    };
+
+    /// <summary>The return type of the overload of the object's procedure a call with the arguments takes, its arguments typed by declaredType (for the code graph).</summary>
+    internal static FSharpOption<TypeDefinition> CallResultType(int owner, Identifier name, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType, WorkspaceSymbolIndex index, int caller) =>
+        index.Object(owner).GetProcedures(name.Name) is { IsEmpty: false } procedures
+            ? TypeOf(DeclarationReference.NewProcedureDeclarationReference(procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, declaredType, index, caller, owner)].Header))
+            : null;
 
     /// <summary>The declared type of a field of the table, as an argument naming it has it (for the code graph).</summary>
     internal static FSharpOption<TypeDefinition> FieldType(Guid moduleId, int table, Identifier field, WorkspaceSymbolIndex index) =>
@@ -357,6 +410,7 @@ public static class SemanticAnalysis
         DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
         DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
         DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
+        DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null => FSharpOption<TypeDefinition>.Some(Extensions.__nf8233ba114ac1ba418c43d3d(procedure.item.Item5.Value)),
         _ => null,
     };
 
