@@ -86,6 +86,26 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                     Tell(Numbered);
                     Tell;
                 end;
+
+                procedure Estimate(Greeting: Record Greeting) begin end;
+                procedure Estimate(Hours: Decimal) begin end;
+                procedure Estimate(Work: Text) begin end;
+
+                procedure Quote()
+                var
+                    Qty: Integer;
+                    Amt: Decimal;
+                    CustNo: Code[20];
+                    Hello: Label 'Hello';
+                begin
+                    Estimate('Brakes');
+                    Estimate(2.5);
+                    Estimate(Format(Qty));
+                    Estimate(Amt * 2);
+                    Estimate(Qty);
+                    Estimate(CustNo);
+                    Estimate(Hello);
+                end;
             }
 
             table 50101 Visit
@@ -210,6 +230,11 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         Assert.Equal(["Tell(Code);"], await Calls("3", "Tell"));
         Assert.Equal(["Tell(Numbered);"], await Calls("4", "Tell"));
         Assert.Equal(["Tell;"], await Calls("5", "Tell"));
+        // A literal, Format's result and an arithmetic expression take the overload of their type, an Integer
+        // Decimal's, a Code and a Label Text's (AL's implicit conversions); none takes the first, a record's.
+        Assert.Empty(await Calls("1", "Estimate"));
+        Assert.Equal(["Estimate(2.5);", "Estimate(Amt * 2);", "Estimate(Qty);"], (await Calls("2", "Estimate")).Order());
+        Assert.Equal(["Estimate('Brakes');", "Estimate(CustNo);", "Estimate(Format(Qty));", "Estimate(Hello);"], (await Calls("3", "Estimate")).Order());
 
         // An object-level path finds a procedure's variable of the table type: the declaration is
         // itself the site, with no code line.

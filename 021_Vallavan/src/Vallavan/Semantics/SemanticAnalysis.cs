@@ -349,8 +349,8 @@ public static class SemanticAnalysis
     /// <summary>
     /// The type of a call's argument, by which an overload is chosen: a literal's (text, integer, decimal, boolean, date,
     /// time, datetime); an arithmetic expression's, a number (Div and Mod an Integer, + with a text a Text, of Integers an
-    /// Integer or BigInteger but by /, else a Decimal; of dates and times none); else the type declaredType gives (a
-    /// name's, a field's, a call's return type), failing which Format's Text.
+    /// Integer or BigInteger but by /, else a Decimal; of dates and times, and + of two untyped, none); else the type
+    /// declaredType gives (a name's, a field's, a call's return type), failing which Format's Text.
     /// </summary>
     static FSharpOption<TypeDefinition> ArgumentType(Expression argument, Func<Expression, FSharpOption<TypeDefinition>> declaredType)
     {
@@ -375,7 +375,7 @@ public static class SemanticAnalysis
                         or (BinaryOperator.Add, _, TypeDefinition.TypeText or TypeDefinition.TypeCode or TypeDefinition.TypeLabel or TypeDefinition.TypeTextConst) => TypeDefinition.NewTypeText(null, at),
                     (not BinaryOperator.Divide, TypeDefinition.TypeInteger, TypeDefinition.TypeInteger) => TypeDefinition.NewTypeInteger(at),
                     (not BinaryOperator.Divide, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger) => TypeDefinition.NewTypeBigInteger(at),
-                    (_, TypeDefinition.TypeDate or TypeDefinition.TypeTime or TypeDefinition.TypeDateTime, _) => null,
+                    (_, TypeDefinition.TypeDate or TypeDefinition.TypeTime or TypeDefinition.TypeDateTime, _) or (BinaryOperator.Add, null, null) => null,
                     _ => TypeDefinition.NewTypeDecimal(at),
                 },
             _ => declaredType(argument)?.Value ?? (argument is Expression.Call c && NameIs(c.Item.Item1, "Format") ? TypeDefinition.NewTypeText(null, at) : null),
