@@ -853,10 +853,10 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 FSharpOption<TypeDefinition> DeclaredType(Expression e) => e switch
                 {
                     Expression.Identifier v when scope.TryGetValue(v.Item.Name, out var declared) => declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null,
-                    Expression.Identifier field => FieldType("Rec", field.Item) ?? SemanticAnalysis.CallResultType(symbol, field.Item, Expression.ExpressionEmpty, DeclaredType, index, symbol),
+                    Expression.Identifier field => FieldType("Rec", field.Item) ?? ResultType(symbol, field.Item, Expression.ExpressionEmpty),
                     Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier record && b.Item.Item3 is Expression.Identifier field => FieldType(record.Item.Name, field.Item),
-                    Expression.Call c => SemanticAnalysis.CallResultType(symbol, c.Item.Item1, c.Item.Item2, DeclaredType, index, symbol),
-                    Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Call c } b when Receiver(b.Item.Item1) is int owner => SemanticAnalysis.CallResultType(owner, c.Item.Item1, c.Item.Item2, DeclaredType, index, symbol),
+                    Expression.Call c => ResultType(symbol, c.Item.Item1, c.Item.Item2),
+                    Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Call c } b when Receiver(b.Item.Item1) is int owner => ResultType(owner, c.Item.Item1, c.Item.Item2),
                     _ => null,
                 };
                 FSharpOption<TypeDefinition> FieldType(string record, Identifier field) =>
@@ -916,10 +916,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     }
                 }
                 int? Result(int owner, Identifier name, Expression arguments) =>
-                    SemanticAnalysis.SearchMembers(item.ModuleId, owner, index, o => o.GetProcedures(name.Name) is { IsEmpty: false } procedures
-                    && procedures[SemanticAnalysis.OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, DeclaredType, index, symbol, o.Symbol)].Header.Item5 is { } result
-                    && Extensions.__n4513c889cf724ffe3b16df8f(Extensions.__nf8233ba114ac1ba418c43d3d(result.Value)) is { IsSome: true } type
-                    && index.TryObjectSymbol(o.Symbol, type.Item) is { IsSome: true } resultObject ? FSharpOption<int>.Some(resultObject.Item) : null)?.Value;
+                    SemanticAnalysis.CallResult(item.ModuleId, owner, name, arguments, DeclaredType, index, symbol) is { } result
+                    && Extensions.__n4513c889cf724ffe3b16df8f(result.Value.Type) is { IsSome: true } type
+                    && index.TryObjectSymbol(result.Value.Declarer, type.Item) is { IsSome: true } resultObject ? resultObject.Item : null;
+                FSharpOption<TypeDefinition> ResultType(int owner, Identifier name, Expression arguments) =>
+                    SemanticAnalysis.CallResult(item.ModuleId, owner, name, arguments, DeclaredType, index, symbol) is { } result ? FSharpOption<TypeDefinition>.Some(result.Value.Type) : null;
 
                 void Expr(Expression e)
                 {

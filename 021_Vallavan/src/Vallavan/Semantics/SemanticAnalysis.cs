@@ -395,11 +395,15 @@ public static class SemanticAnalysis
         _ => null,
     };
 
-    /// <summary>The return type of the overload of the object's procedure a call with the arguments takes, its arguments typed by declaredType (for the code graph).</summary>
-    internal static FSharpOption<TypeDefinition> CallResultType(int owner, Identifier name, Expression arguments, Func<Expression, FSharpOption<TypeDefinition>> declaredType, WorkspaceSymbolIndex index, int caller) =>
-        index.Object(owner).GetProcedures(name.Name) is { IsEmpty: false } procedures
-            ? TypeOf(DeclarationReference.NewProcedureDeclarationReference(procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, declaredType, index, caller, owner)].Header))
-            : null;
+    /// <summary>
+    /// The return type of the overload of the object's procedure (looked up as SearchMembers does) that a call with the
+    /// arguments takes, its arguments typed by declaredType, with the object declaring it (for the code graph).
+    /// </summary>
+    internal static FSharpOption<(TypeDefinition Type, int Declarer)> CallResult(Guid moduleId, int owner, Identifier name, Expression arguments,
+        Func<Expression, FSharpOption<TypeDefinition>> declaredType, WorkspaceSymbolIndex index, int caller) =>
+        SearchMembers(moduleId, owner, index, o => o.GetProcedures(name.Name) is { IsEmpty: false } procedures
+            && procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, declaredType, index, caller, o.Symbol)].Header.Item5 is { } result
+            ? FSharpOption<(TypeDefinition, int)>.Some((Extensions.__nf8233ba114ac1ba418c43d3d(result.Value), o.Symbol)) : null);
 
     /// <summary>The declared type of a field of the table, as an argument naming it has it (for the code graph).</summary>
     internal static FSharpOption<TypeDefinition> FieldType(Guid moduleId, int table, Identifier field, WorkspaceSymbolIndex index) =>
