@@ -496,7 +496,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// <summary>
     /// A declaration of an object: a procedure, an object trigger, a page action, a field, field
     /// modification, page control, control modification, action modification, report data item, data
-    /// item modification or xmlport element or attribute that has triggers, or one of their triggers.
+    /// item modification, xmlport element or attribute or request page that has triggers, or one of their triggers.
     /// </summary>
     sealed record TranslatedDeclaration(NodeLabel Label, EdgeLabel Edge, Identifier Identifier, TranslatedDeclaration Parent,
         FSharpList<Annotation> Annotations, ParameterDeclaration Parameters, Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>> Body)
@@ -558,7 +558,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 case PageActionArea._PageActionArea area: Actions(area.Item.Item2); break;
             }
         }
-        // A field, field modification, control, control or action modification, data item, data item modification or xmlport element holds its triggers, as an action does.
+        // A field, field modification, control, control or action modification, data item, data item modification, xmlport element or request page holds its triggers, as an action does.
         void Holder(NodeLabel label, EdgeLabel edge, Identifier name, Property properties)
         {
             var at = result.Count;
@@ -652,10 +652,29 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
         if (o is AlObject.Table table) Fields(table.Item3.Item2.Item.Item1);
         if (o is AlObject.TableExtension tableExtension) Fields(tableExtension.Item4.Item2.Item.Item1);
-        if (o is AlObject.Page { Item3.Item2: { } layout }) ControlAreas(layout.Value.Item.Item1);
-        if (o is AlObject.PageExtension { Item4.Item2: { } changes }) ControlChanges(changes.Value.Item);
-        if (o is AlObject.Page page && page.Item3.Item3 is { } pageActions) Areas(pageActions.Value.Item.Item1);
-        if (o is AlObject.PageExtension { Item4.Item3: { } actionChanges }) ActionChanges(actionChanges.Value.Item);
+        // A page's controls and actions, as a report's request page's (whose own triggers are under its node); a page extension's changes of them, as a report extension's of the request page.
+        void PageParts(FSharpOption<PageLayout> layout, FSharpOption<PageActions> actions)
+        {
+            if (layout is { } l) ControlAreas(l.Value.Item.Item1);
+            if (actions is { } a) Areas(a.Value.Item.Item1);
+        }
+        void PagePartChanges(FSharpOption<PageExtensionLayout> layout, FSharpOption<PageExtensionActions> actions)
+        {
+            if (layout is { } l) ControlChanges(l.Value.Item);
+            if (actions is { } a) ActionChanges(a.Value.Item);
+        }
+        if (o is AlObject.Page page) PageParts(page.Item3.Item2, page.Item3.Item3);
+        if (o is AlObject.PageExtension pageExtension) PagePartChanges(pageExtension.Item4.Item2, pageExtension.Item4.Item3);
+        if (o is AlObject.Report { Item3.Item3: { Value: var requestPage } })
+        {
+            Holder(NodeLabel.RequestPage, EdgeLabel.RequestPage, requestPage.Item5, requestPage.Item1);
+            PageParts(requestPage.Item2, requestPage.Item3);
+        }
+        if (o is AlObject.ReportExtension { Item4.Item3: { Value: var requestPageChanges } })
+        {
+            Holder(NodeLabel.RequestPage, EdgeLabel.RequestPage, requestPageChanges.Item5, requestPageChanges.Item1);
+            PagePartChanges(requestPageChanges.Item2, requestPageChanges.Item3);
+        }
         if (o is AlObject.Report { Item3.Item2: { } dataSet }) foreach (var d in Extensions.unpackList(dataSet.Value.Item.Item1)) DataItem(d);
         if (o is AlObject.ReportExtension { Item4.Item2: { } dataSetChanges }) DataSetChanges(dataSetChanges.Value.Item);
         if (o is AlObject.XmlPort { Item3.Item2: { } schema }) XmlPortNodes(schema.Value.Item.Item1);
@@ -670,7 +689,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
     /// <summary>
     /// Syntax graph of one object: its declarations under the object node (or, for the trigger of an
-    /// action, field, control, data item or xmlport element, under it), recorded by local key and by name
+    /// action, field, control, data item, xmlport element or request page, under it), recorded by local key and by name
     /// for name resolution (a name's overloads in declaration order, the triggers running the object runs:
     /// its own, its data items', data item modifications' and xmlport elements').
     /// </summary>
