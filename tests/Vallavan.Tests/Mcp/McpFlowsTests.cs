@@ -27,7 +27,8 @@ namespace Vallavan.Tests.Mcp;
 /// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored. A codeunit
 /// variable's Run(Rec), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
 /// A table extension's procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its
-/// result's from the page's extension, and this.Pour() flow to their declarations.
+/// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
+/// OnOpenPage, and the trigger of a control a report extension adds to it, flow to what they call.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -106,6 +107,9 @@ public sealed class McpFlowsTests : IDisposable
             codeunit 50171 "Hive Release" { TableNo = Beehive; trigger OnRun() begin end; }
             report 50170 "Order Sheet" { dataset { dataitem(Sheet; Beehive) { trigger OnAfterGetRecord() begin end; } } }
             xmlport 50170 "Part Import" { schema { textelement(PartRoot) { trigger OnAfterAssignVariable() begin end; } } }
+            report 50180 "Comb Sheet" { requestpage { layout { area(Content) { group(Opts) { field(FillBox; DoFill) { trigger OnValidate() var C: Codeunit Comb; begin C.Fill(); end; } } } }
+                trigger OnOpenPage() var C: Codeunit Comb; begin C.Seal(); end; } var DoFill: Boolean; }
+            reportextension 50180 "Comb Sheet Ext" extends "Comb Sheet" { requestpage { layout { addafter(FillBox) { field(DrainBox; DoDrain) { trigger OnValidate() var C: Codeunit Comb; begin C.Drain(); end; } } } } var DoDrain: Boolean; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -161,6 +165,8 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
                 found.UnionWith(await Flows("codeunit/Order%20Desk/procedure/Dispatch", "out"));
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
+                foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
+                    "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -182,6 +188,9 @@ public sealed class McpFlowsTests : IDisposable
             // The table extension's Melt on a record, the base page's Mold and its result's Pour from the page extension, this.Pour(): the object's own.
             Assert.Equal(["MeltNow/OnAction -> Wax Card/Mold", "MeltNow/OnAction -> Wax Ext/Melt", "MeltNow/OnAction -> Wax Works/Pour", "Wax Works/Heat -> Wax Ext/Melt",
                 "Wax Works/Heat -> Wax Works/Pour"], flows[0].Where(f => f.StartsWith("MeltNow/") || f.StartsWith("Wax Works/")));
+            // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger: what they call.
+            Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Seal"],
+                flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
