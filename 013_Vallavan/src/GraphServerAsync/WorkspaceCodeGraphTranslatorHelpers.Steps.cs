@@ -652,7 +652,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         try { Triggers(Extensions.GetLeadingProperty(o), null); } catch (ArgumentOutOfRangeException) { }
         if (o is AlObject.Table table) Fields(table.Item3.Item2.Item.Item1);
         if (o is AlObject.TableExtension tableExtension) Fields(tableExtension.Item4.Item2.Item.Item1);
-        // A page's controls and actions, as a report's request page's (whose own triggers are under its node); a page extension's changes of them, as a report extension's of the request page.
+        // A page's controls and actions, as a report's or xmlport's request page's (whose own triggers are under its node); a page extension's changes of them, as a report extension's of the request page.
         void PageParts(FSharpOption<PageLayout> layout, FSharpOption<PageActions> actions)
         {
             if (layout is { } l) ControlAreas(l.Value.Item.Item1);
@@ -665,7 +665,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
         if (o is AlObject.Page page) PageParts(page.Item3.Item2, page.Item3.Item3);
         if (o is AlObject.PageExtension pageExtension) PagePartChanges(pageExtension.Item4.Item2, pageExtension.Item4.Item3);
-        if (o is AlObject.Report { Item3.Item3: { Value: var requestPage } })
+        if (((o as AlObject.Report)?.Item3.Item3 ?? (o as AlObject.XmlPort)?.Item3.Item3) is { Value: var requestPage })
         {
             Holder(NodeLabel.RequestPage, EdgeLabel.RequestPage, requestPage.Item5, requestPage.Item1);
             PageParts(requestPage.Item2, requestPage.Item3);

@@ -28,7 +28,7 @@ namespace Vallavan.Tests.Mcp;
 /// variable's Run(Rec), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
 /// A table extension's procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its
 /// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
-/// OnOpenPage, and the trigger of a control a report extension adds to it, flow to what they call.
+/// OnOpenPage, the trigger of a control a report extension adds to it and an xmlport's request page OnOpenPage flow to what they call.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -110,6 +110,7 @@ public sealed class McpFlowsTests : IDisposable
             report 50180 "Comb Sheet" { requestpage { layout { area(Content) { group(Opts) { field(FillBox; DoFill) { trigger OnValidate() var C: Codeunit Comb; begin C.Fill(); end; } } } }
                 trigger OnOpenPage() var C: Codeunit Comb; begin C.Seal(); end; } var DoFill: Boolean; }
             reportextension 50180 "Comb Sheet Ext" extends "Comb Sheet" { requestpage { layout { addafter(FillBox) { field(DrainBox; DoDrain) { trigger OnValidate() var C: Codeunit Comb; begin C.Drain(); end; } } } } var DoDrain: Boolean; }
+            xmlport 50180 "Comb Port" { schema { textelement(CombRoot) { } } requestpage { trigger OnOpenPage() var C: Codeunit Comb; begin C.Export(); end; } }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -166,7 +167,7 @@ public sealed class McpFlowsTests : IDisposable
                 found.UnionWith(await Flows("codeunit/Order%20Desk/procedure/Dispatch", "out"));
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
-                    "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate" }) found.UnionWith(await Flows(start, "out"));
+                    "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate", "xmlport/Comb%20Port/requestpage/requestpage/trigger/OnOpenPage" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -188,8 +189,8 @@ public sealed class McpFlowsTests : IDisposable
             // The table extension's Melt on a record, the base page's Mold and its result's Pour from the page extension, this.Pour(): the object's own.
             Assert.Equal(["MeltNow/OnAction -> Wax Card/Mold", "MeltNow/OnAction -> Wax Ext/Melt", "MeltNow/OnAction -> Wax Works/Pour", "Wax Works/Heat -> Wax Ext/Melt",
                 "Wax Works/Heat -> Wax Works/Pour"], flows[0].Where(f => f.StartsWith("MeltNow/") || f.StartsWith("Wax Works/")));
-            // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger: what they call.
-            Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Seal"],
+            // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger, the xmlport's OnOpenPage: what they call.
+            Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Export", "requestpage/OnOpenPage -> Comb/Seal"],
                 flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
             Assert.Equal(flows[0], flows[1]);
         }
