@@ -868,12 +868,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
                 void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
                 // An argument's declared type, as name resolution types it: a variable's or parameter's, a field's of Rec's table (a name no variable) or of a record (Rec."No."),
-                // a call's return type (of this object's procedure, with or without parentheses, or of the object a chain ends in); OverloadIndex types the literals and arithmetic.
+                // a call's return type (of this object's procedure or the object a chain ends in, with or without parentheses); OverloadIndex types the literals and arithmetic.
                 FSharpOption<TypeDefinition> DeclaredType(Expression e) => e switch
                 {
                     Expression.Identifier v when scope.TryGetValue(v.Item.Name, out var declared) => declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null,
                     Expression.Identifier field => FieldType("Rec", field.Item) ?? ResultType(symbol, field.Item, Expression.ExpressionEmpty),
-                    Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier record && b.Item.Item3 is Expression.Identifier field => FieldType(record.Item.Name, field.Item),
+                    Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier record && b.Item.Item3 is Expression.Identifier field
+                        => FieldType(record.Item.Name, field.Item) ?? (Receiver(record) is int on ? ResultType(on, field.Item, Expression.ExpressionEmpty) : null),
                     Expression.Call c => ResultType(symbol, c.Item.Item1, c.Item.Item2),
                     Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Call c } b when Receiver(b.Item.Item1) is int owner => ResultType(owner, c.Item.Item1, c.Item.Item2),
                     _ => null,

@@ -22,7 +22,7 @@ namespace Vallavan.Tests.Mcp;
 /// TableNo codeunit whose Rec.Modify modifies the table and calls an interface, whose procedure
 /// flows to its implementation; a page extension's added action and its modification of the page's
 /// action call a procedure; Keeper's procedure taking a RecordRef Rec leaves its flows whole. A Text[20]
-/// local, a table's field, Rec's field and a text literal flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
+/// local, a table's field, Rec's field, a text literal and K.Title (a Text procedure's call without parentheses) flow to Keeper's Note(Line: Text), declared after Note(Level: Integer);
 /// Note; to Note(). A report extension's added data item and its modify(Header) run with the report, an xmlport's
 /// field element trigger with Xmlport.Run; with maxDepth both paths mark the same nodes unexplored. A codeunit
 /// variable's Run(Rec), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
@@ -122,6 +122,8 @@ public sealed class McpFlowsTests : IDisposable
                 local procedure Scrawl() var Line: Text[20]; begin Note(Line); end;
                 local procedure Tidy() begin Note; end;
                 local procedure Hum() begin Note('Buzz'); end;
+                procedure Title(): Text begin end;
+                local procedure Drone() var K: Codeunit Keeper; begin Note(K.Title); end;
 
                 [EventSubscriber(ObjectType::Table, Database::Beehive, 'OnAfterModifyEvent', '', false, false)]
                 local procedure OnHiveModified(var Rec: Record Beehive) begin end;
@@ -179,8 +181,8 @@ public sealed class McpFlowsTests : IDisposable
                 "PrintNow/OnAction -> Cell/OnAfterGetRecord", "Cell/OnAfterGetRecord -> Comb/Fill", "PrintNow/OnAction -> Header/OnBeforePreDataItem", "Header/OnBeforePreDataItem -> Comb/Seal",
                 "Comb/Export -> HullNo/OnBeforePassField", "HullNo/OnBeforePassField -> Comb/Drain",
                 "unexplored Header/OnAfterGetRecord", "unexplored Cell/OnAfterGetRecord", "unexplored Header/OnBeforePreDataItem" }.Except(flows[0]));
-            // A Text[20] local, the table's field, Rec's field and a text literal take Note(Line: Text), Note; takes Note().
-            Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Hum -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
+            // A Text[20] local, the table's field, Rec's field, a text literal and a codeunit's Text procedure called without parentheses take Note(Line: Text), Note; takes Note().
+            Assert.Equal(["Note 2: Beehive/Jot -> Keeper/Note", "Note 2: Keeper/Drone -> Keeper/Note", "Note 2: Keeper/Hum -> Keeper/Note", "Note 2: Keeper/Scrawl -> Keeper/Note", "Note 3: Keeper/Tidy -> Keeper/Note"], flows[0].Where(f => f.StartsWith("Note ")));
             // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
             Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
                 flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
