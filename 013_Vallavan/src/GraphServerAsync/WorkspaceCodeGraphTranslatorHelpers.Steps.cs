@@ -822,8 +822,9 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             // The record an object's own code works on, as name resolution binds Rec (a table's, a table
             // extension's extended table, a TableNo codeunit's table, a page's or page extension's source table).
             if (SemanticAnalysis.TryRecTable(symbol, index) is { IsSome: true } record) globals["Rec"] = globals["xRec"] = (index.ObjectReference(record.Item), null);
-            // this is the object itself, as name resolution binds it (this.WriteNote() calls the object's own procedure).
+            // this is the object itself, an xmlport's CurrXMLport likewise, as name resolution binds them (SemanticAnalysis.IsSelf; this.WriteNote() calls the object's own procedure).
             globals["this"] = (index.ObjectReference(symbol), null);
+            if (index.Type(symbol) == ObjectType.XmlPort) globals["CurrXMLport"] = globals["this"];
             // The table whose manipulations run this object's triggers: a table's own, a table extension's extended table.
             var triggerTable = item.Item is AlObject.Table ? symbol
                 : item.Item is AlObject.TableExtension && Extensions.TryGetExtendedObject(item.Item) is { } extended && index.TryObjectSymbol(symbol, extended.Value) is { IsSome: true } extendedTable ? extendedTable.Item : (int?)null;
@@ -868,14 +869,15 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
 
                 void Flow(int? target) { if (target is int n) WriteFlow(t, w, node, n); }
                 // An argument's declared type, as name resolution types it: a variable's or parameter's, a field's of Rec's table (a name no variable) or of a record (Rec."No."),
-                // a call's return type (of this object's procedure or the object a chain ends in, with or without parentheses); OverloadIndex types the literals and arithmetic.
+                // a call's return type (of this object's procedure, else Rec's table's, or the object a chain ends in, with or without parentheses); OverloadIndex types the literals and arithmetic.
                 FSharpOption<TypeDefinition> DeclaredType(Expression e) => e switch
                 {
                     Expression.Identifier v when scope.TryGetValue(v.Item.Name, out var declared) => declared.Type is not null ? FSharpOption<TypeDefinition>.Some(declared.Type) : null,
                     Expression.Identifier field => FieldType("Rec", field.Item) ?? ResultType(symbol, field.Item, Expression.ExpressionEmpty),
                     Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.Dot && b.Item.Item1 is Expression.Identifier record && b.Item.Item3 is Expression.Identifier field
                         => FieldType(record.Item.Name, field.Item) ?? (Receiver(record) is int on ? ResultType(on, field.Item, Expression.ExpressionEmpty) : null),
-                    Expression.Call c => ResultType(symbol, c.Item.Item1, c.Item.Item2),
+                    Expression.Call c => ResultType(symbol, c.Item.Item1, c.Item.Item2)
+                        ?? (SemanticAnalysis.TryRecTable(symbol, index) is { IsSome: true } rec ? ResultType(rec.Item, c.Item.Item1, c.Item.Item2) : null),
                     Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Call c } b when Receiver(b.Item.Item1) is int owner => ResultType(owner, c.Item.Item1, c.Item.Item2),
                     _ => null,
                 };

@@ -29,6 +29,7 @@ namespace Vallavan.Tests.Mcp;
 /// A table extension's procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its
 /// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
 /// OnOpenPage, the trigger of a control a report extension adds to it and an xmlport's request page OnOpenPage flow to what they call.
+/// A page's Note(Title()), Title its source table's Text procedure, takes Note(Line: Text); an xmlport's CurrXMLport.Fly() flows to its Fly.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -111,6 +112,9 @@ public sealed class McpFlowsTests : IDisposable
                 trigger OnOpenPage() var C: Codeunit Comb; begin C.Seal(); end; } var DoFill: Boolean; }
             reportextension 50180 "Comb Sheet Ext" extends "Comb Sheet" { requestpage { layout { addafter(FillBox) { field(DrainBox; DoDrain) { trigger OnValidate() var C: Codeunit Comb; begin C.Drain(); end; } } } } var DoDrain: Boolean; }
             xmlport 50180 "Comb Port" { schema { textelement(CombRoot) { } } requestpage { trigger OnOpenPage() var C: Codeunit Comb; begin C.Export(); end; } }
+            table 50190 Swarm { fields { field(1; Code; Code[20]) { } } procedure Title(): Text begin end; }
+            page 50190 "Swarm Card" { SourceTable = Swarm; procedure Note(Level: Integer) begin end; procedure Note(Line: Text) begin end; local procedure Buzz() begin Note(Title()); end; }
+            xmlport 50190 "Swarm Port" { schema { textelement(SwarmRoot) { } } trigger OnPreXmlPort() begin CurrXMLport.Fly(); end; procedure Fly() begin end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -171,6 +175,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
                     "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate", "xmlport/Comb%20Port/requestpage/requestpage/trigger/OnOpenPage" }) found.UnionWith(await Flows(start, "out"));
+                found.UnionWith((await Flows("page/Swarm%20Card/procedure/Note/overload/2", "in")).Select(f => "Swarm Note 2: " + f).Concat(await Flows("xmlport/Swarm%20Port/trigger/OnPreXmlPort", "out")));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -195,6 +200,8 @@ public sealed class McpFlowsTests : IDisposable
             // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger, the xmlport's OnOpenPage: what they call.
             Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Export", "requestpage/OnOpenPage -> Comb/Seal"],
                 flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
+            // Note(Title()) takes the Text overload by Rec's table's Title, as name resolution does; CurrXMLport is the xmlport itself.
+            Assert.Equal(["Swarm Note 2: Swarm Card/Buzz -> Swarm Card/Note", "Swarm Port/OnPreXmlPort -> Swarm Port/Fly"], flows[0].Where(f => f.StartsWith("Swarm ")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
