@@ -106,6 +106,22 @@ public sealed class ToolsWorkspace : IAsyncLifetime
                     Estimate(CustNo);
                     Estimate(Hello);
                 end;
+
+                procedure Stamp(D: Date) begin end;
+                procedure Stamp(Days: Decimal) begin end;
+                procedure Mark(Value: Integer) begin end;
+                procedure Mark(Value: Boolean) begin end;
+                procedure Mark(Value: Text) begin end;
+
+                procedure Plan()
+                var
+                    Qty: Integer;
+                    Names: array[2] of Text;
+                begin
+                    Stamp(WorkDate() + 7);
+                    Mark(Qty > 5);
+                    Mark(Names[1]);
+                end;
             }
 
             table 50101 Visit
@@ -235,6 +251,10 @@ public sealed class WorkspaceToolsTests(ToolsWorkspace ws) : IClassFixture<Tools
         Assert.Empty(await Calls("1", "Estimate"));
         Assert.Equal(["Estimate(2.5);", "Estimate(Amt * 2);", "Estimate(Qty);"], (await Calls("2", "Estimate")).Order());
         Assert.Equal(["Estimate('Brakes');", "Estimate(CustNo);", "Estimate(Format(Qty));", "Estimate(Hello);"], (await Calls("3", "Estimate")).Order());
+        // Arithmetic with an untyped operand (WorkDate()'s) is untyped and fits the first overload; a comparison is a Boolean, an array element of its element type.
+        Assert.Equal(["Stamp(WorkDate() + 7);"], await Calls("1", "Stamp"));
+        Assert.Equal(["Mark(Qty > 5);"], await Calls("2", "Mark"));
+        Assert.Equal(["Mark(Names[1]);"], await Calls("3", "Mark"));
 
         // An object-level path finds a procedure's variable of the table type: the declaration is
         // itself the site, with no code line.

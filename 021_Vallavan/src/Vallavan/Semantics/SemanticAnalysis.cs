@@ -348,9 +348,10 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// The type of a call's argument, by which an overload is chosen: a literal's (text, integer, decimal, boolean, date,
-    /// time, datetime); an arithmetic expression's, a number (Div and Mod an Integer, + with a text a Text, of Integers an
-    /// Integer or BigInteger but by /, else a Decimal; of dates and times, and + of two untyped, none); else the type
-    /// declaredType gives (a name's, a field's, a call's return type), failing which Format's Text.
+    /// time, datetime); a comparison's, and/or/xor's, not's and in's, a Boolean; an array element's, the array's element type;
+    /// an arithmetic expression's, a number (Div and Mod an Integer, + with a text a Text, of Integers an Integer or BigInteger
+    /// but by /, else a Decimal; of dates and times, and with an untyped operand, none); else the type declaredType gives
+    /// (a name's, a field's, a call's return type), failing which Format's Text.
     /// </summary>
     static FSharpOption<TypeDefinition> ArgumentType(Expression argument, Func<Expression, FSharpOption<TypeDefinition>> declaredType)
     {
@@ -361,11 +362,14 @@ public static class SemanticAnalysis
             Expression.Integer => TypeDefinition.NewTypeInteger(at),
             Expression.BigInt => TypeDefinition.NewTypeBigInteger(at),
             Expression.Real => TypeDefinition.NewTypeDecimal(at),
-            Expression.True or Expression.False => TypeDefinition.NewTypeBoolean(at),
+            Expression.True or Expression.False or Expression.In or Expression.UnaryOp { Item.Item1: UnaryOperator.Not } or Expression.BinaryOp { Item.Item2: BinaryOperator.And or BinaryOperator.Or
+                or BinaryOperator.Xor or BinaryOperator.Equal or BinaryOperator.NotEqual or BinaryOperator.LessThan or BinaryOperator.LessThanOrEqual or BinaryOperator.GreaterThan
+                or BinaryOperator.GreaterThanOrEqual } => TypeDefinition.NewTypeBoolean(at),
             Expression.Date => TypeDefinition.NewTypeDate(at),
             Expression.Time => TypeDefinition.NewTypeTime(at),
             Expression.DateTime => TypeDefinition.NewTypeDateTime(at),
             Expression.BracketedExpression b => ArgumentType(b.Item.Item1, declaredType)?.Value,
+            Expression.ArrayRef a => (ArgumentType(a.Item.Item1, declaredType)?.Value as TypeDefinition.TypeArray)?.Item2,
             Expression.UnaryOp { Item.Item1: UnaryOperator.Minus or UnaryOperator.Plus } u => ArgumentType(u.Item.Item2, declaredType)?.Value,
             Expression.BinaryOp { Item.Item2: BinaryOperator.Add or BinaryOperator.Subtract or BinaryOperator.Multiply or BinaryOperator.Divide or BinaryOperator.Div or BinaryOperator.Modulo } b =>
                 (b.Item.Item2, ArgumentType(b.Item.Item1, declaredType)?.Value, ArgumentType(b.Item.Item3, declaredType)?.Value) switch
@@ -375,7 +379,7 @@ public static class SemanticAnalysis
                         or (BinaryOperator.Add, _, TypeDefinition.TypeText or TypeDefinition.TypeCode or TypeDefinition.TypeLabel or TypeDefinition.TypeTextConst) => TypeDefinition.NewTypeText(null, at),
                     (not BinaryOperator.Divide, TypeDefinition.TypeInteger, TypeDefinition.TypeInteger) => TypeDefinition.NewTypeInteger(at),
                     (not BinaryOperator.Divide, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger, TypeDefinition.TypeInteger or TypeDefinition.TypeBigInteger) => TypeDefinition.NewTypeBigInteger(at),
-                    (_, TypeDefinition.TypeDate or TypeDefinition.TypeTime or TypeDefinition.TypeDateTime, _) or (BinaryOperator.Add, null, null) => null,
+                    (_, TypeDefinition.TypeDate or TypeDefinition.TypeTime or TypeDefinition.TypeDateTime, _) or (_, null, _) or (_, _, null) => null,
                     _ => TypeDefinition.NewTypeDecimal(at),
                 },
             _ => declaredType(argument)?.Value ?? (argument is Expression.Call c && NameIs(c.Item.Item1, "Format") ? TypeDefinition.NewTypeText(null, at) : null),
