@@ -691,7 +691,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// Syntax graph of one object: its declarations under the object node (or, for the trigger of an
     /// action, field, control, data item, xmlport element or request page, under it), recorded by local key and by name
     /// for name resolution (a name's overloads in declaration order, the triggers running the object runs:
-    /// its own, its data items', data item modifications' and xmlport elements').
+    /// its own, its data items', data item modifications' and xmlport elements'; apart, its request page's).
     /// </summary>
     static void TranslateObjectSyntax(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
     {
@@ -718,6 +718,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 foreach (var a in d.Annotations) WriteAnnotation(w, node, a);
                 keys[d.LocalKey] = node;
                 var name = d.Label == NodeLabel.Procedure ? d.Identifier.Name
+                    : d.Label == NodeLabel.Trigger && d.Parent is { Label: NodeLabel.RequestPage } ? RequestPageTriggerKey(d.Identifier.Name)
                     : d.Label == NodeLabel.Trigger && d.Parent is null or { Label: NodeLabel.ReportDataItem or NodeLabel.ModifyDataItem or NodeLabel.TableElement
                         or NodeLabel.TextElement or NodeLabel.FieldElement or NodeLabel.TextAttribute or NodeLabel.FieldAttribute } ? ObjectTriggerKey(d.Identifier.Name) : null;
                 if (name is not null) (names.TryGetValue(name, out var overloads) ? overloads : names[name] = new()).Add((node, d.Parameters));
@@ -737,16 +738,23 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         }
     }
 
-    /// <summary>Object triggers (and those of a report's data items, a report extension's data item modifications, an xmlport's elements) are kept beside the procedures under a key no procedure name takes.</summary>
+    /// <summary>Object triggers (and those of a report's data items, a report extension's data item modifications, an xmlport's elements) are kept beside the procedures under a key no procedure name takes; a request page's under another.</summary>
     static string ObjectTriggerKey(string trigger) => "trigger " + trigger;
+    static string RequestPageTriggerKey(string trigger) => "request page " + ObjectTriggerKey(trigger);
 
     /// <summary>
-    /// The triggers running an object runs: a codeunit's OnRun, a page's triggers, a report's and its data items',
-    /// an xmlport's and its elements', and those of the object's extensions (as a table's manipulations run its extensions' triggers).
+    /// The triggers a run method runs: running an object runs a codeunit's OnRun, a page's triggers, a report's and its data items',
+    /// an xmlport's and its elements', and those of the object's extensions (as a table's manipulations run its extensions' triggers);
+    /// a report's Run and RunModal and an xmlport's Run show its request page (and its extensions') too, unless the request window argument
+    /// after the object is a literal false (Report.Run(Report::X, false)); RunRequestPage shows it only. Execute, Print, SaveAs…, Import and Export show none.
     /// </summary>
-    static IEnumerable<int> ObjectRunTriggers(WorkspaceCodeGraphTranslator t, int symbol) =>
-        t.options.SymbolIndex.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => t.declarationNames.TryGetValue(o, out var names)
-            ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : []);
+    static IEnumerable<int> ObjectRunTriggers(WorkspaceCodeGraphTranslator t, int symbol, string method, Expression arguments)
+    {
+        var requestPage = method.ToLowerInvariant() is "run" or "runmodal" or "runrequestpage" && arguments.EnumerateArguments().ElementAtOrDefault(1) is not Expression.False;
+        return t.options.SymbolIndex.FindObjectExtensions(symbol).Prepend(symbol).SelectMany(o => t.declarationNames.TryGetValue(o, out var names)
+            ? names.Where(n => n.Key.StartsWith(ObjectTriggerKey(""), StringComparison.Ordinal) && !method.Equals("RunRequestPage", StringComparison.OrdinalIgnoreCase)
+                || requestPage && n.Key.StartsWith(RequestPageTriggerKey(""), StringComparison.Ordinal)).SelectMany(n => n.Value).Select(n => n.Node) : []);
+    }
 
     /// <summary>
     /// The methods that run an object of each type, called on the type's name with the object first (Report.SaveAs(Report::X, ...))
@@ -756,7 +764,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     {
         [ObjectType.Codeunit] = new(StringComparer.OrdinalIgnoreCase) { "Run" },
         [ObjectType.Page] = new(StringComparer.OrdinalIgnoreCase) { "Run", "RunModal" },
-        [ObjectType.Report] = new(StringComparer.OrdinalIgnoreCase) { "Run", "RunModal", "Execute", "Print", "SaveAs", "SaveAsPdf", "SaveAsExcel", "SaveAsWord", "SaveAsHtml", "SaveAsXml" },
+        [ObjectType.Report] = new(StringComparer.OrdinalIgnoreCase) { "Run", "RunModal", "RunRequestPage", "Execute", "Print", "SaveAs", "SaveAsPdf", "SaveAsExcel", "SaveAsWord", "SaveAsHtml", "SaveAsXml" },
         [ObjectType.XmlPort] = new(StringComparer.OrdinalIgnoreCase) { "Run", "Import", "Export" },
     };
 
@@ -898,11 +906,13 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     var method = methodName.Name;
                     // Codeunit.Run(Codeunit::X) runs X's OnRun trigger, Report.Run, RunModal, SaveAs... (Report::X) X's triggers and
                     // its data items', Page.Run or RunModal(Page::X) X's triggers, Xmlport.Run, Import or Export(Xmlport::X) X's and its elements';
-                    // a run of a variable of the type (ReleaseCU.Run(Order), OrderReport.RunModal()) its declared object's (RunMethods).
+                    // a run of a variable of the type (ReleaseCU.Run(Order), OrderReport.RunModal()) its declared object's (RunMethods),
+                    // unless the object declares a procedure of the name, which name resolution binds (Engine.Run(Doc)).
                     if ((Enum.TryParse<ObjectType>(variable, true, out var type) && RunsObject(type, method) ? ObjectArgument(type, arguments.EnumerateArguments().FirstOrDefault())
-                        : scope.TryGetValue(variable, out var runner) && runner.Object is { } o && RunsObject(o.Type, method) ? o : null) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
+                        : scope.TryGetValue(variable, out var runner) && runner.Object is { } o && RunsObject(o.Type, method)
+                            && !(index.TryObjectSymbol(symbol, o) is { IsSome: true } own && Target(own.Item, method) is not null) ? o : null) is { } runObject && index.TryObjectSymbol(symbol, runObject) is { IsSome: true } run)
                     {
-                        foreach (var trigger in ObjectRunTriggers(t, run.Item)) Flow(trigger);
+                        foreach (var trigger in ObjectRunTriggers(t, run.Item, method, arguments)) Flow(trigger);
                         return;
                     }
                     if (!scope.TryGetValue(variable, out var declared)) { Flow(BuiltIn(variable, method)); return; }

@@ -29,6 +29,7 @@ namespace Vallavan.Tests.Mcp;
 /// A table extension's procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its
 /// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
 /// OnOpenPage, the trigger of a control a report extension adds to it and an xmlport's request page OnOpenPage flow to what they call.
+/// A codeunit variable's Run(Hive) calls the codeunit's own Run procedure; Report.Run runs the report's request page OnOpenPage, Report.SaveAs not.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -111,6 +112,10 @@ public sealed class McpFlowsTests : IDisposable
                 trigger OnOpenPage() var C: Codeunit Comb; begin C.Seal(); end; } var DoFill: Boolean; }
             reportextension 50180 "Comb Sheet Ext" extends "Comb Sheet" { requestpage { layout { addafter(FillBox) { field(DrainBox; DoDrain) { trigger OnValidate() var C: Codeunit Comb; begin C.Drain(); end; } } } } var DoDrain: Boolean; }
             xmlport 50180 "Comb Port" { schema { textelement(CombRoot) { } } requestpage { trigger OnOpenPage() var C: Codeunit Comb; begin C.Export(); end; } }
+            codeunit 50190 "Smoke Engine" { procedure Run(var Hive: Record Beehive) begin end; }
+            report 50190 "Smoke Sheet" { requestpage { trigger OnOpenPage() begin end; } trigger OnPreReport() begin end; }
+            codeunit 50191 Smoker { procedure Puff(var Hive: Record Beehive) var Engine: Codeunit "Smoke Engine"; begin Engine.Run(Hive); Report.Run(Report::"Smoke Sheet", true, false, Hive); end;
+                procedure Quiet(Out: OutStream) begin Report.SaveAs(Report::"Smoke Sheet", '', ReportFormat::Pdf, Out); end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -171,6 +176,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
                     "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate", "xmlport/Comb%20Port/requestpage/requestpage/trigger/OnOpenPage" }) found.UnionWith(await Flows(start, "out"));
+                foreach (var start in new[] { "codeunit/Smoker/procedure/Puff", "codeunit/Smoker/procedure/Quiet" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -195,6 +201,9 @@ public sealed class McpFlowsTests : IDisposable
             // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger, the xmlport's OnOpenPage: what they call.
             Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Export", "requestpage/OnOpenPage -> Comb/Seal"],
                 flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
+            // Engine.Run(Hive) calls Smoke Engine's Run; Report.Run runs the request page's OnOpenPage, Report.SaveAs the report's trigger only.
+            Assert.Equal(["Smoker/Puff -> requestpage/OnOpenPage", "Smoker/Puff -> Smoke Engine/Run", "Smoker/Puff -> Smoke Sheet/OnPreReport", "Smoker/Quiet -> Smoke Sheet/OnPreReport"],
+                flows[0].Where(f => f.StartsWith("Smoker/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
