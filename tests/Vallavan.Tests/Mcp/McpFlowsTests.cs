@@ -30,6 +30,7 @@ namespace Vallavan.Tests.Mcp;
 /// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
 /// OnOpenPage, the trigger of a control a report extension adds to it and an xmlport's request page OnOpenPage flow to what they call.
 /// A page's Note(Title()), Title its source table's Text procedure, takes Note(Line: Text); an xmlport's CurrXMLport.Fly() flows to its Fly.
+/// A codeunit variable's Run(Hive) calls the codeunit's own Run procedure; Report.Run runs the report's request page OnOpenPage, Report.SaveAs not.
 public sealed class McpFlowsTests : IDisposable
 {
     readonly string folder = Directory.CreateTempSubdirectory("mcp-flows-").FullName;
@@ -115,6 +116,10 @@ public sealed class McpFlowsTests : IDisposable
             table 50190 Swarm { fields { field(1; Code; Code[20]) { } } procedure Title(): Text begin end; }
             page 50190 "Swarm Card" { SourceTable = Swarm; procedure Note(Level: Integer) begin end; procedure Note(Line: Text) begin end; local procedure Buzz() begin Note(Title()); end; }
             xmlport 50190 "Swarm Port" { schema { textelement(SwarmRoot) { } } trigger OnPreXmlPort() begin CurrXMLport.Fly(); end; procedure Fly() begin end; }
+            codeunit 50190 "Smoke Engine" { procedure Run(var Hive: Record Beehive) begin end; }
+            report 50190 "Smoke Sheet" { requestpage { trigger OnOpenPage() begin end; } trigger OnPreReport() begin end; }
+            codeunit 50191 Smoker { procedure Puff(var Hive: Record Beehive) var Engine: Codeunit "Smoke Engine"; begin Engine.Run(Hive); Report.Run(Report::"Smoke Sheet", true, false, Hive); end;
+                procedure Quiet(Out: OutStream) begin Report.SaveAs(Report::"Smoke Sheet", '', ReportFormat::Pdf, Out); end; }
             codeunit 50100 Keeper
             {
                 procedure Knot() var Ledger: Record "Honey Ledger"; begin Ledger.Insert(true); end;
@@ -176,6 +181,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
                     "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate", "xmlport/Comb%20Port/requestpage/requestpage/trigger/OnOpenPage" }) found.UnionWith(await Flows(start, "out"));
                 found.UnionWith((await Flows("page/Swarm%20Card/procedure/Note/overload/2", "in")).Select(f => "Swarm Note 2: " + f).Concat(await Flows("xmlport/Swarm%20Port/trigger/OnPreXmlPort", "out")));
+                foreach (var start in new[] { "codeunit/Smoker/procedure/Puff", "codeunit/Smoker/procedure/Quiet" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
             Assert.Empty(new[] { "HullBox/OnValidate -> Beehive/Hull Code", "Beehive/Hull Code -> Hull Code/OnValidate", "Hull Code/OnValidate -> Beehive/Knot",
@@ -202,6 +208,9 @@ public sealed class McpFlowsTests : IDisposable
                 flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
             // Note(Title()) takes the Text overload by Rec's table's Title, as name resolution does; CurrXMLport is the xmlport itself.
             Assert.Equal(["Swarm Note 2: Swarm Card/Buzz -> Swarm Card/Note", "Swarm Port/OnPreXmlPort -> Swarm Port/Fly"], flows[0].Where(f => f.StartsWith("Swarm ")));
+            // Engine.Run(Hive) calls Smoke Engine's Run; Report.Run runs the request page's OnOpenPage, Report.SaveAs the report's trigger only.
+            Assert.Equal(["Smoker/Puff -> requestpage/OnOpenPage", "Smoker/Puff -> Smoke Engine/Run", "Smoker/Puff -> Smoke Sheet/OnPreReport", "Smoker/Quiet -> Smoke Sheet/OnPreReport"],
+                flows[0].Where(f => f.StartsWith("Smoker/")));
             Assert.Equal(flows[0], flows[1]);
         }
         finally
