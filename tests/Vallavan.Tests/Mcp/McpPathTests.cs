@@ -148,6 +148,19 @@ public sealed class McpPathTests : IDisposable
                 layout { addafter(Name) { field(Nick; Rec.Name) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(6); end; } } }
             }
             """);
+        // A field written through Rec. and by Validate, and read.
+        File.WriteAllText(Path.Join(folder, "Pupils.al"), """
+            table 50164 Pupil
+            {
+                fields { field(1; Alias; Text[50]) { } }
+                procedure Rename(NewAlias: Text[50])
+                begin
+                    Rec.Alias := NewAlias;
+                    Validate(Alias, NewAlias);
+                    Message(Alias);
+                end;
+            }
+            """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
@@ -249,6 +262,9 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains("\"prism:xmlport/EntryPort/textelement/Root/tableelement/Row\"", rowPath);
             var (_, shadeReferences) = await call("find_references", new { prismPathUri = "prism:enum/Shade" });
             Assert.Contains("""{"lineNo":5,"lineText":"N := Shade.Ordinals().Count();"}""", shadeReferences);
+            // Only the writes with assignmentTargetOnly: through Rec. and by Validate.
+            var (_, writes) = await call("find_references", new { prismPathUri = "prism:table/Pupil/field/Alias", assignmentTargetOnly = true });
+            Assert.Equal(["Rec.Alias := NewAlias;", "Validate(Alias, NewAlias);"], Regex.Matches(writes, "\"lineText\":\"([^\"]+)\"").Select(m => m.Groups[1].Value));
             string dump = Path.Join(folder, ".dump");
             await FSharpAsync.StartAsTask(Runner.runAsync(index, FSharpOption<ICodeGraphService>.None,
                 new Runner.DumpRequest(dump, Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Entry", "prism:table/Entry/field/Name"])), null, null);

@@ -47,11 +47,26 @@ public static partial class FindUsages
         DeclarationReference resolved = SemanticAnalysis.eyv(nodePath, usage, options.eaq).Globalize(sourceObjectRef);
         if (!resolved.IsEquivalentTo(targetDeclRef, options.eaq))
             return;
-        CodeUsageFlags flags = nodePath is NodePath.AssignStep assign && assign.Item.Node is Expression.Identifier target && target.Item.Equals(usage)
+        // A write: the target of an assignment (Name, Rec.Name), the first argument of a built-in Validate,
+        // ModifyAll or Evaluate, an argument passed to a var parameter.
+        NodePath at = nodePath is NodePath.DotStep dot && dot.Item.Node.Rhs.Equals(usage) ? dot.Item.Up : nodePath;
+        var call = at as NodePath.CallStep;
+        int argument = call == null ? -1 : call.Item.Node.Arguments.ToList().FindIndex(a => Names(a, usage));
+        var callee = argument < 0 ? null : SemanticAnalysis.eyv(call, call.Item.Node.Function, options.eaq).Localize;
+        CodeUsageFlags flags = (at is NodePath.AssignStep assign && Names(assign.Item.Node, usage))
+            || (argument == 0 && callee is DeclarationReference.BuiltInFunctionDeclarationReference && FirstArgumentWriters.Contains(call.Item.Node.Function.Name))
             ? CodeUsageFlags.AssignmentTarget
+            : callee is DeclarationReference.ProcedureDeclarationReference procedure && Typex_AlSyntax.IsParameterByReference(procedure.Item.Item4, argument)
+            ? CodeUsageFlags.ParameterByReference
             : CodeUsageFlags.None;
         results.Add(SemanticAnalysis.eyb(nodePath, sourceObjectRef, options.eaq, FSharpOption<Identifier>.Some(usage), FSharpOption<CodeUsageFlags>.Some(flags), null));
     }
+
+    static readonly HashSet<string> FirstArgumentWriters = new(StringComparer.OrdinalIgnoreCase) { "Validate", "ModifyAll", "Evaluate" };
+
+    /// <summary>The expression names the usage as a whole: the name itself or a member access ending in it.</summary>
+    static bool Names(Expression e, Identifier usage) =>
+        e is Expression.Identifier id ? id.Item.Equals(usage) : e is Expression.BinaryOp { Item.Item2: BinaryOperator.Dot, Item.Item3: Expression.Identifier rhs } && rhs.Item.Equals(usage);
 
     static FSharpValueOption<int> ArgumentTable(FindUsageOptions options, NodePath nodePath, Expression args)
     {
