@@ -197,7 +197,7 @@ internal static class ReferenceClosures
 
     /// <summary>
     /// The identifier a usage's line is found by: the name used in a procedure, trigger or property
-    /// (tabledata Patient = RIMD, a CalcFormula's where field), else the property's name (SourceTable);
+    /// (tabledata Patient = RIMD, a CalcFormula's where field, a TableRelation's table), else the property's name (SourceTable);
     /// for a whole object's relation (extends, implements) the object's first line; for a code line
     /// placed by its offset the offset, keyed by its complement apart from the parser's lines; else the
     /// name of the declaration the usage sits in (a key for its field list, a page control, a query data
@@ -208,6 +208,7 @@ internal static class ReferenceClosures
         UsageForest.usageOf(UsageForest.split(link).Item1) is { IsSome: true } usage ? usage
         : UsageForest.split(link).Item1 is Link.PropertyLink property
             ? property.innerIdentifier.IsSome ? property.innerIdentifier : FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(property.declarationIdentifier)
+        : UsageForest.split(link).Item1 is Link.TableRelationLink relation ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(relation.table)
         : UsageForest.split(link).Item1 is Link.ExternalObjectLink
             ? FSharpValueOption<Vallavan.Syntax.Identifier>.NewValueSome(new Vallavan.Syntax.Identifier("", new Vallavan.Syntax.Position(0, 0, -1, -1)))
         : placedByOffset(link) && UsageForest.split(link).Item1 is Link.CodeLineLink at

@@ -148,6 +148,23 @@ public sealed class McpPathTests : IDisposable
                 layout { addafter(Name) { field(Nick; Rec.Name) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(6); end; } } }
             }
             """);
+        // A TableRelation to a table and to a table's field: in the usages dump, each once on the relation's line.
+        File.WriteAllText(Path.Join(folder, "Relations.al"), """
+            table 50103 Bed
+            {
+                fields
+                {
+                    field(1; "Entry Name"; Text[50])
+                    {
+                        TableRelation = Entry.Name;
+                    }
+                    field(2; Other; Text[50])
+                    {
+                        TableRelation = Entry;
+                    }
+                }
+            }
+            """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
@@ -255,6 +272,8 @@ public sealed class McpPathTests : IDisposable
             string[] usages = File.ReadAllLines(Path.Join(dump, "usages", "usages.ndjson"));
             Assert.Contains(usages, u => u.EndsWith("\"lineText\":\"tableextension 50100 EntryExt extends Entry\"}"));
             Assert.Contains(usages, u => u.Contains("prism:table/Entry/field/Name") && u.EndsWith("\"lineText\":\"CalcFormula = count(Entry where(Name = field(Name)));\"}"));
+            var bed = usages.Where(u => u.Contains("\"objectName\":\"Bed\"")).Select(u => Regex.Replace(u, "^{\"targetPath\":\"([^\"]+)\".*\"lineText\":\"(.*)\"}$", "$1 $2"));
+            Assert.Equal(["prism:table/Entry TableRelation = Entry.Name;", "prism:table/Entry TableRelation = Entry;", "prism:table/Entry/field/Name TableRelation = Entry.Name;"], bed.Order(StringComparer.Ordinal));
         }
         finally
         {

@@ -185,8 +185,9 @@ public static partial class FindUsages
                 ? new SetCurrentKeyHandler(options, targetReference, results, sourceObjectRef)
                 : new ExpressionUsageHandler(options, isQueryObject, targetReference, results, sourceObjectRef, isDotNet, name, false);
         var table = DeclaringTable(targetReference, options.eaq);
-        // A field is also named by table relations (Table.Field), a key by the sorting of views.
-        var relation = isField && table.IsSome && name != null
+        // A key is named by the sorting of views; a relation's Table.Field resolves in the identifier
+        // search to a field, not to a field modification or system field: those are matched by name.
+        var relation = local is DeclarationReference.FieldModificationDeclarationReference or DeclarationReference.SystemFieldDeclarationReference && table.IsSome && name != null
             ? new TableRelationFieldHandler(options, results, sourceObjectRef, table.Item, Link.NewFieldLink(targetReference.TryGetIdentifier.Value), true)
             : null;
         var view = local is DeclarationReference.KeyDeclarationReference ? new SortingKeyHandler(options, targetReference, results, sourceObjectRef) : null;
