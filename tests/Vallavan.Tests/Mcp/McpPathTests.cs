@@ -132,6 +132,12 @@ public sealed class McpPathTests : IDisposable
                 }
             }
             """);
+        // An interface's implementer; a report's layout (the index keeps no layouts).
+        File.WriteAllText(Path.Join(folder, "Kinds.al"), """
+            interface Stamp { procedure Press(); }
+            codeunit 50120 RubberStamp implements Stamp { procedure Press() begin end; }
+            report 50120 StampSheet { rendering { layout(SheetLayout) { Type = RDLC; LayoutFile = 'Sheet.rdl'; } } }
+            """);
         // A request page control's trigger and the request page's own; a page extension adding after a control of a page the workspace lacks.
         File.WriteAllText(Path.Join(folder, "Sheets.al"), """
             report 50102 EntrySheet
@@ -235,6 +241,16 @@ public sealed class McpPathTests : IDisposable
             var (noFlows, flows) = await call("find_flows", new { prismPathUri = "prism:table/Entry/runtime/ReadDispatch", direction = "in" });
             Assert.False(noFlows, flows);
             Assert.Contains("DoWork", flows);
+            // The relation of an extension and of an implementer; a report layout's lines give the report's path.
+            Assert.Contains("\"prismPathUri\":\"prism:tableextension/EntryExt\",\"isResult\":true,\"objectRelation\":\"Extends\"", tableReferences);
+            Assert.Contains("\"prismPathUri\":\"prism:codeunit/RubberStamp\",\"isResult\":true,\"objectRelation\":\"Implements\"", (await call("find_references", new { prismPathUri = "prism:interface/Stamp" })).Answer);
+            string kinds = File.ReadAllText(Path.Join(folder, "Kinds.al"));
+            foreach (var line in new[] { "SheetLayout)", "LayoutFile" })
+            {
+                var layoutPath = Regex.Match((await call("location_to_prism_path", new { file = Path.Join(folder, "Kinds.al"), position = kinds.IndexOf(line), positionKind = "absolute" })).Answer, "\"(prism:[^\"]+)\"").Groups[1].Value;
+                Assert.Equal("prism:report/StampSheet", layoutPath);
+                Assert.False((await call("get_source_code", new { prismPathUri = layoutPath })).Failed);
+            }
 
             // The control changes are references of the base page's controls; the page and the table named in code, of the objects.
             var (_, regBox) = await call("find_references", new { prismPathUri = "prism:page/VisitCard/area/Content/control/RegBox" });

@@ -129,9 +129,9 @@ namespace Vallavan.Services.WorkspaceQuery
             _ => FSharpValueOption<Syntax.Identifier>.ValueNone,
         };
 
-        /// <summary>The relation of a whole-object link, e.g. "extends".</summary>
+        /// <summary>The relation of a whole-object link as the usages dump names it (Extends, Implements, Customizes).</summary>
         public static FSharpOption<string> relationOf(Link local) =>
-            local is Link.ExternalObjectLink ? FSharpOption<string>.Some(local.Group) : null;
+            local is Link.ExternalObjectLink o ? FSharpOption<string>.Some(o.metadata.IsSome ? o.metadata.Item.Name : local.Group) : null;
 
         /// <summary>
         /// The declaration a usage sits in (the innermost one of its resolution, which is outermost

@@ -220,7 +220,7 @@ public static partial class PrismPathHelpers
                 d.ReportCombiners.fRendering,
                 new ld(Found.ValueNone),
                 new rz(),
-                new PropertiesLookupA(localKey),
+                Common.func<NodePath, Identifier, Folded<Property, Found>, Found>((c, a0, a1) => Found.ValueNone),
                 new sc(),
                 new ld(Found.ValueNone),
                 new sg(),
