@@ -448,13 +448,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             }
             // Its database events (DatabaseTriggerEvent): its insert, modify, delete and rename raise theirs whether
             // they run its trigger or not, and the validation of each field (its own or an extension's) the field's.
-            int Event(DatabaseTriggerEvent e, IEnumerable<int> raisedBy)
-            {
-                var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(Typex_DatabaseTriggerEvent.DispatchName(e)), Typex_DatabaseTriggerEvent.ToEventName(e), FSharpValueOption<int>.ValueNone);
-                WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
-                foreach (var raise in raisedBy) WriteFlow(t, w, raise, dispatch);
-                return dispatch;
-            }
+            int Event(DatabaseTriggerEvent e, IEnumerable<int> raisedBy) =>
+                WriteEvent(t, w, objectNode, Typex_DatabaseTriggerEvent.DispatchName(e), Typex_DatabaseTriggerEvent.ToEventName(e), raisedBy);
             foreach (var manipulation in TableManipulationModule.createUpdateDelete.Append(TableManipulation.Rename))
                 foreach (var e in new[] { "OnBefore", "OnAfter" }.Select(when => Typex_DatabaseTriggerEvent.ParseEvent(when + manipulation + "Event")))
                     t.tableEvents[new TableEvent(symbol, e)] = Event(e, manipulation == TableManipulation.Rename ? [t.tableRenames[symbol]]
@@ -474,6 +469,15 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
         t.objectIndex = objects.ToFrozenDictionary();
     }
 
+    /// <summary>An event's dispatch node under its object (a table's database event, a page's event), with a flow from each node raising it.</summary>
+    static int WriteEvent(WorkspaceCodeGraphTranslator t, ICodeGraphWriter w, int objectNode, string dispatchName, string eventName, IEnumerable<int> raisedBy)
+    {
+        var dispatch = WriteNode(w, Enum.Parse<NodeLabel>(dispatchName), eventName, FSharpValueOption<int>.ValueNone);
+        WriteEdge(w, objectNode, EdgeLabel.Dispatcher, dispatch);
+        foreach (var raise in raisedBy) WriteFlow(t, w, raise, dispatch);
+        return dispatch;
+    }
+
     static WorkspaceCodeGraphIndex BuildIndex(WorkspaceCodeGraphTranslator t)
     {
         static FrozenDictionary<K, int> Empty<K>() => FrozenDictionary<K, int>.Empty;
@@ -481,7 +485,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
             t.tableFieldValidations.ToFrozenDictionary(), t.tableEvents.ToFrozenDictionary(), t.tableFieldEvents.ToFrozenDictionary());
         var page = new PageDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(),
             Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(), Empty<DeclarationNameDispatchKey>(),
-            Empty<DeclarationNameDispatchKey>(), Empty<PageEvent>(), Empty<PageFieldEvent>());
+            Empty<DeclarationNameDispatchKey>(), t.pageEvents.ToFrozenDictionary(), t.pageFieldEvents.ToFrozenDictionary());
         var dispatch = new DispatchIndex(t.objectIndex, table, page,
             new ReportDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<DeclarationNameDispatchKey>()),
             new XmlPortDispatchIndex(Empty<int>(), Empty<int>(), Empty<int>(), Empty<int>(), Empty<DeclarationIdDispatchKey>()),
@@ -715,6 +719,15 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                     WriteEdge(w, node, EdgeLabel.Dispatcher, dispatch);
                     WriteFlow(t, w, dispatch, node);
                 }
+                // A page's trigger, action and field control's OnValidate raise its event (OnOpenPageEvent, OnAfterActionEvent, OnAfterValidateEvent, ...) at its dispatch node.
+                if (item.Item is AlObject.Page) foreach (var e in Enum.GetValues<PageTriggerEvent>().Where(e => d.Label == NodeLabel.PageAction ? Typex_PageTriggerEvent.IsActionEvent(e)
+                    : d.Label == NodeLabel.Trigger && (d.Parent is { Label: NodeLabel.FieldControl } ? Typex_PageTriggerEvent.IsValidationEvent(e) && d.Identifier.Name.Equals("OnValidate", StringComparison.OrdinalIgnoreCase)
+                        : d.Parent is null && Typex_PageTriggerEvent.ToBaseName(e).Equals(d.Identifier.Name, StringComparison.OrdinalIgnoreCase))))
+                {
+                    var raised = WriteEvent(t, w, objectNode, Typex_PageTriggerEvent.ToDispatchName(e), Typex_PageTriggerEvent.ToEventName(e), [node]);
+                    if (Typex_PageTriggerEvent.IsPlainEvent(e)) t.pageEvents[new PageEvent(symbol, e)] = raised;
+                    else t.pageFieldEvents[new PageFieldEvent(symbol, (d.Parent ?? d).Identifier.Name.ToUpperInvariant(), e)] = raised;
+                }
                 foreach (var a in d.Annotations) WriteAnnotation(w, node, a);
                 keys[d.LocalKey] = node;
                 var name = d.Label == NodeLabel.Procedure ? d.Identifier.Name
@@ -802,8 +815,8 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     /// (SemanticAnalysis.OverloadIndex); a record's reads, renames and its insert/modify/delete with or
     /// without its trigger, its fields' validations, Commit; the triggers Codeunit.Run, Report.Run,
     /// Page.Run or Xmlport.Run runs, or another run method (RunMethods) on the type's name or a variable of it), from a page action (or action modification) to its trigger, from an interface's
-    /// procedure to the same-named procedure of each codeunit implementing it, from each event publisher
-    /// or table database event to the subscribers in this object, to a table's triggers from the
+    /// procedure to the same-named procedure of each codeunit implementing it, from each event publisher,
+    /// table database event or page event to the subscribers in this object, to a table's triggers from the
     /// manipulations that run them, and to a field's validate triggers from its validation.
     /// </summary>
     static void TranslateObjectNameResolution(WorkspaceCodeGraphTranslator t, ConcurrentDictionary<int, IReadOnlyDictionary<int, int>> indices, ModuleItem<AlObject> item)
@@ -851,6 +864,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         && (subscription.Value.Field is { } field ? t.tableFieldEvents.TryGetValue(new TableFieldEvent(publisher.Item, field.Value.Name.ToUpperInvariant(), e.Item), out var raised)
                             : t.tableEvents.TryGetValue(new TableEvent(publisher.Item, e.Item), out raised)))
                         WriteFlow(t, w, raised, node);
+                    // A page's event, or its action's or field control's, likewise.
+                    else if (publisher.IsSome && Typex_PageTriggerEvent.TryParseEarlyEvent(subscription.Value.Identifier.Name) is { IsSome: true } p
+                        && (subscription.Value.Field is { } element ? t.pageFieldEvents.TryGetValue(new PageFieldEvent(publisher.Item, element.Value.Name.ToUpperInvariant(), p.Item), out var pageRaised)
+                            : t.pageEvents.TryGetValue(new PageEvent(publisher.Item, p.Item), out pageRaised)))
+                        WriteFlow(t, w, pageRaised, node);
                 }
                 if (d.Parent is { Label: NodeLabel.PageAction or NodeLabel.ModifyAction } action) WriteFlow(t, w, keys[action.LocalKey], node);
                 if (triggerTable is int table && d.Label == NodeLabel.Trigger && d.Parent is null)

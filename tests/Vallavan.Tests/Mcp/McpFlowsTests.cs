@@ -95,6 +95,15 @@ public sealed class McpFlowsTests : IDisposable
             codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
             interface IStamp { procedure Stamp(var Hive: Record Beehive); }
             codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
+            page 50190 "Cell Card" { actions { area(Processing) { action(CapCell) { } } } trigger OnOpenPage() begin end; }
+            codeunit 50190 "Cell Watch"
+            {
+                procedure Show() begin Page.Run(Page::"Cell Card"); end;
+                [EventSubscriber(ObjectType::Page, Page::"Cell Card", 'OnOpenPageEvent', '', false, false)]
+                local procedure OnCellOpened() begin end;
+                [EventSubscriber(ObjectType::Page, Page::"Cell Card", 'OnAfterActionEvent', 'capCell', false, false)]
+                local procedure OnCellCapped() begin end;
+            }
             reportextension 50160 "Hive Report Ext" extends "Hive Report" { dataset { addlast(Header) { dataitem(Cell; "Honey Ledger") { trigger OnAfterGetRecord() var C: Codeunit Comb; begin C.Fill(); end; } }
                 modify(Header) { trigger OnBeforePreDataItem() var C: Codeunit Comb; begin C.Seal(); end; } } }
             xmlport 50160 "Hive Export" { schema { textelement(Root) { tableelement(HiveRow; Beehive) { fieldelement(HullNo; HiveRow."Hull Code") { trigger OnBeforePassField() var C: Codeunit Comb; begin C.Drain(); end; } } } } }
@@ -167,6 +176,7 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var overload in new[] { "1", "2", "3" })
                     found.UnionWith((await Flows("codeunit/Keeper/procedure/Note/overload/" + overload, "in")).Select(f => "Note " + overload + ": " + f));
                 foreach (var start in new[] { "page/Hive%20Board/action/Redo/trigger/OnAction", "report/Brood%20Report/dataitem/Brood/trigger/OnAfterGetRecord" }) found.UnionWith(await Flows(start, "out"));
+                foreach (var subscriber in new[] { "OnCellOpened", "OnCellCapped" }) found.UnionWith(await Flows("codeunit/Cell%20Watch/procedure/" + subscriber, "in"));
                 found.UnionWith(await Flows("codeunit/Order%20Desk/procedure/Dispatch", "out"));
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
@@ -186,6 +196,9 @@ public sealed class McpFlowsTests : IDisposable
             // A part's page's Refresh, a call's result's Stamp and a data item's Modify(true), not the calling page's same-named procedures.
             Assert.Equal(["Brood/OnAfterGetRecord -> Beehive/Modify", "Redo/OnAction -> Frame Part/Refresh", "Redo/OnAction -> Hive Board/Get", "Redo/OnAction -> Hive Stamp/Stamp"],
                 flows[0].Where(f => f.StartsWith("Redo/") || f.StartsWith("Brood/")));
+            // A page's OnOpenPage (run by Show) and its action (run by the user) raise its OnOpenPageEvent and OnAfterActionEvent for their subscribers.
+            Assert.Equal(["CapCell/CapCell -> Cell Card/CapCell", "Cell Card/CapCell -> Cell Card/OnAfterActionEvent", "Cell Card/OnAfterActionEvent -> Cell Watch/OnCellCapped",
+                "Cell Card/OnOpenPage -> Cell Card/OnOpenPageEvent", "Cell Card/OnOpenPageEvent -> Cell Watch/OnCellOpened", "Cell Watch/Show -> Cell Card/OnOpenPage"], flows[0].Where(f => f.Contains("Cell Card/")));
             // A codeunit variable's Run(Hive), a report variable's RunModal() and Xmlport.Import run their objects' triggers.
             Assert.Equal(["Order Desk/Dispatch -> Hive Release/OnRun", "Order Desk/Dispatch -> PartRoot/OnAfterAssignVariable", "Order Desk/Dispatch -> Sheet/OnAfterGetRecord"],
                 flows[0].Where(f => f.StartsWith("Order Desk/")));

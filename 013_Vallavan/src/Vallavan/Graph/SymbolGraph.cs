@@ -344,10 +344,10 @@ public sealed class PageDispatchIndex : IEquatable<PageDispatchIndex>, IStructur
                             if (fSharpValueOption2.Tag == 1)
                             {
                                 PageTriggerEvent item = fSharpValueOption2.Item;
-                                // Page field events are keyed by base object number, field name
-                                // and event together. An event for the same field on a different
-                                // base object never matches.
-                                PageFieldEvent key = new PageFieldEvent(value2, @field.Name, item);
+                                // Page field events are keyed by base object number, the field's
+                                // (or action's) upper-cased name and event together, as a table's field
+                                // events are. An event for the same field on a different base object never matches.
+                                PageFieldEvent key = new PageFieldEvent(value2, @field.Name.ToUpperInvariant(), item);
                                 IReadOnlyDictionary<PageFieldEvent, int> fieldEvents = FieldEventMap;
                                 // The out result is wrapped as an option so a missing key turns
                                 // into ValueNone below, and a found node number into ValueSome.

@@ -33,6 +33,10 @@ public sealed partial class WorkspaceCodeGraphTranslator
     internal readonly ConcurrentDictionary<TableFieldDispatch, int> tableFieldValidations = new();
     internal readonly ConcurrentDictionary<TableFieldEvent, int> tableFieldEvents = new();
 
+    /// <summary>The event nodes written for each page's triggers, and for each of its actions and field controls (by its upper-cased name) their events.</summary>
+    internal readonly ConcurrentDictionary<PageEvent, int> pageEvents = new();
+    internal readonly ConcurrentDictionary<PageFieldEvent, int> pageFieldEvents = new();
+
     public WorkspaceCodeGraphTranslator(WorkspaceCodeGraphTranslatorOptions options)
     {
         this.options = options;
