@@ -356,7 +356,8 @@ public class ReportTests
                 end;
             }
             """);
-        // Issue 58: a line's SetRange in its header of a same-named field, filter(A | B) values, currXMLport.Skip(), a query's DataItemLink to an earlier data item.
+        // Issue 58: a line's SetRange in its header of a same-named field, filter(A | B) values, currXMLport.Skip(), a query's DataItemLink to an earlier data item;
+        // issue 63: the line's CopyFilter of that field, Enum::Stage::Open.
         File.WriteAllText(Path.Combine(ws, "Ext", "Jobs.al"), """
             table 50270 "Job Header"
             {
@@ -366,6 +367,8 @@ public class ReportTests
                     Line: Record "Job Line";
                 begin
                     Line.SetRange("No.", "No.");
+                    Line.CopyFilter("No.", Rec."No.");
+                    Line.Status := Enum::Stage::Open;
                     exit(Line.Count());
                 end;
             }
@@ -385,9 +388,9 @@ public class ReportTests
             Assert.Equal(new[] { "Clent", "Descriptin", "Hgh", "Missing", "Nme", "No Such Codeunit", "NoSuchLocalProc", "NoSuchProc", "Relaod", "Totl" }, rows.Select(r => r[3]).Order(StringComparer.Ordinal));
             Assert.Equal(new[] { "ErrorReference", "NotResolvableInObject" }, new[] { rows.Single(r => r[3] == "NoSuchProc")[8], rows.Single(r => r[3] == "NoSuchProc")[13] });
             Assert.Equal("IdentifierNotFound", rows.Single(r => r[3] == "NoSuchLocalProc")[13]);
-            // Job Header's Line.SetRange("No.", "No."): the field argument is Job Line's field, the value Job Header's own.
+            // Job Header's Line.SetRange("No.", "No.") and Line.CopyFilter("No.", Rec."No."): the field argument is Job Line's field, the other Job Header's own.
             Assert.Equal(0, await RunAsync(ReportKind.NameResolution, workspace, Path.Combine(ws, "names.csv")));
-            Assert.Equal(new[] { "Job Line", "Job Header" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Header" && r[3] == "No.").Select(r => r[7]));
+            Assert.Equal(new[] { "Job Line", "Job Header", "Job Line", "Job Header" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Header" && r[3] == "No.").Select(r => r[7]));
         }
         finally
         {

@@ -202,7 +202,8 @@ public static class SemanticAnalysis
 
     /// <summary>A record method's arguments that name fields: the first of these methods', each of those.</summary>
     static readonly HashSet<string> FirstFieldArgument = new(StringComparer.OrdinalIgnoreCase)
-        { "SetRange", "SetFilter", "TestField", "Validate", "ModifyAll", "FieldNo", "FieldCaption", "FieldError", "GetFilter", "GetRangeMin", "GetRangeMax" };
+        { "SetRange", "SetFilter", "TestField", "Validate", "ModifyAll", "FieldNo", "FieldCaption", "FieldError", "GetFilter", "GetRangeMin", "GetRangeMax",
+          "CopyFilter", "SetAscending", "GetAscending", "FieldActive" };
     static readonly HashSet<string> FieldArguments = new(StringComparer.OrdinalIgnoreCase) { "SetCurrentKey", "CalcFields", "CalcSums", "SetAutoCalcFields", "SetLoadFields" };
 
     /// <summary>
@@ -524,9 +525,11 @@ public static class SemanticAnalysis
         return DeclarationReference.NewBuiltInFunctionDeclarationReference(id, FSharpOption<ScopeModule.Scope>.Some(scope));
     }
 
-    /// <summary>Type::Name: an object named through its data type, or a value of an enum (named, or the type of a field).</summary>
+    /// <summary>Type::Name: an object named through its data type, or a value of an enum (named, Enum::Named, or the type of a field).</summary>
     static DeclarationReference ResolveScoped(NodePath path, Expression lhs, Identifier id, WorkspaceSymbolIndex index)
     {
+        if (lhs is Expression.BinaryOp { Item.Item2: BinaryOperator.Scope, Item.Item1: Expression.Identifier keyword, Item.Item3: Expression.Identifier named } && NameIs(keyword.Item, "Enum"))
+            lhs = named;
         if (lhs is Expression.Identifier typeName)
         {
             var dataType = DataTypeNamed(typeName.Item);
