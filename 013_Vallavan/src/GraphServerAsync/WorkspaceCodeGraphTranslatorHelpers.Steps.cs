@@ -984,10 +984,11 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                         // Option and enum values (Type::Modify) and object names (Codeunit::X) call nothing.
                         case Expression.BinaryOp b when b.Item.Item2 == BinaryOperator.DoubleColon: break;
                         case Expression.Call c:
-                            if (Target(symbol, c.Item.Item1.Name, c.Item.Item2, DeclaredType) is int own) Call(own, c.Item.Item1);
-                            // A record method without a variable works on Rec (where Rec names a record: not a RecordRef or Variant).
-                            else if (scope.TryGetValue("Rec", out var rec) && rec.Object is { } recRecord && index.TryObjectSymbol(symbol, recRecord) is { IsSome: true } recTable
-                                && RecordOperation(t, recTable.Item, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
+                            // The object's own procedure, else Rec's table's (Title() on a page over its source table, as name resolution binds it), else a record
+                            // method, which without a variable works on Rec (where Rec names a record: not a RecordRef or Variant), else a built-in.
+                            var onRec = scope.TryGetValue("Rec", out var rec) && rec.Object is { } recRecord && index.TryObjectSymbol(symbol, recRecord) is { IsSome: true } recTable ? recTable.Item : (int?)null;
+                            if ((Target(symbol, c.Item.Item1.Name, c.Item.Item2, DeclaredType) ?? (onRec is int table ? Target(table, c.Item.Item1.Name, c.Item.Item2, DeclaredType) : null)) is int own) Call(own, c.Item.Item1);
+                            else if (onRec is int recTableSymbol && RecordOperation(t, recTableSymbol, c.Item.Item1.Name, c.Item.Item2) is int operation) Flow(operation);
                             else Flow(BuiltIn("Database", c.Item.Item1.Name));
                             Expr(c.Item.Item2);
                             break;

@@ -29,7 +29,7 @@ namespace Vallavan.Tests.Mcp;
 /// A table extension's procedure called on a record (a codeunit's, a page extension's Rec), a base page's procedure and its
 /// result's from the page's extension, and this.Pour() flow to their declarations. A report's request page control trigger and
 /// OnOpenPage, the trigger of a control a report extension adds to it and an xmlport's request page OnOpenPage flow to what they call.
-/// A page's Note(Title()), Title its source table's Text procedure, takes Note(Line: Text); an xmlport's CurrXMLport.Fly() flows to its Fly.
+/// A page's Note(Title()), Title its source table's Text procedure, takes Note(Line: Text) and calls Title; an xmlport's CurrXMLport.Fly() flows to its Fly.
 /// A codeunit variable's Run(Hive) calls the codeunit's own Run procedure; Report.Run runs the report's request page OnOpenPage, Report.SaveAs not.
 public sealed class McpFlowsTests : IDisposable
 {
@@ -180,7 +180,8 @@ public sealed class McpFlowsTests : IDisposable
                 foreach (var start in new[] { "pageextension/Wax%20Card%20Ext/action/MeltNow/trigger/OnAction", "codeunit/Wax%20Works/procedure/Heat" }) found.UnionWith(await Flows(start, "out"));
                 foreach (var start in new[] { "report/Comb%20Sheet/requestpage/requestpage/area/Content/control/Opts/control/FillBox/trigger/OnValidate", "report/Comb%20Sheet/requestpage/requestpage/trigger/OnOpenPage",
                     "reportextension/Comb%20Sheet%20Ext/requestpage/requestpage/addafter/FillBox/control/DrainBox/trigger/OnValidate", "xmlport/Comb%20Port/requestpage/requestpage/trigger/OnOpenPage" }) found.UnionWith(await Flows(start, "out"));
-                found.UnionWith((await Flows("page/Swarm%20Card/procedure/Note/overload/2", "in")).Select(f => "Swarm Note 2: " + f).Concat(await Flows("xmlport/Swarm%20Port/trigger/OnPreXmlPort", "out")));
+                found.UnionWith((await Flows("page/Swarm%20Card/procedure/Note/overload/2", "in")).Select(f => "Swarm Note 2: " + f).Concat(await Flows("xmlport/Swarm%20Port/trigger/OnPreXmlPort", "out"))
+                    .Concat(await Flows("page/Swarm%20Card/procedure/Buzz", "out")));
                 foreach (var start in new[] { "codeunit/Smoker/procedure/Puff", "codeunit/Smoker/procedure/Quiet" }) found.UnionWith(await Flows(start, "out"));
                 flows.Add(found.ToList());
             }
@@ -206,8 +207,9 @@ public sealed class McpFlowsTests : IDisposable
             // The request page's control trigger and OnOpenPage (under the request page's node), the report extension's added control's trigger, the xmlport's OnOpenPage: what they call.
             Assert.Equal(["DrainBox/OnValidate -> Comb/Drain", "FillBox/OnValidate -> Comb/Fill", "requestpage/OnOpenPage -> Comb/Export", "requestpage/OnOpenPage -> Comb/Seal"],
                 flows[0].Where(f => f.StartsWith("FillBox/") || f.StartsWith("requestpage/") || f.StartsWith("DrainBox/")));
-            // Note(Title()) takes the Text overload by Rec's table's Title, as name resolution does; CurrXMLport is the xmlport itself.
-            Assert.Equal(["Swarm Note 2: Swarm Card/Buzz -> Swarm Card/Note", "Swarm Port/OnPreXmlPort -> Swarm Port/Fly"], flows[0].Where(f => f.StartsWith("Swarm ")));
+            // Note(Title()) takes the Text overload by Rec's table's Title and calls that Title, as name resolution does; CurrXMLport is the xmlport itself.
+            Assert.Equal(["Swarm Card/Buzz -> Swarm Card/Note", "Swarm Card/Buzz -> Swarm/Title", "Swarm Note 2: Swarm Card/Buzz -> Swarm Card/Note", "Swarm Port/OnPreXmlPort -> Swarm Port/Fly"],
+                flows[0].Where(f => f.StartsWith("Swarm ")));
             // Engine.Run(Hive) calls Smoke Engine's Run; Report.Run runs the request page's OnOpenPage, Report.SaveAs the report's trigger only.
             Assert.Equal(["Smoker/Puff -> requestpage/OnOpenPage", "Smoker/Puff -> Smoke Engine/Run", "Smoker/Puff -> Smoke Sheet/OnPreReport", "Smoker/Quiet -> Smoke Sheet/OnPreReport"],
                 flows[0].Where(f => f.StartsWith("Smoker/")));
