@@ -64,7 +64,7 @@ public sealed class McpFlowsTests : IDisposable
             tableextension 50170 "Wax Ext" extends Wax { procedure Melt() begin end; }
             page 50170 "Wax Card" { SourceTable = Wax; actions { area(Processing) { } } procedure Mold(): Codeunit "Wax Works" begin end; }
             pageextension 50170 "Wax Card Ext" extends "Wax Card" { actions { addlast(Processing) { action(MeltNow) { trigger OnAction() begin Rec.Melt(); Mold().Pour(); end; } } } }
-            codeunit 50170 "Wax Works" { procedure Pour() begin end; procedure Heat(var W: Record Wax) begin W.Melt(); this.Pour(); end; }
+            codeunit 50172 "Wax Works" { procedure Pour() begin end; procedure Heat(var W: Record Wax) begin W.Melt(); this.Pour(); end; }
             page 50100 "Beehive Card"
             {
                 SourceTable = Beehive;
@@ -97,8 +97,8 @@ public sealed class McpFlowsTests : IDisposable
             codeunit 50101 Stamper { TableNo = Beehive; trigger OnRun() begin Rec.Modify(false); end; }
             interface IStamp { procedure Stamp(var Hive: Record Beehive); }
             codeunit 50102 "Hive Stamp" implements IStamp { procedure Stamp(var Hive: Record Beehive) begin Hive.Rename('X'); end; }
-            page 50190 "Cell Card" { actions { area(Processing) { action(CapCell) { } } } trigger OnOpenPage() begin end; }
-            codeunit 50190 "Cell Watch"
+            page 50192 "Cell Card" { actions { area(Processing) { action(CapCell) { } } } trigger OnOpenPage() begin end; }
+            codeunit 50192 "Cell Watch"
             {
                 procedure Show() begin Page.Run(Page::"Cell Card"); end;
                 [EventSubscriber(ObjectType::Page, Page::"Cell Card", 'OnOpenPageEvent', '', false, false)]
