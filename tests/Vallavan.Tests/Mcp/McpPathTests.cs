@@ -184,6 +184,21 @@ public sealed class McpPathTests : IDisposable
                 }
             }
             """);
+        // A data item's RequestFilterFields, DataItemTableView and CalcFields: in the usages dump, each on its property's line.
+        File.WriteAllText(Path.Join(folder, "Filters.al"), """
+            report 50104 EntryFilter
+            {
+                dataset
+                {
+                    dataitem(Filtered; Entry)
+                    {
+                        RequestFilterFields = Name;
+                        DataItemTableView = sorting(Name);
+                        CalcFields = Name;
+                    }
+                }
+            }
+            """);
         var index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(folder);
         var graph = ProceduralGraphServer.New(new ProceduralGraphServerOptions(index, Serilog.Core.Logger.None), null);
         await FSharpAsync.StartAsTask(graph.StartAsync(CodeGraphDetail.Procedural, new Progress<CodeGraphStartProgressInfo>()), null, null);
@@ -306,6 +321,9 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains(usages, u => u.Contains("prism:table/Entry/field/Name") && u.EndsWith("\"lineText\":\"CalcFormula = count(Entry where(Name = field(Name)));\"}"));
             var bed = usages.Where(u => u.Contains("\"objectName\":\"Bed\"")).Select(u => Regex.Replace(u, "^{\"targetPath\":\"([^\"]+)\".*\"lineText\":\"(.*)\"}$", "$1 $2"));
             Assert.Equal(["prism:table/Entry TableRelation = Entry.Name;", "prism:table/Entry TableRelation = Entry;", "prism:table/Entry/field/Name TableRelation = Entry.Name;"], bed.Order(StringComparer.Ordinal));
+            var filtered = usages.Where(u => u.Contains("\"objectName\":\"EntryFilter\"")).Select(u => Regex.Replace(u, "^{\"targetPath\":\"([^\"]+)\".*\"lineNo\":(\\d+).*\"lineText\":\"(.*)\"}$", "$1 $2 $3"));
+            Assert.Equal(["prism:table/Entry 4 dataitem(Filtered; Entry)", "prism:table/Entry/field/Name 6 RequestFilterFields = Name;",
+                "prism:table/Entry/field/Name 7 DataItemTableView = sorting(Name);", "prism:table/Entry/field/Name 8 CalcFields = Name;"], filtered);
         }
         finally
         {

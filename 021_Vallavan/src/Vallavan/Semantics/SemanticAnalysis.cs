@@ -873,6 +873,10 @@ public static class SemanticAnalysis
                     return Link.NewPropertyLink(name.Item, inner);
                 case NodePath.LinkPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
                     return Link.NewPropertyLink(name.Item, inner);
+                case NodePath.ViewPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
+                case NodePath.FieldListPropertyStep prop when Extensions.PropertyName(prop.Item.Node) is { IsSome: true } name:
+                    return Link.NewPropertyLink(name.Item, inner);
                 case NodePath.CalcFormulaPropertyStep prop when Extensions.PropertyName(prop.Item.Node.Property) is { IsSome: true } name:
                     return Link.NewPropertyLink(name.Item, inner);
             }
