@@ -358,6 +358,7 @@ public class ReportTests
             """);
         // Issue 58: a line's SetRange in its header of a same-named field, filter(A | B) values, currXMLport.Skip(), a query's DataItemLink to an earlier data item;
         // issue 63: the line's CopyFilter of that field, Enum::Stage::Open.
+        // Issue 68: a temporary line's SetRange(Status, Status) beside a local Status, its TestField("No.") in a codeunit.
         File.WriteAllText(Path.Combine(ws, "Ext", "Jobs.al"), """
             table 50270 "Job Header"
             {
@@ -375,6 +376,19 @@ public class ReportTests
             table 50271 "Job Line" { fields { field(1; "No."; Code[20]) { } field(2; Status; Enum Stage) { } } }
             xmlport 50272 "Job Export" { schema { textelement(Root) { tableelement(JobRow; "Job Header") { trigger OnAfterGetRecord() begin currXMLport.Skip(); end; } } } }
             query 50273 "Job Lines" { elements { dataitem(HeaderItem; "Job Header") { dataitem(LineItem; "Job Line") { DataItemLink = "No." = HeaderItem."No."; column(LineStatus; Status) { } } } } }
+            codeunit 50274 "Job Buffer"
+            {
+                var
+                    TempLine: Record "Job Line" temporary;
+
+                procedure Fill()
+                var
+                    Status: Enum Stage;
+                begin
+                    TempLine.SetRange(Status, Status);
+                    TempLine.TestField("No.");
+                end;
+            }
             """);
         string workspace = Path.Combine(ws, "All.code-workspace"), output = Path.Combine(ws, "unresolved.csv");
         File.WriteAllText(workspace, $$"""{ "folders": [ { "path": "{{root}}" }, { "path": "Ext" } ] }""");
@@ -391,6 +405,8 @@ public class ReportTests
             // Job Header's Line.SetRange("No.", "No.") and Line.CopyFilter("No.", Rec."No."): the field argument is Job Line's field, the other Job Header's own.
             Assert.Equal(0, await RunAsync(ReportKind.NameResolution, workspace, Path.Combine(ws, "names.csv")));
             Assert.Equal(new[] { "Job Line", "Job Header", "Job Line", "Job Header" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Header" && r[3] == "No.").Select(r => r[7]));
+            // Job Buffer's TempLine.SetRange(Status, Status) and TempLine.TestField("No."): a temporary record's field argument is its table's field, the other the local.
+            Assert.Equal(new[] { "Job Line", "Job Buffer", "Job Line" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Buffer" && r[3] is "Status" or "No.").Select(r => r[7]));
         }
         finally
         {

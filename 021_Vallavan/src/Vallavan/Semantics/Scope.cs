@@ -383,6 +383,9 @@ namespace Vallavan.Semantics
             }
           }
         }
+        // A temporary record's table is looked up as a plain record's.
+        else if (td is TypeDefinition.TypeTemporaryRecord)
+          tableSymbol = Typex_AlSyntax.TryReferencedObjectSymbol(td, typeReferrer, index);
 
         return Scope
           .NewTypedScope(
