@@ -132,11 +132,12 @@ public sealed class McpPathTests : IDisposable
                 }
             }
             """);
-        // An interface's implementer; a report's layout (the index keeps no layouts).
+        // An interface's implementer; a report's layout (the index keeps no layouts); a table's field group.
         File.WriteAllText(Path.Join(folder, "Kinds.al"), """
             interface Stamp { procedure Press(); }
             codeunit 50120 RubberStamp implements Stamp { procedure Press() begin end; }
             report 50120 StampSheet { rendering { layout(SheetLayout) { Type = RDLC; LayoutFile = 'Sheet.rdl'; } } }
+            table 50121 StampPad { fields { field(1; Ink; Text[20]) { } } fieldgroups { fieldgroup(DropDown; Ink) { } } }
             """);
         // A request page control's trigger and the request page's own; a page extension adding after a control of a page the workspace lacks.
         File.WriteAllText(Path.Join(folder, "Sheets.al"), """
@@ -281,6 +282,12 @@ public sealed class McpPathTests : IDisposable
                 Assert.Equal("prism:report/StampSheet", layoutPath);
                 Assert.False((await call("get_source_code", new { prismPathUri = layoutPath })).Failed);
             }
+            // A field group's line and its symbol give the table's path, as the index keeps no field group declaration.
+            var groupPaths = new[] { (await call("location_to_prism_path", new { file = Path.Join(folder, "Kinds.al"), position = kinds.IndexOf("DropDown;"), positionKind = "absolute" })).Answer,
+                (await call("find_symbols", new { queryRegex = "^DropDown$" })).Answer }.Select(answer => Regex.Match(answer, "\"(prism:[^\"]+)\"").Groups[1].Value).ToList();
+            Assert.Equal(["prism:table/StampPad", "prism:table/StampPad"], groupPaths);
+            foreach (var groupPath in groupPaths)
+                Assert.Contains("fieldgroup(DropDown; Ink)", (await call("get_source_code", new { prismPathUri = groupPath })).Answer);
 
             // The control changes are references of the base page's controls; the page and the table named in code, of the objects.
             var (_, regBox) = await call("find_references", new { prismPathUri = "prism:page/VisitCard/area/Content/control/RegBox" });

@@ -112,7 +112,8 @@ public static partial class SymbolSearch
                 foreach (FieldGroupSymbolNode<SymbolContext> fieldGroup in QueryTools.search<FieldGroupSymbolNode<SymbolContext>>(data.fieldGroupSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewFieldGroupIndex(fieldGroup, objectNode.TryDeclarationRangeOrDefault(fieldGroup));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.FieldGroup, fieldGroup.identifier.Name));
+                    // No lookup answers a field group (no declaration of one is kept), so its path is the table's.
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, new PrismPath(FSharpList<PrismPathStep>.Empty));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.Control))

@@ -101,16 +101,6 @@ public static partial class PrismPathResolution
                             pc = 11;
                             current = NamedStep(PrismPathStepKind.Key, ((NodePath.KeyStep)subpath).item.Syntax.Identifier.Name);
                             return 1;
-                        case NodePath.NodeTags.FieldGroup:
-                            pc = 12;
-                            current = NamedStep(PrismPathStepKind.FieldGroup, ((NodePath.FieldGroupStep)subpath).item.Syntax.Identifier.Name);
-                            return 1;
-                        // Field group modifications also share FieldDeclAddChanges with field
-                        // modifications.
-                        case NodePath.NodeTags.FieldGroupModification:
-                            pc = 13;
-                            current = NamedStep(PrismPathStepKind.Modify, ((NodePath.FieldGroupModificationStep)subpath).item.Syntax.Identifier.Name);
-                            return 1;
                         // All of these property variants produce the same PropertyDatum step,
                         // named by the property's identifier. The variant only decides where the
                         // Property syntax is read from.
@@ -384,7 +374,8 @@ public static partial class PrismPathResolution
                             return 1;
                         }
                     }
-                    // Unmatched tags reach here and end the sequence without yielding.
+                    // Unmatched tags reach here and end the sequence without yielding: a field group and its
+                    // modification among them, as the index keeps no declaration of either, so their path is the object's.
                     break;
                 }
                 case 3:
