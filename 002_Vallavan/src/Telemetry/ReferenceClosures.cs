@@ -243,14 +243,15 @@ internal static class ReferenceClosures
         UsageForest.split(link).Item2 is { IsSome: true } info && info.Item.Source.IsSome ? info.Item.Source.Item.Trim() : null;
 
     /// <summary>
-    /// Whether a usage survives the line-text pattern: only code-level usages with a line can
-    /// match, so a pattern drops declaration-level and whole-object results.
+    /// Whether a usage survives the line-text pattern: only code-level usages with a line (a procedure's
+    /// or trigger's usage, or a code line placed by its offset) can match, so a pattern drops
+    /// declaration-level and whole-object results.
     /// </summary>
     internal static bool lineMatches(FSharpOption<Regex> lineRegex, Link link)
     {
         if (lineRegex == null)
             return true;
-        string text = UsageForest.usageOf(UsageForest.split(link).Item1).IsSome ? lineTextOf(link) : null;
+        string text = UsageForest.usageOf(UsageForest.split(link).Item1).IsSome || placedByOffset(link) ? lineTextOf(link) : null;
         return text != null && lineRegex.Value.IsMatch(text);
     }
 

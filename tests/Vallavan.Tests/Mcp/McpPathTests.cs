@@ -289,6 +289,10 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains("\"prism:pageextension/VisitCardExt/modify/RateBox\"", rateBox);
             foreach (var named in new[] { "prism:page/VisitCard", "prism:table/Visit" })
                 Assert.Contains("\"prism:codeunit/VisitRunner/procedure/RunAll\"", (await call("find_references", new { prismPathUri = named })).Answer);
+            // A lineTextRegex the extends line matches too keeps only the code line naming the page (placed by its offset).
+            var (_, runLines) = await call("find_references", new { prismPathUri = "prism:page/VisitCard", lineTextRegex = "VisitCard" });
+            Assert.Contains("\"totalCount\":1,", runLines);
+            Assert.Contains("{\"lineNo\":10,\"lineText\":\"codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }\"}", runLines);
             // An xmlport table element's own path; the line of an offset-placed usage (find_references), of an
             // extension's extends and of a CalcFormula's where field (the usages dump).
             var (_, rowPath) = await call("location_to_prism_path", new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf("Row; Entry"), positionKind = "absolute" });
