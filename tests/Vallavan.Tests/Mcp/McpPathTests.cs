@@ -154,16 +154,19 @@ public sealed class McpPathTests : IDisposable
                 layout { addafter(Name) { field(Nick; Rec.Name) { trigger OnValidate() var H: Codeunit Helper; begin H.Mark(6); end; } } }
             }
             """);
-        // A field written through Rec. and by Validate, and read.
+        // A field written through Rec. and by Validate, and read; it and a local variable cleared.
         File.WriteAllText(Path.Join(folder, "Pupils.al"), """
             table 50164 Pupil
             {
                 fields { field(1; Alias; Text[50]) { } }
                 procedure Rename(NewAlias: Text[50])
+                var Nick: Text[50];
                 begin
                     Rec.Alias := NewAlias;
                     Validate(Alias, NewAlias);
                     Message(Alias);
+                    Clear(Rec.Alias);
+                    Clear(Nick);
                 end;
             }
             """);
@@ -295,9 +298,14 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains("\"prism:xmlport/EntryPort/textelement/Root/tableelement/Row\"", rowPath);
             var (_, shadeReferences) = await call("find_references", new { prismPathUri = "prism:enum/Shade" });
             Assert.Contains("""{"lineNo":5,"lineText":"N := Shade.Ordinals().Count();"}""", shadeReferences);
-            // Only the writes with assignmentTargetOnly: through Rec. and by Validate.
+            // Only the writes with assignmentTargetOnly: through Rec. and by Validate; Clear only with includeClearRecord.
             var (_, writes) = await call("find_references", new { prismPathUri = "prism:table/Pupil/field/Alias", assignmentTargetOnly = true });
             Assert.Equal(["Rec.Alias := NewAlias;", "Validate(Alias, NewAlias);"], Regex.Matches(writes, "\"lineText\":\"([^\"]+)\"").Select(m => m.Groups[1].Value));
+            // With includeClearRecord, Clear of the field and of a local variable too.
+            foreach (var (cleared, expected) in new[] { ("prism:table/Pupil/field/Alias", new[] { "Rec.Alias := NewAlias;", "Validate(Alias, NewAlias);", "Clear(Rec.Alias);" }),
+                ("prism:table/Pupil/procedure/Rename/variable/Nick", new[] { "Clear(Nick);" }) })
+                Assert.Equal(expected, Regex.Matches((await call("find_references", new { prismPathUri = cleared, assignmentTargetOnly = true, includeClearRecord = true })).Answer,
+                    "\"lineText\":\"([^\"]+)\"").Select(m => m.Groups[1].Value));
             string dump = Path.Join(folder, ".dump");
             await FSharpAsync.StartAsTask(Runner.runAsync(index, FSharpOption<ICodeGraphService>.None,
                 new Runner.DumpRequest(dump, Runner.DumpScope.Usages, Runner.InsightsScope.All, ["prism:table/Entry", "prism:table/Entry/field/Name"])), null, null);

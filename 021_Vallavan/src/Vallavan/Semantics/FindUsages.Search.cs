@@ -48,21 +48,23 @@ public static partial class FindUsages
         if (!resolved.IsEquivalentTo(targetDeclRef, options.eaq))
             return;
         // A write: the target of an assignment (Name, Rec.Name), the first argument of a built-in Validate,
-        // ModifyAll or Evaluate, an argument passed to a var parameter.
+        // ModifyAll or Evaluate, an argument passed to a var parameter; Clear's first argument is a Clear usage, as a cleared record is (dzg).
         NodePath at = nodePath is NodePath.DotStep dot && dot.Item.Node.Rhs.Equals(usage) ? dot.Item.Up : nodePath;
         var call = at as NodePath.CallStep;
         int argument = call == null ? -1 : call.Item.Node.Arguments.ToList().FindIndex(a => Names(a, usage));
         var callee = argument < 0 ? null : SemanticAnalysis.eyv(call, call.Item.Node.Function, options.eaq).Localize;
-        CodeUsageFlags flags = (at is NodePath.AssignStep assign && Names(assign.Item.Node, usage))
-            || (argument == 0 && callee is DeclarationReference.BuiltInFunctionDeclarationReference && FirstArgumentWriters.Contains(call.Item.Node.Function.Name))
+        CodeUsageFlags flags = at is NodePath.AssignStep assign && Names(assign.Item.Node, usage)
             ? CodeUsageFlags.AssignmentTarget
+            : argument == 0 && callee is DeclarationReference.BuiltInFunctionDeclarationReference && FirstArgumentWriters.TryGetValue(call.Item.Node.Function.Name, out var written)
+            ? written
             : callee is DeclarationReference.ProcedureDeclarationReference procedure && Typex_AlSyntax.IsParameterByReference(procedure.Item.Item4, argument)
             ? CodeUsageFlags.ParameterByReference
             : CodeUsageFlags.None;
         results.Add(SemanticAnalysis.eyb(nodePath, sourceObjectRef, options.eaq, FSharpOption<Identifier>.Some(usage), FSharpOption<CodeUsageFlags>.Some(flags), null));
     }
 
-    static readonly HashSet<string> FirstArgumentWriters = new(StringComparer.OrdinalIgnoreCase) { "Validate", "ModifyAll", "Evaluate" };
+    static readonly Dictionary<string, CodeUsageFlags> FirstArgumentWriters = new(StringComparer.OrdinalIgnoreCase)
+        { ["Validate"] = CodeUsageFlags.AssignmentTarget, ["ModifyAll"] = CodeUsageFlags.AssignmentTarget, ["Evaluate"] = CodeUsageFlags.AssignmentTarget, ["Clear"] = CodeUsageFlags.Clear };
 
     /// <summary>The expression names the usage as a whole: the name itself or a member access ending in it.</summary>
     static bool Names(Expression e, Identifier usage) =>
