@@ -108,6 +108,7 @@ public sealed class McpPathTests : IDisposable
                 layout { addafter(RegBox) { field(RegAgain; Rec.Reg) { } } modify(RateBox) { Visible = false; } }
             }
             codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }
+            page 50111 VisitList { PageType = List; SourceTable = Visit; views { view(Free) { Filters = where(Rate = const(0)); } } }
             """);
         // Lines of usages: an enum's Ordinals() in a procedure (placed by its offset), a field in a CalcFormula's where.
         File.WriteAllText(Path.Join(folder, "Lines.al"), """
@@ -289,6 +290,12 @@ public sealed class McpPathTests : IDisposable
             Assert.Contains("\"prism:pageextension/VisitCardExt/modify/RateBox\"", rateBox);
             foreach (var named in new[] { "prism:page/VisitCard", "prism:table/Visit" })
                 Assert.Contains("\"prism:codeunit/VisitRunner/procedure/RunAll\"", (await call("find_references", new { prismPathUri = named })).Answer);
+            // A field a page view filters on: the view is listed at its path, which get_source_code answers.
+            var (viewFailed, viewReferences) = await call("find_references", new { prismPathUri = "prism:table/Visit/field/Rate" });
+            Assert.False(viewFailed, viewReferences);
+            var viewPath = Regex.Match(viewReferences, "\"(prism:[^\"]+/view/[^\"]+)\"").Groups[1].Value;
+            Assert.Equal("prism:page/VisitList/view/Free", viewPath);
+            Assert.Contains("Filters = where(Rate = const(0));", (await call("get_source_code", new { prismPathUri = viewPath })).Answer);
             // An xmlport table element's own path; the line of an offset-placed usage (find_references), of an
             // extension's extends and of a CalcFormula's where field (the usages dump).
             var (_, rowPath) = await call("location_to_prism_path", new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf("Row; Entry"), positionKind = "absolute" });

@@ -44,6 +44,7 @@ public static partial class Typex_SymbolNodes
             case SymbolKind.PageControlChange:
             case SymbolKind.PageActionChange:
             case SymbolKind.ModifyElement:
+            case SymbolKind.PageViewChange:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Modify);
             case SymbolKind.Key:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Key);
@@ -58,6 +59,7 @@ public static partial class Typex_SymbolNodes
             case SymbolKind.Trigger:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.Trigger);
             case SymbolKind.View:
+            case SymbolKind.PageView:
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.PrismPath.PrismPathStepKind>.NewValueSome(global::Vallavan.Syntax.PrismPath.PrismPathStepKind.View);
             case SymbolKind.Control:
             case SymbolKind.PageControl:
