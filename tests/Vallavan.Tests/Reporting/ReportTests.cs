@@ -12,6 +12,8 @@ using Vallavan.Index.Symbol;
 using Vallavan.Prism.Reporting;
 using Vallavan.PrismCmd;
 using Vallavan.Semantics;
+using Vallavan.Services.ModelContextProtocol.Data;
+using Vallavan.Services.ModelContextProtocol.Tools;
 using Vallavan.Syntax;
 using Vallavan.Workspace;
 
@@ -390,6 +392,19 @@ public class ReportTests
                 end;
             }
             """);
+        // Issue 68: FieldClass::Normal and FieldType::Option; the fields a part's SubPageView and an action's RunPageView name (Tank is Brew's too) and their key.
+        File.WriteAllText(Path.Combine(ws, "Ext", "Views.al"), """
+            table 50280 Brew { fields { field(1; "No."; Code[20]) { } field(2; Tank; Code[10]) { } } }
+            table 50281 "Brew Batch" { fields { field(1; "Brew No."; Code[20]) { } field(2; Tank; Code[10]) { } field(3; Done; Boolean) { } } keys { key(PK; "Brew No.", Tank) { } key(ByDone; "Brew No.", Done) { } } }
+            page 50282 "Brew Batches" { PageType = ListPart; SourceTable = "Brew Batch"; }
+            page 50283 "Brew Card"
+            {
+                SourceTable = Brew;
+                layout { area(Content) { part(Batches; "Brew Batches") { SubPageView = sorting("Brew No.", Done) where(Tank = const('T1')); } } }
+                actions { area(Processing) { action(OpenBatches) { RunObject = page "Brew Batches"; RunPageView = sorting("Brew No.", Done) where(Tank = const('T2')); } } }
+            }
+            codeunit 50284 "Field Check" { procedure IsNormalOption(Fld: FieldRef): Boolean begin exit((Fld.Class = FieldClass::Normal) and (Fld.Type = FieldType::Option)); end; }
+            """);
         string workspace = Path.Combine(ws, "All.code-workspace"), output = Path.Combine(ws, "unresolved.csv");
         File.WriteAllText(workspace, $$"""{ "folders": [ { "path": "{{root}}" }, { "path": "Ext" } ] }""");
         try
@@ -407,6 +422,13 @@ public class ReportTests
             Assert.Equal(new[] { "Job Line", "Job Header", "Job Line", "Job Header" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Header" && r[3] == "No.").Select(r => r[7]));
             // Job Buffer's TempLine.SetRange(Status, Status) and TempLine.TestField("No."): a temporary record's field argument is its table's field, the other the local.
             Assert.Equal(new[] { "Job Line", "Job Buffer", "Job Line" }, ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Job Buffer" && r[3] is "Status" or "No.").Select(r => r[7]));
+            // Issue 68: none of Views.al is unresolved; the view's fields are the part's and the run page's table's, the sorting their key.
+            Assert.DoesNotContain(rows, r => r[2] is "Brew Card" or "Field Check");
+            Assert.Equal(Enumerable.Repeat("Brew Batch", 6), ReadTsv(Path.Combine(ws, "names.csv"))[1..].Where(r => r[2] == "Brew Card" && r[3] is "Brew No." or "Done" or "Tank").Select(r => r[7]));
+            var byDone = await new FindReferencesTool(await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(Path.Combine(ws, "Ext")), Serilog.Core.Logger.None).FindReferencesAsync(
+                new FindReferencesMcpData.Request("prism:table/Brew%20Batch/key/ByDone", null, null, null, null, null, null, null, null, null), default);
+            Assert.Equal(["Batches", "OpenBatches"], Assert.IsType<McpData.Result<FindReferencesMcpData.FindReferencesResult>.Success>(byDone, exactMatch: false)
+                .data.Modules.Value.SelectMany(m => m.Objects).SelectMany(o => o.Declarations).Select(d => d.Name).Order());
         }
         finally
         {

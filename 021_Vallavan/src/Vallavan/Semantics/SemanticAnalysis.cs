@@ -711,7 +711,7 @@ public static class SemanticAnalysis
 
     /// <summary>
     /// The table a view property sorts: a data item's table for DataItemTableView, a page part's
-    /// source table for SubPageView, the object's own (source) table otherwise.
+    /// source table for SubPageView, the run page's for RunPageView, the object's own (source) table otherwise.
     /// </summary>
     internal static FSharpOption<int> ezv(NodePath nodePath, string propertyName, WorkspaceSymbolIndex index)
     {
@@ -720,17 +720,29 @@ public static class SemanticAnalysis
         {
             if (p is NodePath.ReportDataItemStep d && string.Equals(propertyName, "DataItemTableView", StringComparison.OrdinalIgnoreCase))
                 table = index.TryObjectSymbol(nodePath.ObjectSymbol, d.Item.Node.tableReference);
-            else if (p is NodePath.PageControlStep c && c.Item.Node.SubObjectReference != null && string.Equals(propertyName, "SubPageView", StringComparison.OrdinalIgnoreCase))
+            else if ((string.Equals(propertyName, "SubPageView", StringComparison.OrdinalIgnoreCase) || string.Equals(propertyName, "RunPageView", StringComparison.OrdinalIgnoreCase))
+                && TryLinkedPageTable(p, index) is { } linked)
             {
-                var page = index.TryObjectSymbol(nodePath.ObjectSymbol, c.Item.Node.SubObjectReference.Value);
-                if (page.IsSome)
-                    table = TrySourceTable(page.Item, index);
+                table = linked;
                 break;
             }
         }
         if (table.IsNone)
             table = index.IsTable(nodePath.ObjectSymbol) ? FSharpValueOption<int>.NewValueSome(nodePath.ObjectSymbol) : TrySourceTable(nodePath.ObjectSymbol, index);
         return table.IsSome ? FSharpOption<int>.Some(table.Item) : null;
+    }
+
+    /// <summary>
+    /// The source table of the page a part or an action names (its links and views filter that page's
+    /// fields): none when the page is not found; null when the step is neither.
+    /// </summary>
+    static FSharpValueOption<int>? TryLinkedPageTable(NodePath step, WorkspaceSymbolIndex index)
+    {
+        var linked = step is NodePath.PageControlStep c ? c.Item.Node.SubObjectReference : step is NodePath.PageActionStep a ? a.Item.Node.RunObjectReference : null;
+        if (linked == null)
+            return null;
+        var page = index.TryObjectSymbol(step.ObjectSymbol, linked.Value);
+        return page.IsSome ? TrySourceTable(page.Item, index) : FSharpValueOption<int>.ValueNone;
     }
 
     /// <summary>The table a relation names (the first part of Table.Field), seen from the object.</summary>
@@ -746,7 +758,7 @@ public static class SemanticAnalysis
     }
 
     /// <summary>
-    /// A name a table relation, a CalcFormula or a page part's or action's link writes: the table it names,
+    /// A name a table relation, a CalcFormula or a page part's or action's link or view writes: the table it names,
     /// or a field of that table (the related field, the field a where condition filters; a data item link's
     /// field(...) the parent data item's); null for the others (field(...) and a relation's if conditions
     /// name the object's own fields, a data item link's filtered field the data item's).
@@ -785,10 +797,9 @@ public static class SemanticAnalysis
                     return table.IsSome ? DeclarationReference.NewObjectReference(index.QualifiedObjectReference(table.Item))
                         : DeclarationReference.NewErrorReference(UnresolvedReason.NewObjectNotFoundInIndex(tableRef));
                 break;
-            case NodePath.LinkPropertyStep link when condition != null && (link.Item.Up is NodePath.PageControlStep c ? c.Item.Node.SubObjectReference
-                : link.Item.Up is NodePath.PageActionStep a ? a.Item.Node.RunObjectReference : null) is { } linked:
-                var part = index.TryObjectSymbol(path.ObjectSymbol, linked.Value);
-                table = part.IsSome ? TrySourceTable(part.Item, index) : FSharpValueOption<int>.ValueNone;
+            case NodePath.LinkPropertyStep or NodePath.ViewPropertyStep when (condition != null || path is NodePath.ViewPropertyStep)
+                && TryLinkedPageTable(path.TryUp.IsSome ? path.TryUp.Item : null, index) is { } linked:
+                table = linked;
                 break;
             default:
                 return null;
