@@ -109,6 +109,7 @@ public sealed class McpPathTests : IDisposable
             }
             codeunit 50110 VisitRunner { procedure RunAll() begin Page.Run(Page::VisitCard); if Database::Visit = 0 then; end; }
             page 50111 VisitList { PageType = List; SourceTable = Visit; views { view(Free) { Filters = where(Rate = const(0)); } } }
+            pageextension 50111 VisitListExt extends VisitList { views { addlast { view(Paid) { Filters = where(Reg = const('A')); } } } }
             """);
         // Lines of usages: an enum's Ordinals() in a procedure (placed by its offset), a field in a CalcFormula's where.
         File.WriteAllText(Path.Join(folder, "Lines.al"), """
@@ -325,6 +326,15 @@ public sealed class McpPathTests : IDisposable
             var viewPath = Regex.Match(viewReferences, "\"(prism:[^\"]+/view/[^\"]+)\"").Groups[1].Value;
             Assert.Equal("prism:page/VisitList/view/Free", viewPath);
             Assert.Contains("Filters = where(Rate = const(0));", (await call("get_source_code", new { prismPathUri = viewPath })).Answer);
+            // A view's Filters line gives the view's property path, an anchorless addlast's view the extension's view path; get_source_code answers both with the view.
+            string visits = File.ReadAllText(Path.Join(folder, "Visits.al"));
+            foreach (var (line, expected, source) in new[] { ("Filters = where(Rate", "prism:page/VisitList/view/Free/property/Filters", "view(Free)"),
+                ("Paid)", "prism:pageextension/VisitListExt/view/Paid", "view(Paid)"), ("Filters = where(Reg", "prism:pageextension/VisitListExt/view/Paid/property/Filters", "view(Paid)") })
+            {
+                var viewLine = Regex.Match((await call("location_to_prism_path", new { file = Path.Join(folder, "Visits.al"), position = visits.IndexOf(line), positionKind = "absolute" })).Answer, "\"(prism:[^\"]+)\"").Groups[1].Value;
+                Assert.Equal(expected, viewLine);
+                Assert.Contains(source, (await call("get_source_code", new { prismPathUri = viewLine })).Answer);
+            }
             // An xmlport table element's own path; the line of an offset-placed usage (find_references), of an
             // extension's extends and of a CalcFormula's where field (the usages dump).
             var (_, rowPath) = await call("location_to_prism_path", new { file = Path.Join(folder, "Marks.al"), position = marks.IndexOf("Row; Entry"), positionKind = "absolute" });

@@ -52,6 +52,9 @@ namespace Vallavan.Services.WorkspaceQuery
     internal static FSharpResult<TmpResult, string> resolveDeclStep(PrismPathStep step, TmpResult prefixResult, WorkspaceSymbolIndex symbols, FSharpOption<WorkspaceCodeGraphIndex> graphIndex, Unit unitVar)
     {
       DeclarationReference prefix = ((TmpResult.Declaration)prefixResult).item;
+      // The index keeps no declaration of a property, so a property's path answers the declaration that holds it.
+      if (step.Kind == PrismPathStepKind.Property)
+        return FSharpResult<TmpResult, string>.NewOk(prefixResult);
       if (step.Value is not PrismPathStepValue.Name stepName)
         return FSharpResult<TmpResult, string>.NewError("Expected a name in step: " + step);
       string name = stepName.Text;

@@ -294,8 +294,9 @@ public static partial class PrismPathResolution
                                 current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning4), Vallavan.Syntax.Extensions.ActionChangeName(change3).Name);
                                 return 1;
                             }
-                        // The same split, except that the name comes from the step's own
-                        // Identifier and not from the change.
+                        // A view modification, named from the step's own Identifier. A view add or move gives no
+                        // step: it is named by its keyword, which no lookup finds as an anchor, and the views it adds
+                        // are named uniquely in the extension, so their path is the extension's view (as find_symbols gives it).
                         case NodePath.NodeTags.PageViewChange:
                             {
                                 Step<PageViewChangeStep> item4 = ((NodePath.PageViewChangeStep)subpath).item;
@@ -306,17 +307,7 @@ public static partial class PrismPathResolution
                                     current = NamedStep(PrismPathStepKind.Modify, item4.Syntax.LinkId.Name);
                                     return 1;
                                 }
-                                if (change2.IsMove)
-                                {
-                                    Positioning positioning5 = ((ConcreteViewChange.Move)change2).positioning;
-                                    pc = 48;
-                                    current = NamedStep(Typex_PrismPathStepKind.OfMovePositioning(positioning5), item4.Syntax.LinkId.Name);
-                                    return 1;
-                                }
-                                Positioning positioning6 = ((ConcreteViewChange.Add)change2).positioning;
-                                pc = 49;
-                                current = NamedStep(Typex_PrismPathStepKind.OfAddPositioning(positioning6), item4.Syntax.LinkId.Name);
-                                return 1;
+                                break;
                             }
                         // The same split for analysis views, named from the step's Identifier.
                         case NodePath.NodeTags.AnalysisViewChange:
