@@ -309,7 +309,7 @@ public static partial class PrismPathResolution
                                 }
                                 break;
                             }
-                        // The same split for analysis views, named from the step's Identifier.
+                        // An analysis view change, split by modify, move and add, named from the step's Identifier.
                         case NodePath.NodeTags.AnalysisViewChange:
                             {
                                 Step<AnalysisViewChangeStep> item5 = ((NodePath.AnalysisViewChangeStep)subpath).item;
