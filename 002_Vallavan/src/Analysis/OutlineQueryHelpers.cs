@@ -22,7 +22,7 @@ namespace Analysis
             // Being present counts as Some, since a none value is null.
             if (lo is FSharpOption<FSharpList<T>> some)
             {
-                return some.Value.TailOrNull != null;
+                return some.Value.TailOrNull != null && some.Value.TailOrNull.TailOrNull != null;
             }
             else
             {
