@@ -99,7 +99,7 @@ public static partial class FeedbackClient
             client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/xml"));
             using StringContent requestContent = new StringContent(payload, Encoding.UTF8, "application/xml");
 
-            HttpResponseMessage response = await client.PostAsync(VallavanSite.Current.FeedbackService, requestContent);
+            HttpResponseMessage response = await client.PostAsync(resource, requestContent);
             string responseStr = await response.Content.ReadAsStringAsync(cancellationToken);
 
             // A non-XML response body makes Parse throw, which surfaces as the wrapped send error.
