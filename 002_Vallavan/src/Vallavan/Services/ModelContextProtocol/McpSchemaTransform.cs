@@ -532,6 +532,14 @@ namespace Vallavan.Services.ModelContextProtocol
                 {
                     var arms = build.Invoke(FuncConvert.FromFunc<Type, JsonNode>(resolveSchemaForType));
                     stampDuFieldAttributes(unwrapped, arms);
+                    // A payload that pointed back to the root needs the root body under $defs.
+                    if (neededDefs.Value.Contains(unwrapped.Name) && !builtDefs.Value.ContainsKey(unwrapped.Name))
+                    {
+                        var envelope = new JsonObject();
+                        envelope["type"] = JsonValue.Create("object");
+                        envelope["oneOf"] = arms.DeepClone();
+                        builtDefs.Value[unwrapped.Name] = envelope;
+                    }
                     return arms;
                 }
                 finally
