@@ -88,10 +88,10 @@ static partial class AlOutlineWriter {
       }
     }
     var hasFieldChild = HasField(children);
-    // Properties and own triggers are gathered only when the children include a Field node.
+    // Properties and own triggers are gathered only when the children include no Field node.
     // Otherwise both are empty and the braces hold only child procedures.
-    var propsRendered = !hasFieldChild ? [] : fieldProps(f, opts);
-    var ownTriggers = !hasFieldChild
+    var propsRendered = hasFieldChild ? [] : fieldProps(f, opts);
+    var ownTriggers = hasFieldChild
         ? Microsoft.FSharp.Collections.FSharpList<OutlineTriggerEventInfo>.Empty
         : Microsoft.FSharp.Collections.MapModule.TryFind<string,
               Microsoft.FSharp.Collections.FSharpList<OutlineTriggerEventInfo>>(
@@ -223,14 +223,7 @@ static partial class AlOutlineWriter {
     }
 
     public override string ToString() {
-      return Microsoft.FSharp.Core.ExtraTopLevelOperators.
-          PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-              .ModelContextProtocol.Tools.AlOutlineWriter.MemberKey, string>> (new Microsoft
-              .FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<
-                  Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.MemberKey,
-                  string>, Microsoft.FSharp.Core.Unit, string, string,
-              Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.MemberKey>(
-                  "%+A")).Invoke(this);
+        return $"MemberKey {{ Kind = {this.Kind}, Name = {this.Name}, Discriminator = {this.Discriminator} }}";
     }
 
     /// <summary>
@@ -555,17 +548,10 @@ static partial class AlOutlineWriter {
     }
 
     /// <summary>
-    /// Formats with %+A. Function-valued members print as function objects, not as their behaviour.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() {
-      return Microsoft.FSharp.Core.ExtraTopLevelOperators.
-          PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<Vallavan.Services
-              .ModelContextProtocol.Tools.AlOutlineWriter.AlOutlineOptions, string>> (new Microsoft
-              .FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<Vallavan
-              .Services.ModelContextProtocol.Tools.AlOutlineWriter.AlOutlineOptions,
-                  string>, Microsoft.FSharp.Core.Unit, string, string,
-                  Vallavan.Services.ModelContextProtocol.Tools.AlOutlineWriter.
-                      AlOutlineOptions>("%+A")).Invoke(this);
+        return $"AlOutlineOptions {{ DetailGroupsFor = {this.DetailGroupsFor}, ExpandFor = {this.ExpandFor}, KindHasDetailGroup = {this.KindHasDetailGroup}, KindHasExpand = {this.KindHasExpand}, ShowGlobalVars = {this.ShowGlobalVars}, GraphMetrics = {this.GraphMetrics}, ObjectKind = {this.ObjectKind}, GraphUnavailable = {this.GraphUnavailable}, TriggerPath = {this.TriggerPath} }}";
     }
   }
 
