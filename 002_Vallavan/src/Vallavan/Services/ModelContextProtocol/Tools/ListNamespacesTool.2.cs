@@ -32,10 +32,10 @@ public class ListNamespacesTool(WorkspaceTools symbols)
         try
         {
             var nsIndex = symbols.Namespaces;
-            var recursive = OptionModule.DefaultValue(true, request.recursive);
-            var declaredOnly = OptionModule.DefaultValue(false, request.declaredOnly);
+            var recursive = OptionModule.DefaultValue(true, request.Recursive);
+            var declaredOnly = OptionModule.DefaultValue(false, request.DeclaredOnly);
             // Defaults to a page size of 200 when the request gives no paging.
-            var pageRange = McpPagination.resolveWith(200, request.paging);
+            var pageRange = McpPagination.resolveWith(200, request.Paging);
             var limit = pageRange.Limit;
             var offset = pageRange.Offset;
 
@@ -44,9 +44,9 @@ public class ListNamespacesTool(WorkspaceTools symbols)
             Tuple<McpError, string> failure = null;
 
             FSharpOption<NamespaceName> parentNamespaceName = null;
-            if (request.parentNamespace != null)
+            if (request.ParentNamespace != null)
             {
-                var validated = McpValidate.namespaceName("parentNamespaceName", request.parentNamespace.Value);
+                var validated = McpValidate.namespaceName("parentNamespaceName", request.ParentNamespace.Value);
                 if (validated.IsError)
                     failure = validated.ErrorValue;
                 else if (validated.ResultValue.Length != 0)
@@ -54,9 +54,9 @@ public class ListNamespacesTool(WorkspaceTools symbols)
             }
 
             FSharpOption<Guid> filterModuleId = null;
-            if (request.moduleId != null)
+            if (request.ModuleId != null)
             {
-                var moduleId = request.moduleId.Value;
+                var moduleId = request.ModuleId.Value;
                 if (symbols.TryGetModule(moduleId) is null)
                     failure ??= Tuple.Create(McpError.ModuleNotFound, $"No module with id '{moduleId}' exists in the workspace.");
                 else
@@ -90,9 +90,9 @@ public class ListNamespacesTool(WorkspaceTools symbols)
             }
 
             Regex regex = null;
-            if (request.nameRegex != null)
+            if (request.NameRegex != null)
             {
-                var pattern = request.nameRegex.Value;
+                var pattern = request.NameRegex.Value;
                 // Regex errors are returned directly, after the namespace and module checks have
                 // already passed.
                 var compiled = TextSearchPattern.TryVerbatimRegex(pattern, null);
@@ -127,7 +127,7 @@ public class ListNamespacesTool(WorkspaceTools symbols)
 
             var moduleIdText = filterModuleId == null ? "the workspace" : $"module '{filterModuleId.Value}'";
 
-            var hasCriteria = declaredOnly || request.nameRegex != null || parentNamespaceName != null;
+            var hasCriteria = declaredOnly || request.NameRegex != null || parentNamespaceName != null;
 
             string unknownParent = null;
             // An unknown parent yields an empty list rather than an error; the notice explains
