@@ -126,10 +126,12 @@ public partial class LocationToPrismPathTool
                 return physical is null ? null : FSharpOption<CompilationUnitInfo>.Some(physical);
             }
 
-            // The leading separator makes the name match only at a segment boundary.
+            // The leading separator makes the name match only at a segment boundary; an equal
+            // name also matches.
             var tail = System.IO.Path.DirectorySeparatorChar.ToString() + path.Name;
             var candidates = this.symbols.IndexedCompilationUnits
-                .Where(cu => cu.Filestamp.Path.Name.EndsWith(tail, StringComparison.OrdinalIgnoreCase))
+                .Where(cu => cu.Filestamp.Path.Name.Equals(path.Name, StringComparison.OrdinalIgnoreCase)
+                    || cu.Filestamp.Path.Name.EndsWith(tail, StringComparison.OrdinalIgnoreCase))
                 .DistinctBy(cu => cu.Filestamp.Path)
                 .Take(2)
                 .ToList();
