@@ -427,7 +427,7 @@ public sealed partial class VallavanSite {
         // Checks the site root with a HEAD request first, then a ping to a public host, in that
         // order in the list.
         InternetRequest cons = InternetRequest.NewHttp(HttpMethod.Head, self.environment.Root(null));
-        InternetRequest ping = InternetRequest.NewPing(new Uri("www.google.com"));
+        InternetRequest ping = InternetRequest.NewPing(new Uri("www.google.com", UriKind.Relative));
         FSharpList<InternetRequest> l = FSharpList<InternetRequest>.Cons(ping, FSharpList<InternetRequest>.Empty);
         return Network.checkConnectionAsync(FSharpList<InternetRequest>.Cons(cons, l));
     }
