@@ -24,10 +24,12 @@ namespace Vallavan.Services.WorkspaceQuery
         {
             var tokens_1 = new global::System.Collections.Generic.List<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>();
             // prev holds the previous token seen while joining and starts with no value. It and
-            // tokens_1 are created here, once per call, and handed to the sequence rather than
-            // rebuilt on each pass.
+            // tokens_1 are created afresh on each pass over the sequence and handed to it.
             var prev = new global::Microsoft.FSharp.Core.FSharpRef<global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>>(global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>.ValueNone);
-            return new global::Vallavan.Services.WorkspaceQuery.CodeColoring.BlankJoiningTokens(fragment, tokens, tokens_1, prev, null, null, 0, null);
+            foreach (var token in new global::Vallavan.Services.WorkspaceQuery.CodeColoring.BlankJoiningTokens(fragment, tokens, tokens_1, prev, null, null, 0, null))
+            {
+                yield return token;
+            }
         }
 
         /// <summary>
