@@ -325,16 +325,15 @@ namespace Vallavan.Services.WorkspaceQuery {
         return;
       }
       /// <summary>
-      /// The parameters retOpt and p are accepted so that the curried shape fits the fold, but
-      /// their values do not reach the output.
+      /// The parameter p is accepted so that the curried shape fits the fold, but its value does
+      /// not reach the output.
       /// </summary>
       public override global::System.Collections.Generic.IEnumerable<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken> Invoke(global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.ReturnType>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>> retOpt, global::Vallavan.Folder.Folded<global::System.Tuple<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.Statement, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>> pbacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
-        // The token order here is annotations, then parameters, then the body accumulator. The
-        // return-type accumulator retOpt is not part of the result, so no return-type tokens
-        // appear in this sequence. SeqModule.Append is lazy, so nothing is enumerated until the
+        // The token order here is annotations, then parameters, then the return type, then the
+        // body accumulator. SeqModule.Append is lazy, so nothing is enumerated until the
         // caller walks the result. Swapping the arguments would reorder the tokens a client sees
         // for a method header.
-        return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>(global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>(this.annosacc.Result, this.paramacc.Result), pbacc.Result);
+        return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>(global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>(global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Services.WorkspaceQuery.CodeColoring.CodeToken>(this.annosacc.Result, this.paramacc.Result), retOpt.Result), pbacc.Result);
       }
     }
 
