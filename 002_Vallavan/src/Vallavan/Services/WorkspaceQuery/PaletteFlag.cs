@@ -28,12 +28,9 @@ public sealed class PaletteFlag(PaletteFlagId id, string label, string toolTip, 
     public bool IsCaution => this.flagIsCaution;
 
     /// <summary>
-    /// Formats with F#'s "%+A" structured printer, which produces its readable text from this
-    /// object's members. Each call builds a new format object, so this suits diagnostics rather
-    /// than hot paths.
+    /// Produces readable text from this object's members. Each call builds a new string, so this
+    /// suits diagnostics rather than hot paths.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-             new PrintfFormat<FSharpFunc<PaletteFlag, string>, Unit, string, string, PaletteFlag>("%+A")
-        ).Invoke(this);
+        $"PaletteFlag {{ Id = {this.flagId}, Label = {this.flagLabel}, ToolTip = {this.flagToolTip}, IsCaution = {this.flagIsCaution} }}";
 }
