@@ -91,7 +91,7 @@ internal static class TextQueryPipeline
             // This offset is relative to the object's source text. HasSkippedCodeOverlap adds the
             // object's start position before testing skipped-code ranges.
             int startIndex = fragment.fragmentRange.StartIndex + line.startIndex + leadingWsCount;
-            int endIndex = startIndex + line.lineText.Length;
+            int endIndex = startIndex + line.lineText.Length - leadingWsCount;
             bool containsComment = HasSkippedCodeOverlap(alObjectOffset, startIndex, endIndex, input.unitInfo.SkippedCode);
             var qref = symbols.Object(input.refId).QualifiedNameReference;
             var linkInfo = LinkInfo.Create(qref, Link.NewCodeLineLink(startIndex), null, null);
