@@ -214,7 +214,13 @@ public class PageResource
     /// </summary>
     /// <param name="id">Anchor id of the new instance of the page.</param>
     /// <returns>A new instance of this resource with a specific id.</returns>
-    public PageResource Id(string id) => new(Parent, Name, id);
+    public PageResource Id(string id) => new(this, id, Parameters);
+
+    private PageResource(PageResource page, string? anchor, ReadOnlyDictionary<string, object>? parameters)
+        : this(page.Parent, page.Name, anchor, page.Title, page.Description)
+    {
+        Parameters = parameters;
+    }
 
     /// <summary>
     /// Returns a new instance of this resource with a specific query parameter.
