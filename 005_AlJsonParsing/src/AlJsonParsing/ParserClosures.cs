@@ -45,7 +45,7 @@ namespace AlJsonParsing
             FSharpOption<Vallavan.Syntax.VariableAccessModifier> value2 = fSharpOption;
             Vallavan.Syntax.VariableAccessModifier variableAccessModifier2 = value2.Value;
 
-            return true;
+            return EqualityComparer<Vallavan.Syntax.VariableAccessModifier>.Default.Equals(variableAccessModifier2, variableAccessModifier);
           }
         }
         else
