@@ -85,9 +85,11 @@ public static class DeferredContextMenuService
         // Realize builds the subject's menu even if the subject itself was never right-clicked.
         if (GetOpensMenuOf((DependencyObject)sender) is not { } subject || Realize(subject) is not { } menu)
             return;
-        // A DataContext binding the menu already has is kept. Otherwise the menu takes the
-        // subject's DataContext, because a popup does not inherit it from the button.
-        if (!BindingOperations.IsDataBound(menu, FrameworkElement.DataContextProperty))
+        // A DataContext binding the menu already has is kept, unless it is one set here for an earlier
+        // subject. Otherwise the menu takes the subject's DataContext, because a popup does not inherit
+        // it from the button.
+        if (!BindingOperations.IsDataBound(menu, FrameworkElement.DataContextProperty)
+            || BindingOperations.GetBinding(menu, FrameworkElement.DataContextProperty)?.Source is FrameworkElement)
             menu.SetBinding(FrameworkElement.DataContextProperty, new Binding { Path = new PropertyPath("DataContext"), Source = subject });
         menu.PlacementTarget = subject;
         menu.Placement = PlacementMode.MousePoint;
