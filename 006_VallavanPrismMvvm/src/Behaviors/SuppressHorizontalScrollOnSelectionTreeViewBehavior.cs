@@ -122,6 +122,9 @@ public static class SuppressHorizontalScrollOnSelectionTreeViewBehavior
                     // Vertical scrolling is kept; only the horizontal part is reverted, to the
                     // offset read above.
                     frameworkElement.BringIntoView();
+                    // Detach after the layout pass in case BringIntoView raised no ScrollChanged.
+                    treeView.Dispatcher.InvokeAsync(() => scrollViewer.ScrollChanged -= onScrollChanged,
+                        System.Windows.Threading.DispatcherPriority.Loaded);
                 }
             }
         }
