@@ -71,6 +71,8 @@ public static class ViewPortWatcher
                 fe.Unloaded -= onUnloaded;
                 // Stop watching layout updates of the element
                 fe.LayoutUpdated -= onLayoutUpdated;
+                // Resume tracking if the element is loaded again
+                fe.Loaded += onLoaded;
             };
 
             fe.LayoutUpdated += onLayoutUpdated;
