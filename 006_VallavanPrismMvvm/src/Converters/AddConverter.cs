@@ -13,18 +13,18 @@ public sealed class AddConverter : IValueConverter
         {
             // Null converts to 0, so a missing value or parameter acts as adding nothing;
             // non-numeric strings throw.
-            int result = System.Convert.ToInt32(value) + System.Convert.ToInt32(parameter);
+            int result = System.Convert.ToInt32(value, culture) + System.Convert.ToInt32(parameter, CultureInfo.InvariantCulture);
             return result;
         }
 
         if (targetType == typeof(long))
         {
-            long result = System.Convert.ToInt64(value) + System.Convert.ToInt64(parameter);
+            long result = System.Convert.ToInt64(value, culture) + System.Convert.ToInt64(parameter, CultureInfo.InvariantCulture);
             return result;
         }
 
         // Every other target type, including object and string, receives a double.
-        double doubleValue = System.Convert.ToDouble(value) + System.Convert.ToDouble(parameter);
+        double doubleValue = System.Convert.ToDouble(value, culture) + System.Convert.ToDouble(parameter, CultureInfo.InvariantCulture);
         return doubleValue;
     }
 
