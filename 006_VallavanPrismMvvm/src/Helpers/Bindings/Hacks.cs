@@ -52,15 +52,14 @@ namespace Vallavan.Prism.Mvvm.Helpers.Bindings {
             => typeof(System.Windows.Diagnostics.BindingDiagnostics).GetProperty("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(default) as bool? ?? false;
 
         /// <summary>
-        /// Each field is set by reflection and skipped silently if its name is not found, so this
+        /// Each member is set by reflection and skipped silently if its name is not found, so this
         /// may do nothing without any error.
         /// </summary>
         static void ForceEnableWpfBindingDiagnostics_HACK() {
             var type = typeof(System.Windows.Diagnostics.BindingDiagnostics);
-            type.GetField("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, true);
-            // The pending list and its lock are replaced together so both start fresh.
-            type.GetField("s_pendingEvents", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, new List<BindingFailedEventArgs>());
-            type.GetField("s_pendingEventsLock", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, new object());
+            type.GetProperty("IsEnabled", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(default, true);
+            // The pending list is left null: its lock is a static readonly field that cannot be set once
+            // the type is initialized, and without a pending list failures go straight to the handlers.
         }
     }
 }
