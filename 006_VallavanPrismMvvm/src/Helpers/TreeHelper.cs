@@ -17,7 +17,7 @@ public static class TreeHelper
     {
         // Walks parents until a match is found or the root returns null; a null start returns
         // null.
-        for (; dependencyObject != null && dependencyObject is not TResult; dependencyObject = VisualTreeHelper.GetParent(dependencyObject))
+        for (dependencyObject = dependencyObject != null ? VisualTreeHelper.GetParent(dependencyObject) : null!; dependencyObject != null && dependencyObject is not TResult; dependencyObject = VisualTreeHelper.GetParent(dependencyObject))
         {
             // NOP
         }
