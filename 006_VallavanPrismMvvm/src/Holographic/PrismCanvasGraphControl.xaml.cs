@@ -129,7 +129,7 @@ public partial class PrismCanvasGraphControl
         if (newScale < MinScale || newScale > MaxScale) return;
 
         // Einfach am Punkt scalieren — kein Flip, || M22 == positiv
-        m.ScaleAtPrepend(factor, factor, atScreen.X, atScreen.Y);
+        m.ScaleAt(factor, factor, atScreen.X, atScreen.Y);
         CanvasTransform.SetCurrentValue(MatrixTransform.MatrixProperty, m);
     }
 
