@@ -144,9 +144,9 @@ namespace Vallavan.Prism.Mvvm
       // inside MSAGL's LayoutComplete handler, not just observably after.
       GraphViewer.LayoutComplete += (_, _) => SmoothEdgeCurves.Apply(GraphViewer);
 
-      // This cancellation token is handed to the data context on Loaded. Disposing the composite
-      // on Unloaded cancels it, which signals the data context to release the control.
-      var subs = new CancellationDisposable();
+      // A fresh cancellation token is handed to the data context on each Loaded. Unloaded
+      // cancels it, which signals the data context to release the control.
+      var subs = new SerialDisposable();
       var subscriptions = new CompositeDisposable { subs };
 
       subscriptions.Add(UnloadedObservable.Subscribe(x =>
@@ -157,18 +157,19 @@ namespace Vallavan.Prism.Mvvm
                                                        // after unload.
                                                        StopPanAnimation();
                                                        StopZoomAnimation();
-                                                       // After this Dispose every subscription is gone,
-                                                       // including Loaded. A control that is unloaded and
-                                                       // loaded again will not call UseGraphControl a
-                                                       // second time.
-                                                       subscriptions.Dispose();
+                                                       // Only the current load's token is cancelled. The
+                                                       // other subscriptions stay, so a control that is
+                                                       // loaded again calls UseGraphControl again.
+                                                       subs.Disposable = null;
                                                      }));
 
       subscriptions.Add(LoadedObservable.Subscribe(x =>
                                                    {
                                                      if (DataContext is IPrismGraphControlDataContext dataContext)
                                                      {
-                                                       dataContext.UseGraphControl(this, subs.Token);
+                                                       var cancellation = new CancellationDisposable();
+                                                       subs.Disposable = cancellation;
+                                                       dataContext.UseGraphControl(this, cancellation.Token);
                                                      }
                                                    }));
 
