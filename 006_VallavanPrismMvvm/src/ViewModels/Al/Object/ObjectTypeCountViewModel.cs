@@ -12,16 +12,19 @@ public sealed partial class ObjectTypeCountViewModel : ObjectTypeViewModel
     public partial int Count { get; set; }
 
     /// <summary>
-    /// HasCount and Name only change when crossing zero, e.g. 0 to 3 or 2 to 0, so notifications
-    /// are skipped otherwise.
+    /// HasCount only changes when crossing zero, e.g. 0 to 3 or 2 to 0, and Name only when crossing
+    /// one, so notifications are skipped otherwise.
     /// </summary>
     partial void OnCountChanged(int oldValue, int newValue)
     {
         if (oldValue == 0 || newValue == 0)
         {
             OnPropertyChanged(nameof(HasCount));
-            // Name depends on Count == 1, so moving between 1 and other nonzero values does not
-            // raise a Name change here.
+        }
+
+        // Name depends on Count == 1, so it is raised when moving to or from 1.
+        if (oldValue == 1 || newValue == 1)
+        {
             OnPropertyChanged(nameof(Name));
         }
     }
