@@ -37,9 +37,9 @@ public sealed class ObjectIndexPathGroupChildrenComparer: IComparer {
         // Rank orders the placeholders ahead of the regular groups. Group names are compared only
         // when the ranks are equal.
         int rank = a.Rank.CompareTo(b.Rank);
-        return Directed(
-            groupDirection,
-            rank is not 0 ? rank : String.Compare(a.Name, b.Name, StringComparison.CurrentCulture));
+        return rank is not 0
+            ? rank
+            : Directed(groupDirection, String.Compare(a.Name, b.Name, StringComparison.CurrentCulture));
       // Placing the group first ignores every direction, so descending sorts still leave the
       // groups on top.
       case (not null, null): return -1;
