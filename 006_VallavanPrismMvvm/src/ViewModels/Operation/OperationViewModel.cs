@@ -177,6 +177,13 @@ public partial class OperationViewModel : ViewModel, IDisposable
             // sets the completion to canceled before the notifications below.
             cancellationTokenSource.Cancel();
 
+            // During disposal the token callback is already unregistered and the dispatcher is
+            // not touched, so the completion is set to canceled here.
+            if (disposing) {
+                completion.TrySetCanceled();
+                return true;
+            }
+
             Application.Current.Dispatcher.Invoke(() => {
                 OnPropertyChanged(nameof(Completion));
                 OnPropertyChanged(nameof(IsCancelable));
@@ -499,7 +506,7 @@ public partial class OperationViewModel : ViewModel, IDisposable
             }
 
             // The pending task is canceled, so anyone awaiting Completion is released. Note that
-            // TryCancelImpl itself still invokes the dispatcher when it cancels.
+            // TryCancelImpl does not invoke the dispatcher when disposing.
             TryCancelImpl(disposing: true);
 
             // NOTE: We don't want to update bindings as part of this as the application
