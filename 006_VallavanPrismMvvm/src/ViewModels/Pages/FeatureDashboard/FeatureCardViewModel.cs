@@ -159,7 +159,15 @@ public sealed partial class FeatureCardViewModel : ObservableObject
     public Boolean CanDismiss() => !IsDismissed &&  Usages == 0;
 
     [RelayCommand(CanExecute = nameof(CanReset))]
-    public void Reset() => IsDismissed = false;
+    public void Reset()
+    {
+        Usages       = 0;
+        FirstAt      = null;
+        FirstVersion = null;
+        LastAt       = null;
+        LastVersion  = null;
+        IsDismissed  = false;
+    }
 
     [RelayCommand(CanExecute = nameof(CanDismiss))]
     public void Dismiss()
