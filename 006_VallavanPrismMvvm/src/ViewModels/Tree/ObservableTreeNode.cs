@@ -180,6 +180,7 @@ public sealed partial class ObservableTreeNode : ViewModel, ITreeNode, ISelectab
             else
             {
                 node.Parent.RemoveChild(node);
+                node.Parent = null;
                 Loop();
             }
         }
