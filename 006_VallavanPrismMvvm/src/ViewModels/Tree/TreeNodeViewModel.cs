@@ -161,9 +161,9 @@ public abstract partial class TreeNodeViewModel
         {
             foreach (var child in listed)
             {
-                // Only the direct members of the separate list get a level here. Their own
-                // descendants are not visited.
-                child.Level = level + 1;
+                // The members of the separate list get a level here, and so do their own
+                // descendants.
+                ApplyNodeLevels(child, level + 1);
             }
         }
     }
