@@ -604,9 +604,17 @@ public sealed partial class SearchPaletteViewModel(
         if (!hit.HasActions) return;
         // No token is passed, so this call is never cancelled; the results are checked again
         // afterward only through actionTarget elsewhere.
-        IReadOnlyList<SearchPaletteHit> found = await actionsFor!(hit, CancellationToken.None);
+        IReadOnlyList<SearchPaletteHit> found;
+        try {
+            found = await actionsFor!(hit, CancellationToken.None);
+        } catch (Exception thrown) {
+            logger.Error(thrown, "Search palette actions for {Name} failed", hit.Name);
+            return;
+        }
         if (found.Count == 0) return;
         // A pending result search would put its rows back over these.
+        typingPause?.Cancel();
+        widenPause?.Cancel();
         searchCancellation?.Cancel();
         actionTarget = hit;
         OnPropertyChanged(nameof(IsShowingActions));
