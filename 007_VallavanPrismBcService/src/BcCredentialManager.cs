@@ -34,7 +34,7 @@ public static partial class BcCredentialManager
     internal static FSharpList<string> scopes { get; } = 
         ListModule.OfSeq(new[] {
             $"https://api.businesscentral.dynamics.com/user_impersonation",
-            $"Financials.ReadWrite.All" });
+            $"https://api.businesscentral.dynamics.com/Financials.ReadWrite.All" });
     /// <summary>
     /// Client with only the default in-memory token cache; tokens it obtains are not written to the
     /// on-disk cache.
@@ -119,8 +119,7 @@ public static partial class BcCredentialManager
         }
 
         public override string ToString() {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AuthType, string>>(new PrintfFormat<FSharpFunc<AuthType, string>, Unit, string, string, AuthType
-              >("%+A")).Invoke(this);
+            return $"AuthType {{ Tag = {this.Tag} }}";
         }
 
         /// <summary>
@@ -236,8 +235,7 @@ public static partial class BcCredentialManager
         }
         
         public override string ToString() {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CredentialIdentifier, string>>(new PrintfFormat<FSharpFunc<CredentialIdentifier, string>, Unit, string, string, CredentialIdentifier
-              >("%+A")).Invoke(this);
+            return $"CredentialIdentifier.{this.GetType().Name} {{ AuthType = {this.AuthType} }}";
         }
 
         public int CompareTo(CredentialIdentifier obj) {
