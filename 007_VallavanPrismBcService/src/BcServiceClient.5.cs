@@ -40,7 +40,7 @@ namespace Vallavan.Prism.BcService {
       } catch (TaskCanceledException e) {
         @this.logger.Warning(e, "{descriptor} Unable to Fetch '{url}', The request timed out", descriptor, url);
         return MessageResponse.NewTimeoutFailure(e);
-      } catch (Exception e) when (e.InnerException is HttpRequestException requestError) {
+      } catch (Exception e) when ((e as HttpRequestException ?? e.InnerException as HttpRequestException) is HttpRequestException requestError) {
         @this.logger.Warning("{descriptor} Unable to Fetch '{url}', {error}: {message} ", descriptor, url, requestError.HttpRequestError, requestError.Message);
         return MessageResponse.NewConnectionFailure(requestError);
       } catch (Exception e) {
