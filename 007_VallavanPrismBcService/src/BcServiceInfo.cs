@@ -2560,12 +2560,12 @@ public static partial class BcServiceInfo
                     // Splitting into at most two parts keeps any further colons in the password.
                     // "user:pa:ss" gives user "user" and password "pa:ss".
                     var userInfo = uri.UserInfo.Split(':', 2);
-                    basicCredentials = new BcCredentialManager.BasicCredentials(userInfo[0], userInfo[1]);
+                    basicCredentials = new BcCredentialManager.BasicCredentials(Uri.UnescapeDataString(userInfo[0]), Uri.UnescapeDataString(userInfo[1]));
                 }
                 else
                 {
                     // A user name without a colon gets an empty password rather than failing.
-                    basicCredentials = new BcCredentialManager.BasicCredentials(uri.UserInfo, "");
+                    basicCredentials = new BcCredentialManager.BasicCredentials(Uri.UnescapeDataString(uri.UserInfo), "");
                 }
                 credentials = Credentials.NewBasicCredentials(basicCredentials);
             }
