@@ -78,9 +78,8 @@ internal static class NamespaceSymbolIndexOptionsEquality
 	}
 
 	/// <summary>
-	/// Unlike OptionsEquals, this method does not compare declaredNamespaces or allNamespaces. Two
-	/// options that differ only in those fields are equal here, yet GetOptionsHashCode hashes both
-	/// fields.
+	/// Like OptionsEquals, this method compares all ten fields, including declaredNamespaces and
+	/// allNamespaces, which GetOptionsHashCode also hashes.
 	/// </summary>
 	internal static bool OptionsEqualsWithComparer(NamespaceSymbolIndexOptions @this, NamespaceSymbolIndexOptions obj, IEqualityComparer comp, Unit unitVar)
 	{
@@ -116,7 +115,9 @@ internal static class NamespaceSymbolIndexOptionsEquality
 								{
 									FrozenSet<Guid> globalModuleIds = @this.globalModuleIds;
 									FrozenSet<Guid> globalModuleIds2 = obj.globalModuleIds;
-									return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FrozenSet<Guid>>(comp, globalModuleIds, globalModuleIds2);
+									return LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FrozenSet<Guid>>(comp, globalModuleIds, globalModuleIds2)
+										&& LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FrozenSet<NamespaceName>>(comp, @this.declaredNamespaces, obj.declaredNamespaces)
+										&& LanguagePrimitives.HashCompare.GenericEqualityWithComparerIntrinsic<FrozenSet<NamespaceName>>(comp, @this.allNamespaces, obj.allNamespaces);
 								}
 								return false;
 							}
