@@ -420,7 +420,7 @@ internal static bool ListsEqual<T>(FSharpList<T> xs, FSharpList<T> ys) {
         xs = xs.TailOrNull;
         ys = ys.TailOrNull;
     }
-    return true;
+    return ys.TailOrNull == null;
 }
 
 /// <summary>
