@@ -3,10 +3,13 @@ namespace App.Comparison
     internal static class VirtualDeclarationKindComparers
     {
         /// <summary>
-        /// Orders two kinds assumed to share the same case; unlike CompareKindsWith it never checks
-        /// the tags first, so a pair of different cases fails at the cast.
+        /// Orders two kinds first by tag, as CompareKindsWith does, and then by payload when both
+        /// share the same case.
         /// </summary>
         internal static int CompareKinds(Vallavan.Index.VirtualDeclarationKind @this, Vallavan.Index.VirtualDeclarationKind obj, Microsoft.FSharp.Core.Unit unitVar) {
+          if (@this._tag != obj._tag) {
+            return @this._tag - obj._tag;
+          }
           switch (@this.Tag) {
             case 0:
               {
