@@ -112,9 +112,13 @@ namespace App.Comparison {
     }
 
     /// <summary>
-    /// Does not check startupStageValue, unlike LoadPresentationEquals.
+    /// Checks startupStageValue first, as LoadPresentationEquals does.
     /// </summary>
     internal static bool LoadPresentationEqualsWithComparer(WorkspaceLoadPresentation @this, WorkspaceLoadPresentation obj, IEqualityComparer comp, Unit unitVar) {
+      WorkspaceStartupStage startupStage = @this.startupStageValue;
+      if (!startupStage.Equals((object)obj.startupStageValue, comp))
+        return false;
+
       WorkspaceDiscoveryPhase discoveryPhase = @this.discoveryPhaseValue;
       if (!discoveryPhase.Equals(obj.discoveryPhaseValue, comp))
         return false;
