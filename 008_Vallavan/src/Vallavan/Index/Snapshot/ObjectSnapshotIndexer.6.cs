@@ -172,10 +172,11 @@ namespace Vallavan.Index.Snapshot
                         // foreach is not visited.
                         stmt = forEach.Item.Item3;
                         continue;
-                    // Only the with target is collected; no nested statement is walked.
+                    // The with target is collected, then the nested body is walked.
                     case Statement.StmtWith with:
                         collectExpressionIdentifiers(false, with.Item.Item1, acc);
-                        return;
+                        stmt = with.Item.Item2;
+                        continue;
                     case Statement.StmtExit exit:
                         collectExpressionIdentifiers(false, exit.Item.Item1, acc);
                         return;
