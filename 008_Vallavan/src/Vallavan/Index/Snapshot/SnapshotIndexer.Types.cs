@@ -15,14 +15,14 @@ public static partial class ObjectSnapshotIndexer
     {
         /// <summary>
         /// Builds one key node from the captured context, identifier, field list and property
-        /// results. The Key syntax value is rebuilt here with an empty position array, so it
-        /// carries no positions of its own.
+        /// results. The Key syntax value is rebuilt here with the supplied positions, so it
+        /// keeps its source location.
         /// </summary>
         public override IEnumerable<ObjectIndexSearchResult<c>> Invoke(ImmutableArray<Position> p)
         {
             // The static flag is passed both into the Key syntax value and into the index node.
             // Both must be given the same value, or the node and its key will disagree.
-            Key key = Key.NewKey(ValueTuple.Create(IsStatic, id, fieldsacc.Source, pacc.Source, ImmutableArray<Position>.Empty));
+            Key key = Key.NewKey(ValueTuple.Create(IsStatic, id, fieldsacc.Source, pacc.Source, p));
             FSharpOption<Key> value = FSharpOption<Key>.Some(key);
             // Only the folded property results are searched here. A key node holds properties but
             // no triggers.
