@@ -53,16 +53,15 @@ public static class Typex_SnapshotNodes
     public static FSharpOption<bool> TryGetBooleanProperty<TInfo>(this Vallavan.Index.Snapshot.IMetaContainerIndexNode<TInfo> @this, string name) {
         FSharpOption<Vallavan.Syntax.Expression> expression = @this.FindExpressionProperty(name);
         // A missing option is null in C#. Comparing with null is how None is detected here.
-        if (expression == null) {
-            return null;
+        if (expression != null) {
+            switch (expression.Value.Tag) {
+                case Vallavan.Syntax.Expression.Tags.False:
+                    return FSharpOption<bool>.Some(false);
+                case Vallavan.Syntax.Expression.Tags.True:
+                    return FSharpOption<bool>.Some(true);
+            }
         }
-        switch (expression.Value.Tag) {
-            case Vallavan.Syntax.Expression.Tags.False:
-                return FSharpOption<bool>.Some(false);
-            case Vallavan.Syntax.Expression.Tags.True:
-                return FSharpOption<bool>.Some(true);
-        }
-        // Reached only when the expression form exists but is neither the True nor the False
+        // Reached when the expression form is missing or is neither the True nor the False
         // literal. The property is then looked up again by name and read as a boolean property.
         // The result is null if that form is not present either.
         FSharpOption<Vallavan.Syntax.Property> property = SeqModule.TryPick(new PropertyPicker<TInfo>(name), SeqModule.Reverse(@this.Properties));
