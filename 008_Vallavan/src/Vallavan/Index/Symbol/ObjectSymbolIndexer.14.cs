@@ -280,9 +280,9 @@ namespace Vallavan.Index.Symbol
 					)
 					{
 						(int, int) item2 = control.Item2;
-						// Each modify-control node gets its own range stored as viewRange. This
+						// Each modify-control node gets the enclosing view's range stored as viewRange. This
 						// mutates the node in place and must happen before CollectModifyControls.
-						control.Item1.viewRange = FSharpValueOption<(int, int)>.NewValueSome(item2);
+						control.Item1.viewRange = FSharpValueOption<(int, int)>.NewValueSome(tuple2);
 					}
 
 					fSharpList = tailOrNull;
