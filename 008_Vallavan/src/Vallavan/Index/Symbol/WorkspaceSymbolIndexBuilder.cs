@@ -105,12 +105,14 @@ public sealed partial class WorkspaceSymbolIndexBuilder
     public int ObjectCount =>
       this.objectNodes.Count;
     /// <summary>
-    /// Empties the per-object, per-file and per-module maps. The counters, resolutionCompletions,
-    /// namespaces, dotNetTypesByName and the reference multimaps are left untouched.
+    /// Empties the per-object, per-file and per-module maps and the reference multimaps. The
+    /// counters, resolutionCompletions, namespaces and dotNetTypesByName are left untouched.
     /// </summary>
     public void Clear()
     {
       this.objectNodes.Clear();
+      this.objectNodesByQualifiableRef.Clear();
+      this.objectNodesByQualifiedRef.Clear();
       this.compilationUnitModuleRelationship.Clear();
       this.compilationUnitsByFilePath.Clear();
       this.indexFileErrorByFilePath.Clear();
