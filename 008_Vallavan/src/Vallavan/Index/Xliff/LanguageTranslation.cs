@@ -261,10 +261,9 @@ public static partial class LanguageTranslation
 
         var sourceTarget = $"{matchIcon} {sourceLanguage.Name} → {translMsgBuffer}";
         sb.AppendLine($"{preMessageAppendix}{sourceTarget}{postMessageAppendix}");
-        // End-user output pads to the width of int.MaxValue's digits (at least 20 characters);
-        // otherwise the literal 20 is printed, left-aligned to 20. That is a fixed-width prefix
+        // Both end-user and other output pad with 20 spaces. That is a fixed-width prefix
         // before the member info.
-        sb.AppendLine($"{((isEndUserFacing) ? int.MaxValue : 20),-20}{translationMemberInfo}");
+        sb.AppendLine($"{string.Empty,-20}{translationMemberInfo}");
       }
     }));
 
