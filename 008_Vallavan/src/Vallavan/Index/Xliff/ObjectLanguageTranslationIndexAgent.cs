@@ -55,7 +55,7 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
     {
         var builder = ExtraTopLevelOperators.DefaultAsyncBuilder;
         // Indexing starts only from Empty, so a Create that arrives while indexing runs or after
-        // the index is ready starts no second build, and its reply is never answered here.
+        // the index is ready starts no second build.
         if (this.status.IsEmpty)
         {
             this.logger.Verbose(
@@ -67,12 +67,25 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
             // loop.
             var indexing = builder.Delay(FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(unitVar => this.BuildIndex(reply)));
             var cts = new CancellationTokenSource();
+            cts.Token.Register(reply.Cancel);
             // The task runs outside the agent loop; the token lets CancelIndexing and DisposeAsync
             // stop it, and StartAsTask turns the async into a task that CancelIndexing can await.
             var task = FSharpAsync.StartAsTask(indexing, null, FSharpOption<CancellationToken>.Some(cts.Token));
             // Setting the status to Indexing before the handler returns makes any later Create a
             // no-op until the build finishes or is cancelled.
             this.status = ObjectLanguageTranslationIndexAgentStatus.NewIndexing(cts, task);
+        }
+        else if (this.status.IsReady)
+        {
+            reply.Ok(null);
+        }
+        else if (this.status is ObjectLanguageTranslationIndexAgentStatus.Indexing { item2: var running })
+        {
+            // The request is posted again once the running build ends, when the status has moved on;
+            // a cancelled build cancels it too.
+            running.ContinueWith(
+                t => { if (t.IsCanceled) reply.Cancel(); else this.Post(ObjectLanguageTranslationIndexAgentMessage.NewCreate(reply), null); },
+                TaskContinuationOptions.NotOnFaulted);
         }
         return builder.Zero();
     }
@@ -175,11 +188,12 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
                     awaitIndexing,
                     FuncConvert.FromFunc<Unit, FSharpAsync<Unit>>(unitVar => this.RemoveIndex(reply)));
 
-            // In Empty or Disposed state nothing is removed and the Destroy reply is left
-            // unanswered.
+            // In Empty or Disposed state nothing is removed and the Destroy reply is answered
+            // at once.
             case { IsReady: true }:
                 return this.RemoveIndex(reply);
         }
+        reply.Ok(null);
         return builder.Zero();
     }
 
