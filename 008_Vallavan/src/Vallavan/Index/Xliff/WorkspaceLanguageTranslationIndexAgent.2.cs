@@ -94,9 +94,9 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent : IAsyncDispo
         ImmutableArray<ObjectLanguageTranslationKey> keys,
         Agent.Reply<Unit> reply)
     {
-        // The counter begins at the number of keys and is shared by every key, so the single reply
-        // can be sent once each key has signalled.
-        var pending = new FSharpRef<int>(keys.Length);
+        // The counter begins at the number of keys (or one when there are none) and is shared by
+        // every key, so the single reply can be sent once each key has signalled.
+        var pending = new FSharpRef<int>(keys.IsEmpty ? 1 : keys.Length);
         this.logger.Debug(
             "Notifying language translation index created for keys:\n{Keys}",
             string.Join(
@@ -137,6 +137,10 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent : IAsyncDispo
                 // signal the reply would never be sent.
                 TranslationIndexOperations.SignalObjectIndexCompletion(this, reply, keys, pending, null);
             }
+        }
+        if (keys.IsEmpty)
+        {
+            TranslationIndexOperations.SignalObjectIndexCompletion(this, reply, keys, pending, null);
         }
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
     }
