@@ -2,6 +2,7 @@ namespace Vallavan.Xform;
 
 using System;
 using System.Collections.Immutable;
+using System.Linq;
 
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
@@ -266,7 +267,7 @@ public static partial class XmlXform
 		/// copy.
 		/// </summary>
 		public override mf Invoke(ImmutableArray<Position> p) {
-			return nb(owner.PositionMarkup, "FieldGroup", Markup.mf.NewAttribute("Anchor", idacc.Source.Name), Markup.mf.NewAttribute("FieldGroup", "AddLast"), Markup.mf.NewAttribute("Fields", "(fields)"), pacc.Result, p);
+			return nb(owner.PositionMarkup, "FieldGroup", Markup.mf.NewAttribute("Anchor", idacc.Source.Name), Markup.mf.NewAttribute("FieldGroup", fgm.ToString()), Markup.mf.NewAttribute("Fields", string.Join(", ", ids.Source.Select(i => i.Name))), pacc.Result, p);
 		}
 	}
 
