@@ -224,7 +224,7 @@ namespace PackageCacheAsync
                         // nothing is still held when the failure is reported; the completion fails
                         // only after listeners finish.
                         this.@this.releaseExtractionPin();
-                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = this.@this.onWorkStateChanged.TriggerAsync(this.newState, null);
+                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.TryWithWorkflow(this.@this, this.@this.onWorkStateChanged.TriggerAsync(this.newState, null)));
                         return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.AwaitFailWorkflow(this.@this, failure, notification));
                     }
                     case 4:
@@ -232,7 +232,7 @@ namespace PackageCacheAsync
                         // Cancellation releases the pin the same way as failure before listeners
                         // are awaited.
                         this.@this.releaseExtractionPin();
-                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = this.@this.onWorkStateChanged.TriggerAsync(this.newState, null);
+                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.TryWithWorkflow(this.@this, this.@this.onWorkStateChanged.TriggerAsync(this.newState, null)));
                         return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.AwaitCancelWorkflow(this.@this, notification));
                     }
                     default:
@@ -241,7 +241,7 @@ namespace PackageCacheAsync
                         // pin before notifying, then completes the waiting task once listeners are
                         // done.
                         this.@this.tryAcquireExtractionPin();
-                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = this.@this.onWorkStateChanged.TriggerAsync(this.newState, null);
+                        global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> notification = global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.TryWithWorkflow(this.@this, this.@this.onWorkStateChanged.TriggerAsync(this.newState, null)));
                         return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>(new global::PackageCacheAsync.AsyncClosures.AwaitNotifyWorkflow(this.@this, notification));
                     }
                 }
