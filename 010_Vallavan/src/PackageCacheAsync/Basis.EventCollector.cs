@@ -35,9 +35,9 @@ namespace PackageCacheAsync {
                 // ErrorLogger. The add and remove closures hook that handler onto inbox.Error and
                 // take it off again.
                 IDisposable errorSubscription = ObservableExtensions.Subscribe(Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent(new EventCollectorClosures.AddErrorHandler<TEvent, TSnapshot>(inbox), new EventCollectorClosures.RemoveErrorHandler<TEvent, TSnapshot>(inbox), EventCollectorClosures.ErrorHandlerFactory.Instance), new Action<Exception>(new EventCollectorClosures.ErrorLogger<TEvent, TAcc, TSnapshot>(options).Invoke));
-                // Using disposes the error subscription when the message loop finishes or fails.
-                // This detaches the logger from inbox.Error at the same moment the loop stops.
-                return ExtraTopLevelOperators.DefaultAsyncBuilder.Using(errorSubscription, new EventCollectorClosures.SubscriptionLoopBody<TEvent, TAcc, TSnapshot>(@this, options, inbox));
+                // The error subscription stays attached for the lifetime of the mailbox, so the
+                // logger still receives the Error event raised after the message loop fails.
+                return new EventCollectorClosures.SubscriptionLoopBody<TEvent, TAcc, TSnapshot>(@this, options, inbox).Invoke(errorSubscription);
             }
         }
 
