@@ -42,7 +42,10 @@ public static class AppJsonPropertyValueModule {
     {
       AppPropertyValue<global::System.Text.Json.JsonElement>.Element _caseTest_1 = (AppPropertyValue<global::System.Text.Json.JsonElement>.Element)(value);
       // GetBoolean throws InvalidOperationException unless the element is JSON true or false.
-      // Unlike the expression path, this does not yield ValueNone.
+      // Other kinds yield ValueNone, like the expression path.
+      if (_caseTest_1.item.ValueKind != JsonValueKind.True && _caseTest_1.item.ValueKind != JsonValueKind.False) {
+        return FSharpValueOption<bool>.ValueNone;
+      }
       var bValue = _caseTest_1.item.GetBoolean();
       return FSharpValueOption<bool>.NewValueSome(bValue);
     }
