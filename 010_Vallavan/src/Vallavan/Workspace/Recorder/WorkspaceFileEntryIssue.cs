@@ -25,7 +25,7 @@ public abstract record WorkspaceFileEntryIssue
         PackageFormatAnalysis pfra => pfra.Item switch
             {
                 { IsNavxNea: true } => FSharpValueOption<string>.NewValueSome("PackageFormatAnalysisResult.NavxNea"),
-                { IsError: true } => FSharpValueOption<string>.NewValueSome("PackageFormatAnalysisResult.Error: {ex.Message}"),
+                PackageFormatAnalysisResult.Error { Item: var ex } => FSharpValueOption<string>.NewValueSome($"PackageFormatAnalysisResult.Error: {ex.Message}"),
                 { IsUnknown: true } => FSharpValueOption<string>.NewValueSome("PackageFormatAnalysisResult.Unknown"),
                 _ => FSharpValueOption<string>.ValueNone
             },
