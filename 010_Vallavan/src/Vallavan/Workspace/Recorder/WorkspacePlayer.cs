@@ -77,17 +77,13 @@ public static partial class WorkspacePlayer
 
         // The package cache is split one level down. Each package keeps its own full path, so the
         // entries are not flat in the recorded directory but nested under themselves. The cache
-        // root is therefore the first path segment and not the directory that holds it - pointing
-        // at the recorded directory finds nothing, and the whole recording quietly becomes a
+        // root is therefore the full recorded subdirectory and not the folder above it - pointing
+        // at the folder above finds nothing, and the whole recording quietly becomes a
         // workspace with no packages.
-        // Truncate to the first separator, or to the end when there is none - e.g. a filesystem
-        // root. Truncating to the END instead yields the whole string unchanged and silently
-        // restores the recorded directory as the cache root, which then finds nothing again.
+        // Keep the recorded directory whole. Truncating to the first separator yields only the
+        // first segment - e.g. a filesystem root - as the cache root, which then finds nothing again.
         var firstSeparator = Array.FindIndex(recording.PackageCacheDir.ToCharArray(), PathTools.isDirectorySeparatorOrAlternativeChar);
-        var packageCacheDir =
-            firstSeparator < 0
-                ? recording.PackageCacheDir
-                : recording.PackageCacheDir.Substring(0, firstSeparator);
+        var packageCacheDir = recording.PackageCacheDir;
 
         var fileDataBySha256 = new Dictionary<string, FileData>();
 
