@@ -44,15 +44,20 @@ namespace Vallavan.Workspace
                 : FSharpList<Vallavan.Basis.AccessControl>.Cons(Vallavan.Basis.AccessControl.Write, FSharpList<Vallavan.Basis.AccessControl>.Empty);
 
             acl.Grant(additionalAccess);
+            try
+            {
+                var packageAgent = await FSharpAsync.StartAsTask(agent.GetOrAddAsync(accessor, null, null), null, null);
 
-            var packageAgent = await FSharpAsync.StartAsTask(agent.GetOrAddAsync(accessor, null, null), null, null);
+                // Waits until the package commit completes, so write access stays in place for the
+                // whole add.
+                await ((IProcessAgent<PackageCommit>)packageAgent).Completion;
 
-            // Waits until the package commit completes, so write access stays in place for the
-            // whole add.
-            await ((IProcessAgent<PackageCommit>)packageAgent).Completion;
-
-            acl.Revoke(additionalAccess);
-            return packageAgent;
+                return packageAgent;
+            }
+            finally
+            {
+                acl.Revoke(additionalAccess);
+            }
         }
     }
 }
