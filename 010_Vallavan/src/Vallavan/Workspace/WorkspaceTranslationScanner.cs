@@ -121,8 +121,8 @@ public static partial class WorkspaceTranslationScanner
         }
         else
         {
-            // Any other path is used unchanged as the index file name.
-            indexPath = xlfFilePath;
+            // Any other path gets its extension replaced by ".xlf.snapshot" for the index file name.
+            indexPath = xlfFilePath.ChangeExtension(".xlf.snapshot");
         }
 
         FilePath filePath = indexPath;
