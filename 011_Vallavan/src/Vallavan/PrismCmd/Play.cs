@@ -33,8 +33,8 @@ namespace Vallavan.PrismCmd
         // Candidates are tried in this order, and the first one that exists wins. An override is
         // used only when it is non-blank and names an existing file; otherwise the search falls
         // through to these paths.
-        var local = new DirectoryInfo(AppContext.BaseDirectory).Name + "-windows";
-        var sibling = Path.Combine(PrismEnv.DevProjectsRoot, "Prism", "bin");
+        var local = Path.Combine(AppContext.BaseDirectory, "..", new DirectoryInfo(AppContext.BaseDirectory).Name + "-windows", "VallavanPrism.exe");
+        var sibling = Path.Combine(PrismEnv.DevProjectsRoot, "Prism", "bin", "VallavanPrism.exe");
         var devPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "WindowsApps", "VallavanPrism.exe");
         // Returns None when no candidate exists.
         return ListModule.TryFind(FileExistsFunc.Instance, ListModule.OfArray(new string[4]{local, sibling, devPath, Path.Combine(AppContext.BaseDirectory, "VallavanPrism.exe")}));
