@@ -330,11 +330,11 @@ namespace Vallavan.FileSystem {
         int downPathLength = (this).downPath.item.Length;
         {
           int pathLength = path.item.Length;
-          // Strips the down path and the one separator after it, so a path back from the inner
+          // Strips the down path and the one separator after it, if the down path is not empty, so a path back from the inner
           // store reads relative to this store again. Example: with a down path "a/b" (length 3),
           // "a/b/c.txt" becomes "c.txt". Any path no longer than the down path, including the down
           // path itself, maps to the empty root path.
-          return (pathLength <= downPathLength) ? (FileSystem.FilePath.NewFilePath("")) : (FileSystem.FilePath.New(new string[] { path.item.Substring(downPathLength + 1) }));
+          return (pathLength <= downPathLength) ? (FileSystem.FilePath.NewFilePath("")) : (FileSystem.FilePath.New(new string[] { path.item.Substring(downPathLength == 0 ? 0 : downPathLength + 1) }));
         }
       }
     }
