@@ -348,7 +348,7 @@ public sealed class PhysicalFileProviderOptions
         LogSink = logger;
     }
 
-    public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PhysicalFileProviderOptions, string>>(new PrintfFormat<FSharpFunc<PhysicalFileProviderOptions, string>, Unit, string, string, PhysicalFileProviderOptions>("%+A")).Invoke(this);
+    public override string ToString() => $"PhysicalFileProviderOptions {{ Root = {this.Root}, EnsureExists = {this.EnsureExists}, Overwrite = {this.Overwrite}, Filter = {this.Filter}, ReadStreamOptions = {this.ReadStreamOptions}, WriteStreamOptions = {this.WriteStreamOptions}, AccessToken = {this.AccessToken}, Logger = {this.Logger} }}";
 
     /// <summary>
     /// Options left out default to no creation, no overwrite and a filter that accepts all; the
@@ -540,9 +540,10 @@ public sealed partial class PhysicalFileProvider : IFileProvider
             comparison = StringComparison.InvariantCulture;
         }
 
-        // This is a plain prefix test on strings, so the check depends on the root and the
-        // combined path being written in the same form.
-        if (path.StartsWith(start, comparison))
+        // Both paths are normalised first, and the root must match whole segments.
+        var fullPath = System.IO.Path.GetFullPath(path);
+        var fullStart = System.IO.Path.GetFullPath(start).TrimEnd(System.IO.Path.DirectorySeparatorChar, System.IO.Path.AltDirectorySeparatorChar);
+        if (fullPath.Equals(fullStart, comparison) || fullPath.StartsWith(fullStart + System.IO.Path.DirectorySeparatorChar, comparison))
         {
             return;
         }
