@@ -634,7 +634,7 @@ namespace Vallavan.FileSystem
                     Vallavan.Basis.LogInstr.NewText("📁 "),
                     Vallavan.Basis.LogVar.Of("directoryName:l", (object)System.IO.Path.GetFileName(directoryPath.item.AsSpan()).ToString())
                 });
-                PathRecursionDepth recursionDepth = settings.recursionDepth;
+                PathRecursionDepth recursionDepth = depth;
                 // The method descends when the depth is the case with tag 1, or when its item is
                 // not zero.
                 if (recursionDepth.Tag == 1 || recursionDepth.item != 0u)
@@ -672,7 +672,7 @@ namespace Vallavan.FileSystem
             // The name attribute goes first because nested entries written after it become child
             // content of the element.
             writer.WriteAttributeString("name", System.IO.Path.GetFileName(path.item.AsSpan()).ToString());
-            PathRecursionDepth recursionDepth = settings.recursionDepth;
+            PathRecursionDepth recursionDepth = depth;
             if (recursionDepth.Tag == 1 || recursionDepth.item != 0u)
             {
                 WriteXmlEntries(_this, writer, settings, path, depth.Up);
