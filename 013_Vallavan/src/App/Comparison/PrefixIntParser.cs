@@ -15,7 +15,7 @@ static class PrefixIntParser
         }
 
         var insertionPoint = prefixIndex + prefix.Length;
-        if (insertionPoint >= line.Length - 1)
+        if (insertionPoint >= line.Length)
         {
             return null;
         }
