@@ -39,7 +39,9 @@ internal static class WorkspaceIndexHelpers
     /// differs.
     /// </summary>
     internal static bool AreWorkspaceIndexesEqual(WorkspaceCodeGraphIndex index, WorkspaceCodeGraphIndex obj, IEqualityComparer comp, Unit unitVar) =>
-        HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.secondaryIdMap, obj.secondaryIdMap)
+        HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.guidMap, obj.guidMap)
+        && HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.idMap, obj.idMap)
+        && HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.secondaryIdMap, obj.secondaryIdMap)
         && HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.typeMap, obj.typeMap)
         && index.dispatchIndex.Equals(obj.dispatchIndex, comp)
         && HashCompare.GenericEqualityWithComparerIntrinsic(comp, index.typeMemberMap, obj.typeMemberMap)
