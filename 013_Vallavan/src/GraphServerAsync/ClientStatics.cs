@@ -196,7 +196,7 @@ internal static partial class ClientStatics
         public override FSharpAsync<SparqlResultsStream> Invoke(Microsoft.FSharp.Core.Unit unitVar) {
             // The response is read past the default completion point of SendAsync, so only headers
             // are known here. The body is read later.
-            FSharpAsync<HttpResponseMessage> computation = FSharpAsync.AwaitTask<HttpResponseMessage>(client.http.SendAsync(message, cancellationToken));
+            FSharpAsync<HttpResponseMessage> computation = FSharpAsync.AwaitTask<HttpResponseMessage>(client.http.SendAsync(message, HttpCompletionOption.ResponseHeadersRead, cancellationToken));
             return AsyncPrimitives.MakeAsync<SparqlResultsStream>(
               new AwaitResponseFunc(span, cancellationToken, computation)); } }
 
