@@ -37,8 +37,9 @@ public static partial class AnnotationActivePatterns
         // Arguments past the count are ignored; the optional last argument is read only when the
         // truncated list reaches full length.
         FSharpList<Expression> args = truncateArgs(arguments, 2);
-        // Indexing assumes at least one argument; an annotation with none throws here rather than
-        // returning None.
+        // An annotation with no arguments is not recognised.
+        if (args.IsEmpty)
+            return null;
         var first = tryBool(args[0]);
         // A second argument that is not a boolean becomes None, the same as a missing one.
         FSharpOption<bool> second = args.Length == 2 ? tryBool(args[1]) : null;
@@ -56,6 +57,8 @@ public static partial class AnnotationActivePatterns
             return null;
 
         FSharpList<Expression> args = truncateArgs(arguments, 5);
+        if (args.Length < 4)
+            return null;
         var name = tryString(args[0]);
         var displayName = tryString(args[1]);
         var description = tryString(args[2]);
@@ -79,6 +82,8 @@ public static partial class AnnotationActivePatterns
             return null;
 
         FSharpList<Expression> args = truncateArgs(arguments, 3);
+        if (args.Length < 2)
+            return null;
         var first = tryBool(args[0]);
         var second = tryBool(args[1]);
         // The third flag is optional; the first two must both be boolean literals.
@@ -97,6 +102,8 @@ public static partial class AnnotationActivePatterns
             return null;
 
         FSharpList<Expression> args = truncateArgs(arguments, 2);
+        if (args.IsEmpty)
+            return null;
         // Same shape as the business event: one required flag and one optional flag.
         var first = tryBool(args[0]);
         FSharpOption<bool> second = args.Length == 2 ? tryBool(args[1]) : null;
