@@ -64,9 +64,10 @@ public static partial class XliffDomParser
     /// </summary>
     public static FSharpOption<XliffFile> tryParseFile(XElement xfile, AcceptedLanguages sources, AcceptedLanguages targets)
     {
+        var sourceAttr = Typex_Xml_Xliff.attrOptional(xfile.Attribute("source-language"));
         var sourceLang = LanguageTagModule.withDefault(
             LanguageTagModule.DefaultXliffSourceLanguage,
-            new LanguageTag(Typex_Xml_Xliff.attrOptional(xfile.Attribute("source-language")).Value));
+            sourceAttr.IsSome ? new LanguageTag(sourceAttr.Value) : LanguageTagModule.DefaultXliffSourceLanguage);
         var targetAttr = Typex_Xml_Xliff.attrOptional(xfile.Attribute("target-language"));
         // A missing target-language stays ValueNone, and AcceptsOptional decides whether such a
         // file is kept.
