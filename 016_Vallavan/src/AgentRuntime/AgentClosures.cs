@@ -109,10 +109,11 @@ namespace AgentRuntime
                         // keeps taking messages. If it waited inline, the resume message that
                         // would release the waiter could never be received.
                         FSharpAsync<Unit> waitForResume = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AwaitResumedClosure(@this, replyChannel));
-                        // Started detached, so the reply happens whenever Resumed next fires. If
-                        // the source is disposed while suspended and never resumed, the caller
-                        // stays blocked.
-                        FSharpAsync.Start(waitForResume, null);
+                        // Started immediately on this thread, so it subscribes to Resumed before
+                        // the next message is taken. The reply happens whenever Resumed next
+                        // fires. If the source is disposed while suspended and never resumed,
+                        // the caller stays blocked.
+                        FSharpAsync.StartImmediate(waitForResume, null);
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                     case 3:
@@ -213,9 +214,8 @@ namespace AgentRuntime
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
-                // The event subscription is made when this delayed async runs, not when the Yield
-                // message arrives. A Resumed event raised between those two moments would be
-                // missed.
+                // The event subscription is made when this delayed async runs, which is started
+                // immediately while the Yield message is handled, so no Resumed event is missed.
                 IEvent<FSharpHandler<Unit>, Unit> resumedEvent = @this.resumed.Publish;
                 FSharpAsync<Unit> awaitResumed = FSharpAsync.AwaitEvent<FSharpHandler<Unit>, Unit>(resumedEvent, null);
                 return AsyncPrimitives.MakeAsync<Unit>(new ReplyBindClosure(replyChannel, awaitResumed));
