@@ -29,6 +29,7 @@ namespace AgentRuntime
         // after the completion task has been awaited, so a kill that fires during the wait shows
         // up in the result.
         var result = new FSharpRef<Vallavan.Basis.ProcessShutdownKind>(Vallavan.Basis.ProcessShutdownKind.Normal);
+        var timer = new CancellationTokenSource();
         FSharpAsync<Microsoft.FSharp.Core.Unit> killer;
         // With no time limit the killer part is an empty step, so the process is never
         // force-killed and the result can only be Normal.
@@ -36,14 +37,17 @@ namespace AgentRuntime
         {
           var delayedKill = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(
             new DelayedKill(@this, result, killAfter.Value));
-          // StartChild is bound once by BindUnitAsync, which only starts the timer as a child and
-          // never waits for it. The shutdown then goes ahead at once while the kill timer runs
-          // alongside it. The child shares the parent's cancellation, so when the whole shutdown
-          // is cancelled a pending kill is dropped too.
-          var child = Microsoft.FSharp.Control.FSharpAsync.Ignore<FSharpAsync<Microsoft.FSharp.Core.Unit>>
-          (
-            Microsoft.FSharp.Control.FSharpAsync.StartChild<Microsoft.FSharp.Core.Unit>(delayedKill, default(FSharpOption<int>))
-          );
+          // The start step is bound once by BindUnitAsync, which only starts the timer on its own
+          // token and never waits for it. The shutdown then goes ahead at once while the kill timer
+          // runs alongside it. That token is cancelled when the shutdown ends, normally or by
+          // cancellation, so a pending kill is dropped then.
+          var child = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(
+            FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Microsoft.FSharp.Core.Unit>>.FromConverter(_ =>
+            {
+              Microsoft.FSharp.Control.FSharpAsync.StartAsTask<Microsoft.FSharp.Core.Unit>(delayedKill,
+                default(FSharpOption<System.Threading.Tasks.TaskCreationOptions>), FSharpOption<CancellationToken>.Some(timer.Token));
+              return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
+            }));
           killer = Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Microsoft.FSharp.Core.Unit>(new BindUnitAsync(child));
         }
         else
@@ -56,9 +60,17 @@ namespace AgentRuntime
         var shutdown = Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Vallavan.Basis.ProcessShutdownKind>(
           new CancellableShutdown(@this, result));
         FSharpFunc<Microsoft.FSharp.Core.Unit, FSharpAsync<Vallavan.Basis.ProcessShutdownKind>> part2 = new ConstantShutdownAsync(shutdown);
-        return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Vallavan.Basis.ProcessShutdownKind>
+        return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.TryFinally<Vallavan.Basis.ProcessShutdownKind>
         (
-          new SequenceShutdown(killer, part2)
+          Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<Vallavan.Basis.ProcessShutdownKind>
+          (
+            new SequenceShutdown(killer, part2)
+          ),
+          FSharpFunc<Microsoft.FSharp.Core.Unit, Microsoft.FSharp.Core.Unit>.FromConverter(_ =>
+          {
+            timer.Cancel();
+            return null;
+          })
         );
       }
     }
