@@ -188,11 +188,10 @@ namespace Vallavan.Basis
         {
             char? result = null;
             int? codePointResult = glyphCodeToCodePoint(hex);
-            if (codePointResult.HasValue)
+            if (codePointResult.HasValue && codePointResult.Value >= char.MinValue && codePointResult.Value <= char.MaxValue)
             {
-                // Convert.ToChar throws for code points above 0xFFFF, so characters outside the
-                // Basic Multilingual Plane raise an exception instead of returning null.
-                result = Convert.ToChar(codePointResult);
+                // Code points outside the char range, such as those above 0xFFFF, return null.
+                result = Convert.ToChar(codePointResult.Value);
             }
 
             return result;
