@@ -573,6 +573,10 @@ namespace Vallavan.Basis
             int num = index;
             if (global::System.Threading.Volatile.Read(ref global::Vallavan.Basis.BitVector128.InitLevel) < 2)
                 global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.FailStaticInit();
+            if (num < 0)
+            {
+                return FSharpValueOption<global::Vallavan.Basis.HalfRegionIndex>.ValueNone;
+            }
             // Positions below BITS_PER_REGION map to the lower half unchanged.
             if (num < global::Vallavan.Basis.BitVector128.BITS_PER_REGION)
             {
