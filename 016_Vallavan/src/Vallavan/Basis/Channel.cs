@@ -18,8 +18,8 @@ public static class Channel
         FSharpFunc<T, TResult>.FromConverter(new Converter<T, TResult>(f));
 
     /// <summary>
-    /// The returned channel holds the item, but despite the name its writer is never completed
-    /// here, so a reader that drains it keeps waiting for more items.
+    /// The returned channel holds the item and its writer is completed here, so a reader that
+    /// drains it finishes after the single item.
     /// </summary>
     public static FSharpAsync<Channel<T>> createCompletedSingletonChannel<T>(T item)
     {
@@ -33,7 +33,11 @@ public static class Channel
 
             return builder.Bind(
                 FSharpAsync.AwaitTask(ch.Writer.WriteAsync(item).AsTask()),
-                Fun<Unit, FSharpAsync<Channel<T>>>(written => builder.Return(ch)));
+                Fun<Unit, FSharpAsync<Channel<T>>>(written =>
+                {
+                    ch.Writer.Complete();
+                    return builder.Return(ch);
+                }));
         }));
     }
 
