@@ -94,8 +94,18 @@ public sealed partial class ForestTopologyBuilder<TKey>
             nodeTreeMap[child] = false;
         }
 
-        // Overwrites any earlier parent of the child, but the child stays in the old parent's
+        // Overwrites any earlier parent of the child and takes the child out of the old parent's
         // children list.
+        if (childParentTopology.TryGetValue(child, out var oldParent) && !equalityComparer.Equals(oldParent, parent))
+        {
+            parentChildrenTopology[oldParent].RemoveAll(k => equalityComparer.Equals(k, child));
+
+            if (maintainUniqueLinks)
+            {
+                parentChildPairSet.Remove(new Tuple<TKey, TKey>(oldParent, child));
+            }
+        }
+
         childParentTopology[child] = parent;
 
         ImmutableArray<TKey>.Builder childLinks;
