@@ -170,7 +170,7 @@ public static class Typex_Json
 
                     case JsonValueKind.Number:
                     {
-                        return FSharpValueOption<int>.NewValueSome(a.GetInt32());
+                        return a.ToInt32Value();
                     }
 
                     default:
