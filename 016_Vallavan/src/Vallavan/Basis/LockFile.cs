@@ -38,8 +38,8 @@ public static class LockFile
     {
         var fso = new FileStreamOptions
         {
-            Mode = FileMode.Create,
-            Access = FileAccess.ReadWrite,
+            Mode = FileMode.OpenOrCreate,
+            Access = FileAccess.Read,
             Share = FileShare.Delete | FileShare.Read,
             Options = FileOptions.DeleteOnClose
         };
