@@ -17,7 +17,7 @@ namespace Vallavan.Basis
 		/// If an account does not have permissions on the specified process, this operation will return early throwing exception.
 		/// If the process with the specified PID does not exist, this operation completes immediately.
 		/// When this operation exits, the underlying PID may be already reused.
-		public static FSharpAsync<Unit> waitForExitAsync(int pid)
+		public static FSharpAsync<Microsoft.FSharp.Core.Unit> waitForExitAsync(int pid)
 			=> ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(FuncConvert.FromFunc(() => FSharpAsync.AwaitTask(WaitForExitTaskAsync(pid))));
 
 		private static async Task WaitForExitTaskAsync(int pid)
