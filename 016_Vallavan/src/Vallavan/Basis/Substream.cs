@@ -33,7 +33,7 @@ namespace Vallavan.Basis
 
             // Caps the request at what remains, so a read never runs past the window end even if
             // the base stream has more data.
-            int num2 = (((int)num < count) ? ((int)num) : count);
+            int num2 = ((num < count) ? ((int)num) : count);
             int num3 = baseStream.Read(buffer, offset, num2);
             // Advances by what the base actually returned, which may be fewer than requested.
             position += num3;
