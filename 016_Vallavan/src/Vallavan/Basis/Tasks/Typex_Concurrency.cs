@@ -189,6 +189,7 @@ public static class Typex_Concurrency
             token_ = cancellationToken.Value;
         }
         ObservableExtensions.Subscribe(@this, observer, token_);
+        token_.Register(() => tcs.TrySetCanceled(token_));
 
         return tcs.Task;
     }
