@@ -19,8 +19,8 @@ namespace Vallavan.Basis
    {
       /// <summary>
       /// Every run of the returned computation shares one cache cell and one lock, both created
-      /// here. The generator is wrapped in a start-child computation once, and each later run binds
-      /// that same stored computation.
+      /// here. The generator is started as a task once, on the first run, and each later run binds
+      /// a stored computation that awaits that same task.
       /// </summary>
       public static FSharpAsync<T> CacheAsync<T>(FSharpAsync<T> generator) => ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CachedChildAsync<T>(generator, new FSharpRef<FSharpValueOption<FSharpAsync<FSharpAsync<T>>>>(FSharpValueOption<FSharpAsync<FSharpAsync<T>>>.ValueNone), gate: new Lock()));
 
@@ -122,15 +122,15 @@ namespace Vallavan.Basis
          public override FSharpAsync<T> Invoke(Unit unitVar)
          {
             FSharpAsync<FSharpAsync<T>> computation;
-            // The lock keeps concurrent first runs from each storing their own start-child
-            // computation. Only the first run to enter fills the cell.
+            // The lock keeps concurrent first runs from each starting their own generator task.
+            // Only the first run to enter fills the cell.
             using (gate.EnterScope())
             {
                if (cache.contents.IsValueNone)
                {
-                  // Null means StartChild gets no timeout. The cell is only ever moved from empty
+                  // Null means StartAsTask uses its default options and token. The cell is only ever moved from empty
                   // to filled and never cleared, so a failed result is not retried here.
-                  cache.contents = FSharpValueOption<FSharpAsync<FSharpAsync<T>>>.NewValueSome(FSharpAsync.StartChild(generator, null));
+                  cache.contents = FSharpValueOption<FSharpAsync<FSharpAsync<T>>>.NewValueSome(ExtraTopLevelOperators.DefaultAsyncBuilder.Return(FSharpAsync.AwaitTask(FSharpAsync.StartAsTask(generator, null, null))));
                }
                // The value is read inside the lock so it matches the value stored under it.
                computation = cache.contents.Value;
