@@ -39,14 +39,14 @@ public static partial class Typex_ILogger {
 	[global::Microsoft.FSharp.Core.CompilationArgumentCounts(new int[] { 1, 3 })]
 	public static void ErrorSafely(ILogger @this, Exception ex, string messageTemplate, params object[] parameters) {
 		try {
-			// With no parameters, only the exception text is logged.
+			// With no parameters, the message is logged followed by the exception text.
 			if (parameters == null || (parameters.Length == 0)) {
-				@this.Error("{SafeError_ExceptionToString}", ex.ToString());
+				@this.Error(messageTemplate + Environment.NewLine + "{SafeError_ExceptionToString}", ex.ToString());
 			} else {
 				var builder = Cysharp.Text.ZString.CreateUtf8StringBuilder();
 				// One extra slot holds the indented exception text, matching the placeholder
 				// appended after the caller's template. Rented arrays can be longer than
-				// requested, so any spare slots past it are passed on as well.
+				// requested, so only the filled slots are passed on.
 				var args = System.Buffers.ArrayPool<object>.Shared.Rent(parameters.Length+1);
 				try {
 					MemoryExtensions.CopyTo(parameters, args);
@@ -70,7 +70,7 @@ public static partial class Typex_ILogger {
 					builder.Append(messageTemplate);
 					builder.Append(Environment.NewLine);
 					builder.Append("{SafeError_ExceptionToString}");
-					@this.Error(builder.ToString(), args);
+					@this.Error(builder.ToString(), args[..(parameters.Length + 1)]);
 				} finally {
 					System.Buffers.ArrayPool<object>.Shared.Return(args, false);
 					builder.Dispose();
