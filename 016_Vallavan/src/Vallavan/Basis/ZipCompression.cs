@@ -35,8 +35,9 @@ public static partial class ZipCompression
             {
                 var zipStream = new MemoryStream();
                 // The copy starts at the current position, which is the ZIP offset. The new
-                // stream's position is left at its end, so it must be rewound before reading.
+                // stream is rewound after the copy so it is read from its start.
                 stream.CopyTo(zipStream);
+                zipStream.Position = 0;
                 return FSharpOption<Stream>.Some(zipStream);
             }
         }
