@@ -227,7 +227,7 @@ namespace Vallavan.Prism.Automation
                 // three at once.
                 object result = await FSharpFunc<string, JsonElement>.InvokeFast<CancellationToken, Task<object>>(dispatch, request.Method, request.Params, gone.Token);
 
-                return new Response(null, FSharpOption<JsonElement>.Some(JsonSerializer.SerializeToElement(result, result.GetType(), options)));
+                return new Response(null, FSharpOption<JsonElement>.Some(JsonSerializer.SerializeToElement(result, result?.GetType() ?? typeof(object), options)));
             }
             catch (Exception exn)
             {
@@ -333,8 +333,7 @@ namespace Vallavan.Prism.Automation
             }
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Request, string>>(
-                    new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+                $"Request {{ Method = {this.Method}, Params = {this.Params} }}";
 
             public int GetHashCode(IEqualityComparer comp)
             {
@@ -381,8 +380,7 @@ namespace Vallavan.Prism.Automation
             }
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Response, string>>(
-                    new PrintfFormat<FSharpFunc<Response, string>, Unit, string, string, Response>("%+A")).Invoke(this);
+                $"Response {{ Error = {this.Error}, Result = {this.Result} }}";
 
             public int GetHashCode(IEqualityComparer comp)
             {
