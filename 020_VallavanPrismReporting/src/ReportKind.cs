@@ -264,13 +264,14 @@ namespace Vallavan.Prism.Reporting
           {
             // Each output starts from a spec with flag false and no third value; the following
             // line copies its kind and third value with the flag set to true. Only the flagged
-            // copy goes into the list, so Csv here is the one unflagged entry.
+            // copy goes into the list.
             ReportOutputSpec value2 = new ReportOutputSpec(ReportOutputKind.Csv, false, null);
+            ReportOutputSpec value3 = new ReportOutputSpec(value2.aat, true, value2.aav);
             ReportOutputSpec value4 = new ReportOutputSpec(ReportOutputKind.Xml, false, null);
             ReportOutputSpec value5 = new ReportOutputSpec(value4.aat, true, value4.aav);
             ReportOutputSpec value6 = new ReportOutputSpec(ReportOutputKind.Sql, false, null);
             ReportOutputSpec value7 = new ReportOutputSpec(value6.aat, true, value6.aav);
-            outputs = FSharpList<ReportOutputSpec>.Cons(value2, FSharpList<ReportOutputSpec>.Cons(value5, FSharpList<ReportOutputSpec>.Cons(value7, FSharpList<ReportOutputSpec>.Empty)));
+            outputs = FSharpList<ReportOutputSpec>.Cons(value3, FSharpList<ReportOutputSpec>.Cons(value5, FSharpList<ReportOutputSpec>.Cons(value7, FSharpList<ReportOutputSpec>.Empty)));
             break;
           }
           case 3:
