@@ -549,7 +549,8 @@ namespace Folding {
     
     /// <summary>
     /// Fold step for a parameter. Positions come from the annotations and p through
-    /// AnnotationPositionSequence2, and the node list passed on is empty.
+    /// AnnotationPositionSequence2, and the node list passed on is the one folded from the nested
+    /// parameter declaration.
     /// </summary>
     [global::System.Serializable]
     internal sealed class ParameterPositionCollector : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Annotation>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ParameterDeclaration, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
@@ -563,8 +564,8 @@ namespace Folding {
         global::Vallavan.Semantics.NodePath context = ctx;
         int pc = 0;
         global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position> positions = new FoldClosures.AnnotationPositionSequence2(annos, p, null, null, pc, default(global::Vallavan.Syntax.Position));
-        // Only positions reach dlu here; no child nodes are attached.
-        return global::Helpers.PositionFolder.dlu(context, positions, global::Microsoft.FSharp.Collections.SeqModule.Empty<global::Vallavan.Semantics.PositionalNode>());
+        // The nodes folded from the nested parameter declaration are passed on as child nodes.
+        return global::Helpers.PositionFolder.dlu(context, positions, pdacc.Result);
       }
       
       static ParameterPositionCollector() {
