@@ -255,7 +255,9 @@ public static partial class PrismPathHelpers
    {
       var id_p = coi(localKey, name, ctx);
 
-      var pr_p = tacc.Result;
+      var t_p = tacc.Result;
+
+      var pr_p = t_p.IsSome ? t_p : pacc.Result;
 
       return id_p.IsSome ? id_p : pr_p;
    }
