@@ -66,4 +66,45 @@ public class TranslationIndexTests
             Directory.Delete(root, true);
         }
     }
+
+    [Fact]
+    public async Task AReadyObjectTranslationIndexAnswersAnotherCreateAndEveryDestroy()
+    {
+        string root = Directory.CreateTempSubdirectory("xlf-").FullName;
+        try
+        {
+            string app = Directory.CreateDirectory(Path.Combine(root, "Hello")).FullName;
+            File.WriteAllText(Path.Combine(app, "app.json"),
+                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(app, "Note.al"), "table 50100 \"Customer Note\" { Caption = 'Customer Note'; fields { field(1; Code; Code[20]) { } } }");
+            Directory.CreateDirectory(Path.Combine(app, "Translations"));
+            File.WriteAllText(Path.Combine(app, "Translations", "Hello.de-DE.xlf"), """
+                <?xml version="1.0" encoding="utf-8"?>
+                <xliff version="1.2" xmlns="urn:oasis:names:tc:xliff:document:1.2">
+                  <file datatype="xml" source-language="en-US" target-language="de-DE" original="Hello"><body><group id="body"></group></body></file>
+                </xliff>
+                """);
+
+            WorkspaceSymbolIndex index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root);
+            var workspaceAgent = new WorkspaceLanguageTranslationIndexAgent(index, Serilog.Core.Logger.None);
+            var mapping = Assert.Single(workspaceAgent.LanguageMappings);
+            int table = Assert.Single(index.ObjectSymbols);
+            await FSharpAsync.StartAsTask(workspaceAgent.CreateAsync(table, mapping, false), null, null);
+            var agent = Assert.Single(workspaceAgent.TryFind(table, mapping, false));
+
+            // A Create sent to an index that is already built is answered, not left to time out.
+            await FSharpAsync.StartAsTask(agent.CreateAsync(FSharpOption<TimeSpan>.Some(TimeSpan.FromSeconds(10))), null, null);
+            // The second Destroy finds nothing left to remove, and is answered all the same.
+            await FSharpAsync.StartAsTask(agent.DestroyAsync(), null, null);
+            var second = FSharpAsync.StartAsTask(agent.DestroyAsync(), null, null);
+            Assert.Same(second, await Task.WhenAny(second, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.False(agent.IsReady);
+            await agent.StopAsync();
+            await workspaceAgent.DisposeAsync();
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
 }
