@@ -17,4 +17,15 @@ public class HelpLinkTests
         Assert.Same(manual, LearnManual.Of(page));
         Assert.Null(manual.Find("NoSuchTopic"));
     }
+
+    [Fact]
+    public void A_topic_given_an_anchor_keeps_its_title_and_query()
+    {
+        var manual = LearnManual.PrismForAL;
+        var page = manual.Find("gettingstarted");
+
+        Assert.NotNull(page);
+        Assert.Equal(page.Title, page.Id("NextSteps").Title);
+        Assert.Equal(manual.Route + "GettingStarted?q=a%2fb#NextSteps", page.Query("q", "a/b").Id("NextSteps").Path());
+    }
 }
