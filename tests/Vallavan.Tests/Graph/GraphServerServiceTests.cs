@@ -93,4 +93,11 @@ public sealed class GraphServerServiceTests
         try { return File.ReadAllText($"/proc/{p.Id}/cmdline"); }
         catch (IOException) { return ""; }
     }
+
+    [Fact]
+    public void The_fallback_port_search_covers_every_port()
+    {
+        Assert.Equal(65536, Vallavan.Net.Network.FullPortRange.Count());
+        Assert.NotNull(Vallavan.Net.Network.tryFindRandomFreePort(new Random(1)));
+    }
 }
