@@ -88,4 +88,19 @@ public class AgentTests
         await Assert.ThrowsAnyAsync<OperationCanceledException>(() => queued);
         Assert.Equal(1, agent.Handled);
     }
+
+    [Fact]
+    public async Task A_checkpoint_waiting_while_suspended_goes_on_when_resumed()
+    {
+        for (int i = 0; i < 20; i++)
+        {
+            var source = new SuspendResumeTokenSource();
+            source.Suspend();
+            while (!source.IsSuspended) await Task.Delay(1);
+            var checkpoint = FSharpAsync.StartImmediateAsTask(source.Token, null);
+            source.Resume();
+            Assert.Same(checkpoint, await Task.WhenAny(checkpoint, Task.Delay(5_000)));
+            source.Dispose();
+        }
+    }
 }
