@@ -106,7 +106,7 @@ public static class AsyncEx
            }))));
 
     /// <summary>
-    /// Shares one child-start computation of <paramref name="generator"/> between callers.
+    /// Shares one run of <paramref name="generator"/> between callers.
     /// The shared entry is cleared when the generator gets cancelled.
     /// </summary>
     /// <typeparam name="T">The type that the asynchronous computation returns.</typeparam>
@@ -129,19 +129,19 @@ public static class AsyncEx
                 Fn<IDisposable, FSharpAsync<T>>(registration =>
                     Builder.Using(registration, Fn<IDisposable, FSharpAsync<T>>(_ => generator))))));
 
-        return Builder.Delay(Fn<Unit, FSharpAsync<T>>(_ => {
+        return Builder.Delay(Fn<Unit, FSharpAsync<T>>(_ => Builder.Bind(FSharpAsync.CancellationToken, Fn<CancellationToken, FSharpAsync<T>>(token => {
             FSharpAsync<FSharpAsync<T>> op;
-            // Checking and setting inside the lock makes concurrent callers share one StartChild
-            // computation instead of each creating their own.
+            // Checking and setting inside the lock makes concurrent callers share one generator
+            // run, started under the first caller's token, instead of each starting their own.
             lock (gate) {
                 if (op_public.contents is null)
-                    op_public.contents = FSharpOption<FSharpAsync<FSharpAsync<T>>>.Some(FSharpAsync.StartChild(generator_public, null));
+                    op_public.contents = FSharpOption<FSharpAsync<FSharpAsync<T>>>.Some(Builder.Return(FSharpAsync.AwaitTask(FSharpAsync.StartAsTask(generator_public, null, FSharpOption<CancellationToken>.Some(token)))));
                 op = op_public.contents.Value;
             }
-            // Binding op starts the child and yields an async awaiting it; the second bind waits
-            // for the generator's result.
+            // Binding op yields an async awaiting the started run; the second bind waits for the
+            // generator's result.
             return Builder.Bind(op, Fn<FSharpAsync<T>, FSharpAsync<T>>(started => started));
-        }));
+        }))));
     }
 
     /// <summary>Combines the outcome of a computation with the outcome of its compensation.</summary>
