@@ -39,4 +39,26 @@ public sealed class SearchObjectOutlineToolTests
         Assert.True((await tool.SearchObjectOutlineAsync(
             request("Greeter", McpObjectKind.Codeunit, FSharpOption<FSharpList<OutlineMcpData.SelectionClause>>.Some(ListModule.Singleton(bad))), default)).IsFailure);
     }
+
+    /// A table field with a trigger keeps its properties in the outline, as a field without one does.
+    [Fact]
+    public async Task A_field_with_a_trigger_keeps_its_properties()
+    {
+        using var ws = await TinyWorkspace.LoadAsync("""
+            table 50110 Visitor
+            {
+                fields
+                {
+                    field(1; Code; Code[20]) { Caption = 'Visitor Code'; }
+                    field(2; Name; Text[50]) { Caption = 'Visitor Name'; trigger OnValidate() begin end; }
+                }
+            }
+            """);
+        var tool = new SearchObjectOutlineTool(ws.Index, new McpGraphServiceProvider(), Serilog.Core.Logger.None);
+
+        var outline = ((McpData.Result<OutlineMcpData.AlOutlineResult>.Success)await tool.SearchObjectOutlineAsync(request("Visitor", McpObjectKind.Table), default)).data.Outline;
+        Assert.Contains("Caption = 'Visitor Code'", outline);
+        Assert.Contains("trigger OnValidate()", outline);
+        Assert.Contains("Caption = 'Visitor Name'", outline);
+    }
 }
