@@ -17,4 +17,12 @@ public sealed class BcConnectionStringTests
         Assert.Equal(new BcCredentialManager.BasicCredentials("admin", "pa:ss"), Assert.IsType<BcServiceInfo.Credentials.BasicCredentials>(credentials).Item);
         Assert.True(BcServiceInfo.ServiceInfo.TryParse("ftp://bc.local/BC", false).IsNone);
     }
+
+    [Fact]
+    public void Escaped_user_info_gives_the_real_user_and_password()
+    {
+        var parsed = BcServiceInfo.ServiceInfo.TryParse("http://ad%40min:p%40ss%3Aw%25rd@bc.local:8080/BC/", false);
+        var (_, credentials) = parsed.Item;
+        Assert.Equal(new BcCredentialManager.BasicCredentials("ad@min", "p@ss:w%rd"), Assert.IsType<BcServiceInfo.Credentials.BasicCredentials>(credentials).Item);
+    }
 }
