@@ -227,12 +227,10 @@ public static partial class AnalysisStreams
         }
 
         /// <summary>
-        /// Formats the record with the F# %+A printer. This is meant for display, and nothing here
-        /// parses it.
+        /// Lists this object's members by name. The text is for reading, not for parsing.
         /// </summary>
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<DotNetTypeRecord, string>>(
-                new PrintfFormat<FSharpFunc<DotNetTypeRecord, string>, Unit, string, string, DotNetTypeRecord>("%+A")).Invoke(this);
+            $"DotNetTypeRecord {{ Name = {this.Name}, ModuleKey = {this.ModuleKey}, Identifier = {this.Identifier}, Alias = {this.Alias} }}";
 
         /// <summary>
         /// Ordering is ordinal on each field in declaration order, so sorted output does not depend
@@ -335,8 +333,7 @@ public static partial class AnalysisStreams
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FieldTriggerRecord, string>>(
-                new PrintfFormat<FSharpFunc<FieldTriggerRecord, string>, Unit, string, string, FieldTriggerRecord>("%+A")).Invoke(this);
+            $"FieldTriggerRecord {{ ObjectKey = {this.ObjectKey}, DependencyKind = {this.DependencyKind}, FieldName = {this.FieldName} }}";
 
         /// <summary>
         /// Ordered by object, then dependency kind, then field, all ordinally. A null argument
@@ -412,8 +409,7 @@ public static partial class AnalysisStreams
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectPairRecord, string>>(
-                new PrintfFormat<FSharpFunc<ObjectPairRecord, string>, Unit, string, string, ObjectPairRecord>("%+A")).Invoke(this);
+            $"ObjectPairRecord {{ TargetObjectKey = {this.TargetObjectKey}, SourceObjectKey = {this.SourceObjectKey} }}";
 
         public int CompareTo(ObjectPairRecord obj)
         {
@@ -473,8 +469,7 @@ public static partial class AnalysisStreams
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectKeyRecord, string>>(
-                new PrintfFormat<FSharpFunc<ObjectKeyRecord, string>, Unit, string, string, ObjectKeyRecord>("%+A")).Invoke(this);
+            $"ObjectKeyRecord {{ ObjectKey = {this.ObjectKey} }}";
 
         public int CompareTo(ObjectKeyRecord obj)
         {
@@ -538,8 +533,7 @@ public static partial class AnalysisStreams
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<EnumRefRecord, string>>(
-                new PrintfFormat<FSharpFunc<EnumRefRecord, string>, Unit, string, string, EnumRefRecord>("%+A")).Invoke(this);
+            $"EnumRefRecord {{ EnumName = {this.EnumName}, ObjectKey = {this.ObjectKey} }}";
 
         public int CompareTo(EnumRefRecord obj)
         {
@@ -598,8 +592,7 @@ public static partial class AnalysisStreams
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AnalysisDumpResult, string>>(
-                new PrintfFormat<FSharpFunc<AnalysisDumpResult, string>, Unit, string, string, AnalysisDumpResult>("%+A")).Invoke(this);
+            $"AnalysisDumpResult {{ Streams = {this.Streams} }}";
 
         public int GetHashCode(IEqualityComparer comp)
         {
