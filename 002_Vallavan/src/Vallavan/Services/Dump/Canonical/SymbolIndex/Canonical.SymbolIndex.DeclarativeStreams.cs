@@ -89,11 +89,11 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
         
             /// <summary>
-            /// Prints with F# "%+A" structured formatting, which includes field names.
+            /// Lists this object's members by name. The text is for reading, not for parsing.
             /// </summary>
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectPropertyRecord, string>>(new PrintfFormat<FSharpFunc<ObjectPropertyRecord, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+A")).Invoke(this);
+                return $"ObjectPropertyRecord {{ ObjectKey = {this.ObjectKey}, PropertyName = {this.PropertyName}, PropertyKind = {this.PropertyKind}, ValueText = {this.ValueText} }}";
             }
 
             public int CompareTo(ObjectPropertyRecord obj)
@@ -450,7 +450,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectFieldDetailRecord, string>>(new PrintfFormat<FSharpFunc<ObjectFieldDetailRecord, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+A")).Invoke(this);
+                return $"ObjectFieldDetailRecord {{ ObjectKey = {this.ObjectKey}, FieldName = {this.FieldName}, FieldIndex = {this.FieldIndex}, TypeText = {this.TypeText}, FieldClass = {this.FieldClass}, ObsoleteState = {this.ObsoleteState}, PropertiesText = {this.PropertiesText} }}";
             }
 
             public int CompareTo(ObjectFieldDetailRecord obj)
@@ -799,7 +799,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ProcedureSignatureRecord, string>>(new PrintfFormat<FSharpFunc<ProcedureSignatureRecord, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+A")).Invoke(this);
+                return $"ProcedureSignatureRecord {{ ObjectKey = {this.ObjectKey}, ProcedureName = {this.ProcedureName}, OverloadOrdinal = {this.OverloadOrdinal}, Scope = {this.Scope}, ParametersText = {this.ParametersText}, ReturnTypeText = {this.ReturnTypeText}, AnnotationsText = {this.AnnotationsText}, IsEventPublisher = {this.IsEventPublisher}, IsEventSubscriber = {this.IsEventSubscriber}, HasDefaultImplementation = {this.HasDefaultImplementation} }}";
             }
 
             public int CompareTo(ProcedureSignatureRecord obj)
@@ -1056,7 +1056,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
         
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectMemberDetailRecord, string>>(new PrintfFormat<FSharpFunc<ObjectMemberDetailRecord, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+A")).Invoke(this);
+                return $"ObjectMemberDetailRecord {{ ObjectKey = {this.ObjectKey}, MemberKind = {this.MemberKind}, MemberName = {this.MemberName}, Ordinal = {this.Ordinal}, SubKind = {this.SubKind}, TypeText = {this.TypeText}, SourceText = {this.SourceText}, PropertiesText = {this.PropertiesText} }}";
             }
 
             public int GetHashCode(IEqualityComparer comp)
@@ -2542,7 +2542,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<DeclarativeDumpResult, string>>(new PrintfFormat<FSharpFunc<DeclarativeDumpResult, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+A")).Invoke(this);
+                return $"DeclarativeDumpResult {{ Streams = {this.Streams} }}";
             }
 
             public int GetHashCode(IEqualityComparer comp)
