@@ -185,7 +185,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CompilationUnitInfoRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CompilationUnitInfoRecord, string>, Unit, string, string, CompilationUnitStreams.CompilationUnitInfoRecord>("%+A")).Invoke(this);
+                return $"CompilationUnitInfoRecord {{ FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey}, NamespaceKey = {this.NamespaceKey}, AlObjectCount = {this.AlObjectCount}, UsingsCount = {this.UsingsCount}, CompilerDirectivesCount = {this.CompilerDirectivesCount}, SkippedCodeCount = {this.SkippedCodeCount} }}";
             }
 
             /// <summary>
@@ -489,7 +489,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CompilationUnitByObjectRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CompilationUnitByObjectRecord, string>, Unit, string, string, CompilationUnitStreams.CompilationUnitByObjectRecord>("%+A")).Invoke(this);
+                return $"CompilationUnitByObjectRecord {{ ObjectKey = {this.ObjectKey}, FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey} }}";
             }
             public int CompareTo(CompilationUnitStreams.CompilationUnitByObjectRecord obj)
             {
@@ -749,7 +749,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuModuleRelationshipRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuModuleRelationshipRecord, string>, Unit, string, string, CompilationUnitStreams.CuModuleRelationshipRecord>("%+A")).Invoke(this);
+                return $"CuModuleRelationshipRecord {{ FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey} }}";
             }
 
             public int CompareTo(CompilationUnitStreams.CuModuleRelationshipRecord obj)
@@ -1034,7 +1034,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuFileRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuFileRecord, string>, Unit, string, string, CompilationUnitStreams.CuFileRecord>("%+A")).Invoke(this);
+                return $"CuFileRecord {{ FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey}, Type = {this.Type}, HasParseError = {this.HasParseError}, ParseErrorType = {this.ParseErrorType}, Length = {this.Length} }}";
             }
 
             public int CompareTo(CompilationUnitStreams.CuFileRecord obj)
@@ -1311,7 +1311,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuFileByObjectRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuFileByObjectRecord, string>, Unit, string, string, CompilationUnitStreams.CuFileByObjectRecord>("%+A")).Invoke(this);
+                return $"CuFileByObjectRecord {{ ObjectKey = {this.ObjectKey}, FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey}, Type = {this.Type}, HasParseError = {this.HasParseError}, Length = {this.Length} }}";
             }
 
             public int CompareTo(CompilationUnitStreams.CuFileByObjectRecord obj)
@@ -1609,7 +1609,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuAlObjectRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuAlObjectRecord, string>, Unit, string, string, CompilationUnitStreams.CuAlObjectRecord>("%+A")).Invoke(this);
+                return $"CuAlObjectRecord {{ FilePathKey = {this.FilePathKey}, Ordinal = {this.Ordinal}, ObjectType = {this.ObjectType}, Name = {this.Name}, ObjectId = {this.ObjectId}, StartOffset = {this.StartOffset}, StopOffset = {this.StopOffset} }}";
             }
 
             public int GetHashCode(IEqualityComparer comp)
@@ -1870,7 +1870,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuCompilerDirectiveRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuCompilerDirectiveRecord, string>, Unit, string, string, CompilationUnitStreams.CuCompilerDirectiveRecord>("%+A")).Invoke(this);
+                return $"CuCompilerDirectiveRecord {{ FilePathKey = {this.FilePathKey}, Ordinal = {this.Ordinal}, Kind = {this.Kind}, HasPreprocessorSymbol = {this.HasPreprocessorSymbol}, RelatesToConditionalCompilation = {this.RelatesToConditionalCompilation}, StartOffset = {this.StartOffset}, EndOffset = {this.EndOffset} }}";
             }
 
             public int CompareTo(CompilationUnitStreams.CuCompilerDirectiveRecord obj)
@@ -2169,7 +2169,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CuSkippedCodeRecord, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CuSkippedCodeRecord, string>, Unit, string, string, CompilationUnitStreams.CuSkippedCodeRecord>("%+A")).Invoke(this);
+                return $"CuSkippedCodeRecord {{ FilePathKey = {this.FilePathKey}, Ordinal = {this.Ordinal}, StartOffset = {this.StartOffset}, EndOffset = {this.EndOffset} }}";
             }
             public int CompareTo(CompilationUnitStreams.CuSkippedCodeRecord obj)
             {
@@ -2328,7 +2328,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CompilationUnitStreams.CompilationUnitsDumpResult, string>>(new PrintfFormat<FSharpFunc<CompilationUnitStreams.CompilationUnitsDumpResult, string>, Unit, string, string, CompilationUnitStreams.CompilationUnitsDumpResult>("%+A")).Invoke(this);
+                return $"CompilationUnitsDumpResult {{ Streams = {this.Streams} }}";
             }
 
             public int GetHashCode(IEqualityComparer comp)
