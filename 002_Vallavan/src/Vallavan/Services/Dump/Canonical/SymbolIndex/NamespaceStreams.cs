@@ -92,7 +92,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             public int ObjectCount { [global::System.Diagnostics.DebuggerNonUserCode] get { return this.objectCount; } }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<NamespaceNodeRecord, string>>(new PrintfFormat<FSharpFunc<NamespaceNodeRecord, string>, Unit, string, string, NamespaceNodeRecord>("%+A")).Invoke(this);
+                return $"NamespaceNodeRecord {{ NamespaceKey = {this.NamespaceKey}, QualifiedNamespace = {this.QualifiedNamespace}, ParentKey = {this.ParentKey}, IsGlobal = {this.IsGlobal}, IsRoot = {this.IsRoot}, IsDeclared = {this.IsDeclared}, Depth = {this.Depth}, ImmediateChildCount = {this.ImmediateChildCount}, ModuleCount = {this.ModuleCount}, ObjectCount = {this.ObjectCount} }}";
             }
             /// <summary>
             /// Gives a total order over the fields in declaration order. Strings are compared
@@ -253,7 +253,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             public string ObjectKey { [global::System.Diagnostics.DebuggerNonUserCode] get { return this.objectKey; } }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<NamespaceObjectRecord, string>>(new PrintfFormat<FSharpFunc<NamespaceObjectRecord, string>, Unit, string, string, NamespaceObjectRecord>("%+A")).Invoke(this);
+                return $"NamespaceObjectRecord {{ NamespaceKey = {this.NamespaceKey}, ObjectKey = {this.ObjectKey} }}";
             }
             /// <summary>
             /// A null argument compares as smaller, so the result is 1. The ordering matches the
@@ -396,7 +396,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             public string ModuleKey { [global::System.Diagnostics.DebuggerNonUserCode] get { return this.moduleKey; } }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<NamespaceModuleRecord, string>>(new PrintfFormat<FSharpFunc<NamespaceModuleRecord, string>, Unit, string, string, NamespaceModuleRecord>("%+A")).Invoke(this);
+                return $"NamespaceModuleRecord {{ NamespaceKey = {this.NamespaceKey}, ModuleKey = {this.ModuleKey} }}";
             }
             public int CompareTo(NamespaceModuleRecord obj)
             {
@@ -530,7 +530,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
             public IReadOnlyDictionary<string, ValueTuple<int, string>> Streams { [global::System.Diagnostics.DebuggerNonUserCode] get { return this.streams; } }
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<NamespacesDumpResult, string>>(new PrintfFormat<FSharpFunc<NamespacesDumpResult, string>, Unit, string, string, NamespacesDumpResult>("%+A")).Invoke(this);
+                return $"NamespacesDumpResult {{ Streams = {this.Streams} }}";
             }
             public int GetHashCode(IEqualityComparer comp)
             {
