@@ -154,7 +154,7 @@ public static partial class TranslationStreams {
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TranslationStreams.ObjectNameByTranslationHashRecord, string>, Unit, string, string, TranslationStreams.ObjectNameByTranslationHashRecord>("%+A")).Invoke(this);
+            $"ObjectNameByTranslationHashRecord {{ Hash = {this.Hash}, Name = {this.Name} }}";
 
         /// <summary>
         /// A null argument sorts before any record. Name only breaks ties between equal hashes.
@@ -407,7 +407,7 @@ public static partial class TranslationStreams {
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TranslationStreams.TranslationFileMetadataRecord, string>, Unit, string, string, TranslationStreams.TranslationFileMetadataRecord>("%+A")).Invoke(this);
+            $"TranslationFileMetadataRecord {{ FilePathKey = {this.FilePathKey}, ModuleKey = {this.ModuleKey}, HasParseError = {this.HasParseError}, ParseErrorType = {this.ParseErrorType}, XliffVersion = {this.XliffVersion}, XliffEncoding = {this.XliffEncoding}, XliffFileCount = {this.XliffFileCount} }}";
 
         /// <summary>
         /// Delegates to HashMetadataRecord so that both GetHashCode overloads share one field
@@ -586,7 +586,7 @@ public static partial class TranslationStreams {
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<TranslationStreams.TranslationsDumpResult, string>, Unit, string, string, TranslationStreams.TranslationsDumpResult>("%+A")).Invoke(this);
+            $"TranslationsDumpResult {{ Streams = {this.Streams} }}";
 
         public int GetHashCode(IEqualityComparer comp) {
             {
