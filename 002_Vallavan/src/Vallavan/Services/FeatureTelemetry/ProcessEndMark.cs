@@ -88,15 +88,14 @@ namespace Vallavan.Services.FeatureTelemetry {
       }
     }
     /// <summary>
-    /// Debugger text uses the %+0.8A format, which caps printing depth, unlike the plain %+A of
-    /// ToString.
+    /// Debugger text uses the %+0.8A format, which caps printing depth.
     /// </summary>
     [SpecialName]
     [DC1()]
     internal object __DebugDisplay() =>
       ExtraTopLevelOperators.PrintFormatToString(new S1("%+0.8A")).Invoke(this);
     public override string ToString() =>
-      ExtraTopLevelOperators.PrintFormatToString(new S1("%+A")).Invoke(this);
+        $"ProcessEndMark {{ Tag = {this.Tag} }}";
     /// <summary>
     /// Order follows declaration order: Exit &lt; SessionEnd &lt; Crash. The tags are at most 2
     /// apart, so the subtraction cannot overflow. The result is the tag difference, not just its
