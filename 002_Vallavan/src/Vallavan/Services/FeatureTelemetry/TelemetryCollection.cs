@@ -48,11 +48,10 @@ namespace Vallavan.Services.FeatureTelemetry {
       this.eventsValue = events;
     }
     /// <summary>
-    /// Formats through the F# %+A printer, so the text shows field names and nested values, not the
-    /// type name alone.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-      ExtraTopLevelOperators.PrintFormatToString(new S1("%+A")).Invoke(this);
+        $"TelemetryCollection {{ Version = {this.Version}, Product = {this.Product}, Schema = {this.Schema}, Id = {this.Id}, Source = {this.Source}, Events = {this.Events} }}";
     public int CompareTo(__ obj) => CompareWith(obj, LanguagePrimitives.GenericComparer);
     public int CompareTo(object obj) => CompareTo((__)obj);
     /// <summary>
