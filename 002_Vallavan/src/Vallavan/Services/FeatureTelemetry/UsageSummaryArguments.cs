@@ -30,7 +30,7 @@ namespace Vallavan.Services.FeatureTelemetry {
       this.countsValue = counts;
     }
     public override string ToString() =>
-      ExtraTopLevelOperators.PrintFormatToString(new S1("%+A")).Invoke(this);
+        $"UsageSummaryArguments {{ From = {this.From}, To = {this.To}, Counts = {this.Counts} }}";
     /// <summary>
     /// Same mix as the batch type: fields folded from last to first with golden-ratio constant
     /// -1640531527, shifts 6 and 2. With every field hashing to 0, one step gives -1640531527 and
