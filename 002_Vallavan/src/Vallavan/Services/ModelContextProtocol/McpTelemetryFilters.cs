@@ -105,7 +105,7 @@ get { return (this._tag); } }
           return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<Outcome, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<Outcome, string>, global::Microsoft.FSharp.Core.Unit, string, string>("%+0.8A")).Invoke(this);
       }
       public override string ToString() {
-          return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<Outcome, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<Outcome, string>, global::Microsoft.FSharp.Core.Unit, string, string, Outcome>("%+A")).Invoke(this);
+        return $"Outcome {{ Tag = {this.Tag} }}";
       }
       /// <summary>
       /// Orders outcomes first by tag and then, among exceptions, by ordinal comparison of the
