@@ -47,12 +47,10 @@ public sealed class WorkspaceInfo : IEquatable<WorkspaceInfo>, IStructuralEquata
     public DateTime SnapshotTimestamp => snapshotTimestamp;
 
     /// <summary>
-    /// %+A prints the record with its field names. It is used only for display and is not the JSON
-    /// shape.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<WorkspaceInfo, string>>(
-            new PrintfFormat<FSharpFunc<WorkspaceInfo, string>, Unit, string, string, WorkspaceInfo>("%+A")).Invoke(this);
+        $"WorkspaceInfo {{ Path = {this.Path}, ObjectCount = {this.ObjectCount}, ModuleCount = {this.ModuleCount}, NamespaceCount = {this.NamespaceCount}, SnapshotTimestamp = {this.SnapshotTimestamp} }}";
 
     public int CompareTo(WorkspaceInfo obj)
     {
@@ -171,8 +169,7 @@ public sealed class WorkspaceReloadInfo : IEquatable<WorkspaceReloadInfo>, IStru
     public FSharpOption<string> Error => error;
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<WorkspaceReloadInfo, string>>(
-            new PrintfFormat<FSharpFunc<WorkspaceReloadInfo, string>, Unit, string, string, WorkspaceReloadInfo>("%+A")).Invoke(this);
+        $"WorkspaceReloadInfo {{ ReloadId = {this.ReloadId}, State = {this.State}, Error = {this.Error} }}";
 
     public int CompareTo(WorkspaceReloadInfo obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
