@@ -56,9 +56,7 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
 
         public override string ToString()
         {
-            // "%+A" prints the record structurally, field by field, instead of just the type name.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ModuleFileEntry, string>>(
-                new PrintfFormat<FSharpFunc<ModuleFileEntry, string>, Unit, string, string, ModuleFileEntry>("%+A")).Invoke(this);
+            return $"ModuleFileEntry {{ VirtualPath = {this.VirtualPath}, PhysicalPath = {this.PhysicalPath}, Objects = {this.Objects} }}";
         }
 
         public int CompareTo(ModuleFileEntry obj)
@@ -198,8 +196,7 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ModuleFilesInfo, string>>(
-                new PrintfFormat<FSharpFunc<ModuleFilesInfo, string>, Unit, string, string, ModuleFilesInfo>("%+A")).Invoke(this);
+            return $"ModuleFilesInfo {{ ModuleId = {this.ModuleId}, ModuleName = {this.ModuleName}, FileCount = {this.FileCount}, Files = {this.Files} }}";
         }
 
         public int CompareTo(ModuleFilesInfo obj)
