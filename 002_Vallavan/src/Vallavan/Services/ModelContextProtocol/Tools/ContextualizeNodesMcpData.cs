@@ -59,8 +59,7 @@ public static class ContextualizeNodesMcpData
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(
-                new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+            return $"Request {{ NodeIds = {this.NodeIds}, Format = {this.Format}, ActualFormat = {this.ActualFormat} }}";
         }
 
         public int CompareTo(Request obj)
