@@ -90,10 +90,9 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       }
 
       /// <summary>
-      /// Uses F# structured formatting, so the output lists every field by name along with the
-      /// option wrappers.
+      /// Lists this object's members by name. The text is for reading, not for parsing.
       /// </summary>
-      public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Request, string>>(new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+      public override string ToString() => $"Request {{ Path = {this.Path}, Level = {this.Level}, IncludePrismPaths = {this.IncludePrismPaths}, Paging = {this.Paging} }}";
 
       public int CompareTo(Request obj) {
         if (this != null) {
@@ -323,7 +322,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
         ProceduralPrismPathUriValue = proceduralPrismPathUri;
       }
 
-      public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ResultItem, string>>(new PrintfFormat<FSharpFunc<ResultItem, string>, Unit, string, string, ResultItem>("%+A")).Invoke(this);
+      public override string ToString() => $"ResultItem {{ ProceduralNode = {this.ProceduralNode}, ProceduralPrismPathUri = {this.ProceduralPrismPathUri} }}";
 
       public int CompareTo(ResultItem obj) {
         if (this != null) {
