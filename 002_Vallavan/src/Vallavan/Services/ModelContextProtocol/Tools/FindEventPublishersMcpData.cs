@@ -84,8 +84,7 @@ public static partial class FindEventPublishersMcpData
         public FSharpOption<McpPagination.PageOptions> Paging => pagingValue;
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString(
-                new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+            $"Request {{ Path = {this.Path}, Level = {this.Level}, IncludePrismPaths = {this.IncludePrismPaths}, Paging = {this.Paging} }}";
 
         public int CompareTo(Request obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
@@ -194,8 +193,7 @@ public static partial class FindEventPublishersMcpData
         public FSharpOption<string> ProceduralPrismPathUri => proceduralPrismPathUriValue;
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString(
-                new PrintfFormat<FSharpFunc<ResultItem, string>, Unit, string, string, ResultItem>("%+A")).Invoke(this);
+            $"ResultItem {{ ProceduralNode = {this.ProceduralNode}, ProceduralPrismPathUri = {this.ProceduralPrismPathUri} }}";
 
         public int CompareTo(ResultItem obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
