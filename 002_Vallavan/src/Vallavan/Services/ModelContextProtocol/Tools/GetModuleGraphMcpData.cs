@@ -71,10 +71,7 @@ public static class GetModuleGraphMcpData
 
         public override string ToString()
         {
-            // Renders every field through F# structured printing, so output follows the option and
-            // union layouts.
-            return ExtraTopLevelOperators.PrintFormatToString(
-                new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+            return $"Request {{ Format = {this.Format}, Level = {this.Level}, ActualFormat = {this.ActualFormat}, ActualLevel = {this.ActualLevel} }}";
         }
 
         public int CompareTo(Request? obj)
