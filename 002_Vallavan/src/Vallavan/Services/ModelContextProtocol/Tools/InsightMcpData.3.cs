@@ -171,8 +171,7 @@ public static partial class InsightMcpData
 
         public override string ToString ()
         {
-            var format = new PrintfFormat<FSharpFunc<ItemPaths<Item>, string>, Unit, string, string, ItemPaths<Item>> ("%+A");
-            return ExtraTopLevelOperators.PrintFormatToString (format).Invoke (this);
+            return $"ItemPaths {{ Nodes = {this.Nodes}, Apply = {this.Apply} }}";
         }
     }
 }
