@@ -204,8 +204,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Request, string>>(
-                    new PrintfFormat<FSharpFunc<Request, string>, Unit, string, string, Request>("%+A")).Invoke(this);
+                return $"Request {{ NameRegex = {this.NameRegex}, Publisher = {this.Publisher}, Paging = {this.Paging} }}";
             }
 
             public int CompareTo(Request obj)
@@ -388,8 +387,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ModuleEntry, string>>(
-                    new PrintfFormat<FSharpFunc<ModuleEntry, string>, Unit, string, string, ModuleEntry>("%+A")).Invoke(this);
+                return $"ModuleEntry {{ ModuleId = {this.ModuleId}, Name = {this.Name}, Publisher = {this.Publisher}, Version = {this.Version}, ObjectCount = {this.ObjectCount}, DependencyCount = {this.DependencyCount}, DeclaredDependencyCount = {this.DeclaredDependencyCount}, Origin = {this.Origin}, SourceProvenance = {this.SourceProvenance} }}";
             }
 
             /// <summary>
@@ -502,8 +500,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ListModulesResult, string>>(
-                    new PrintfFormat<FSharpFunc<ListModulesResult, string>, Unit, string, string, ListModulesResult>("%+A")).Invoke(this);
+                return $"ListModulesResult {{ Pagination = {this.Pagination}, Modules = {this.Modules} }}";
             }
 
             public int CompareTo(ListModulesResult obj)
