@@ -87,9 +87,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 
             public override string ToString()
             {
-                // Prints through F#'s "%+A" structured formatter, showing field names and values.
-                // It is meant for logging and debugging, not for parsing.
-                return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Request, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Request, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Request>("%+A")).Invoke(this);
+                return $"Request {{ FilePath = {this.FilePath}, Position = {this.Position}, PositionKind = {this.PositionKind} }}";
             }
 
             public int CompareTo(global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Request? obj)
@@ -368,7 +366,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 
             public override string ToString()
             {
-                return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Result, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Result, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Result>("%+A")).Invoke(this);
+                return $"Result {{ PrismPathUri = {this.PrismPathUri} }}";
             }
 
             public int CompareTo(global::Vallavan.Services.ModelContextProtocol.Tools.LocationToPrismPathMcpData.Result? obj)
