@@ -78,12 +78,10 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
 			public FSharpOption<bool> IsMinimal => isMinimal;
 
 			/// <summary>
-			/// "%+A" prints every field in F# structured form, which is useful for logging but not
-			/// a stable format to parse.
+			/// Lists this object's members by name. The text is for reading, not for parsing.
 			/// </summary>
 			public override string ToString() =>
-				ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ResultItem, string>>(
-					new PrintfFormat<FSharpFunc<ResultItem, string>, Unit, string, string, ResultItem>("%+A")).Invoke(this);
+				$"ResultItem {{ NodeId = {this.NodeId}, Kind = {this.Kind}, Name = {this.Name}, Distance = {this.Distance}, PrismPath = {this.PrismPath}, IsMinimal = {this.IsMinimal} }}";
 
 			/// <summary>
 			/// A null argument returns 1, so every item sorts after null. Items are ordered by
