@@ -225,5 +225,5 @@ public sealed class SiteEnvironment: IEquatable<SiteEnvironment>, System.Collect
     [DebuggerNonUserCode]
     internal object __DebugDisplay() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SiteEnvironment, string>>(new PrintfFormat<FSharpFunc<SiteEnvironment, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
     /// <inheritdoc />
-    public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SiteEnvironment, string>>(new PrintfFormat<FSharpFunc<SiteEnvironment, string>, Unit, string, string, SiteEnvironment>("%+A")).Invoke(this);
+    public override string ToString() => $"SiteEnvironment {{ Tag = {this.Tag}, Home = {this.Home} }}";
 }
