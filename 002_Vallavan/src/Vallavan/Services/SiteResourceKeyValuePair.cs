@@ -57,5 +57,5 @@ public sealed class SiteResourceKeyValuePair {
         this.value = value;
     }
     /// <inheritdoc />
-    public override string ToString() => ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SiteResourceKeyValuePair, string>>(new PrintfFormat<FSharpFunc<SiteResourceKeyValuePair, string>, Unit, string, string, SiteResourceKeyValuePair>("%+A")).Invoke(this);
+    public override string ToString() => $"SiteResourceKeyValuePair {{ Key = {this.Key}, Value = {this.Value} }}";
 }
