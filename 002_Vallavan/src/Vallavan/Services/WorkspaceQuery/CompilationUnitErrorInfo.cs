@@ -43,15 +43,10 @@ public sealed class CompilationUnitErrorInfo : IEquatable<CompilationUnitErrorIn
     public string Message => errorMessage;
 
     /// <summary>
-    /// "%+A" prints the record with its fields named, including the internal ones, so renaming a
-    /// field changes this text.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            (PrintfFormat<FSharpFunc<CompilationUnitErrorInfo, string>, Unit, string, string>)(object)
-                new PrintfFormat<FSharpFunc<CompilationUnitErrorInfo, string>, Unit, string, string,
-                    CompilationUnitErrorInfo>(
-                    "%+A")).Invoke(this);
+        $"CompilationUnitErrorInfo {{ FilePath = {this.FilePath}, ModuleId = {this.ModuleId}, Message = {this.Message} }}";
 
     /// <summary>
     /// Order is path first, then module ID, then message compared ordinally; a null argument always
