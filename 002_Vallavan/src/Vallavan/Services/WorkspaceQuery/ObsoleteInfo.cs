@@ -32,15 +32,7 @@ public sealed class ObsoleteInfo : IEquatable<ObsoleteInfo>, IComparable<Obsolet
     }
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<
-                FSharpFunc<ObsoleteInfo, string>,
-                Unit,
-                string,
-                string,
-                ObsoleteInfo
-            >("%+A")
-        ).Invoke(this);
+        $"ObsoleteInfo {{ State = {this.State}, Reason = {this.Reason} }}";
 
     /// <summary>
     /// Orders by state first and compares reasons only when the states are equal; a null sorts
