@@ -180,9 +180,7 @@ public sealed class OutlineControlInfo
 
   public override string ToString()
   {
-    // "%+A" prints the record with its field names and nested values, including the option and
-    // list contents, so the text can grow long for controls with many overrides or moves.
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<OutlineControlInfo, string>, Unit, string, string, OutlineControlInfo>("%+A")).Invoke(this);
+    return $"OutlineControlInfo {{ Name = {this.Name}, ControlKind = {this.ControlKind}, SourceExpr = {this.SourceExpr}, RelatedPage = {this.RelatedPage}, Caption = {this.Caption}, Importance = {this.Importance}, Visible = {this.Visible}, ShowMandatory = {this.ShowMandatory}, Obsolete = {this.Obsolete}, PropertyOverrides = {this.PropertyOverrides}, Source = {this.Source}, ExtensionMoves = {this.ExtensionMoves} }}";
   }
 }
 
@@ -236,7 +234,7 @@ public sealed class OutlineQueryColumnInfo : IEquatable<OutlineQueryColumnInfo>,
 
   public override string ToString()
   {
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<OutlineQueryColumnInfo, string>, Unit, string, string, OutlineQueryColumnInfo>("%+A")).Invoke(this);
+    return $"OutlineQueryColumnInfo {{ Name = {this.Name}, SourceField = {this.SourceField}, Source = {this.Source} }}";
   }
 
   public int CompareTo(OutlineQueryColumnInfo obj)
@@ -473,7 +471,7 @@ public sealed class OutlineFieldGroupInfo : IEquatable<OutlineFieldGroupInfo>, I
 
   public override string ToString()
   {
-    return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<OutlineFieldGroupInfo, string>, Unit, string, string, OutlineFieldGroupInfo>("%+A")).Invoke(this);
+    return $"OutlineFieldGroupInfo {{ Name = {this.Name}, Fields = {this.Fields}, Source = {this.Source} }}";
   }
 
   public int CompareTo(OutlineFieldGroupInfo obj)
