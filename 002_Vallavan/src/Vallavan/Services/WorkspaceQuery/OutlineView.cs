@@ -20,12 +20,11 @@ namespace Vallavan.Services.WorkspaceQuery
   public sealed class OutlineProcInfo
   {
     /// <summary>
-    /// Prints every field with F# structural formatting, "%+A", so the text changes whenever a
-    /// field is added, renamed or reordered. Do not parse this output.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<OutlineProcInfo, string>>(new PrintfFormat<FSharpFunc<OutlineProcInfo, string>, Unit, string, string, OutlineProcInfo>("%+A")).Invoke(this);
+        return $"OutlineProcInfo {{ Name = {this.Name}, Scope = {this.Scope}, Parameters = {this.Parameters}, ReturnType = {this.ReturnType}, IsEventPublisher = {this.IsEventPublisher}, IsIntegrationEvent = {this.IsIntegrationEvent}, IsEventSubscriber = {this.IsEventSubscriber}, SubscriberOf = {this.SubscriberOf}, Obsolete = {this.Obsolete}, Attributes = {this.Attributes}, LocalVars = {this.LocalVars}, IsTrigger = {this.IsTrigger}, HasBody = {this.HasBody}, CyclomaticComplexity = {this.CyclomaticComplexity}, Loc = {this.Loc}, Source = {this.Source}, LocalKey = {this.LocalKey}, BodyRange = {this.BodyRange}, BodyMatches = {this.BodyMatches}, BodyFilterReport = {this.BodyFilterReport}, OverloadOrdinal = {this.OverloadOrdinal} }}";
     }
 
     /// <summary>
@@ -213,7 +212,7 @@ namespace Vallavan.Services.WorkspaceQuery
   {
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<OutlineEventInfo, string>>(new PrintfFormat<FSharpFunc<OutlineEventInfo, string>, Unit, string, string, OutlineEventInfo>("%+A")).Invoke(this);
+        return $"OutlineEventInfo {{ Name = {this.Name}, Scope = {this.Scope}, Parameters = {this.Parameters}, IsIntegrationEvent = {this.IsIntegrationEvent}, Attributes = {this.Attributes}, Source = {this.Source} }}";
     }
 
     /// <summary>
