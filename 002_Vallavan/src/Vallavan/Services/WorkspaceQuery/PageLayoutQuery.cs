@@ -631,8 +631,7 @@ namespace Vallavan.Services.WorkspaceQuery
             internal readonly FSharpList<FastTab> After => afterItems;
 
             public override string ToString() {
-                return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ContentScan, string>>(
-                    new PrintfFormat<FSharpFunc<ContentScan, string>, Unit, string, string, ContentScan>("%+A")).Invoke(this);
+                return $"ContentScan {{ Before = {this.Before}, Repeater = {this.Repeater}, After = {this.After} }}";
             }
 
             public int CompareTo(ContentScan obj) {
