@@ -41,19 +41,10 @@ public sealed class PaletteCompletion : IEquatable<PaletteCompletion>, IComparab
     }
 
     /// <summary>
-    /// Uses the F# "%+A" structured printer, so the text lists every field by name rather than the
-    /// type name.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<
-                FSharpFunc<PaletteCompletion, string>,
-                Unit,
-                string,
-                string,
-                PaletteCompletion
-            >("%+A")
-        ).Invoke(this);
+        $"PaletteCompletion {{ Group = {this.Group}, Token = {this.Token}, Description = {this.Description} }}";
 
     /// <summary>
     /// Orders by group, then token, then description; a null sorts before any instance and two
