@@ -19,10 +19,7 @@ public sealed partial class PaletteObjectHit
     }
     public override string ToString()
     {
-        // F# "%+A" structured printing, so ToString shows the node and score fields without a
-        // hand-written formatter.
-        var format = new PrintfFormat<FSharpFunc<PaletteObjectHit, string>, Unit, string, string, PaletteObjectHit>("%+A");
-        return ExtraTopLevelOperators.PrintFormatToString(format).Invoke(this);
+        return $"PaletteObjectHit {{ Node = {this.Node}, Score = {this.Score}, Object = {this.Object} }}";
     }
 }
 [Serializable]
