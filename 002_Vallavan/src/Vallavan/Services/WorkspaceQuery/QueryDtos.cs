@@ -43,10 +43,7 @@ namespace Vallavan.Services.WorkspaceQuery
 
         public override string ToString()
         {
-            // This renders the record with the F# "%+A" structured format, which includes field
-            // names.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FastTab, string>>(
-                new PrintfFormat<FSharpFunc<FastTab, string>, Unit, string, string, FastTab>("%+A")).Invoke(this);
+            return $"FastTab {{ Caption = {this.Caption}, Kind = {this.Kind}, Left = {this.Left}, Right = {this.Right}, Sizing = {this.Sizing} }}";
         }
 
         /// <summary>
@@ -252,10 +249,7 @@ namespace Vallavan.Services.WorkspaceQuery
 
         public override string ToString()
         {
-            // This renders the record with the F# "%+A" structured format. Any nested FullLayout
-            // is printed as part of the output.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FactBox, string>>(
-                new PrintfFormat<FSharpFunc<FactBox, string>, Unit, string, string, FactBox>("%+A")).Invoke(this);
+            return $"FactBox {{ Name = {this.Name}, Caption = {this.Caption}, Related = {this.Related}, Sizing = {this.Sizing}, Fields = {this.Fields}, IsCueGroup = {this.IsCueGroup}, FullLayout = {this.FullLayout} }}";
         }
 
         /// <summary>
