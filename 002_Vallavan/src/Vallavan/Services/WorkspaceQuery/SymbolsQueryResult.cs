@@ -57,14 +57,10 @@ public sealed class SymbolsQueryOptions {
     public bool IncludeExtensions => includeExtensionMethods;
 
     /// <summary>
-    /// "%+A" prints the Regex, the function and the index through their own text forms, so this
-    /// output is for reading and not for parsing.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            (PrintfFormat<FSharpFunc<SymbolsQueryOptions, string>, Unit, string, string>)(object)
-                new PrintfFormat<FSharpFunc<SymbolsQueryOptions, string>, Unit, string, string, SymbolsQueryOptions>(
-                    "%+A")).Invoke(this);
+        $"SymbolsQueryOptions {{ Symbols = {this.Symbols}, Query = {this.Query}, Kinds = {this.Kinds}, ObjectScope = {this.ObjectScope}, IncludeExtensions = {this.IncludeExtensions} }}";
 }
 
 /// <summary>
@@ -120,8 +116,5 @@ public sealed class SymbolsQueryResult {
     /// contents.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            (PrintfFormat<FSharpFunc<SymbolsQueryResult, string>, Unit, string, string>)(object)
-                new PrintfFormat<FSharpFunc<SymbolsQueryResult, string>, Unit, string, string, SymbolsQueryResult>(
-                    "%+A")).Invoke(this);
+        $"SymbolsQueryResult {{ Object = {this.Object}, Kind = {this.Kind}, Name = {this.Name}, Path = {this.Path}, Member = {this.Member} }}";
 }
