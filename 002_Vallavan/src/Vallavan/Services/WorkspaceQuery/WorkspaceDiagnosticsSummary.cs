@@ -80,11 +80,7 @@ public sealed class WorkspaceDiagnosticsSummary : IEquatable<WorkspaceDiagnostic
     public bool HasPossibleRuntimePackageIssues => this.unresolvedModuleList.Length > 0 && this.packageDiscoveries > 0;
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            (PrintfFormat<FSharpFunc<WorkspaceDiagnosticsSummary, string>, Unit, string, string>)(object)
-                new PrintfFormat<FSharpFunc<WorkspaceDiagnosticsSummary, string>, Unit, string, string,
-                    WorkspaceDiagnosticsSummary>(
-                    "%+A")).Invoke(this);
+        $"WorkspaceDiagnosticsSummary {{ CompilationUnitErrorCount = {this.CompilationUnitErrorCount}, UnresolvedModules = {this.UnresolvedModules}, RuntimePackageDiscoveryCount = {this.RuntimePackageDiscoveryCount}, HasCodeGraphTranslationIssues = {this.HasCodeGraphTranslationIssues}, NestedProjectAdvisories = {this.NestedProjectAdvisories}, UnresolvedModuleCount = {this.UnresolvedModuleCount}, NestedProjectCount = {this.NestedProjectCount}, HasNestedProjectIssues = {this.HasNestedProjectIssues}, HasDiagnosticIssues = {this.HasDiagnosticIssues}, HasPossibleRuntimePackageIssues = {this.HasPossibleRuntimePackageIssues} }}";
 
     public int CompareTo(WorkspaceDiagnosticsSummary obj) {
         if (obj is null) {
