@@ -52,8 +52,7 @@ namespace Vallavan.Services.WorkspaceQuery
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ActionNode, string>>(
-                new PrintfFormat<FSharpFunc<ActionNode, string>, Unit, string, string, ActionNode>("%+A")).Invoke(this);
+            return $"ActionNode.{this.GetType().Name}";
         }
 
         private static int Mix(int hash, int value)
@@ -298,8 +297,7 @@ namespace Vallavan.Services.WorkspaceQuery
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ActionGroup, string>>(
-                new PrintfFormat<FSharpFunc<ActionGroup, string>, Unit, string, string, ActionGroup>("%+A")).Invoke(this);
+            return $"ActionGroup {{ AreaName = {this.AreaName}, Items = {this.Items} }}";
         }
 
         private static int Mix(int hash, int value)
