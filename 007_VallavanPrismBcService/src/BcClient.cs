@@ -31,12 +31,11 @@ internal abstract partial class StringResponse : global::System.IEquatable<globa
 	}
 
 	/// <summary>
-	/// %+A prints the case name and its payload by reflection. This is why each case keeps its
-	/// members reachable through DynamicDependency.
+	/// Lists this object's members by name. The text is for reading, not for parsing.
 	/// </summary>
 	public override string ToString()
 	{
-		return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Prism.BcService.BcServiceClient.StringResponse, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Prism.BcService.BcServiceClient.StringResponse, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Vallavan.Prism.BcService.BcServiceClient.StringResponse>("%+A")).Invoke(this);
+		return $"StringResponse.{this.GetType().Name}";
 	}
 
 	/// <summary>
