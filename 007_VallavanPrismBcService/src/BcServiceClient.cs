@@ -371,8 +371,7 @@ namespace Vallavan.Prism.BcService
 
             public override string ToString()
             {
-                return ExtraTopLevelOperators.PrintFormatToString(
-                    new PrintfFormat<FSharpFunc<AuthorizedClientResponse, string>, Unit, string, string, AuthorizedClientResponse>("%+A")).Invoke(this);
+                return $"AuthorizedClientResponse.{this.GetType().Name}";
             }
         }
     }
