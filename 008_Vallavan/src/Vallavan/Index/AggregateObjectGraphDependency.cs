@@ -43,10 +43,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<AggregateObjectGraphDependency, string>>(
-          new PrintfFormat<FSharpFunc<AggregateObjectGraphDependency, string>, Unit, string, string, AggregateObjectGraphDependency>("%+A")
-        )
-        .Invoke(this);
+        return $"AggregateObjectGraphDependency {{ Node = {this.Node}, Kinds = {this.Kinds} }}";
     }
   }
 }
