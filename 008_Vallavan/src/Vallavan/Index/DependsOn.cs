@@ -28,10 +28,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<DependsOn, string>>(
-          new PrintfFormat<FSharpFunc<DependsOn, string>, Unit, string, string, DependsOn>("%+A")
-        )
-        .Invoke(this);
+        return $"DependsOn {{ Tag = {this.Tag} }}";
     }
     public int CompareTo(DependsOn obj)
     {
