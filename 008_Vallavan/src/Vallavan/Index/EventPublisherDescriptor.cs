@@ -59,15 +59,14 @@ public abstract class EventPublisherDescriptor : IEquatable<EventPublisherDescri
     public int Tag => _tag;
 
     /// <summary>
-    /// Debugger text uses the same F# structured %A formatting as ToString.
+    /// Debugger text uses F# structured %A formatting.
     /// </summary>
     internal object __DebugDisplay() =>
         ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<EventPublisherDescriptor, string>>(
             new PrintfFormat<FSharpFunc<EventPublisherDescriptor, string>, Unit, string, string, EventPublisherDescriptor>("%+0.8A")).Invoke(this);
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<EventPublisherDescriptor, string>>(
-            new PrintfFormat<FSharpFunc<EventPublisherDescriptor, string>, Unit, string, string, EventPublisherDescriptor>("%+A")).Invoke(this);
+        $"EventPublisherDescriptor.{this.GetType().Name}";
 
     /// <summary>
     /// Tags of different kinds are compared by subtraction. Tags lie in 0..5, so this cannot
