@@ -39,10 +39,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FieldDependency, string>>(
-          new PrintfFormat<FSharpFunc<FieldDependency, string>, Unit, string, string, FieldDependency>("%+A")
-        )
-        .Invoke(this);
+        return $"FieldDependency {{ DependencyType = {this.DependencyType}, Field = {this.Field} }}";
     }
     /// <summary>
     /// Ordinal ignore-case match; two nulls count as a match.
