@@ -69,7 +69,7 @@ namespace Vallavan.Index
 
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectGraphNode, string>>(new PrintfFormat<FSharpFunc<ObjectGraphNode, string>, Unit, string, string, ObjectGraphNode>("%+A")).Invoke(this);
+        return $"ObjectGraphNode.{this.GetType().Name} {{ Symbol = {this.Symbol} }}";
     }
     public string DebuggerDisplay
     {
@@ -394,7 +394,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ResolutionRepeatKey, string>>(new PrintfFormat<FSharpFunc<ResolutionRepeatKey, string>, Unit, string, string, ResolutionRepeatKey>("%+A")).Invoke(this);
+        return $"ResolutionRepeatKey {{ Start = {this.Start}, UsageStart = {this.UsageStart}, UsageName = {this.UsageName} }}";
     }
     internal bool Equals(ResolutionRepeatKey other)
     {
