@@ -75,12 +75,10 @@ public abstract class ObjectDependencyResult
             new PrintfFormat<FSharpFunc<ObjectDependencyResult, string>, Unit, string, string>("%+0.8A")).Invoke(this);
 
     /// <summary>
-    /// Uses F# structured formatting, so the output follows the case and field layout F# printing
-    /// finds on this type rather than any hand-written text.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<ObjectDependencyResult, string>, Unit, string, string>("%+A")).Invoke(this);
+        $"ObjectDependencyResult.{this.GetType().Name}";
 
     /// <summary>
     /// Tag 0. Pairs the dependency with an optional field name.
