@@ -51,10 +51,7 @@ namespace Vallavan.Index
     }
     public override string ToString()
     {
-      return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectGraphDependency, string>>(
-          new PrintfFormat<FSharpFunc<ObjectGraphDependency, string>, Unit, string, string, ObjectGraphDependency>("%+A")
-        )
-        .Invoke(this);
+        return $"ObjectGraphDependency {{ Node = {this.Node}, Field = {this.Field}, Kind = {this.Kind} }}";
     }
   }
 }
