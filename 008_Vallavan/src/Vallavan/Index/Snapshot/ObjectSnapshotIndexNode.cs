@@ -360,13 +360,10 @@ public sealed class ObjectSnapshotIndexNode<TModuleMemberIndexNode>
 	}
 
 	/// <summary>
-	/// Formats the whole snapshot with the F# "%+A" printer, which walks all member collections, so
-	/// the output can be large for big objects.
+	/// Lists this object's members by name. The text is for reading, not for parsing.
 	/// </summary>
 	public override string ToString() =>
-		ExtraTopLevelOperators.PrintFormatToString(
-			new PrintfFormat<FSharpFunc<ObjectSnapshotIndexNode<TModuleMemberIndexNode>, string>, Unit, string, string, ObjectSnapshotIndexNode<TModuleMemberIndexNode>>("%+A"))
-			.Invoke(this);
+		$"ObjectSnapshotIndexNode {{ ModuleId = {this.ModuleId}, Id = {this.Id}, Name = {this.Name}, Path = {this.Path} }}";
 
 	/// <summary>
 	/// Answers only from the field modification map, so the result depends on the key comparer that
