@@ -91,11 +91,10 @@ namespace Vallavan.Index.Snapshot {
     }
 
     /// <summary>
-    /// Uses structural "%+A" formatting, so the text includes the nested source object and context
-    /// and can be long for large objects.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() {
-      return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Options<TContext>, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<Options<TContext>, string>, Unit, string, string, Options<TContext>>("%+A")).Invoke(this);
+        return $"Options {{ SourceObject = {this.SourceObject}, IncludeSystemFields = {this.IncludeSystemFields}, Context = {this.Context}, ContextBuilder = {this.ContextBuilder} }}";
     }
   }
 
