@@ -202,11 +202,7 @@ public sealed class VirtualAreaContextBuilder<T>
 
     public override string ToString()
     {
-        // The "%+A" format prints this object with F# structural formatting, the same way as the
-        // other ToString overrides here.
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<VirtualAreaContextBuilder<T>, string>>(
-            new PrintfFormat<FSharpFunc<VirtualAreaContextBuilder<T>, string>, Unit, string, string, VirtualAreaContextBuilder<T>>(
-                "%+A")).Invoke(this);
+        return $"VirtualAreaContextBuilder {{ ControlArea = {this.ControlArea}, ActionArea = {this.ActionArea} }}";
     }
 }
 #nullable restore
