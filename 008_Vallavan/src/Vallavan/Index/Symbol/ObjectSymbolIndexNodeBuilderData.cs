@@ -437,13 +437,10 @@ public sealed class ObjectSymbolIndexNodeBuilderData
     }
 
     /// <summary>
-    /// Uses F# structured formatting. %+A also lists non-public members, so the output can be long
-    /// for objects with many symbols.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectSymbolIndexNodeBuilderData, string>>(
-            new PrintfFormat<FSharpFunc<ObjectSymbolIndexNodeBuilderData, string>, Unit, string, string, ObjectSymbolIndexNodeBuilderData>("%+A"))
-        .Invoke(this);
+        $"ObjectSymbolIndexNodeBuilderData {{ PropertyMap = {this.PropertyMap}, IsTableTypeTemporary = {this.IsTableTypeTemporary}, ObsoleteState = {this.ObsoleteState}, CodeunitSubtype = {this.CodeunitSubtype}, TriggerMap = {this.TriggerMap}, FieldMap = {this.FieldMap}, ModifyFieldMap = {this.ModifyFieldMap}, FieldsByIndex = {this.FieldsByIndex}, FirstField = {this.FirstField}, KeyMap = {this.KeyMap}, FirstKey = {this.FirstKey}, FieldGroupMap = {this.FieldGroupMap}, EnumValueMap = {this.EnumValueMap}, DotNetTypeMap = {this.DotNetTypeMap}, ProcedureMap = {this.ProcedureMap}, EventMap = {this.EventMap}, PageControlMap = {this.PageControlMap}, ModifyControlMap = {this.ModifyControlMap}, PageActionMap = {this.PageActionMap}, ModifyActionMap = {this.ModifyActionMap}, PageViewMap = {this.PageViewMap}, ModifyPageViewMap = {this.ModifyPageViewMap}, AnalysisViewMap = {this.AnalysisViewMap}, ModifyAnalysisViewMap = {this.ModifyAnalysisViewMap}, ReportDataItemMap = {this.ReportDataItemMap}, ModifyReportDataItemMap = {this.ModifyReportDataItemMap}, ReportColumnMap = {this.ReportColumnMap}, QueryDataItemMap = {this.QueryDataItemMap}, QueryColumnMap = {this.QueryColumnMap}, QueryFilterMap = {this.QueryFilterMap}, XmlPortTableElementMap = {this.XmlPortTableElementMap}, XmlPortTextElementMap = {this.XmlPortTextElementMap}, XmlPortTextAttributeMap = {this.XmlPortTextAttributeMap}, XmlPortFieldElementMap = {this.XmlPortFieldElementMap}, XmlPortFieldAttributeMap = {this.XmlPortFieldAttributeMap}, ProtectedVariableMap = {this.ProtectedVariableMap}, RequestPage = {this.RequestPage} }}";
 
     /// <summary>
     /// Produces the read-only form of this builder. Every name-keyed map is copied into a frozen
