@@ -510,10 +510,7 @@ namespace Vallavan.Index.Symbol
 
         public override string ToString()
         {
-            // Formats with the F# "%+A" structured printer, so the text lists every field,
-            // including non-public ones, and nested maps and options. On an instance with many
-            // populated maps the output can get long, so it suits debugging better than display.
-            return PrintFormatToString(new PrintfFormat<FSharpFunc<ObjectSymbolIndexNodeData, string>, Unit, string, string, ObjectSymbolIndexNodeData>("%+A")).Invoke(this);
+            return $"ObjectSymbolIndexNodeData {{ PropertyMap = {this.PropertyMap}, IsTableTypeTemporary = {this.IsTableTypeTemporary}, ObsoleteState = {this.ObsoleteState}, CodeunitSubtype = {this.CodeunitSubtype}, TriggerMap = {this.TriggerMap}, FieldMap = {this.FieldMap}, ModifyFieldMap = {this.ModifyFieldMap}, FieldsByIndex = {this.FieldsByIndex}, KeyMap = {this.KeyMap}, PrimaryKeyFields = {this.PrimaryKeyFields}, FieldGroupMap = {this.FieldGroupMap}, EnumValueMap = {this.EnumValueMap}, DotNetTypeMap = {this.DotNetTypeMap}, ProcedureMap = {this.ProcedureMap}, EventMap = {this.EventMap}, PageControlMap = {this.PageControlMap}, ModifyControlMap = {this.ModifyControlMap}, PageActionMap = {this.PageActionMap}, ModifyActionMap = {this.ModifyActionMap}, PageViewMap = {this.PageViewMap}, ModifyPageViewMap = {this.ModifyPageViewMap}, AnalysisViewMap = {this.AnalysisViewMap}, ModifyAnalysisViewMap = {this.ModifyAnalysisViewMap}, ReportDataItemMap = {this.ReportDataItemMap}, ModifyReportDataItemMap = {this.ModifyReportDataItemMap}, ReportColumnMap = {this.ReportColumnMap}, QueryDataItemMap = {this.QueryDataItemMap}, QueryColumnMap = {this.QueryColumnMap}, QueryFilterMap = {this.QueryFilterMap}, XmlPortTableElementMap = {this.XmlPortTableElementMap}, XmlPortTextElementMap = {this.XmlPortTextElementMap}, XmlPortTextAttributeMap = {this.XmlPortTextAttributeMap}, XmlPortFieldElementMap = {this.XmlPortFieldElementMap}, XmlPortFieldAttributeMap = {this.XmlPortFieldAttributeMap}, ProtectedVariableMap = {this.ProtectedVariableMap}, RequestPage = {this.RequestPage}, DeclarationRanges = {this.DeclarationRanges}, DeclarationSymbolIdsByLocalKey = {this.DeclarationSymbolIdsByLocalKey} }}";
         }
     }
 }
