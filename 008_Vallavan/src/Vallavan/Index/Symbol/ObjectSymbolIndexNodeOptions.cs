@@ -164,12 +164,11 @@ namespace Vallavan.Index.Symbol
         }
 
         /// <summary>
-        /// Prints every field with its name through F# structured formatting, which is useful in
-        /// debugging but allocates and reflects on each call.
+        /// Lists this object's members by name. The text is for reading, not for parsing.
         /// </summary>
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ObjectSymbolIndexNodeOptions, string>, Unit, string, string, ObjectSymbolIndexNodeOptions>("%+A")).Invoke(this);
+            return $"ObjectSymbolIndexNodeOptions {{ ModuleId = {this.ModuleId}, Namespace = {this.Namespace}, NamespaceName = {this.NamespaceName}, NameRef = {this.NameRef}, QualifiedNameRef = {this.QualifiedNameRef}, Name = {this.Name}, Id = {this.Id}, BaseObjectRef = {this.BaseObjectRef}, Path = {this.Path}, ParseError = {this.ParseError}, ParseException = {this.ParseException} }}";
         }
     }
 }
