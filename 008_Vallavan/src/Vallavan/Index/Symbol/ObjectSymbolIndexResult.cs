@@ -46,7 +46,7 @@ namespace Vallavan.Index.Symbol
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<ObjectSymbolIndexResult, string>, Unit, string, string, ObjectSymbolIndexResult>("%+A")).Invoke(this);
+            return $"ObjectSymbolIndexResult {{ IndexNodes = {this.IndexNodes}, UsesDotNetType = {this.UsesDotNetType} }}";
         }
 
         public int GetHashCode(IEqualityComparer comp)
