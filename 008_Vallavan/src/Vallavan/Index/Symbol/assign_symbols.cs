@@ -131,11 +131,7 @@ public sealed class WorkspaceLoadOptions
 
     public override string ToString()
     {
-        // The "%+A" format renders the options with F# structural formatting; any callback fields
-        // appear only as function values.
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<WorkspaceLoadOptions, string>>(
-            new PrintfFormat<FSharpFunc<WorkspaceLoadOptions, string>, Unit, string, string, WorkspaceLoadOptions>(
-                "%+A")).Invoke(this);
+        return $"WorkspaceLoadOptions {{ DiscoveryOptions = {this.DiscoveryOptions}, PackageCache = {this.PackageCache}, Parser = {this.Parser}, PinScope = {this.PinScope}, OnObject = {this.OnObject}, DeclarationIndexer = {this.DeclarationIndexer}, PackageCachePathResolution = {this.PackageCachePathResolution}, Logger = {this.Logger}, OnDiscoveryCompleted = {this.OnDiscoveryCompleted}, OnScanCompleted = {this.OnScanCompleted} }}";
     }
 }
 
@@ -183,9 +179,7 @@ public sealed class WorkspaceLoadResult
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<WorkspaceLoadResult, string>>(
-            new PrintfFormat<FSharpFunc<WorkspaceLoadResult, string>, Unit, string, string, WorkspaceLoadResult>(
-                "%+A")).Invoke(this);
+        return $"WorkspaceLoadResult {{ Index = {this.Index}, Discovery = {this.Discovery}, Scan = {this.Scan} }}";
     }
 }
 #nullable restore
