@@ -144,8 +144,7 @@ namespace Vallavan.Workspace
             }
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SerEndPointInfo, string>>(
-                    new PrintfFormat<FSharpFunc<SerEndPointInfo, string>, Unit, string, string, SerEndPointInfo>("%+A")).Invoke(this);
+                $"SerEndPointInfo {{ SslEnabled = {this.SslEnabled}, Port = {this.Port} }}";
 
             public int CompareTo(SerEndPointInfo obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
@@ -261,8 +260,7 @@ namespace Vallavan.Workspace
             }
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SerServiceInfo, string>>(
-                    new PrintfFormat<FSharpFunc<SerServiceInfo, string>, Unit, string, string, SerServiceInfo>("%+A")).Invoke(this);
+                $"SerServiceInfo {{ Type = {this.Type}, Url = {this.Url}, Authentication = {this.Authentication}, ODataServices = {this.ODataServices}, DeveloperServices = {this.DeveloperServices} }}";
 
             public int CompareTo(SerServiceInfo obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
@@ -380,8 +378,7 @@ namespace Vallavan.Workspace
             }
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<SerAlFolderConfig, string>>(
-                    new PrintfFormat<FSharpFunc<SerAlFolderConfig, string>, Unit, string, string, SerAlFolderConfig>("%+A")).Invoke(this);
+                $"SerAlFolderConfig {{ DownloadMethod = {this.DownloadMethod}, ServiceInfo = {this.ServiceInfo} }}";
 
             public int CompareTo(SerAlFolderConfig obj) => CompareTo(obj, LanguagePrimitives.GenericComparer);
 
