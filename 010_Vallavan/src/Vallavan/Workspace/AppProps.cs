@@ -29,9 +29,7 @@ public readonly struct AppPropertySource : IEquatable<AppPropertySource>, IStruc
     public int Tag => _tag;
 
     public override string ToString() {
-        // Text form uses the F# "%+A" structured format, giving the case name.
-        return ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<AppPropertySource, string>, Unit, string, string, AppPropertySource>("%+A")).Invoke(this);
+        return $"AppPropertySource {{ Tag = {this.Tag} }}";
     }
 
     public int CompareTo(AppPropertySource obj) {
@@ -114,8 +112,7 @@ public sealed class DirectoryAppProps : IEquatable<DirectoryAppProps>, IStructur
     public AppPropertyMap<JsonElement> Properties => propertyMap;
 
     public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<DirectoryAppProps, string>, Unit, string, string, DirectoryAppProps>("%+A")).Invoke(this);
+        return $"DirectoryAppProps {{ Variables = {this.Variables}, Properties = {this.Properties} }}";
     }
 
     public int GetHashCode(IEqualityComparer comp) {
