@@ -42,9 +42,7 @@ namespace Vallavan.Workspace
         }
 
         public override string ToString() {
-            // The %+A format prints the record structurally, with field names, rather than the
-            // type name.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<InitialPackageDirectoryOptions, string>>((PrintfFormat<FSharpFunc<InitialPackageDirectoryOptions, string>, Unit, string, string>)(object)new PrintfFormat<FSharpFunc<InitialPackageDirectoryOptions, string>, Unit, string, string, InitialPackageDirectoryOptions>("%+A")).Invoke(this);
+            return $"InitialPackageDirectoryOptions {{ CacheProvider = {this.CacheProvider}, Subpath = {this.Subpath}, Module = {this.Module}, Logger = {this.Logger} }}";
         }
         /// <summary>
         /// Combines field hashes in reverse declaration order. Each step shifts the running value
@@ -154,7 +152,7 @@ namespace Vallavan.Workspace
     }
 
         public override string ToString() {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<InitialPackageOptions, string>>((PrintfFormat<FSharpFunc<InitialPackageOptions, string>, Unit, string, string>)(object)new PrintfFormat<FSharpFunc<InitialPackageOptions, string>, Unit, string, string, InitialPackageOptions>("%+A")).Invoke(this);
+            return $"InitialPackageOptions {{ CacheProvider = {this.CacheProvider}, PackageAccessor = {this.PackageAccessor}, Subpath = {this.Subpath}, Module = {this.Module}, Signature = {this.Signature}, Logger = {this.Logger} }}";
         }
         /// <summary>
         /// Same mixing scheme as the directory options, over six fields in reverse declaration
