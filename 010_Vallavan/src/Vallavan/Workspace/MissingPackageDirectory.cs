@@ -49,10 +49,7 @@ namespace Vallavan.Workspace
 
         public override string ToString()
         {
-            // "%+A" prints the record in F# structural form with field names, so the text follows
-            // the field values rather than a fixed layout.
-            var format = new PrintfFormat<FSharpFunc<MissingPackageDirectory, string>, Unit, string, string, MissingPackageDirectory>("%+A");
-            return ExtraTopLevelOperators.PrintFormatToString(format).Invoke(this);
+            return $"MissingPackageDirectory {{ ModuleDir = {this.ModuleDir}, Setting = {this.Setting}, Path = {this.Path}, SettingValue = {this.SettingValue} }}";
         }
 
         public int CompareTo(MissingPackageDirectory obj)
