@@ -524,9 +524,7 @@ public sealed partial class Module : IEquatable<Module>, IStructuralEquatable
 
   public override string ToString()
   {
-    // %+A prints every field with its name, nested records and sets included, so the output grows
-    // with the dependency, range and locale sets.
-    return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Module, string>>(new PrintfFormat<FSharpFunc<Module, string>, Unit, string, string, Module>("%+A")).Invoke(this);
+    return $"Module {{ Id = {this.Id}, Name = {this.Name}, Publisher = {this.Publisher}, Version = {this.Version} }}";
   }
 
   public int GetHashCode(IEqualityComparer comp)
