@@ -54,10 +54,7 @@ namespace Vallavan.Workspace
 
         public override string ToString()
         {
-            // Formatted with "%+A", so the text shows the case name and its fields rather than the
-            // type name.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectLookupAction, string>>(
-                new PrintfFormat<FSharpFunc<ObjectLookupAction, string>, Unit, string, string, ObjectLookupAction>("%+A")).Invoke(this);
+            return $"ObjectLookupAction.{this.GetType().Name}";
         }
 
         internal class MetadataCase : ObjectLookupAction
