@@ -44,9 +44,7 @@ namespace Vallavan.Workspace
 
         public override string ToString()
         {
-            // Formatted with "%+A", which prints each field by name.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ObjectLookupResult, string>>(
-                new PrintfFormat<FSharpFunc<ObjectLookupResult, string>, Unit, string, string, ObjectLookupResult>("%+A")).Invoke(this);
+            return $"ObjectLookupResult {{ ModuleId = {this.ModuleId}, ObjectInfo = {this.ObjectInfo}, Body = {this.Body}, SourceCode = {this.SourceCode} }}";
         }
     }
 }
