@@ -254,11 +254,10 @@ using Vallavan.FileSystem;
             }
 
             /// <summary>
-            /// "%+A" prints every field of the record, including the logger and progress function.
+            /// Lists this object's members by name. The text is for reading, not for parsing.
             /// </summary>
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<StagedCommitOptions, string>>(
-                    new PrintfFormat<FSharpFunc<StagedCommitOptions, string>, Unit, string, string, StagedCommitOptions>("%+A")).Invoke(this);
+                $"StagedCommitOptions {{ PrismVersion = {this.PrismVersion}, ParentPhysicalDir = {this.ParentPhysicalDir}, FinalLeafName = {this.FinalLeafName}, PackageFileLength = {this.PackageFileLength}, PackageFileLastWrite = {this.PackageFileLastWrite}, PackageFileSignature = {this.PackageFileSignature}, EntryCount = {this.EntryCount}, Manifest = {this.Manifest}, Progress = {this.Progress}, Logger = {this.Logger} }}";
         }
 
         /// <summary>
