@@ -53,9 +53,7 @@ namespace Vallavan.Workspace
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators
-                .PrintFormatToString(new PrintfFormat<FSharpFunc<WorkspaceId, string>, Unit, string, string, WorkspaceId>("%+A"))
-                .Invoke(this);
+            return $"WorkspaceId {{ Item = {this.Item}, Value = {this.Value} }}";
         }
 
         /// <summary>
