@@ -867,8 +867,7 @@ namespace Vallavan.PrismCmd
             public int Tag => this is Scan ? 1 : 0;
 
             public override string ToString() =>
-                ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PortMode, string>>(
-                    new PrintfFormat<FSharpFunc<PortMode, string>, Unit, string, string, PortMode>("%+A")).Invoke(this);
+                $"PortMode.{this.GetType().Name}";
 
             public int CompareTo(PortMode obj)
             {
