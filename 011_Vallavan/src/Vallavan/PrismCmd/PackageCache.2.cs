@@ -356,11 +356,10 @@ namespace Vallavan.PrismCmd {
         startedUtcValue = startedUtc;
       }
       /// <summary>
-      /// Formats the record with F#'s %+A layout, which lists every field by name.
+      /// Lists this object's members by name. The text is for reading, not for parsing.
       /// </summary>
       public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString(
-          new PrintfFormat<FSharpFunc<PinOwnerJson, string>, Unit, string, string, PinOwnerJson>("%+A")).Invoke(this);
+        return $"PinOwnerJson {{ Scope = {this.Scope}, Summary = {this.Summary}, Host = {this.Host}, Process = {this.Process}, ProcessId = {this.ProcessId}, Port = {this.Port}, Workspace = {this.Workspace}, Mode = {this.Mode}, StartedUtc = {this.StartedUtc} }}";
       }
       public int GetHashCode(IEqualityComparer comp) {
         return PackageCache.ComputePinOwnerHash(comp, this, null);
