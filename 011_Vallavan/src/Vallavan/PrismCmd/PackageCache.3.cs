@@ -483,8 +483,7 @@ namespace Vallavan.PrismCmd
       }
 
       public override string ToString () =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PackageCache.CommitJson, string>>(
-          new PrintfFormat<FSharpFunc<PackageCache.CommitJson, string>, Unit, string, string, PackageCache.CommitJson>("%+A")).Invoke(this);
+        $"CommitJson {{ PrismVersion = {this.PrismVersion}, Timestamp = {this.Timestamp}, PackageFileLastWrite = {this.PackageFileLastWrite}, PackageFileLength = {this.PackageFileLength}, EntryCount = {this.EntryCount}, Signature = {this.Signature} }}";
 
       public int CompareTo (PackageCache.CommitJson obj)
       {
