@@ -90,12 +90,10 @@ public static partial class PackageCache {
         }
 
         /// <summary>
-        /// Renders every field through F#'s "%+A" structured formatter, so the text follows the
-        /// record's field layout rather than any hand-written format.
+        /// Lists this object's members by name. The text is for reading, not for parsing.
         /// </summary>
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ClearResultJson, string>>(
-                new PrintfFormat<FSharpFunc<ClearResultJson, string>, Unit, string, string, ClearResultJson>("%+A")).Invoke(this);
+            $"ClearResultJson {{ OutputVersion = {this.OutputVersion}, CachePath = {this.CachePath}, IsDefaultCachePath = {this.IsDefaultCachePath}, DryRun = {this.DryRun}, SelectedCount = {this.SelectedCount}, RemovedCount = {this.RemovedCount}, SkippedCount = {this.SkippedCount}, FailedCount = {this.FailedCount}, ReclaimedBytes = {this.ReclaimedBytes}, Packages = {this.Packages} }}";
 
         /// <summary>
         /// Delegates to the shared record hash helper; the comparer decides how the nested package
@@ -192,8 +190,7 @@ public static partial class PackageCache {
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ClearedPackageJson, string>>(
-                new PrintfFormat<FSharpFunc<ClearedPackageJson, string>, Unit, string, string, ClearedPackageJson>("%+A")).Invoke(this);
+            $"ClearedPackageJson {{ CacheKey = {this.CacheKey}, Publisher = {this.Publisher}, Name = {this.Name}, Version = {this.Version}, Outcome = {this.Outcome}, SizeInBytes = {this.SizeInBytes}, PinOwners = {this.PinOwners}, Error = {this.Error} }}";
 
         public int GetHashCode(IEqualityComparer comp) => ComputeClearedPackageHash(comp, this, null);
 
