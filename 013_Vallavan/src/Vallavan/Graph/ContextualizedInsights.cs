@@ -58,7 +58,7 @@ namespace Vallavan.Graph
         /// Formats the value as a human-readable string.
         /// </summary>
         public override string ToString() =>
-          global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<global::Vallavan.Graph.ContextualizedInsights, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Graph.ContextualizedInsights, string>, global::Microsoft.FSharp.Core.Unit, string, string, global::Vallavan.Graph.ContextualizedInsights>("%+A")).Invoke(this);
+            $"ContextualizedInsights {{ PropagatedInsights = {this.PropagatedInsights}, Forest = {this.Forest} }}";
 
         /// <summary>
         /// Returns the hash code for the instance.
