@@ -190,8 +190,7 @@ public readonly struct GraphNodePair : IEquatable<GraphNodePair>, IStructuralEqu
     public GraphNode Child { [DebuggerNonUserCode] get { return this.child; } }
 
     public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<GraphNodePair, string>>(
-            new PrintfFormat<FSharpFunc<GraphNodePair, string>, Unit, string, string, GraphNodePair>("%+A")).Invoke(this);
+        return $"GraphNodePair {{ Parent = {this.Parent}, Child = {this.Child} }}";
     }
 
     public int CompareTo(GraphNodePair obj) {
