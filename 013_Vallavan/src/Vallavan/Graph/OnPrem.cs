@@ -38,9 +38,7 @@ namespace Vallavan.Graph
 
         public override string ToString()
         {
-            // The "%+A" format prints the record structurally, showing its public properties.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<OnPremProcedureUsage, string>>(
-                new PrintfFormat<FSharpFunc<OnPremProcedureUsage, string>, Unit, string, string, OnPremProcedureUsage>("%+A")).Invoke(this);
+            return $"OnPremProcedureUsage {{ Declaration = {this.Declaration}, Usage = {this.Usage}, IsObjectScope = {this.IsObjectScope} }}";
         }
 
         public int CompareTo(OnPremProcedureUsage obj)
@@ -186,8 +184,7 @@ namespace Vallavan.Graph
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<RimdInsightQuery, string>>(
-                new PrintfFormat<FSharpFunc<RimdInsightQuery, string>, Unit, string, string, RimdInsightQuery>("%+A")).Invoke(this);
+            return $"RimdInsightQuery {{ TableName = {this.TableName}, TableModule = {this.TableModule}, Operations = {this.Operations}, NodeSelector = {this.NodeSelector}, HasTableFilter = {this.HasTableFilter} }}";
         }
 
         public int CompareTo(RimdInsightQuery obj)
