@@ -37,7 +37,7 @@ public sealed class FlowNode: IEquatable<FlowNode>, IStructuralEquatable, ICompa
 }
   public override string ToString()
   {
-    return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<FlowNode, string>>((PrintfFormat<FSharpFunc<FlowNode, string>, Unit, string, string>) new PrintfFormat<FSharpFunc<FlowNode, string>, Unit, string, string, FlowNode>("%+A")).Invoke(this);
+    return $"FlowNode {{ Id = {this.Id}, Depth = {this.Depth} }}";
   }
   /// <summary>
   /// Orders by id first and uses depth only to break ties, e.g. (3, 9) sorts before (4, 0), and (4,
