@@ -406,8 +406,7 @@ public static partial class ProceduralModelInsights
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString(
-                new PrintfFormat<FSharpFunc<PropagatedInsight, string>, Unit, string, string, PropagatedInsight>("%+A")).Invoke(this);
+            return $"PropagatedInsight {{ Node = {this.Node}, Insight = {this.Insight} }}";
         }
 
         public int CompareTo(PropagatedInsight obj)
