@@ -168,16 +168,14 @@ public abstract class ProceduralGraphServerMessage : IEquatable<ProceduralGraphS
 
 	/// <summary>
 	/// The debugger display uses the F# "%+0.8A" format, which caps the printed depth and width, so
-	/// large node sets or lists stay readable in the watch window. ToString uses the unbounded
-	/// "%+A" and can be long for big payloads.
+	/// large node sets or lists stay readable in the watch window.
 	/// </summary>
 	internal object __DebugDisplay() =>
 		Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<ProceduralGraphServerMessage, string>>(
 			new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<ProceduralGraphServerMessage, string>, Microsoft.FSharp.Core.Unit, string, string, ProceduralGraphServerMessage>("%+0.8A")).Invoke(this);
 
 	public override string ToString() =>
-		Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<ProceduralGraphServerMessage, string>>(
-			new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<ProceduralGraphServerMessage, string>, Microsoft.FSharp.Core.Unit, string, string, ProceduralGraphServerMessage>("%+A")).Invoke(this);
+		$"ProceduralGraphServerMessage.{this.GetType().Name}";
 
 	/// <summary>
 	/// The trailing null is passed the same way as in both Equals calls. Keep the three calls in
