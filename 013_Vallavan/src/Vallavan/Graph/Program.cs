@@ -67,10 +67,7 @@ namespace Vallavan.Graph
 
         public override string ToString()
         {
-            // Prints through the F# "%+A" format, so the output is the structured case layout with
-            // its field values.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<InsightQuery, string>>(
-                new PrintfFormat<FSharpFunc<InsightQuery, string>, Unit, string, string, InsightQuery>("%+A")).Invoke(this);
+            return $"InsightQuery.{this.GetType().Name} {{ StartNode = {this.StartNode}, SearchDirection = {this.SearchDirection}, InsightKind = {this.InsightKind} }}";
         }
 
         public int CompareTo(InsightQuery obj)
