@@ -67,8 +67,7 @@ public static class TurtleUtils
         }
 
         public override string ToString() =>
-            ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Options, string>>(
-                new PrintfFormat<FSharpFunc<Options, string>, Unit, string, string, Options>("%+A")).Invoke(this);
+            $"Options {{ DetailingOptions = {this.DetailingOptions}, SymbolIndex = {this.SymbolIndex}, OutputPath = {this.OutputPath}, IsStreamAsync = {this.IsStreamAsync}, Counter = {this.Counter}, MaxDegreeOfLoadParallelism = {this.MaxDegreeOfLoadParallelism}, MaxDegreeOfTranslateParallelism = {this.MaxDegreeOfTranslateParallelism}, SaveMetricsToOutputPath = {this.SaveMetricsToOutputPath}, SuperEdgeMaterialization = {this.SuperEdgeMaterialization}, Progress = {this.Progress}, CancellationToken = {this.CancellationToken}, Logger = {this.Logger} }}";
         public int GetHashCode(IEqualityComparer comp)
         {
             if (this is null) return 0;
