@@ -33,9 +33,7 @@ public sealed class KnownQuery : IEquatable<KnownQuery>, IStructuralEquatable, I
 
     public override string ToString()
     {
-        // %+A prints every field by name, including internal ones.
-        var format = new PrintfFormat<FSharpFunc<KnownQuery, string>, Unit, string, string, KnownQuery>("%+A");
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<KnownQuery, string>>(format).Invoke(this);
+        return $"KnownQuery {{ FileName = {this.FileName}, Sparql = {this.Sparql}, RequiresFlowDetail = {this.RequiresFlowDetail} }}";
     }
 
     public int CompareTo(KnownQuery obj) => CompareWith(obj, LanguagePrimitives.GenericComparer);
