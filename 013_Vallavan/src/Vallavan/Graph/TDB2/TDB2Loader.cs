@@ -113,9 +113,7 @@ public static partial class TDB2Loader
 
         public override string ToString()
         {
-            // Uses F# structured formatting with %+A, which prints every field including the
-            // logger and progress instances.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<TDB2Loader.Options, string>>(new PrintfFormat<FSharpFunc<TDB2Loader.Options, string>, Unit, string, string, TDB2Loader.Options>("%+A")).Invoke(this);
+            return $"Options {{ TriplesDataPath = {this.TriplesDataPath}, JavaExe = {this.JavaExe}, JavaRuntimeSettings = {this.JavaRuntimeSettings}, GraphServerPath = {this.GraphServerPath}, AppDataPath = {this.AppDataPath}, Logger = {this.Logger}, Progress = {this.Progress} }}";
         }
 
         /// <summary>
