@@ -238,7 +238,7 @@ public abstract class IdNameFilterError : IComparable, IComparable<IdNameFilterE
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<IdNameFilterError, string>>(new global::Microsoft.FSharp.Core.PrintfFormat<FSharpFunc<IdNameFilterError, string>, Unit, string, string, IdNameFilterError>("%+A")).Invoke(this);
+        return $"IdNameFilterError.{this.GetType().Name} {{ ValidationError = {this.ValidationError} }}";
     }
 
 
