@@ -26,8 +26,7 @@ namespace Vallavan.Syntax
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<BusinessEventAnnotation, string>>(
-                new PrintfFormat<FSharpFunc<BusinessEventAnnotation, string>, Unit, string, string, BusinessEventAnnotation>("%+A")).Invoke(this);
+            return $"BusinessEventAnnotation {{ IncludeSender = {this.IncludeSender}, Isolated = {this.Isolated} }}";
         }
 
         /// <summary>
