@@ -54,10 +54,10 @@ public partial class ModuleSearchFilter : IEquatable<ModuleSearchFilter>, System
 		ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ModuleSearchFilter, string>>(new PrintfFormat<FSharpFunc<ModuleSearchFilter, string>, Unit, string, string, string>("%+0.8A")).Invoke(this);
 
 	/// <summary>
-	/// Prints the case and its fields in F# "%+A" layout, which callers should not parse.
+	/// Lists this object's members by name. The text is for reading, not for parsing.
 	/// </summary>
 	public override string ToString() =>
-		ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ModuleSearchFilter, string>>(new PrintfFormat<FSharpFunc<ModuleSearchFilter, string>, Unit, string, string, ModuleSearchFilter>("%+A")).Invoke(this);
+		$"ModuleSearchFilter {{ Tag = {this.Tag} }}";
 
 	/// <summary>
 	/// Hashing is delegated with the supplied comparer so it stays consistent with
