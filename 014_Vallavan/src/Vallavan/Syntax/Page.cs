@@ -201,9 +201,7 @@ public abstract class AnalysisViewChange
 
     public override string ToString()
     {
-        // Unlike the debugger display, "%+A" sets no depth limit, so ToString prints the whole
-        // nested tree and can be long for large layouts.
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<AnalysisViewChange, string>>(new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<AnalysisViewChange, string>, Microsoft.FSharp.Core.Unit, string, string, AnalysisViewChange>("%+A")).Invoke(this);
+        return $"AnalysisViewChange.{this.GetType().Name}";
     }
 
     /// <summary>
@@ -303,6 +301,6 @@ public readonly struct PageExtensionLayout
 
     public override string ToString()
     {
-        return Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString<Microsoft.FSharp.Core.FSharpFunc<PageExtensionLayout, string>>(new Microsoft.FSharp.Core.PrintfFormat<Microsoft.FSharp.Core.FSharpFunc<PageExtensionLayout, string>, Microsoft.FSharp.Core.Unit, string, string, PageExtensionLayout>("%+A")).Invoke(this);
+        return $"PageExtensionLayout {{ Item = {this.Item} }}";
     }
 }
