@@ -42,10 +42,7 @@ namespace Vallavan.Syntax
 
         public override string ToString()
         {
-            // "%+A" prints the record through F# structured formatting with field names, so the
-            // text follows the fields' declaration order and their F# rendering of options.
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ExternalBusinessEventAnnotation, string>>(
-                new PrintfFormat<FSharpFunc<ExternalBusinessEventAnnotation, string>, Unit, string, string, ExternalBusinessEventAnnotation>("%+A")).Invoke(this);
+            return $"ExternalBusinessEventAnnotation {{ Name = {this.Name}, DisplayName = {this.DisplayName}, Description = {this.Description}, Category = {this.Category}, Version = {this.Version} }}";
         }
 
         public int CompareTo(ExternalBusinessEventAnnotation obj)
@@ -171,8 +168,7 @@ namespace Vallavan.Syntax
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<IntegrationEventAnnotation, string>>(
-                new PrintfFormat<FSharpFunc<IntegrationEventAnnotation, string>, Unit, string, string, IntegrationEventAnnotation>("%+A")).Invoke(this);
+            return $"IntegrationEventAnnotation {{ IncludeSender = {this.IncludeSender}, GlobalVarAccess = {this.GlobalVarAccess}, Isolated = {this.Isolated} }}";
         }
 
         /// <summary>
@@ -296,8 +292,7 @@ namespace Vallavan.Syntax
 
         public override string ToString()
         {
-            return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<InternalEventAnnotation, string>>(
-                new PrintfFormat<FSharpFunc<InternalEventAnnotation, string>, Unit, string, string, InternalEventAnnotation>("%+A")).Invoke(this);
+            return $"InternalEventAnnotation {{ IncludeSender = {this.IncludeSender}, Isolated = {this.Isolated} }}";
         }
 
         /// <summary>
