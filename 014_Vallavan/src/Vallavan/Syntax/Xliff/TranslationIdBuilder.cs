@@ -156,8 +156,7 @@ public readonly struct XliffSource :
     }
 
     public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<XliffSource, string>, Unit, string, string, XliffSource>("%+A")).Invoke(this);
+        return $"XliffSource {{ Text = {this.Text} }}";
     }
 
     public int CompareTo(XliffSource obj) {
@@ -228,8 +227,7 @@ public readonly struct XliffTarget :
     }
 
     public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<XliffTarget, string>, Unit, string, string, XliffTarget>("%+A")).Invoke(this);
+        return $"XliffTarget {{ Text = {this.Text}, State = {this.State}, StateQualifier = {this.StateQualifier}, ResName = {this.ResName} }}";
     }
 
     private int CompareWith(XliffTarget other, IComparer comp) {
