@@ -40,8 +40,7 @@ public readonly struct TranslationNodeSourceId : IEquatable<TranslationNodeSourc
     }
 
     public override string ToString() {
-        return ExtraTopLevelOperators.PrintFormatToString(
-            new PrintfFormat<FSharpFunc<TranslationNodeSourceId, string>, Unit, string, string, TranslationNodeSourceId>("%+A")).Invoke(this);
+        return $"TranslationNodeSourceId {{ Kind = {this.Kind}, Name = {this.Name}, CanonicalName = {this.CanonicalName}, Hashed = {this.Hashed}, TranslationKey = {this.TranslationKey}, DebugTranslationKey = {this.DebugTranslationKey}, TryObjectReference = {this.TryObjectReference} }}";
     }
 
     /// <summary>
