@@ -460,9 +460,7 @@ namespace Vallavan.Syntax
 
             public override string ToString()
             {
-                // Formats through F# structured printing, so the text shows the case name rather
-                // than the number.
-                return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.PrintFormatToString(new global::Microsoft.FSharp.Core.PrintfFormat<global::Microsoft.FSharp.Core.FSharpFunc<tokenId, string>, global::Microsoft.FSharp.Core.Unit, string, string, tokenId>("%+A")).Invoke(this);
+                return $"tokenId {{ Tag = {this.Tag} }}";
             }
 
             /// <summary>
