@@ -50,8 +50,7 @@ internal class Msg<T> : IEquatable<Msg<T>>, IStructuralEquatable {
 	internal int Tag => this.tag;
 
 	public override string ToString() {
-		return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Msg<T>, string>>(
-			new PrintfFormat<FSharpFunc<Msg<T>, string>, Unit, string, string, Msg<T>>("%+A")).Invoke(this);
+		return $"Msg {{ Tag = {this.Tag} }}";
 	}
 
 	/// <summary>
