@@ -37,9 +37,7 @@ public sealed class PrettyTextBuilderOptions
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<PrettyTextBuilderOptions, string>>(
-                new PrintfFormat<FSharpFunc<PrettyTextBuilderOptions, string>, Unit, string, string, PrettyTextBuilderOptions>("%+A"))
-            .Invoke(this);
+        return $"PrettyTextBuilderOptions {{ IndentationLevel = {this.IndentationLevel}, StartLevel = {this.StartLevel} }}";
     }
 
     /// <summary>
