@@ -30,8 +30,7 @@ public sealed class ProcessShutdownKind : IEquatable<ProcessShutdownKind>, IStru
     public int Tag => tag;
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ProcessShutdownKind, string>>(
-            new PrintfFormat<FSharpFunc<ProcessShutdownKind, string>, Unit, string, string, ProcessShutdownKind>("%+A")).Invoke(this);
+        $"ProcessShutdownKind {{ Tag = {this.Tag} }}";
 
     public int CompareTo(ProcessShutdownKind obj)
     {
@@ -84,8 +83,7 @@ public sealed class ProcessToken : IEquatable<ProcessToken>, IStructuralEquatabl
     public CancellationTokenSource Cancellation => cancellation;
 
     public override string ToString() =>
-        ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<ProcessToken, string>>(
-            new PrintfFormat<FSharpFunc<ProcessToken, string>, Unit, string, string, ProcessToken>("%+A")).Invoke(this);
+        $"ProcessToken {{ ProcessId = {this.ProcessId}, Completion = {this.Completion}, Cancellation = {this.Cancellation} }}";
 
     /// <summary>
     /// Delay defers the work, so nothing is signalled to the process until the returned async is
