@@ -59,12 +59,11 @@ public sealed class WindowInfo : IEquatable<WindowInfo>, IStructuralEquatable, I
     }
 
     /// <summary>
-    /// "%+A" prints the record with field names through FSharp.Core formatting; the output is for
-    /// reading, not for parsing back.
+    /// Lists this object's members by name. The text is for reading, not for parsing.
     /// </summary>
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<WindowInfo, string>, Unit, string, string, WindowInfo>("%+A")).Invoke(this);
+        return $"WindowInfo {{ Title = {this.Title}, Type = {this.Type}, Width = {this.Width}, Height = {this.Height}, IsActive = {this.IsActive}, State = {this.State} }}";
     }
 
     /// <summary>
@@ -279,7 +278,7 @@ public sealed class WindowsResult : IEquatable<WindowsResult>, IStructuralEquata
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<WindowsResult, string>, Unit, string, string, WindowsResult>("%+A")).Invoke(this);
+        return $"WindowsResult {{ ProcessId = {this.ProcessId}, Windows = {this.Windows} }}";
     }
 
     public int CompareTo(WindowsResult obj)
@@ -453,7 +452,7 @@ public sealed class BindingFailure : IEquatable<BindingFailure>, IStructuralEqua
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<BindingFailure, string>, Unit, string, string, BindingFailure>("%+A")).Invoke(this);
+        return $"BindingFailure {{ Message = {this.Message}, Count = {this.Count} }}";
     }
 
     public int CompareTo(BindingFailure obj)
@@ -623,7 +622,7 @@ public sealed class BindingFailuresResult : IEquatable<BindingFailuresResult>, I
 
     public override string ToString()
     {
-        return ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<BindingFailuresResult, string>, Unit, string, string, BindingFailuresResult>("%+A")).Invoke(this);
+        return $"BindingFailuresResult {{ ErrorCount = {this.ErrorCount}, Failures = {this.Failures} }}";
     }
 
     public int CompareTo(BindingFailuresResult obj)
