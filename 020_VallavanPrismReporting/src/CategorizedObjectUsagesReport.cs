@@ -333,7 +333,7 @@ namespace Vallavan.Prism.Reporting
 			[DebuggerNonUserCode]
 			public override string ToString()
 			{
-				return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<CategorizedObjectUsagesReport.Options, string>>(new PrintfFormat<FSharpFunc<CategorizedObjectUsagesReport.Options, string>, Unit, string, string, CategorizedObjectUsagesReport.Options>("%+A")).Invoke(this);
+				return $"Options {{ FileName = {this.FileName}, Symbols = {this.Symbols}, Progress = {this.Progress} }}";
 			}
 
 			public int GetHashCode(IEqualityComparer comp)
