@@ -131,7 +131,7 @@ public static partial class DeclarationUsagesReport
         public IProgress<ProgressInfo> Progress => this.ProgressSink;
 
         /// <inheritdoc />
-        public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<Options, String>, Unit, String, String, Options>("%+A")).Invoke(this);
+        public override string ToString() => $"Options {{ Symbols = {this.Symbols}, Writer = {this.Writer}, Header = {this.Header}, SuspendResume = {this.SuspendResume}, Progress = {this.Progress} }}";
     }
 
     /// <summary>Provides options for the delimited text report.</summary>
@@ -179,7 +179,7 @@ public static partial class DeclarationUsagesReport
         public IProgress<ProgressInfo> Progress => this.ProgressTarget;
 
         /// <inheritdoc />
-        public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<CsvOptions, String>, Unit, String, String, CsvOptions>("%+A")).Invoke(this);
+        public override string ToString() => $"CsvOptions {{ FileName = {this.FileName}, ProfileName = {this.ProfileName}, WorkspaceSource = {this.WorkspaceSource}, Symbols = {this.Symbols}, SuspendResume = {this.SuspendResume}, Progress = {this.Progress} }}";
     }
 
     /// <summary>Provides options for the Microsoft Excel workbook report.</summary>
@@ -227,7 +227,7 @@ public static partial class DeclarationUsagesReport
         public IProgress<ProgressInfo> Progress => this.ProgressTarget;
 
         /// <inheritdoc />
-        public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<XmlOptions, String>, Unit, String, String, XmlOptions>("%+A")).Invoke(this);
+        public override string ToString() => $"XmlOptions {{ FileName = {this.FileName}, ProfileName = {this.ProfileName}, WorkspaceSource = {this.WorkspaceSource}, Symbols = {this.Symbols}, SuspendResume = {this.SuspendResume}, Progress = {this.Progress} }}";
     }
 
     /// <summary>
