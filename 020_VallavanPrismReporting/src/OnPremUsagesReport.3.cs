@@ -38,9 +38,7 @@ namespace Vallavan.Prism.Reporting {
 			}
 
 			public override string ToString () {
-				// Formats with %+A, which prints the record's fields by name. That includes the
-				// logger, the service and the callbacks.
-				return ExtraTopLevelOperators.PrintFormatToString<FSharpFunc<Options, string>>(new PrintfFormat<FSharpFunc<Options, string>, Unit, string, string, Options>("%+A")).Invoke(this);
+				return $"Options {{ Logger = {this.Logger}, Service = {this.Service}, Symbols = {this.Symbols}, OpenStream = {this.OpenStream}, SuspendResume = {this.SuspendResume}, Progress = {this.Progress} }}";
 			}
 
 		}
