@@ -183,10 +183,7 @@ namespace Vallavan.Semantics
 
         public override string ToString()
         {
-            // "%+A" prints the structured form of the node, including its Identifier and Content,
-            // together with private members.
-            var format = new PrintfFormat<FSharpFunc<PageControlNode, string>, Unit, string, string, PageControlNode>("%+A");
-            return ExtraTopLevelOperators.PrintFormatToString(format).Invoke(this);
+            return $"PageControlNode {{ Identifier = {this.Identifier}, Content = {this.Content} }}";
         }
     }
 }
