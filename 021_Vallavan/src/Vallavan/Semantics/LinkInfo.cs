@@ -29,10 +29,9 @@ namespace Vallavan.Semantics
 		public FSharpValueOption<bool> IsSkipped { get; }
 		public FSharpValueOption<string> Source { get; }
 		/// <summary>
-		/// Formats with the F# "%+A" printer, so the text lists every property, including ValueNone
-		/// options, rather than the struct type name.
+		/// Lists this object's members by name. The text is for reading, not for parsing.
 		/// </summary>
-		public override string ToString() => ExtraTopLevelOperators.PrintFormatToString(new PrintfFormat<FSharpFunc<LinkInfo, string>, Unit, string, string, LinkInfo>("%+A")).Invoke(this);
+		public override string ToString() => $"LinkInfo {{ Object = {this.Object}, Local = {this.Local}, Resolution = {this.Resolution}, View = {this.View}, ShowInBaseObject = {this.ShowInBaseObject}, ShownIn = {this.ShownIn}, LineNo = {this.LineNo}, IsSkipped = {this.IsSkipped}, Source = {this.Source} }}";
 		/// <summary>
 		/// Builds a link with only the object, the localized link and an optional source set;
 		/// resolution is empty, view is Current and line, shown-in and skipped are ValueNone.
