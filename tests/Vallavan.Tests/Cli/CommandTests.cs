@@ -143,6 +143,24 @@ public sealed class CommandTests : IDisposable
     }
 
     [Fact]
+    public async Task Play_points_the_package_cache_root_at_the_recorded_cache_folder()
+    {
+        var app = Directory.CreateDirectory(Path.Join(folder, "App")).FullName;
+        File.WriteAllText(Path.Join(app, "app.json"), """{ "id": "11111111-1111-1111-1111-111111111111", "name": "App", "publisher": "Me", "version": "1.0.0.0" }""");
+        var package = Directory.CreateDirectory(Path.Join(folder, "cache", "packages", "Me_Base_1.0.0.0.app")).FullName;
+        File.WriteAllText(Path.Join(package, "NavxManifest.xml"), """<Package xmlns="http://schemas.microsoft.com/navx/2015/manifest"><App Id="22222222-2222-2222-2222-222222222222" Name="Base" Publisher="Me" Version="1.0.0.0" /></Package>""");
+        var recording = Path.Join(folder, "app.prismrec");
+        Assert.Equal(0, (await Run("record", app, "--output", recording, "--package-cache", Path.Join(folder, "cache"))).Exit);
+
+        var played = Path.Join(folder, "played");
+        var result = await Vallavan.Workspace.Recorder.WorkspacePlayer.playAsync(recording, played, CancellationToken.None);
+
+        // The cache root play hands on holds the recorded entries, as the readme says.
+        var cacheRoot = Vallavan.Workspace.Recorder.WorkspacePlayer.CombinePath(Path.Join(played, "prism-PackageCache"), result.PackageCacheRoot);
+        Assert.True(File.Exists(Path.Join(cacheRoot, "packages", "Me_Base_1.0.0.0.app", "NavxManifest.xml")), cacheRoot);
+    }
+
+    [Fact]
     public async Task Mcp_schema_is_refused_without_a_licence_and_below_the_check_dumps_tools_and_resources()
     {
         var output = Path.Join(folder, "schema.json");
