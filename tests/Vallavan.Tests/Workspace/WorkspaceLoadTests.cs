@@ -90,4 +90,25 @@ public class WorkspaceLoadTests
             Directory.Delete(root, true);
         }
     }
+
+    [Fact]
+    public async Task AnAppJsonWithANullFlagStillFindsItsObjects()
+    {
+        string root = Directory.CreateTempSubdirectory("load-").FullName;
+        try
+        {
+            string app = Path.Combine(root, "ws");
+            WriteApp(app, "11111111-0000-0000-0000-000000000003", "Core");
+            // A flag left empty (JSON null) rather than set to true or false.
+            File.WriteAllText(Path.Combine(app, "app.json"), """{ "id": "11111111-0000-0000-0000-000000000003", "name": "Core", "publisher": "Me", "version": "1.0.0.0", "showMyCode": null }""");
+
+            WorkspaceSymbolIndex index = await LoadAsync(app, root);
+
+            Assert.Equal("Core", index.Object(Assert.Single(index.ObjectSymbols)).Name);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
 }
