@@ -118,7 +118,7 @@ namespace Vallavan.Prism.BcService
         {
           try
           {
-            byte[] bytes = Typex_IFileProvider.__n5dcbe7bb60521ad204ea64cb(provider, FilePath.New(IdentityCacheFileName));
+            byte[] bytes = Typex_IFileProvider.ReadAllBytes(provider, FilePath.New(IdentityCacheFileName));
             // The file is encrypted with DPAPI for the current Windows user, so only that user on
             // this machine can decrypt it. Any other account's attempt throws and ends in the
             // catch below.
@@ -165,7 +165,7 @@ namespace Vallavan.Prism.BcService
           FilePath cacheFN = FilePath.New(string.Concat(IdentityCacheFileName, ".", Path.GetRandomFileName()));
           str = JsonSerializer.Serialize<IDictionary<string, SerIdentifier>>(toSerialize, jsonSerializerOptions);
           byte[] toWrite = ProtectedData.Protect(Encoding.UTF8.GetBytes(str), null, DataProtectionScope.CurrentUser);
-          Typex_IFileProvider.__na61b7efaa2795cbd6f9f5484(provider, cacheFN, toWrite);
+          Typex_IFileProvider.WriteAllBytes(provider, cacheFN, toWrite);
           // The move must come after the write completes. Reversing or merging these steps would
           // expose a partially written file under the real name.
           provider.Move(FileName.FromFileName(cacheFN.Name), FilePath.New(IdentityCacheFileName));

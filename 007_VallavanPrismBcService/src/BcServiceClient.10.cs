@@ -326,7 +326,7 @@ namespace Vallavan.Prism.BcService
                 // package never sits under its final name; SaveAndMove is handed both names and
                 // the destination stream.
                 FileName item = FileName.FromFileName(fileName + ".download");
-                var destinationStream = FSIFileProvider.__n7d26ffa4ff560e32f177ed44(fileProvider, item);
+                var destinationStream = FSIFileProvider.OpenOverwrite(fileProvider, item);
                 MControl.FSharpAsync<MFSharp.Unit> item2;
                 // The copy takes the token captured by GetStreamStep, so cancelling the
                 // surrounding async also stops a long transfer part-way.

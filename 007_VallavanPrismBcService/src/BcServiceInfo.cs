@@ -2590,8 +2590,8 @@ public static partial class BcServiceInfo
                 // The container is always built from the first path segment. "rest" is passed to
                 // the helper when that segment ends with "rest", and "dev" is passed otherwise.
                 var container = GetSegment(segments, 1).EndsWith("rest")
-                    ? Typex_String.__n54b14bd578dfb3225e7df4e5(GetSegment(segments, 1), "rest")
-                    : Typex_String.__n54b14bd578dfb3225e7df4e5(GetSegment(segments, 1), "dev");
+                    ? Typex_String.WithoutSuffix(GetSegment(segments, 1), "rest")
+                    : Typex_String.WithoutSuffix(GetSegment(segments, 1), "dev");
                 var defaults = CosmoAlpacaServiceInfo.Default;
                 // A missing tenant is stored as "". makeUrl turns an empty CosmoAlpaca tenant into
                 // "default" when it builds URLs.

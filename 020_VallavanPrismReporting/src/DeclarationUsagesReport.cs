@@ -108,7 +108,7 @@ namespace Vallavan.Prism.Reporting {
 
       // RecursionControlModule.NoAl and SystemFields.None limit the fold to this object's own
       // nodes, without system fields. The empty sequence is the starting value.
-      return Folder.Folder.__n6a8a7cdb876f765266b2f9f5<NodePath, DeclarationReferences>(
+      return Folder.Folder.FoldAlObject<NodePath, DeclarationReferences>(
         no,
         root,
         NodePathContextBuilder.enm(builderOptions),

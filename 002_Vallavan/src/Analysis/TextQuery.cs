@@ -231,7 +231,7 @@ namespace Telemetry
                             {
                                 scope.Dispose();
                             }
-                            Typex_ILogger.__n53029882100f748671efe218(this.@this.options.ell, exception, "{descriptor:l} pipeline failed", new object[] { descriptor });
+                            Typex_ILogger.LogErrorSafely(this.@this.options.ell, exception, "{descriptor:l} pipeline failed", new object[] { descriptor });
                             // Rethrowing through ExceptionDispatchInfo keeps the original stack
                             // trace, so the awaiting caller sees the failure after subscribers
                             // have already been given OnError.

@@ -55,7 +55,7 @@ namespace Telemetry
         /// </summary>
         internal static async Task<Tuple<FSharpList<OutlineTree>, FSharpOption<string>>> applyBodyFilterFilteringAsync(SearchObjectOutlineTool tool, int objectSymbol, FSharpList<CompiledClause> compiledClauses, FSharpList<CompiledClause> clausesWithBody, FSharpList<OutlineTree> filteredTrees, CancellationToken ct)
         {
-            ObjectLookupResult objectLookupResult = await FSharpAsync.StartAsTask<ObjectLookupResult>(Typex_WorkspaceSymbolIndex.__n0b4b47c9e71c7e5cb3625168(tool.symbols, objectSymbol), null, FSharpOption<CancellationToken>.Some(ct));
+            ObjectLookupResult objectLookupResult = await FSharpAsync.StartAsTask<ObjectLookupResult>(Typex_WorkspaceSymbolIndex.LookupObjectWithSourceAsync(tool.symbols, objectSymbol), null, FSharpOption<CancellationToken>.Some(ct));
             FSharpValueOption<SourceFileInfo> sourceCode = objectLookupResult.SourceCode;
             // Tag 1 is the ValueSome case; without source text nothing can be scanned, so the
             // outline is returned with an explanatory outcome instead of failing.

@@ -22,9 +22,9 @@ internal static partial class PaletteData
     static PaletteData()
     {
         ObjectTypes = ListModule.OfArray(Enum.GetValues<ObjectType>());
-        CommandNames = ListModule.Map(FSharpFunc<ObjectType, string>.FromConverter(Typex_ObjectType.__n71623bf4e655cf3d56d47d9d), ObjectTypes);
+        CommandNames = ListModule.Map(FSharpFunc<ObjectType, string>.FromConverter(Typex_ObjectType.CanonicalName), ObjectTypes);
         // Every type by its lower-case keyword, then the short forms people type.
-        ObjectTypeNames = ListModule.OfSeq(ObjectTypes.Select(type => T(Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(type).ToLowerInvariant(), type))
+        ObjectTypeNames = ListModule.OfSeq(ObjectTypes.Select(type => T(Typex_ObjectType.CanonicalName(type).ToLowerInvariant(), type))
             .Concat([T("cu", ObjectType.Codeunit), T("tableext", ObjectType.TableExtension), T("pageext", ObjectType.PageExtension),
                 T("reportext", ObjectType.ReportExtension), T("enumext", ObjectType.EnumExtension), T("permset", ObjectType.PermissionSet)]));
         // One letter is a type only in front of an id: t18, p21, cu80 is already a word.
@@ -87,7 +87,7 @@ internal static partial class PaletteData
             G("element", "Elements", PaletteMemberKind.Element)]);
         // The kind checkboxes: every object type by its keyword, then every member-kind word.
         Completions = ListModule.OfSeq(ObjectTypes
-            .Select(type => new PaletteCompletion(PaletteCompletionGroup.ObjectKinds, Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(type).ToLowerInvariant(), Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(type)))
+            .Select(type => new PaletteCompletion(PaletteCompletionGroup.ObjectKinds, Typex_ObjectType.CanonicalName(type).ToLowerInvariant(), Typex_ObjectType.CanonicalName(type)))
             .Concat(MemberKindGroups.Select(group => new PaletteCompletion(PaletteCompletionGroup.MemberKinds, group.Item1, group.Item2))));
         MemberEntries = ListModule.OfArray([new Tuple<string, PaletteMemberKind, string>("publisher", PaletteMemberKind.EventPublisher, "Event publishers"),
             new Tuple<string, PaletteMemberKind, string>("subscriber", PaletteMemberKind.EventSubscriber, "Event subscribers")]);

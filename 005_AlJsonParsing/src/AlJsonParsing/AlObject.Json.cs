@@ -135,7 +135,7 @@ internal static partial class ParserClosures
                     // location is taken from the JSON string.
                     string value = current.Value.GetString();
                     global::Vallavan.Syntax.ObjectType specificType = global::Vallavan.Syntax.ObjectType.PermissionSet;
-                    global::Vallavan.Syntax.Identifier targetName = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+                    global::Vallavan.Syntax.Identifier targetName = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                     targetObject = global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference>.NewValueSome(new global::Vallavan.Syntax.ObjectReference(specificType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create(targetName)))));
                     continue;
                 }
@@ -225,7 +225,7 @@ internal static partial class ParserClosures
                     // instead of adding to it.
                     global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.SymbolReference.MethodChoice> source = @this.ParseMethods(current.Value);
                     IEnumerable<global::Vallavan.SymbolReference.MethodChoice> enumerable = source;
-                    procedures = global::Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(global::Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
+                    procedures = global::Vallavan.Syntax.Extensions.ToProcedureDeclarationSequence(global::Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
                 }
                 else if (global::System.String.Equals("Events", name, global::System.StringComparison.OrdinalIgnoreCase))
                 {
@@ -233,7 +233,7 @@ internal static partial class ParserClosures
                     // repeated Events key replaces the earlier result.
                     global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.SymbolReference.MethodChoice> source = @this.ParseEvents(current.Value);
                     IEnumerable<global::Vallavan.SymbolReference.MethodChoice> enumerable = source;
-                    events = global::Vallavan.Syntax.Extensions.__n0a20e494dd2cf6e8842ffd4e(global::Vallavan.SymbolReference.MethodChoice.SelectEvents(enumerable));
+                    events = global::Vallavan.Syntax.Extensions.ToEventDeclarationSequence(global::Vallavan.SymbolReference.MethodChoice.SelectEvents(enumerable));
                 }
                 else
                 {
@@ -329,7 +329,7 @@ internal static partial class ParserClosures
             // Names from ImplementedInterfaces are always treated as interfaces. Each is a
             // one-part name with a zero position, since a plain string carries no location.
             global::Vallavan.Syntax.ObjectType specificType = global::Vallavan.Syntax.ObjectType.Interface;
-            global::Vallavan.Syntax.Identifier identifier = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(name), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+            global::Vallavan.Syntax.Identifier identifier = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(name), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
             return new global::Vallavan.Syntax.ObjectReference(specificType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create(identifier))));
         }
     }
@@ -374,7 +374,7 @@ internal static partial class ParserClosures
                     // The extension target is typed as EnumType, one-part, with a zero position
                     // like other names read from plain strings.
                     global::Vallavan.Syntax.ObjectType specificType = global::Vallavan.Syntax.ObjectType.Enum;
-                    global::Vallavan.Syntax.Identifier targetName = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+                    global::Vallavan.Syntax.Identifier targetName = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                     targetObject = global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference>.NewValueSome(new global::Vallavan.Syntax.ObjectReference(specificType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create(targetName)))));
                     continue;
                 }

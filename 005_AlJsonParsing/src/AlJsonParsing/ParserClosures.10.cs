@@ -47,7 +47,7 @@ internal static partial class ParserClosures
                 else if (string.Equals("Variables", key, StringComparison.OrdinalIgnoreCase))
                     variables = @this.ParseVariables(property.Value);
                 else if (string.Equals("Methods", key, StringComparison.OrdinalIgnoreCase))
-                    procedures = Extensions.__na8187d816236619d23b179ad(MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
+                    procedures = Extensions.ToProcedureDeclarationSequence(MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
                 else if (string.Equals("ReferenceSourceFileName", key, StringComparison.OrdinalIgnoreCase))
                     continue;
                 else
@@ -93,7 +93,7 @@ internal static partial class ParserClosures
                 else if (string.Equals("Variables", key, StringComparison.OrdinalIgnoreCase))
                     variables = @this.ParseVariables(property.Value);
                 else if (string.Equals("Methods", key, StringComparison.OrdinalIgnoreCase))
-                    procedures = Extensions.__na8187d816236619d23b179ad(MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
+                    procedures = Extensions.ToProcedureDeclarationSequence(MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
                 else if (string.Equals("ReferenceSourceFileName", key, StringComparison.OrdinalIgnoreCase))
                     continue;
                 else
@@ -158,7 +158,7 @@ internal static partial class ParserClosures
                 else
                     @this.unhandledProperty("ProfileExtension", property);
             }
-            var targetId = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(target.Value), new Position(0, 0, 0, 0));
+            var targetId = new Identifier(Typex_String.Intern(target.Value), new Position(0, 0, 0, 0));
             var reference = new ObjectReference(ObjectType.Profile, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(targetId))));
             return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewProfileExtension(name.Value, reference, properties, Typex_Json_Al.ml(element)));
         }

@@ -90,7 +90,7 @@ namespace AlJsonParsing
                                                     // The keys array is parsed element by element and
                                                     // then folded into one Key value; an absent Keys
                                                     // property leaves KeyEmpty.
-                                                    global::Vallavan.Syntax.Key tupleArg = global::Vallavan.Syntax.Extensions.__na4c24b2c6b26f4505cf72727(this.@this.ParseArray<global::Vallavan.Syntax.Key>(current.Value, new global::AlJsonParsing.ParserClosures.KeyParser(this.@this)));
+                                                    global::Vallavan.Syntax.Key tupleArg = global::Vallavan.Syntax.Extensions.ToKeySequence(this.@this.ParseArray<global::Vallavan.Syntax.Key>(current.Value, new global::AlJsonParsing.ParserClosures.KeyParser(this.@this)));
                                                     keys = tupleArg;
                                                 }
                                                 else
@@ -98,7 +98,7 @@ namespace AlJsonParsing
                                                     bool flag14 = global::System.String.Equals("FieldGroups", item, global::System.StringComparison.OrdinalIgnoreCase);
                                                     if (flag14)
                                                     {
-                                                        global::Vallavan.Syntax.FieldGroup tupleArg2 = global::Vallavan.Syntax.Extensions.__n08a026034f45da3b52f58613(this.@this.ParseArray<global::Vallavan.Syntax.FieldGroup>(current.Value, new global::AlJsonParsing.ParserClosures.FieldGroupParser(this.@this)));
+                                                        global::Vallavan.Syntax.FieldGroup tupleArg2 = global::Vallavan.Syntax.Extensions.ToFieldGroupSequence(this.@this.ParseArray<global::Vallavan.Syntax.FieldGroup>(current.Value, new global::AlJsonParsing.ParserClosures.FieldGroupParser(this.@this)));
                                                         // FieldGroups is wrapped with an empty position
                                                         // array, since positions are not available from the
                                                         // JSON symbols.
@@ -113,7 +113,7 @@ namespace AlJsonParsing
                                                         bool flag15 = global::System.String.Equals("Fields", item, global::System.StringComparison.OrdinalIgnoreCase);
                                                         if (flag15)
                                                         {
-                                                            global::Vallavan.Syntax.Field tupleArg4 = global::Vallavan.Syntax.Extensions.__n1cfb3ed3d0991e3cb02f9e9e(this.@this.ParseArray<global::Vallavan.Syntax.Field>(current.Value, new global::AlJsonParsing.ParserClosures.FieldParser(this.@this)));
+                                                            global::Vallavan.Syntax.Field tupleArg4 = global::Vallavan.Syntax.Extensions.ToFieldSequence(this.@this.ParseArray<global::Vallavan.Syntax.Field>(current.Value, new global::AlJsonParsing.ParserClosures.FieldParser(this.@this)));
                                                             fields = tupleArg4;
                                                         }
                                                         else
@@ -174,7 +174,7 @@ namespace AlJsonParsing
                 // The target table is referenced by name only, run through
                 // ReplaceSpecialCharacters, with an all-zero Position because the JSON gives no
                 // source location for the name.
-                global::Vallavan.Syntax.Identifier item2 = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+                global::Vallavan.Syntax.Identifier item2 = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                 objectReference = new global::Vallavan.Syntax.ObjectReference(ot, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item2))));
                 return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewTableExtension(id.Value, name.Value, objectReference, tupleArg14, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
             }

@@ -70,7 +70,7 @@ namespace AlJsonParsing
                     System.Collections.Generic.IEnumerable<MethodChoice> mp = mo;
                     // The parsed methods are reduced to a single procedure declaration through
                     // SelectProcedures; a second Methods key replaces the first.
-                    r = Extensions.__na8187d816236619d23b179ad(MethodChoice.SelectProcedures(mp));
+                    r = Extensions.ToProcedureDeclarationSequence(MethodChoice.SelectProcedures(mp));
                   }
                   else
                   {
@@ -86,7 +86,7 @@ namespace AlJsonParsing
                       bool mr = string.Equals("DataItems", id, StringComparison.OrdinalIgnoreCase);
                       if (mr)
                       {
-                        x = Extensions.__na26690a5c3ce852987fc0d21(@this.ParseArray<ReportDataItem>(@do.Value, new DataItemParser(@this)));
+                        x = Extensions.ToReportDataItemsSequence(@this.ParseArray<ReportDataItem>(@do.Value, new DataItemParser(@this)));
                       }
                       else
                       {

@@ -133,7 +133,7 @@ internal static partial class ParserClosures
             Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Vallavan.Syntax.Rendering>, FSharpOption<Vallavan.Syntax.Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> reportExtension = new Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Vallavan.Syntax.Rendering>, FSharpOption<Vallavan.Syntax.Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(properties, changes, requestPageOption, layout, labelsOption, code);
             // Id, Name and Target are required. Reading .Value on ValueNone throws here and on the
             // next line when the JSON lacks any of them, so the object is never built half-filled.
-            Identifier target = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(targetName.Value), new Position(0, 0, 0, 0));
+            Identifier target = new Identifier(Typex_String.Intern(targetName.Value), new Position(0, 0, 0, 0));
             return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReportExtension(objectId.Value, objectName.Value, new Vallavan.Syntax.ObjectReference(Vallavan.Syntax.ObjectType.Report, Vallavan.Syntax.Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(target)))), reportExtension, Typex_Json_Al.ml(element)));
         }
     }
@@ -263,7 +263,7 @@ internal static partial class ParserClosures
                 else if (string.Equals("Variables", propertyName, StringComparison.OrdinalIgnoreCase))
                     variables = @this.ParseVariables(property.Value);
                 else if (string.Equals("Methods", propertyName, StringComparison.OrdinalIgnoreCase))
-                    procedures = Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(Vallavan.SymbolReference.MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
+                    procedures = Vallavan.Syntax.Extensions.ToProcedureDeclarationSequence(Vallavan.SymbolReference.MethodChoice.SelectProcedures(@this.ParseMethods(property.Value)));
                 else
                     @this.unhandledProperty("RequestPageExtension", property);
             }

@@ -155,7 +155,7 @@ internal static partial class ParserClosures
 
         public override Vallavan.Syntax.Property Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
-            return Vallavan.Syntax.Extensions.__n7ef4c9e2860e3284195ca891(@this.ParseArray(element, new PropertyParser(@this)));
+            return Vallavan.Syntax.Extensions.ToPropertySequence(@this.ParseArray(element, new PropertyParser(@this)));
         }
     }
 
@@ -271,7 +271,7 @@ internal static partial class ParserClosures
 
         public override Vallavan.Syntax.Permission Invoke(Microsoft.FSharp.Core.Unit unitVar0)
         {
-            return Vallavan.Syntax.Extensions.__ne2e601cd67c8a4e500bc92a3(@this.ParseArray(element, new SinglePermissionParser(@this)));
+            return Vallavan.Syntax.Extensions.ToPermissionSequence(@this.ParseArray(element, new SinglePermissionParser(@this)));
         }
     }
 
@@ -405,13 +405,13 @@ internal static partial class ParserClosures
             var variables = System.Collections.Immutable.ImmutableArray.CreateRange(@this.ParseArray(element, new SingleVariableParser(@this)));
             // Filtering keeps array order, so each group lists its variables in the order they
             // appear in the JSON.
-            Vallavan.Syntax.VariableDeclaration nonProtected = Vallavan.Syntax.Extensions.__n55c20a072b8080d48e8ccf70(
+            Vallavan.Syntax.VariableDeclaration nonProtected = Vallavan.Syntax.Extensions.ToVariableDeclarationSequence(
                 SeqModule.Map(DeclarationSelector.Instance, SeqModule.Filter(HasNoAccessModifier.Instance, variables)));
             var accessModifier = Vallavan.Syntax.VariableAccessModifier.Protected;
             var protectedModifier = FSharpOption<Vallavan.Syntax.VariableAccessModifier>.Some(accessModifier);
             // Any non-None modifier lands in this group. That matches Protected only because
             // ParseVariable produces nothing else.
-            Vallavan.Syntax.VariableDeclaration protectedVariables = Vallavan.Syntax.Extensions.__n55c20a072b8080d48e8ccf70(
+            Vallavan.Syntax.VariableDeclaration protectedVariables = Vallavan.Syntax.Extensions.ToVariableDeclarationSequence(
                 SeqModule.Map(DeclarationSelectorAlt.Instance, SeqModule.Filter(HasAccessModifier.Instance, variables)));
             // Each group gets empty positions because it is assembled from many elements rather
             // than taken from one JSON span.

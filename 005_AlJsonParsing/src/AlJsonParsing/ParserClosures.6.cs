@@ -125,7 +125,7 @@ namespace AlJsonParsing
                         if (property.Value.GetBoolean()) scope.contents = Vallavan.Syntax.ProcedureScope.NewProtected(System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>.Empty);
                     }
                     else if (string.Equals("Parameters", propertyName, StringComparison.OrdinalIgnoreCase))
-                        parameters.contents = Vallavan.Syntax.Extensions.__n947a7c0028558f91c2e49236(@this.ParseArray<Vallavan.Syntax.ParameterDeclaration>(property.Value, new ParameterElementParser(@this)));
+                        parameters.contents = Vallavan.Syntax.Extensions.ToParameterDeclarationSequence(@this.ParseArray<Vallavan.Syntax.ParameterDeclaration>(property.Value, new ParameterElementParser(@this)));
                     else if (string.Equals("Attributes", propertyName, StringComparison.OrdinalIgnoreCase))
                         annotations.contents = Microsoft.FSharp.Collections.SeqModule.ToList<Vallavan.Syntax.Annotation>(@this.ParseArray<Vallavan.Syntax.Annotation>(property.Value, new AnnotationElementParser(@this)));
                     else if (string.Equals("ReturnType", propertyName, StringComparison.OrdinalIgnoreCase))

@@ -363,7 +363,7 @@ namespace AlJsonParsing
                         // A field control takes its source expression out of the property list.
                         // Only a string-valued property is parsed; any other shape falls through
                         // to the empty-expression result below.
-                        var tupleParam_2 = Extensions.__nf4fa50e693c63775a186101f(properties, this.@this.SOURCE_EXPRESSION);
+                        var tupleParam_2 = Extensions.TryFindProperty(properties, this.@this.SOURCE_EXPRESSION);
                         if (tupleParam_2 != null)
                         {
                             {
@@ -378,7 +378,7 @@ namespace AlJsonParsing
                                         // The property is removed so that the source expression is
                                         // carried only as the parsed expression and not also as a
                                         // plain property.
-                                        properties = Extensions.__nf0c47a662a2eadbacb0f976d(properties, this.@this.SOURCE_EXPRESSION);
+                                        properties = Extensions.WithoutProperty(properties, this.@this.SOURCE_EXPRESSION);
                                         var epos = positions[0];
                                         var startIndex = epos.StartIndex;
                                         // Parsing starts at the offset of the property's first
@@ -419,7 +419,7 @@ namespace AlJsonParsing
                             }
 
                             ref2 = refControlId;
-                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewUserControl(name2.Value, new ObjectReference(ObjectType.ControlAddIn, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(ref2), new Position(0, 0, 0, 0)))))), properties), Typex_Json_Al.ml(element))));
+                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewUserControl(name2.Value, new ObjectReference(ObjectType.ControlAddIn, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(new Identifier(Typex_String.Intern(ref2), new Position(0, 0, 0, 0)))))), properties), Typex_Json_Al.ml(element))));
                         }
                     }
                     else if (tupleParam.Value == ControlKind.ChartPart)

@@ -436,7 +436,7 @@ namespace AlJsonParsing
                 var kind = Vallavan.Syntax.ObjectType.Table;
                 // The table reference is a one-part qualified name with a zero position, since the
                 // related table is read as a plain string without a source span.
-                var contents = new Vallavan.Syntax.ObjectReference(kind, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Identifier>(new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(relatedTable.Value), new Vallavan.Syntax.Position(0, 0, 0, 0))))));
+                var contents = new Vallavan.Syntax.ObjectReference(kind, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Identifier>(new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(relatedTable.Value), new Vallavan.Syntax.Position(0, 0, 0, 0))))));
                 // The element's position array is attached so the data item maps back to its JSON
                 // object.
                 return new Vallavan.Syntax.ReportDataItem(dataItemId, contents, container, properties, Vallavan.SymbolReference.Typex_Json_Al.ml(element));

@@ -58,7 +58,7 @@ namespace AlJsonParsing
             /// </summary>
             public override global::Vallavan.Syntax.ReportColumns Invoke(global::Microsoft.FSharp.Core.Unit unitVar0)
             {
-                return global::Vallavan.Syntax.Extensions.__nb7f69d54685797ff092277a9(this.@this.ParseArray<global::Vallavan.Syntax.ReportColumn>(this.element, new global::AlJsonParsing.ParserClosures.ParseColumnFunc(this.@this)));
+                return global::Vallavan.Syntax.Extensions.ToReportColumnsSequence(this.@this.ParseArray<global::Vallavan.Syntax.ReportColumn>(this.element, new global::AlJsonParsing.ParserClosures.ParseColumnFunc(this.@this)));
             }
         }
 
@@ -169,7 +169,7 @@ namespace AlJsonParsing
             {
                 // Parses every layout in the array and wraps the collected list as the report's
                 // rendering section.
-                return global::Vallavan.Syntax.Rendering.NewRendering(global::Vallavan.Syntax.Extensions.__n06a52cdc81fcbcc8d31c6922(this.@this.ParseArray<global::Vallavan.Syntax.ReportLayout>(this.element, new global::AlJsonParsing.ParserClosures.ParseLayoutFunc(this.@this))));
+                return global::Vallavan.Syntax.Rendering.NewRendering(global::Vallavan.Syntax.Extensions.ToReportLayoutSequence(this.@this.ParseArray<global::Vallavan.Syntax.ReportLayout>(this.element, new global::AlJsonParsing.ParserClosures.ParseLayoutFunc(this.@this))));
             }
         }
 
@@ -248,7 +248,7 @@ namespace AlJsonParsing
                 // Each array element is parsed as a label and the results are folded into one
                 // ReportLabel by the helper before being wrapped with the positions of the whole
                 // array.
-                global::Vallavan.Syntax.ReportLabel fromValueTypes = global::Vallavan.Syntax.Extensions.__nc45d24aa0cf6dd60656510fb(this.@this.ParseArray<global::Vallavan.Syntax.ReportLabel>(this.element, new global::AlJsonParsing.ParserClosures.ParseLabelFunc(this.@this)));
+                global::Vallavan.Syntax.ReportLabel fromValueTypes = global::Vallavan.Syntax.Extensions.ToReportLabelSequence(this.@this.ParseArray<global::Vallavan.Syntax.ReportLabel>(this.element, new global::AlJsonParsing.ParserClosures.ParseLabelFunc(this.@this)));
                 return global::Vallavan.Syntax.Labels.NewLabels(new global::System.ValueTuple<global::Vallavan.Syntax.ReportLabel, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(fromValueTypes, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
             }
         }
@@ -596,11 +596,11 @@ namespace AlJsonParsing
                 // Columns come first and nested data items second, so the resulting element list
                 // always puts every column before any child data item, whatever order the JSON
                 // lists them in.
-                global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.ReportDataItemElement> enumerable = global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Syntax.ReportColumn, global::Vallavan.Syntax.ReportDataItemElement>(global::AlJsonParsing.ParserClosures.ColumnElementMapper.Instance, global::Vallavan.Syntax.Extensions.__na65185e7c4f6889bd8840b73(reportColumnsEmpty));
-                global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.ReportDataItemElement> right = global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Syntax.ReportDataItem, global::Vallavan.Syntax.ReportDataItemElement>(global::AlJsonParsing.ParserClosures.DataItemElementMapper.Instance, global::Vallavan.Syntax.Extensions.__n17659004619148ad70e35ed5(reportDataItemsEmpty));
+                global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.ReportDataItemElement> enumerable = global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Syntax.ReportColumn, global::Vallavan.Syntax.ReportDataItemElement>(global::AlJsonParsing.ParserClosures.ColumnElementMapper.Instance, global::Vallavan.Syntax.Extensions.EnumerateReportColumns(reportColumnsEmpty));
+                global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.ReportDataItemElement> right = global::Microsoft.FSharp.Collections.SeqModule.Map<global::Vallavan.Syntax.ReportDataItem, global::Vallavan.Syntax.ReportDataItemElement>(global::AlJsonParsing.ParserClosures.DataItemElementMapper.Instance, global::Vallavan.Syntax.Extensions.EnumerateReportDataItems(reportDataItemsEmpty));
                 // The appended sequence is lazy until it is turned into a list here; the mappers
                 // run only at this point, once per column and data item.
-                global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.ReportDataItemElement> items = global::Vallavan.Syntax.Extensions.__nfce453894b37af4fed64d46c(global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Syntax.ReportDataItemElement>(enumerable, right));
+                global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.ReportDataItemElement> items = global::Vallavan.Syntax.Extensions.ToReportDataItemElementList(global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Syntax.ReportDataItemElement>(enumerable, right));
                 // The owning data item name becomes the first identifier and the item's own Name
                 // the second; swapping them would attach the new data item to the wrong parent.
                 global::Vallavan.Syntax.Identifier fSharpValueOption5 = this.@this.newId(fSharpValueOption4);
@@ -613,7 +613,7 @@ namespace AlJsonParsing
                 // The table reference is a one-part qualified name built from RelatedTable with a
                 // zero position, because the symbol JSON carries no source location for this
                 // string.
-                global::Vallavan.Syntax.Identifier item = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
+                global::Vallavan.Syntax.Identifier item = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                 return new global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem(fSharpValueOption5, associationIdentifier, new global::Vallavan.Syntax.ObjectReference(objectType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item)))), propertyEmpty, items, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element));
             }
         }

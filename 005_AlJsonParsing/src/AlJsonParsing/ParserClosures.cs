@@ -129,7 +129,7 @@ namespace AlJsonParsing
                     IEnumerable<Vallavan.SymbolReference.MethodChoice> enumerable = value;
                     // Methods are parsed first and then narrowed to procedures before being
                     // combined into a single declaration.
-                    proceduerDeclarations = Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
+                    proceduerDeclarations = Vallavan.Syntax.Extensions.ToProcedureDeclarationSequence(Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
                   }
                   else
                   {
@@ -178,7 +178,7 @@ namespace AlJsonParsing
       public override Vallavan.Syntax.ObjectReference Invoke(string name)
       {
         Vallavan.Syntax.ObjectType tag = Vallavan.Syntax.ObjectType.Interface;
-        Vallavan.Syntax.Identifier identifier = new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(name), new Vallavan.Syntax.Position(0, 0, 0, 0));
+        Vallavan.Syntax.Identifier identifier = new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(name), new Vallavan.Syntax.Position(0, 0, 0, 0));
         ImmutableArray<Vallavan.Syntax.Identifier> parts = ImmutableArray.Create<Vallavan.Syntax.Identifier>(identifier);
 
         return new Vallavan.Syntax.ObjectReference(tag, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(parts)));
@@ -282,7 +282,7 @@ namespace AlJsonParsing
       public override Vallavan.Syntax.ObjectReference Invoke(string name)
       {
         Vallavan.Syntax.ObjectType tag = Vallavan.Syntax.ObjectType.Interface;
-        Vallavan.Syntax.Identifier identifier = new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(name), new Vallavan.Syntax.Position(0, 0, 0, 0));
+        Vallavan.Syntax.Identifier identifier = new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(name), new Vallavan.Syntax.Position(0, 0, 0, 0));
         ImmutableArray<Vallavan.Syntax.Identifier> parts = ImmutableArray.Create<Vallavan.Syntax.Identifier>(identifier);
 
         return new Vallavan.Syntax.ObjectReference(tag, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(parts)));
@@ -338,7 +338,7 @@ namespace AlJsonParsing
               {
                 FSharpList<Vallavan.SymbolReference.MethodChoice> value = this.@this.ParseMethods(current.Value);
                 IEnumerable<Vallavan.SymbolReference.MethodChoice> enumerable = value;
-                empty = Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
+                empty = Vallavan.Syntax.Extensions.ToProcedureDeclarationSequence(Vallavan.SymbolReference.MethodChoice.SelectProcedures(enumerable));
               }
               else
               {
@@ -358,13 +358,13 @@ namespace AlJsonParsing
                     {
                       // A new element parser is built for each Keys entry. It captures the parser
                       // so that ParseArray can call ParseKey once for each array item.
-                      keyEmpty = Vallavan.Syntax.Extensions.__na4c24b2c6b26f4505cf72727(this.@this.ParseArray<Vallavan.Syntax.Key>(current.Value, new ParserClosures.KeyElementParser { @this = this.@this }));
+                      keyEmpty = Vallavan.Syntax.Extensions.ToKeySequence(this.@this.ParseArray<Vallavan.Syntax.Key>(current.Value, new ParserClosures.KeyElementParser { @this = this.@this }));
                     }
                     else
                     {
                       if (string.Equals("FieldGroups", name, StringComparison.OrdinalIgnoreCase))
                       {
-                        Vallavan.Syntax.FieldGroup fieldGroups = Vallavan.Syntax.Extensions.__n08a026034f45da3b52f58613(this.@this.ParseArray<Vallavan.Syntax.FieldGroup>(current.Value, new ParserClosures.FieldGroupElementParser { @this = this.@this }));
+                        Vallavan.Syntax.FieldGroup fieldGroups = Vallavan.Syntax.Extensions.ToFieldGroupSequence(this.@this.ParseArray<Vallavan.Syntax.FieldGroup>(current.Value, new ParserClosures.FieldGroupElementParser { @this = this.@this }));
 
                         // Field groups are wrapped only when the key appears, so a table without
                         // the entry keeps None rather than an empty group list.
@@ -374,7 +374,7 @@ namespace AlJsonParsing
                       {
                         if (string.Equals("Fields", name, StringComparison.OrdinalIgnoreCase))
                         {
-                          fieldEmpty = Vallavan.Syntax.Extensions.__n1cfb3ed3d0991e3cb02f9e9e(this.@this.ParseArray<Vallavan.Syntax.Field>(current.Value, new ParserClosures.FieldElementParser { @this = this.@this }));
+                          fieldEmpty = Vallavan.Syntax.Extensions.ToFieldSequence(this.@this.ParseArray<Vallavan.Syntax.Field>(current.Value, new ParserClosures.FieldElementParser { @this = this.@this }));
                         }
                         else
                         {

@@ -53,7 +53,7 @@ internal static partial class ParserClosures
       var dataItemName = this.@this.newId(name);
       // RelatedTable is required, because reading Value on ValueNone throws. The table name is
       // read with GetString, so it has no source location and gets an all-zero position.
-      var tableName = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(relatedTable.Value), new Position(0, 0, 0, 0));
+      var tableName = new Identifier(Typex_String.Intern(relatedTable.Value), new Position(0, 0, 0, 0));
       var tableReference = new ObjectReference(ObjectType.Table, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(tableName))));
       // Children are always ordered columns, then filters, then data items, whatever order the
       // JSON listed them in.

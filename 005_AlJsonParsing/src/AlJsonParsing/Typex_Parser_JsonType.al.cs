@@ -507,7 +507,7 @@ namespace AlJsonParsing
                         // The argument parser receives the name cell itself rather than its
                         // current value.
                         FSharpFunc<JsonPositionedElement, Expression> argumentParser = new AnnotationArgumentParser(@this, name);
-                        arguments = Vallavan.Syntax.Extensions.__n33b58a44e3c2127bae3c9f11(@this.ParseArray(property.Value, argumentParser));
+                        arguments = Vallavan.Syntax.Extensions.ToExpressionSequence(@this.ParseArray(property.Value, argumentParser));
                         continue;
                     }
 

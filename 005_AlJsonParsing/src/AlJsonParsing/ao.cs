@@ -58,7 +58,7 @@ internal sealed partial class ObjectThunk : FSharpFunc<Unit, FSharpValueOption<A
                                     // Only the procedure entries of the parsed methods are kept
                                     // and folded into a single declaration; other method kinds are
                                     // dropped here.
-                                    procedures = Vallavan.Syntax.Extensions.__na8187d816236619d23b179ad(MethodChoice.SelectProcedures(methods));
+                                    procedures = Vallavan.Syntax.Extensions.ToProcedureDeclarationSequence(MethodChoice.SelectProcedures(methods));
                                 } else {
                                     bool isProperties = string.Equals("Properties", propertyName, StringComparison.OrdinalIgnoreCase);
                                     if (isProperties) {
@@ -112,7 +112,7 @@ internal sealed partial class ObjectThunk : FSharpFunc<Unit, FSharpValueOption<A
         // The identifier gets a zero position because the target name comes from symbol JSON, not
         // source text; if TargetObject was never seen, targetObject.Value throws here, so a target
         // name is a precondition of every page extension entry.
-        Identifier target = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(targetObject.Value), new Position(0, 0, 0, 0));
+        Identifier target = new Identifier(Typex_String.Intern(targetObject.Value), new Position(0, 0, 0, 0));
         ObjectReference targetReference = new ObjectReference(ObjectType.Page, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create<Identifier>(target))));
         // The page extension needs Id and Name; id.Value or name.Value throws on a missing member.
         // Events are always empty and the position array is always empty because the symbol format
@@ -198,7 +198,7 @@ internal sealed class PageCustomizationBuilder : FSharpFunc<Unit, FSharpValueOpt
         ObjectReference targetReference;
         // The identifier gets a zero position because it comes from symbol data;
         // targetObject.Value throws when TargetObject was absent.
-        Identifier target = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(targetName), new Position(0, 0, 0, 0));
+        Identifier target = new Identifier(Typex_String.Intern(targetName), new Position(0, 0, 0, 0));
         targetReference = new ObjectReference(objectType, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create<Identifier>(target))));
         FSharpOption<PageExtensionAnalysisViews> analysisViews;
         if (analysisViewChanges.TailOrNull == null) {

@@ -217,7 +217,7 @@ static partial class AsyncClosures {
             {
                 Exception errorValue = loaded.ErrorValue;
                 // The exception is passed to the logger so its details go with the message.
-                Typex_ILogger.__n53029882100f748671efe218(this.@this.options.Logger, errorValue, "{agent:l} error reading package commit file", new object[] { this.@this.agentDescriptor });
+                Typex_ILogger.LogErrorSafely(this.@this.options.Logger, errorValue, "{agent:l} error reading package commit file", new object[] { this.@this.agentDescriptor });
                 PackageCacheModuleAgentFailure error = PackageCacheModuleAgentFailure.NewPackageCommitError(errorValue);
                 // The failure state carries the original exception as its reason, so callers can
                 // inspect why the worker failed.

@@ -147,9 +147,9 @@ namespace PackageCacheAsync
                     // Ensures the "temp" directory under the local path exists before staging; it
                     // has to happen before the cache location is resolved and the lock is
                     // requested.
-                    Vallavan.FileSystem.Typex_IFileProvider.__nacfe047226246fc1fcfb9819(@this.options.FileProvider, stageBase, ".");
+                    Vallavan.FileSystem.Typex_IFileProvider.EnsureDirectory(@this.options.FileProvider, stageBase, ".");
                     string realCacheDir;
-                    FSharpOption<FileName> cacheLocationOption = Vallavan.FileSystem.Typex_IFileProvider.__nbb55db4a35ccf957c6a2648b(@this.options.FileProvider, FileName.NewDirectory(@this.options.LocalPath));
+                    FSharpOption<FileName> cacheLocationOption = Vallavan.FileSystem.Typex_IFileProvider.TryResolveName(@this.options.FileProvider, FileName.NewDirectory(@this.options.LocalPath));
                     if (cacheLocationOption != null)
                     {
                         FileName fileName = cacheLocationOption.Value;
@@ -182,7 +182,7 @@ namespace PackageCacheAsync
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new PackageCacheAgentClosures.WithCompensation(locked, cleanup));
                 }
                 Exception ex = result.ErrorValue;
-                Typex_ILogger.__n53029882100f748671efe218(@this.options.Logger, ex, "{agent:l} failed opening package zip archive for package file {package}...", [@this.agentDescriptor, packageAccessor.Path.Name]);
+                Typex_ILogger.LogErrorSafely(@this.options.Logger, ex, "{agent:l} failed opening package zip archive for package file {package}...", [@this.agentDescriptor, packageAccessor.Path.Name]);
                 // An open failure is logged and recorded as a failed work state; no lock is taken
                 // and no extract is attempted on this path.
                 FSharpAsync<Unit> computation2 = @this.updateWorkStateAsync(PackageCacheModuleAgentState.NewFailed(PackageCacheModuleAgentFailure.NewOpenPackageError(ex)));

@@ -138,7 +138,7 @@ namespace PackageCacheAsync {
       /// the exception as handled, so the agent continues with a completed unit computation.
       /// </summary>
       public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex) {
-        Vallavan.Basis.Typex_OTel.__n700a802be56b8732f79b311e(handleSpan, ex);
+        Vallavan.Basis.Typex_OTel.SetError(handleSpan, ex);
         global::Serilog.ILogger logger = @this.options.dbu;
         global::System.Exception ex2 = ex;
         string text = "{agent:l} failed to get or add package from {path}.";
@@ -148,7 +148,7 @@ namespace PackageCacheAsync {
         int num = 1;
         string name = packageAccessor.Path.Name;
         array2[num] = name;
-        Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(logger, ex2, text, array);
+        Vallavan.Basis.Typex_ILogger.LogErrorSafely(logger, ex2, text, array);
         // The reply is failed only after logging, so the log entry exists by the time the caller
         // observes the failure.
         reply.Fail(ex);
@@ -309,7 +309,7 @@ namespace PackageCacheAsync {
         @this.options.dbu.Debug<string>("Path to package directory to add: {path}.", pathToPackageDirectory.Name);
         // A "temp" folder under the package directory is prepared before any manifest work.
         global::Vallavan.FileSystem.FilePath path = pathToPackageDirectory.Combine(new global::System.String[]{"temp"});
-        global::Vallavan.FileSystem.Typex_IFileProvider.__nacfe047226246fc1fcfb9819(@this.options.dbr, path, ".");
+        global::Vallavan.FileSystem.Typex_IFileProvider.EnsureDirectory(@this.options.dbr, path, ".");
         global::Vallavan.FileSystem.IFileProvider fileLoadingProvider;
         global::Vallavan.FileSystem.IFileProvider dbr = @this.options.dbr;
         // Files for the new agent are served through a provider restricted to the package

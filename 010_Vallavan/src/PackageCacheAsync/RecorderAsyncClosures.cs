@@ -260,7 +260,7 @@ namespace PackageCacheAsync
       {
         // Records the exception on the span before rethrowing. Capture and Throw keep the original
         // stack trace.
-        Vallavan.Basis.Typex_OTel.__n700a802be56b8732f79b311e(span, ex);
+        Vallavan.Basis.Typex_OTel.SetError(span, ex);
         ExceptionDispatchInfo.Capture(ex).Throw();
         // Never reached, because Throw always throws; this only satisfies the return type.
         throw new System.Exception("Unreachable code detected.");

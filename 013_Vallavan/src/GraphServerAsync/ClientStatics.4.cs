@@ -254,7 +254,7 @@ internal static partial class ClientStatics
             // recorded here.
             if (nodeIds.IsBlock)
             {
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "node_ids.count", (object)nodeIds._block);
+                Typex_OTel.SetTag(span, "node_ids.count", (object)nodeIds._block);
             }
 
             // The delay makes the request start only when enumeration begins, after the span tags
@@ -336,7 +336,7 @@ internal static partial class ClientStatics
             // than the number of IDs posted. The set, not the array, is what filters the returned
             // paths.
             var nodeIdSet = new HashSet<int>(nodeIds);
-            Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "node_ids_set.count", (object)nodeIdSet.Count);
+            Typex_OTel.SetTag(span, "node_ids_set.count", (object)nodeIdSet.Count);
 
             // The IDs were already materialized into a block, so this stream is always a block and
             // the reader branch below is not taken from this call.

@@ -82,7 +82,7 @@ namespace GraphServerAsync
             /// </summary>
             public override IAsyncEnumerable<GraphNodePath> Invoke(Unit unitVar)
             {
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "results.path.count", (object)counter.contents);
+                Typex_OTel.SetTag(span, "results.path.count", (object)counter.contents);
                 return AsyncSeq.empty<GraphNodePath>();
             }
         }
@@ -128,9 +128,9 @@ namespace GraphServerAsync
             public override IAsyncEnumerable<int> Invoke(Activity span)
             {
                 Client.addServerInfoTags(span);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "source.id", (object)sourceId);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "target.id", (object)targetId);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "graph_detail", (object)detail);
+                Typex_OTel.SetTag(span, "source.id", (object)sourceId);
+                Typex_OTel.SetTag(span, "target.id", (object)targetId);
+                Typex_OTel.SetTag(span, "graph_detail", (object)detail);
                 // The cancellation token comes from the ambient async context and is later passed
                 // to the JSON reader, so cancelling the enumeration stops parsing.
                 return AsyncSeqExtensions.asyncSeq.Bind<CancellationToken, int>(FSharpAsync.CancellationToken, new ShortestPathHttpCall(Client, sourceId, targetId, detail));
@@ -238,12 +238,12 @@ namespace GraphServerAsync
             public override IAsyncEnumerable<Vallavan.Graph.GraphSearchStep> Invoke(Activity span)
             {
                 Client.addServerInfoTags(span);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "origin.id", (object)originNode);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "direction", (object)direction);
+                Typex_OTel.SetTag(span, "origin.id", (object)originNode);
+                Typex_OTel.SetTag(span, "direction", (object)direction);
                 // limit and maxDepth are options and are tagged through the option overload, so an
                 // absent value is recorded differently from a set one.
-                Typex_OTel.__n9e9563745ec27f6cbcdd392b<int>(span, "limit", limit);
-                Typex_OTel.__n9e9563745ec27f6cbcdd392b<int>(span, "max_depth", maxDepth);
+                Typex_OTel.SetTagIfSome<int>(span, "limit", limit);
+                Typex_OTel.SetTagIfSome<int>(span, "max_depth", maxDepth);
                 // The span is passed on so the parser can mark unknown JSON shapes on this same
                 // search span.
                 return AsyncSeqExtensions.asyncSeq.Bind<CancellationToken, Vallavan.Graph.GraphSearchStep>(FSharpAsync.CancellationToken, new ProceduralExploreRequest(Client, originNode, direction, limit, maxDepth, span));
@@ -331,7 +331,7 @@ namespace GraphServerAsync
                 }
                 // Elements matching neither shape are not an error; they are marked on the span
                 // and skipped so one odd record does not end the stream.
-                Typex_OTel.__n51e122f443d5ae05e5787af9(span, "UnknownJsonShape");
+                Typex_OTel.AddEvent(span, "UnknownJsonShape");
                 return AsyncSeq.empty<Vallavan.Graph.GraphSearchStep>();
             }
 
@@ -341,10 +341,10 @@ namespace GraphServerAsync
             /// </summary>
             private static bool TryGetInt(JsonElement elem, string propertyName, out int value)
             {
-                FSharpValueOption<JsonElement> property = JsonActivePatterns.__n06f61b6fa5afbf76684ab855(propertyName, elem);
+                FSharpValueOption<JsonElement> property = JsonActivePatterns.TryGetProperty(propertyName, elem);
                 if (property.Tag == 1)
                 {
-                    FSharpValueOption<int> number = JsonActivePatterns.__n4a3ec64073af864db0330b5a(property.Item);
+                    FSharpValueOption<int> number = JsonActivePatterns.TryGetInt32(property.Item);
                     if (number.Tag == 1)
                     {
                         value = number.Item;
@@ -395,8 +395,8 @@ namespace GraphServerAsync
             {
                 // The ids are tagged before the server info, so the span carries the query inputs
                 // even if adding server tags fails.
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "commit.node_id", (object)commitNodeId);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "baseObject.node_id", (object)baseObjectNodeId);
+                Typex_OTel.SetTag(span, "commit.node_id", (object)commitNodeId);
+                Typex_OTel.SetTag(span, "baseObject.node_id", (object)baseObjectNodeId);
                 Client.addServerInfoTags(span);
                 // The token async is captured here and bound inside the binder, so cancellation
                 // follows the context the async is finally run in.

@@ -200,9 +200,9 @@ internal static partial class ClientStatics
       // Server tags and the commit and start ids go on the span before the request is sent, so
       // they are recorded even if the HTTP call fails.
       client.addServerInfoTags(span);
-      global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "commit.id", (object)commitNodeId);
+      global::Vallavan.Basis.Typex_OTel.SetTag(span, "commit.id", (object)commitNodeId);
       int startNode = query.StartNode;
-      global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "start.id", (object)startNode);
+      global::Vallavan.Basis.Typex_OTel.SetTag(span, "start.id", (object)startNode);
       // The Rimd filters are held in FSharpRef cells so that InsightRequestClosure can capture
       // them. Both branches below assign every cell, so each cell is either Some from the Rimd
       // case or None.
@@ -293,7 +293,7 @@ internal static partial class ClientStatics
         requestUri = global::Vallavan.Basis.UrisModule.op_AmpQmarkEquals<int>(global::Vallavan.Basis.UrisModule.op_AmpQmarkEquals<global::System.Guid>(global::Vallavan.Basis.UrisModule.op_AmpQmarkEquals<string>(global::Vallavan.Basis.UrisModule.op_AmpQmarkEquals<int>(global::Vallavan.Basis.UrisModule.op_AmpEquals(global::Vallavan.Basis.UrisModule.op_AmpEquals(global::Vallavan.Basis.UrisModule.op_AmpEquals(global::Vallavan.Basis.UrisModule.op_AmpEquals(new global::System.Uri(serverInfo.HostName, global::System.IO.Path.Combine(serverInfo.BasePath, "insights")), "predicateUri", (object)new global::System.Uri(global::Vallavan.Graph.Rdf.RdfNamespaces.al.uri + global::Vallavan.Graph.SemanticMeta.edgeLabels.Literal(global::Vallavan.Graph.EdgeLabel.ProceduralFlow))), "commitNodeId", (object)commitNodeId), "insightKind", (object)(int)query.InsightKind), "startNodeId", (object)startNodeId), "rimdOperations", rimdOperations.contents), "rimdTableName", rimdTableName.contents), "rimdTableModule", rimdTableModule.contents), "rimdNodeSelector", rimdNodeSelector.contents);
         // The full request URI, including any Rimd parameters, is recorded on the span to trace
         // what was actually sent.
-        global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "request_uri", (object)requestUri);
+        global::Vallavan.Basis.Typex_OTel.SetTag(span, "request_uri", (object)requestUri);
       }
 
       // httpGetAsync returns the response body as a stream, which is fed straight into the JSON

@@ -72,8 +72,8 @@ internal static partial class ClientStatics
         public override FSharpAsync<SparqlResultsStream> Invoke(Activity span) {
             // Query text and accepted formats are attached before any network call, so they are
             // traced even when sending fails.
-            __nd5598b590e94e0eb360ec94c(span, "query.sparql", query);
-            __nd5598b590e94e0eb360ec94c(span, "response.accepts", accepts);
+            SetTag(span, "query.sparql", query);
+            SetTag(span, "response.accepts", accepts);
             // The token comes from the running async context rather than a parameter. Cancelling
             // the surrounding async therefore reaches SendAsync and the error-body read.
             FSharpAsync<CancellationToken> computation = FSharpAsync.CancellationToken;
@@ -211,7 +211,7 @@ internal static partial class ClientStatics
         public override FSharpAsync<SparqlResultsStream> Invoke(HttpResponseMessage responseMessage) {
             // The status is recorded before the success check, so refused requests carry their
             // code on the span too.
-            __nd5598b590e94e0eb360ec94c(span, "response.status.code", responseMessage.StatusCode);
+            SetTag(span, "response.status.code", responseMessage.StatusCode);
             FSharpAsync<Microsoft.FSharp.Core.Unit> computation1;
             FSharpAsync<Microsoft.FSharp.Core.Unit> e;
             // For a success, nothing is read here and the response passes untouched to
@@ -284,7 +284,7 @@ internal static partial class ClientStatics
             this.span = span;
             this.responseMessageString = responseMessageString; }
         public override FSharpOption<FSharpAsync<Microsoft.FSharp.Core.Unit>> Invoke(Exception ex) {
-            __n700a802be56b8732f79b311e(span, ex);
+            SetError(span, ex);
             // The server's reply becomes the message, and the original HttpRequestException stays
             // as the inner exception with its status details.
             throw new Vallavan.Graph.Server.SparqlHttpClientException(responseMessageString, ex); } }

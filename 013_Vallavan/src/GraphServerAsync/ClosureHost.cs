@@ -94,7 +94,7 @@ namespace GraphServerAsync
                 if (nodeIds.Tag == 1)
                 {
                     ImmutableArray<int> block = nodeIds._block;
-                    Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "node_ids.count", (object)block.Length);
+                    Typex_OTel.SetTag(span, "node_ids.count", (object)block.Length);
                 }
                 // Combining an empty prefix with a delayed tail means path search starts only when
                 // a consumer pulls the first element. The search runs inside the span, not when
@@ -172,11 +172,11 @@ namespace GraphServerAsync
             {
                 // Tagged before the lookup, so the input size is recorded even if findAll throws.
                 // Length walks the whole F# list, which costs O(n) for n start nodes.
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "startNodes.count", (object)startNodes.Length);
+                Typex_OTel.SetTag(span, "startNodes.count", (object)startNodes.Length);
                 FrozenDictionary<int, FrozenSet<Insight>> a = ProceduralModelInsights.findAll(Client.graph.bxl, startNodes);
                 // Counts keys in the result, not insights. For example, three nodes with two
                 // insights each give 3.
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "result.count", (object)a.Count);
+                Typex_OTel.SetTag(span, "result.count", (object)a.Count);
                 // The result is already computed, so the async completes immediately without
                 // switching threads.
                 return AsyncPrimitives.MakeAsync<FrozenDictionary<int, FrozenSet<Insight>>>(new FindImmediateInsightsReturn(a));
@@ -243,7 +243,7 @@ namespace GraphServerAsync
                 // The query is evaluated synchronously while the span is open. Only the number of
                 // matches is tagged, not the query itself.
                 ImmutableArray<Insight> a = ProceduralModelInsights.findMatchingQuery(Client.graph.bxl, query);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "result.count", (object)a.Length);
+                Typex_OTel.SetTag(span, "result.count", (object)a.Length);
                 return AsyncPrimitives.MakeAsync<ImmutableArray<Insight>>(new FindMatchingInsightsReturn(a));
             }
         }
@@ -331,10 +331,10 @@ namespace GraphServerAsync
             /// </summary>
             public override FSharpAsync<FSharpSet<int>> Invoke(Activity span)
             {
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "candidates.count", (object)candidates.Count);
+                Typex_OTel.SetTag(span, "candidates.count", (object)candidates.Count);
                 // The direction is boxed and stored as an enum value, so the span shows the
                 // direction name rather than a number.
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "closureDirection", (object)closureDirection);
+                Typex_OTel.SetTag(span, "closureDirection", (object)closureDirection);
                 // Any exception from minimalNodes propagates through Using, which still disposes
                 // the span.
                 FSharpSet<int> a = ProceduralModelFlows.minimalNodes(Client.graph.bxl, candidates, closureDirection);

@@ -127,7 +127,7 @@ namespace GraphServerAsync
             internal CancelErrorHandler(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex)
             {
-                global::Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(this.@this.logger, ex, "Error canceling or disposing graph server process token", global::System.Array.Empty<global::System.Object>());
+                global::Vallavan.Basis.Typex_ILogger.LogErrorSafely(this.@this.logger, ex, "Error canceling or disposing graph server process token", global::System.Array.Empty<global::System.Object>());
                 // Returning Some means the exception is handled. Returning None would make it
                 // propagate to the caller.
                 return global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>.Some(global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
@@ -256,7 +256,7 @@ namespace GraphServerAsync
                 if (objectDisposedException != null)
                 {
                     global::System.ObjectDisposedException disposedException = objectDisposedException;
-                    global::Vallavan.Basis.Typex_OTel.__n0a85e9c153df124200099155(span, disposedException);
+                    global::Vallavan.Basis.Typex_OTel.AddException(span, disposedException);
                     computation = global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 else
@@ -331,7 +331,7 @@ namespace GraphServerAsync
                     return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
 
-                global::Vallavan.Basis.Typex_OTel.__n51e122f443d5ae05e5787af9(this.span, "GraphServerProcessKilled");
+                global::Vallavan.Basis.Typex_OTel.AddEvent(this.span, "GraphServerProcessKilled");
                 this.@this.logger.Warning("Graph server process was killed");
                 return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
             }
@@ -414,7 +414,7 @@ namespace GraphServerAsync
             internal SparqlDisposeErrorHandler(global::Vallavan.Graph.Server.GraphServerService @this) { this.@this = @this; }
             public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex)
             {
-                global::Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(this.@this.logger, ex, "Error disposing SPARQL client", global::System.Array.Empty<global::System.Object>());
+                global::Vallavan.Basis.Typex_ILogger.LogErrorSafely(this.@this.logger, ex, "Error disposing SPARQL client", global::System.Array.Empty<global::System.Object>());
                 return global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>>.Some(global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero());
             }
         }

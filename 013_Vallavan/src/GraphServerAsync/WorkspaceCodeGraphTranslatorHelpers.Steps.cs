@@ -813,7 +813,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
     static void AddVariable(Dictionary<string, (ObjectReference Object, TypeDefinition Type)> scope, Identifier name, TypeDefinition type)
     {
         // A variable of no object type is kept too (without an object), so that its name is no call; its type chooses the overload it is passed to.
-        var target = Extensions.__n4513c889cf724ffe3b16df8f(type);
+        var target = Extensions.TryGetObjectReferenceValue(type);
         scope[name.Name] = (target.IsSome ? target.Item : null, type);
     }
 
@@ -967,7 +967,7 @@ internal static partial class WorkspaceCodeGraphTranslatorHelpers
                 }
                 int? Result(int owner, Identifier name, Expression arguments) =>
                     SemanticAnalysis.CallResult(item.ModuleId, owner, name, arguments, DeclaredType, index, symbol) is { } result
-                    && Extensions.__n4513c889cf724ffe3b16df8f(result.Value.Type) is { IsSome: true } type
+                    && Extensions.TryGetObjectReferenceValue(result.Value.Type) is { IsSome: true } type
                     && index.TryObjectSymbol(result.Value.Declarer, type.Item) is { IsSome: true } resultObject ? resultObject.Item : null;
                 FSharpOption<TypeDefinition> ResultType(int owner, Identifier name, Expression arguments) =>
                     SemanticAnalysis.CallResult(item.ModuleId, owner, name, arguments, DeclaredType, index, symbol) is { } result ? FSharpOption<TypeDefinition>.Some(result.Value.Type) : null;

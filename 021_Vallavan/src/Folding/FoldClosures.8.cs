@@ -164,9 +164,9 @@ namespace Folding {
         this.State = 9;
         global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.Dispose<global::System.Collections.Generic.IEnumerator<global::Vallavan.Syntax.Annotation>>(this.@enum);
         this.@enum = default(global::System.Collections.Generic.IEnumerator<global::Vallavan.Syntax.Annotation>);
-        // The positions for Scope are whatever Extensions.__n03e39e5f83b2e07c2b30e2ca returns,
+        // The positions for Scope are whatever Extensions.ScopePositions returns,
         // read as a sequence of Position.
-        this.enum1 = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position>)(object)global::Vallavan.Syntax.Extensions.__n03e39e5f83b2e07c2b30e2ca(this.Scope)).GetEnumerator();
+        this.enum1 = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position>)(object)global::Vallavan.Syntax.Extensions.ScopePositions(this.Scope)).GetEnumerator();
         this.State = 4;
         return this.NextScopePosition() ? 1 : this.AfterScopePositions(ref next);
       }
@@ -191,7 +191,7 @@ namespace Folding {
         if ((object)option == null) {
           return this.YieldOwnPositions(ref next);
         }
-        this.enum2 = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position>)(object)global::Vallavan.Syntax.Extensions.__n088cfca24ec0f7c1c625fd58(option.Value)).GetEnumerator();
+        this.enum2 = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position>)(object)global::Vallavan.Syntax.Extensions.ReturnTypePositions(option.Value)).GetEnumerator();
         this.State = 6;
         return this.NextReturnTypePosition() ? 1 : this.AfterReturnTypePositions(ref next);
       }

@@ -38,7 +38,7 @@ namespace Helpers
         /// </summary>
         internal static bool GetUseTemporaryFlag(XmlPortTableElementStep @this, Unit unitVar0)
         {
-            FSharpOption<bool> useTemporary = Extensions.__ndb21862ecd1aa51d11e9cf4a(@this.Properties, "UseTemporary");
+            FSharpOption<bool> useTemporary = Extensions.TryFindBooleanProperty(@this.Properties, "UseTemporary");
             if (useTemporary == null)
                 return false;
             return useTemporary.Value;
@@ -133,7 +133,7 @@ namespace Helpers
         {
             while (!list.IsEmpty)
             {
-                FSharpOption<bool> sourceTableTemporary = Extensions.__ndb21862ecd1aa51d11e9cf4a(list.Head.Node, "SourceTableTemporary");
+                FSharpOption<bool> sourceTableTemporary = Extensions.TryFindBooleanProperty(list.Head.Node, "SourceTableTemporary");
                 if (sourceTableTemporary != null)
                     return sourceTableTemporary;
                 list = list.Tail;

@@ -276,7 +276,7 @@ public class AlParserTests
         var area = ((AlObject.Page)objects[1]).Item3.Item2.Value.Item.Item1;
         if (area is PageControlArea.PageControlAreaSequence areas) area = areas.Item.Item1;
         Assert.Equal("Content", ((PageControlArea._PageControlArea)area).Item.Item1.Name);
-        var header = Assert.Single(Extensions.__n17659004619148ad70e35ed5(((AlObject.Report)objects[2]).Item3.Item2.Value.Item.Item1));
+        var header = Assert.Single(Extensions.EnumerateReportDataItems(((AlObject.Report)objects[2]).Item3.Item2.Value.Item.Item1));
         Assert.Equal(("Header", "Sales Header Ext"), (header.Identifier.Name, header.Table.Reference.qname.Identifiers.Single().Name));
         var extension = (AlObject.TableExtension)objects[8];
         Assert.Equal("Customer", extension.Item3.Reference.qname.Identifiers.Single().Name);

@@ -17,7 +17,7 @@ public class ExtensionsTests
     [Fact]
     public void EventSubscriberAnnotationNamesThePublisherAndEvent()
     {
-        var arguments = Extensions.__n33b58a44e3c2127bae3c9f11(new[]
+        var arguments = Extensions.ToExpressionSequence(new[]
         {
             Scoped("ObjectType", "Table"),
             Scoped("Database", "Customer"),
@@ -32,7 +32,7 @@ public class ExtensionsTests
         Assert.Equal("Customer", reference.ObjectReference.Reference.qname.Identifiers.Single().Name);
         Assert.Equal("OnAfterValidateEvent", reference.Identifier.Name);
         Assert.Equal("City", reference.Field.Value.Name);
-        Assert.Equal(5, Extensions.__n27c33b4dd251be75ca02a0c0(arguments).Count());
+        Assert.Equal(5, Extensions.EnumerateArguments(arguments).Count());
         Assert.False(Extensions.IsPublicEvent(annotation));
     }
 
@@ -40,14 +40,14 @@ public class ExtensionsTests
     public void EventPublisherAnnotationsAreRead()
     {
         var integration = new Annotation(new Identifier("integrationevent", At),
-            Extensions.__n33b58a44e3c2127bae3c9f11(new[] { Expression.NewFalse(Ps), Expression.NewTrue(Ps) }), Ps);
+            Extensions.ToExpressionSequence(new[] { Expression.NewFalse(Ps), Expression.NewTrue(Ps) }), Ps);
         var read = AnnotationActivePatterns.TryGetIntegrationEvent(integration).Value;
         Assert.Equal(new IntegrationEventAnnotation(false, true, null), read);
         Assert.Null(AnnotationActivePatterns.TryGetBusinessEvent(integration));
-        Assert.True(Extensions.__nc800552ce54e35e86cc0d780(integration));
+        Assert.True(Extensions.PublishesEvent(integration));
 
         var external = new Annotation(new Identifier("ExternalBusinessEvent", At),
-            Extensions.__n33b58a44e3c2127bae3c9f11(new[]
+            Extensions.ToExpressionSequence(new[]
             {
                 Expression.NewString(("OrderPosted", Ps)), Expression.NewString(("Order posted", Ps)),
                 Expression.NewString(("Raised after posting", Ps)), Scoped("EventCategory", "Sales"),
@@ -59,11 +59,11 @@ public class ExtensionsTests
     public void SequenceTreesKeepTheirOrder()
     {
         var names = new[] { "A", "B", "C" };
-        var properties = Extensions.__n7ef4c9e2860e3284195ca891(names.Select(n => Property.NewBooleanProperty((new Identifier(n, At), true, Ps))));
-        Assert.True(Extensions.__ndb21862ecd1aa51d11e9cf4a(properties, "b").Value);
-        var withoutB = Extensions.__nf0c47a662a2eadbacb0f976d(properties, "B");
+        var properties = Extensions.ToPropertySequence(names.Select(n => Property.NewBooleanProperty((new Identifier(n, At), true, Ps))));
+        Assert.True(Extensions.TryFindBooleanProperty(properties, "b").Value);
+        var withoutB = Extensions.WithoutProperty(properties, "B");
         Assert.Null(withoutB.TryFind("B"));
         Assert.NotNull(withoutB.TryFind("C"));
-        Assert.Equal(Property.PropertyEmpty, Extensions.__n7ef4c9e2860e3284195ca891(Enumerable.Empty<Property>()));
+        Assert.Equal(Property.PropertyEmpty, Extensions.ToPropertySequence(Enumerable.Empty<Property>()));
     }
 }

@@ -119,7 +119,7 @@ public sealed partial class VallavanSite {
         ILogger logger = self.logger;
         IEnumerable<SiteResourceKeyValuePair> resources = self.Resources;
         // Resource values are logged at Warning level so they show with default log filtering.
-        Typex_ILogger.__ne64897aff21f292e04ff2191(logger, SeqModule.Cast<object>(resources), null, FSharpOption<LogEventLevel>.Some(LogEventLevel.Warning));
+        Typex_ILogger.LogTable(logger, SeqModule.Cast<object>(resources), null, FSharpOption<LogEventLevel>.Some(LogEventLevel.Warning));
     }
     /// <summary>
     /// Is the current environment development?
@@ -374,7 +374,7 @@ public sealed partial class VallavanSite {
             return env.Resolve(local, isIntegrationService);
         } catch (Exception e) {
             ILogger logger = self.logger;
-            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", System.Array.Empty<object>());
+            Typex_ILogger.LogErrorSafely(logger, e, "{Error}", System.Array.Empty<object>());
             SiteEnvironment environment = self.environment;
             FSharpOption<bool> local = null;
             return environment.Resolve("License/Issue", local);
@@ -394,7 +394,7 @@ public sealed partial class VallavanSite {
             return env.Resolve(local, isIntegrationService);
         } catch (Exception e) {
             ILogger logger = self.logger;
-            Typex_ILogger.__n53029882100f748671efe218(logger, e, "{Error}", System.Array.Empty<object>());
+            Typex_ILogger.LogErrorSafely(logger, e, "{Error}", System.Array.Empty<object>());
             SiteEnvironment environment = self.environment;
             FSharpOption<bool> local = null;
             return environment.Resolve("/License/Invalid", local);

@@ -77,5 +77,5 @@ public abstract class MethodChoice
 
     /// <summary>An interface's methods (declared or with a body) as one procedure tree.</summary>
     public static ProcedureDeclaration SelectInterfaceProceduresMerge(FSharpList<MethodChoice> choices) =>
-        Extensions.__na8187d816236619d23b179ad(choices.OfType<_Method>().Select(c => c.item));
+        Extensions.ToProcedureDeclarationSequence(choices.OfType<_Method>().Select(c => c.item));
 }

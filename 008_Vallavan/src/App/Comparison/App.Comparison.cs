@@ -59,7 +59,7 @@ namespace App.Comparison
                 FSharpList<AnnotationSymbolNode<T>> list_2 = list_1.TailOrNull;
                 AnnotationSymbolNode<T> head = list_1.HeadOrDefault;
                 // The search stops at the first annotation for which CouldDocument holds.
-                if (Extensions.__nc800552ce54e35e86cc0d780(head.Annotation))
+                if (Extensions.PublishesEvent(head.Annotation))
                 {
                     break;
                 }

@@ -87,7 +87,7 @@ static class ReferenceResolution
         if (span != null)
         {
             objectReference = input.ObjectReference(candidateObject);
-            Vallavan.Basis.Typex_OTel.__n51e122f443d5ae05e5787af9<object>(span, "Candidate", (IEnumerable<Tuple<string, object>>)new App.NameResolution.ResolutionSequences.CandidateDetailsSequence(input, candidateObject, objectReference, 0, null));
+            Vallavan.Basis.Typex_OTel.AddEvent<object>(span, "Candidate", (IEnumerable<Tuple<string, object>>)new App.NameResolution.ResolutionSequences.CandidateDetailsSequence(input, candidateObject, objectReference, 0, null));
         }
         Reference referredComponent;
         referredComponent = referredObject.Reference;
@@ -104,7 +104,7 @@ static class ReferenceResolution
             return FSharpValueOption<int>.NewValueSome(candidateObject);
         }
         QualifiedName qualification;
-        var matchValue = Vallavan.Syntax.Typex_Reference.__n369fd396524fe5059537207e(referredObject.Reference);
+        var matchValue = Vallavan.Syntax.Typex_Reference.TryGetQualification(referredObject.Reference);
         if (matchValue.Tag == 0)
         {
             return FSharpValueOption<int>.NewValueSome(candidateObject);

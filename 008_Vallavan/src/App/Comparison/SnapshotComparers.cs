@@ -24,7 +24,7 @@ namespace App.Comparison {
         if (list.TailOrNull != null) {
           var source = list;
           var tail = source.TailOrNull;
-          if (Vallavan.Syntax.Extensions.__nc800552ce54e35e86cc0d780(source.HeadOrDefault.Annotation)) {
+          if (Vallavan.Syntax.Extensions.PublishesEvent(source.HeadOrDefault.Annotation)) {
             return true;
           }
           list = tail;

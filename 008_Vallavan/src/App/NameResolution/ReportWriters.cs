@@ -33,8 +33,8 @@ static class ReportWriters
         /// </summary>
         public override Unit Invoke(Unit unitVar0)
         {
-            Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "Details:");
-            Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new ModuleWriter(@this, writer));
+            Typex_ILogWriter.AppendLine(writer, "Details:");
+            Typex_ILogWriter.WithIndent(writer, new ModuleWriter(@this, writer));
             return null;
         }
     }
@@ -62,14 +62,14 @@ static class ReportWriters
             writer.Newline();
             if (@this.definition.Application is not null)
             {
-                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "Application", @this.definition.Application);
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+                Typex_ILogWriter.WriteEqualityLine(writer, "Application", @this.definition.Application);
+                Typex_ILogWriter.AppendLine(writer, []);
             }
             else { }
-            if (Typex_Module.__na8ac75c86a00300a236233d9(@this.definition))
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "PropagateDependencies");
+            if (Typex_Module.HasShowMyCode(@this.definition))
+                Typex_ILogWriter.AppendLine(writer, "PropagateDependencies");
             else { }
-            writer.WriteEquality("ShowMyCode", Typex_Module.__n275fcd50678ae1f362693ccd(@this.definition));
+            writer.WriteEquality("ShowMyCode", Typex_Module.ShowMyCode(@this.definition));
             writer.Newline();
 
             // The policy block is written only when the option holds a value; with None the method
@@ -78,8 +78,8 @@ static class ReportWriters
                 @this.definition.ResourceExposurePolicy is FSharpOption<ResourceExposurePolicy> {Value: var policy1}
             )
             {
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "ResourceExposurePolicy");
-                Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new ResourceExposurePolicyWriter(writer, policy1));
+                Typex_ILogWriter.AppendLine(writer, "ResourceExposurePolicy");
+                Typex_ILogWriter.WithIndent(writer, new ResourceExposurePolicyWriter(writer, policy1));
             }
             else return null;
 
@@ -107,20 +107,20 @@ static class ReportWriters
         {
             if (policy.AllowDebugging is FSharpOption<bool> {Value: var value1})
             {
-                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "AllowDebugging", value1);
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+                Typex_ILogWriter.WriteEqualityLine(writer, "AllowDebugging", value1);
+                Typex_ILogWriter.AppendLine(writer, []);
             }
             else { }
             if (policy.AllowDownloadingSource is FSharpOption<bool> {Value: var value2})
             {
-                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "AllowDownloadingSource", value2);
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+                Typex_ILogWriter.WriteEqualityLine(writer, "AllowDownloadingSource", value2);
+                Typex_ILogWriter.AppendLine(writer, []);
             }
             else { }
             if (policy.IncludeSourceInSymbolFile is FSharpOption<bool> {Value: var value3})
             {
-                Typex_ILogWriter.__n3a1ef57ea69c921ed80c33d0(writer, "IncludeSourceInSymbolFile", value3);
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, []);
+                Typex_ILogWriter.WriteEqualityLine(writer, "IncludeSourceInSymbolFile", value3);
+                Typex_ILogWriter.AppendLine(writer, []);
             }
             else return null;
             return null;

@@ -39,7 +39,7 @@ if (headOrDefault.ParameterEvaluation.IsByReference)
 {
 global::Vallavan.Basis.StringBuilderOperators.op_AdditionAssignment<string>(sb, "var ");
 }
-global::Vallavan.Basis.StringBuilderOperators.op_AdditionAssignment<string>(sb, string.Concat(global::Vallavan.Syntax.Extensions.__n4305edfbd683f4cb216b66a6(headOrDefault.Identifier), ": "));
+global::Vallavan.Basis.StringBuilderOperators.op_AdditionAssignment<string>(sb, string.Concat(global::Vallavan.Syntax.Extensions.ToAlSourceName(headOrDefault.Identifier), ": "));
 
 global::Vallavan.Syntax.TypeDefinition typeDefinition = headOrDefault.TypeDefinition;
 global::Vallavan.Basis.StringBuilderOperators.op_AdditionAssignment<string>(sb, global::Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(typeDefinition));

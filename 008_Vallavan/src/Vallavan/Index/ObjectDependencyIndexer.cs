@@ -89,7 +89,7 @@ namespace Vallavan.Index
             // The fold starts with an empty identifier context and recurses fully, so nested
             // procedures, properties and controls are all visited. results is only appended to,
             // never cleared, so entries already in the caller's list are kept.
-            Folder.Folder.__n6a8a7cdb876f765266b2f9f5<FSharpList<Identifier>, Microsoft.FSharp.Core.Unit>(source, FSharpList<Identifier>.Empty, contextBuilder, Folder.RecursionControlModule.FullyRecursive, SystemFields.None, null, matchValue);
+            Folder.Folder.FoldAlObject<FSharpList<Identifier>, Microsoft.FSharp.Core.Unit>(source, FSharpList<Identifier>.Empty, contextBuilder, Folder.RecursionControlModule.FullyRecursive, SystemFields.None, null, matchValue);
         }
 
         /// <summary>
@@ -102,7 +102,7 @@ namespace Vallavan.Index
             // The caller only calls this when the left operand is an identifier, so this cast
             // cannot fail from the binary-operator path.
             Identifier sfn = ((Expression.Identifier)matchValue).Item;
-            FSharpOption<DataType> option = Vallavan.Syntax.BuiltInFunction.__ne01dcfa893dbad92ea547652(sfn);
+            FSharpOption<DataType> option = Vallavan.Syntax.BuiltInFunction.TryObjectDataType(sfn);
             // A null FSharpOption is None. When the left name is not a built-in object type, the
             // expression is taken as a possible enum access and only the left name is recorded.
             if (option == null) {
@@ -157,7 +157,7 @@ namespace Vallavan.Index
             // Only the first argument is inspected. A call with no arguments, or whose first
             // argument is not an integer literal, records nothing, so ids given as variables or
             // expressions are never resolved.
-            FSharpOption<Expression> matchValue_1 = SeqModule.TryHead<Expression>(Vallavan.Syntax.Extensions.__n27c33b4dd251be75ca02a0c0(_arg5));
+            FSharpOption<Expression> matchValue_1 = SeqModule.TryHead<Expression>(Vallavan.Syntax.Extensions.EnumerateArguments(_arg5));
             if (matchValue_1 == null || matchValue_1.Value.Tag != Expression.Tags.Integer) {
                 return;
             }
@@ -367,7 +367,7 @@ namespace Vallavan.Index
 
             public override Microsoft.FSharp.Core.Unit Invoke(FSharpList<Identifier> ctx, Property node, PermissionInfo pi,
                 System.Collections.Immutable.ImmutableArray<Position> p) {
-                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.__n5a1a2272f613571662b09afd(pi);
+                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.TryGetPermissionObject(pi);
                 // Permission entries from which no object reference can be taken are skipped
                 // silently.
                 if (_objRef != null) {
@@ -461,7 +461,7 @@ namespace Vallavan.Index
                 TypeDefinition _arg1_1 = this.tdacc.Source;
                 // An object reference in the declared type wins. The .NET name is tried only when
                 // there is none, so one declaration adds at most one entry.
-                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(_arg1_1);
+                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.TryGetObjectReference(_arg1_1);
                 if (_objRef != null) {
                     ObjectDependencyResult _result = ObjectDependencyResult.NewDependency(new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(_objRef.Value), FSharpValueOption<string>.ValueNone, ObjectDependencyKind.Variable), FSharpValueOption<string>.ValueNone);
                     // owner.results and this.results are the same list the handler was built with,
@@ -470,7 +470,7 @@ namespace Vallavan.Index
                     return null!;
                 }
 
-                FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(_arg1_1);
+                FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(_arg1_1);
                 if (_qName != null) {
                     ObjectDependencyResult _result_1 = ObjectDependencyResult.NewDotNetType(_qName.Value, ObjectDependencyKind.Variable);
                     this.owner.results.Add(_result_1);
@@ -500,14 +500,14 @@ namespace Vallavan.Index
                 TypeDefinition _arg1 = tdacc.Source;
                 // Same precedence as for variables: object reference first, then .NET type name,
                 // at most one entry per parameter.
-                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(_arg1);
+                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.TryGetObjectReference(_arg1);
                 if (_objRef != null) {
                     ObjectDependencyResult _result = ObjectDependencyResult.NewDependency(new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(_objRef.Value), FSharpValueOption<string>.ValueNone, ObjectDependencyKind.Parameter), FSharpValueOption<string>.ValueNone);
                     results.Add(_result);
                     return null!;
                 }
 
-                FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(_arg1);
+                FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(_arg1);
                 if (_qName != null) {
                     ObjectDependencyResult _result_1 = ObjectDependencyResult.NewDotNetType(_qName.Value, ObjectDependencyKind.Parameter);
                     results.Add(_result_1);
@@ -585,8 +585,8 @@ namespace Vallavan.Index
 
                     // The return type is turned into a type definition first so the same
                     // object-reference and .NET lookups as for variables and parameters apply.
-                    TypeDefinition _arg2 = Vallavan.Syntax.Extensions.__nf8233ba114ac1ba418c43d3d(rt);
-                    FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(_arg2);
+                    TypeDefinition _arg2 = Vallavan.Syntax.Extensions.ReturnTypeDefinition(rt);
+                    FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.TryGetObjectReference(_arg2);
                     // As elsewhere, an object reference takes precedence over a .NET type name.
                     if (_objRef != null) {
                         ObjectDependencyResult _result = ObjectDependencyResult.NewDependency(new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(_objRef.Value), FSharpValueOption<string>.ValueNone, kind), FSharpValueOption<string>.ValueNone);
@@ -594,7 +594,7 @@ namespace Vallavan.Index
                         return null!;
                     }
 
-                    FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(_arg2);
+                    FSharpOption<QualifiedName> _qName = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(_arg2);
                     if (_qName != null) {
                         ObjectDependencyResult _result_1 = ObjectDependencyResult.NewDotNetType(_qName.Value, kind);
                         this.owner.results.Add(_result_1);
@@ -623,7 +623,7 @@ namespace Vallavan.Index
             public override Microsoft.FSharp.Core.Unit Invoke(FSharpList<Identifier> ctx, ProcedureDeclaration node, Folder.Folded<Tuple<FSharpList<Annotation>, ProcedureScope, Identifier, ParameterDeclaration, FSharpOption<ReturnType>, System.Collections.Immutable.ImmutableArray<Position>>, Microsoft.FSharp.Core.Unit> phacc, FSharpOption<Folder.Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, System.Collections.Immutable.ImmutableArray<Position>>, Microsoft.FSharp.Core.Unit>> pbacc, System.Collections.Immutable.ImmutableArray<Position> p) {
                 // Every annotation on the procedure is checked, so a procedure with several
                 // EventSubscriber annotations records one entry per annotation that parses.
-                FSharpList<Annotation> list = Vallavan.Syntax.Extensions.__nb4ec2b709a2768a0b2cbcf75(node);
+                FSharpList<Annotation> list = Vallavan.Syntax.Extensions.ProcedureAnnotations(node);
                 FSharpList<Annotation> _tail = list.TailOrNull;
                 while (_tail != null) {
                     Annotation _arg1 = list.HeadOrDefault;
@@ -631,7 +631,7 @@ namespace Vallavan.Index
                     // The annotation name is compared without regard to case. Other annotations
                     // are skipped.
                     if (string.Equals(_id.Name, "EventSubscriber", StringComparison.OrdinalIgnoreCase)) {
-                        FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference> matchValue = Vallavan.Syntax.Extensions.__n1fe242fa0e9e2e7d129d0e5a(_arg1);
+                        FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference> matchValue = Vallavan.Syntax.Extensions.TrySubscribedEvent(_arg1);
                         // An EventSubscriber annotation that cannot be parsed into a publisher
                         // reference is ignored rather than reported.
                         if (matchValue != null) {
@@ -741,7 +741,7 @@ namespace Vallavan.Index
                             if (exp_1.Tag == Expression.Tags.Identifier) {
                                 Expression.Identifier _variableName = (Expression.Identifier)exp_1;
                                 Identifier sfn = _variableName.Item;
-                                FSharpOption<DataType> option = Vallavan.Syntax.BuiltInFunction.__ne01dcfa893dbad92ea547652(sfn);
+                                FSharpOption<DataType> option = Vallavan.Syntax.BuiltInFunction.TryObjectDataType(sfn);
                                 if (option != null) {
                                     DataType sfns = option.Value;
                                     Expression expression = e2acc.Source;
@@ -766,7 +766,7 @@ namespace Vallavan.Index
                     // left operand is not inspected.
                     case BinaryOperator.Is:
                     case BinaryOperator.As: {
-                            IEnumerable<Identifier> _arg1 = Vallavan.Syntax.Extensions.__nd67096347ce7947f8083ed45(e2acc.Source);
+                            IEnumerable<Identifier> _arg1 = Vallavan.Syntax.Extensions.DottedNameIdentifiers(e2acc.Source);
                             QualifiedName _arg2 = new QualifiedName(ImmutableArray.CreateRange(_arg1));
                             ObjectReference _arg2_1 = new ObjectReference(ObjectType.Interface, Reference.NewNameReference(_arg2));
                             ObjectDependencyResult _result = ObjectDependencyResult.NewDependency(new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(_arg2_1), FSharpValueOption<string>.ValueNone, ObjectDependencyKind.CodeObjectName), FSharpValueOption<string>.ValueNone);
@@ -912,7 +912,7 @@ namespace Vallavan.Index
                 TypeDefinition _arg1_1 = tdacc.Source;
                 // Field types that hold no object reference, for example plain scalars, add
                 // nothing. .NET type names are not recorded for fields.
-                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(_arg1_1);
+                FSharpOption<ObjectReference> _objRef = Vallavan.Syntax.Extensions.TryGetObjectReference(_arg1_1);
                 if (_objRef != null) {
                     ObjectDependencyResult _result = ObjectDependencyResult.NewDependency(new ObjectGraphDependency(ObjectGraphNode.NewSyntactic(_objRef.Value), FSharpValueOption<string>.ValueNone, ObjectDependencyKind.Field), FSharpValueOption<string>.ValueNone);
                     results.Add(_result);

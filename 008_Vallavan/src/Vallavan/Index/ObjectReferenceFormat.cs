@@ -21,7 +21,7 @@ public sealed class ObjectReferenceFormat
     public static ObjectReferenceFormat Default { get; } = new(0);
     public static ObjectReferenceFormat Name { get; } = new(1);
     public static ObjectReferenceFormat SimpleNameOrId { get; } = new(2);
-    public static ObjectReferenceFormat __n3367c461f04fff20dc897385 { get; } = new(3);
+    public static ObjectReferenceFormat AlNameOrId { get; } = new(3);
 
     public bool IsDefault => Tag == 0;
     public bool IsName => Tag == 1;

@@ -333,7 +333,7 @@ namespace Vallavan.Index.Symbol
         {
             // The file name is logged as a structured variable named "path", which keeps it
             // queryable in Serilog-style sinks instead of being baked into the text.
-            global::Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, new global::Vallavan.Basis.LogInstr[] { global::Vallavan.Basis.LogInstr.NewText("Module indexing error for module with parse error in file "), global::Vallavan.Basis.LogVar.Of("path", this.path.Name), global::Vallavan.Basis.LogInstr.NewText(".") });
+            global::Vallavan.Basis.Typex_ILogWriter.AppendLine(writer, new global::Vallavan.Basis.LogInstr[] { global::Vallavan.Basis.LogInstr.NewText("Module indexing error for module with parse error in file "), global::Vallavan.Basis.LogVar.Of("path", this.path.Name), global::Vallavan.Basis.LogInstr.NewText(".") });
         }
     }
 
@@ -353,9 +353,9 @@ namespace Vallavan.Index.Symbol
             {
                 // The header ends with ":" because the details writer call that follows prints the
                 // body underneath it. The two calls must stay in this order.
-                global::Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, new global::Vallavan.Basis.LogInstr[] { global::Vallavan.Basis.LogInstr.NewText("Module indexing error in file "), global::Vallavan.Basis.LogVar.Of("path", this.path.Name), global::Vallavan.Basis.LogInstr.NewText(" for "), global::Vallavan.Basis.LogVar.Of("publisher", this.definition.Publisher), global::Vallavan.Basis.LogInstr.NewText(" "), global::Vallavan.Basis.LogVar.Of("name", this.definition.Name), global::Vallavan.Basis.LogInstr.NewText(" "), global::Vallavan.Basis.LogVar.Of("version", this.definition.Version), global::Vallavan.Basis.LogInstr.NewText(":") });
+                global::Vallavan.Basis.Typex_ILogWriter.AppendLine(writer, new global::Vallavan.Basis.LogInstr[] { global::Vallavan.Basis.LogInstr.NewText("Module indexing error in file "), global::Vallavan.Basis.LogVar.Of("path", this.path.Name), global::Vallavan.Basis.LogInstr.NewText(" for "), global::Vallavan.Basis.LogVar.Of("publisher", this.definition.Publisher), global::Vallavan.Basis.LogInstr.NewText(" "), global::Vallavan.Basis.LogVar.Of("name", this.definition.Name), global::Vallavan.Basis.LogInstr.NewText(" "), global::Vallavan.Basis.LogVar.Of("version", this.definition.Version), global::Vallavan.Basis.LogInstr.NewText(":") });
                 
-                global::Vallavan.Basis.Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new global::App.NameResolution.ReportWriters.DetailsWriter(this, writer));
+                global::Vallavan.Basis.Typex_ILogWriter.WithIndent(writer, new global::App.NameResolution.ReportWriters.DetailsWriter(this, writer));
             }
         }
     }
@@ -394,14 +394,14 @@ namespace Vallavan.Index.Symbol
             // writer.
             writer.Text("Snapshot indexing failed for ");
             
-            writer.Var("objectType", global::Vallavan.Syntax.Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(this.alObject.NameReference));
+            writer.Var("objectType", global::Vallavan.Syntax.Typex_ObjectReference.ObjectTypeName(this.alObject.NameReference));
             {
                 string objectNameOrId;
                 global::Vallavan.Syntax.ObjectReference matchValue;
                 matchValue = this.alObject.NameReference;
                 // The reference supplies the name when there is one and otherwise the id, which is
                 // logged under the single key "objectNameOrId".
-                objectNameOrId = global::Vallavan.Syntax.Typex_Reference.__n0cc730d565b110f4df7d554b(matchValue.Reference);
+                objectNameOrId = global::Vallavan.Syntax.Typex_Reference.NameOrId(matchValue.Reference);
                 
                 writer.Var("objectNameOrId", objectNameOrId);
             }
@@ -421,12 +421,12 @@ namespace Vallavan.Index.Symbol
         {
             writer.Text("Declaration indexing failed for ");
             
-            writer.Var("objectType", global::Vallavan.Syntax.Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(this.alObject.NameReference));
+            writer.Var("objectType", global::Vallavan.Syntax.Typex_ObjectReference.ObjectTypeName(this.alObject.NameReference));
             {
                 string objectNameOrId;
                 global::Vallavan.Syntax.ObjectReference matchValue;
                 matchValue = this.alObject.NameReference;
-                objectNameOrId = global::Vallavan.Syntax.Typex_Reference.__n0cc730d565b110f4df7d554b(matchValue.Reference);
+                objectNameOrId = global::Vallavan.Syntax.Typex_Reference.NameOrId(matchValue.Reference);
                 
                 writer.Var("objectNameOrId", objectNameOrId);
             }
@@ -473,12 +473,12 @@ namespace Vallavan.Index.Symbol
                 global::Vallavan.Basis.LogInstr[] instructions = new global::Vallavan.Basis.LogInstr[4];
                 instructions[0] = global::Vallavan.Basis.LogInstr.NewText("Redundant ");
                 
-                instructions[1] = global::Vallavan.Basis.LogVar.Of("objectType", global::Vallavan.Syntax.Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(this.alObjectInfo.NameReference));
+                instructions[1] = global::Vallavan.Basis.LogVar.Of("objectType", global::Vallavan.Syntax.Typex_ObjectReference.ObjectTypeName(this.alObjectInfo.NameReference));
                 {
                     string objectNameOrId;
                     global::Vallavan.Syntax.ObjectReference matchValue;
                     matchValue = this.alObjectInfo.NameReference;
-                    objectNameOrId = global::Vallavan.Syntax.Typex_Reference.__n0cc730d565b110f4df7d554b(matchValue.Reference);
+                    objectNameOrId = global::Vallavan.Syntax.Typex_Reference.NameOrId(matchValue.Reference);
                     
                     instructions[2] = global::Vallavan.Basis.LogVar.Of("objectNameOrId", objectNameOrId);
                 }
@@ -486,9 +486,9 @@ namespace Vallavan.Index.Symbol
                 // next, so this header must be written first.
                 instructions[3] = global::Vallavan.Basis.LogInstr.NewText(" found in two compilation units:");
                 
-                global::Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, instructions);
+                global::Vallavan.Basis.Typex_ILogWriter.AppendLine(writer, instructions);
                 
-                global::Vallavan.Basis.Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, new global::App.NameResolution.ReportWriters.RedundantPathWriter(this, writer));
+                global::Vallavan.Basis.Typex_ILogWriter.WithIndent(writer, new global::App.NameResolution.ReportWriters.RedundantPathWriter(this, writer));
             }
         }
     }

@@ -194,7 +194,7 @@ namespace Vallavan.Index {
     internal static string FormatObjectReference(Vallavan.Index.Symbol.WorkspaceSymbolIndex index, string label, Vallavan.Syntax.ObjectReference oref) {
       Vallavan.Workspace.QualifiableObjectReference qoref = new Vallavan.Workspace.QualifiableObjectReference(FSharpValueOption<System.Guid>.ValueNone, oref);
       FSharpOption<bool> unresolved = null;
-      return label + " " + Vallavan.Syntax.ObjectReferenceFormat.__n3367c461f04fff20dc897385.ToString(index.Formattable(qoref, unresolved));
+      return label + " " + Vallavan.Syntax.ObjectReferenceFormat.AlNameOrId.ToString(index.Formattable(qoref, unresolved));
     }
 
     /// <summary>
@@ -206,7 +206,7 @@ namespace Vallavan.Index {
       if (identifier == null)
         return ies.String;
       Vallavan.Syntax.Identifier id = identifier.Value;
-      return Vallavan.Syntax.Extensions.__n0c7bdf5df355abbfa6547603(id) + " = " + ies.String;
+      return Vallavan.Syntax.Extensions.IdentifierName(id) + " = " + ies.String;
     }
 
     /// <summary>
@@ -219,7 +219,7 @@ namespace Vallavan.Index {
         return symbolID.ToString(CultureInfo.InvariantCulture);
       }
       Vallavan.Syntax.QualifiedName qname = r.qname;
-      return Vallavan.Syntax.Extensions.__n4305edfbd683f4cb216b66a6(qname.Identifiers[qname.Identifiers.Length - 1]);
+      return Vallavan.Syntax.Extensions.ToAlSourceName(qname.Identifiers[qname.Identifiers.Length - 1]);
     }
 
     [Serializable]

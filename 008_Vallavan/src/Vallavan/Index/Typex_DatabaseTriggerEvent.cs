@@ -145,8 +145,8 @@ public static class Typex_DatabaseTriggerEvent
 	}
 
 	/// <summary>The trigger's base name, e.g. "OnAfterInsert" (outline member keys append "Event").</summary>
-	public static string __nad15f3869cf4c8ea941d093d(DatabaseTriggerEvent self) => ToBaseName(self);
+	public static string BaseName(DatabaseTriggerEvent self) => ToBaseName(self);
 
 	/// <summary>True for the field-level validate events, which the outline lists under their field.</summary>
-	public static bool __n9b7b44d359824fcfc00efac6(DatabaseTriggerEvent self) => IsValidateEvent(self);
+	public static bool IsFieldValidateEvent(DatabaseTriggerEvent self) => IsValidateEvent(self);
 }

@@ -229,9 +229,9 @@ namespace Vallavan.Index
         }
     
         /// <summary>The trigger's base name, e.g. "OnOpenPage" (outline member keys append "Event").</summary>
-        public static string __n243a8086d086a146ecd9bc2a(PageTriggerEvent a) => ToBaseName(a);
+        public static string BaseName(PageTriggerEvent a) => ToBaseName(a);
 
         /// <summary>True for the page-level events, the ones not tied to a field or an action.</summary>
-        public static bool __n94e001bac3e3f7af711ac434(PageTriggerEvent a) => IsPlainEvent(a);
+        public static bool IsPageLevelEvent(PageTriggerEvent a) => IsPlainEvent(a);
     }
 }

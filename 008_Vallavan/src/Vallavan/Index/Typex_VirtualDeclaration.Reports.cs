@@ -9,10 +9,10 @@ namespace Vallavan.Index;
 /// </summary>
 public static partial class Typex_VirtualDeclaration
 {
-    public static Identifier __nc63d2bd2ca57582f58088a74(DatabaseTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
+    public static Identifier VirtualDatabaseEventId(DatabaseTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
         VirtualDeclarations.virtualizeId(VirtualDeclarationKind.NewForDatabaseTriggerEvent(triggerEvent), ToValueOption(field));
 
-    public static Identifier __n2aa31ad30b14aa9ac8fb5844(PageTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
+    public static Identifier VirtualPageEventId(PageTriggerEvent triggerEvent, FSharpOption<Identifier> field) =>
         VirtualDeclarations.virtualizeId(VirtualDeclarationKind.NewForPageTriggerEvent(triggerEvent), ToValueOption(field));
 
     private static FSharpValueOption<Identifier> ToValueOption(FSharpOption<Identifier> field) =>

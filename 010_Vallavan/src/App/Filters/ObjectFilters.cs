@@ -39,7 +39,7 @@ internal static class ObjectFilters {
         // The reference yields an ID or a name as a value option. Compared against
         // ValueSome(name), a ValueNone from the reference never matches, even for a null or empty
         // name.
-        global::Microsoft.FSharp.Core.FSharpValueOption<string> idOrName = global::Vallavan.Syntax.Typex_Reference.__n75a1764ce15a993845c6235f(o.cvi.Reference);
+        global::Microsoft.FSharp.Core.FSharpValueOption<string> idOrName = global::Vallavan.Syntax.Typex_Reference.TryGetObjectName(o.cvi.Reference);
         global::Microsoft.FSharp.Core.FSharpValueOption<string> expected = global::Microsoft.FSharp.Core.FSharpValueOption<string>.NewValueSome(name);
         matches = idOrName.Equals(expected, global::Microsoft.FSharp.Core.LanguagePrimitives.GenericEqualityComparer);
       }

@@ -81,7 +81,7 @@ namespace Vallavan.Workspace {
 			public override FSharpAsync<IFileProvider> Invoke(Activity span) {
 				// The source type is recorded on the span before any work begins, so even a failed
 				// scan is tagged with it.
-				Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "source.type", sourceType);
+				Typex_OTel.SetTag(span, "source.type", sourceType);
 				// A fresh reference is made each time the computation starts, so repeated runs
 				// never share a module. The addition loop rewrites its contents and the file
 				// factory reads them later, so every stage must receive this same reference
@@ -395,7 +395,7 @@ namespace Vallavan.Workspace {
 				byte[] content = AppJsonSerializer.toByteArray(artificialModule.contents);
 				// The debug entry is built by a callback, so the second serialization happens only
 				// when the logger invokes it.
-				logger.__n098182417a49f9015eba9af5(
+				logger.LogWhenEnabled(
 					LogEventLevel.Debug,
 					new ArtificialModuleAugmentation.AppJsonLogWriter(artificialModule)
 				);
@@ -406,7 +406,7 @@ namespace Vallavan.Workspace {
 				IFileProvider memoryProvider = new MemoryFileProvider(directory, PathComparison.Platform);
 				// The in-memory directory is exposed through the "workspace" path, so app.json
 				// appears under that folder rather than at the root of the returned provider.
-				IFileProvider workspaceProvider = memoryProvider.__nf5f32ac38bb0e2afa472c92b(FilePath.New(new string[] { "workspace" }));
+				IFileProvider workspaceProvider = memoryProvider.PlacedUnder(FilePath.New(new string[] { "workspace" }));
 				return AsyncPrimitives.MakeAsync<IFileProvider>(
 					new ArtificialModuleAugmentation.CompletedProviderAsync(workspaceProvider)
 				);
@@ -424,7 +424,7 @@ namespace Vallavan.Workspace {
 
 			public override Unit Invoke(ILogCommitter writer) {
 				string appJson = AppJsonSerializer.toString(artificialModule.contents);
-				Typex_ILogWriter.__n78acb6a3620f13e846893f4c((ILogWriter)writer,
+				Typex_ILogWriter.AppendLine((ILogWriter)writer,
 					"Injected Prism-artificial app.json file:"
 				);
 				((ILogWriter)writer).Indent();
@@ -490,7 +490,7 @@ namespace Vallavan.Workspace {
 			}
 
 			public override FSharpAsync<IFileProvider> Invoke(Activity span) {
-				Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "source.type", sourceType);
+				Typex_OTel.SetTag(span, "source.type", sourceType);
 				// Creating the manifest happens inside this span, so its own trace activity is
 				// nested under this one.
 				FSharpAsync<IFileProvider> appJsonCreation = ArtificialModuleAugmentation.CreateAppJsonFileWithDepencenciesAsync(
@@ -516,7 +516,7 @@ namespace Vallavan.Workspace {
 			public override FSharpAsync<IFileProvider> Invoke(IFileProvider appJsonAugmentation) {
 				// The original provider is combined with the augmentation. The generated app.json
 				// is laid over the project's files.
-				IFileProvider merged = fileProvider.__ncb039b0fb65402918118cdc5(appJsonAugmentation);
+				IFileProvider merged = fileProvider.OverlaidWith(appJsonAugmentation);
 				return AsyncPrimitives.MakeAsync<IFileProvider>(
 					new ArtificialModuleAugmentation.CompletedAugmentedProvider(merged)
 				);

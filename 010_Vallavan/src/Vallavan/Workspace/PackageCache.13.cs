@@ -91,7 +91,7 @@ internal sealed class ExtractEntryStep : FSharpFunc<Unit, FSharpAsync<Unit>> {
     if (isTranslationFile) {
     // Translation files are written through an LZ4-compressing stream at the fastest level; every
     // other entry is written to the plain stream from OpenWrite.
-    builderValue = Typex_IFileProviderExtensions_2.__ne0d02e1fb953767a3fa02acc(targetFileProvider, destinationFile, FSharpOption<LZ4Level>.Some(LZ4Level.L00_FAST));
+    builderValue = Typex_IFileProviderExtensions_2.OpenLz4Writer(targetFileProvider, destinationFile, FSharpOption<LZ4Level>.Some(LZ4Level.L00_FAST));
     } else {
     builderValue = targetFileProvider.OpenWrite(destinationFile);
     }

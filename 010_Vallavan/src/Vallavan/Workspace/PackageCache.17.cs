@@ -64,7 +64,7 @@ public static partial class PackageCache
             Exception error = result.ErrorValue;
             // The error is recorded on the span before the throw, so the trace keeps the open
             // failure even if a caller handles the exception.
-            Typex_OTel.__n700a802be56b8732f79b311e(span, error);
+            Typex_OTel.SetError(span, error);
             // The original exception is kept as the inner exception, so callers still see its type
             // and stack.
             throw new Exception("Could not open package archive.", error);

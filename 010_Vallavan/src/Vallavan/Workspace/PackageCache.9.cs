@@ -340,11 +340,11 @@ public static partial class PackageCache
             }
             FSharpValueOption<string> versionText;
             Version version;
-            var fsharpValueOption = JsonActivePatterns.__n06f61b6fa5afbf76684ab855((ReadOnlySpan<char>)"PrismVersion", rootElement);
+            var fsharpValueOption = JsonActivePatterns.TryGetProperty((ReadOnlySpan<char>)"PrismVersion", rootElement);
             // The version is set only when PrismVersion is present and both pattern checks report
             // Tag 1; any other shape leaves version null, so consumers of the commit must allow a
             // null version.
-            if (fsharpValueOption.Tag == 1 && (versionText = JsonActivePatterns.__n671b1d3bd15c3ed2261499d0(fsharpValueOption.Item)).Tag == 1)
+            if (fsharpValueOption.Tag == 1 && (versionText = JsonActivePatterns.TryGetString(fsharpValueOption.Item)).Tag == 1)
             {
                 // System.Version throws on text it cannot parse, so a present but malformed
                 // PrismVersion fails the whole load rather than becoming null.

@@ -12,7 +12,7 @@ public static partial class Typex_IWorkspaceAgent
         public override Unit Invoke(Unit unitVar)
         {
             foreach (var module in @this.Modules)
-                Typex_ILogWriter.__n78acb6a3620f13e846893f4c((ILogWriter)writer, $"{module.Module.Resolution} ({module.Files.Length} files)");
+                Typex_ILogWriter.AppendLine((ILogWriter)writer, $"{module.Module.Resolution} ({module.Files.Length} files)");
             return null;
         }
     }
@@ -24,7 +24,7 @@ public static partial class Typex_IWorkspaceAgent
         {
             foreach (var file in @this.Files)
                 if (file.IsCompilationUnitFile)
-                    Typex_ILogWriter.__n78acb6a3620f13e846893f4c((ILogWriter)writer, Typex_WorkspaceFile.GetFileStamp(file).Path.Name);
+                    Typex_ILogWriter.AppendLine((ILogWriter)writer, Typex_WorkspaceFile.GetFileStamp(file).Path.Name);
             return null;
         }
     }

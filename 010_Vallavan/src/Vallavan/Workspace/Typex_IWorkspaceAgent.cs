@@ -29,7 +29,7 @@ namespace Vallavan.Workspace
 
         public static void LogWorkspaceSnapshot(IWorkspaceSnapshot @this, Serilog.ILogger logger)
         {
-            Vallavan.Basis.Typex_Serilog.__n098182417a49f9015eba9af5(logger, LogEventLevel.Verbose, new WorkspaceLogWriter(@this));
+            Vallavan.Basis.Typex_Serilog.LogWhenEnabled(logger, LogEventLevel.Verbose, new WorkspaceLogWriter(@this));
         }
 
         public static ImmutableArray<TranslationFileMetadata> TranslationFileMetadatas(IWorkspaceSnapshot @this)
@@ -145,7 +145,7 @@ namespace Vallavan.Workspace
         {
             // This assumes at least one position. positions[0] is the start, and the last position
             // is the stop used when slicing.
-            ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.Syntax.Extensions.__n20bc25f99bdcea3bf02f27ca(no);
+            ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.Syntax.Extensions.ObjectPositions(no);
             return new AlObjectInfo(no.IdReference, no.NameReference, Typex_IFileProvider.eru(@this.FileProvider, path), positions[0], Vallavan.Basis.Block.last<Vallavan.Syntax.Position>(positions));
         }
 
@@ -458,10 +458,10 @@ namespace Vallavan.Workspace
 
             public override Unit Invoke(Vallavan.Basis.ILogCommitter writer)
             {
-                Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c((Vallavan.Basis.ILogWriter)writer, "Workspace files");
+                Vallavan.Basis.Typex_ILogWriter.AppendLine((Vallavan.Basis.ILogWriter)writer, "Workspace files");
                 // Writes the "Workspace files" header, then the module and compilation unit
                 // sections nested under it.
-                Vallavan.Basis.Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32((Vallavan.Basis.ILogWriter)writer, new WorkspaceLogSectionsAction(@this, writer));
+                Vallavan.Basis.Typex_ILogWriter.WithIndent((Vallavan.Basis.ILogWriter)writer, new WorkspaceLogSectionsAction(@this, writer));
                 return null;
             }
         }
@@ -476,10 +476,10 @@ namespace Vallavan.Workspace
 
             public override Unit Invoke(Unit unitVar0)
             {
-                Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c((Vallavan.Basis.ILogWriter)writer, "Modules");
-                Vallavan.Basis.Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32((Vallavan.Basis.ILogWriter)writer, new ModulesLogSection(@this, writer));
-                Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c((Vallavan.Basis.ILogWriter)writer, "Compilation units");
-                Vallavan.Basis.Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32((Vallavan.Basis.ILogWriter)writer, new CompilationUnitsLogSection(@this, writer));
+                Vallavan.Basis.Typex_ILogWriter.AppendLine((Vallavan.Basis.ILogWriter)writer, "Modules");
+                Vallavan.Basis.Typex_ILogWriter.WithIndent((Vallavan.Basis.ILogWriter)writer, new ModulesLogSection(@this, writer));
+                Vallavan.Basis.Typex_ILogWriter.AppendLine((Vallavan.Basis.ILogWriter)writer, "Compilation units");
+                Vallavan.Basis.Typex_ILogWriter.WithIndent((Vallavan.Basis.ILogWriter)writer, new CompilationUnitsLogSection(@this, writer));
                 return null;
             }
         }
@@ -661,7 +661,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<SourceFileInfo> Invoke(Unit unitVar)
             {
-                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.__n62f945348644bf50f5d80d03(@this.FileProvider, info.fileStamp.ctd);
+                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.ctd);
                 return AsyncPrimitives.MakeAsync<SourceFileInfo>(new ReadTextBindComputation(@this, info, computation));
             }
         }
@@ -758,7 +758,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<SourceFileInfo> Invoke(Unit unitVar)
             {
-                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.__n62f945348644bf50f5d80d03(@this.FileProvider, info.fileStamp.ctd);
+                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.ctd);
                 return AsyncPrimitives.MakeAsync<SourceFileInfo>(new SliceTextBindComputation(@this, info, computation));
             }
         }
@@ -1197,7 +1197,7 @@ namespace Vallavan.Workspace
                 if (@this.Logger.IsEnabled(LogEventLevel.Verbose))
                 {
                     Vallavan.Syntax.ObjectReference nameReference = result.objectInfoData.nameReference;
-                    @this.Logger.Verbose<string>("GetObjectInfoAsync retrieving AL object from file system: {ALObject}", Vallavan.Syntax.Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(nameReference) + " " + Vallavan.Syntax.Typex_Reference.__n1321deec6c0d7efcd062e1b3(nameReference.Reference));
+                    @this.Logger.Verbose<string>("GetObjectInfoAsync retrieving AL object from file system: {ALObject}", Vallavan.Syntax.Typex_ObjectReference.ObjectTypeName(nameReference) + " " + Vallavan.Syntax.Typex_Reference.NameOrIdText(nameReference.Reference));
                     logged = (IAsyncEnumerable<ObjectLookupResult>)FSharp.Control.AsyncSeq.empty<ObjectLookupResult>();
                 }
                 else
@@ -1252,7 +1252,7 @@ namespace Vallavan.Workspace
                     Exception errorValue = compilationUnit.ErrorValue;
                     FSharpOption<Vallavan.FileSystem.FilePath> physicalPath = unitFile.fileStamp.cte;
                     string physicalName = physicalPath == null ? null : physicalPath.Value.Name;
-                    Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(@this.Logger, errorValue, "Parse error while attempting to parse object {ALObject} in compilation unit {CompilationUnitPath} at physical path {PhysicalCompilationUnitPath}", new object[] { result.objectInfoData.nameReference, unitFile.fileStamp.ctd.Name, physicalName });
+                    Vallavan.Basis.Typex_ILogger.LogErrorSafely(@this.Logger, errorValue, "Parse error while attempting to parse object {ALObject} in compilation unit {CompilationUnitPath} at physical path {PhysicalCompilationUnitPath}", new object[] { result.objectInfoData.nameReference, unitFile.fileStamp.ctd.Name, physicalName });
                     FSharp.Control.AsyncSeq.AsyncSeqBuilder builder = FSharp.Control.AsyncSeqExtensions.asyncSeq;
                     IAsyncEnumerable<ObjectLookupResult> logged;
                     if (@this.Logger.IsEnabled(LogEventLevel.Verbose))
@@ -1380,7 +1380,7 @@ namespace Vallavan.Workspace
                 }
 
                 Vallavan.FileSystem.FilePath value = fSharpOption.Value;
-                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.__n62f945348644bf50f5d80d03(@this.FileProvider, value);
+                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, value);
                 return AsyncPrimitives.MakeAsync<FSharpOption<string>>(new TextOptionBind(computation));
             }
         }

@@ -22,10 +22,10 @@ public static partial class Typex_Module
         module.showMyCodeFlag != null && module.showMyCodeFlag.Value;
 
     /// <summary>Whether the module sets showMyCode at all.</summary>
-    internal static bool __na8ac75c86a00300a236233d9(Module module) => module.showMyCodeFlag != null;
+    internal static bool HasShowMyCode(Module module) => module.showMyCodeFlag != null;
 
     /// <summary>The module's showMyCode value (call only when it is set).</summary>
-    internal static bool __n275fcd50678ae1f362693ccd(Module module) => module.showMyCodeFlag.Value;
+    internal static bool ShowMyCode(Module module) => module.showMyCodeFlag.Value;
 
     /// <summary>
     /// The version a dependency needs: at least its minimum version, or else its version; None when

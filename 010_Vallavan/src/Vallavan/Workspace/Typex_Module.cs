@@ -136,10 +136,10 @@ namespace Vallavan.Workspace
     {
       var publisher=module.publisherName;
       var publisherQuoting=Quoting.Qu;
-      var quotedPublisher=Typex_String.__ne28c53626ae3d2ab7c35f2d7(publisher, publisherQuoting, FSharpOption<char>.None);
+      var quotedPublisher=Typex_String.Quoted(publisher, publisherQuoting, FSharpOption<char>.None);
       var name=module.moduleName;
       var nameQuoting=Quoting.Qu;
-      var quotedName=Typex_String.__ne28c53626ae3d2ab7c35f2d7(name, nameQuoting, FSharpOption<char>.None);
+      var quotedName=Typex_String.Quoted(name, nameQuoting, FSharpOption<char>.None);
       var version=module.versionText;
       var id=module.moduleGuid;
       var idText=id.ToString(null, CultureInfo.InvariantCulture);
@@ -149,10 +149,10 @@ namespace Vallavan.Workspace
     {
       var publisher=module.publisherName;
       var publisherQuoting=Quoting.Qu;
-      var quotedPublisher=Typex_String.__ne28c53626ae3d2ab7c35f2d7(publisher, publisherQuoting, FSharpOption<char>.None);
+      var quotedPublisher=Typex_String.Quoted(publisher, publisherQuoting, FSharpOption<char>.None);
       var name=module.moduleName;
       var nameQuoting=Quoting.Qu;
-      var quotedName=Typex_String.__ne28c53626ae3d2ab7c35f2d7(name, nameQuoting, FSharpOption<char>.None);
+      var quotedName=Typex_String.Quoted(name, nameQuoting, FSharpOption<char>.None);
       var version=module.versionText;
       return quotedPublisher + " › " + quotedName + " › " + version;
     }
@@ -201,10 +201,10 @@ namespace Vallavan.Workspace
     }
     public static void WriteReport(ModuleDependency @this, ILogWriter writer)
     {
-      Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, "Module dependency");
-      Typex_ILogWriter.__ndc2204ae12ac5c7603b78f32(writer, FuncConvert.FromAction(() => {
+      Typex_ILogWriter.AppendLine(writer, "Module dependency");
+      Typex_ILogWriter.WithIndent(writer, FuncConvert.FromAction(() => {
         Typex_Module.WriteDetails(@this, writer, FSharpOption<bool>.Some(true));
-        Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, System.Array.Empty<LogInstr>());
+        Typex_ILogWriter.AppendLine(writer, System.Array.Empty<LogInstr>());
         var magic = @this.dependencyMagic;
         if(magic is null)
           return;
@@ -256,10 +256,10 @@ namespace Vallavan.Workspace
     {
       var publisher=dependency.dependencyPublisher;
       var publisherQuoting=Quoting.Qu;
-      var quotedPublisher=Typex_String.__ne28c53626ae3d2ab7c35f2d7(publisher, publisherQuoting, FSharpOption<char>.None);
+      var quotedPublisher=Typex_String.Quoted(publisher, publisherQuoting, FSharpOption<char>.None);
       var name=dependency.dependencyName;
       var nameQuoting=Quoting.Qu;
-      var quotedName=Typex_String.__ne28c53626ae3d2ab7c35f2d7(name, nameQuoting, FSharpOption<char>.None);
+      var quotedName=Typex_String.Quoted(name, nameQuoting, FSharpOption<char>.None);
       var version=dependency.dependencyVersion;
       var id=dependency.dependencyId;
       var idText=id.ToString(null, CultureInfo.InvariantCulture);
@@ -269,10 +269,10 @@ namespace Vallavan.Workspace
     {
       var publisher=dependency.dependencyPublisher;
       var publisherQuoting=Quoting.Qu;
-      var quotedPublisher=Typex_String.__ne28c53626ae3d2ab7c35f2d7(publisher, publisherQuoting, FSharpOption<char>.None);
+      var quotedPublisher=Typex_String.Quoted(publisher, publisherQuoting, FSharpOption<char>.None);
       var name=dependency.dependencyName;
       var nameQuoting=Quoting.Qu;
-      var quotedName=Typex_String.__ne28c53626ae3d2ab7c35f2d7(name, nameQuoting, FSharpOption<char>.None);
+      var quotedName=Typex_String.Quoted(name, nameQuoting, FSharpOption<char>.None);
       var version=dependency.dependencyVersion;
       return quotedPublisher + " › " + quotedName + " › " + version;
     }

@@ -40,7 +40,7 @@ public static class Typex_WorkspaceFile
     /// <summary>What the workspace keeps of a parsed object: its references, file and extent.</summary>
     public static AlObjectInfo ToObjectInfo(AlObject no, FileStamp fs)
     {
-        var positions = Vallavan.Syntax.Extensions.__n20bc25f99bdcea3bf02f27ca(no);
+        var positions = Vallavan.Syntax.Extensions.ObjectPositions(no);
         return new AlObjectInfo(no.IdReference, no.NameReference, fs, positions[0], Vallavan.Basis.Block.last(positions));
     }
 

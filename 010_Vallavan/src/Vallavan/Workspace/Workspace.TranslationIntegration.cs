@@ -156,9 +156,9 @@ public static partial class WorkspaceTranslationScanner
 
         public override FSharpAsync<FSharpOption<TranslationFileMetadata>> Invoke(Activity span)
         {
-            Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "file.name", (object)filePath.Name);
-            Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "location.kind", (object)locationKind);
-            Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "module.id", (object)moduleId);
+            Typex_OTel.SetTag(span, "file.name", (object)filePath.Name);
+            Typex_OTel.SetTag(span, "location.kind", (object)locationKind);
+            Typex_OTel.SetTag(span, "module.id", (object)moduleId);
             FSharpOption<FileName> fSharpOption = WorkspaceTranslationScanner.tryGetIndexFileName(fileProvider, filePath, locationKind);
             FSharpOption<TranslationFileMetadata> fSharpOption2;
             if (fSharpOption == null)

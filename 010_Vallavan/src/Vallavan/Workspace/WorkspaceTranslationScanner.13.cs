@@ -115,13 +115,13 @@ namespace Vallavan.Workspace
                 // Tags the span with the inputs that shape the scan, so a trace records which
                 // module, folder and settings produced the files loaded under it. Only the
                 // folder's Name is recorded, not the full path.
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "module.id", (object)this.moduleId);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "path.name", (object)this.translationsPath.Name);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "load_kind", (object)this.loadKind);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "location.kind", (object)this.locationKind);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "index_file.mode", (object)this.indexFileMode);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "accepted_sources", (object)this.sources);
-                global::Vallavan.Basis.Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "accepted_targets", (object)this.targets);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "module.id", (object)this.moduleId);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "path.name", (object)this.translationsPath.Name);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "load_kind", (object)this.loadKind);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "location.kind", (object)this.locationKind);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "index_file.mode", (object)this.indexFileMode);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "accepted_sources", (object)this.sources);
+                global::Vallavan.Basis.Typex_OTel.SetTag(span, "accepted_targets", (object)this.targets);
                 // When LoadTranslations is off in defaultOptions, no files are scanned or loaded
                 // and the sequence is empty, though the span is still tagged and disposed.
                 if (global::Vallavan.Workspace.WorkspaceTranslationScanner.defaultOptions.LoadTranslations)

@@ -248,7 +248,7 @@ namespace Vallavan.Workspace
             {
                 // The failure is attached to the span before the rethrow; after the rethrow
                 // nothing in this handler runs.
-                Typex_OTel.__n700a802be56b8732f79b311e(span, ex);
+                Typex_OTel.SetError(span, ex);
                 // Rethrowing through ExceptionDispatchInfo keeps the original stack trace, so the
                 // caller sees where the failure started and not this handler. The span is recorded
                 // first, so the failure is on the trace even though the error still propagates.

@@ -24,9 +24,9 @@ namespace Vallavan.Workspace {
             {
                 // Tags are set before the index lookup so the span carries them even when no index
                 // file exists.
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "file.name", metadata.ctn.Name);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "location.kind", locationKind);
-                Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "module.id", metadata.cto);
+                Typex_OTel.SetTag(span, "file.name", metadata.ctn.Name);
+                Typex_OTel.SetTag(span, "location.kind", locationKind);
+                Typex_OTel.SetTag(span, "module.id", metadata.cto);
                 global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.FileSystem.FileName> fsharpOption = global::Vallavan.Workspace.WorkspaceTranslationScanner.tryGetIndexFileName(fileProvider, metadata.ctn, locationKind);
                 // An F# option's None is represented as null, so this null test is the Some check.
                 // When it fails, no stream is opened and there is nothing to release.
@@ -37,7 +37,7 @@ namespace Vallavan.Workspace {
                     // The stream is opened here, while this function is being invoked, not when
                     // the returned workflow starts. The compensation built below is the only thing
                     // tied to it, and that runs only once the returned workflow is started.
-                    global::System.IO.Stream indexStream = global::Vallavan.FileSystem.Typex_IFileProvider.__n7d26ffa4ff560e32f177ed44(fileProvider, value);
+                    global::System.IO.Stream indexStream = global::Vallavan.FileSystem.Typex_IFileProvider.OpenOverwrite(fileProvider, value);
                     global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> computation;
                     // Tag 1 is the second case of the SaveKind union and selects the verified
                     // save. Every other case takes the plain save. The choice comes from the

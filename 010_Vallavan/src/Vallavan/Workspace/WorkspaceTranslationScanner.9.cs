@@ -281,8 +281,8 @@ namespace Vallavan.Workspace {
                         state = 1;
                         // Tags are attached before the existence check, so an empty result still
                         // records which path and location kind were scanned.
-                        Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "path.name", (object)translationsPath.Name);
-                        Typex_OTel.__nd5598b590e94e0eb360ec94c(span, "location.kind", (object)locationKind);
+                        Typex_OTel.SetTag(span, "path.name", (object)translationsPath.Name);
+                        Typex_OTel.SetTag(span, "location.kind", (object)locationKind);
                         // When the folder does not exist, no enumerator is created. Control falls
                         // through to the end, which closes the span and finishes with an empty
                         // sequence.

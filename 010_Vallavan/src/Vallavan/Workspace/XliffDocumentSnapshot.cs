@@ -225,7 +225,7 @@ public static partial class XliffDocumentSnapshot
         // The 5 is only the starting capacity. Documents with more files grow the builder.
         var builder = ImmutableArray.CreateBuilder<XliffFile>(5);
         // A missing "files" property gives a document with no files rather than an error.
-        var files = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("files".AsSpan(), elem);
+        var files = JsonActivePatterns.TryGetProperty("files".AsSpan(), elem);
         if (files.IsSome)
         {
             foreach (var fileElem in files.Value.EnumerateArray())
@@ -248,7 +248,7 @@ public static partial class XliffDocumentSnapshot
         {
             // "error" is checked first, so if a snapshot has both "error" and "document", it loads
             // as the error.
-            var e = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("error".AsSpan(), elem);
+            var e = JsonActivePatterns.TryGetProperty("error".AsSpan(), elem);
             if (e.IsSome)
             {
                 var msg = e.Value.GetString();
@@ -258,7 +258,7 @@ public static partial class XliffDocumentSnapshot
             }
             else
             {
-                var d = JsonActivePatterns.__n06f61b6fa5afbf76684ab855("document".AsSpan(), elem);
+                var d = JsonActivePatterns.TryGetProperty("document".AsSpan(), elem);
                 if (d.IsSome)
                 {
                     var docElem = d.Value;

@@ -89,7 +89,7 @@ namespace j.q
                         // A failed release is logged with the handle's file name and then treated
                         // as done. The returned task still completes normally, so callers never
                         // observe release errors.
-                        Vallavan.Basis.Typex_ILogger.__n53029882100f748671efe218(
+                        Vallavan.Basis.Typex_ILogger.LogErrorSafely(
                             this.PinScope.logger,
                             error,
                             "PackageCachePinScope failed to release late-arriving pin {path}.",

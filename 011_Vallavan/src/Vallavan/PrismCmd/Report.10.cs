@@ -102,7 +102,7 @@ namespace Vallavan.PrismCmd
                 // The path is made absolute through FullName before it is handed on, so a relative
                 // output path resolves against the process's current directory at the moment the
                 // stream is opened, not when the option was parsed.
-                return global::Vallavan.Basis.Typex_IO_Types.__nc7d2ffc679c51665947c4a58(((global::System.IO.FileSystemInfo)(outputFile)).FullName);
+                return global::Vallavan.Basis.Typex_IO_Types.OpenOverwrite(((global::System.IO.FileSystemInfo)(outputFile)).FullName);
             }
         }
 

@@ -8,10 +8,10 @@ namespace Vallavan.FileSystem
     public static partial class Typex_IFileProvider
     {
         /// <summary>The provider seen under the given path (its root becomes that directory).</summary>
-        public static IFileProvider __nf5f32ac38bb0e2afa472c92b(this IFileProvider provider, FilePath path) => UpFileProvider.New(provider, path);
+        public static IFileProvider PlacedUnder(this IFileProvider provider, FilePath path) => UpFileProvider.New(provider, path);
 
         /// <summary>The provider with the other laid over it: a name the other has is served by the other.</summary>
-        public static IFileProvider __ncb039b0fb65402918118cdc5(this IFileProvider provider, IFileProvider overlay)
+        public static IFileProvider OverlaidWith(this IFileProvider provider, IFileProvider overlay)
         {
             var composite = new CompositeFileProvider(FileNameFilter.Accept, provider.Address);
             composite.AddProvider(overlay);
@@ -20,10 +20,10 @@ namespace Vallavan.FileSystem
         }
 
         /// <summary>The text of the file (<see cref="ReadTextAsync(IFileProvider, FilePath)"/>).</summary>
-        public static FSharpAsync<string> __n62f945348644bf50f5d80d03(IFileProvider provider, FilePath path) => ReadTextAsync(provider, path);
+        public static FSharpAsync<string> LoadTextAsync(IFileProvider provider, FilePath path) => ReadTextAsync(provider, path);
 
         /// <summary>Makes sure the directory named relative to the path ("." for the path itself) exists.</summary>
-        public static void __nacfe047226246fc1fcfb9819(IFileProvider provider, FilePath path, string relative)
+        public static void EnsureDirectory(IFileProvider provider, FilePath path, string relative)
         {
             var directory = FileName.NewDirectory(relative == "." ? path : path.Combine(relative));
             if (!provider.Exists(directory))
@@ -33,19 +33,19 @@ namespace Vallavan.FileSystem
         }
 
         /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="rs"/>).</summary>
-        public static FSharpOption<FileName> __nbb55db4a35ccf957c6a2648b(IFileProvider provider, FileName fileName) => rs(provider, fileName);
+        public static FSharpOption<FileName> TryResolveName(IFileProvider provider, FileName fileName) => rs(provider, fileName);
 
         /// <summary>A stream writing the file from its start, any earlier content dropped (<see cref="OpenWriteTruncated"/>).</summary>
-        public static Stream __n7d26ffa4ff560e32f177ed44(IFileProvider provider, FileName fileName) => OpenWriteTruncated(provider, fileName);
+        public static Stream OpenOverwrite(IFileProvider provider, FileName fileName) => OpenWriteTruncated(provider, fileName);
 
         /// <summary>Writes the bytes as the whole content of the file.</summary>
-        public static void __na61b7efaa2795cbd6f9f5484(IFileProvider provider, FilePath path, byte[] bytes)
+        public static void WriteAllBytes(IFileProvider provider, FilePath path, byte[] bytes)
         {
             using var stream = OpenWriteTruncated(provider, FileName.NewFile(path));
             stream.Write(bytes, 0, bytes.Length);
         }
 
         /// <summary>All the bytes of the file (<see cref="rn"/>).</summary>
-        public static byte[] __n5dcbe7bb60521ad204ea64cb(IFileProvider provider, FilePath path) => rn(provider, path);
+        public static byte[] ReadAllBytes(IFileProvider provider, FilePath path) => rn(provider, path);
     }
 }

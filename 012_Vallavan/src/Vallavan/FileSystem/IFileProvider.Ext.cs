@@ -622,14 +622,14 @@ namespace Vallavan.FileSystem
                 if (entry.Tag != 1)
                 {
                     FilePath filePath = entry._filePath;
-                    Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, new Vallavan.Basis.LogInstr[]
+                    Vallavan.Basis.Typex_ILogWriter.AppendLine(writer, new Vallavan.Basis.LogInstr[]
                     {
                         Vallavan.Basis.LogVar.Of("fileName:l", (object)System.IO.Path.GetFileName(filePath.item.AsSpan()).ToString())
                     });
                     continue;
                 }
                 FilePath directoryPath = entry._directoryPath;
-                Vallavan.Basis.Typex_ILogWriter.__n78acb6a3620f13e846893f4c(writer, new Vallavan.Basis.LogInstr[]
+                Vallavan.Basis.Typex_ILogWriter.AppendLine(writer, new Vallavan.Basis.LogInstr[]
                 {
                     Vallavan.Basis.LogInstr.NewText("📁 "),
                     Vallavan.Basis.LogVar.Of("directoryName:l", (object)System.IO.Path.GetFileName(directoryPath.item.AsSpan()).ToString())

@@ -65,8 +65,8 @@ public static class Typex_IFileProviderExtensions_2{
     }
 
     /// <summary>A stream LZ4-compressing what is written to the file (<see cref="OpenLz4Stream"/>).</summary>
-    public static Stream __ne0d02e1fb953767a3fa02acc(IFileProvider @this, FileName fileName, [global::Microsoft.FSharp.Core.OptionalArgument] FSharpOption<LZ4Level> level) => OpenLz4Stream(@this, fileName, level);
+    public static Stream OpenLz4Writer(IFileProvider @this, FileName fileName, [global::Microsoft.FSharp.Core.OptionalArgument] FSharpOption<LZ4Level> level) => OpenLz4Stream(@this, fileName, level);
 
     /// <summary>The provider's root path, when it has one (<see cref="GetRootPath"/>).</summary>
-    public static FSharpOption<FilePath> __n1e26dd6c8e24dcc7386f287c(IFileProvider provider) => GetRootPath(provider);
+    public static FSharpOption<FilePath> TryGetRootPath(IFileProvider provider) => GetRootPath(provider);
 }

@@ -53,9 +53,9 @@ namespace App.Comparison
                 {
                     // The name gets a zero position, so the key never depends on where the name
                     // appeared in source.
-                    var identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(objectName.Item), new Position(0, 0, 0, 0));
+                    var identifier = new Identifier(Typex_String.Intern(objectName.Item), new Position(0, 0, 0, 0));
                     var reference = Reference.NewNameReference(new QualifiedName(ImmutableArray.Create<Identifier>(identifier)));
-                    matchingOref = FSharpValueOption<ObjectReference>.NewValueSome(Typex_ObjectReference.__na7fd25e7791f63f07bfcc480(objectType.Item, reference));
+                    matchingOref = FSharpValueOption<ObjectReference>.NewValueSome(Typex_ObjectReference.FromTypeAndReference(objectType.Item, reference));
                 }
             }
 
@@ -126,9 +126,9 @@ namespace App.Comparison
                 var objectName = x.ObjectName;
                 if (objectType.IsSome && objectName.IsSome)
                 {
-                    var identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(objectName.Item), new Position(0, 0, 0, 0));
+                    var identifier = new Identifier(Typex_String.Intern(objectName.Item), new Position(0, 0, 0, 0));
                     var reference = Reference.NewNameReference(new QualifiedName(ImmutableArray.Create<Identifier>(identifier)));
-                    matchingOref = FSharpValueOption<ObjectReference>.NewValueSome(Typex_ObjectReference.__na7fd25e7791f63f07bfcc480(objectType.Item, reference));
+                    matchingOref = FSharpValueOption<ObjectReference>.NewValueSome(Typex_ObjectReference.FromTypeAndReference(objectType.Item, reference));
                 }
             }
 

@@ -8,7 +8,7 @@ namespace Vallavan.Graph
     public static partial class Typex_ICodeGraphService
     {
         /// <summary>The declaration behind a graph node, None when the node has none.</summary>
-        public static FSharpAsync<FSharpOption<DeclarationReference>> __n617ce1ea129eb5fe5b5b3111(ICodeGraphService @this, int nodeId, WorkspaceSymbolIndex symbols) =>
+        public static FSharpAsync<FSharpOption<DeclarationReference>> GetNodeDeclarationAsync(ICodeGraphService @this, int nodeId, WorkspaceSymbolIndex symbols) =>
             GetDeclarationReferenceAsync(@this, nodeId, symbols);
     }
 }

@@ -177,5 +177,5 @@ public static class Typex_NodeLabel_Classification
     };
 
     /// <summary>The record operation a node label performs, as RimdOperationOf.</summary>
-    public static FSharpValueOption<RimdPlus> __n325a5bb75443b97a81dbb094(NodeLabel label) => RimdOperationOf(label);
+    public static FSharpValueOption<RimdPlus> RecordOperationOf(NodeLabel label) => RimdOperationOf(label);
 }

@@ -26,7 +26,7 @@ public static class Folder
     public static A FoldObject<C, A>(AlObject obj, C ctx, ContextBuilder<C> contextBuilder, RecursionControl recursionControl, FSharpList<SystemField> systemFields, A zero, Combiners<C, A> combiners) =>
         fold(obj, ctx, contextBuilder, recursionControl, systemFields, zero, combiners);
 
-    public static A __n6a8a7cdb876f765266b2f9f5<C, A>(AlObject obj, C ctx, ContextBuilder<C> contextBuilder, RecursionControl recursionControl, FSharpList<SystemField> systemFields, A zero, Combiners<C, A> combiners) =>
+    public static A FoldAlObject<C, A>(AlObject obj, C ctx, ContextBuilder<C> contextBuilder, RecursionControl recursionControl, FSharpList<SystemField> systemFields, A zero, Combiners<C, A> combiners) =>
         fold(obj, ctx, contextBuilder, recursionControl, systemFields, zero, combiners);
 
     /// <summary>Folds one expression, for callers that hold an expression outside an object.</summary>

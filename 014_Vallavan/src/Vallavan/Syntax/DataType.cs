@@ -114,7 +114,7 @@ public static class BuiltInFunction
     /// The object data type an identifier names (<c>Page</c> in <c>Page::X</c> or <c>Page.Run</c>),
     /// matched without case; none for any other name.
     /// </summary>
-    public static FSharpOption<DataType> __ne01dcfa893dbad92ea547652(Identifier identifier)
+    public static FSharpOption<DataType> TryObjectDataType(Identifier identifier)
     {
         foreach (DataType dt in DataType.ObjectDataTypes)
         {

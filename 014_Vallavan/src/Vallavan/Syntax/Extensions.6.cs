@@ -34,7 +34,7 @@ namespace Vallavan.Syntax
         /// (the form TryGetObsoleteState reads).
         /// </summary>
         public static FSharpOption<Expression> TryFindExpressionValue(Property properties, string name) =>
-            __n39e55ca46a6151646cfe20a5(properties, name);
+            TryFindValueAsExpression(properties, name);
 
         /// <summary>The value of the named literal-or-enum-literal property.</summary>
         public static FSharpOption<Expression> getValueExpression(Property properties, string name) =>
@@ -66,6 +66,6 @@ namespace Vallavan.Syntax
         }
 
         /// <summary>The annotations of a procedure; none for the empty and sequence cases.</summary>
-        public static FSharpList<Annotation> Annotations(ProcedureDeclaration procedure) => __nb4ec2b709a2768a0b2cbcf75(procedure);
+        public static FSharpList<Annotation> Annotations(ProcedureDeclaration procedure) => ProcedureAnnotations(procedure);
     }
 }

@@ -32,7 +32,7 @@ namespace Vallavan.Syntax
         public static IEnumerable<ParameterDeclarationMeta> Meta(ParameterDeclaration parameters) => ParameterDeclarationMeta.OfParameters(parameters);
 
         /// <summary>The name a property is written with (Permissions in Permissions = ...).</summary>
-        public static Identifier __n043ad8d3ab30239746842579(Property a) => a.PropertyName;
+        public static Identifier PropertyIdentifier(Property a) => a.PropertyName;
 
         public static FSharpValueOption<Identifier> PropertyName(Property a)
         {

@@ -9,7 +9,7 @@ namespace Vallavan.Syntax {
   /// </summary>
   public static class Typex_ObjectReference {
     /// <summary>The reference to the object of that type named or numbered by the reference.</summary>
-    public static ObjectReference __na7fd25e7791f63f07bfcc480(ObjectType type, Reference reference) => new ObjectReference(type, reference);
+    public static ObjectReference FromTypeAndReference(ObjectType type, Reference reference) => new ObjectReference(type, reference);
     /// <summary>The name of the object's type (as <see cref="GetTypeName"/>).</summary>
     public static string __typeName(ref ObjectReference a) => GetTypeName(a);
     public static Microsoft.FSharp.Core.FSharpValueOption<int> GetReferenceId(ObjectReference a) {
@@ -133,7 +133,7 @@ namespace Vallavan.Syntax {
       }
     }
     /// <summary>The object type name, as logs and reports show it ("Table").</summary>
-    public static string __n6e3fa2f8a64381d34ef9bdc9(ObjectReference a) {
+    public static string ObjectTypeName(ObjectReference a) {
       return GetTypeName(a);
     }
     /// <summary>The object type name; callers append the formatted reference.</summary>

@@ -3,7 +3,7 @@ namespace Vallavan.Syntax
   public static partial class Typex_ObjectType
   {
     /// <summary>The object type's canonical name (as <see cref="GetObjectTypeName"/>), under its compiled name.</summary>
-    public static string __n71623bf4e655cf3d56d47d9d(ObjectType objectType) => GetObjectTypeName(objectType);
+    public static string CanonicalName(ObjectType objectType) => GetObjectTypeName(objectType);
     /// <summary>The object kind as the module file listing shows it (Table, Page, Codeunit, ...).</summary>
     public static string __toAbbrev(ObjectType objectType) => GetObjectTypeName(objectType);
   }

@@ -4,9 +4,9 @@ namespace Vallavan.Syntax {
     /// The object's name as reports and filters match it: the last part of a name reference (an
     /// object's own name, without its namespace); ValueNone for an id reference.
     /// </summary>
-    public static Microsoft.FSharp.Core.FSharpValueOption<string> __n75a1764ce15a993845c6235f(Reference a) => TryGetName(a);
+    public static Microsoft.FSharp.Core.FSharpValueOption<string> TryGetObjectName(Reference a) => TryGetName(a);
     /// <summary><see cref="Format"/> under its compiled name: the name, or else the id, as text.</summary>
-    public static string __n1321deec6c0d7efcd062e1b3(Reference a) => Format(a);
+    public static string NameOrIdText(Reference a) => Format(a);
     /// <summary>The name of a name reference (its last part, as <see cref="TryGetName"/>); ValueNone for an id reference.</summary>
     public static Microsoft.FSharp.Core.FSharpValueOption<string> __tryGetText(Reference a) => TryGetName(a);
     /// <summary>The reference as text: the name, or else the id.</summary>

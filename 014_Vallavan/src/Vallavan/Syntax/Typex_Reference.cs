@@ -111,7 +111,7 @@ namespace Vallavan.Syntax {
       return a._id.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
     /// <summary>The name when there is one and otherwise the id, as one text.</summary>
-    public static string __n0cc730d565b110f4df7d554b(Reference a) {
+    public static string NameOrId(Reference a) {
       return Format(a);
     }
     /// <summary>The object name of a name reference (its last part); null for an id reference.</summary>
@@ -123,7 +123,7 @@ namespace Vallavan.Syntax {
     /// The qualification of a name reference: every part but the last, which a candidate's
     /// namespace must equal. A single-part name or an id reference has none.
     /// </summary>
-    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> __n369fd396524fe5059537207e(Reference a) {
+    public static Microsoft.FSharp.Core.FSharpValueOption<QualifiedName> TryGetQualification(Reference a) {
       return TryGetParent(a);
     }
   }

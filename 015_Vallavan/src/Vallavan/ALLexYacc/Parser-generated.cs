@@ -88,7 +88,7 @@ namespace Vallavan.ALLexYacc
         internal static void AppendField<T>(StringBuilder sb, string field, T value)
         {
             if (!string.Equals(field, null))
-                sb.Append("  " + field + " = ").AppendLine(Basis.Typex_Object.__n7212102d2c51be219729f2b3(value));
+                sb.Append("  " + field + " = ").AppendLine(Basis.Typex_Object.ToStringOrEmpty(value));
         }
 
         /// <summary>

@@ -341,7 +341,7 @@ namespace Vallavan.Syntax {
       string _1 = (string)(parseState.GetInput(1));
       // The token text is normalized before it is stored, so two identifiers that normalize to the
       // same text compare equal. The position is that of the single T_ID token at symbol 1.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_ID",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_ID",parseState));
       return (object)result;
     }
     internal static readonly IdentifierReducer Instance = new IdentifierReducer();
@@ -357,7 +357,7 @@ namespace Vallavan.Syntax {
       // A T_ACTION keyword token is accepted where an identifier is expected. The text is
       // normalized exactly as for T_ID, so the result is indistinguishable except for its recorded
       // token kind.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_ACTION",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_ACTION",parseState));
       return (object)result;
     }
     internal static readonly ActionIdentifierReducer Instance = new ActionIdentifierReducer();
@@ -371,7 +371,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Enum-literal property-type keyword accepted as a name, with its text normalized.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_ENUMLITERAL",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_ENUMLITERAL",parseState));
       return (object)result;
     }
     internal static readonly EnumLiteralIdentifierReducer Instance = new EnumLiteralIdentifierReducer();
@@ -385,7 +385,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Literal property-type keyword accepted as a name, with its text normalized.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_LITERAL",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_LITERAL",parseState));
       return (object)result;
     }
     internal static readonly LiteralIdentifierReducer Instance = new LiteralIdentifierReducer();
@@ -400,7 +400,7 @@ namespace Vallavan.Syntax {
       string _1 = (string)(parseState.GetInput(1));
       // Boolean property-type keywords are also allowed as identifiers. The position lookup names
       // T_PROPERTYTYPE_BOOLEAN, which must match the token actually matched at symbol 1.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_BOOLEAN",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_BOOLEAN",parseState));
       return (object)result;
     }
     internal static readonly PropertyTypeBooleanIdentifierReducer Instance = new PropertyTypeBooleanIdentifierReducer();
@@ -416,7 +416,7 @@ namespace Vallavan.Syntax {
       // Keyword tokens such as T_SYSTEM may be used as names. Each reducer passes its own token
       // kind to TokenPosition.Of, so the kind string must match the grammar symbol for this
       // production.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_SYSTEM",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_SYSTEM",parseState));
       return (object)result;
     }
     internal static readonly SystemIdentifierReducer Instance = new SystemIdentifierReducer();
@@ -431,7 +431,7 @@ namespace Vallavan.Syntax {
       string _1 = (string)(parseState.GetInput(1));
       // Object-type keyword used as an identifier. It follows the same normalize-and-position rule
       // as T_ID.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_TABLE",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_TABLE",parseState));
       return (object)result;
     }
     internal static readonly TableIdentifierReducer Instance = new TableIdentifierReducer();
@@ -445,7 +445,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // TABLEDATA keyword accepted as a name. Its recorded token kind differs from T_TABLE.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_TABLEDATA",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_TABLEDATA",parseState));
       return (object)result;
     }
     internal static readonly TableDataIdentifierReducer Instance = new TableDataIdentifierReducer();
@@ -459,7 +459,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Page keyword accepted as a name.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_PAGE",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_PAGE",parseState));
       return (object)result;
     }
     internal static readonly PageIdentifierReducer Instance = new PageIdentifierReducer();
@@ -473,7 +473,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Report keyword accepted as a name.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_REPORT",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_REPORT",parseState));
       return (object)result;
     }
     internal static readonly ReportIdentifierReducer Instance = new ReportIdentifierReducer();
@@ -487,7 +487,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Codeunit keyword accepted as a name.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_CODEUNIT",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_CODEUNIT",parseState));
       return (object)result;
     }
     internal static readonly CodeunitIdentifierReducer Instance = new CodeunitIdentifierReducer();
@@ -501,7 +501,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // XmlPort keyword accepted as a name.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_XMLPORT",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_XMLPORT",parseState));
       return (object)result;
     }
     internal static readonly XmlPortIdentifierReducer Instance = new XmlPortIdentifierReducer();
@@ -515,7 +515,7 @@ namespace Vallavan.Syntax {
     public override object Invoke(IParseState parseState) {
       string _1 = (string)(parseState.GetInput(1));
       // Query keyword accepted as a name.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_QUERY",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_QUERY",parseState));
       return (object)result;
     }
     internal static readonly QueryIdentifierReducer Instance = new QueryIdentifierReducer();
@@ -530,7 +530,7 @@ namespace Vallavan.Syntax {
       string _1 = (string)(parseState.GetInput(1));
       // This uses the same token kind and construction as PropertyTypeBooleanIdentifierReducer. It
       // is a separate production that yields an identical Identifier.
-      Identifier result = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_BOOLEAN",parseState));
+      Identifier result = new Identifier(Vallavan.Basis.Typex_String.Intern(_1),global::ParserHelper.TokenPosition.Of(1,"T_PROPERTYTYPE_BOOLEAN",parseState));
       return (object)result;
     }
     internal static readonly PropertyTypeBooleanAliasReducer Instance = new PropertyTypeBooleanAliasReducer();

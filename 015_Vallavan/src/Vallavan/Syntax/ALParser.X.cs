@@ -37,7 +37,7 @@ namespace Vallavan.Syntax
         // keyword token and not of the whole rule. The token name string is passed with it. If the
         // rule gains symbols before the keyword, both the GetInput index and this index must move
         // together, or the text and the position will describe different tokens.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
       }
 
       /// <summary>
@@ -66,7 +66,7 @@ namespace Vallavan.Syntax
         // The text goes through the same Typex_String conversion as every sibling action. Changing
         // it in only one action would make identifiers built from different keywords behave
         // differently.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_OF", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_OF", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.OfAction Instance = new global::Vallavan.Syntax.Parser.OfAction();
@@ -87,7 +87,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.AddBeforeAction Instance = new global::Vallavan.Syntax.Parser.AddBeforeAction();
@@ -107,7 +107,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MaxAction Instance = new global::Vallavan.Syntax.Parser.MaxAction();
@@ -129,7 +129,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PageCustomizationAction Instance = new global::Vallavan.Syntax.Parser.PageCustomizationAction();
@@ -149,7 +149,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.UpperLimitAction Instance = new global::Vallavan.Syntax.Parser.UpperLimitAction();
@@ -170,7 +170,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PageFieldReferenceAction Instance = new global::Vallavan.Syntax.Parser.PageFieldReferenceAction();
@@ -190,7 +190,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.CustomizesAction Instance = new global::Vallavan.Syntax.Parser.CustomizesAction();
@@ -210,7 +210,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ReportAction Instance = new global::Vallavan.Syntax.Parser.ReportAction();
@@ -231,7 +231,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ActionKeywordAction Instance = new global::Vallavan.Syntax.Parser.ActionKeywordAction();
@@ -251,7 +251,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.RenderingAction Instance = new global::Vallavan.Syntax.Parser.RenderingAction();
@@ -271,7 +271,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.OptionValuesAction Instance = new global::Vallavan.Syntax.Parser.OptionValuesAction();
@@ -292,7 +292,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ElseAction Instance = new global::Vallavan.Syntax.Parser.ElseAction();
@@ -313,7 +313,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.CommaSeparatedEnumLiteralsAction2 Instance = new global::Vallavan.Syntax.Parser.CommaSeparatedEnumLiteralsAction2();
@@ -333,7 +333,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.LiteralAction Instance = new global::Vallavan.Syntax.Parser.LiteralAction();
@@ -353,7 +353,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.GroupAction Instance = new global::Vallavan.Syntax.Parser.GroupAction();
@@ -373,7 +373,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TypeAction Instance = new global::Vallavan.Syntax.Parser.TypeAction();
@@ -393,7 +393,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.WhereAction Instance = new global::Vallavan.Syntax.Parser.WhereAction();
@@ -413,7 +413,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TableViewAction Instance = new global::Vallavan.Syntax.Parser.TableViewAction();
@@ -433,7 +433,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.RequestPageAction Instance = new global::Vallavan.Syntax.Parser.RequestPageAction();
@@ -453,7 +453,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.AssemblyAction Instance = new global::Vallavan.Syntax.Parser.AssemblyAction();
@@ -473,7 +473,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ArrayAction Instance = new global::Vallavan.Syntax.Parser.ArrayAction();
@@ -493,7 +493,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TableAction Instance = new global::Vallavan.Syntax.Parser.TableAction();
@@ -513,7 +513,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.XorAction Instance = new global::Vallavan.Syntax.Parser.XorAction();
@@ -533,7 +533,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MemberReferenceAction Instance = new global::Vallavan.Syntax.Parser.MemberReferenceAction();
@@ -554,7 +554,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SystemAction Instance = new global::Vallavan.Syntax.Parser.SystemAction();
@@ -574,7 +574,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROCEDURE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROCEDURE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ProcedureAction Instance = new global::Vallavan.Syntax.Parser.ProcedureAction();
@@ -594,7 +594,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.LabelOrEnumLiteralAction Instance = new global::Vallavan.Syntax.Parser.LabelOrEnumLiteralAction();
@@ -614,7 +614,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.EventAction Instance = new global::Vallavan.Syntax.Parser.EventAction();
@@ -634,7 +634,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TextConstAction Instance = new global::Vallavan.Syntax.Parser.TextConstAction();
@@ -654,7 +654,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ObjectReferenceAction Instance = new global::Vallavan.Syntax.Parser.ObjectReferenceAction();
@@ -674,7 +674,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.DotNetAction Instance = new global::Vallavan.Syntax.Parser.DotNetAction();
@@ -694,7 +694,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MoveBeforeAction Instance = new global::Vallavan.Syntax.Parser.MoveBeforeAction();
@@ -715,7 +715,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.FieldsAction Instance = new global::Vallavan.Syntax.Parser.FieldsAction();
@@ -735,7 +735,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SumAction Instance = new global::Vallavan.Syntax.Parser.SumAction();
@@ -756,7 +756,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TestRequestPageAction Instance = new global::Vallavan.Syntax.Parser.TestRequestPageAction();
@@ -776,7 +776,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SystemPartAction Instance = new global::Vallavan.Syntax.Parser.SystemPartAction();
@@ -797,7 +797,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PermissionAction Instance = new global::Vallavan.Syntax.Parser.PermissionAction();
@@ -817,7 +817,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PermissionSetExtensionAction Instance = new global::Vallavan.Syntax.Parser.PermissionSetExtensionAction();
@@ -837,7 +837,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ConstAction Instance = new global::Vallavan.Syntax.Parser.ConstAction();
@@ -857,7 +857,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TextAttributeAction Instance = new global::Vallavan.Syntax.Parser.TextAttributeAction();
@@ -877,7 +877,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string item = (string)parseState.GetInput(1);
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ViewsAction Instance = new global::Vallavan.Syntax.Parser.ViewsAction();

@@ -442,7 +442,7 @@ namespace Vallavan.Syntax {
         string _2 = (string)parseState.GetInput(2);
         
         // A label without properties gets None for its attributes, not an empty attribute set.
-        TypeDefinition returnValue = TypeDefinition.NewTypeLabel(Typex_String.__n0070b216c3ad52824cfbfe85(_2), FSharpOption<LabelAttributes>.None, ImmutableArray<Position>.Empty);
+        TypeDefinition returnValue = TypeDefinition.NewTypeLabel(Typex_String.Intern(_2), FSharpOption<LabelAttributes>.None, ImmutableArray<Position>.Empty);
         
         return (object)returnValue;
       }
@@ -467,7 +467,7 @@ namespace Vallavan.Syntax {
         // stands.
         FSharpOption<LabelAttributes> returnValue = Extensions.ToLabelAttributes(_4);
         
-        TypeDefinition returnValue2 = TypeDefinition.NewTypeLabel(Typex_String.__n0070b216c3ad52824cfbfe85(_2), returnValue, ImmutableArray<Position>.Empty);
+        TypeDefinition returnValue2 = TypeDefinition.NewTypeLabel(Typex_String.Intern(_2), returnValue, ImmutableArray<Position>.Empty);
         
         return (object)returnValue2;
       }
@@ -488,7 +488,7 @@ namespace Vallavan.Syntax {
         
         // The type name arrives as raw token text, so an Identifier is built here with the
         // position of symbol 1.
-        Identifier _4 = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
+        Identifier _4 = new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
         
         // The size from symbol 3 is always passed as Some, which separates this form from a type
         // written without a size.

@@ -630,11 +630,11 @@ public static partial class Parser
             global::Vallavan.Syntax.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(3));
             // The type name and the value name both go through the same Typex_String call, so both
             // parts of the literal are handled alike.
-            Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(typeName), TokenPosition.Of(1, "T_TYPE", parseState));
+            Identifier identifier = new Identifier(Typex_String.Intern(typeName), TokenPosition.Of(1, "T_TYPE", parseState));
             // The position array holds three entries, in order: the name symbol, the '=' token,
             // and the value symbol. Anything that reads it by index depends on this order.
             ImmutableArray<Position> t = TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
+            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.Intern(val.Name), t));
         }
 
         internal static readonly EnumLiteralPropertyType SharedEnumLiteralPropertyType = new EnumLiteralPropertyType();
@@ -668,9 +668,9 @@ public static partial class Parser
         {
             string typeName = (string)(object)parseState.GetInput(1);
             global::Vallavan.Syntax.Identifier val = global::Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<global::Vallavan.Syntax.Identifier>(parseState.GetInput(3));
-            Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(typeName), TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
+            Identifier identifier = new Identifier(Typex_String.Intern(typeName), TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
             ImmutableArray<Position> t = TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(val.Name), t));
+            return global::Vallavan.Syntax.Property.NewEnumLiteralProperty(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.Intern(val.Name), t));
         }
 
         internal static readonly EnumLiteralFileUploadAction SharedEnumLiteralFileUploadAction = new EnumLiteralFileUploadAction();

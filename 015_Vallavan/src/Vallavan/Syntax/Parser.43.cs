@@ -25,7 +25,7 @@ namespace Vallavan.Syntax
         Expression item2 = (Expression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput(3));
         // The name is stored as the one shared instance of its text. The token-kind string must match the terminal this rule consumes at
         // position 1.
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
         // Positions come in the same order as the (index, label) pairs listed. Callers index into
         // this array, so the order is part of the node's shape.
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
@@ -58,7 +58,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         string item2 = (string) parseState.GetInput(3);
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         // Label nodes are built through ParserHelper.CreateLabelProperty, not a Property union
         // case directly. The list and non-list forms therefore end up as the same kind of node.
@@ -85,7 +85,7 @@ namespace Vallavan.Syntax
         string item = (string) parseState.GetInput(1);
         string item2 = (string) parseState.GetInput(3);
         FSharpList<Property> item3 = (FSharpList<Property>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<Property>>(parseState.GetInput(5));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
         // Five positions here against three in the single-value form. Code that reads this array
         // must not assume a fixed length across label rules.
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", 4, "T_COMMA", 5, "PropertyCommaSepList", parseState);
@@ -110,7 +110,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         string item2 = (string) parseState.GetInput(3);
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return global::ParserHelper.CreateLabelProperty(identifier, item2, FSharpList<Property>.Empty, immutableArray);
       }
@@ -135,7 +135,7 @@ namespace Vallavan.Syntax
         string item = (string) parseState.GetInput(1);
         string item2 = (string) parseState.GetInput(3);
         FSharpList<Property> item3 = (FSharpList<Property>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<Property>>(parseState.GetInput(5));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", 4, "T_COMMA", 5, "PropertyCommaSepList", parseState);
         return global::ParserHelper.CreateLabelProperty(identifier, item2, item3, immutableArray);
       }
@@ -159,10 +159,10 @@ namespace Vallavan.Syntax
         string item = (string) parseState.GetInput(1);
         Identifier item2 = (Identifier) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Identifier>(parseState.GetInput(3));
         // This rule uses the LABELORENUMLITERAL token kind, not a separate enum-literal one.
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         // Both the property name and the enum value are stored as the shared instance of their text.
-        return Property.NewEnumLiteralProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n0070b216c3ad52824cfbfe85(item2.Name), immutableArray));
+        return Property.NewEnumLiteralProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.Intern(item2.Name), immutableArray));
       }
 
       internal static readonly EnumLiteralPropertyReducer Instance = new EnumLiteralPropertyReducer();
@@ -184,7 +184,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Expression item2 = (Expression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return PropertyFactory.Literal(identifier, item2, immutableArray);
       }
@@ -208,7 +208,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Expression item2 = (Expression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         Position item3 = immutableArray[2];
         return Property.NewLiteralOrEnumLiteralProperty(new global::System.ValueTuple<Identifier, Expression, Position, ImmutableArray<Position>>(identifier, item2, item3, immutableArray));
@@ -233,9 +233,9 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Identifier item2 = (Identifier) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Identifier>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-        return Property.NewStringProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n6d78d1ff2b121dbe4a57a109(item2.Name), immutableArray));
+        return Property.NewStringProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.WithoutDoubleQuotes(item2.Name), immutableArray));
       }
 
       internal static readonly MemberReferencePropertyReducer Instance = new MemberReferencePropertyReducer();
@@ -257,7 +257,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         FSharpList<IdentifierEqualsString> item2 = (FSharpList<IdentifierEqualsString>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<IdentifierEqualsString>>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewMultiLanguageProperty(new global::System.ValueTuple<Identifier, FSharpList<IdentifierEqualsString>, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -281,7 +281,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Reference item2 = (Reference) parseState.GetInput(3);
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         // Built through CommonTypes rather than a Property union case. That helper decides which
         // object-reference node results.
@@ -307,7 +307,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         FSharpList<FSharpOption<Identifier>> item2 = (FSharpList<FSharpOption<Identifier>>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<FSharpOption<Identifier>>>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewOptionValuesProperty(new global::System.ValueTuple<Identifier, FSharpList<FSharpOption<Identifier>>, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -330,7 +330,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         FSharpList<OrderByExpression> item2 = (FSharpList<OrderByExpression>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<OrderByExpression>>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewOrderByProperty(new global::System.ValueTuple<Identifier, FSharpList<OrderByExpression>, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -354,7 +354,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Identifier item2 = (Identifier) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Identifier>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewPageFieldReferenceProperty(new global::System.ValueTuple<Identifier, Identifier, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -377,7 +377,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Permission item2 = (Permission) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Permission>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewPermissionProperty(new global::System.ValueTuple<Identifier, Permission, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -400,7 +400,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         ObjectReference item2 = (ObjectReference) parseState.GetInput(3);
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewObjectReferenceProperty(new global::System.ValueTuple<Identifier, ObjectReference, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -424,9 +424,9 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         string item2 = (string) parseState.GetInput(3);
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
-        return Property.NewStringProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.__n6d78d1ff2b121dbe4a57a109(item2), immutableArray));
+        return Property.NewStringProperty(new global::System.ValueTuple<Identifier, string, ImmutableArray<Position>>(identifier, Typex_String.WithoutDoubleQuotes(item2), immutableArray));
       }
 
       internal static readonly StringLiteralPropertyReducer Instance = new StringLiteralPropertyReducer();
@@ -448,7 +448,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Expression item2 = (Expression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         Position item3 = immutableArray[2];
         return Property.NewExpressionProperty(new global::System.ValueTuple<Identifier, Expression, Position, ImmutableArray<Position>>(identifier, item2, item3, immutableArray));
@@ -472,7 +472,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         FSharpList<Condition> item2 = (FSharpList<Condition>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<Condition>>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewLinkProperty(new global::System.ValueTuple<Identifier, FSharpList<Condition>, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -495,7 +495,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         FSharpList<TableRelation> item2 = (FSharpList<TableRelation>) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<FSharpList<TableRelation>>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewTableRelationProperty(new global::System.ValueTuple<Identifier, FSharpList<TableRelation>, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -518,7 +518,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         ViewExpression item2 = (ViewExpression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<ViewExpression>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         return Property.NewViewProperty(new global::System.ValueTuple<Identifier, ViewExpression, ImmutableArray<Position>>(identifier, item2, immutableArray));
       }
@@ -542,7 +542,7 @@ namespace Vallavan.Syntax
       {
         string item = (string) parseState.GetInput(1);
         Expression item2 = (Expression) LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput(3));
-        Identifier identifier = new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
+        Identifier identifier = new Identifier(Typex_String.Intern(item), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
         ImmutableArray<Position> immutableArray = global::ParserHelper.TokenPositions.Of(1, "PropertyName", 2, "T_EQUAL", 3, "PropertyValue", parseState);
         Position item3 = immutableArray[2];
         return Property.NewExpressionProperty(new global::System.ValueTuple<Identifier, Expression, Position, ImmutableArray<Position>>(identifier, item2, item3, immutableArray));

@@ -34,7 +34,7 @@ namespace Vallavan.Syntax
         // raises InvalidCastException when the rule reduces, not when the token is read. The text
         // and the position both use index 1 so they describe the same symbol. If a symbol is ever
         // added before the keyword in the rule, both indexes must move together.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
       }
 
       /// <summary>
@@ -65,7 +65,7 @@ namespace Vallavan.Syntax
       {
         // The trimmed text becomes the identifier name. The position is derived from the same
         // symbol index 1.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
       }
 
       /// <summary>
@@ -90,7 +90,7 @@ namespace Vallavan.Syntax
       {
         // If the grammar rule for this action ever has more than one symbol, the literal 1 here
         // must still point at the property-type token.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.LiteralPropertyAction LiteralPropertyActionInstance = new global::Vallavan.Syntax.Parser.LiteralPropertyAction();
@@ -111,7 +111,7 @@ namespace Vallavan.Syntax
       {
         // The token name string is passed only to TokenPosition.Of. It must match the terminal, or
         // positions will be reported under the wrong token name.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.GroupTokenAction GroupTokenActionInstance = new global::Vallavan.Syntax.Parser.GroupTokenAction();
@@ -130,7 +130,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TypeTokenAction TypeTokenActionInstance = new global::Vallavan.Syntax.Parser.TypeTokenAction();
@@ -149,7 +149,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.WhereTokenAction WhereTokenActionInstance = new global::Vallavan.Syntax.Parser.WhereTokenAction();
@@ -168,7 +168,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TableViewPropertyAction TableViewPropertyActionInstance = new global::Vallavan.Syntax.Parser.TableViewPropertyAction();
@@ -187,7 +187,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.RequestPageTokenAction RequestPageTokenActionInstance = new global::Vallavan.Syntax.Parser.RequestPageTokenAction();
@@ -206,7 +206,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.AssemblyTokenAction AssemblyTokenActionInstance = new global::Vallavan.Syntax.Parser.AssemblyTokenAction();
@@ -225,7 +225,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ArrayTokenAction ArrayTokenActionInstance = new global::Vallavan.Syntax.Parser.ArrayTokenAction();
@@ -244,7 +244,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TableTokenAction TableTokenActionInstance = new global::Vallavan.Syntax.Parser.TableTokenAction();
@@ -266,7 +266,7 @@ namespace Vallavan.Syntax
       {
         // Both the trim and the position lookup read symbol 1. With the cast they run in order: a
         // failed cast stops the reduction before any position is computed.
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.XorTokenAction XorTokenActionInstance = new global::Vallavan.Syntax.Parser.XorTokenAction();
@@ -285,7 +285,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MemberReferencePropertyAction MemberReferencePropertyActionInstance = new global::Vallavan.Syntax.Parser.MemberReferencePropertyAction();
@@ -304,7 +304,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SystemTokenAction SystemTokenActionInstance = new global::Vallavan.Syntax.Parser.SystemTokenAction();
@@ -323,7 +323,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.LabelOrEnumLiteralPropertyAction LabelOrEnumLiteralPropertyActionInstance = new global::Vallavan.Syntax.Parser.LabelOrEnumLiteralPropertyAction();
@@ -342,7 +342,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TextConstTokenAction TextConstTokenActionInstance = new global::Vallavan.Syntax.Parser.TextConstTokenAction();
@@ -361,7 +361,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ObjectReferencePropertyAction ObjectReferencePropertyActionInstance = new global::Vallavan.Syntax.Parser.ObjectReferencePropertyAction();
@@ -380,7 +380,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.DotNetTokenAction DotNetTokenActionInstance = new global::Vallavan.Syntax.Parser.DotNetTokenAction();
@@ -399,7 +399,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MoveBeforeTokenAction MoveBeforeTokenActionInstance = new global::Vallavan.Syntax.Parser.MoveBeforeTokenAction();
@@ -418,7 +418,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.FieldsTokenAction FieldsTokenActionInstance = new global::Vallavan.Syntax.Parser.FieldsTokenAction();
@@ -437,7 +437,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SumTokenAction SumTokenActionInstance = new global::Vallavan.Syntax.Parser.SumTokenAction();
@@ -456,7 +456,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TestRequestPageTokenAction TestRequestPageTokenActionInstance = new global::Vallavan.Syntax.Parser.TestRequestPageTokenAction();
@@ -475,7 +475,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SystemPartTokenAction SystemPartTokenActionInstance = new global::Vallavan.Syntax.Parser.SystemPartTokenAction();
@@ -494,7 +494,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PermissionPropertyAction PermissionPropertyActionInstance = new global::Vallavan.Syntax.Parser.PermissionPropertyAction();
@@ -513,7 +513,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.PermissionSetExtensionTokenAction PermissionSetExtensionTokenActionInstance = new global::Vallavan.Syntax.Parser.PermissionSetExtensionTokenAction();
@@ -532,7 +532,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ConstTokenAction ConstTokenActionInstance = new global::Vallavan.Syntax.Parser.ConstTokenAction();
@@ -551,7 +551,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TextAttributeTokenAction TextAttributeTokenActionInstance = new global::Vallavan.Syntax.Parser.TextAttributeTokenAction();
@@ -570,7 +570,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ViewsTokenAction ViewsTokenActionInstance = new global::Vallavan.Syntax.Parser.ViewsTokenAction();
@@ -589,7 +589,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.MoveFirstTokenAction MoveFirstTokenActionInstance = new global::Vallavan.Syntax.Parser.MoveFirstTokenAction();
@@ -608,7 +608,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.WhileTokenAction WhileTokenActionInstance = new global::Vallavan.Syntax.Parser.WhileTokenAction();
@@ -627,7 +627,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ImplementsTokenAction ImplementsTokenActionInstance = new global::Vallavan.Syntax.Parser.ImplementsTokenAction();
@@ -646,7 +646,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.RepeaterTokenAction RepeaterTokenActionInstance = new global::Vallavan.Syntax.Parser.RepeaterTokenAction();
@@ -665,7 +665,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.AscendingTokenAction AscendingTokenActionInstance = new global::Vallavan.Syntax.Parser.AscendingTokenAction();
@@ -684,7 +684,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.RecordTokenAction RecordTokenActionInstance = new global::Vallavan.Syntax.Parser.RecordTokenAction();
@@ -703,7 +703,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ReportExtensionTokenAction ReportExtensionTokenActionInstance = new global::Vallavan.Syntax.Parser.ReportExtensionTokenAction();
@@ -722,7 +722,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.SystemActionTokenAction SystemActionTokenActionInstance = new global::Vallavan.Syntax.Parser.SystemActionTokenAction();
@@ -741,7 +741,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.TextExpressionPropertyAction TextExpressionPropertyActionInstance = new global::Vallavan.Syntax.Parser.TextExpressionPropertyAction();
@@ -760,7 +760,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.AssertErrorTokenAction AssertErrorTokenActionInstance = new global::Vallavan.Syntax.Parser.AssertErrorTokenAction();
@@ -779,7 +779,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.DivTokenAction DivTokenActionInstance = new global::Vallavan.Syntax.Parser.DivTokenAction();
@@ -798,7 +798,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ForTokenAction ForTokenActionInstance = new global::Vallavan.Syntax.Parser.ForTokenAction();
@@ -817,7 +817,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ThenTokenAction ThenTokenActionInstance = new global::Vallavan.Syntax.Parser.ThenTokenAction();
@@ -836,7 +836,7 @@ namespace Vallavan.Syntax
 
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
-        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState));
+        return new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern((string)parseState.GetInput(1)), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState));
       }
 
       internal static readonly global::Vallavan.Syntax.Parser.ModifyTokenAction ModifyTokenActionInstance = new global::Vallavan.Syntax.Parser.ModifyTokenAction();

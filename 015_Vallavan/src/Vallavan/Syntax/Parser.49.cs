@@ -31,7 +31,7 @@ public static partial class Parser
             // The index passed to TokenPosition.Of must stay equal to the GetInput index, so the
             // position describes the same symbol whose text was read. The name "T_COUNT" must
             // match the token declared for this rule.
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState));
         }
         /// <summary>
         /// The action holds no per-parse state, so one shared instance can serve every parse and
@@ -43,7 +43,7 @@ public static partial class Parser
 
     /// <summary>
     /// Every action below follows the same pattern as CountTokenAction. It reads the text of symbol
-    /// 1, passes it through Typex_String.__n0070b216c3ad52824cfbfe85, and wraps the result in an
+    /// 1, passes it through Typex_String.Intern, and wraps the result in an
     /// Identifier together with the token's position. This lets a reserved word stand where a name
     /// is expected.
     /// </summary>
@@ -68,7 +68,7 @@ public static partial class Parser
             string _1 = (string)parseState.GetInput(1);
             // Both the GetInput index and the TokenPosition.Of index are 1. If the grammar rule
             // gains a symbol in front of this one, both indexes must move together.
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState));
         }
         /// <summary>
         /// The instance is shared because Invoke keeps no state between calls.
@@ -93,7 +93,7 @@ public static partial class Parser
             string _1 = (string)parseState.GetInput(1);
             // The identifier's position is tagged "T_DO". This string has to stay in step with the
             // token name in the grammar, or the position would be reported under another token.
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_DO", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_DO", parseState));
         }
         internal static readonly DoTokenAction Instance = new DoTokenAction();
     }
@@ -112,7 +112,7 @@ public static partial class Parser
         {
             string _1 = (string)parseState.GetInput(1);
             // "T_ADDAFTER" names the token, and index 1 locates it in the rule.
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState));
         }
         internal static readonly AddAfterTokenAction Instance = new AddAfterTokenAction();
     }
@@ -133,7 +133,7 @@ public static partial class Parser
             string _1 = (string)parseState.GetInput(1);
             // The long token name has to match the grammar declaration exactly, including its
             // underscores.
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
         }
         internal static readonly CommaSeparatedStringsPropertyTypeAction Instance = new CommaSeparatedStringsPropertyTypeAction();
     }
@@ -151,7 +151,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState));
         }
         internal static readonly CustomActionTokenAction Instance = new CustomActionTokenAction();
     }
@@ -169,7 +169,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState));
         }
         internal static readonly MoveLastTokenAction Instance = new MoveLastTokenAction();
     }
@@ -187,7 +187,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState));
         }
         internal static readonly PermissionSetTokenAction Instance = new PermissionSetTokenAction();
     }
@@ -205,7 +205,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PART", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PART", parseState));
         }
         internal static readonly PartTokenAction Instance = new PartTokenAction();
     }
@@ -225,7 +225,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState));
         }
         internal static readonly ValueTokenAction Instance = new ValueTokenAction();
     }
@@ -243,7 +243,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState));
         }
         internal static readonly ActionRefTokenAction Instance = new ActionRefTokenAction();
     }
@@ -261,7 +261,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState));
         }
         internal static readonly OrderTokenAction Instance = new OrderTokenAction();
     }
@@ -279,7 +279,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState));
         }
         internal static readonly BreakTokenAction Instance = new BreakTokenAction();
     }
@@ -298,7 +298,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState));
         }
         internal static readonly AverageTokenAction Instance = new AverageTokenAction();
     }
@@ -316,7 +316,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
         }
         internal static readonly InterfaceImplementationsPropertyTypeAction Instance = new InterfaceImplementationsPropertyTypeAction();
     }
@@ -335,7 +335,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState));
         }
         internal static readonly SchemaTokenAction Instance = new SchemaTokenAction();
     }
@@ -354,7 +354,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState));
         }
         internal static readonly FieldElementTokenAction Instance = new FieldElementTokenAction();
     }
@@ -372,7 +372,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState));
         }
         internal static readonly CalcFormulaPropertyTypeAction Instance = new CalcFormulaPropertyTypeAction();
     }
@@ -391,7 +391,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState));
         }
         internal static readonly Int32LiteralPropertyTypeAction Instance = new Int32LiteralPropertyTypeAction();
     }
@@ -409,7 +409,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_WITH", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_WITH", parseState));
         }
         internal static readonly WithTokenAction Instance = new WithTokenAction();
     }
@@ -427,7 +427,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
         }
         internal static readonly AnalysisViewTokenAction Instance = new AnalysisViewTokenAction();
     }
@@ -445,7 +445,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
         }
         internal static readonly EnumLiteralPropertyTypeAction Instance = new EnumLiteralPropertyTypeAction();
     }
@@ -464,7 +464,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
         }
         internal static readonly DecimalPlacesPropertyTypeAction Instance = new DecimalPlacesPropertyTypeAction();
     }
@@ -482,7 +482,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
         }
         internal static readonly AddLastTokenAction Instance = new AddLastTokenAction();
     }
@@ -500,7 +500,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
         }
         internal static readonly BooleanPropertyTypeAction Instance = new BooleanPropertyTypeAction();
     }
@@ -518,7 +518,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
         }
         internal static readonly DataItemTokenAction Instance = new DataItemTokenAction();
     }
@@ -536,7 +536,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
         }
         internal static readonly RepeatTokenAction Instance = new RepeatTokenAction();
     }
@@ -554,7 +554,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
         }
         internal static readonly AndTokenAction Instance = new AndTokenAction();
     }
@@ -572,7 +572,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
         }
         internal static readonly DescendingTokenAction Instance = new DescendingTokenAction();
     }
@@ -590,7 +590,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
         }
         internal static readonly DownToTokenAction Instance = new DownToTokenAction();
     }
@@ -609,7 +609,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
         }
         internal static readonly AddTokenAction Instance = new AddTokenAction();
     }
@@ -627,7 +627,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
         }
         internal static readonly InternalTokenAction Instance = new InternalTokenAction();
     }
@@ -645,7 +645,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
         }
         internal static readonly LabelsTokenAction Instance = new LabelsTokenAction();
     }
@@ -663,7 +663,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
         }
         internal static readonly UsingTokenAction Instance = new UsingTokenAction();
     }
@@ -681,7 +681,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
         }
         internal static readonly AsTokenAction Instance = new AsTokenAction();
     }
@@ -699,7 +699,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
         }
         internal static readonly InTokenAction Instance = new InTokenAction();
     }
@@ -717,7 +717,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
         }
         internal static readonly TextElementTokenAction Instance = new TextElementTokenAction();
     }
@@ -735,7 +735,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
         }
         internal static readonly LabelPropertyTypeAction Instance = new LabelPropertyTypeAction();
     }
@@ -753,7 +753,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
         }
         internal static readonly ClientSideBooleanExpressionPropertyTypeAction Instance = new ClientSideBooleanExpressionPropertyTypeAction();
     }
@@ -771,7 +771,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
         }
         internal static readonly AddFirstTokenAction Instance = new AddFirstTokenAction();
     }
@@ -789,7 +789,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
         }
         internal static readonly ElementsTokenAction Instance = new ElementsTokenAction();
     }
@@ -807,7 +807,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
         }
         internal static readonly QueryTokenAction Instance = new QueryTokenAction();
     }
@@ -826,7 +826,7 @@ public static partial class Parser
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
             string _1 = (string)parseState.GetInput(1);
-            return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(_1), ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
+            return new Identifier(Typex_String.Intern(_1), ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
         }
         internal static readonly IfTokenAction Instance = new IfTokenAction();
     }

@@ -37,9 +37,9 @@ namespace Vallavan.Syntax
           // The position index and the token name passed to TokenPosition.Of must match the symbol
           // read by GetInput. If the name is copied from a neighbouring action and not updated,
           // the node points at the wrong token kind. Here the text goes through
-          // Typex_String.__n0070b216c3ad52824cfbfe85 before it is stored, so the Identifier never
+          // Typex_String.Intern before it is stored, so the Identifier never
           // holds the raw lexeme.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // "T_CONTROLADDIN" labels the position, so it must stay in step with the token this
           // action is attached to.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
         }
 
         internal static readonly Parser.ControlAddinToken Instance = new Parser.ControlAddinToken();
@@ -85,7 +85,7 @@ namespace Vallavan.Syntax
           // text and position reach later rules unchanged.
           string str = (string) parseState.GetInput(1);
           // The label must stay "T_NOT" for diagnostics to name the right token.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
         }
 
         internal static readonly Parser.NotToken Instance = new Parser.NotToken();
@@ -105,7 +105,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // "T_EXIST" and "T_EXIT" differ by one letter, so check this label when copying either
           // action.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
         }
 
         internal static readonly Parser.ExistToken Instance = new Parser.ExistToken();
@@ -123,7 +123,7 @@ namespace Vallavan.Syntax
         {
           string str = (string) parseState.GetInput(1);
           // Label must stay "T_EXIT", distinct from "T_EXIST" in the action above.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
         }
 
         internal static readonly Parser.ExitToken Instance = new Parser.ExitToken();
@@ -140,7 +140,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
         }
 
         internal static readonly Parser.LabelToken Instance = new Parser.LabelToken();
@@ -157,7 +157,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
         }
 
         internal static readonly Parser.MinToken Instance = new Parser.MinToken();
@@ -176,7 +176,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // Position 1 is the keyword itself. The label "T_TO" must match the token in the grammar
           // rule.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
         }
 
         internal static readonly Parser.ToToken Instance = new Parser.ToToken();
@@ -193,7 +193,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
         }
 
         internal static readonly Parser.ProtectedToken Instance = new Parser.ProtectedToken();
@@ -210,7 +210,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
         }
 
         internal static readonly Parser.TableDataToken Instance = new Parser.TableDataToken();
@@ -227,7 +227,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
         }
 
         internal static readonly Parser.FieldToken Instance = new Parser.FieldToken();
@@ -246,7 +246,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // The property-type token text is stored in the Identifier, not a string literal's
           // value. Which token this is comes only from the label "T_PROPERTYTYPE_STRINGLITERAL".
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
         }
 
         internal static readonly Parser.StringLiteralToken Instance = new Parser.StringLiteralToken();
@@ -263,7 +263,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
         }
 
         internal static readonly Parser.ImageToken Instance = new Parser.ImageToken();
@@ -282,7 +282,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // The modulo keyword becomes an Identifier like any other keyword. Later rules decide
           // what it means.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
         }
 
         internal static readonly Parser.ModToken Instance = new Parser.ModToken();
@@ -299,7 +299,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
         }
 
         internal static readonly Parser.FieldAttributeToken Instance = new Parser.FieldAttributeToken();
@@ -318,7 +318,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // This label is the longest in the file, and a typo would break only the position label,
           // not the parse.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
         }
 
         internal static readonly Parser.CommaSeparatedIdentifierEqualsStringListToken Instance = new Parser.CommaSeparatedIdentifierEqualsStringListToken();
@@ -335,7 +335,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
         }
 
         internal static readonly Parser.ProfileExtensionToken Instance = new Parser.ProfileExtensionToken();
@@ -352,7 +352,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
         }
 
         internal static readonly Parser.InterfaceToken Instance = new Parser.InterfaceToken();
@@ -371,7 +371,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // The property type is recorded as an Identifier. The integer expression itself is not
           // parsed here.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
         }
 
         internal static readonly Parser.IntegerExpressionToken Instance = new Parser.IntegerExpressionToken();
@@ -388,7 +388,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
         }
 
         internal static readonly Parser.CommaSeparatedReferencesToken Instance = new Parser.CommaSeparatedReferencesToken();
@@ -405,7 +405,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
         }
 
         internal static readonly Parser.CommaSeparatedIdentifierOrLiteralToken Instance = new Parser.CommaSeparatedIdentifierOrLiteralToken();
@@ -422,7 +422,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
         }
 
         internal static readonly Parser.FieldGroupToken Instance = new Parser.FieldGroupToken();
@@ -439,7 +439,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_OPTION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_OPTION", parseState));
         }
 
         internal static readonly Parser.OptionToken Instance = new Parser.OptionToken();
@@ -458,7 +458,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // Same pattern: a string payload is required at position 1 and the "T_IS" label must
           // match.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_IS", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_IS", parseState));
         }
 
         internal static readonly Parser.IsToken Instance = new Parser.IsToken();
@@ -475,7 +475,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
         }
 
         internal static readonly Parser.ReferenceToken Instance = new Parser.ReferenceToken();
@@ -492,7 +492,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_ENUMEXTENSION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_ENUMEXTENSION", parseState));
         }
 
         internal static readonly Parser.EnumExtensionToken Instance = new Parser.EnumExtensionToken();
@@ -509,7 +509,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FOREACH", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FOREACH", parseState));
         }
 
         internal static readonly Parser.ForeachToken Instance = new Parser.ForeachToken();
@@ -526,7 +526,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_MOVEAFTER", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_MOVEAFTER", parseState));
         }
 
         internal static readonly Parser.MoveAfterToken Instance = new Parser.MoveAfterToken();
@@ -543,7 +543,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_ENUM", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_ENUM", parseState));
         }
 
         internal static readonly Parser.EnumToken Instance = new Parser.EnumToken();
@@ -560,7 +560,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_ENTITLEMENT", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_ENTITLEMENT", parseState));
         }
 
         internal static readonly Parser.EntitlementToken Instance = new Parser.EntitlementToken();
@@ -577,7 +577,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PAGE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PAGE", parseState));
         }
 
         internal static readonly Parser.PageToken Instance = new Parser.PageToken();
@@ -596,7 +596,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // "T_ID" labels the identifier-property token. The text goes through the same routine as
           // every keyword.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
         }
 
         internal static readonly Parser.IdToken Instance = new Parser.IdToken();
@@ -613,7 +613,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_DATASET", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_DATASET", parseState));
         }
 
         internal static readonly Parser.DatasetToken Instance = new Parser.DatasetToken();
@@ -630,7 +630,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
         }
 
         internal static readonly Parser.FileUploadActionToken Instance = new Parser.FileUploadActionToken();
@@ -649,7 +649,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // The label keeps the "T_PROPERTYTYPE_" prefix used by the other property-type tokens.
           // Keep it when renaming.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DATAITEMLINK", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DATAITEMLINK", parseState));
         }
 
         internal static readonly Parser.DataItemLinkToken Instance = new Parser.DataItemLinkToken();
@@ -667,7 +667,7 @@ namespace Vallavan.Syntax
         {
           string str = (string) parseState.GetInput(1);
           // Same pattern as the other property-type actions. Only the label differs.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
         }
 
         internal static readonly Parser.TableRelationToken Instance = new Parser.TableRelationToken();
@@ -684,7 +684,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_TEMPORARY", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_TEMPORARY", parseState));
         }
 
         internal static readonly Parser.TemporaryToken Instance = new Parser.TemporaryToken();
@@ -701,7 +701,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_NAMESPACE", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_NAMESPACE", parseState));
         }
 
         internal static readonly Parser.NamespaceToken Instance = new Parser.NamespaceToken();
@@ -719,7 +719,7 @@ namespace Vallavan.Syntax
         {
           string str = (string) parseState.GetInput(1);
           // Same pattern as the other property-type actions. Only the label differs.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
         }
 
         internal static readonly Parser.OrderByToken Instance = new Parser.OrderByToken();
@@ -736,7 +736,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_LOCAL", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_LOCAL", parseState));
         }
 
         internal static readonly Parser.LocalToken Instance = new Parser.LocalToken();
@@ -753,7 +753,7 @@ namespace Vallavan.Syntax
         public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
         {
           string str = (string) parseState.GetInput(1);
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_LAYOUT", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_LAYOUT", parseState));
         }
 
         internal static readonly Parser.LayoutToken Instance = new Parser.LayoutToken();
@@ -772,7 +772,7 @@ namespace Vallavan.Syntax
           string str = (string) parseState.GetInput(1);
           // The last keyword action. Any new action should copy this shape and change only the
           // class name and the label.
-          return (object) new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(str), global::ParserHelper.TokenPosition.Of(1, "T_FIXED", parseState));
+          return (object) new Identifier(Vallavan.Basis.Typex_String.Intern(str), global::ParserHelper.TokenPosition.Of(1, "T_FIXED", parseState));
         }
 
         internal static readonly Parser.FixedToken Instance = new Parser.FixedToken();

@@ -23,7 +23,7 @@ namespace Vallavan.Syntax
 				// leading symbol, this index and the index given to GetInput have to move
 				// together, or the name and its reported location will point at different tokens.
 				// The token name passed here should match the keyword this rule reduces.
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_SORTING", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_SORTING", parseState));
 			}
 
 			/// <summary>
@@ -60,7 +60,7 @@ namespace Vallavan.Syntax
 				string text = (string)parseState.GetInput(1);
 				// "T_PROFILE" must stay in step with the grammar rule this action is bound to,
 				// because the position helper is told which token it is locating.
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILE", parseState));
 			}
 
 			/// <summary>
@@ -86,7 +86,7 @@ namespace Vallavan.Syntax
 				string text = (string)parseState.GetInput(1);
 				// The index 1 given to TokenPosition.Of must match the index given to GetInput, so
 				// the name and its location describe the same token.
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEELEMENT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEELEMENT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.TableElementIdentifierAction Instance = new global::Vallavan.Syntax.Parser.TableElementIdentifierAction();
@@ -106,7 +106,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.LookupIdentifierAction Instance = new global::Vallavan.Syntax.Parser.LookupIdentifierAction();
@@ -126,7 +126,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEWS", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEWS", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.AnalysisViewsIdentifierAction Instance = new global::Vallavan.Syntax.Parser.AnalysisViewsIdentifierAction();
@@ -146,7 +146,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TESTPAGE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TESTPAGE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.TestPageIdentifierAction Instance = new global::Vallavan.Syntax.Parser.TestPageIdentifierAction();
@@ -166,7 +166,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_GRID", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_GRID", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.GridIdentifierAction Instance = new global::Vallavan.Syntax.Parser.GridIdentifierAction();
@@ -187,7 +187,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_FILTERS", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_FILTERS", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeFiltersIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeFiltersIdentifierAction();
@@ -207,7 +207,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeStyleExpressionIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeStyleExpressionIdentifierAction();
@@ -227,7 +227,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_XMLPORT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_XMLPORT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.XmlPortIdentifierAction Instance = new global::Vallavan.Syntax.Parser.XmlPortIdentifierAction();
@@ -247,7 +247,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CODEUNIT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CODEUNIT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.CodeUnitIdentifierAction Instance = new global::Vallavan.Syntax.Parser.CodeUnitIdentifierAction();
@@ -267,7 +267,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeMultiLanguageIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeMultiLanguageIdentifierAction();
@@ -287,7 +287,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_SEPARATOR", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_SEPARATOR", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.SeparatorIdentifierAction Instance = new global::Vallavan.Syntax.Parser.SeparatorIdentifierAction();
@@ -307,7 +307,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeTableFilterIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeTableFilterIdentifierAction();
@@ -327,7 +327,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_VIEW", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_VIEW", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.ViewIdentifierAction Instance = new global::Vallavan.Syntax.Parser.ViewIdentifierAction();
@@ -347,7 +347,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_COLUMN", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_COLUMN", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.ColumnIdentifierAction Instance = new global::Vallavan.Syntax.Parser.ColumnIdentifierAction();
@@ -368,7 +368,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FILTER", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FILTER", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.FilterIdentifierAction Instance = new global::Vallavan.Syntax.Parser.FilterIdentifierAction();
@@ -388,7 +388,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedFieldsIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedFieldsIdentifierAction();
@@ -408,7 +408,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.AddBeforeIdentifierAction Instance = new global::Vallavan.Syntax.Parser.AddBeforeIdentifierAction();
@@ -428,7 +428,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.MaxIdentifierAction Instance = new global::Vallavan.Syntax.Parser.MaxIdentifierAction();
@@ -448,7 +448,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PageCustomizationIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PageCustomizationIdentifierAction();
@@ -468,7 +468,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.UpperLimitIdentifierAction Instance = new global::Vallavan.Syntax.Parser.UpperLimitIdentifierAction();
@@ -488,7 +488,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypePageFieldReferenceIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypePageFieldReferenceIdentifierAction();
@@ -508,7 +508,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.CustomizesIdentifierAction Instance = new global::Vallavan.Syntax.Parser.CustomizesIdentifierAction();
@@ -528,7 +528,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.ReportIdentifierAction Instance = new global::Vallavan.Syntax.Parser.ReportIdentifierAction();
@@ -549,7 +549,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.ActionIdentifierAction Instance = new global::Vallavan.Syntax.Parser.ActionIdentifierAction();
@@ -569,7 +569,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.RenderingIdentifierAction Instance = new global::Vallavan.Syntax.Parser.RenderingIdentifierAction();
@@ -589,7 +589,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeOptionValuesIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeOptionValuesIdentifierAction();
@@ -609,7 +609,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedEnumLiteralsIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedEnumLiteralsIdentifierAction();
@@ -629,7 +629,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeLiteralIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeLiteralIdentifierAction();
@@ -649,7 +649,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.GroupIdentifierAction Instance = new global::Vallavan.Syntax.Parser.GroupIdentifierAction();
@@ -669,7 +669,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.TypeIdentifierAction Instance = new global::Vallavan.Syntax.Parser.TypeIdentifierAction();
@@ -689,7 +689,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.WhereIdentifierAction Instance = new global::Vallavan.Syntax.Parser.WhereIdentifierAction();
@@ -709,7 +709,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeTableViewIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeTableViewIdentifierAction();
@@ -729,7 +729,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.RequestPageIdentifierAction Instance = new global::Vallavan.Syntax.Parser.RequestPageIdentifierAction();
@@ -749,7 +749,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.AssemblyIdentifierAction Instance = new global::Vallavan.Syntax.Parser.AssemblyIdentifierAction();
@@ -769,7 +769,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.ArrayIdentifierAction Instance = new global::Vallavan.Syntax.Parser.ArrayIdentifierAction();
@@ -790,7 +790,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.TableIdentifierAction Instance = new global::Vallavan.Syntax.Parser.TableIdentifierAction();
@@ -810,7 +810,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeMemberReferenceIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeMemberReferenceIdentifierAction();
@@ -830,7 +830,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.SystemIdentifierAction Instance = new global::Vallavan.Syntax.Parser.SystemIdentifierAction();
@@ -850,7 +850,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeLabelOrEnumLiteralIdentifierAction Instance = new global::Vallavan.Syntax.Parser.PropertyTypeLabelOrEnumLiteralIdentifierAction();
@@ -870,7 +870,7 @@ namespace Vallavan.Syntax
 			public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
 			{
 				string text = (string)parseState.GetInput(1);
-				return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
+				return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
 			}
 
 			internal static readonly global::Vallavan.Syntax.Parser.EventIdentifierAction Instance = new global::Vallavan.Syntax.Parser.EventIdentifierAction();

@@ -31,7 +31,7 @@ namespace Vallavan.Syntax
                 string input2 = (string)input;
                 // The Identifier is built from the text returned by this call, not from the raw
                 // token text.
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // The index 1 and the token name must match the symbol read above. The position is
                 // taken from the parse state for that symbol, so the node points at the keyword's
                 // own place in the source.
@@ -78,7 +78,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // The token name must stay "T_EXTENDS" with index 1 to match the symbol that was
                 // read.
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_EXTENDS", parseState));
@@ -107,7 +107,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // The index and token name here follow the same pairing rule as the other actions.
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_TABLEEXTENSION", parseState));
             }
@@ -135,7 +135,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // The index and token name stay paired with the symbol read at index 1.
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_IS", parseState));
             }
@@ -163,7 +163,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // The call is split over lines only because of its length; it builds the same node
                 // shape as the others.
                 return new global::Vallavan.Syntax.Identifier(
@@ -195,7 +195,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_ENUMEXTENSION", parseState));
             }
 
@@ -222,7 +222,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_MOVEAFTER", parseState));
             }
 
@@ -249,7 +249,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_ENUM", parseState));
             }
 
@@ -276,7 +276,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_ENTITLEMENT", parseState));
             }
 
@@ -303,7 +303,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_PAGE", parseState));
             }
 
@@ -331,7 +331,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 // Keeping this identical to the keyword actions means names that come from
                 // keywords and from identifiers pass through the same call.
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
@@ -360,7 +360,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_DATASET", parseState));
             }
 
@@ -387,7 +387,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState)
@@ -417,7 +417,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_CASE", parseState));
             }
 
@@ -444,7 +444,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DATAITEMLINK", parseState)
@@ -474,7 +474,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
             }
 
@@ -501,7 +501,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_TEMPORARY", parseState));
             }
 
@@ -528,7 +528,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_NAMESPACE", parseState));
             }
 
@@ -555,7 +555,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
             }
 
@@ -582,7 +582,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_LOCAL", parseState));
             }
 
@@ -609,7 +609,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_LAYOUT", parseState));
             }
 
@@ -636,7 +636,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_TRIGGER", parseState));
             }
 
@@ -663,7 +663,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_FIXED", parseState));
             }
 
@@ -690,7 +690,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_OR", parseState));
             }
 
@@ -717,7 +717,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_UNTIL", parseState));
             }
 
@@ -744,7 +744,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_SORTING", parseState));
             }
 
@@ -771,7 +771,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_PROFILE", parseState));
             }
 
@@ -798,7 +798,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_TABLEELEMENT", parseState));
             }
 
@@ -825,7 +825,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
             }
 
@@ -852,7 +852,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEWS", parseState)
@@ -882,7 +882,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_VAR", parseState));
             }
 
@@ -909,7 +909,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_TESTPAGE", parseState));
             }
 
@@ -936,7 +936,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_GRID", parseState));
             }
 
@@ -963,7 +963,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_FILTERS", parseState));
             }
 
@@ -990,7 +990,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState)
@@ -1020,7 +1020,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_XMLPORT", parseState));
             }
 
@@ -1047,7 +1047,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_CODEUNIT", parseState));
             }
 
@@ -1074,7 +1074,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState)
@@ -1104,7 +1104,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_SEPARATOR", parseState));
             }
 
@@ -1131,7 +1131,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(
                     n,
                     global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState)
@@ -1161,7 +1161,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_VIEW", parseState));
             }
 
@@ -1188,7 +1188,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_COLUMN", parseState));
             }
 
@@ -1216,7 +1216,7 @@ namespace Vallavan.Syntax
             {
                 object input = parseState.GetInput(1);
                 string input2 = (string)input;
-                string n = global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(input2);
+                string n = global::Vallavan.Basis.Typex_String.Intern(input2);
                 return new global::Vallavan.Syntax.Identifier(n, global::ParserHelper.TokenPosition.Of(1, "T_FILTER", parseState));
             }
 

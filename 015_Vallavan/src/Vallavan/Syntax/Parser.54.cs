@@ -27,7 +27,7 @@ namespace Vallavan.Syntax
                 // position describe the same symbol. The literal "T_MOVEFIRST" is passed through
                 // as given; if this action is copied for another keyword, update it along with the
                 // class name.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState));
             }
 
             /// <summary>
@@ -63,7 +63,7 @@ namespace Vallavan.Syntax
                 // The token name passed with the position must be the token this rule actually
                 // matches, here T_WHILE. A mismatch still compiles and parses, but the position
                 // carries the wrong token name.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState));
             }
 
             /// <summary>
@@ -82,7 +82,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState));
             }
 
             internal static readonly ImplementsToken2 Instance = new ImplementsToken2();
@@ -99,7 +99,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // Same pattern as the other keyword actions. Only the token name passed with the
                 // position differs.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState));
             }
 
             internal static readonly RepeaterToken2 Instance = new RepeaterToken2();
@@ -114,7 +114,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState));
             }
 
             internal static readonly AscendingToken2 Instance = new AscendingToken2();
@@ -129,7 +129,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState));
             }
 
             internal static readonly RecordToken2 Instance = new RecordToken2();
@@ -146,7 +146,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // The name comes from the matched text through ToName, so it follows the source
                 // spelling.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState));
             }
 
             internal static readonly ReportExtensionToken2 Instance = new ReportExtensionToken2();
@@ -161,7 +161,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState));
             }
 
             internal static readonly SystemActionToken2 Instance = new SystemActionToken2();
@@ -178,7 +178,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // The token name string is longer than the class name suggests; keep it identical
                 // to the token declared for this rule.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState));
             }
 
             internal static readonly PropertyTypeTextExpressionToken Instance = new PropertyTypeTextExpressionToken();
@@ -193,7 +193,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState));
             }
 
             internal static readonly AssertErrorToken Instance = new AssertErrorToken();
@@ -210,7 +210,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // "div" here is a keyword used as a name, not the division operator. The same text
                 // goes through ToName as any other keyword.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState));
             }
 
             internal static readonly DivToken Instance = new DivToken();
@@ -226,7 +226,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Keyword "for" as a name; the token name must stay T_FOR to match this rule.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState));
             }
 
             internal static readonly ForToken Instance = new ForToken();
@@ -242,7 +242,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Keyword "then" as a name; the position is tagged T_THEN.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState));
             }
 
             internal static readonly ThenToken Instance = new ThenToken();
@@ -257,7 +257,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState));
             }
 
             internal static readonly ModifyToken2 Instance = new ModifyToken2();
@@ -272,7 +272,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState));
             }
 
             internal static readonly CountToken2 Instance = new CountToken2();
@@ -287,7 +287,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState));
             }
 
             internal static readonly KeysToken2 Instance = new KeysToken2();
@@ -303,7 +303,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Keyword "do" as a name; the position is tagged T_DO.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_DO", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_DO", parseState));
             }
 
             internal static readonly DoToken Instance = new DoToken();
@@ -321,7 +321,7 @@ namespace Vallavan.Syntax
                 // The literal keyword "true" reduces to an identifier here, not to a boolean
                 // value. Which meaning applies is decided by the grammar rule that picks this
                 // action.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_TRUE", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_TRUE", parseState));
             }
 
             internal static readonly TrueToken Instance = new TrueToken();
@@ -336,7 +336,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState));
             }
 
             internal static readonly AddAfterToken2 Instance = new AddAfterToken2();
@@ -353,7 +353,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // The token name must match the grammar's token spelling, including the underscore
                 // after PROPERTYTYPE.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
             }
 
             internal static readonly PropertyTypeCommaSeparatedStringsToken Instance = new PropertyTypeCommaSeparatedStringsToken();
@@ -368,7 +368,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState));
             }
 
             internal static readonly CustomActionToken2 Instance = new CustomActionToken2();
@@ -383,7 +383,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState));
             }
 
             internal static readonly MoveLastToken2 Instance = new MoveLastToken2();
@@ -398,7 +398,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState));
             }
 
             internal static readonly PermissionSetToken2 Instance = new PermissionSetToken2();
@@ -413,7 +413,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PART", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PART", parseState));
             }
 
             internal static readonly PartToken2 Instance = new PartToken2();
@@ -428,7 +428,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState));
             }
 
             internal static readonly ValueToken2 Instance = new ValueToken2();
@@ -443,7 +443,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState));
             }
 
             internal static readonly ActionRefToken2 Instance = new ActionRefToken2();
@@ -458,7 +458,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PAGEEXTENSION", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PAGEEXTENSION", parseState));
             }
 
             internal static readonly PageExtensionToken2 Instance = new PageExtensionToken2();
@@ -473,7 +473,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_USERCONTROL", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_USERCONTROL", parseState));
             }
 
             internal static readonly UserControlToken2 Instance = new UserControlToken2();
@@ -488,7 +488,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState));
             }
 
             internal static readonly OrderToken2 Instance = new OrderToken2();
@@ -503,7 +503,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState));
             }
 
             internal static readonly BreakToken2 Instance = new BreakToken2();
@@ -519,7 +519,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // As with "true", this produces a name, not a boolean constant.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_FALSE", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_FALSE", parseState));
             }
 
             internal static readonly FalseToken Instance = new FalseToken();
@@ -534,7 +534,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState));
             }
 
             internal static readonly AverageToken2 Instance = new AverageToken2();
@@ -551,7 +551,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // The token name must match the grammar's token exactly, not a shortened form of
                 // the class name.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
             }
 
             internal static readonly PropertyTypeInterfaceImplementationsToken Instance = new PropertyTypeInterfaceImplementationsToken();
@@ -566,7 +566,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState));
             }
 
             internal static readonly SchemaToken2 Instance = new SchemaToken2();
@@ -581,7 +581,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState));
             }
 
             internal static readonly FieldElementToken2 Instance = new FieldElementToken2();
@@ -596,7 +596,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState));
             }
 
             internal static readonly PropertyTypeCalcFormulaToken Instance = new PropertyTypeCalcFormulaToken();
@@ -613,7 +613,7 @@ namespace Vallavan.Syntax
                 string input = (string)parseState.GetInput(1);
                 // The property-type keyword is turned into an ordinary name. Numeric meaning plays
                 // no part in this action.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState));
             }
 
             internal static readonly PropertyTypeInt32LiteralToken Instance = new PropertyTypeInt32LiteralToken();
@@ -629,7 +629,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Keyword "with" as a name; the position is tagged T_WITH.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_WITH", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_WITH", parseState));
             }
 
             internal static readonly WithToken Instance = new WithToken();
@@ -644,7 +644,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
             }
 
             internal static readonly AnalysisViewToken2 Instance = new AnalysisViewToken2();
@@ -659,7 +659,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string input = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
             }
 
             internal static readonly PropertyTypeEnumLiteralToken Instance = new PropertyTypeEnumLiteralToken();
@@ -675,7 +675,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Only the keyword text is used; no decimal count is read here.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
             }
 
             internal static readonly PropertyTypeDecimalPlacesToken Instance = new PropertyTypeDecimalPlacesToken();
@@ -691,7 +691,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // Keyword "addlast" as a name; the position is tagged T_ADDLAST.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
             }
 
             internal static readonly AddLastToken Instance = new AddLastToken();
@@ -707,7 +707,7 @@ namespace Vallavan.Syntax
             {
                 string input = (string)parseState.GetInput(1);
                 // The property-type keyword is used as a name, not as a boolean value.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
+                return new Identifier(Typex_String.Intern(input), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
             }
 
             internal static readonly PropertyTypeBooleanToken Instance = new PropertyTypeBooleanToken();

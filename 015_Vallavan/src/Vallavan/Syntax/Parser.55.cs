@@ -36,7 +36,7 @@ namespace Vallavan.Syntax
         // the identifier would report the position of a different symbol. The quoted token name is
         // only passed along as text. Keep it equal to the grammar's token when copying this action
         // for a new keyword.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
       }
       /// <summary>
       /// The action keeps no state between calls, so one shared instance can serve every reduction
@@ -56,7 +56,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The identifier keeps the keyword's own text rather than a fixed spelling, so the
         // spelling written in the source is the one carried into the syntax tree.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.RepeatAction RepeatInstance = new global::Vallavan.Syntax.Parser.RepeatAction();
     }
@@ -70,7 +70,7 @@ namespace Vallavan.Syntax
         // A keyword that is also an operator is turned into a name here. This action only runs
         // when the grammar reduces the token in a name position, so operator uses of the same
         // token never reach it.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AndAction AndInstance = new global::Vallavan.Syntax.Parser.AndAction();
     }
@@ -83,7 +83,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The position is taken from symbol 1 of this reduction. An identifier built this way
         // therefore spans exactly the keyword token.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.DescendingAction DescendingInstance = new global::Vallavan.Syntax.Parser.DescendingAction();
     }
@@ -97,7 +97,7 @@ namespace Vallavan.Syntax
         // As with every action here, the token text is passed through the same static helper
         // before it is wrapped. Every keyword-as-name path therefore normalises text in one place,
         // and any change to that helper affects all of them at once.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_END", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_END", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.EndAction EndInstance = new global::Vallavan.Syntax.Parser.EndAction();
     }
@@ -110,7 +110,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Multi-word keyword tokens are handled the same way as single words. Only the token label
         // differs, and it is used for the position lookup.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.DownToAction DownToInstance = new global::Vallavan.Syntax.Parser.DownToAction();
     }
@@ -121,7 +121,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AddAction AddInstance = new global::Vallavan.Syntax.Parser.AddAction();
     }
@@ -134,7 +134,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The Identifier is boxed as object because the parser tables hold values of different
         // rules in one untyped stack.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.KeyAction KeyInstance = new global::Vallavan.Syntax.Parser.KeyAction();
     }
@@ -147,7 +147,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The source text is read before the position is computed. Neither call changes the parse
         // state, so their order does not affect the result.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.InternalAction InternalInstance = new global::Vallavan.Syntax.Parser.InternalAction();
     }
@@ -158,7 +158,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.LabelsAction LabelsInstance = new global::Vallavan.Syntax.Parser.LabelsAction();
     }
@@ -169,7 +169,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.UsingAction UsingInstance = new global::Vallavan.Syntax.Parser.UsingAction();
     }
@@ -182,7 +182,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // A short keyword produces an identifier whose span covers only those characters, taken
         // from the token at index 1.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AsAction AsInstance = new global::Vallavan.Syntax.Parser.AsAction();
     }
@@ -195,7 +195,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Reading index 1 is only correct while this rule has a single symbol. Adding a symbol
         // before the keyword means both indexes must change.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.InAction InInstance = new global::Vallavan.Syntax.Parser.InAction();
     }
@@ -208,7 +208,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Changing the token label here must be mirrored in the grammar's token list. The label is
         // the only thing that distinguishes this action from its siblings.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.TextElementAction TextElementInstance = new global::Vallavan.Syntax.Parser.TextElementAction();
     }
@@ -221,7 +221,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Property-type tokens are accepted as names in the same way as plain keywords. The label
         // carries the full token name.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeLabelAction PropertyTypeLabelInstance = new global::Vallavan.Syntax.Parser.PropertyTypeLabelAction();
     }
@@ -234,7 +234,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The label string is long but is passed through unchanged. Its length has no effect on
         // the identifier that is built.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeClientSideBooleanExpressionAction PropertyTypeClientSideBooleanExpressionInstance = new global::Vallavan.Syntax.Parser.PropertyTypeClientSideBooleanExpressionAction();
     }
@@ -246,7 +246,7 @@ namespace Vallavan.Syntax
       {
         string source = (string)(object)parseState.GetInput(1);
         // A compound keyword becomes a single identifier. The token is not split into its parts.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AddFirstAction AddFirstInstance = new global::Vallavan.Syntax.Parser.AddFirstAction();
     }
@@ -257,7 +257,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ElementsAction ElementsInstance = new global::Vallavan.Syntax.Parser.ElementsAction();
     }
@@ -268,7 +268,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.QueryAction QueryInstance = new global::Vallavan.Syntax.Parser.QueryAction();
     }
@@ -281,7 +281,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // A control-flow keyword used as a name yields an ordinary Identifier. Later stages cannot
         // tell it apart from a name that was written as a plain identifier.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.IfAction IfInstance = new global::Vallavan.Syntax.Parser.IfAction();
     }
@@ -294,7 +294,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Same conversion for a property-type token. The returned Identifier is indistinguishable
         // from the other actions' results apart from its text and span.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeLiteralOrEnumLiteralAction PropertyTypeLiteralOrEnumLiteralInstance = new global::Vallavan.Syntax.Parser.PropertyTypeLiteralOrEnumLiteralAction();
     }
@@ -305,7 +305,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ControlAddInAction ControlAddInInstance = new global::Vallavan.Syntax.Parser.ControlAddInAction();
     }
@@ -318,7 +318,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // A logical-operator keyword reduced as a name follows the same rule as AND. No operator
         // meaning is attached here.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.NotAction NotInstance = new global::Vallavan.Syntax.Parser.NotAction();
     }
@@ -329,7 +329,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ExistAction ExistInstance = new global::Vallavan.Syntax.Parser.ExistAction();
     }
@@ -340,7 +340,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
       }
       /// <summary>
       /// Kept in a static readonly field so the parser tables can refer to one fixed delegate for
@@ -355,7 +355,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.FieldGroupsAction FieldGroupsInstance = new global::Vallavan.Syntax.Parser.FieldGroupsAction();
     }
@@ -366,7 +366,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ExitAction ExitInstance = new global::Vallavan.Syntax.Parser.ExitAction();
     }
@@ -377,7 +377,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.LabelAction LabelInstance = new global::Vallavan.Syntax.Parser.LabelAction();
     }
@@ -390,7 +390,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The identifier's text is whatever the helper returns for the token. No check on case or
         // spelling is made in this action.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.MinAction MinInstance = new global::Vallavan.Syntax.Parser.MinAction();
     }
@@ -401,7 +401,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ToAction ToInstance = new global::Vallavan.Syntax.Parser.ToAction();
     }
@@ -412,7 +412,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.CueGroupAction CueGroupInstance = new global::Vallavan.Syntax.Parser.CueGroupAction();
     }
@@ -423,7 +423,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ProtectedAction ProtectedInstance = new global::Vallavan.Syntax.Parser.ProtectedAction();
     }
@@ -434,7 +434,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.TableDataAction TableDataInstance = new global::Vallavan.Syntax.Parser.TableDataAction();
     }
@@ -445,7 +445,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
       }
       /// <summary>
       /// The action is stateless, so sharing one instance across parses is fine even when several
@@ -462,7 +462,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The source string is the token's text value, not the contents of a string literal. The
         // rule matches the property-type keyword token itself.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeStringLiteralAction PropertyTypeStringLiteralInstance = new global::Vallavan.Syntax.Parser.PropertyTypeStringLiteralAction();
     }
@@ -473,7 +473,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeImageAction PropertyTypeImageInstance = new global::Vallavan.Syntax.Parser.PropertyTypeImageAction();
     }
@@ -486,7 +486,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // An arithmetic keyword used as a name carries only its text and position. Nothing about
         // the operation it names is recorded.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ModAction ModInstance = new global::Vallavan.Syntax.Parser.ModAction();
     }
@@ -497,7 +497,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string source = (string)(object)parseState.GetInput(1);
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.FieldAttributeAction FieldAttributeInstance = new global::Vallavan.Syntax.Parser.FieldAttributeAction();
     }
@@ -510,7 +510,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Like every other action, this one produces one Identifier per reduction, whatever the
         // length of the label.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
       }
       /// <summary>
       /// Created once when the type is initialised and reused for every reduction of this rule.
@@ -527,7 +527,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // Position lookup uses the label exactly as written in this call. Keep it in step with the
         // grammar when the token is renamed.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_CHARTPART", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_CHARTPART", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.CharPartAction CharPartInstance = new global::Vallavan.Syntax.Parser.CharPartAction();
     }
@@ -540,7 +540,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The value read from index 1 must be the string the lexer produced for this token.
         // Nothing here checks it for null before it is passed to the helper.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ProfileExtensionAction ProfileExtensionInstance = new global::Vallavan.Syntax.Parser.ProfileExtensionAction();
     }
@@ -553,7 +553,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // A keyword that names a declaration kind can still appear as a plain name when the
         // grammar reduces it here.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
       }
       internal static readonly global::Vallavan.Syntax.Parser.InterfaceAction InterfaceInstance = new global::Vallavan.Syntax.Parser.InterfaceAction();
     }
@@ -572,7 +572,7 @@ namespace Vallavan.Syntax
         string source = (string)(object)parseState.GetInput(1);
         // The token label passed here selects which token's position is recorded for the resulting
         // identifier.
-        return (object)new global::Vallavan.Syntax.Identifier(__n0070b216c3ad52824cfbfe85(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
+        return (object)new global::Vallavan.Syntax.Identifier(Intern(source),global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
       }
     }
   }

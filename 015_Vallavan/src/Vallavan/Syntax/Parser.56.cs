@@ -49,7 +49,7 @@ namespace Vallavan.Syntax
                 // The text is stored as its one shared instance; the position is taken
                 // from the same symbol index 1, so it must change together with the GetInput index
                 // if the production gains a leading symbol.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONS", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONS", parseState));
             }
 
             /// <summary>
@@ -77,7 +77,7 @@ namespace Vallavan.Syntax
                 // The token name string is what identifies the keyword in the position record, so
                 // it must match the grammar's token name exactly, including the upper-case
                 // spelling and underscores.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
             }
 
             internal static readonly PropertyTypeCommaSeparatedReferencesToken Instance = new PropertyTypeCommaSeparatedReferencesToken();
@@ -94,7 +94,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
             }
 
             internal static readonly PropertyTypeCommaSeparatedIdentifierOrLiteralToken Instance = new PropertyTypeCommaSeparatedIdentifierOrLiteralToken();
@@ -119,7 +119,7 @@ namespace Vallavan.Syntax
                 string text = (string)parseState.GetInput(1);
                 // Position index 1 refers to the first symbol of the right-hand side, matching the
                 // GetInput argument above.
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
             }
 
             internal static readonly FieldGroupToken2 Instance = new FieldGroupToken2();
@@ -136,7 +136,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_OPTION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_OPTION", parseState));
             }
 
             internal static readonly OptionToken3 Instance = new OptionToken3();
@@ -153,7 +153,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_EXTENDS", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_EXTENDS", parseState));
             }
 
             internal static readonly ExtendsToken2 Instance = new ExtendsToken2();
@@ -170,7 +170,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEEXTENSION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEEXTENSION", parseState));
             }
 
             internal static readonly TableExtensionToken2 Instance = new TableExtensionToken2();
@@ -191,7 +191,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_IS", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_IS", parseState));
             }
 
             internal static readonly IsToken3 Instance = new IsToken3();
@@ -208,7 +208,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_REFERENCE", parseState));
             }
 
             internal static readonly PropertyTypeReferenceToken2 Instance = new PropertyTypeReferenceToken2();
@@ -225,7 +225,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ENUMEXTENSION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ENUMEXTENSION", parseState));
             }
 
             internal static readonly EnumExtensionToken3 Instance = new EnumExtensionToken3();
@@ -242,7 +242,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FOREACH", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FOREACH", parseState));
             }
 
             internal static readonly ForeachToken2 Instance = new ForeachToken2();
@@ -259,7 +259,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_MOVEAFTER", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_MOVEAFTER", parseState));
             }
 
             internal static readonly MoveAfterToken3 Instance = new MoveAfterToken3();
@@ -276,7 +276,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ENUM", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ENUM", parseState));
             }
 
             internal static readonly EnumToken3 Instance = new EnumToken3();
@@ -297,7 +297,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_BEGIN", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_BEGIN", parseState));
             }
 
             internal static readonly BeginToken Instance = new BeginToken();
@@ -314,7 +314,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ENTITLEMENT", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ENTITLEMENT", parseState));
             }
 
             internal static readonly EntitlementToken3 Instance = new EntitlementToken3();
@@ -331,7 +331,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PAGE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PAGE", parseState));
             }
 
             internal static readonly PageToken3 Instance = new PageToken3();
@@ -351,7 +351,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ID", parseState));
             }
 
             internal static readonly IdToken3 Instance = new IdToken3();
@@ -368,7 +368,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DATASET", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DATASET", parseState));
             }
 
             internal static readonly DatasetToken3 Instance = new DatasetToken3();
@@ -385,7 +385,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FILEUPLOADACTION", parseState));
             }
 
             internal static readonly FileUploadActionToken3 Instance = new FileUploadActionToken3();
@@ -406,7 +406,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CASE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CASE", parseState));
             }
 
             internal static readonly CaseToken2 Instance = new CaseToken2();
@@ -423,7 +423,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DATAITEMLINK", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DATAITEMLINK", parseState));
             }
 
             internal static readonly PropertyTypeDataItemLinkToken2 Instance = new PropertyTypeDataItemLinkToken2();
@@ -440,7 +440,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLERELATION", parseState));
             }
 
             internal static readonly PropertyTypeTableRelationToken2 Instance = new PropertyTypeTableRelationToken2();
@@ -457,7 +457,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TEMPORARY", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TEMPORARY", parseState));
             }
 
             internal static readonly TemporaryToken3 Instance = new TemporaryToken3();
@@ -474,7 +474,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_NAMESPACE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_NAMESPACE", parseState));
             }
 
             internal static readonly NamespaceToken3 Instance = new NamespaceToken3();
@@ -491,7 +491,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ORDERBY", parseState));
             }
 
             internal static readonly PropertyTypeOrderByToken2 Instance = new PropertyTypeOrderByToken2();
@@ -508,7 +508,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LOCAL", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LOCAL", parseState));
             }
 
             internal static readonly LocalToken3 Instance = new LocalToken3();
@@ -525,7 +525,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LAYOUT", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LAYOUT", parseState));
             }
 
             internal static readonly LayoutToken3 Instance = new LayoutToken3();
@@ -542,7 +542,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TRIGGER", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TRIGGER", parseState));
             }
 
             internal static readonly TriggerToken2 Instance = new TriggerToken2();
@@ -559,7 +559,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIXED", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIXED", parseState));
             }
 
             internal static readonly FixedToken3 Instance = new FixedToken3();
@@ -580,7 +580,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_OR", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_OR", parseState));
             }
 
             internal static readonly OrToken2 Instance = new OrToken2();
@@ -597,7 +597,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_UNTIL", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_UNTIL", parseState));
             }
 
             internal static readonly UntilToken2 Instance = new UntilToken2();
@@ -614,7 +614,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_SORTING", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_SORTING", parseState));
             }
 
             internal static readonly SortingToken2 Instance = new SortingToken2();
@@ -631,7 +631,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILE", parseState));
             }
 
             internal static readonly ProfileToken2 Instance = new ProfileToken2();
@@ -648,7 +648,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEELEMENT", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEELEMENT", parseState));
             }
 
             internal static readonly TableElementToken2 Instance = new TableElementToken2();
@@ -665,7 +665,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
             }
 
             internal static readonly LookupToken2 Instance = new LookupToken2();
@@ -682,7 +682,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEWS", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEWS", parseState));
             }
 
             internal static readonly AnalysisViewsToken2 Instance = new AnalysisViewsToken2();
@@ -699,7 +699,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TESTPAGE", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TESTPAGE", parseState));
             }
 
             internal static readonly TestPageToken2 Instance = new TestPageToken2();
@@ -716,7 +716,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_GRID", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_GRID", parseState));
             }
 
             internal static readonly GridToken2 Instance = new GridToken2();
@@ -733,7 +733,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_FILTERS", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_FILTERS", parseState));
             }
 
             internal static readonly PropertyTypeFiltersToken2 Instance = new PropertyTypeFiltersToken2();
@@ -750,7 +750,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STYLEEXPRESSION", parseState));
             }
 
             internal static readonly PropertyTypeStyleExpressionToken2 Instance = new PropertyTypeStyleExpressionToken2();
@@ -767,7 +767,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_XMLPORT", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_XMLPORT", parseState));
             }
 
             internal static readonly XmlPortToken2 Instance = new XmlPortToken2();
@@ -784,7 +784,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CODEUNIT", parseState));
+                return new Identifier(Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CODEUNIT", parseState));
             }
 
             internal static readonly CodeUnitToken2 Instance = new CodeUnitToken2();

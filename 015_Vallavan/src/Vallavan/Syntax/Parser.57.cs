@@ -24,7 +24,7 @@ namespace Vallavan.Syntax
                 // The token name passed to TokenPosition.Of must be the terminal this rule
                 // matched, and its index must match the one read above. Otherwise the position
                 // would be looked up for a different symbol, or labelled with the wrong token.
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MULTILANGUAGE", parseState));
             }
 
             /// <summary>
@@ -58,9 +58,9 @@ namespace Vallavan.Syntax
             {
                 // The separator token's text comes from input 1. Whatever the lexer kept for this
                 // token, such as its casing, is what gets passed to
-                // Typex_String.__n0070b216c3ad52824cfbfe85.
+                // Typex_String.Intern.
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_SEPARATOR", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_SEPARATOR", parseState));
             }
 
             /// <summary>
@@ -87,7 +87,7 @@ namespace Vallavan.Syntax
                 var raw = ((string)(object)parseState.GetInput(1));
                 // The position is labelled "T_PROPERTYTYPE_TABLEFILTER", so diagnostics about this
                 // identifier point at the keyword's own span.
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEFILTER", parseState));
             }
 
             internal static readonly TableFilterPropertyTypeToken Instance = new TableFilterPropertyTypeToken();
@@ -107,7 +107,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_VIEW", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_VIEW", parseState));
             }
 
             internal static readonly ViewToken2 Instance = new ViewToken2();
@@ -128,7 +128,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_COLUMN", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_COLUMN", parseState));
             }
 
             internal static readonly ColumnToken2 Instance = new ColumnToken2();
@@ -148,7 +148,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_FILTER", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_FILTER", parseState));
             }
 
             internal static readonly FilterToken2 Instance = new FilterToken2();
@@ -169,7 +169,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
             }
 
             internal static readonly CommaSeparatedFieldsPropertyTypeToken Instance = new CommaSeparatedFieldsPropertyTypeToken();
@@ -190,7 +190,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_OF", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_OF", parseState));
             }
 
             internal static readonly OfToken Instance = new OfToken();
@@ -210,7 +210,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_ADDBEFORE", parseState));
             }
 
             internal static readonly AddBeforeToken Instance = new AddBeforeToken();
@@ -230,7 +230,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_MAX", parseState));
             }
 
             internal static readonly MaxToken Instance = new MaxToken();
@@ -250,7 +250,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PAGECUSTOMIZATION", parseState));
             }
 
             internal static readonly PageCustomizationToken Instance = new PageCustomizationToken();
@@ -270,7 +270,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_UPPERLIMIT", parseState));
             }
 
             internal static readonly UpperLimitToken Instance = new UpperLimitToken();
@@ -291,7 +291,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PAGEFIELDREFERENCE", parseState));
             }
 
             internal static readonly PageFieldReferencePropertyTypeToken Instance = new PageFieldReferencePropertyTypeToken();
@@ -311,7 +311,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMIZES", parseState));
             }
 
             internal static readonly CustomizesToken Instance = new CustomizesToken();
@@ -331,7 +331,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_REPORT", parseState));
             }
 
             internal static readonly ReportToken Instance = new ReportToken();
@@ -351,7 +351,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_ACTION", parseState));
             }
 
             internal static readonly ActionToken Instance = new ActionToken();
@@ -371,7 +371,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_RENDERING", parseState));
             }
 
             internal static readonly RenderingToken Instance = new RenderingToken();
@@ -391,7 +391,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OPTIONVALUES", parseState));
             }
 
             internal static readonly OptionValuesPropertyTypeToken Instance = new OptionValuesPropertyTypeToken();
@@ -412,7 +412,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_ELSE", parseState));
             }
 
             internal static readonly ElseToken Instance = new ElseToken();
@@ -433,7 +433,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
             }
 
             internal static readonly CommaSeparatedEnumLiteralsPropertyTypeToken Instance = new CommaSeparatedEnumLiteralsPropertyTypeToken();
@@ -453,7 +453,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERAL", parseState));
             }
 
             internal static readonly LiteralPropertyTypeToken Instance = new LiteralPropertyTypeToken();
@@ -473,7 +473,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_GROUP", parseState));
             }
 
             internal static readonly GroupToken Instance = new GroupToken();
@@ -494,7 +494,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_TYPE", parseState));
             }
 
             internal static readonly TypeKeywordToken Instance = new TypeKeywordToken();
@@ -514,7 +514,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_WHERE", parseState));
             }
 
             internal static readonly WhereToken Instance = new WhereToken();
@@ -534,7 +534,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TABLEVIEW", parseState));
             }
 
             internal static readonly TableViewPropertyTypeToken Instance = new TableViewPropertyTypeToken();
@@ -554,7 +554,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_REQUESTPAGE", parseState));
             }
 
             internal static readonly RequestPageToken Instance = new RequestPageToken();
@@ -574,7 +574,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_ASSEMBLY", parseState));
             }
 
             internal static readonly AssemblyKeywordToken Instance = new AssemblyKeywordToken();
@@ -594,7 +594,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_ARRAY", parseState));
             }
 
             internal static readonly ArrayKeywordToken Instance = new ArrayKeywordToken();
@@ -614,7 +614,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_TABLE", parseState));
             }
 
             internal static readonly TableToken Instance = new TableToken();
@@ -634,7 +634,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_XOR", parseState));
             }
 
             internal static readonly XorToken Instance = new XorToken();
@@ -654,7 +654,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_MEMBERREFERENCE", parseState));
             }
 
             internal static readonly MemberReferencePropertyTypeToken Instance = new MemberReferencePropertyTypeToken();
@@ -674,7 +674,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEM", parseState));
             }
 
             internal static readonly SystemKeywordToken Instance = new SystemKeywordToken();
@@ -694,7 +694,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROCEDURE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROCEDURE", parseState));
             }
 
             internal static readonly ProcedureToken Instance = new ProcedureToken();
@@ -715,7 +715,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABELORENUMLITERAL", parseState));
             }
 
             internal static readonly LabelOrEnumLiteralPropertyTypeToken Instance = new LabelOrEnumLiteralPropertyTypeToken();
@@ -735,7 +735,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_EVENT", parseState));
             }
 
             internal static readonly EventKeywordToken Instance = new EventKeywordToken();
@@ -755,7 +755,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_TEXTCONST", parseState));
             }
 
             internal static readonly TextConstToken Instance = new TextConstToken();
@@ -775,7 +775,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_OBJECTREFERENCE", parseState));
             }
 
             internal static readonly ObjectReferencePropertyTypeToken2 Instance = new ObjectReferencePropertyTypeToken2();
@@ -795,7 +795,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_DOTNET", parseState));
             }
 
             internal static readonly DotNetToken2 Instance = new DotNetToken2();
@@ -815,7 +815,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_MOVEBEFORE", parseState));
             }
 
             internal static readonly MoveBeforeToken2 Instance = new MoveBeforeToken2();
@@ -835,7 +835,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_FIELDS", parseState));
             }
 
             internal static readonly FieldsToken2 Instance = new FieldsToken2();
@@ -855,7 +855,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_SUM", parseState));
             }
 
             internal static readonly SumToken2 Instance = new SumToken2();
@@ -875,7 +875,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_TESTREQUESTPAGE", parseState));
             }
 
             internal static readonly TestRequestPageToken2 Instance = new TestRequestPageToken2();
@@ -895,7 +895,7 @@ namespace Vallavan.Syntax
             public override object Invoke(FSharp.Text.Parsing.IParseState parseState)
             {
                 var raw = ((string)(object)parseState.GetInput(1));
-                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(raw), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
+                return new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(raw), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMPART", parseState));
             }
 
             /// <summary>

@@ -35,7 +35,7 @@ namespace Vallavan.Syntax
         // symbol. If the rule ever gains a leading symbol, both indices must move together. The
         // quoted name has to stay identical to the token's name in the grammar, because it is the
         // only thing tying this position to that token.
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_PERMISSION", parseState)));
       }
       /// <summary>
       /// This is created once when the type is first used and reused afterwards. That is sound only
@@ -63,7 +63,7 @@ namespace Vallavan.Syntax
         string _1 = ((string)((string)parseState.GetInput(1)));
         // The position label must match the token this rule reduces. Copying a neighbouring action
         // without changing the label would report the wrong token kind in positions.
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSETEXTENSION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PermissionSetExtensionToken2 Instance = new global::Vallavan.Syntax.Parser.PermissionSetExtensionToken2();
     }
@@ -83,7 +83,7 @@ namespace Vallavan.Syntax
       {
         // A null input survives the string cast, so the null would reach tryMatchIC unchanged.
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_CONST", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ConstToken2 Instance = new global::Vallavan.Syntax.Parser.ConstToken2();
     }
@@ -103,7 +103,7 @@ namespace Vallavan.Syntax
         string _1 = ((string)((string)parseState.GetInput(1)));
         // The text is passed through tryMatchIC before it becomes the Identifier's name. The raw
         // token text is never stored directly.
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_TEXTATTRIBUTE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.TextAttributeToken2 Instance = new global::Vallavan.Syntax.Parser.TextAttributeToken2();
     }
@@ -121,7 +121,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_VIEWS", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ViewsToken2 Instance = new global::Vallavan.Syntax.Parser.ViewsToken2();
     }
@@ -139,7 +139,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_MOVEFIRST", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.MoveFirstToken2 Instance = new global::Vallavan.Syntax.Parser.MoveFirstToken2();
     }
@@ -158,7 +158,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_WHILE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.WhileToken2 Instance = new global::Vallavan.Syntax.Parser.WhileToken2();
     }
@@ -177,7 +177,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_IMPLEMENTS", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ImplementsToken3 Instance = new global::Vallavan.Syntax.Parser.ImplementsToken3();
     }
@@ -195,7 +195,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_REPEATER", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.RepeaterToken3 Instance = new global::Vallavan.Syntax.Parser.RepeaterToken3();
     }
@@ -213,7 +213,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_ASCENDING", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AscendingToken3 Instance = new global::Vallavan.Syntax.Parser.AscendingToken3();
     }
@@ -231,7 +231,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_RECORD", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.RecordToken3 Instance = new global::Vallavan.Syntax.Parser.RecordToken3();
     }
@@ -249,7 +249,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_REPORTEXTENSION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ReportExtensionToken3 Instance = new global::Vallavan.Syntax.Parser.ReportExtensionToken3();
     }
@@ -267,7 +267,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_SYSTEMACTION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.SystemActionToken3 Instance = new global::Vallavan.Syntax.Parser.SystemActionToken3();
     }
@@ -287,7 +287,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_TEXTEXPRESSION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeTextExpressionToken2 Instance = new global::Vallavan.Syntax.Parser.PropertyTypeTextExpressionToken2();
     }
@@ -305,7 +305,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_ASSERTERROR", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AssertErrorToken2 Instance = new global::Vallavan.Syntax.Parser.AssertErrorToken2();
     }
@@ -325,7 +325,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_DIV", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.DivToken2 Instance = new global::Vallavan.Syntax.Parser.DivToken2();
     }
@@ -343,7 +343,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_FOR", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ForToken2 Instance = new global::Vallavan.Syntax.Parser.ForToken2();
     }
@@ -361,7 +361,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_THEN", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ThenToken2 Instance = new global::Vallavan.Syntax.Parser.ThenToken2();
     }
@@ -379,7 +379,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_MODIFY", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ModifyToken3 Instance = new global::Vallavan.Syntax.Parser.ModifyToken3();
     }
@@ -397,7 +397,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_COUNT", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.CountToken3 Instance = new global::Vallavan.Syntax.Parser.CountToken3();
     }
@@ -415,7 +415,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_KEYS", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.KeysToken3 Instance = new global::Vallavan.Syntax.Parser.KeysToken3();
     }
@@ -433,7 +433,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_DO", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_DO", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.DoToken2 Instance = new global::Vallavan.Syntax.Parser.DoToken2();
     }
@@ -452,7 +452,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_TRUE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_TRUE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.TrueToken2 Instance = new global::Vallavan.Syntax.Parser.TrueToken2();
     }
@@ -470,7 +470,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_ADDAFTER", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AddAfterToken3 Instance = new global::Vallavan.Syntax.Parser.AddAfterToken3();
     }
@@ -488,7 +488,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedStringsToken2 Instance = new global::Vallavan.Syntax.Parser.PropertyTypeCommaSeparatedStringsToken2();
     }
@@ -506,7 +506,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_CUSTOMACTION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.CustomActionToken3 Instance = new global::Vallavan.Syntax.Parser.CustomActionToken3();
     }
@@ -524,7 +524,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_MOVELAST", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.MoveLastToken3 Instance = new global::Vallavan.Syntax.Parser.MoveLastToken3();
     }
@@ -543,7 +543,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PERMISSIONSET", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PermissionSetToken3 Instance = new global::Vallavan.Syntax.Parser.PermissionSetToken3();
     }
@@ -561,7 +561,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PART", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PART", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PartToken3 Instance = new global::Vallavan.Syntax.Parser.PartToken3();
     }
@@ -579,7 +579,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_VALUE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ValueToken3 Instance = new global::Vallavan.Syntax.Parser.ValueToken3();
     }
@@ -597,7 +597,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONREF", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.ActionRefToken3 Instance = new global::Vallavan.Syntax.Parser.ActionRefToken3();
     }
@@ -615,7 +615,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PAGEEXTENSION", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PAGEEXTENSION", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PageExtensionToken3 Instance = new global::Vallavan.Syntax.Parser.PageExtensionToken3();
     }
@@ -633,7 +633,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_USERCONTROL", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_USERCONTROL", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.UserControlToken3 Instance = new global::Vallavan.Syntax.Parser.UserControlToken3();
     }
@@ -651,7 +651,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_ORDER", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.OrderToken3 Instance = new global::Vallavan.Syntax.Parser.OrderToken3();
     }
@@ -669,7 +669,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_BREAK", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.BreakToken3 Instance = new global::Vallavan.Syntax.Parser.BreakToken3();
     }
@@ -688,7 +688,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_FALSE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_FALSE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.FalseToken2 Instance = new global::Vallavan.Syntax.Parser.FalseToken2();
     }
@@ -706,7 +706,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_AVERAGE", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.AverageToken3 Instance = new global::Vallavan.Syntax.Parser.AverageToken3();
     }
@@ -724,7 +724,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeInterfaceImplementationsToken2 Instance = new global::Vallavan.Syntax.Parser.PropertyTypeInterfaceImplementationsToken2();
     }
@@ -742,7 +742,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_SCHEMA", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.SchemaToken3 Instance = new global::Vallavan.Syntax.Parser.SchemaToken3();
     }
@@ -760,7 +760,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_FIELDELEMENT", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.FieldElementToken3 Instance = new global::Vallavan.Syntax.Parser.FieldElementToken3();
     }
@@ -778,7 +778,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CALCFORMULA", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeCalcFormulaToken2 Instance = new global::Vallavan.Syntax.Parser.PropertyTypeCalcFormulaToken2();
     }
@@ -798,7 +798,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INT32LITERAL", parseState)));
       }
       internal static readonly global::Vallavan.Syntax.Parser.PropertyTypeInt32LiteralToken2 Instance = new global::Vallavan.Syntax.Parser.PropertyTypeInt32LiteralToken2();
     }
@@ -816,7 +816,7 @@ namespace Vallavan.Syntax
       public override object Invoke(global::FSharp.Text.Parsing.IParseState parseState)
       {
         string _1 = ((string)((string)parseState.GetInput(1)));
-        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of(1, "T_WITH", parseState)));
+        return (object)(new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of(1, "T_WITH", parseState)));
       }
       /// <summary>
       /// Like every Instance field in this file, this is a shared singleton. It stays valid only

@@ -37,7 +37,7 @@ namespace Vallavan.Syntax
                 // the position recorded is that of the same symbol whose text was read. The string
                 // literal names the token kind this reduction accepts. Changing one index without
                 // the other attaches a position to the wrong symbol.
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ANALYSISVIEW", parseState));
             }
 
             /// <summary>
@@ -65,7 +65,7 @@ namespace Vallavan.Syntax
                 // Index 1 is the single keyword symbol of this rule; the same index is passed to
                 // TokenPosition.Of below.
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
             }
 
             internal static readonly PropertyTypeEnumLiteralToken2 Instance = new PropertyTypeEnumLiteralToken2();
@@ -86,7 +86,7 @@ namespace Vallavan.Syntax
                 string text = (string)parseState.GetInput(1);
                 // The token name here must stay T_PROPERTYTYPE_DECIMALPLACES to match the grammar
                 // rule that uses this action.
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
             }
 
             internal static readonly PropertyTypeDecimalPlacesToken2 Instance = new PropertyTypeDecimalPlacesToken2();
@@ -106,7 +106,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
             }
 
             internal static readonly AddLastToken2 Instance = new AddLastToken2();
@@ -125,7 +125,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
             }
 
             internal static readonly PropertyTypeBooleanToken2 Instance = new PropertyTypeBooleanToken2();
@@ -144,7 +144,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
             }
 
             internal static readonly DataItemToken Instance = new DataItemToken();
@@ -163,7 +163,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_REPEAT", parseState));
             }
 
             internal static readonly RepeatToken Instance = new RepeatToken();
@@ -184,7 +184,7 @@ namespace Vallavan.Syntax
             {
                 string text = (string)parseState.GetInput(1);
                 // Position and text both come from input 1; this rule has no other symbols.
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_AND", parseState));
             }
 
             internal static readonly AndToken Instance = new AndToken();
@@ -203,7 +203,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
             }
 
             internal static readonly DescendingToken Instance = new DescendingToken();
@@ -222,7 +222,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_END", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_END", parseState));
             }
 
             internal static readonly EndToken Instance = new EndToken();
@@ -241,7 +241,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DOWNTO", parseState));
             }
 
             internal static readonly DownToToken Instance = new DownToToken();
@@ -260,7 +260,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
             }
 
             internal static readonly AddToken Instance = new AddToken();
@@ -279,7 +279,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
             }
 
             internal static readonly KeyToken Instance = new KeyToken();
@@ -298,7 +298,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
             }
 
             internal static readonly InternalToken Instance = new InternalToken();
@@ -317,7 +317,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
             }
 
             internal static readonly LabelsToken Instance = new LabelsToken();
@@ -336,7 +336,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
             }
 
             internal static readonly UsingToken Instance = new UsingToken();
@@ -355,7 +355,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
             }
 
             internal static readonly AsToken Instance = new AsToken();
@@ -374,7 +374,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_IN", parseState));
             }
 
             internal static readonly InToken Instance = new InToken();
@@ -393,7 +393,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
             }
 
             internal static readonly TextElementToken Instance = new TextElementToken();
@@ -412,7 +412,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
             }
 
             internal static readonly PropertyTypeLabelToken Instance = new PropertyTypeLabelToken();
@@ -431,7 +431,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
             }
 
             internal static readonly PropertyTypeClientSideBooleanExpressionToken Instance = new PropertyTypeClientSideBooleanExpressionToken();
@@ -450,7 +450,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
             }
 
             internal static readonly AddFirstToken Instance = new AddFirstToken();
@@ -469,7 +469,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
             }
 
             internal static readonly ElementsToken Instance = new ElementsToken();
@@ -488,7 +488,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
             }
 
             internal static readonly QueryToken Instance = new QueryToken();
@@ -507,7 +507,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_IF", parseState));
             }
 
             internal static readonly IfToken Instance = new IfToken();
@@ -527,7 +527,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
             }
 
             internal static readonly PropertyTypeLiteralOrEnumLiteralToken Instance = new PropertyTypeLiteralOrEnumLiteralToken();
@@ -546,7 +546,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
             }
 
             internal static readonly ControlAddInToken Instance = new ControlAddInToken();
@@ -565,7 +565,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_NOT", parseState));
             }
 
             internal static readonly NotToken2 Instance = new NotToken2();
@@ -584,7 +584,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
             }
 
             internal static readonly ExistToken2 Instance = new ExistToken2();
@@ -603,7 +603,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
             }
 
             internal static readonly AreaToken Instance = new AreaToken();
@@ -622,7 +622,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
             }
 
             internal static readonly FieldGroupsToken Instance = new FieldGroupsToken();
@@ -641,7 +641,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIT", parseState));
             }
 
             internal static readonly ExitToken2 Instance = new ExitToken2();
@@ -660,7 +660,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
             }
 
             internal static readonly LabelToken2 Instance = new LabelToken2();
@@ -679,7 +679,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
             }
 
             internal static readonly MinToken2 Instance = new MinToken2();
@@ -698,7 +698,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
             }
 
             internal static readonly ToToken2 Instance = new ToToken2();
@@ -717,7 +717,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
             }
 
             internal static readonly CueGroupToken Instance = new CueGroupToken();
@@ -736,7 +736,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
             }
 
             internal static readonly ProtectedToken2 Instance = new ProtectedToken2();
@@ -755,7 +755,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
             }
 
             internal static readonly TableDataToken2 Instance = new TableDataToken2();
@@ -775,7 +775,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
             }
 
             internal static readonly FieldToken2 Instance = new FieldToken2();
@@ -794,7 +794,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
             }
 
             internal static readonly PropertyTypeStringLiteralToken Instance = new PropertyTypeStringLiteralToken();
@@ -813,7 +813,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
             }
 
             internal static readonly PropertyTypeImageToken Instance = new PropertyTypeImageToken();
@@ -832,7 +832,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_MOD", parseState));
             }
 
             internal static readonly ModToken2 Instance = new ModToken2();
@@ -856,7 +856,7 @@ namespace Vallavan.Syntax
                 string text = (string)parseState.GetInput(1);
                 // The token name must stay T_FIELDATTRIBUTE so the recorded position names the
                 // kind this rule accepts.
-                return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
+                return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
             }
         }
     }

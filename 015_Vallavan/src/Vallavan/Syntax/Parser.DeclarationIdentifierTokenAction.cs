@@ -24,7 +24,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, tokenName, parseState));
+                return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, tokenName, parseState));
             }
         }
 
@@ -34,7 +34,7 @@ namespace Vallavan.Syntax
             public override object Invoke(IParseState parseState)
             {
                 string text = (string)parseState.GetInput(1);
-                return new Identifier(global::Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
+                return new Identifier(global::Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LOOKUP", parseState));
             }
 
             internal static readonly LookupTokenHandler Instance = new LookupTokenHandler();

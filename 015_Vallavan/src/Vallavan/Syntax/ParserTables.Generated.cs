@@ -37,7 +37,7 @@ namespace Vallavan.Syntax {
         string text = (string)parseState.GetInput(1);
         // The token name is passed as a literal string and is not checked against the grammar
         // here. If the token is renamed in the grammar, this argument has to be renamed with it.
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_ENUMLITERAL", parseState));
       }
 
       /// <summary>
@@ -64,7 +64,7 @@ namespace Vallavan.Syntax {
       /// </summary>
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_DECIMALPLACES", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.DecimalPlacesTokenAction Instance = new Vallavan.Syntax.Parser.DecimalPlacesTokenAction();
@@ -86,7 +86,7 @@ namespace Vallavan.Syntax {
       /// </summary>
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDLAST", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.AddLastTokenAction2 Instance = new Vallavan.Syntax.Parser.AddLastTokenAction2();
@@ -104,7 +104,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_BOOLEAN", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.BooleanTokenAction Instance = new Vallavan.Syntax.Parser.BooleanTokenAction();
@@ -122,7 +122,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DATAITEM", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.DataItemTokenAction2 Instance = new Vallavan.Syntax.Parser.DataItemTokenAction2();
@@ -139,7 +139,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_DESCENDING", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.DescendingTokenAction2 Instance = new Vallavan.Syntax.Parser.DescendingTokenAction2();
@@ -157,7 +157,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADD", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.AddTokenAction2 Instance = new Vallavan.Syntax.Parser.AddTokenAction2();
@@ -174,7 +174,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_KEY", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.KeyTokenAction Instance = new Vallavan.Syntax.Parser.KeyTokenAction();
@@ -191,7 +191,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERNAL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.InternalTokenAction2 Instance = new Vallavan.Syntax.Parser.InternalTokenAction2();
@@ -209,7 +209,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LABELS", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.LabelsTokenAction2 Instance = new Vallavan.Syntax.Parser.LabelsTokenAction2();
@@ -226,7 +226,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_USING", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.UsingTokenAction2 Instance = new Vallavan.Syntax.Parser.UsingTokenAction2();
@@ -243,7 +243,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_AS", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.AsTokenAction2 Instance = new Vallavan.Syntax.Parser.AsTokenAction2();
@@ -260,7 +260,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TEXTELEMENT", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.TextElementTokenAction2 Instance = new Vallavan.Syntax.Parser.TextElementTokenAction2();
@@ -278,7 +278,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LABEL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.PropertyLabelTokenAction Instance = new Vallavan.Syntax.Parser.PropertyLabelTokenAction();
@@ -296,7 +296,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ClientSideBooleanExpressionTokenAction Instance = new Vallavan.Syntax.Parser.ClientSideBooleanExpressionTokenAction();
@@ -313,7 +313,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ADDFIRST", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.AddFirstTokenAction2 Instance = new Vallavan.Syntax.Parser.AddFirstTokenAction2();
@@ -330,7 +330,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ELEMENTS", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ElementsTokenAction2 Instance = new Vallavan.Syntax.Parser.ElementsTokenAction2();
@@ -347,7 +347,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_QUERY", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.QueryTokenAction2 Instance = new Vallavan.Syntax.Parser.QueryTokenAction2();
@@ -364,7 +364,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_LITERALORENUMLITERAL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.LiteralOrEnumLiteralTokenAction Instance = new Vallavan.Syntax.Parser.LiteralOrEnumLiteralTokenAction();
@@ -381,7 +381,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CONTROLADDIN", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ControlAddInTokenAction Instance = new Vallavan.Syntax.Parser.ControlAddInTokenAction();
@@ -398,7 +398,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_EXIST", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ExistTokenAction Instance = new Vallavan.Syntax.Parser.ExistTokenAction();
@@ -415,7 +415,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_AREA", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.AreaTokenAction Instance = new Vallavan.Syntax.Parser.AreaTokenAction();
@@ -433,7 +433,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUPS", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.FieldGroupsTokenAction Instance = new Vallavan.Syntax.Parser.FieldGroupsTokenAction();
@@ -450,7 +450,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_LABEL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.LabelTokenAction Instance = new Vallavan.Syntax.Parser.LabelTokenAction();
@@ -467,7 +467,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_MIN", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.MinTokenAction Instance = new Vallavan.Syntax.Parser.MinTokenAction();
@@ -484,7 +484,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TO", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ToTokenAction Instance = new Vallavan.Syntax.Parser.ToTokenAction();
@@ -501,7 +501,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CUEGROUP", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.CueGroupTokenAction Instance = new Vallavan.Syntax.Parser.CueGroupTokenAction();
@@ -518,7 +518,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROTECTED", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ProtectedTokenAction Instance = new Vallavan.Syntax.Parser.ProtectedTokenAction();
@@ -535,7 +535,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_TABLEDATA", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.TableDataTokenAction Instance = new Vallavan.Syntax.Parser.TableDataTokenAction();
@@ -552,7 +552,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELD", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.FieldTokenAction Instance = new Vallavan.Syntax.Parser.FieldTokenAction();
@@ -570,7 +570,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_STRINGLITERAL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.StringLiteralTokenAction Instance = new Vallavan.Syntax.Parser.StringLiteralTokenAction();
@@ -587,7 +587,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_IMAGE", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ImageTokenAction Instance = new Vallavan.Syntax.Parser.ImageTokenAction();
@@ -604,7 +604,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDATTRIBUTE", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.FieldAttributeTokenAction Instance = new Vallavan.Syntax.Parser.FieldAttributeTokenAction();
@@ -622,7 +622,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.CommaSeparatedIdentifierEqualsStringListTokenAction Instance = new Vallavan.Syntax.Parser.CommaSeparatedIdentifierEqualsStringListTokenAction();
@@ -639,7 +639,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_CHARTPART", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_CHARTPART", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ChartPartTokenAction Instance = new Vallavan.Syntax.Parser.ChartPartTokenAction();
@@ -656,7 +656,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROFILEEXTENSION", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ProfileExtensionTokenAction Instance = new Vallavan.Syntax.Parser.ProfileExtensionTokenAction();
@@ -673,7 +673,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_INTERFACE", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.InterfaceTokenAction Instance = new Vallavan.Syntax.Parser.InterfaceTokenAction();
@@ -691,7 +691,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_INTEGEREXPRESSION", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.IntegerExpressionTokenAction Instance = new Vallavan.Syntax.Parser.IntegerExpressionTokenAction();
@@ -708,7 +708,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONS", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_ACTIONS", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.ActionsTokenAction Instance = new Vallavan.Syntax.Parser.ActionsTokenAction();
@@ -725,7 +725,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.CommaSeparatedReferencesTokenAction Instance = new Vallavan.Syntax.Parser.CommaSeparatedReferencesTokenAction();
@@ -742,7 +742,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.CommaSeparatedIdentifierOrLiteralTokenAction Instance = new Vallavan.Syntax.Parser.CommaSeparatedIdentifierOrLiteralTokenAction();
@@ -759,7 +759,7 @@ namespace Vallavan.Syntax {
 
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string text = (string)parseState.GetInput(1);
-        return new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
+        return new Identifier(Vallavan.Basis.Typex_String.Intern(text), global::ParserHelper.TokenPosition.Of(1, "T_FIELDGROUP", parseState));
       }
 
       internal static readonly Vallavan.Syntax.Parser.FieldGroupTokenAction Instance = new Vallavan.Syntax.Parser.FieldGroupTokenAction();

@@ -73,13 +73,13 @@ namespace Vallavan.Syntax {
         // The name identifier is built from the token text and the position of symbol 1. The label
         // "T_TYPE" must match the token kind this production actually matches, or the position
         // lookup is made under the wrong name.
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_TYPE", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_TYPE", parseState));
         // Every "name = value" production records three positions in this fixed order: name,
         // equals sign, value. Consumers index into the array by that order.
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         // Only the name text of the value identifier is kept. Its own position is dropped, and the
         // PropertyValue entry in pos stands in for it.
-        return (object) Property.NewEnumLiteralProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_3.Name), pos));
+        return (object) Property.NewEnumLiteralProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.Intern(_3.Name), pos));
       }
       internal static readonly TypedEnumLiteralProperty Instance = new TypedEnumLiteralProperty();
 
@@ -180,7 +180,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         CalcFormula _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<CalcFormula>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_CALCFORMULA", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_CALCFORMULA", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewCalcFormulaProperty(new System.ValueTuple<Identifier, CalcFormula, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -196,7 +196,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Expression _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Expression>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_CLIENTSIDEBOOLEANEXPRESSION", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         // The position array is zero-based while GetInput is one-based, so index 2 here is the
         // third recorded position, the PropertyValue (symbol 3). Changing the order of names
@@ -222,7 +222,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Expression> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Expression>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDENUMLITERALS", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Vallavan.ALParser.Common.PropertyFactory.CommaSeparatedEnumLiterals(localId, _3, pos);
       }
@@ -242,7 +242,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Identifier> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Identifier>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDFIELDS", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewFieldListProperty(new System.ValueTuple<Identifier, Microsoft.FSharp.Collections.FSharpList<Identifier>, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -258,7 +258,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<QualifiedNameEqualsQualifiedName> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<QualifiedNameEqualsQualifiedName>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INTERFACEIMPLEMENTATIONS", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewInterfaceImplementationsProperty(new System.ValueTuple<Identifier, Microsoft.FSharp.Collections.FSharpList<QualifiedNameEqualsQualifiedName>, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -277,7 +277,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Reference> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Reference>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDREFERENCES", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Vallavan.ALParser.Common.PropertyFactory.CommaSeparatedReferences(localId, _3, pos);
       }
@@ -297,7 +297,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<IdentifierEqualsString> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<IdentifierEqualsString>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIEREQUALSSTRINGLIST", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewMultiLanguageProperty(new System.ValueTuple<Identifier, Microsoft.FSharp.Collections.FSharpList<IdentifierEqualsString>, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -317,7 +317,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Expression> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Expression>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDIDENTIFIERORLITERAL", parseState));
         // Printing happens before the position lookup. The order has no effect, because neither
         // step changes the parse state.
         string value = global::ParserHelper.PrintLiteralExpCommaList(_3);
@@ -339,7 +339,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<string> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<string>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_COMMASEPARATEDSTRINGS", parseState));
         // The separator is a comma followed by a space. For ["a"; "b"] the value is "a, b", a
         // one-element list gives the element unchanged, and an empty list gives an empty string.
         string value = Microsoft.FSharp.Core.StringModule.Concat(", ", _3);
@@ -362,7 +362,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Condition> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Condition>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_DATAITEMLINK", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_DATAITEMLINK", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewLinkProperty(new System.ValueTuple<Identifier, Microsoft.FSharp.Collections.FSharpList<Condition>, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -381,7 +381,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         string _3 = (string) (((object) parseState.GetInput((int) (((long) 3)))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_DECIMALPLACES", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_DECIMALPLACES", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewStringProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -401,9 +401,9 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Identifier _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Identifier>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_ENUMLITERAL", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_ENUMLITERAL", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
-        return (object) Property.NewEnumLiteralProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_3.Name), pos));
+        return (object) Property.NewEnumLiteralProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.Intern(_3.Name), pos));
       }
       internal static readonly NamedEnumLiteralProperty Instance = new NamedEnumLiteralProperty();
 
@@ -420,7 +420,7 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Microsoft.FSharp.Collections.FSharpList<Condition> _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Microsoft.FSharp.Collections.FSharpList<Condition>>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_FILTERS", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_FILTERS", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewLinkProperty(new System.ValueTuple<Identifier, Microsoft.FSharp.Collections.FSharpList<Condition>, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -440,11 +440,11 @@ namespace Vallavan.Syntax {
       public override object Invoke(FSharp.Text.Parsing.IParseState parseState) {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         Identifier _3 = Microsoft.FSharp.Core.LanguagePrimitives.IntrinsicFunctions.UnboxGeneric<Identifier>(parseState.GetInput((int) (((long) 3))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_IMAGE", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_IMAGE", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         // Only the identifier's name text is kept, so its own position is lost apart from the
         // PropertyValue entry in pos.
-        return (object) Property.NewStringProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.__n6d78d1ff2b121dbe4a57a109(_3.Name), pos));
+        return (object) Property.NewStringProperty(new System.ValueTuple<Identifier, string, System.Collections.Immutable.ImmutableArray<Position>>(localId, Vallavan.Basis.Typex_String.WithoutDoubleQuotes(_3.Name), pos));
       }
       internal static readonly ImageProperty Instance = new ImageProperty();
 
@@ -460,7 +460,7 @@ namespace Vallavan.Syntax {
         // The value token has already been converted to an int, so this unboxing cast throws if a
         // lower rule supplies any other numeric type.
         int _3 = (int) (((object) parseState.GetInput((int) (((long) 3)))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INT32LITERAL", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INT32LITERAL", parseState));
         System.Collections.Immutable.ImmutableArray<Position> pos = global::ParserHelper.TokenPositions.Of((int) (((long) 1)), "PropertyName", (int) (((long) 2)), "T_EQUAL", (int) (((long) 3)), "PropertyValue", parseState);
         return (object) Property.NewIntProperty(new System.ValueTuple<Identifier, int, System.Collections.Immutable.ImmutableArray<Position>>(localId, _3, pos));
       }
@@ -481,7 +481,7 @@ namespace Vallavan.Syntax {
         string _1 = (string) (((object) parseState.GetInput((int) (((long) 1)))));
         // The value is symbol 4, not 3, because the minus sign occupies position 3.
         int _4 = (int) (((object) parseState.GetInput((int) (((long) 4)))));
-        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.__n0070b216c3ad52824cfbfe85(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INT32LITERAL", parseState));
+        Identifier localId = new Identifier(Vallavan.Basis.Typex_String.Intern(_1), global::ParserHelper.TokenPosition.Of((int) (((long) 1)), "T_PROPERTYTYPE_INT32LITERAL", parseState));
         // This production has four symbols, so the position array has four entries, with T_MINUS
         // at index 2 and the value at index 3. Code that assumes three entries per property must
         // not index past 2 here.

@@ -6,5 +6,5 @@ public static partial class Typex_Object
     public static string SafeOut<a>(a x) => x is null ? "" : x.ToString() ?? "";
 
     /// <summary><see cref="SafeOut"/> under its compiled name.</summary>
-    public static string __n7212102d2c51be219729f2b3<a>(a value) => SafeOut(value);
+    public static string ToStringOrEmpty<a>(a value) => SafeOut(value);
 }

@@ -6,19 +6,19 @@ namespace Vallavan.Basis;
 public static partial class Typex_String
 {
     /// <summary>The one shared instance of the text, so equal names share their storage.</summary>
-    public static string __n0070b216c3ad52824cfbfe85(string a) => a is null ? null : string.Intern(a);
+    public static string Intern(string a) => a is null ? null : string.Intern(a);
 
     /// <summary><see cref="Quote"/> under its compiled name.</summary>
-    public static string __ne28c53626ae3d2ab7c35f2d7(string @this, Quoting quoting, FSharpOption<char> escapeChar) => Quote(@this, quoting, escapeChar);
+    public static string Quoted(string @this, Quoting quoting, FSharpOption<char> escapeChar) => Quote(@this, quoting, escapeChar);
 
     /// <summary><see cref="RemoveSuffix"/> under its compiled name.</summary>
-    public static string __n54b14bd578dfb3225e7df4e5(string @this, string pattern) => RemoveSuffix(@this, pattern);
+    public static string WithoutSuffix(string @this, string pattern) => RemoveSuffix(@this, pattern);
 
     /// <summary>The lines of the text (<see cref="SplitLines"/>).</summary>
-    public static IEnumerable<string> __na3b61e1f24491a5b463ab52b(string a) => SplitLines(a);
+    public static IEnumerable<string> Lines(string a) => SplitLines(a);
 
     /// <summary>A string value given as a quoted name, without its quotes (<see cref="UnwrapDoubleQuotes"/>).</summary>
-    public static string __n6d78d1ff2b121dbe4a57a109(string a) => UnwrapDoubleQuotes(a);
+    public static string WithoutDoubleQuotes(string a) => UnwrapDoubleQuotes(a);
 
     /// <summary>
     /// The indentation common to the lines: the least count over the lines that hold more than
@@ -36,5 +36,5 @@ public static partial class Typex_String
     }
 
     /// <summary>A text block without its common indentation (<see cref="Dedent"/>).</summary>
-    public static string __n5e813e1ca4b3d04864abd0f7(string a) => Dedent(a);
+    public static string Dedented(string a) => Dedent(a);
 }

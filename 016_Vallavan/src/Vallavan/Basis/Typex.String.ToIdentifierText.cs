@@ -6,5 +6,5 @@ public static partial class Typex_String
     /// A name as the parser keeps an identifier's text: without its double quotes, interned, so an
     /// identifier built from it for a lookup matches the parsed ones.
     /// </summary>
-    public static string ToIdentifierText(this string name) => __n0070b216c3ad52824cfbfe85(UnwrapDoubleQuotes(name));
+    public static string ToIdentifierText(this string name) => Intern(UnwrapDoubleQuotes(name));
 }

@@ -9,10 +9,10 @@ namespace Vallavan.Basis;
 public static partial class Typex_ILogger
 {
     /// <summary><see cref="ErrorSafely"/> under its compiled name.</summary>
-    public static void __n53029882100f748671efe218(ILogger @this, Exception ex, string messageTemplate, params object[] parameters) => ErrorSafely(@this, ex, messageTemplate, parameters);
+    public static void LogErrorSafely(ILogger @this, Exception ex, string messageTemplate, params object[] parameters) => ErrorSafely(@this, ex, messageTemplate, parameters);
 
     /// <summary><see cref="WriteTable"/> under its compiled name.</summary>
-    public static void __ne64897aff21f292e04ff2191(ILogger @this, IEnumerable<object> items, FSharpOption<int> maxWidth, FSharpOption<LogEventLevel> level) => WriteTable(@this, items, maxWidth, level);
+    public static void LogTable(ILogger @this, IEnumerable<object> items, FSharpOption<int> maxWidth, FSharpOption<LogEventLevel> level) => WriteTable(@this, items, maxWidth, level);
 
     /// <summary>Logs the exception at debug level (used where a failure is expected and harmless).</summary>
     public static void Debug(ILogger @this, Exception ex, string messageTemplate, params object[] parameters) => @this.Debug(ex, messageTemplate, parameters);

@@ -7,7 +7,7 @@ namespace Vallavan.Basis;
 public static partial class Typex_IO_Types
 {
     /// <summary><see cref="OpenWriteTruncated"/> under its compiled name.</summary>
-    public static Stream __nc7d2ffc679c51665947c4a58(string path) => OpenWriteTruncated(path);
+    public static Stream OpenOverwrite(string path) => OpenWriteTruncated(path);
 
     /// <summary>Disposes the resource when there is one; errors are logged when a logger is given, else raised.</summary>
     internal static async ValueTask DisposeResourceAsync(IAsyncDisposable resource, Serilog.ILogger logger)

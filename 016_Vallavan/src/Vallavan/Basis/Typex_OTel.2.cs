@@ -8,22 +8,22 @@ namespace Vallavan.Basis;
 public static partial class Typex_OTel
 {
     /// <summary><see cref="SetTagSafe"/> under its compiled name.</summary>
-    public static void __nd5598b590e94e0eb360ec94c(Activity @this, string name, object value) => SetTagSafe(@this, name, value);
+    public static void SetTag(Activity @this, string name, object value) => SetTagSafe(@this, name, value);
 
     /// <summary><see cref="SetErrorWithException"/> under its compiled name.</summary>
-    public static void __n700a802be56b8732f79b311e(Activity @this, Exception theException) => SetErrorWithException(@this, theException);
+    public static void SetError(Activity @this, Exception theException) => SetErrorWithException(@this, theException);
 
     /// <summary><see cref="AddNamedEvent"/> under its compiled name.</summary>
-    public static void __n51e122f443d5ae05e5787af9(Activity @this, string eventName) => AddNamedEvent(@this, eventName);
+    public static void AddEvent(Activity @this, string eventName) => AddNamedEvent(@this, eventName);
 
     /// <summary><see cref="AddEventWithTags"/> under its compiled name.</summary>
-    public static void __n51e122f443d5ae05e5787af9<TValue>(Activity @this, string eventName, IEnumerable<Tuple<string, TValue>> tags) => AddEventWithTags(@this, eventName, tags);
+    public static void AddEvent<TValue>(Activity @this, string eventName, IEnumerable<Tuple<string, TValue>> tags) => AddEventWithTags(@this, eventName, tags);
 
     /// <summary><see cref="SetOptionalTag"/> under its compiled name.</summary>
-    public static void __n9e9563745ec27f6cbcdd392b<TValue>(Activity @this, string name, FSharpOption<TValue> value) => SetOptionalTag(@this, name, value);
+    public static void SetTagIfSome<TValue>(Activity @this, string name, FSharpOption<TValue> value) => SetOptionalTag(@this, name, value);
 
     /// <summary><see cref="RecordException"/> under its compiled name.</summary>
-    public static void __n0a85e9c153df124200099155(Activity @this, Exception theException) => RecordException(@this, theException);
+    public static void AddException(Activity @this, Exception theException) => RecordException(@this, theException);
 
     extension(Activity @this)
     {

@@ -4,6 +4,6 @@ namespace Vallavan.Basis;
 
 public static partial class Typex_Serilog {
 	/// <summary><see cref="LogWith"/> under its compiled name.</summary>
-	public static void __n098182417a49f9015eba9af5(this ILogger @this, Serilog.Events.LogEventLevel level, global::Microsoft.FSharp.Core.FSharpFunc<Vallavan.Basis.ILogCommitter, global::Microsoft.FSharp.Core.Unit> handler) =>
+	public static void LogWhenEnabled(this ILogger @this, Serilog.Events.LogEventLevel level, global::Microsoft.FSharp.Core.FSharpFunc<Vallavan.Basis.ILogCommitter, global::Microsoft.FSharp.Core.Unit> handler) =>
 		LogWith(@this, level, handler);
 }

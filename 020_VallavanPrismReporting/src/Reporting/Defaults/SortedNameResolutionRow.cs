@@ -209,7 +209,7 @@ namespace Reporting.Internals
 		internal static string ResolveNodeName(CsvObjectDependencyWriter @this, ObjectGraphNode node)
 		{
 			// Returns an empty string, never null, when the node has no name.
-			FSharpValueOption<Identifier> name = Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n12033da7f9883dda19c215de(@this.symbols, node);
+			FSharpValueOption<Identifier> name = Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.TryGetObjectIdentifier(@this.symbols, node);
 			if (name.IsSome)
 			{
 				return name.Item.Name;
@@ -219,7 +219,7 @@ namespace Reporting.Internals
 
 		internal static string ResolveNamespaceName(CsvObjectDependencyWriter @this, ObjectGraphNode node)
 		{
-			NamespaceLookupResult<NamespaceName> lookup = Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n8534579d249a727855257f01(@this.symbols, node);
+			NamespaceLookupResult<NamespaceName> lookup = Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.LookupNamespace(@this.symbols, node);
 			// Only tag 2 carries a namespace name; every other lookup result gives an empty
 			// string.
 			if (lookup.Tag == 2)
@@ -387,7 +387,7 @@ namespace Reporting.Internals
 						{
 							// Trigger event links resolve to a virtual declaration, whose name and
 							// start index become SourceId and SourceIdKey.
-							Identifier declaration = Typex_VirtualDeclaration.__nc63d2bd2ca57582f58088a74(databaseTriggerEventLink.Item1, databaseTriggerEventLink.fieldOpt);
+							Identifier declaration = Typex_VirtualDeclaration.VirtualDatabaseEventId(databaseTriggerEventLink.Item1, databaseTriggerEventLink.fieldOpt);
 							usage.SourceType = link.Group;
 							usage.SourceId = declaration.Name;
 							usage.SourceIdKey = new int?(declaration.Position.StartIndex);
@@ -395,7 +395,7 @@ namespace Reporting.Internals
 						}
 					case Link.PageTriggerEventLink pageTriggerEventLink:
 						{
-							Identifier declaration = Typex_VirtualDeclaration.__n2aa31ad30b14aa9ac8fb5844(pageTriggerEventLink.Item1, pageTriggerEventLink.fieldOpt);
+							Identifier declaration = Typex_VirtualDeclaration.VirtualPageEventId(pageTriggerEventLink.Item1, pageTriggerEventLink.fieldOpt);
 							usage.SourceType = link.Group;
 							usage.SourceId = declaration.Name;
 							usage.SourceIdKey = new int?(declaration.Position.StartIndex);
@@ -456,8 +456,8 @@ namespace Reporting.Internals
 						{
 							QualifiedObjectReference objectRef = externalObjectLink.objectRef;
 							usage.SourceType = link.Group;
-							usage.SourceObjectType = Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(objectRef.Object);
-							FSharpValueOption<string> objectName = Typex_Reference.__n75a1764ce15a993845c6235f(objectRef.Object.Reference);
+							usage.SourceObjectType = Typex_ObjectReference.ObjectTypeName(objectRef.Object);
+							FSharpValueOption<string> objectName = Typex_Reference.TryGetObjectName(objectRef.Object.Reference);
 							usage.SourceObjectName = objectName.IsSome ? objectName.Item : null;
 							return;
 						}
@@ -465,8 +465,8 @@ namespace Reporting.Internals
 						{
 							LinkInfo info = externalReferenceLink.Item;
 							ObjectReference reference = info.Object.Object;
-							usage.SourceObjectType = Typex_ObjectReference.__n6e3fa2f8a64381d34ef9bdc9(reference);
-							FSharpValueOption<string> objectName = Typex_Reference.__n75a1764ce15a993845c6235f(reference.Reference);
+							usage.SourceObjectType = Typex_ObjectReference.ObjectTypeName(reference);
+							FSharpValueOption<string> objectName = Typex_Reference.TryGetObjectName(reference.Reference);
 							usage.SourceObjectName = objectName.IsSome ? objectName.Item : null;
 							// SourceType is not set for this link; it is set by the inner link on
 							// the next pass.

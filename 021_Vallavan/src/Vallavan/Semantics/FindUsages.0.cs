@@ -72,7 +72,7 @@ namespace Vallavan.Semantics {
         /// </summary>
         internal static void FindCodeunitArgumentUsage(global::Vallavan.Semantics.FindUsages.FindUsageOptions options, int targetSymbol, global::Vallavan.Workspace.QualifiedObjectReference sourceObjectRef, global::System.Collections.Generic.List<global::Vallavan.Semantics.Link> results, global::Vallavan.Syntax.Identifier potentialUsage, global::Vallavan.Semantics.NodePath nodePath, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Expression> argsOpt, global::Vallavan.Syntax.DataType sfns, global::Microsoft.FSharp.Core.Unit unitVar){
             // No argument list counts as empty, so the call returns without a result.
-            global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression> toLoop = ((object)(argsOpt) != null)? ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression>)(object)global::Vallavan.Syntax.Extensions.__n27c33b4dd251be75ca02a0c0(argsOpt.Value)) : ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression>)(object)global::Microsoft.FSharp.Collections.SeqModule.Empty<global::Vallavan.Syntax.Expression>());
+            global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression> toLoop = ((object)(argsOpt) != null)? ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression>)(object)global::Vallavan.Syntax.Extensions.EnumerateArguments(argsOpt.Value)) : ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Expression>)(object)global::Microsoft.FSharp.Collections.SeqModule.Empty<global::Vallavan.Syntax.Expression>());
             global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Expression> matchValue = global::Microsoft.FSharp.Collections.SeqModule.TryHead<global::Vallavan.Syntax.Expression>(toLoop);
             if ((object)(matchValue) == null) {
                 return;
@@ -144,7 +144,7 @@ namespace Vallavan.Semantics {
                 if ((object)(scopeOpt) != null){
                     global::Microsoft.FSharp.Core.FSharpValueOption<global::System.Tuple<global::Vallavan.Syntax.TypeDefinition, int, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Semantics.ScopeModule.ScopeMetadata>>> matchValue = global::Vallavan.Semantics.ScopeModule.fhe(scopeOpt.Value);
                     if (1 == matchValue.Tag) {
-                        global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference> matchValue_1 = global::Vallavan.Syntax.Extensions.__n4513c889cf724ffe3b16df8f(matchValue.Item.Item1);
+                        global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference> matchValue_1 = global::Vallavan.Syntax.Extensions.TryGetObjectReferenceValue(matchValue.Item.Item1);
                         if (1 == matchValue_1.Tag) {
                             global::Vallavan.Syntax.ObjectReference objRef = matchValue_1.Item;
                             global::Microsoft.FSharp.Core.FSharpValueOption<int> matchValue_2 = options.eaq.TryObjectSymbol(nodePath.ObjectSymbol, objRef);
@@ -251,7 +251,7 @@ namespace Vallavan.Semantics {
                         if (1 == matchValue.Tag) {
                             int objSym = matchValue.Item.Item2;
                             global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Semantics.ScopeModule.ScopeMetadata> dt = matchValue.Item.Item3;
-                            global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference> matchValue_1 = global::Vallavan.Syntax.Extensions.__n4513c889cf724ffe3b16df8f(matchValue.Item.Item1);
+                            global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.ObjectReference> matchValue_1 = global::Vallavan.Syntax.Extensions.TryGetObjectReferenceValue(matchValue.Item.Item1);
                             if (1 == matchValue_1.Tag) {
                                 global::Vallavan.Syntax.ObjectReference objRef = matchValue_1.Item;
                                 // Unlike the run path, the object reference is resolved in the
@@ -336,7 +336,7 @@ namespace Vallavan.Semantics {
             global::Vallavan.Index.Symbol.WorkspaceSymbolIndex symIndex = options.eaq;
             // The context builder is given the symbol index so nodes can be resolved while
             // walking; the walk is fully recursive with no system fields.
-            Vallavan.Folder.Folder.__n6a8a7cdb876f765266b2f9f5<Vallavan.Semantics.NodePath, global::Microsoft.FSharp.Core.Unit>(obj, path, Vallavan.Semantics.NodePathContextBuilder.enm(new Vallavan.Semantics.NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Index.Symbol.WorkspaceSymbolIndex>.Some(symIndex), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, combiners);
+            Vallavan.Folder.Folder.FoldAlObject<Vallavan.Semantics.NodePath, global::Microsoft.FSharp.Core.Unit>(obj, path, Vallavan.Semantics.NodePathContextBuilder.enm(new Vallavan.Semantics.NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Index.Symbol.WorkspaceSymbolIndex>.Some(symIndex), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, combiners);
         }
         
         /// <summary>
@@ -351,7 +351,7 @@ namespace Vallavan.Semantics {
             Vallavan.Syntax.AlObject obj = curObj;
             Vallavan.Semantics.NodePath path = top;
             global::Vallavan.Index.Symbol.WorkspaceSymbolIndex symIndex = options.eaq;
-            Vallavan.Folder.Folder.__n6a8a7cdb876f765266b2f9f5<Vallavan.Semantics.NodePath, global::Microsoft.FSharp.Core.Unit>(obj, path, Vallavan.Semantics.NodePathContextBuilder.enm(new Vallavan.Semantics.NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Index.Symbol.WorkspaceSymbolIndex>.Some(symIndex), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, combiners);
+            Vallavan.Folder.Folder.FoldAlObject<Vallavan.Semantics.NodePath, global::Microsoft.FSharp.Core.Unit>(obj, path, Vallavan.Semantics.NodePathContextBuilder.enm(new Vallavan.Semantics.NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Index.Symbol.WorkspaceSymbolIndex>.Some(symIndex), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, combiners);
         }
     }
 }

@@ -245,7 +245,7 @@ namespace Vallavan.Semantics
               // The identifiers taken from the argument expression are resolved as a key on that
               // table. A link is added only when the resolved key is equivalent to the searched
               // key.
-              var identifiers = SeqModule.ToList(Vallavan.Syntax.Extensions.__nd67096347ce7947f8083ed45(eacc.Source));
+              var identifiers = SeqModule.ToList(Vallavan.Syntax.Extensions.DottedNameIdentifiers(eacc.Source));
               var keyDecl = SemanticAnalysis.eyt(nodePath, tableSymbol, identifiers, options.eaq);
               if (keyDecl.IsEquivalentTo(targetDeclRef, options.eaq))
                 results.Add(SemanticAnalysis.eyb(nodePath, sourceObjectRef, options.eaq, FSharpOption<Identifier>.Some(id), null, null));
@@ -521,7 +521,7 @@ namespace Vallavan.Semantics
       {
         // Matching and recording are left to the shared permission routine. The node's permission
         // data goes with the parsed info.
-        FindUsages.dzl(options, results, sourceObjectRef, targetSymbol, ctx, Vallavan.Syntax.Extensions.__n043ad8d3ab30239746842579(node), permissionInfo, null);
+        FindUsages.dzl(options, results, sourceObjectRef, targetSymbol, ctx, Vallavan.Syntax.Extensions.PropertyIdentifier(node), permissionInfo, null);
         return null;
       }
     }

@@ -130,7 +130,7 @@ namespace Vallavan.Semantics {
               Vallavan.Syntax.Identifier function = ((Vallavan.Syntax.Expression.Identifier)(object)e1).Item;
               // Only identifiers recognised as built-in functions give a data type here; ordinary
               // names return null and are skipped.
-              var __result__ = Vallavan.Syntax.BuiltInFunction.__ne01dcfa893dbad92ea547652(function);
+              var __result__ = Vallavan.Syntax.BuiltInFunction.TryObjectDataType(function);
               if (__result__ != null) {
                 Vallavan.Syntax.DataType ti = __result__.Value;
                 Vallavan.Syntax.Expression e2 = e2acc.Source;
@@ -151,10 +151,10 @@ namespace Vallavan.Semantics {
           case Vallavan.Syntax.BinaryOperator.As: {
             // The right operand of Is or As is flattened into its identifiers and always resolved
             // as an interface reference, so a type test can only ever match an interface target.
-            var identifiers = Vallavan.Syntax.Extensions.__nd67096347ce7947f8083ed45(e2acc.Source);
+            var identifiers = Vallavan.Syntax.Extensions.DottedNameIdentifiers(e2acc.Source);
             Vallavan.Syntax.QualifiedName qn = new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.CreateRange(identifiers));
             Vallavan.Syntax.Reference reference = Vallavan.Syntax.Reference.NewNameReference(qn);
-            Vallavan.Syntax.ObjectReference reference2 = Vallavan.Syntax.Typex_ObjectReference.__na7fd25e7791f63f07bfcc480(Vallavan.Syntax.ObjectType.Interface, reference);
+            Vallavan.Syntax.ObjectReference reference2 = Vallavan.Syntax.Typex_ObjectReference.FromTypeAndReference(Vallavan.Syntax.ObjectType.Interface, reference);
             var oSymbol = options.eaq.TryObjectSymbol(ctx.ObjectSymbol, reference2);
             if (oSymbol.IsSome && oSymbol.Value == targetSymbol) {
               // The reported position is the last identifier of the qualified name. For A.B.C the
@@ -197,7 +197,7 @@ namespace Vallavan.Semantics {
       }
       public override Unit Invoke(NodePath ctx, Vallavan.Syntax.ParameterEvaluation pe, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.TypeDefinition, Unit> tdacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p) {
         var __match__ = tdacc.Source;
-        var __result__ = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(__match__);
+        var __result__ = Vallavan.Syntax.Extensions.TryGetObjectReference(__match__);
         if (__result__ != null) {
           var oSymbol = options.eaq.TryObjectSymbol(ctx.ObjectSymbol, __result__.Value);
           if (oSymbol.IsSome && oSymbol.Value == targetSymbol) {
@@ -206,7 +206,7 @@ namespace Vallavan.Semantics {
           }
         }
         else {
-          var __result2__ = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(__match__);
+          var __result2__ = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(__match__);
           // The qualified-name branch is only reached when the type is not an object reference, so
           // a parameter is never reported twice by this visitor.
           if (__result2__ != null && FindUsages.dzk(options, targetObjectType, targetSymbol, ctx, __result2__.Value)) {
@@ -350,7 +350,7 @@ namespace Vallavan.Semantics {
         // Same two-way check as for parameters: an object reference is resolved in the enclosing
         // object's scope, otherwise a qualified-name type is matched by dzk. Each variable adds at
         // most one link.
-        var __result__ = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(__match__);
+        var __result__ = Vallavan.Syntax.Extensions.TryGetObjectReference(__match__);
         if (__result__ != null) {
           var objRef = __result__.Value;
           {
@@ -362,7 +362,7 @@ namespace Vallavan.Semantics {
           }
         }
         else {
-          var __result2__ = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(__match__);
+          var __result2__ = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(__match__);
           if (__result2__ != null) {
             Vallavan.Syntax.QualifiedName qn = __result2__.Value;
             if (FindUsages.dzk(options, targetObjectType, targetSymbol, ctx, qn)) {

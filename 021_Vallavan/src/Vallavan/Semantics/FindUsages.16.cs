@@ -189,7 +189,7 @@ public static partial class FindUsages
             Identifier fieldName = field.Item2;
             // In F#, an FSharpOption that is None is a null reference, so the null test below is
             // the None check.
-            FSharpOption<ObjectReference> tableReference = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(typeDefinition);
+            FSharpOption<ObjectReference> tableReference = Vallavan.Syntax.Extensions.TryGetObjectReference(typeDefinition);
             // Fields whose type has no table reference give no link and reach no symbol lookup.
             if (tableReference != null)
             {

@@ -302,7 +302,7 @@ public static partial class FindUsages
         {
             // A null option means no trigger-run argument was found. That case is treated as "no"
             // and is reported only with includeNos.
-            Microsoft.FSharp.Core.FSharpOption<Expression> fSharpOption = this.trigger.RunTriggerArg(id.Name, Vallavan.Syntax.Extensions.__n27c33b4dd251be75ca02a0c0(eacc.Source));
+            Microsoft.FSharp.Core.FSharpOption<Expression> fSharpOption = this.trigger.RunTriggerArg(id.Name, Vallavan.Syntax.Extensions.EnumerateArguments(eacc.Source));
             if (fSharpOption != null)
             {
                 Expression expression = fSharpOption.Value;

@@ -93,7 +93,7 @@ namespace Vallavan.Semantics
       Expression origin = ((Expression.Call)matchValue).Item.Item2;
       // Only the first argument of the call is examined for the page id; a call with no arguments
       // adds nothing.
-      FSharpOption<Expression> matchValue_1 = SeqModule.TryHead(Vallavan.Syntax.Extensions.__n27c33b4dd251be75ca02a0c0(origin));
+      FSharpOption<Expression> matchValue_1 = SeqModule.TryHead(Vallavan.Syntax.Extensions.EnumerateArguments(origin));
       if (matchValue_1 != null)
       {
         if (matchValue_1.Value.Tag == 5)
@@ -120,7 +120,7 @@ namespace Vallavan.Semantics
           }
           else if (expr.Item.Item1 == 0)
           {
-            FSharpOption<Expression> matchValue_9 = SeqModule.TryHead(Vallavan.Syntax.Extensions.__n27c33b4dd251be75ca02a0c0(origin).Skip(1));
+            FSharpOption<Expression> matchValue_9 = SeqModule.TryHead(Vallavan.Syntax.Extensions.EnumerateArguments(origin).Skip(1));
             if (matchValue_9 != null)
             {
               Expression qualifier = matchValue_9.Value;
@@ -145,8 +145,8 @@ namespace Vallavan.Semantics
     internal static void dzq(FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, ObjectType targetObjectType, int targetSymbol, NodePath ctx, Identifier id, FSharpOption<ReturnType> matchValue, Unit unitVar)
     {
       ReturnType type = matchValue.Value;
-      TypeDefinition returnType = Vallavan.Syntax.Extensions.__nf8233ba114ac1ba418c43d3d(type);
-      FSharpOption<ObjectReference> matchValue_1 = Vallavan.Syntax.Extensions.__n5de0c8f12993e81d63a15dbc(returnType);
+      TypeDefinition returnType = Vallavan.Syntax.Extensions.ReturnTypeDefinition(type);
+      FSharpOption<ObjectReference> matchValue_1 = Vallavan.Syntax.Extensions.TryGetObjectReference(returnType);
       if (matchValue_1 != null)
       {
         ObjectReference name = matchValue_1.Value;
@@ -162,7 +162,7 @@ namespace Vallavan.Semantics
       {
         // Without an object reference, the return type is tried as a qualified name and matched
         // through dzk, which also receives the target object type.
-        FSharpOption<QualifiedName> matchValue_4 = Vallavan.Syntax.Extensions.__n907f0111a49c0858a2e2fb87(returnType);
+        FSharpOption<QualifiedName> matchValue_4 = Vallavan.Syntax.Extensions.TryGetDotNetTypeName(returnType);
         if (matchValue_4 != null && FindUsages.dzk(options, targetObjectType, targetSymbol, ctx, matchValue_4.Value))
         {
           LinkInfo linkInfo = LinkInfo.Create(sourceObjectRef, Link.NewReturnLink(id, ReturnKind.Procedure), null, null);

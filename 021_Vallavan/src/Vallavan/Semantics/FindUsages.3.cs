@@ -416,7 +416,7 @@ namespace Vallavan.Semantics {
             // the same list adds duplicates.
             Unit Unit1 = null!;
 #line (376,1)-(376,193) "Vallavan/Semantics/FindUsages.fs"
-            Folder.__n6a8a7cdb876f765266b2f9f5<NodePath, Unit>(AlObject2, NodePath1, IPathedNodeContextBuilder1, RecursionControl1, SystemFields1, Unit1, Combiners1);
+            Folder.FoldAlObject<NodePath, Unit>(AlObject2, NodePath1, IPathedNodeContextBuilder1, RecursionControl1, SystemFields1, Unit1, Combiners1);
 #line hidden
         }
     }

@@ -145,7 +145,7 @@ public static partial class FindUsages
                 if (matchValue.IsSome)
                 {
                     TypeDefinition typeDefinition = matchValue.Item.Item1;
-                    FSharpValueOption<int> symbolOption = nodePath.TryFindSymbol(Vallavan.Syntax.Extensions.__n4513c889cf724ffe3b16df8f(typeDefinition), options.symbolIndex);
+                    FSharpValueOption<int> symbolOption = nodePath.TryFindSymbol(Vallavan.Syntax.Extensions.TryGetObjectReferenceValue(typeDefinition), options.symbolIndex);
                     // The IsSome check matters: two ValueNone values compare equal, so without it
                     // an unresolved type would match a target that has no basis symbol.
                     if (symbolOption.IsSome && symbolOption.Equals(targetBasisObjectSymbolOpt, LanguagePrimitives.GenericEqualityComparer))
@@ -208,7 +208,7 @@ public static partial class FindUsages
         WorkspaceSymbolIndex symbols = options.symbolIndex;
         // The fold is fully recursive, so usages nested at any depth are visited; results is
         // filled as a side effect and the Unit result is discarded.
-        Vallavan.Folder.Folder.__n6a8a7cdb876f765266b2f9f5<NodePath, Unit>(matchValue, top, NodePathContextBuilder.enm(new NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, FSharpOption<WorkspaceSymbolIndex>.Some(symbols), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, triggerCombiners);
+        Vallavan.Folder.Folder.FoldAlObject<NodePath, Unit>(matchValue, top, NodePathContextBuilder.enm(new NodePathContextBuilder.NodePathContextBuilderOptions(true, false, false, true, FSharpOption<WorkspaceSymbolIndex>.Some(symbols), null)), RecursionControlModule.FullyRecursive, SystemFields.None, null, triggerCombiners);
     }
 
     internal static void AddAnnotationExternalReference(FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, NodePath ctx, Annotation annotation, Unit unitVar0)

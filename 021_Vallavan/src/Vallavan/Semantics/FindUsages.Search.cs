@@ -163,7 +163,7 @@ public static partial class FindUsages
         CollectTriggerFunctionUsages(options, trigger, results, targetBasisObjectSymbolOpt, sourceObjectRef, nodePath, usage, argsOpt);
 
     static void Fold(FindUsageOptions options, NodePath top, Combiners<NodePath, Unit> combiners) =>
-        Vallavan.Folder.Folder.__n6a8a7cdb876f765266b2f9f5<NodePath, Unit>(options.ean, top,
+        Vallavan.Folder.Folder.FoldAlObject<NodePath, Unit>(options.ean, top,
             NodePathContextBuilder.enm(new NodePathContextBuilder.NodePathContextBuilderOptions(true, true, false, true, FSharpOption<WorkspaceSymbolIndex>.Some(options.eaq), null)),
             RecursionControlModule.FullyRecursive, SystemFields.None, null, combiners);
 

@@ -87,7 +87,7 @@ public static class SemanticAnalysis
         {
             var filtered = Expression.NewIdentifier(cv.Item.Node.Field);
             return eyu(path, filtered, index) is { } f && ScopeModule.MatchTypedScope(f.Value) is { IsSome: true } typed
-                && Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum }
+                && Extensions.TryGetObjectReferenceValue(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum }
                 ? ResolveScoped(path, filtered, id, index) : DeclarationReference.NewNativeConstantReference(id);
         }
         if (TryRelatedName(path, id, index) is { } related)
@@ -114,7 +114,7 @@ public static class SemanticAnalysis
                     dataItemTable ??= q.Item.Node.tableReference;
                     break;
                 case NodePath.ReportAddColumnsStep a when TryFindDataItem(p.ModuleId, p.ObjectSymbol, a.Item.Node.Anchor, index)?.Value.Localize is DeclarationReference.ReportDataItemDeclarationReference anchor:
-                    dataItemTable ??= Extensions.__n4513c889cf724ffe3b16df8f(anchor.item.Type).Item;
+                    dataItemTable ??= Extensions.TryGetObjectReferenceValue(anchor.item.Type).Item;
                     break;
                 case NodePath.ProcedureStep ps when ps.Item.Node is ProcedureDeclaration._ProcedureDeclaration proc:
                 {
@@ -215,7 +215,7 @@ public static class SemanticAnalysis
     {
         if (path is not NodePath.CallStep args || args.Item.Up is not NodePath.DotStep on || !Same(on.Item.Node.Rhs, args.Item.Node.Function)
             || (fieldArgument && !FieldArguments.Contains(args.Item.Node.Function.Name) && !(FirstFieldArgument.Contains(args.Item.Node.Function.Name)
-                && Extensions.__n33b58a44e3c2127bae3c9f11(args.Item.Node.Arguments).EnumerateArguments().FirstOrDefault() is Expression.Identifier first && Same(first.Item, id)))
+                && Extensions.ToExpressionSequence(args.Item.Node.Arguments).EnumerateArguments().FirstOrDefault() is Expression.Identifier first && Same(first.Item, id)))
             || eyu(on, on.Item.Node.Lhs, index) is not { } receiver)
             return null;
         return receiver.Value.TryTableSymbol(index) is { IsSome: true } table && TryFindMember(path.ModuleId, table.Item, id, false, index) is { } field ? field
@@ -270,8 +270,8 @@ public static class SemanticAnalysis
         bool Fits(TypeDefinition argument, TypeDefinition parameter) =>
             (argument is TypeDefinition.TypeText && parameter is TypeDefinition.TypeText) || (argument is TypeDefinition.TypeCode && parameter is TypeDefinition.TypeCode)
             || (argument is TypeDefinition.TypeRecord or TypeDefinition.TypeTemporaryRecord && parameter is TypeDefinition.TypeRecord or TypeDefinition.TypeTemporaryRecord
-                && index.TryObjectSymbol(caller, Extensions.__n4513c889cf724ffe3b16df8f(argument).Item) is { IsSome: true } table
-                && table.Equals(index.TryObjectSymbol(callee, Extensions.__n4513c889cf724ffe3b16df8f(parameter).Item)))
+                && index.TryObjectSymbol(caller, Extensions.TryGetObjectReferenceValue(argument).Item) is { IsSome: true } table
+                && table.Equals(index.TryObjectSymbol(callee, Extensions.TryGetObjectReferenceValue(parameter).Item)))
             || string.Equals(Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(argument),
                 Vallavan.Index.Typex_TypeDefinition.TypeDefinitionToString(parameter), StringComparison.OrdinalIgnoreCase);
     }
@@ -329,7 +329,7 @@ public static class SemanticAnalysis
             var procedures = node.GetProcedures(id.Name);
             if (!procedures.IsDefaultOrEmpty)
                 return FSharpOption<DeclarationReference>.Some(DeclarationReference.NewProcedureDeclarationReference(procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(),
-                    call == null ? Expression.ExpressionEmpty : Extensions.__n33b58a44e3c2127bae3c9f11(call.Item.Node.Arguments), a => DeclaredType(call, a, index),
+                    call == null ? Expression.ExpressionEmpty : Extensions.ToExpressionSequence(call.Item.Node.Arguments), a => DeclaredType(call, a, index),
                     index, call?.ObjectSymbol ?? objectSymbol, node.Symbol)].Header).Globalize(node.QualifiedNameReference));
             if (!isCall)
             {
@@ -408,7 +408,7 @@ public static class SemanticAnalysis
         Func<Expression, FSharpOption<TypeDefinition>> declaredType, WorkspaceSymbolIndex index, int caller) =>
         SearchMembers(moduleId, owner, index, o => o.GetProcedures(name.Name) is { IsEmpty: false } procedures
             && procedures[OverloadIndex(procedures.Select(p => p.Header.Item4).ToList(), arguments, declaredType, index, caller, o.Symbol)].Header.Item5 is { } result
-            ? FSharpOption<(TypeDefinition, int)>.Some((Extensions.__nf8233ba114ac1ba418c43d3d(result.Value), o.Symbol)) : null);
+            ? FSharpOption<(TypeDefinition, int)>.Some((Extensions.ReturnTypeDefinition(result.Value), o.Symbol)) : null);
 
     /// <summary>The declared type of a field of the table, as an argument naming it has it (for the code graph).</summary>
     internal static FSharpOption<TypeDefinition> FieldType(Guid moduleId, int table, Identifier field, WorkspaceSymbolIndex index) =>
@@ -419,7 +419,7 @@ public static class SemanticAnalysis
         DeclarationReference.VariableDeclarationReference v => FSharpOption<TypeDefinition>.Some(v.item1.Type),
         DeclarationReference.ParameterDeclarationReference p => FSharpOption<TypeDefinition>.Some(p.item1.Type),
         DeclarationReference.FieldDeclarationReference f => FSharpOption<TypeDefinition>.Some(f.item.Type),
-        DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null => FSharpOption<TypeDefinition>.Some(Extensions.__nf8233ba114ac1ba418c43d3d(procedure.item.Item5.Value)),
+        DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null => FSharpOption<TypeDefinition>.Some(Extensions.ReturnTypeDefinition(procedure.item.Item5.Value)),
         _ => null,
     };
 
@@ -498,7 +498,7 @@ public static class SemanticAnalysis
         var typed = ScopeModule.MatchTypedScope(scope);
         if (typed.IsSome)
         {
-            var objectRef = Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1);
+            var objectRef = Extensions.TryGetObjectReferenceValue(typed.Item.Item1);
             if (objectRef.IsSome)
             {
                 var symbol = index.TryObjectSymbol(typed.Item.Item2, objectRef.Item);
@@ -562,7 +562,7 @@ public static class SemanticAnalysis
         // A value of the enum a field or variable is typed with (Item.Status::Open, Status::Open); one of its option's members names nothing.
         if (eyu(path, lhs, index) is { } scope && ScopeModule.MatchTypedScope(scope.Value) is { IsSome: true } typed)
         {
-            if (Extensions.__n4513c889cf724ffe3b16df8f(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
+            if (Extensions.TryGetObjectReferenceValue(typed.Item.Item1) is { IsSome: true, Item.Type: ObjectType.Enum } enumRef
                 && index.TryObjectSymbol(typed.Item.Item2, enumRef.Item) is { IsSome: true } enumType
                 && TryFindEnumValue(path.ModuleId, enumType.Item, id, index) is { } enumValue)
                 return enumValue.Value;
@@ -671,7 +671,7 @@ public static class SemanticAnalysis
             case DeclarationReference.ReturnDeclarationReference r:
                 return Typed(FSharpOption<TypeDefinition>.Some(r.item1.Type), referrer, null, index);
             case DeclarationReference.ProcedureDeclarationReference procedure when procedure.item.Item5 != null:
-                return Typed(FSharpOption<TypeDefinition>.Some(Extensions.__nf8233ba114ac1ba418c43d3d(procedure.item.Item5.Value)), referrer, null, index);
+                return Typed(FSharpOption<TypeDefinition>.Some(Extensions.ReturnTypeDefinition(procedure.item.Item5.Value)), referrer, null, index);
             case DeclarationReference.FieldDeclarationReference f:
                 return Typed(FSharpOption<TypeDefinition>.Some(f.item.Type), referrer, null, index);
             case DeclarationReference.XmlPortTableElementDeclarationReference element:

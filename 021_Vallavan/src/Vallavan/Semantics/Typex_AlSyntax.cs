@@ -222,7 +222,7 @@ namespace Vallavan.Semantics {
     /// index cannot resolve it.
     /// </summary>
     public static FSharpValueOption<int> TryReferencedObjectSymbol(global::Vallavan.Syntax.TypeDefinition @this, int referrer, Vallavan.Index.Symbol.WorkspaceSymbolIndex symbols) {
-      var reference = global::Vallavan.Syntax.Extensions.__n4513c889cf724ffe3b16df8f(@this);
+      var reference = global::Vallavan.Syntax.Extensions.TryGetObjectReferenceValue(@this);
       if (reference.IsValueSome) {
         return symbols.TryObjectSymbol(referrer, reference.Item);
       }

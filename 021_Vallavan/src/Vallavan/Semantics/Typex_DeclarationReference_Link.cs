@@ -10,7 +10,7 @@ namespace Vallavan.Semantics
         /// The reference as a usage site names it: an external reference whose object the index
         /// knows stays qualified; any other reference is already the declaration itself.
         /// </summary>
-        public static DeclarationReference __nc9c30183b36bd6cdaa113765(DeclarationReference declRef, WorkspaceSymbolIndex symbols) =>
+        public static DeclarationReference ToUsageSiteReference(DeclarationReference declRef, WorkspaceSymbolIndex symbols) =>
             declRef is DeclarationReference.ExternalReference && declRef.TryObjectSymbol(symbols).IsNone ? declRef.Localize : declRef;
     }
 }

@@ -588,7 +588,7 @@ namespace Vallavan.Services.WorkspaceQuery {
           // commentRange comes from the whole text, while trimRange below is relative to one line.
           // Blank lines are judged against this whole-text range, so a blank line sitting between
           // text lines counts as comment, and one before or after them counts as blanks.
-          this.commentRange = StringTypeExtensionsForStringRange.__n2ab48bcf33c5b1a30b2934c5(this.text);
+          this.commentRange = StringTypeExtensionsForStringRange.GetTrimmedRange(this.text);
           this.@enum = StringTokenization.tokenizeLines(this.text).GetEnumerator();
           this.stateCode = 1;
         }
@@ -605,7 +605,7 @@ namespace Vallavan.Services.WorkspaceQuery {
             // line. CreateTokenPosition gets these line-relative indices together with the token
             // and offset.
             this.str = this.text.Substring(num1, range10.Length);
-            this.trimRange = StringTypeExtensionsForStringRange.__n2ab48bcf33c5b1a30b2934c5(this.str);
+            this.trimRange = StringTypeExtensionsForStringRange.GetTrimmedRange(this.str);
             // Example: for a line "  ab " the trimmed range is 2..4. That gives Blanks 0..2,
             // Comment 2..4, then Blanks 4..5, because 4 is not the line length of 5.
             if (this.trimRange.Length != 0) {

@@ -350,7 +350,7 @@ public static partial class CodeColoring {
     public override Microsoft.FSharp.Control.FSharpAsync<FSharpResult<LoadedObject, string>> Invoke(Unit unitVar) {
       // The index lookup yields an async object lookup result for this symbol; it is not awaited
       // here.
-      var lookup = Typex_WorkspaceSymbolIndex.__n0b4b47c9e71c7e5cb3625168(symbols, this.objectSymbol);
+      var lookup = Typex_WorkspaceSymbolIndex.LookupObjectWithSourceAsync(symbols, this.objectSymbol);
       return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpResult<LoadedObject, string>>(
         new LookupBindStep(this.objectSymbol, lookup));
     }

@@ -639,7 +639,7 @@ namespace Vallavan.Services.WorkspaceQuery {
         this.graphService = graphService;
         this.symbols = symbols;
       }
-      public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Semantics.DeclarationReference>> Invoke(int node) => global::Vallavan.Graph.Typex_ICodeGraphService.__n617ce1ea129eb5fe5b5b3111(graphService, node, symbols);
+      public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Semantics.DeclarationReference>> Invoke(int node) => global::Vallavan.Graph.Typex_ICodeGraphService.GetNodeDeclarationAsync(graphService, node, symbols);
     }
     /// <summary>
     /// Builds the arrow chain from the looked-up declarations, in cycle order.
@@ -665,7 +665,7 @@ namespace Vallavan.Services.WorkspaceQuery {
           // name, for example "Other.run". A step of the reference object, or a step with no
           // object symbol, keeps its bare name.
           if (ukn.Tag == 1 && ukn.Item != this.objectSymbol) {
-            string parentName = global::Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n7000c3363c511e8f12c5231b(this.symbols, step.TryObjectRef.Value, global::Vallavan.Syntax.ObjectReferenceFormat.SimpleNameOrId);
+            string parentName = global::Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.FormatObjectReference(this.symbols, step.TryObjectRef.Value, global::Vallavan.Syntax.ObjectReferenceFormat.SimpleNameOrId);
             names[i] = parentName + "." + name;
           }
           else

@@ -36,7 +36,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     // Only failed package modules whose error matches the unsupported runtime
                     // format check are counted; other failures and successful modules are ignored.
                     if (result.IsError &&
-                        Typex_Exception.__n6a176b199d1851bed3500bce<RuntimePackageFormatNotSupportedException>(result.ErrorValue))
+                        Typex_Exception.HasInTree<RuntimePackageFormatNotSupportedException>(result.ErrorValue))
                         count = checked(count + 1);
                 }
 

@@ -350,7 +350,7 @@ namespace Vallavan.Services.WorkspaceQuery
             /// <summary>
             /// Keeps only the events for which the helper returns false.
             /// </summary>
-            public override bool Invoke(DatabaseTriggerEvent ev) { return !(Typex_DatabaseTriggerEvent.__n9b7b44d359824fcfc00efac6(ev)); }
+            public override bool Invoke(DatabaseTriggerEvent ev) { return !(Typex_DatabaseTriggerEvent.IsFieldValidateEvent(ev)); }
             internal static readonly DatabaseTriggerFilters SharedNonDatabaseTrigger = new DatabaseTriggerFilters();
         }
 
@@ -447,7 +447,7 @@ namespace Vallavan.Services.WorkspaceQuery
             /// <summary>
             /// Keeps exactly the page trigger events for which the helper returns true.
             /// </summary>
-            public override bool Invoke(PageTriggerEvent ev) { return Typex_PageTriggerEvent.__n94e001bac3e3f7af711ac434(ev); }
+            public override bool Invoke(PageTriggerEvent ev) { return Typex_PageTriggerEvent.IsPageLevelEvent(ev); }
             internal static readonly PageTriggerFilter SharedPageTriggerFilter = new PageTriggerFilter();
         }
     }

@@ -51,7 +51,7 @@ internal static FSharpList<Tuple<string, FSharpList<OutlinePropertyPatch>>> walk
                         if (caption != null) {
                             collected.Add(new OutlinePropertyPatch(OutlinePropertyOverride.NewCaption(caption.Value), src));
                         }
-                        var sharedLayout = Vallavan.Syntax.Extensions.__ndb21862ecd1aa51d11e9cf4a(prop, "SharedLayout");
+                        var sharedLayout = Vallavan.Syntax.Extensions.TryFindBooleanProperty(prop, "SharedLayout");
                         if (sharedLayout != null) {
                             collected.Add(new OutlinePropertyPatch(OutlinePropertyOverride.NewSharedLayout(sharedLayout.Value), src));
                         }
@@ -104,7 +104,7 @@ internal static FSharpList<OutlineKeyInfo> walkKeys(Key root, FSharpOption<int> 
                 var fields = item.Item3;
                 // Every key is created with the primary flag false. Only the head is rebuilt with
                 // true below.
-                result = FSharpList<OutlineKeyInfo>.Cons(new OutlineKeyInfo(name.Name, false, ListModule.Map<Identifier, string>(IdentifierNameMapper.SharedInstance, fields), Vallavan.Syntax.Extensions.__ndb21862ecd1aa51d11e9cf4a(props, "Unique"), Vallavan.Syntax.Extensions.__ndb21862ecd1aa51d11e9cf4a(props, "Clustered"), src), result);
+                result = FSharpList<OutlineKeyInfo>.Cons(new OutlineKeyInfo(name.Name, false, ListModule.Map<Identifier, string>(IdentifierNameMapper.SharedInstance, fields), Vallavan.Syntax.Extensions.TryFindBooleanProperty(props, "Unique"), Vallavan.Syntax.Extensions.TryFindBooleanProperty(props, "Clustered"), src), result);
             }
         }
     }
@@ -238,7 +238,7 @@ internal static FSharpList<Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>> wal
                     // FieldClass stays None when the property is absent or its text fails to
                     // parse, so an unknown value is never reported.
                     FSharpOption<FieldClass> lit = null;
-                    var classText = Vallavan.Syntax.Extensions.__n1992962e96c4c02e8d786bfe(props, "FieldClass");
+                    var classText = Vallavan.Syntax.Extensions.TryFindEnumProperty(props, "FieldClass");
                     if (classText != null) {
                         var parsed = FieldClass.TryParse(classText.Value);
                         if (parsed.IsSome) {
@@ -246,19 +246,19 @@ internal static FSharpList<Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>> wal
                         }
                     }
                     var label = tryLabelText(props, "Caption");
-                    var relations = Vallavan.Syntax.Extensions.__n975b432406972786cbac8c7c(props);
+                    var relations = Vallavan.Syntax.Extensions.GetTableRelations(props);
                     // Table relations are formatted only when at least one exists. Otherwise the
                     // detail is None, not an empty string.
                     var relDetail = relations.IsEmpty ? ((FSharpOption<string>)null) : FSharpOption<string>.Some(AlCode.formatTableRelations(relations));
-                    var optionMembers = Vallavan.Syntax.Extensions.__neae6dbdc35c4894b13034db4(props, "OptionMembers");
+                    var optionMembers = Vallavan.Syntax.Extensions.TryFindIdentifierList(props, "OptionMembers");
                     // Choose drops option members that have no identifier, so the list can be
                     // shorter than the declared members.
                     var optCSV = optionMembers is not null ? FSharpOption<FSharpList<string>>.Some(ListModule.Choose<FSharpOption<Identifier>, string>(OptionIdentifierNameMapper.SharedInstance, optionMembers.Value)) : ((FSharpOption<FSharpList<string>>)null);
                     var editable = tryLiteralBoolean(props, "Editable");
-                    var dataClass = Vallavan.Syntax.Extensions.__n1992962e96c4c02e8d786bfe(props, "DataClassification");
+                    var dataClass = Vallavan.Syntax.Extensions.TryFindEnumProperty(props, "DataClassification");
                     // Property patches start empty. They are attached later from view
                     // modifications.
-                    result = FSharpList<Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>>.Cons(new Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>(new OutlineFieldInfo(kase, ident.Name, Vallavan.Index.Typex_TypeDefinition.__n74b7be0458da7506f5755618(typedef), lit, Vallavan.Syntax.Extensions.__n7f712263da14d2d6ac7492c5(props), label, relDetail, optCSV, editable, dataClass, tryObsolete(props), FSharpList<OutlinePropertyPatch>.Empty, src), walkTriggers(props, src)), result);
+                    result = FSharpList<Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>>.Cons(new Tuple<OutlineFieldInfo, FSharpList<OutlineTree>>(new OutlineFieldInfo(kase, ident.Name, Vallavan.Index.Typex_TypeDefinition.ToAlSourceText(typedef), lit, Vallavan.Syntax.Extensions.GetCalcFormula(props), label, relDetail, optCSV, editable, dataClass, tryObsolete(props), FSharpList<OutlinePropertyPatch>.Empty, src), walkTriggers(props, src)), result);
                     break;
                 }
                 default: {

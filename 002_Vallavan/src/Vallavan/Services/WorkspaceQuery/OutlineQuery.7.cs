@@ -95,7 +95,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       while (list.TailOrNull != null) {
         global::Microsoft.FSharp.Collections.FSharpList<Annotation> tailOrNull = list.TailOrNull;
         Annotation headOrDefault = list.HeadOrDefault;
-        if (!Vallavan.Syntax.Extensions.__nc800552ce54e35e86cc0d780(headOrDefault)) {
+        if (!Vallavan.Syntax.Extensions.PublishesEvent(headOrDefault)) {
           list = tailOrNull;
           continue;
         }
@@ -144,7 +144,7 @@ namespace Vallavan.Services.WorkspaceQuery {
         global::Microsoft.FSharp.Collections.FSharpList<Annotation> tailOrNull = list.TailOrNull;
         Annotation headOrDefault = list.HeadOrDefault;
         string name = headOrDefault.Identifier.Name;
-        global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference> val = (string.Equals(name, "EventSubscriber", StringComparison.OrdinalIgnoreCase) ? Vallavan.Syntax.Extensions.__n1fe242fa0e9e2e7d129d0e5a(headOrDefault) : global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference>.None);
+        global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference> val = (string.Equals(name, "EventSubscriber", StringComparison.OrdinalIgnoreCase) ? Vallavan.Syntax.Extensions.TrySubscribedEvent(headOrDefault) : global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Extensions.EventSubscriberReference>.None);
         if (val != null) {
           return val;
         }

@@ -427,7 +427,7 @@ public static partial class PaletteFilterModule
             this.objectType = objectType;
         }
 
-        public override bool Invoke(string name) => name.Equals(Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(objectType), StringComparison.OrdinalIgnoreCase);
+        public override bool Invoke(string name) => name.Equals(Typex_ObjectType.CanonicalName(objectType), StringComparison.OrdinalIgnoreCase);
     }
 
     internal sealed class MemberKindsSelector : FSharpFunc<Tuple<string, string, FSharpList<PaletteMemberKind>>, FSharpList<PaletteMemberKind>>
@@ -725,7 +725,7 @@ public static partial class PaletteFilterModule
         public override Tuple<string, string> Invoke(ObjectSymbolIndexNode node)
         {
             var name = node.Name;
-            var typeName = Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(node.ObjectType);
+            var typeName = Typex_ObjectType.CanonicalName(node.ObjectType);
             // A null type name becomes an empty description rather than a null one.
             return new Tuple<string, string>(name, typeName ?? "");
         }

@@ -45,7 +45,7 @@ namespace Vallavan.Services.WorkspaceQuery {
                     // The whole object: its source is the object's slice of the file.
                     ObjectSymbolIndexNode objectNode = ResolveObjectNode(symbols, declRef, null);
                     return AsyncPrimitives.MakeAsync(new SourceFileBindStep(symbols, includeMetadata, objectNode,
-                        Typex_WorkspaceSymbolIndex.__n3da2f17f3fd8be3f449f463f(symbols, objectNode.Symbol)));
+                        Typex_WorkspaceSymbolIndex.LoadObjectSourceAsync(symbols, objectNode.Symbol)));
                 }
                 // A member: the range the index keeps for it, which counts from the object's start.
                 var objectSymbol = symbols.TryContextFreeObjectSymbol(path.TryObjectReference.Value);
@@ -62,7 +62,7 @@ namespace Vallavan.Services.WorkspaceQuery {
                         "The index records no source span for " + path.ToUriString(false) + ".")));
                 // The index's stop is the start of the declaration's last character; the read's stop is exclusive.
                 return AsyncPrimitives.MakeAsync(new RangeSourceFileBindStep(symbols, includeMetadata, owner, (declared.Value.Item1, declared.Value.Item2 + 1),
-                    Typex_WorkspaceSymbolIndex.__n3da2f17f3fd8be3f449f463f(symbols, owner.Symbol)));
+                    Typex_WorkspaceSymbolIndex.LoadObjectSourceAsync(symbols, owner.Symbol)));
             }
         }
     }

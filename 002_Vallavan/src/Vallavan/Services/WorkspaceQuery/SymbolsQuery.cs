@@ -88,7 +88,7 @@ namespace Vallavan.Services.WorkspaceQuery
                 {
                     foreach (var sym in symbols.ObjectSymbols)
                     {
-                        if (Typex_ObjectType.__ne4ab18a347d6f30eaaf5c875(symbols.Object(sym).ObjectType))
+                        if (Typex_ObjectType.IsExtensionKind(symbols.Object(sym).ObjectType))
                             continue;
 
                         yield return sym;

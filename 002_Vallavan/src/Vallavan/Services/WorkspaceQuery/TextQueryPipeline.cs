@@ -34,7 +34,7 @@ internal static class TextQueryPipeline
     internal static async Task<TextQuerySourceCodeBlockInfo> loadObjectSourceAsync(
             WorkspaceSymbolIndex symbols, int objectRef)
     {
-        var includedSourceFile = await FSharpAsync.StartImmediateAsTask(Typex_WorkspaceSymbolIndex.__n3da2f17f3fd8be3f449f463f(symbols, objectRef), null);
+        var includedSourceFile = await FSharpAsync.StartImmediateAsTask(Typex_WorkspaceSymbolIndex.LoadObjectSourceAsync(symbols, objectRef), null);
         var compilationUnit = symbols.CompilationUnit(objectRef);
         string source = await FSharpAsync.StartImmediateAsTask(includedSourceFile.Source.ReadTextAsync(), null);
 

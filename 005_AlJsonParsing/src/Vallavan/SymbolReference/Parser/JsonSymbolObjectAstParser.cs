@@ -511,7 +511,7 @@ namespace Vallavan.SymbolReference.Parser
       public EnumValue ParseEnumValues(JsonPositionedElement element)
       {
         JsonSymbolObjectAstParser _ = this;
-        return Extensions.__nb74becdbbd650aea6ad08f86(_.ParseArray<EnumValue>(element, new ParserClosures.EnumValuesParseStep(this)));
+        return Extensions.ToEnumValueSequence(_.ParseArray<EnumValue>(element, new ParserClosures.EnumValuesParseStep(this)));
       }
 
       public EnumValue ParseEnumValue(JsonPositionedElement element)
@@ -527,7 +527,7 @@ namespace Vallavan.SymbolReference.Parser
       public DotNetAssembly ParseDotNetAssemblyDeclarations(JsonPositionedElement element)
       {
         JsonSymbolObjectAstParser _ = this;
-        return Extensions.__n3f6618847b140271e89f536d(_.ParseArray<DotNetAssembly>(element, new ParserClosures.DotNetAssemblyDeclarationsParseStep(this)));
+        return Extensions.ToDotNetAssemblySequence(_.ParseArray<DotNetAssembly>(element, new ParserClosures.DotNetAssemblyDeclarationsParseStep(this)));
       }
 
       public DotNetAssembly ParseDotNetAssemblyDeclaration(JsonPositionedElement element)
@@ -542,7 +542,7 @@ namespace Vallavan.SymbolReference.Parser
       public DotNetTypeDeclaration ParseDotNetTypeDeclarations(JsonPositionedElement element)
       {
         JsonSymbolObjectAstParser _ = this;
-        return Extensions.__n563f7be8c930df3730383ade(_.ParseArray<DotNetTypeDeclaration>(element, new ParserClosures.DotNetTypeDeclarationsParseStep(this)));
+        return Extensions.ToDotNetTypeDeclarationSequence(_.ParseArray<DotNetTypeDeclaration>(element, new ParserClosures.DotNetTypeDeclarationsParseStep(this)));
       }
 
       public DotNetTypeDeclaration ParseDotNetTypeDeclaration(JsonPositionedElement element)
@@ -603,7 +603,7 @@ namespace Vallavan.SymbolReference.Parser
       /// </summary>
       internal Identifier valueIdentifierByStringProperty(Property properties, string propertyName)
       {
-        FSharpOption<Property> propertyOpt = Extensions.__nf4fa50e693c63775a186101f(properties, propertyName);
+        FSharpOption<Property> propertyOpt = Extensions.TryFindProperty(properties, propertyName);
         string name;
         int id;
         if (propertyOpt != null && propertyOpt.Value is Property.StringProperty stringProperty)

@@ -84,7 +84,7 @@ public static class Typex_JsonSymbolAstRelatedTypes
     }
 
     /// <summary>An identifier for a name read from the document, placed at the given id (its start index).</summary>
-    public static Identifier jm(string name, int id) => new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(name), new Position(0, 0, id, id));
+    public static Identifier jm(string name, int id) => new Identifier(Typex_String.Intern(name), new Position(0, 0, id, id));
 
     /// <summary>Writes a short summary of an element (its scalar properties, one a line) for an error message.</summary>
     public static void jj(JsonPositionedElement element, PrettyTextBuilder builder)

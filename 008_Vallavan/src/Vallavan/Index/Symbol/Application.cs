@@ -171,7 +171,7 @@ namespace Vallavan.Index.Symbol
                 {
                     return null;
                 }
-                return Extensions.__n34e8c660112a3e6e41f46b9a(m.Value.Node, "Method");
+                return Extensions.TryFindEnumPropertyValue(m.Value.Node, "Method");
             }
         }
     }
@@ -193,7 +193,7 @@ namespace Vallavan.Index.Symbol
                 // TryFind returns the first matching property, so when the property appears more
                 // than once, only the first occurrence counts.
                 FSharpOption<PropertySymbolNode<c>> m = ListModule.TryFind<PropertySymbolNode<c>>(QueryElementSelectors.FieldClassPropertyPredicate<c>.Instance, properties);
-                FSharpOption<string> value = m == null ? null : Extensions.__n1992962e96c4c02e8d786bfe(m.Value.Node, "FieldClass");
+                FSharpOption<string> value = m == null ? null : Extensions.TryFindEnumProperty(m.Value.Node, "FieldClass");
                 if (value == null)
                 {
                     return FieldClass.Normal;
@@ -211,7 +211,7 @@ namespace Vallavan.Index.Symbol
             get
             {
                 FSharpOption<PropertySymbolNode<c>> m = ListModule.TryFind<PropertySymbolNode<c>>(QueryElementSelectors.ObsoleteStatePropertyPredicate<c>.Instance, properties);
-                FSharpOption<Expression> value = m == null ? null : Extensions.__n39e55ca46a6151646cfe20a5(m.Value.Node, "ObsoleteState");
+                FSharpOption<Expression> value = m == null ? null : Extensions.TryFindValueAsExpression(m.Value.Node, "ObsoleteState");
                 // Only a plain identifier expression is parsed; any other expression shape, a
                 // missing property or an unknown name yields ObsoleteState.No.
                 if (value != null && value.Value is Expression.Identifier id)
@@ -279,7 +279,7 @@ namespace Vallavan.Index.Symbol
             }
             // Checked before the type expression, so a qualifying identifier is returned even when
             // the expression is "System"-qualified.
-            if (Extensions.__nbc38e0b8b16e41fba52db686(identifier))
+            if (Extensions.IsUndottedName(identifier))
             {
                 return FSharpOption<Identifier>.Some(identifier);
             }

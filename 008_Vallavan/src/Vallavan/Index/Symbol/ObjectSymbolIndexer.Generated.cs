@@ -330,7 +330,7 @@ public static partial class ObjectSymbolIndexer {
         // Folds the source object starting at the top container level, with NoAl recursion
         // control, no system fields and an empty initial sequence. containerLevelContextBuilder
         // supplies the context as the fold descends into containers.
-        var accumulatingCombiners = Folder.Folder.__n6a8a7cdb876f765266b2f9f5<ContainerLevel, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>(
+        var accumulatingCombiners = Folder.Folder.FoldAlObject<ContainerLevel, IEnumerable<ObjectIndexSearchResult<SymbolContext>>>(
             options.SourceObject, ContainerLevel.Top, containerLevelContextBuilder, Folder.RecursionControlModule.NoAl,
             SystemFields.None, SeqModule.Empty<ObjectIndexSearchResult<SymbolContext>>(), combiners);
         // The results are mapped with SeqModule.Map, while the escape flag is read from the shared

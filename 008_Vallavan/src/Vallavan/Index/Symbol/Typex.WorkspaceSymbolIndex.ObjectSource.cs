@@ -13,7 +13,7 @@ public static partial class Typex_WorkspaceSymbolIndex
     /// object's members count from that offset. An object the index holds no span for gets the
     /// whole file at offset 0.
     /// </summary>
-    public static FSharpAsync<SourceFileInfo> __n3da2f17f3fd8be3f449f463f(WorkspaceSymbolIndex @this, int symbol) =>
+    public static FSharpAsync<SourceFileInfo> LoadObjectSourceAsync(WorkspaceSymbolIndex @this, int symbol) =>
         ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(LoadSourceFileAsync(@this, symbol),
             FuncConvert.FromFunc<SourceFileInfo, FSharpAsync<SourceFileInfo>>(file =>
                 ExtraTopLevelOperators.DefaultAsyncBuilder.Bind(file.Source.ReadTextAsync(),

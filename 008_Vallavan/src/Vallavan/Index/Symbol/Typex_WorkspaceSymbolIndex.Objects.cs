@@ -11,7 +11,7 @@ public static partial class Typex_WorkspaceSymbolIndex
         LoadModuleItemAsync(@this, symbol);
 
     /// <summary>The object's module and parsed body, read when the async runs (prism path resolution loads it).</summary>
-    public static FSharpAsync<ModuleItem<AlObject>> __n8587971cf247e3f6d12ad34a(WorkspaceSymbolIndex @this, int symbol) =>
+    public static FSharpAsync<ModuleItem<AlObject>> LoadObjectAsync(WorkspaceSymbolIndex @this, int symbol) =>
         LoadModuleItemAsync(@this, symbol);
 
     /// <summary>The indexed object a qualified reference names; throws when the index has none.</summary>

@@ -45,11 +45,11 @@ public static partial class Typex_WorkspaceSymbolIndex
         LoadModuleItemAsync(@this, symbol);
 
     /// <summary>The unqualified name (last identifier) of the node's object.</summary>
-    public static FSharpValueOption<Identifier> __n12033da7f9883dda19c215de(WorkspaceSymbolIndex @this, ObjectGraphNode node) =>
+    public static FSharpValueOption<Identifier> TryGetObjectIdentifier(WorkspaceSymbolIndex @this, ObjectGraphNode node) =>
         TryGetLastIdentifier(@this, node);
 
     /// <summary>The namespace the node's object is declared in, as far as the index knows it.</summary>
-    public static NamespaceLookupResult<NamespaceName> __n8534579d249a727855257f01(WorkspaceSymbolIndex @this, ObjectGraphNode node) =>
+    public static NamespaceLookupResult<NamespaceName> LookupNamespace(WorkspaceSymbolIndex @this, ObjectGraphNode node) =>
         node is ObjectGraphNode.Symbolic { item: var symbol }
             ? @this.TryNamespaceName(symbol) is { Value: var ns }
                 ? NamespaceLookupResult<NamespaceName>.NewNamespace(ns)

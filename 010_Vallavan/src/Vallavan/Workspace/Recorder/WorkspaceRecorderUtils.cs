@@ -198,8 +198,8 @@ public static partial class WorkspaceRecorderUtils
 					// Each yielded file gets its own verbose span that ends when the caller moves
 					// to the next item.
 					using var resultSpan = trace.Verbose("ScanFiles.Result");
-					Typex_OTel.__nd5598b590e94e0eb360ec94c(resultSpan, "file.name", (object)fileName);
-					Typex_OTel.__nd5598b590e94e0eb360ec94c(resultSpan, "file.kind", (object)kind);
+					Typex_OTel.SetTag(resultSpan, "file.name", (object)fileName);
+					Typex_OTel.SetTag(resultSpan, "file.kind", (object)kind);
 
 					yield return new Tuple<WorkspaceRecorderFileKind, FilePath>(kind, FilePath.New(fileName));
 				}

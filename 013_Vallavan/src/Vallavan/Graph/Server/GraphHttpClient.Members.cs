@@ -75,8 +75,8 @@ namespace Vallavan.Graph.Server
         /// <summary>Tags the span with the server address and dataset the request goes to.</summary>
         internal void addServerInfoTags(Activity span)
         {
-            __nd5598b590e94e0eb360ec94c(span, "server.uri", serverInfo.BaseUri);
-            __nd5598b590e94e0eb360ec94c(span, "server.dataset", serverInfo.BasePath);
+            SetTag(span, "server.uri", serverInfo.BaseUri);
+            SetTag(span, "server.dataset", serverInfo.BasePath);
         }
     }
 }

@@ -330,7 +330,7 @@ public static partial class GraphServerUtils {
         public override Microsoft.FSharp.Control.FSharpAsync<GraphServerServiceActivationData> Invoke(WorkspaceCodeGraphIndex workspaceGraphIndex) {
             var loaderRuntime = this.options.BackingLoaderRuntime;
             var serverRuntime = this.options.BackingServerRuntime;
-            var providerPath = Typex_IFileProviderExtensions_2.__n1e26dd6c8e24dcc7386f287c(this.options.BackingFileProvider);
+            var providerPath = Typex_IFileProviderExtensions_2.TryGetRootPath(this.options.BackingFileProvider);
             // The workspace comes from the file provider when it gives a path, and otherwise falls
             // back to the configured workspace path.
             var workspacePath = providerPath != null ? providerPath.Value : this.options.BackingWorkspacePath;

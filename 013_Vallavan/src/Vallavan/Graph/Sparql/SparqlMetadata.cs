@@ -15,7 +15,7 @@ namespace Vallavan.Graph.Sparql
         {
             // Each line of the query is tried on its own; lines that are not parameter
             // declarations are skipped, and parameters come out in line order.
-            foreach (string line in Vallavan.Basis.Typex_String.__na3b61e1f24491a5b463ab52b(query))
+            foreach (string line in Vallavan.Basis.Typex_String.Lines(query))
             {
                 FSharpOption<SparqlTemplateParameter> parameter = tryParseSparqlTemplateParameterLine(line);
                 if (parameter != null)
@@ -149,16 +149,16 @@ namespace Vallavan.Graph.Sparql
         /// </summary>
         internal static FSharpOption<SparqlTemplateParameter> ParseJsonTemplateParameter(global::System.Text.Json.JsonElement root, string input, Unit unitVar)
         {
-            FSharpValueOption<JsonElement> uriTypeElement = Vallavan.Basis.JsonActivePatterns.__n06f61b6fa5afbf76684ab855((ReadOnlySpan<char>)("type"), root);
+            FSharpValueOption<JsonElement> uriTypeElement = Vallavan.Basis.JsonActivePatterns.TryGetProperty((ReadOnlySpan<char>)("type"), root);
             if (uriTypeElement.IsSome)
             {
-                FSharpValueOption<string> uriTypeName = Vallavan.Basis.JsonActivePatterns.__n671b1d3bd15c3ed2261499d0(uriTypeElement.Item);
+                FSharpValueOption<string> uriTypeName = Vallavan.Basis.JsonActivePatterns.TryGetString(uriTypeElement.Item);
                 if (uriTypeName.IsSome && string.Equals("uri", uriTypeName.Item, StringComparison.OrdinalIgnoreCase))
                 {
-                    FSharpValueOption<JsonElement> prefixElement = Vallavan.Basis.JsonActivePatterns.__n06f61b6fa5afbf76684ab855((ReadOnlySpan<char>)("prefix"), root);
+                    FSharpValueOption<JsonElement> prefixElement = Vallavan.Basis.JsonActivePatterns.TryGetProperty((ReadOnlySpan<char>)("prefix"), root);
                     if (prefixElement.IsSome)
                     {
-                        FSharpValueOption<string> prefixValue = Vallavan.Basis.JsonActivePatterns.__n671b1d3bd15c3ed2261499d0(prefixElement.Item);
+                        FSharpValueOption<string> prefixValue = Vallavan.Basis.JsonActivePatterns.TryGetString(prefixElement.Item);
                         if (prefixValue.IsSome)
                         {
                             string prefix = prefixValue.Item;
@@ -171,16 +171,16 @@ namespace Vallavan.Graph.Sparql
                 }
             }
 
-            FSharpValueOption<JsonElement> literalTypeElement = Vallavan.Basis.JsonActivePatterns.__n06f61b6fa5afbf76684ab855((ReadOnlySpan<char>)("type"), root);
+            FSharpValueOption<JsonElement> literalTypeElement = Vallavan.Basis.JsonActivePatterns.TryGetProperty((ReadOnlySpan<char>)("type"), root);
             if (literalTypeElement.IsSome)
             {
-                FSharpValueOption<string> literalTypeName = Vallavan.Basis.JsonActivePatterns.__n671b1d3bd15c3ed2261499d0(literalTypeElement.Item);
+                FSharpValueOption<string> literalTypeName = Vallavan.Basis.JsonActivePatterns.TryGetString(literalTypeElement.Item);
                 if (literalTypeName.IsSome && string.Equals("literal", literalTypeName.Item, StringComparison.OrdinalIgnoreCase))
                 {
-                    FSharpValueOption<JsonElement> dataTypeElement = Vallavan.Basis.JsonActivePatterns.__n06f61b6fa5afbf76684ab855((ReadOnlySpan<char>)("dataType"), root);
+                    FSharpValueOption<JsonElement> dataTypeElement = Vallavan.Basis.JsonActivePatterns.TryGetProperty((ReadOnlySpan<char>)("dataType"), root);
                     if (dataTypeElement.IsSome)
                     {
-                        FSharpValueOption<string> dataTypeValue = Vallavan.Basis.JsonActivePatterns.__n671b1d3bd15c3ed2261499d0(dataTypeElement.Item);
+                        FSharpValueOption<string> dataTypeValue = Vallavan.Basis.JsonActivePatterns.TryGetString(dataTypeElement.Item);
                         if (dataTypeValue.IsSome)
                         {
                             string dataTypeName = dataTypeValue.Item;

@@ -263,7 +263,7 @@ public static partial class PrismPathResolution
 				if (val3.Tag != Vallavan.Basis.Ambiguity<int>.Tags.Many)
 				{
 					int x3 = val3.Item;
-					FSharpValueOption<QualifiedName> val4 = Vallavan.Syntax.Typex_Reference.__n369fd396524fe5059537207e(objectReference.Reference);
+					FSharpValueOption<QualifiedName> val4 = Vallavan.Syntax.Typex_Reference.TryGetQualification(objectReference.Reference);
 					// When val4 is None and the symbol is a namespace, the result is Ok with no
 					// node and nothing is loaded.
 					if (val4.IsNone && symbols.TryNamespace(x3) != null)
@@ -274,7 +274,7 @@ public static partial class PrismPathResolution
 					// Catch turns an exception raised while loading into Choice2Of2, so
 					// ResolveLoadedObject decides which failures surface and which become empty
 					// results.
-					FSharpAsync<FSharpChoice<ModuleItem<AlObject>, Exception>> objectSymbolAlObject = FSharpAsync.Catch(Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.__n8587971cf247e3f6d12ad34a(symbols, x3));
+					FSharpAsync<FSharpChoice<ModuleItem<AlObject>, Exception>> objectSymbolAlObject = FSharpAsync.Catch(Vallavan.Index.Symbol.Typex_WorkspaceSymbolIndex.LoadObjectAsync(symbols, x3));
 					// The object is loaded lazily: the load starts only when the returned async
 					// runs, not when Invoke is called.
 					return AsyncPrimitives.MakeAsync(new BindLoadedObject(symbols, t, x3, objectSymbolAlObject));

@@ -84,7 +84,7 @@ public static class Producer
 
   public static Identity.QualifiableRefKey qualifiableRefKey(QualifiableObjectReference qref) =>
     Identity.composeQualifiableRefKey(
-      Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(qref.Object.Type),
+      Typex_ObjectType.CanonicalName(qref.Object.Type),
       canonicalRef(qref.Object));
 
   /// <summary>
@@ -96,7 +96,7 @@ public static class Producer
       Identity.composeModuleKey(
         Normalization.canonicalModuleGuid(qref.Module.ToString())),
       Identity.composeQualifiableRefKey(
-        Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(qref.Object.Type),
+        Typex_ObjectType.CanonicalName(qref.Object.Type),
         canonicalRef(qref.Object)));
 
   /// <summary>
@@ -106,7 +106,7 @@ public static class Producer
     Identity.composeObjectKey(
       Identity.composeModuleKey(
         Normalization.canonicalModuleGuid(ctx.index.ModuleId(symbol).ToString())),
-      Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(ctx.index.Object(symbol).ObjectType),
+      Typex_ObjectType.CanonicalName(ctx.index.Object(symbol).ObjectType),
       ctx.index.NamespaceQualifiedName(symbol).ToAlString(null));
 
   /// <summary>

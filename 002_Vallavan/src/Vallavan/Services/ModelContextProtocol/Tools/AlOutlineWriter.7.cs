@@ -319,7 +319,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       {
         int item = tupledArg.Item1;
         NodeLabel item2 = tupledArg.Item2;
-        return Typex_NodeLabel_Classification.__n325a5bb75443b97a81dbb094(item2);
+        return Typex_NodeLabel_Classification.RecordOperationOf(item2);
       }
     }
 
@@ -598,7 +598,7 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
       {
         int item = tupledArg.Item1;
         NodeLabel item2 = tupledArg.Item2;
-        return Typex_NodeLabel_Classification.__n325a5bb75443b97a81dbb094(item2);
+        return Typex_NodeLabel_Classification.RecordOperationOf(item2);
       }
     }
 

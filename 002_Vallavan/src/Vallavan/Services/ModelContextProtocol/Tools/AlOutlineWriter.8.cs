@@ -50,12 +50,12 @@ namespace Vallavan.Services.ModelContextProtocol.Tools
                     // so this assumes those are the only two kinds.
                     OutlineTriggerEventKind.DatabaseTrigger tag = (OutlineTriggerEventKind.DatabaseTrigger)eventKind;
                     DatabaseTriggerEvent item = tag.item;
-                    key = Typex_DatabaseTriggerEvent.__nad15f3869cf4c8ea941d093d(item) + "Event";
+                    key = Typex_DatabaseTriggerEvent.BaseName(item) + "Event";
                 }
                 else
                 {
                     PageTriggerEvent item3 = pageTrigger.item;
-                    key = Typex_PageTriggerEvent.__n243a8086d086a146ecd9bc2a(item3) + "Event";
+                    key = Typex_PageTriggerEvent.BaseName(item3) + "Event";
                 }
                 return new AlOutlineWriter.MemberKey(OutlineMcpData.OutlineNodeKind.TriggerEvent, key, MemberKeyModule.source(tei.sourceIndex) + ":" + Operators.DefaultArg<string>(tei.fieldNameOption, ""));
             }

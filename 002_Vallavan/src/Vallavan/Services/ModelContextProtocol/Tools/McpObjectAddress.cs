@@ -36,11 +36,11 @@ public static class McpObjectAddress {
       // The reference is rebuilt from the validated fields as a single-identifier name at position
       // zero, because it has no source location. Naming the module lets an object name that exists
       // in several modules resolve to one symbol.
-      var q = new QualifiedObjectReference(rv.alModuleId, Typex_ObjectReference.__na7fd25e7791f63f07bfcc480(
+      var q = new QualifiedObjectReference(rv.alModuleId, Typex_ObjectReference.FromTypeAndReference(
         (ObjectType)(byte)rv.alObjectKind,
         Reference.NewNameReference(new QualifiedName(
           System.Collections.Immutable.ImmutableArray.Create(
-            new Identifier(Typex_String.__n0070b216c3ad52824cfbfe85(rv.alObjectName), new Position(0, 0, 0, 0)))))));
+            new Identifier(Typex_String.Intern(rv.alObjectName), new Position(0, 0, 0, 0)))))));
       // Only tag 1 counts as a hit here. Every other outcome is reported as not found, with no
       // extra detail.
       var r0 = symbols.TryContextFreeObjectSymbol(q);

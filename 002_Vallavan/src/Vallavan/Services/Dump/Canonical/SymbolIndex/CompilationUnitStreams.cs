@@ -2760,7 +2760,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                         Vallavan.Syntax.ObjectReference nameRef = obj1.NameReference;
                         // A missing name value becomes null in the record rather than an empty
                         // string. Null names then hash to 0 and compare equal only to other nulls.
-                        FSharpValueOption<string> nameOpt = Vallavan.Syntax.Typex_Reference.__n75a1764ce15a993845c6235f(nameRef.Reference);
+                        FSharpValueOption<string> nameOpt = Vallavan.Syntax.Typex_Reference.TryGetObjectName(nameRef.Reference);
                         string name = nameOpt.IsSome ? nameOpt.Value : null;
                         Nullable<int> oidOpt;
                         FSharpOption<Vallavan.Syntax.ObjectReference> srcIds = obj1.IdReference;
@@ -2788,7 +2788,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                         Nullable<int> oid = oidOpt;
                         string s1 = fileKey;
                         int i = idx;
-                        string kindName = Vallavan.Syntax.Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(nameRef.Type);
+                        string kindName = Vallavan.Syntax.Typex_ObjectType.CanonicalName(nameRef.Type);
                         string s2 = name;
                         Nullable<int> o = oid;
                         CompilationUnitStreams.CuAlObjectRecord item = new CompilationUnitStreams.CuAlObjectRecord(s1, i, kindName, s2, o, obj1.StartPosition.StartIndex, obj1.StopPosition.StopIndex);

@@ -285,7 +285,7 @@ public static partial class IdentityStreams
               // The object type is turned into the string stored in the record and compared by the
               // record's ordering.
               string tmp =
-                Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(
+                Typex_ObjectType.CanonicalName(
                   ctx
                     .index
                     .Object(sym)

@@ -299,7 +299,7 @@ public static partial class ObjectStreams
                 var row = new ObjectInfoRecord(
                     ObjectKey: okey,
                     ModuleKey: Identity.composeModuleKey(Normalization.canonicalModuleGuid(n.ModuleId.ToString())).Item.Item,
-                    ObjectType: Typex_ObjectType.__n71623bf4e655cf3d56d47d9d(n.ObjectType),
+                    ObjectType: Typex_ObjectType.CanonicalName(n.ObjectType),
                     Name: n.Name,
                     QualifiedName: n.QualifiedName.ToAlString(FSharpOption<char>.None),
                     NamespaceKey: Identity.composeNamespaceKey(Producer.canonicalNamespace(n.NamespaceName is { } ns ? ns.Value : NamespaceName.Global)).Item.Item,

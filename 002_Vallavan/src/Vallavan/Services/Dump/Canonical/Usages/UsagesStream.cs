@@ -1466,7 +1466,7 @@ namespace Vallavan.Services.Dump.Canonical.Usages
                     null;
                 }
                 string declaration =
-                Typex_DeclarationReference_Link.__nc9c30183b36bd6cdaa113765(
+                Typex_DeclarationReference_Link.ToUsageSiteReference(
                     this.declRef,
                     this.symbols).Localize.Format(
                         this.symbols,
