@@ -7,7 +7,7 @@ namespace Vallavan.Syntax;
 /// <summary>
 /// How an object reference is written for people: Default gives type, id, name and module
 /// (<c>Table 18 Customer (Base Application by Microsoft 24.0.0.0)</c>); Name the (qualified) name;
-/// SimpleNameOrId the plain name, else the id; the hashed case the name as AL source writes it
+/// SimpleNameOrId the plain name, else the id; AlNameOrId the name as AL source writes it
 /// (quoted when it is no plain identifier), after a type label such as <c>Record</c>.
 /// </summary>
 [Serializable]

@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 
 namespace Vallavan.FileSystem
 {
-    // Members called under their compiled names.
+    // Members other parts call.
     public static partial class Typex_IFileProvider
     {
         /// <summary>The provider seen under the given path (its root becomes that directory).</summary>

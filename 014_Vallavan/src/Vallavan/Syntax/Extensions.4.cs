@@ -8,8 +8,8 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Syntax
 {
     /// <summary>
-    /// Members other parts call under hashed names. Each does what its callers and their comments
-    /// show; the names are kept as they are called.
+    /// Members other parts call: building and reading sequence trees, reading properties, annotations,
+    /// identifiers and types, and the positions of declarations.
     /// </summary>
     public static partial class Extensions
     {

@@ -5,7 +5,7 @@ namespace Vallavan.Syntax {
     /// object's own name, without its namespace); ValueNone for an id reference.
     /// </summary>
     public static Microsoft.FSharp.Core.FSharpValueOption<string> TryGetObjectName(Reference a) => TryGetName(a);
-    /// <summary><see cref="Format"/> under its compiled name: the name, or else the id, as text.</summary>
+    /// <summary><see cref="Format"/> under a second name: the name, or else the id, as text.</summary>
     public static string NameOrIdText(Reference a) => Format(a);
     /// <summary>The name of a name reference (its last part, as <see cref="TryGetName"/>); ValueNone for an id reference.</summary>
     public static Microsoft.FSharp.Core.FSharpValueOption<string> __tryGetText(Reference a) => TryGetName(a);

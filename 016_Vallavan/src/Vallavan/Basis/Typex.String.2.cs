@@ -8,10 +8,10 @@ public static partial class Typex_String
     /// <summary>The one shared instance of the text, so equal names share their storage.</summary>
     public static string Intern(string a) => a is null ? null : string.Intern(a);
 
-    /// <summary><see cref="Quote"/> under its compiled name.</summary>
+    /// <summary><see cref="Quote"/> under a second name.</summary>
     public static string Quoted(string @this, Quoting quoting, FSharpOption<char> escapeChar) => Quote(@this, quoting, escapeChar);
 
-    /// <summary><see cref="RemoveSuffix"/> under its compiled name.</summary>
+    /// <summary><see cref="RemoveSuffix"/> under a second name.</summary>
     public static string WithoutSuffix(string @this, string pattern) => RemoveSuffix(@this, pattern);
 
     /// <summary>The lines of the text (<see cref="SplitLines"/>).</summary>

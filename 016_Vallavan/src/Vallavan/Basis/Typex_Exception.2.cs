@@ -4,6 +4,6 @@ namespace Vallavan.Basis;
 
 public static partial class Typex_Exception
 {
-    /// <summary><see cref="ContainsInTree"/> under its compiled name.</summary>
+    /// <summary><see cref="ContainsInTree"/> under a second name.</summary>
     public static bool HasInTree<T>(Exception a) where T : Exception => ContainsInTree<T>(a);
 }

@@ -4,13 +4,13 @@ namespace Vallavan.Basis;
 
 public static partial class Typex_ILogWriter
 {
-    /// <summary><see cref="WriteLine(ILogWriter, string)"/> under its compiled name.</summary>
+    /// <summary><see cref="WriteLine(ILogWriter, string)"/> under a second name.</summary>
     public static void AppendLine(ILogWriter @this, string line) => WriteLine(@this, line);
 
-    /// <summary><see cref="WriteLine(ILogWriter, LogInstr[])"/> under its compiled name.</summary>
+    /// <summary><see cref="WriteLine(ILogWriter, LogInstr[])"/> under a second name.</summary>
     public static void AppendLine(ILogWriter @this, params LogInstr[] instructions) => WriteLine(@this, instructions);
 
-    /// <summary><see cref="Indented"/> under its compiled name.</summary>
+    /// <summary><see cref="Indented"/> under a second name.</summary>
     public static void WithIndent(ILogWriter @this, FSharpFunc<Unit, Unit> handler) => Indented(@this, handler);
 
     /// <summary>One "id = value" line.</summary>

@@ -6,7 +6,7 @@ namespace Vallavan.Basis;
 
 public static partial class Typex_IO_Types
 {
-    /// <summary><see cref="OpenWriteTruncated"/> under its compiled name.</summary>
+    /// <summary><see cref="OpenWriteTruncated"/> under a second name.</summary>
     public static Stream OpenOverwrite(string path) => OpenWriteTruncated(path);
 
     /// <summary>Disposes the resource when there is one; errors are logged when a logger is given, else raised.</summary>
