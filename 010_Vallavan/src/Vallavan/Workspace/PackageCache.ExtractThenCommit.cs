@@ -12,7 +12,7 @@ namespace Vallavan.Workspace
     public static partial class PackageCache
     {
         // extractPackageStreamAsync is built from PackageCache.cs and its closures
-        // (PackageCache.17.cs); the version that stood here called a Package.extractPackageArchiveAsync
+        // (PackageCache.OpenArchive.cs); the version that stood here called a Package.extractPackageArchiveAsync
         // that exists nowhere.
 
         /// <summary>
