@@ -6,7 +6,7 @@ namespace ParserRuntime
     /// LalrTables builds the parse tables at start-up. "Name: symbols" opens a nonterminal's rules and
     /// "| symbols" adds one; T_ names are the tokens of Parser.token; %empty is an empty right-hand side;
     /// %family expands to one rule per token of the identifier family of that name
-    /// (f.l.Generated.KeywordsByIdentifierKind); %left/%right/%nonassoc lines give operator precedences,
+    /// (Vallavan.ALLexYacc.Generated.KeywordsByIdentifierKind); %left/%right/%nonassoc lines give operator precedences,
     /// lowest first, and %prec gives a rule the precedence of a name.
     /// </summary>
     internal static class ParserGrammar

@@ -19,7 +19,7 @@ namespace Vallavan.ALLexYacc
         [CompilationMapping(SourceConstructFlags.Value)]
         public static FSharpList<Tuple<string, string[]>> identifierFamilies
         {
-            get { return global::f.l.Generated.KeywordsByIdentifierKind; }
+            get { return global::Vallavan.ALLexYacc.Generated.KeywordsByIdentifierKind; }
         }
 
         /// <summary>
@@ -29,7 +29,7 @@ namespace Vallavan.ALLexYacc
         [CompilationMapping(SourceConstructFlags.Value)]
         public static FSharpList<Tuple<string, string>> symbolSpellings
         {
-            get { return global::f.l.Generated.PunctuationTokens; }
+            get { return global::Vallavan.ALLexYacc.Generated.PunctuationTokens; }
         }
     }
 }

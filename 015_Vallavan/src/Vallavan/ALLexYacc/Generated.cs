@@ -1,7 +1,7 @@
 using System;
 using Microsoft.FSharp.Collections;
 
-namespace f.l
+namespace Vallavan.ALLexYacc
 {
     /// <summary>
     /// Token tables for the parser, built once when the type is first used and only read
