@@ -10,7 +10,7 @@ internal static partial class DependencyGraphSequences
 {
     /// <summary>
     /// The inputs and the iteration state of the sources-of-a-target sequence whose state machine
-    /// is in DependencyGraphSequences.3.cs: the graph it belongs to (for its triple filter), the
+    /// is in DependencyGraphSequences.DependentIdSteps.cs: the graph it belongs to (for its triple filter), the
     /// target, the optional kind, the reverse map, the kind being walked and the requested kind,
     /// the three enumerators, the state and the current id.
     /// </summary>
