@@ -12,7 +12,7 @@ namespace Vallavan.Prism.BcService
     {
         /// <summary>
         /// The union cases of AuthorizeResponse and its structural equality; the tags, factories and
-        /// hash are in BcServiceClient.2.cs.
+        /// hash are in BcServiceClient.AuthorizeResponse.cs.
         /// </summary>
         public abstract partial class AuthorizeResponse
         {

@@ -8,7 +8,7 @@ namespace Vallavan.Prism.BcService
     public static partial class BcServiceClient
     {
         /// <summary>
-        /// The cases of StreamResponse; its tag and the first factories are in BcServiceClient.3.cs.
+        /// The cases of StreamResponse; its tag and the first factories are in BcServiceClient.MessageResponse.cs.
         /// </summary>
         internal abstract partial class StreamResponse
         {
