@@ -24,7 +24,7 @@ internal static partial class AsyncWorkflows
         }
     }
 
-    /// <summary><see cref="SaveTelemetryState"/> under its compiled name.</summary>
-    internal static void hbf(FeatureTelemetryCollector collector, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, DateTimeOffset started, FSharpRef<bool> tracked, FSharpRef<FSharpValueOption<ProcessEndMark>> ending, Unit unitVar) =>
+    /// <summary><see cref="SaveTelemetryState"/> under a second name.</summary>
+    internal static void SaveState(FeatureTelemetryCollector collector, ILogger logger, PendingTelemetry pending, UsageCounts counts, TelemetryStore store, DateTimeOffset started, FSharpRef<bool> tracked, FSharpRef<FSharpValueOption<ProcessEndMark>> ending, Unit unitVar) =>
         SaveTelemetryState(collector, logger, pending, counts, store, started, tracked, ending, unitVar);
 }

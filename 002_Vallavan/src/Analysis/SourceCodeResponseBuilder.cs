@@ -71,7 +71,7 @@ namespace Analysis
         /// lookup's message; a found declaration is windowed by startFromLine/maxLines, with metadata
         /// (offset in file, compilation unit) when asked for and the parent path when asked for.
         /// </summary>
-        internal static McpData.Result<GetSourceCodeMcpData.Response> gri(GetSourceCodeTool tool, GetSourceCodeMcpData.Request request, PrismPath path, bool includeMetadata, FSharpResult<SourceQueryResult, string> v)
+        internal static McpData.Result<GetSourceCodeMcpData.Response> responseFor(GetSourceCodeTool tool, GetSourceCodeMcpData.Request request, PrismPath path, bool includeMetadata, FSharpResult<SourceQueryResult, string> v)
         {
             if (v.IsError)
                 return McpErrorModule.failureWith<GetSourceCodeMcpData.Response>(v.ErrorValue, McpError.DeclarationNotFound);

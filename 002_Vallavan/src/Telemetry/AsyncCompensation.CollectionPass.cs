@@ -569,19 +569,19 @@ namespace Telemetry
             }
 
             /// <summary>
-            /// End of a pass. For a final pass the exit mark is set before hbf runs, the store is
-            /// closed only after hbf has used it, and the reply always goes out last.
+            /// End of a pass. For a final pass the exit mark is set before SaveState runs, the store is
+            /// closed only after SaveState has used it, and the reply always goes out last.
             /// </summary>
             public override Unit Invoke(Unit unitVar)
             {
                 if (final)
                 {
-                    // The Exit mark must be in the ending cell before hbf gets it, since hbf takes
+                    // The Exit mark must be in the ending cell before SaveState gets it, since SaveState takes
                     // this cell as an argument.
                     ending.contents = FSharpValueOption<ProcessEndMark>.NewValueSome(ProcessEndMark.Exit);
                 }
 
-                AsyncWorkflows.hbf(@this, logger, pending, counts, store, started, tracked, ending, null);
+                AsyncWorkflows.SaveState(@this, logger, pending, counts, store, started, tracked, ending, null);
                 if (final)
                 {
                     // The store is closed only on the final pass; a non-final pass keeps it open

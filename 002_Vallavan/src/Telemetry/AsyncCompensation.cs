@@ -124,7 +124,7 @@ internal static partial class AsyncCompensation {
       System.IDisposable value_2 = System.ObservableExtensions.Subscribe<System.Exception>(Microsoft.FSharp.Core.CompilerServices.RuntimeHelpers.CreateEvent<Microsoft.FSharp.Control.FSharpHandler<System.Exception>, System.Exception>(new AsyncCompensation.AddErrorHandler(inbox), new AsyncCompensation.RemoveErrorHandler(inbox), AsyncCompensation.ErrorHandlerFactory.Instance), new AsyncCompensation.ErrorLogger(logger).Invoke);
       // Using disposes the error subscription however the body ends, including on exception or
       // cancellation.
-      return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Using<System.IDisposable, Microsoft.FSharp.Core.Unit>(value_2, new AsyncCompensation.bva(this.@this, logger, inbox));
+      return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Using<System.IDisposable, Microsoft.FSharp.Core.Unit>(value_2, new AsyncCompensation.CollectorAgentBody(this.@this, logger, inbox));
     }
   }
   [Serializable]

@@ -412,7 +412,7 @@ namespace Telemetry
       {
         // The text read, the request, the compilation unit and the source info are all passed on
         // to build the final result. Whatever is returned becomes the task's result as it is.
-        return new ObjectToSourceStateMachines.ConvertedResultSetter(global::Analysis.bit.gsk(this.@this, this.request, this.compilationUnit, this.sourceInfo, v)).Invoke;
+        return new ObjectToSourceStateMachines.ConvertedResultSetter(global::Analysis.ObjectToSourceResponseBuilder.responseFor(this.@this, this.request, this.compilationUnit, this.sourceInfo, v)).Invoke;
       }
     }
 

@@ -340,10 +340,10 @@ namespace Telemetry
 
             public override global::Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>>, global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>> Invoke(Microsoft.FSharp.Core.FSharpResult<Vallavan.Services.WorkspaceQuery.SourceQueryResult, string> v)
             {
-                // Both Ok and Error outcomes of the lookup are passed to gri. That function alone
+                // Both Ok and Error outcomes of the lookup are passed to responseFor. That function alone
                 // decides how a lookup failure string appears in the response.
-                global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response> value = global::Analysis.SourceCodeResponseBuilder.gri(Tool, request, path, includeMetadata, v);
-                // Whatever gri returns, success or failure, is stored as the final result. It is
+                global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response> value = global::Analysis.SourceCodeResponseBuilder.responseFor(Tool, request, path, includeMetadata, v);
+                // Whatever responseFor returns, success or failure, is stored as the final result. It is
                 // not rethrown.
                 return new Microsoft.FSharp.Core.CompilerServices.ResumableCode<global::IcedTasks.CancellableTaskBase.CancellableTaskBaseStateMachineData<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>, global::System.Runtime.CompilerServices.AsyncTaskMethodBuilder<global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>>, global::Vallavan.Services.ModelContextProtocol.Data.McpData.Result<global::Vallavan.Services.ModelContextProtocol.Tools.GetSourceCodeMcpData.Response>>(new global::Telemetry.SourceCodeTaskHelpers.SuccessResultState(value).Invoke);
             }

@@ -371,7 +371,7 @@ namespace Vallavan.Services.WorkspaceQuery
             /// the base symbol has that dependency in the graph. Otherwise the result is None, so
             /// Choose drops it.
             /// </summary>
-            public override FSharpOption<OutlineTree> Invoke(DatabaseTriggerEvent ev) { ObjectDependencyKind kind = ObjectDependencyUtils.databaseTriggerEventOptionToObjectDependencyType(FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(ev)); if (OutlineQuery.jlu(baseSym, graph, kind)) { return FSharpOption<OutlineTree>.Some(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewDatabaseTrigger(ev), null, null))); } else { return null; } }
+            public override FSharpOption<OutlineTree> Invoke(DatabaseTriggerEvent ev) { ObjectDependencyKind kind = ObjectDependencyUtils.databaseTriggerEventOptionToObjectDependencyType(FSharpValueOption<DatabaseTriggerEvent>.NewValueSome(ev)); if (OutlineQuery.hasSubscribers(baseSym, graph, kind)) { return FSharpOption<OutlineTree>.Some(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewDatabaseTrigger(ev), null, null))); } else { return null; } }
         }
 
         [System.Serializable]

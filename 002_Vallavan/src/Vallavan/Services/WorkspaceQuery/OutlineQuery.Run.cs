@@ -221,7 +221,7 @@ namespace Vallavan.Services.WorkspaceQuery {
               // When a group's own name doesn't match, its children are searched instead, and the
               // factory rebuilds the group with the same name, kind and source around whatever the
               // search returns.
-              fSharpOption = jkn<OutlineTree>(anchor, triggers, controlGroup._children, new ControlGroupFactory(item6, item5, item7));
+              fSharpOption = tryHostTriggersIn<OutlineTree>(anchor, triggers, controlGroup._children, new ControlGroupFactory(item6, item5, item7));
               break;
             }
             fSharpOption = global::Microsoft.FSharp.Core.FSharpOption<OutlineTree>.Some(OutlineTree.NewControlGroup(item5, item7, global::Microsoft.FSharp.Core.Operators.op_Append(controlGroup._children, triggers), item6));
@@ -238,7 +238,7 @@ namespace Vallavan.Services.WorkspaceQuery {
             if (item8.IsLeaf && global::System.StringComparer.OrdinalIgnoreCase.Equals(item2, anchor)) {
               fSharpOption = global::Microsoft.FSharp.Core.FSharpOption<OutlineTree>.Some(OutlineTree.NewAction(item2, ActionShape.Leaf, global::Microsoft.FSharp.Core.Operators.op_Append(item12, triggers), item6));
             } else {
-              fSharpOption = jkn<OutlineTree>(anchor, triggers, item12, new ActionFactory(item8, item6, item2));
+              fSharpOption = tryHostTriggersIn<OutlineTree>(anchor, triggers, item12, new ActionFactory(item8, item6, item2));
             }
             break;
           }
@@ -247,7 +247,7 @@ namespace Vallavan.Services.WorkspaceQuery {
             global::Microsoft.FSharp.Core.FSharpOption<string> item13 = dataItem._tableName;
             global::Microsoft.FSharp.Core.FSharpOption<int> item6 = dataItem._source;
             if (!global::System.StringComparer.OrdinalIgnoreCase.Equals(item5, anchor)) {
-              fSharpOption = jkn<OutlineTree>(anchor, triggers, dataItem._children, new DataItemFactory(item13, item6, item5));
+              fSharpOption = tryHostTriggersIn<OutlineTree>(anchor, triggers, dataItem._children, new DataItemFactory(item13, item6, item5));
               break;
             }
             fSharpOption = global::Microsoft.FSharp.Core.FSharpOption<OutlineTree>.Some(OutlineTree.NewDataItem(item5, item13, global::Microsoft.FSharp.Core.Operators.op_Append(dataItem._children, triggers), item6));
@@ -256,10 +256,10 @@ namespace Vallavan.Services.WorkspaceQuery {
           case OutlineTree.Section section:
             // Sections and change sections never match by name themselves; they are only searched
             // through, and the factory rebuilds them with their kind, verb and anchor unchanged.
-            fSharpOption = jkn<OutlineTree>(anchor, triggers, section._children, new SectionFactory(section._kind));
+            fSharpOption = tryHostTriggersIn<OutlineTree>(anchor, triggers, section._children, new SectionFactory(section._kind));
             break;
           case OutlineTree.ChangeSection changeSection:
-            fSharpOption = jkn<OutlineTree>(anchor, triggers, changeSection._children, new ChangeSectionFactory(changeSection._verb, changeSection._source, changeSection._anchor));
+            fSharpOption = tryHostTriggersIn<OutlineTree>(anchor, triggers, changeSection._children, new ChangeSectionFactory(changeSection._verb, changeSection._source, changeSection._anchor));
             break;
           default:
             fSharpOption = global::Microsoft.FSharp.Core.FSharpOption<OutlineTree>.None;
@@ -312,7 +312,7 @@ namespace Vallavan.Services.WorkspaceQuery {
 
     /// <summary>
     /// Builds the table outline in a fixed order: fields, keys, triggers, field groups, the
-    /// object-level part from jkt, procedures and events. The input mods are returned unchanged.
+    /// object-level part from globalVarsSection, procedures and events. The input mods are returned unchanged.
     /// This throws an invalid cast exception if obj is not a table.
     /// </summary>
     internal static global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildTableObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
@@ -335,17 +335,17 @@ namespace Vallavan.Services.WorkspaceQuery {
       if (item8 != null) {
         FieldGroups value = item8.Value;
         FieldGroup item13 = value.Item.Item1;
-        item12 = jks(SectionKind.FieldGroups, walkFieldGroups(item13, src));
+        item12 = sectionOrEmpty(SectionKind.FieldGroups, walkFieldGroups(item13, src));
       } else {
         item12 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item14 = item12;
-      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Fields, global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>, OutlineTree>(FieldTreeMapper.Instance, walkFields(item7, src, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>>.Empty))), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineKeyInfo>(SectionKind.Keys, walkKeys(item6, src, global::Microsoft.FSharp.Collections.FSharpList<OutlineKeyInfo>.Empty), KeyNode.Instance), global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item5, src)), global::Microsoft.FSharp.Core.Operators.op_Append(item14, global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item10, ProcedureLeaf.Instance), jks(SectionKind.Events, item11))))))), noMods);
+      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(sectionOrEmpty(SectionKind.Fields, global::Microsoft.FSharp.Collections.ListModule.Map<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>, OutlineTree>(FieldTreeMapper.Instance, walkFields(item7, src, global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<OutlineFieldInfo, global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>>>.Empty))), global::Microsoft.FSharp.Core.Operators.op_Append(sectionOfMapped<OutlineKeyInfo>(SectionKind.Keys, walkKeys(item6, src, global::Microsoft.FSharp.Collections.FSharpList<OutlineKeyInfo>.Empty), KeyNode.Instance), global::Microsoft.FSharp.Core.Operators.op_Append(sectionOrEmpty(SectionKind.Triggers, walkTriggers(item5, src)), global::Microsoft.FSharp.Core.Operators.op_Append(item14, global::Microsoft.FSharp.Core.Operators.op_Append(globalVarsSection(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(sectionOfMapped<OutlineProcInfo>(SectionKind.Procedures, item10, ProcedureLeaf.Instance), sectionOrEmpty(SectionKind.Events, item11))))))), noMods);
     }
 
     /// <summary>
     /// Builds the page outline in a fixed order: layout, actions, views, analysis views, triggers,
-    /// the object-level part from jkt, procedures and events. Each optional block that is absent
+    /// the object-level part from globalVarsSection, procedures and events. Each optional block that is absent
     /// adds no section. This throws an invalid cast exception if obj is not a page.
     /// </summary>
     internal static global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods> BuildPageObjectOutline(AlObject obj, Microsoft.FSharp.Core.FSharpOption<int> src, ObjectMods noMods, global::Microsoft.FSharp.Core.Unit unitVar) {
@@ -364,7 +364,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       if (item5 != null) {
         Vallavan.Syntax.PageLayout value = item5.Value;
         PageControlArea item12 = value.Item.Item1;
-        item11 = jks(SectionKind.Layout, walkPageControlArea(item12, src));
+        item11 = sectionOrEmpty(SectionKind.Layout, walkPageControlArea(item12, src));
       } else {
         item11 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
@@ -373,7 +373,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       if (item8 != null) {
         Vallavan.Syntax.PageActions value2 = item8.Value;
         PageActionArea item15 = value2.Item.Item1;
-        item14 = jks(SectionKind.Actions, walkPageActionAreas(item15, src));
+        item14 = sectionOrEmpty(SectionKind.Actions, walkPageActionAreas(item15, src));
       } else {
         item14 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
@@ -382,7 +382,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       if (item3 != null) {
         Vallavan.Syntax.PageViews value3 = item3.Value;
         global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<Identifier, Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, ImmutableArray<Position>>> item18 = value3.Item;
-        item17 = jks(SectionKind.Views, walkPageViews(item18, src));
+        item17 = sectionOrEmpty(SectionKind.Views, walkPageViews(item18, src));
       } else {
         item17 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
@@ -392,14 +392,14 @@ namespace Vallavan.Services.WorkspaceQuery {
         Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.AnalysisViews> value4 = item7;
         Vallavan.Syntax.AnalysisViews value5 = value4.Value;
         global::Microsoft.FSharp.Collections.FSharpList<AnalysisView> item21 = value5.Item;
-        item20 = jks(SectionKind.AnalysisViews, walkAnalysisViews(item21, src));
+        item20 = sectionOrEmpty(SectionKind.AnalysisViews, walkAnalysisViews(item21, src));
       } else {
         item20 = global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>.Empty;
       }
       global::Microsoft.FSharp.Collections.FSharpList<OutlineTree> item22 = item20;
       // Procedures on a page use ProcedurePageMapper, while tables use ProcedureLeaf, so procedure
       // nodes may have a different shape between the two kinds of object.
-      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(item13, global::Microsoft.FSharp.Core.Operators.op_Append(item16, global::Microsoft.FSharp.Core.Operators.op_Append(item19, global::Microsoft.FSharp.Core.Operators.op_Append(item22, global::Microsoft.FSharp.Core.Operators.op_Append(jks(SectionKind.Triggers, walkTriggers(item4, src)), global::Microsoft.FSharp.Core.Operators.op_Append(jkt(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(jkr<OutlineProcInfo>(SectionKind.Procedures, item9, ProcedurePageMapper.Instance), jks(SectionKind.Events, item10)))))))), noMods);
+      return new global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<OutlineTree>, ObjectMods>(global::Microsoft.FSharp.Core.Operators.op_Append(item13, global::Microsoft.FSharp.Core.Operators.op_Append(item16, global::Microsoft.FSharp.Core.Operators.op_Append(item19, global::Microsoft.FSharp.Core.Operators.op_Append(item22, global::Microsoft.FSharp.Core.Operators.op_Append(sectionOrEmpty(SectionKind.Triggers, walkTriggers(item4, src)), global::Microsoft.FSharp.Core.Operators.op_Append(globalVarsSection(obj, null), global::Microsoft.FSharp.Core.Operators.op_Append(sectionOfMapped<OutlineProcInfo>(SectionKind.Procedures, item9, ProcedurePageMapper.Instance), sectionOrEmpty(SectionKind.Events, item10)))))))), noMods);
     }
   }
 }

@@ -33,7 +33,7 @@ public static partial class OutlineQuery
             // The event is wrapped in a value option because the conversion takes an optional
             // event; here it is always present.
             ObjectDependencyKind dk = ObjectDependencyUtils.pageTriggerEventOptionToObjectDependencyType(FSharpValueOption<PageTriggerEvent>.NewValueSome(ev));
-            if (OutlineQuery.jlu(baseSym, graph, dk))
+            if (OutlineQuery.hasSubscribers(baseSym, graph, dk))
             {
                 return Some(OutlineTree.NewTriggerEvent(new OutlineTriggerEventInfo(OutlineTriggerEventKind.NewPageTrigger(ev), null, null)));
             }

@@ -17,25 +17,25 @@ namespace Vallavan.Services.WorkspaceQuery;
 public static partial class OutlineQuery
 {
     /// <summary>One section of the given kind, or nothing when it would be empty.</summary>
-    internal static FSharpList<OutlineTree> jks(SectionKind kind, FSharpList<OutlineTree> children) =>
+    internal static FSharpList<OutlineTree> sectionOrEmpty(SectionKind kind, FSharpList<OutlineTree> children) =>
         children.IsEmpty ? FSharpList<OutlineTree>.Empty : FSharpList<OutlineTree>.Cons(OutlineTree.NewSection(kind, children), FSharpList<OutlineTree>.Empty);
 
-    internal static FSharpList<OutlineTree> treeSection(SectionKind kind, FSharpList<OutlineTree> children) => jks(kind, children);
+    internal static FSharpList<OutlineTree> treeSection(SectionKind kind, FSharpList<OutlineTree> children) => sectionOrEmpty(kind, children);
 
-    internal static FSharpList<OutlineTree> MakeSection(SectionKind kind, FSharpList<OutlineTree> children) => jks(kind, children);
+    internal static FSharpList<OutlineTree> MakeSection(SectionKind kind, FSharpList<OutlineTree> children) => sectionOrEmpty(kind, children);
 
     /// <summary>A section whose children are the items mapped to nodes.</summary>
-    internal static FSharpList<OutlineTree> jkr<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => jks(kind, ListModule.Map(toNode, items));
+    internal static FSharpList<OutlineTree> sectionOfMapped<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => sectionOrEmpty(kind, ListModule.Map(toNode, items));
 
-    internal static FSharpList<OutlineTree> mappedSection<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => jkr(kind, items, toNode);
+    internal static FSharpList<OutlineTree> mappedSection<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => sectionOfMapped(kind, items, toNode);
 
-    internal static FSharpList<OutlineTree> MakeProcedureSection<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => jkr(kind, items, toNode);
+    internal static FSharpList<OutlineTree> MakeProcedureSection<T>(SectionKind kind, FSharpList<T> items, FSharpFunc<T, OutlineTree> toNode) => sectionOfMapped(kind, items, toNode);
 
     /// <summary>
     /// The object-level part: the object's global variables (name and type) as one node, or
     /// nothing when it declares none.
     /// </summary>
-    internal static FSharpList<OutlineTree> jkt(AlObject obj, Unit unitVar)
+    internal static FSharpList<OutlineTree> globalVarsSection(AlObject obj, Unit unitVar)
     {
         var globals = Vallavan.Syntax.Extensions.GetVariableDeclarations(obj)
             .Where(static v => v.Scope.IsGlobal)
@@ -46,7 +46,7 @@ public static partial class OutlineQuery
             : FSharpList<OutlineTree>.Cons(OutlineTree.NewGlobalVars(ListModule.OfSeq(globals)), FSharpList<OutlineTree>.Empty);
     }
 
-    internal static FSharpList<OutlineTree> objectSection(AlObject obj, Unit unitVar) => jkt(obj, unitVar);
+    internal static FSharpList<OutlineTree> objectSection(AlObject obj, Unit unitVar) => globalVarsSection(obj, unitVar);
 
     /// <summary>A field with triggers becomes a block holding them; without, a plain field.</summary>
     internal static OutlineTree fieldNode(OutlineFieldInfo field, FSharpList<OutlineTree> triggers) =>
@@ -56,7 +56,7 @@ public static partial class OutlineQuery
     /// Searches children for the anchor and hosts the triggers there; the factory rebuilds the
     /// container around the changed children. None when the anchor is not among them.
     /// </summary>
-    internal static FSharpOption<T> jkn<T>(string anchor, FSharpList<OutlineTree> triggers, FSharpList<OutlineTree> children, FSharpFunc<FSharpList<OutlineTree>, T> rebuild)
+    internal static FSharpOption<T> tryHostTriggersIn<T>(string anchor, FSharpList<OutlineTree> triggers, FSharpList<OutlineTree> children, FSharpFunc<FSharpList<OutlineTree>, T> rebuild)
     {
         var found = FindAnchoredOutline(anchor, triggers, FSharpList<OutlineTree>.Empty, children);
         return found is null ? null : FSharpOption<T>.Some(rebuild.Invoke(found.Value));
@@ -113,7 +113,7 @@ public static partial class OutlineQuery
     }
 
     /// <summary>True when some object subscribes to this dependency kind of baseSym.</summary>
-    internal static bool jlu(int baseSym, ObjectDependencyGraph graph, ObjectDependencyKind kind) =>
+    internal static bool hasSubscribers(int baseSym, ObjectDependencyGraph graph, ObjectDependencyKind kind) =>
         graph.UsagesAsSymbols(ObjectGraphNode.NewSymbolic(baseSym), FSharpOption<ObjectDependencyKind>.Some(kind)).Any();
 
     /// <summary>A node moved by an extension is marked with the move (when the extension is known).</summary>

@@ -154,7 +154,7 @@ namespace Vallavan.Services.WorkspaceQuery
                 PaletteFlag flag = new(PaletteFlagId.Sealed, "sealed", "Extensible = false: the object cannot be extended", false);
                 c.Add(flag);
             }
-            if (jqx(enumOf, "Access", "Internal"))
+            if (enumPropertyIs(enumOf, "Access", "Internal"))
             {
                 PaletteFlag flag = new(PaletteFlagId.Internal, "internal", "Access = Internal: not accessible outside its app", false);
                 c.Add(flag);
@@ -178,7 +178,7 @@ namespace Vallavan.Services.WorkspaceQuery
                     c.Add(flag);
                 }
             }
-            if (jqx(enumOf, "QueryType", "API"))
+            if (enumPropertyIs(enumOf, "QueryType", "API"))
             {
                 PaletteFlag flag = new(PaletteFlagId.Api, "api", "QueryType = API: the query is an API endpoint", false);
                 c.Add(flag);

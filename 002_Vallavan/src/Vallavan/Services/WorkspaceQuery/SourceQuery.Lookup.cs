@@ -12,14 +12,14 @@ using Vallavan.Workspace;
 namespace Vallavan.Services.WorkspaceQuery {
     public static partial class SourceQuery {
         /// <summary>A declaration whose object the index does not know has no source to read.</summary>
-        internal static ObjectSymbolIndexNode jie(DeclarationReference declRef, Unit unitVar0) =>
+        internal static ObjectSymbolIndexNode throwNoIndexedObject(DeclarationReference declRef, Unit unitVar0) =>
             throw new InvalidOperationException("The declaration " + declRef + " belongs to no indexed object, so it has no source.");
 
         /// <summary>
         /// The result of a read: the declaration's text and its range in the file, the module, and,
         /// when metadata is asked for, the file offset and the compilation unit that holds the object.
         /// </summary>
-        internal static SourceQueryResult jig(WorkspaceSymbolIndex symbols, bool includeMetadata, int objectSymbol, SourceFileInfo sourceInfo, string source, (int, int) range) =>
+        internal static SourceQueryResult sourceReadResult(WorkspaceSymbolIndex symbols, bool includeMetadata, int objectSymbol, SourceFileInfo sourceInfo, string source, (int, int) range) =>
             new SourceQueryResult(
                 source,
                 includeMetadata ? FSharpOption<int>.Some(sourceInfo.Offset) : null,

@@ -49,9 +49,9 @@ namespace Vallavan.Services.WorkspaceQuery {
             // When the lookup succeeded, the node comes straight from symbols.Object for that id.
             if (valueOption.Tag == 1) return valueOption.Value;
             else {
-                // When there is no object symbol, the result is whatever jie returns for this
+                // When there is no object symbol, the result is whatever throwNoIndexedObject returns for this
                 // reference, and that value is returned as the node.
-                return SourceQuery.jie(declRef, null);
+                return SourceQuery.throwNoIndexedObject(declRef, null);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Vallavan.Services.WorkspaceQuery {
                 }
                 (int, int) range = new (0, length);
                 FSharpResult<SourceQueryResult, string> value = FSharpResult<SourceQueryResult, string>.NewOk(
-                    SourceQuery.jig(symbols, includeMetadata, objectNode.Symbol, sourceInfo, source, range)
+                    SourceQuery.sourceReadResult(symbols, includeMetadata, objectNode.Symbol, sourceInfo, source, range)
                 );
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpResult<SourceQueryResult, string>>(
                     new SourceQuery.ReadyResultE(value)
@@ -369,7 +369,7 @@ namespace Vallavan.Services.WorkspaceQuery {
                 }
                 (int, int) range = new (0, length);
                 FSharpResult<SourceQueryResult, string> value = FSharpResult<SourceQueryResult, string>.NewOk(
-                    SourceQuery.jig(symbols, includeMetadata, ObjectSymbol, sourceInfo, source, range)
+                    SourceQuery.sourceReadResult(symbols, includeMetadata, ObjectSymbol, sourceInfo, source, range)
                 );
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpResult<SourceQueryResult, string>>(
                     new SourceQuery.ReadyResultF(value)
@@ -597,7 +597,7 @@ namespace Vallavan.Services.WorkspaceQuery {
                 // that case.
                 string item = fullSource.Substring(range1, range - range1);
                 FSharpResult<SourceQueryResult, string> valuex = FSharpResult<SourceQueryResult, string>.NewOk(
-                    SourceQuery.jig(symbols, includeMetadata, objectNode.Symbol, sourceInfo, item, this.range)
+                    SourceQuery.sourceReadResult(symbols, includeMetadata, objectNode.Symbol, sourceInfo, item, this.range)
                 );
                 return Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<FSharpResult<SourceQueryResult, string>>(
                     new SourceQuery.ReadyResultK(valuex)

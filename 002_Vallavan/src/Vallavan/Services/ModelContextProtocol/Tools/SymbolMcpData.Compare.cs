@@ -9,7 +9,7 @@ public static partial class SymbolMcpData
     /// The rest of the Request ordering after queryRegex: a positive queryRegex comparison stands;
     /// on a tie the fields follow in declaration order, each through <paramref name="comp"/>.
     /// </summary>
-    internal static int ggn(IComparer comp, Request @this, Request other, int result, Unit unitVar)
+    internal static int CompareFieldsAfterQueryWith(IComparer comp, Request @this, Request other, int result, Unit unitVar)
     {
         if (result != 0) return result;
         object[] mine = RequestFieldsAfterQuery(@this), theirs = RequestFieldsAfterQuery(other);
@@ -19,11 +19,11 @@ public static partial class SymbolMcpData
     }
 
     /// <summary>The rest of the Request ordering, with the generic comparer.</summary>
-    internal static int ggl(Request @this, Request other, int result, Unit unitVar) =>
-        ggn(LanguagePrimitives.GenericComparer, @this, other, result, unitVar);
+    internal static int CompareFieldsAfterQuery(Request @this, Request other, int result, Unit unitVar) =>
+        CompareFieldsAfterQueryWith(LanguagePrimitives.GenericComparer, @this, other, result, unitVar);
 
     /// <summary>Equality of the fields after queryRegex and kinds, through <paramref name="comp"/>.</summary>
-    internal static bool ggp(Request @this, Request other, IEqualityComparer comp, Unit unitVar)
+    internal static bool FieldsAfterKindsEqualWith(Request @this, Request other, IEqualityComparer comp, Unit unitVar)
     {
         object[] mine = RequestFieldsAfterQuery(@this), theirs = RequestFieldsAfterQuery(other);
         for (int i = 1; i < mine.Length; i++)
@@ -32,10 +32,10 @@ public static partial class SymbolMcpData
     }
 
     /// <summary>Equality of every Request field, with F# equivalence-relation semantics.</summary>
-    internal static bool ggq(Request @this, Request other, Unit unitVar) =>
+    internal static bool RequestEqualsER(Request @this, Request other, Unit unitVar) =>
         LanguagePrimitives.GenericEqualityER(@this.queryRegex, other.queryRegex)
         && LanguagePrimitives.GenericEqualityER(@this.kinds, other.kinds)
-        && ggp(@this, other, LanguagePrimitives.GenericEqualityERComparer, unitVar);
+        && FieldsAfterKindsEqualWith(@this, other, LanguagePrimitives.GenericEqualityERComparer, unitVar);
 
     /// <summary>The Request fields after queryRegex, in declaration order (kinds first).</summary>
     static object[] RequestFieldsAfterQuery(Request r) =>

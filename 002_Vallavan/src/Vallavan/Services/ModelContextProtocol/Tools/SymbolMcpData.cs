@@ -325,7 +325,7 @@ public static partial class SymbolMcpData
                     return result;
                 }
 
-                return ggl(this, obj, result, null);
+                return CompareFieldsAfterQuery(this, obj, result, null);
             }
 
             return 1;
@@ -352,7 +352,7 @@ public static partial class SymbolMcpData
                     return result;
                 }
 
-                return ggn(comp, this, other, result, null);
+                return CompareFieldsAfterQueryWith(comp, this, other, result, null);
             }
 
             return 1;
@@ -378,7 +378,7 @@ public static partial class SymbolMcpData
             obj != null
             && LanguagePrimitives.GenericEqualityWithComparer(comp, queryRegex, obj.queryRegex)
             && LanguagePrimitives.GenericEqualityWithComparer(comp, kinds, obj.kinds)
-            && ggp(this, obj, comp, null);
+            && FieldsAfterKindsEqualWith(this, obj, comp, null);
 
         /// <summary>
         /// Any non-Request argument, including null, is unequal.
@@ -387,7 +387,7 @@ public static partial class SymbolMcpData
             obj is Request other && Equals(other, comp);
 
         public bool Equals(Request? obj) =>
-            obj != null && ggq(this, obj, null);
+            obj != null && RequestEqualsER(this, obj, null);
 
         public override bool Equals(object? obj) =>
             obj is Request other && Equals(other);

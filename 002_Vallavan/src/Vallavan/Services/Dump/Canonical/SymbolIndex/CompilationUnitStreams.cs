@@ -258,7 +258,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                                         {
                                             // Ties on all three keys are settled by comparing the
                                             // count fields.
-                                            return CompilationUnitStreams.hye(this, obj, null);
+                                            return CompilationUnitStreams.compareUnitInfoTail(this, obj, null);
                                         }
                                     }
                                 }
@@ -331,7 +331,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                                         }
                                         else
                                         {
-                                            return CompilationUnitStreams.hyf(this, compilationUnitInfoRecord, null);
+                                            return CompilationUnitStreams.compareUnitInfoTailWith(this, compilationUnitInfoRecord, null);
                                         }
                                     }
                                 }
@@ -1934,7 +1934,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                                     {
                                         // Ties up to kind are settled by comparing the remaining
                                         // fields.
-                                        return CompilationUnitStreams.hyo(this, obj, num3, null);
+                                        return CompilationUnitStreams.compareDirectiveTail(this, obj, num3, null);
                                     }
                                 }
                             }
@@ -2002,7 +2002,7 @@ namespace Vallavan.Services.Dump.Canonical.SymbolIndex
                                     }
                                     else
                                     {
-                                        return CompilationUnitStreams.hyp(this, compilationUnitCompilerDirectiveRecord, num3, null);
+                                        return CompilationUnitStreams.compareDirectiveTailWith(this, compilationUnitCompilerDirectiveRecord, num3, null);
                                     }
                                 }
                             }

@@ -168,20 +168,20 @@ public static partial class CompilationUnitStreams
         StreamWriter.writeSymbolIndexStream(ctx.dumpRoot, streamName, sortKeyFieldNames, RecordContracts.OrderingSemantics.Set, rows);
 
     // The tail of the record orders once the three keys tie: the four counts in field order.
-    internal static int hye(CompilationUnitInfoRecord a, CompilationUnitInfoRecord b, System.Collections.IComparer comp) =>
+    internal static int compareUnitInfoTail(CompilationUnitInfoRecord a, CompilationUnitInfoRecord b, System.Collections.IComparer comp) =>
         firstNonZero(a.alObjectCount.CompareTo(b.alObjectCount), a.usingsCount.CompareTo(b.usingsCount),
             a.compilerDirectivesCount.CompareTo(b.compilerDirectivesCount), a.skippedCodeCount.CompareTo(b.skippedCodeCount));
 
-    internal static int hyf(CompilationUnitInfoRecord a, CompilationUnitInfoRecord b, System.Collections.IComparer comp) => hye(a, b, comp);
+    internal static int compareUnitInfoTailWith(CompilationUnitInfoRecord a, CompilationUnitInfoRecord b, System.Collections.IComparer comp) => compareUnitInfoTail(a, b, comp);
 
     // kindOrder is the comparison of the kinds (never below zero here); the flags and offsets
     // settle a tie.
-    internal static int hyo(CuCompilerDirectiveRecord a, CuCompilerDirectiveRecord b, int kindOrder, System.Collections.IComparer comp) =>
+    internal static int compareDirectiveTail(CuCompilerDirectiveRecord a, CuCompilerDirectiveRecord b, int kindOrder, System.Collections.IComparer comp) =>
         kindOrder != 0 ? kindOrder : firstNonZero(a.hasPreprocessorSymbol.CompareTo(b.hasPreprocessorSymbol),
             a.relatesToConditionalCompilation.CompareTo(b.relatesToConditionalCompilation),
             a.startOffset.CompareTo(b.startOffset), a.endOffset.CompareTo(b.endOffset));
 
-    internal static int hyp(CuCompilerDirectiveRecord a, CuCompilerDirectiveRecord b, int kindOrder, System.Collections.IComparer comp) => hyo(a, b, kindOrder, comp);
+    internal static int compareDirectiveTailWith(CuCompilerDirectiveRecord a, CuCompilerDirectiveRecord b, int kindOrder, System.Collections.IComparer comp) => compareDirectiveTail(a, b, kindOrder, comp);
 
     static int firstNonZero(params int[] orders)
     {

@@ -14,13 +14,13 @@ internal static partial class AsyncCompensation
     /// collector is disposed. Leftovers of earlier runs are due at the first collection.
     /// </summary>
     [Serializable]
-    internal sealed class bva : FSharpFunc<IDisposable, FSharpAsync<Unit>>
+    internal sealed class CollectorAgentBody : FSharpFunc<IDisposable, FSharpAsync<Unit>>
     {
         public FeatureTelemetryCollector @this;
         public ILogger logger;
         public FSharpMailboxProcessor<FeatureTelemetryCollectorMessage> inbox;
 
-        internal bva(FeatureTelemetryCollector @this, ILogger logger, FSharpMailboxProcessor<FeatureTelemetryCollectorMessage> inbox)
+        internal CollectorAgentBody(FeatureTelemetryCollector @this, ILogger logger, FSharpMailboxProcessor<FeatureTelemetryCollectorMessage> inbox)
         {
             this.@this = @this;
             this.logger = logger;

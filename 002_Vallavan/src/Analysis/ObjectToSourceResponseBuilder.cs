@@ -7,7 +7,7 @@ using Vallavan.Workspace;
 namespace Analysis
 {
     [CompilationMapping(SourceConstructFlags.Module)]
-    internal static class bit
+    internal static class ObjectToSourceResponseBuilder
     {
         /// <summary>
         /// The answer of object_to_source: the object's text (the slice of the file that starts at
@@ -15,7 +15,7 @@ namespace Analysis
         /// in the file and the compilation unit's metadata unless the request turns metadata off. A
         /// call that names a window gets the usings list only when it asks for metadata explicitly.
         /// </summary>
-        internal static McpData.Result<ObjectToSourceMcpData.Response> gsk(ObjectToSourceTool @this, ObjectToSourceMcpData.Request request, CompilationUnitInfo compilationUnit, SourceFileInfo sourceInfo, string objectText)
+        internal static McpData.Result<ObjectToSourceMcpData.Response> responseFor(ObjectToSourceTool @this, ObjectToSourceMcpData.Request request, CompilationUnitInfo compilationUnit, SourceFileInfo sourceInfo, string objectText)
         {
             int start = sourceInfo.Offset;
             var (text, total, returned, from) = SourceCodeResponseBuilder.window(objectText, request.StartFromLine, request.MaxLines, ObjectToSourceMcpData.DefaultMaxLines);
