@@ -8,6 +8,6 @@ namespace Comparisons;
 internal static class MemoryDirectoryLoader
 {
     /// <summary>The directory at the path, loaded when the async runs.</summary>
-    internal static FSharpAsync<MemoryDirectory> qi(IFileProvider provider, FilePath path) =>
+    internal static FSharpAsync<MemoryDirectory> LoadDirectoryAsync(IFileProvider provider, FilePath path) =>
         ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new FileQueries.AsyncClosureHost.LoadDirectoryAsyncFunc(provider, path));
 }

@@ -360,10 +360,10 @@ namespace FileQueries {
       }
       public override global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit> Invoke(global::Vallavan.FileSystem.FileName fname) {
         // Tag 1 marks a directory; anything else is treated as a file. File contents are read by
-        // rn inside this step, one file at a time, before the next entry is handled.
+        // ReadBytes inside this step, one file at a time, before the next entry is handled.
         if (fname.Tag != 1) {
           global::Vallavan.FileSystem.FilePath _filePath = fname._filePath;
-          byte[] data = global::Vallavan.FileSystem.Typex_IFileProvider.rn(this.provider, _filePath);
+          byte[] data = global::Vallavan.FileSystem.Typex_IFileProvider.ReadBytes(this.provider, _filePath);
           // The file keeps only the last segment of its source path as its name. Its timestamp is
           // the load time.
           global::Vallavan.FileSystem.MemoryFile file = new global::Vallavan.FileSystem.MemoryFile(global::System.IO.Path.GetFileName(_filePath.item).ToString(), data, global::System.DateTimeOffset.Now);
@@ -375,7 +375,7 @@ namespace FileQueries {
           global::Vallavan.FileSystem.FilePath _directoryPath = fname._directoryPath;
           // Recursive load of the subdirectory. The result is attached to this parent only after
           // the whole subtree has been built.
-          global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.FileSystem.MemoryDirectory> computation = global::Comparisons.MemoryDirectoryLoader.qi(this.provider, _directoryPath);
+          global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.FileSystem.MemoryDirectory> computation = global::Comparisons.MemoryDirectoryLoader.LoadDirectoryAsync(this.provider, _directoryPath);
           return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Microsoft.FSharp.Core.Unit>((global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Microsoft.FSharp.Core.Unit>, global::Microsoft.FSharp.Control.AsyncReturn>)new global::FileQueries.AsyncClosureHost.AddDirectoryBindContinuation(this.parent, computation));
         }
       }
@@ -491,7 +491,7 @@ namespace FileQueries {
       }
       public override global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.FileSystem.MemoryDirectory> Invoke(global::Microsoft.FSharp.Core.Unit unitVar) {
         // The root is loaded from an empty source path, which stands for the provider's top level.
-        global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.FileSystem.MemoryDirectory> computation = global::Comparisons.MemoryDirectoryLoader.qi(this.provider, global::Vallavan.FileSystem.FilePath.NewFilePath(""));
+        global::Microsoft.FSharp.Control.FSharpAsync<global::Vallavan.FileSystem.MemoryDirectory> computation = global::Comparisons.MemoryDirectoryLoader.LoadDirectoryAsync(this.provider, global::Vallavan.FileSystem.FilePath.NewFilePath(""));
         return global::Microsoft.FSharp.Control.AsyncPrimitives.MakeAsync<global::Vallavan.FileSystem.MemoryDirectory>((global::Microsoft.FSharp.Core.FSharpFunc<global::Microsoft.FSharp.Control.AsyncActivation<global::Vallavan.FileSystem.MemoryDirectory>, global::Microsoft.FSharp.Control.AsyncReturn>)new global::FileQueries.AsyncClosureHost.InvalidateDirectoryBindContinuation(computation));
       }
     }

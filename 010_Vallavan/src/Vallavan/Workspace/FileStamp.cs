@@ -12,19 +12,19 @@ namespace Vallavan.Workspace;
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class FileStamp : IEquatable<FileStamp>
 {
-    internal readonly FilePath ctd;
-    internal readonly FSharpOption<FilePath> cte;
-    internal readonly DateTimeOffset ctf;
-    internal readonly long ctg;
-    internal readonly DateTimeOffset cth;
+    internal readonly FilePath filePath;
+    internal readonly FSharpOption<FilePath> physicalFilePath;
+    internal readonly DateTimeOffset stampTime;
+    internal readonly long fileLength;
+    internal readonly DateTimeOffset lastWriteTime;
 
     public FileStamp(FilePath path, FSharpOption<FilePath> physicalPath, DateTimeOffset timestamp, long length, DateTimeOffset lastModified)
     {
-        ctd = path;
-        cte = physicalPath;
-        ctf = timestamp;
-        ctg = length;
-        cth = lastModified;
+        filePath = path;
+        physicalFilePath = physicalPath;
+        stampTime = timestamp;
+        fileLength = length;
+        lastWriteTime = lastModified;
     }
 
     /// <summary>A stamp for a file on disk, named by its physical path, read now.</summary>
@@ -34,25 +34,25 @@ public sealed class FileStamp : IEquatable<FileStamp>
         return new FileStamp(physicalPath, FSharpOption<FilePath>.Some(physicalPath), DateTimeOffset.Now, info.Exists ? info.Length : 0L, info.Exists ? new DateTimeOffset(info.LastWriteTimeUtc) : DateTimeOffset.MinValue);
     }
 
-    public FilePath Path => ctd;
+    public FilePath Path => filePath;
 
-    public FSharpOption<FilePath> PhysicalPath => cte;
+    public FSharpOption<FilePath> PhysicalPath => physicalFilePath;
 
     /// <summary>The physical path when there is one, else the provider's path.</summary>
-    public FilePath PhysicalOrVirtualPath => cte != null ? cte.Value : ctd;
+    public FilePath PhysicalOrVirtualPath => physicalFilePath != null ? physicalFilePath.Value : filePath;
 
-    public DateTimeOffset Timestamp => ctf;
+    public DateTimeOffset Timestamp => stampTime;
 
-    public long Length => ctg;
+    public long Length => fileLength;
 
-    public DateTimeOffset LastModified => cth;
+    public DateTimeOffset LastModified => lastWriteTime;
 
     public bool Equals(FileStamp other) =>
-        other is not null && ctd.Equals(other.ctd) && Equals(cte, other.cte) && ctf == other.ctf && ctg == other.ctg && cth == other.cth;
+        other is not null && filePath.Equals(other.filePath) && Equals(physicalFilePath, other.physicalFilePath) && stampTime == other.stampTime && fileLength == other.fileLength && lastWriteTime == other.lastWriteTime;
 
     public override bool Equals(object obj) => obj is FileStamp other && Equals(other);
 
-    public override int GetHashCode() => HashCode.Combine(ctd, ctg, cth);
+    public override int GetHashCode() => HashCode.Combine(filePath, fileLength, lastWriteTime);
 
-    public override string ToString() => ctd.Name;
+    public override string ToString() => filePath.Name;
 }

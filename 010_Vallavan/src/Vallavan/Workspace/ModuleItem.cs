@@ -8,20 +8,20 @@ namespace Vallavan.Workspace;
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class ModuleItem<T>
 {
-    internal readonly Guid csw;
-    internal readonly T csx;
+    internal readonly Guid itemModuleId;
+    internal readonly T itemValue;
 
     public ModuleItem(Guid moduleId, T item)
     {
-        csw = moduleId;
-        csx = item;
+        itemModuleId = moduleId;
+        itemValue = item;
     }
 
-    public Guid ModuleId => csw;
+    public Guid ModuleId => itemModuleId;
 
-    internal Guid moduleIdentity => csw;
+    internal Guid moduleIdentity => itemModuleId;
 
-    public T Item => csx;
+    public T Item => itemValue;
 
-    public override string ToString() => csw + ": " + csx;
+    public override string ToString() => itemModuleId + ": " + itemValue;
 }

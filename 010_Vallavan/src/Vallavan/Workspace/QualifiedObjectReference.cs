@@ -12,37 +12,37 @@ namespace Vallavan.Workspace;
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class QualifiedObjectReference : IEquatable<QualifiedObjectReference>, IComparable<QualifiedObjectReference>, IComparable
 {
-    internal readonly Guid csy;
-    internal readonly ObjectReference csz;
+    internal readonly Guid moduleId;
+    internal readonly ObjectReference objectReference;
 
     public QualifiedObjectReference(Guid module, ObjectReference @object)
     {
-        csy = module;
-        csz = @object;
+        moduleId = module;
+        objectReference = @object;
     }
 
-    public Guid Module => csy;
+    public Guid Module => moduleId;
 
-    public ObjectReference Object => csz;
+    public ObjectReference Object => objectReference;
 
     /// <summary>The module the referring object comes from: the qualifying module.</summary>
-    public Guid SourceModuleId => csy;
+    public Guid SourceModuleId => moduleId;
 
     /// <summary>The reference as text with its module, e.g. <c>Table "Customer" @ 437dbf0e-…</c>.</summary>
-    public string FormatQuoted => csz + " @ " + csy.ToString();
+    public string FormatQuoted => objectReference + " @ " + moduleId.ToString();
 
     public bool Equals(QualifiedObjectReference other) =>
-        other is not null && csy == other.csy && ObjectReferenceEqualityComparer.Instance.Equals(csz, other.csz);
+        other is not null && moduleId == other.moduleId && ObjectReferenceEqualityComparer.Instance.Equals(objectReference, other.objectReference);
 
     public override bool Equals(object obj) => obj is QualifiedObjectReference other && Equals(other);
 
-    public override int GetHashCode() => HashCode.Combine(csy, ObjectReferenceEqualityComparer.Instance.GetHashCode(csz));
+    public override int GetHashCode() => HashCode.Combine(moduleId, ObjectReferenceEqualityComparer.Instance.GetHashCode(objectReference));
 
     public int CompareTo(QualifiedObjectReference other)
     {
         if (other is null) return 1;
-        int byModule = csy.CompareTo(other.csy);
-        return byModule != 0 ? byModule : ObjectReferenceComparer.instance.Value.Compare(csz, other.csz);
+        int byModule = moduleId.CompareTo(other.moduleId);
+        return byModule != 0 ? byModule : ObjectReferenceComparer.instance.Value.Compare(objectReference, other.objectReference);
     }
 
     public int CompareTo(object obj) => CompareTo((QualifiedObjectReference)obj);

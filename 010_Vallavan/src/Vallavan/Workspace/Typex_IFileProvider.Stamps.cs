@@ -10,7 +10,7 @@ public static partial class Typex_IFileProvider
     public static FileStamp ComputeStamp(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
 
     [CompilationArgumentCounts(new int[] { 1, 1 })]
-    internal static FileStamp eru(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
+    internal static FileStamp FileStampFor(IFileProvider @this, FilePath filePath) => GetFileStamp(@this, filePath);
 
     /// <summary>The physical path of a file the provider holds; None when it has none or no such file.</summary>
     public static FSharpOption<FilePath> TryGetPhysicalPath(IFileProvider @this, FilePath filePath) =>

@@ -97,7 +97,7 @@ namespace Vallavan.Workspace
             // Only compilation unit type tags 0 and 2 are handled. Tag 2 reads the whole file. Tag
             // 0, or a path with no recognised type, falls through to the slice read. Any other tag
             // throws.
-            FSharpValueOption<CompilationUnitType> unitType = Typex_WorkspaceFile.TryGetCompilationUnitType(info.fileStamp.ctd);
+            FSharpValueOption<CompilationUnitType> unitType = Typex_WorkspaceFile.TryGetCompilationUnitType(info.fileStamp.filePath);
             if (unitType.Tag == 1)
             {
                 switch (unitType.Item.Tag)
@@ -118,7 +118,7 @@ namespace Vallavan.Workspace
         {
             // Results follow module object order and can hold several matches. Each source is read
             // asynchronously when the sequence is consumed.
-            return FSharp.Control.AsyncSeq.mapAsync<ModuleItem<AlObjectInfo>, SourceFileInfo>(new SourceFileForModuleItem(@this), FSharp.Control.AsyncSeq.ofSeq<ModuleItem<AlObjectInfo>>(SeqModule.Filter(new ModuleItemReferenceFilter(objectRef), ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.csy)))));
+            return FSharp.Control.AsyncSeq.mapAsync<ModuleItem<AlObjectInfo>, SourceFileInfo>(new SourceFileForModuleItem(@this), FSharp.Control.AsyncSeq.ofSeq<ModuleItem<AlObjectInfo>>(SeqModule.Filter(new ModuleItemReferenceFilter(objectRef), ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.moduleId)))));
         }
 
         public static FSharpAsync<FSharpOption<SourceFileInfo>> TryGetObjectSource(IWorkspaceSnapshot @this, QualifiedObjectReference objectRef)
@@ -146,7 +146,7 @@ namespace Vallavan.Workspace
             // This assumes at least one position. positions[0] is the start, and the last position
             // is the stop used when slicing.
             ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.Syntax.Extensions.ObjectPositions(no);
-            return new AlObjectInfo(no.IdReference, no.NameReference, Typex_IFileProvider.eru(@this.FileProvider, path), positions[0], Vallavan.Basis.Block.last<Vallavan.Syntax.Position>(positions));
+            return new AlObjectInfo(no.IdReference, no.NameReference, Typex_IFileProvider.FileStampFor(@this.FileProvider, path), positions[0], Vallavan.Basis.Block.last<Vallavan.Syntax.Position>(positions));
         }
 
         public static FSharpOption<Vallavan.FileSystem.FilePath> FindModuleFilePath(IWorkspaceModule @this)
@@ -159,7 +159,7 @@ namespace Vallavan.Workspace
                 return null;
             }
 
-            return FSharpOption<Vallavan.FileSystem.FilePath>.Some(Typex_WorkspaceFile.GetFileStamp(file.Value).ctd);
+            return FSharpOption<Vallavan.FileSystem.FilePath>.Some(Typex_WorkspaceFile.GetFileStamp(file.Value).filePath);
         }
 
         public static FSharpAsync<FSharpOption<string>> ReadModuleSource(IWorkspaceModule @this)
@@ -626,7 +626,7 @@ namespace Vallavan.Workspace
                 Source text = Source.NewText(compilationUnitSource);
                 // Same lookup as the slice path: this throws if the file is missing from the map
                 // or is not a compilation unit file.
-                WorkspaceFile workspaceFile = FindWorkspaceFile(@this, info.fileStamp.ctd).Value;
+                WorkspaceFile workspaceFile = FindWorkspaceFile(@this, info.fileStamp.filePath).Value;
                 CompilationUnitFile item = workspaceFile is WorkspaceFile.CompilationUnitFile unitFile ? unitFile.item : throw new Exception("Expected compilation unit file");
                 // The whole file is the source here, so the text offset is 0.
                 SourceFileInfo sourceFileInfo = new SourceFileInfo(info.fileStamp, text, 0, FSharpValueOption<SymbolRef>.NewValueSome(SymbolRef.NewObject(info.nameReference)), item.moduleId);
@@ -661,7 +661,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<SourceFileInfo> Invoke(Unit unitVar)
             {
-                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.ctd);
+                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.filePath);
                 return AsyncPrimitives.MakeAsync<SourceFileInfo>(new ReadTextBindComputation(@this, info, computation));
             }
         }
@@ -722,7 +722,7 @@ namespace Vallavan.Workspace
                 Source text = Source.NewText(count <= 0 ? string.Empty : compilationUnitSource.Substring(from, count));
                 // Value throws if the path is not in the workspace file map. The file must also be
                 // a compilation unit file, or the next line throws.
-                WorkspaceFile workspaceFile = FindWorkspaceFile(@this, info.fileStamp.ctd).Value;
+                WorkspaceFile workspaceFile = FindWorkspaceFile(@this, info.fileStamp.filePath).Value;
                 CompilationUnitFile item = workspaceFile is WorkspaceFile.CompilationUnitFile unitFile ? unitFile.item : throw new Exception("Expected compilation unit file");
                 // The offset is the unclamped StartIndex, so positions inside the slice can be
                 // mapped back to the whole file. The full-file read uses offset 0.
@@ -758,7 +758,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<SourceFileInfo> Invoke(Unit unitVar)
             {
-                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.ctd);
+                FSharpAsync<string> computation = Vallavan.FileSystem.Typex_IFileProvider.LoadTextAsync(@this.FileProvider, info.fileStamp.filePath);
                 return AsyncPrimitives.MakeAsync<SourceFileInfo>(new SliceTextBindComputation(@this, info, computation));
             }
         }
@@ -795,7 +795,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleItem<AlObjectInfo> mi)
             {
-                return Typex_WorkspaceFile.eis(mi.csx, objectRef.csz);
+                return Typex_WorkspaceFile.IsObjectNamedBy(mi.itemValue, objectRef.objectReference);
             }
         }
 
@@ -807,7 +807,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<SourceFileInfo> Invoke(ModuleItem<AlObjectInfo> mi)
             {
-                return GetSourceFileInfo(@this, mi.csx);
+                return GetSourceFileInfo(@this, mi.itemValue);
             }
         }
 
@@ -823,7 +823,7 @@ namespace Vallavan.Workspace
             {
                 // TryExactlyOne gives None for both zero and several matches, so an ambiguous
                 // reference returns no source.
-                IEnumerable<ModuleItem<AlObjectInfo>> moduleObjects = ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.csy));
+                IEnumerable<ModuleItem<AlObjectInfo>> moduleObjects = ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.moduleId));
                 IEnumerable<ModuleItem<AlObjectInfo>> source = SeqModule.Filter(new SingleObjectReferenceFilter(objectRef), moduleObjects);
                 FSharpOption<ModuleItem<AlObjectInfo>> fSharpOption = SeqModule.TryExactlyOne(source);
                 if (fSharpOption == null)
@@ -831,7 +831,7 @@ namespace Vallavan.Workspace
                     return AsyncPrimitives.MakeAsync<FSharpOption<SourceFileInfo>>(new OptionalSourceReturn(null));
                 }
 
-                AlObjectInfo alObjectInfo = fSharpOption.Value.csx;
+                AlObjectInfo alObjectInfo = fSharpOption.Value.itemValue;
                 FSharpAsync<SourceFileInfo> computation = GetSourceFileInfo(@this, alObjectInfo);
                 return AsyncPrimitives.MakeAsync<FSharpOption<SourceFileInfo>>(new SourceOptionBind(computation));
             }
@@ -851,7 +851,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleItem<AlObjectInfo> mi)
             {
-                return Typex_WorkspaceFile.eis(mi.csx, objectRef.csz);
+                return Typex_WorkspaceFile.IsObjectNamedBy(mi.itemValue, objectRef.objectReference);
             }
         }
 
@@ -971,7 +971,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(AlObjectInfo x)
             {
-                return @this.ObjectReferenceEqualityComparer.Equals(objectRef, new QualifiedObjectReference(objectRef.csy, x.nameReference));
+                return @this.ObjectReferenceEqualityComparer.Equals(objectRef, new QualifiedObjectReference(objectRef.moduleId, x.nameReference));
             }
         }
 
@@ -1091,7 +1091,7 @@ namespace Vallavan.Workspace
                 {
                     // A lookup result with no parsed body is turned into ObjectNotFoundException,
                     // so LookupObjects fails on the first object that could not be loaded.
-                    throw new ObjectNotFoundException("Object not found: " + objectRef.FormatQuoted, new QualifiableObjectReference(FSharpValueOption<Guid>.NewValueSome(objectRef.csy), objectRef.csz), null);
+                    throw new ObjectNotFoundException("Object not found: " + objectRef.FormatQuoted, new QualifiableObjectReference(FSharpValueOption<Guid>.NewValueSome(objectRef.moduleId), objectRef.objectReference), null);
                 }
 
                 return new ModuleItem<Vallavan.Syntax.AlObject>(mi.moduleIdentity, body.Item);
@@ -1110,7 +1110,7 @@ namespace Vallavan.Workspace
 
             public override IAsyncEnumerable<ObjectLookupResult> Invoke(Unit unitVar)
             {
-                IEnumerable<ObjectLookupResult> items = SeqModule.Map(ObjectLookupResultFactory.Instance, SeqModule.Filter(new ObjectReferenceFilter(objectRef), ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.csy))));
+                IEnumerable<ObjectLookupResult> items = SeqModule.Map(ObjectLookupResultFactory.Instance, SeqModule.Filter(new ObjectReferenceFilter(objectRef), ModuleObjectsOf(@this, FSharpValueOption<Guid>.NewValueSome(objectRef.moduleId))));
                 // With the Load action, every match is re-read and re-parsed from disk using the
                 // given preprocessor symbols and the unit's compiler directives. Without it,
                 // results come back with no body and no source.
@@ -1139,7 +1139,7 @@ namespace Vallavan.Workspace
 
             public override bool Invoke(ModuleItem<AlObjectInfo> mi)
             {
-                return Typex_WorkspaceFile.eis(mi.csx, objectRef.csz);
+                return Typex_WorkspaceFile.IsObjectNamedBy(mi.itemValue, objectRef.objectReference);
             }
         }
 
@@ -1157,7 +1157,7 @@ namespace Vallavan.Workspace
             public override ObjectLookupResult Invoke(ModuleItem<AlObjectInfo> mi)
             {
                 // Body and source start empty; only the Load path fills them in.
-                return new ObjectLookupResult(mi.csw, mi.csx, FSharpValueOption<Vallavan.Syntax.AlObject>.ValueNone, FSharpValueOption<SourceFileInfo>.ValueNone);
+                return new ObjectLookupResult(mi.itemModuleId, mi.itemValue, FSharpValueOption<Vallavan.Syntax.AlObject>.ValueNone, FSharpValueOption<SourceFileInfo>.ValueNone);
             }
         }
 
@@ -1250,9 +1250,9 @@ namespace Vallavan.Workspace
                 if (compilationUnit.Tag != 0)
                 {
                     Exception errorValue = compilationUnit.ErrorValue;
-                    FSharpOption<Vallavan.FileSystem.FilePath> physicalPath = unitFile.fileStamp.cte;
+                    FSharpOption<Vallavan.FileSystem.FilePath> physicalPath = unitFile.fileStamp.physicalFilePath;
                     string physicalName = physicalPath == null ? null : physicalPath.Value.Name;
-                    Vallavan.Basis.Typex_ILogger.LogErrorSafely(@this.Logger, errorValue, "Parse error while attempting to parse object {ALObject} in compilation unit {CompilationUnitPath} at physical path {PhysicalCompilationUnitPath}", new object[] { result.objectInfoData.nameReference, unitFile.fileStamp.ctd.Name, physicalName });
+                    Vallavan.Basis.Typex_ILogger.LogErrorSafely(@this.Logger, errorValue, "Parse error while attempting to parse object {ALObject} in compilation unit {CompilationUnitPath} at physical path {PhysicalCompilationUnitPath}", new object[] { result.objectInfoData.nameReference, unitFile.fileStamp.filePath.Name, physicalName });
                     FSharp.Control.AsyncSeq.AsyncSeqBuilder builder = FSharp.Control.AsyncSeqExtensions.asyncSeq;
                     IAsyncEnumerable<ObjectLookupResult> logged;
                     if (@this.Logger.IsEnabled(LogEventLevel.Verbose))
@@ -1278,8 +1278,8 @@ namespace Vallavan.Workspace
                     Serilog.ILogger logger = @this.Logger;
                     string messageTemplate = "Could not find object {ALObject} in compilation unit {CompilationUnitPath} at physical path {PhysicalCompilationUnitPath}";
                     Vallavan.Syntax.ObjectReference value = result.objectInfoData.nameReference;
-                    string name = unitFile.fileStamp.ctd.Name;
-                    FSharpOption<Vallavan.FileSystem.FilePath> physicalPath = unitFile.fileStamp.cte;
+                    string name = unitFile.fileStamp.filePath.Name;
+                    FSharpOption<Vallavan.FileSystem.FilePath> physicalPath = unitFile.fileStamp.physicalFilePath;
                     string physicalName = physicalPath == null ? null : physicalPath.Value.Name;
                     logger.Error(messageTemplate, value, name, physicalName);
                     FSharp.Control.AsyncSeq.AsyncSeqBuilder builder = FSharp.Control.AsyncSeqExtensions.asyncSeq;

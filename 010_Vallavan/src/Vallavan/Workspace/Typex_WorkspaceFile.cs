@@ -45,7 +45,7 @@ public static class Typex_WorkspaceFile
     }
 
     /// <summary>Whether the object is the one the reference names, by its name or by its id.</summary>
-    internal static bool eis(AlObjectInfo info, ObjectReference reference) =>
+    internal static bool IsObjectNamedBy(AlObjectInfo info, ObjectReference reference) =>
         ObjectReferenceEqualityComparer.Instance.Equals(info.nameReference, reference)
         || (info.idReference != null && ObjectReferenceEqualityComparer.Instance.Equals(info.idReference.Value, reference));
 }

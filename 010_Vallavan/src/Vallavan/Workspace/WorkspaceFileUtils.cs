@@ -72,7 +72,7 @@ namespace Vallavan.Workspace {
         Microsoft.FSharp.Core.FSharpFunc<string, bool> filter = accept;
         // Only the Name of the stamp's path is matched, so the pattern is tested against the file
         // name and not its directory part.
-        Vallavan.FileSystem.FilePath path = Typex_WorkspaceFile.GetFileStamp(x).ctd;
+        Vallavan.FileSystem.FilePath path = Typex_WorkspaceFile.GetFileStamp(x).filePath;
         return filter.Invoke(path.Name);
       }
     }

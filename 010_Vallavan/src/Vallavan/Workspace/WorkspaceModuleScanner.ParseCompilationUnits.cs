@@ -266,7 +266,7 @@ public static partial class WorkspaceModuleScanner
             // is recorded without being parsed again here.
             WorkspaceFile moduleFile = WorkspaceFile.NewModuleFile(
                 new ModuleFile(
-                    Typex_IFileProvider.eru(cacheFileProvider, manifestPath),
+                    Typex_IFileProvider.FileStampFor(cacheFileProvider, manifestPath),
                     ModuleFileType.NavxManifestXml,
                     FSharpResult<Module, Exception>.NewOk(resolution.cye),
                     null));

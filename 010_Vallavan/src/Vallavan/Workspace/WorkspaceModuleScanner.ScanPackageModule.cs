@@ -409,7 +409,7 @@ namespace Vallavan.Workspace
                 // The manifest is expected at this fixed file name directly under the package's
                 // local path.
                 var manifestPath = packageAgent.LocalPath.Combine(new[] { "NavxManifest.xml" });
-                var moduleFileUri = Typex_IFileProvider.eru(cacheFileProvider, manifestPath);
+                var moduleFileUri = Typex_IFileProvider.FileStampFor(cacheFileProvider, manifestPath);
                 // For a cached package the module value is always recorded as Ok, because it comes
                 // from the resolution that has already been made. No manifest parse error can
                 // surface here.

@@ -32,8 +32,8 @@ namespace Vallavan.FileSystem
             }
         }
 
-        /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="rs"/>).</summary>
-        public static FSharpOption<FileName> TryResolveName(IFileProvider provider, FileName fileName) => rs(provider, fileName);
+        /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="ResolveName"/>).</summary>
+        public static FSharpOption<FileName> TryResolveName(IFileProvider provider, FileName fileName) => ResolveName(provider, fileName);
 
         /// <summary>A stream writing the file from its start, any earlier content dropped (<see cref="OpenWriteTruncated"/>).</summary>
         public static Stream OpenOverwrite(IFileProvider provider, FileName fileName) => OpenWriteTruncated(provider, fileName);
@@ -45,7 +45,7 @@ namespace Vallavan.FileSystem
             stream.Write(bytes, 0, bytes.Length);
         }
 
-        /// <summary>All the bytes of the file (<see cref="rn"/>).</summary>
-        public static byte[] ReadAllBytes(IFileProvider provider, FilePath path) => rn(provider, path);
+        /// <summary>All the bytes of the file (<see cref="ReadBytes"/>).</summary>
+        public static byte[] ReadAllBytes(IFileProvider provider, FilePath path) => ReadBytes(provider, path);
     }
 }

@@ -6,7 +6,7 @@ namespace Vallavan.FileSystem
     public static partial class Typex_IFileProvider
     {
         /// <summary>All the bytes of the file at the path.</summary>
-        internal static byte[] rn(IFileProvider provider, FilePath path)
+        internal static byte[] ReadBytes(IFileProvider provider, FilePath path)
         {
             using var stream = provider.OpenRead(FileName.NewFile(path));
             using var buffer = new MemoryStream();
@@ -24,14 +24,14 @@ namespace Vallavan.FileSystem
             }));
         }
 
-        /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="rs"/>).</summary>
-        internal static FSharpOption<FileName> TryGetAbsoluteName(IFileProvider provider, FileName fileName) => rs(provider, fileName);
+        /// <summary>The name's absolute (physical) form, when the provider has one (<see cref="ResolveName"/>).</summary>
+        internal static FSharpOption<FileName> TryGetAbsoluteName(IFileProvider provider, FileName fileName) => ResolveName(provider, fileName);
 
         /// <summary>
         /// The name the provider resolves the given one to (its physical path, or the path an alias
         /// stands for); none when the provider does not know the name or has no such path for it.
         /// </summary>
-        internal static FSharpOption<FileName> rs(IFileProvider provider, FileName fileName)
+        internal static FSharpOption<FileName> ResolveName(IFileProvider provider, FileName fileName)
         {
             var info = provider.TryGet(fileName);
             if (info is null) return null;

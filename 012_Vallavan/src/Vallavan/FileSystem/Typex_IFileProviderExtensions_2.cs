@@ -25,7 +25,7 @@ public static class Typex_IFileProviderExtensions_2{
         }
         // Any other provider is asked to resolve the empty directory path; its resolved path is
         // the root, and a provider that cannot resolve it yields no root.
-        FSharpOption<FileName> rootDirectory = Typex_IFileProvider.rs(provider, FileName.NewDirectory(FilePath.NewFilePath("")));
+        FSharpOption<FileName> rootDirectory = Typex_IFileProvider.ResolveName(provider, FileName.NewDirectory(FilePath.NewFilePath("")));
         if (rootDirectory != null) {
             FileName directory = rootDirectory.Value;
             return FSharpOption<FilePath>.Some(directory.Path);
