@@ -226,13 +226,13 @@ namespace PackageCacheAsync {
                             Synchronicity<TAcc> matchValue = FSharpFunc<TEvent, TAcc>.InvokeFast(options.Accumulate, @event, value.contents);
                             if (matchValue is Synchronicity<TAcc>.Async) {
                                 Synchronicity<TAcc>.Async matchVar4 = (Synchronicity<TAcc>.Async)matchValue;
-                                FSharpAsync<TAcc> eff = matchVar4.item;
-                                // The handler's async does not finish until eff has produced the
+                                FSharpAsync<TAcc> accumulation = matchVar4.item;
+                                // The handler's async does not finish until accumulation has produced the
                                 // new accumulator, so the loop receives nothing else in the
                                 // meantime. Later events and snapshot requests therefore always
                                 // see this event already folded in, and events are applied in the
                                 // order they were posted.
-                                return AsyncPrimitives.MakeAsync(new EventCollectorClosures.AsyncAccumulatorUpdate<TAcc>(value, eff));
+                                return AsyncPrimitives.MakeAsync(new EventCollectorClosures.AsyncAccumulatorUpdate<TAcc>(value, accumulation));
                             }
                             Synchronicity<TAcc>.Sync matchVar5 = (Synchronicity<TAcc>.Sync)matchValue;
                             TAcc accumulated = matchVar5.item;
@@ -355,7 +355,7 @@ namespace PackageCacheAsync {
             }
 
             public override FSharpAsync<Unit> Invoke(TAcc accumulated) {
-                // Runs after the async accumulate has completed. If eff fails, this never runs and
+                // Runs after the async accumulate has completed. If accumulation fails, this never runs and
                 // value keeps its previous contents.
                 this.value.contents = accumulated;
                 return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
@@ -365,16 +365,16 @@ namespace PackageCacheAsync {
         [Serializable]
         internal sealed class AsyncAccumulatorUpdate<TAcc> : FSharpFunc<AsyncActivation<Unit>, AsyncReturn> {
             public FSharpRef<TAcc> value;
-            public FSharpAsync<TAcc> eff;
+            public FSharpAsync<TAcc> accumulation;
 
             [DebuggerNonUserCode]
-            internal AsyncAccumulatorUpdate(FSharpRef<TAcc> value, FSharpAsync<TAcc> eff) {
+            internal AsyncAccumulatorUpdate(FSharpRef<TAcc> value, FSharpAsync<TAcc> accumulation) {
                 this.value = value;
-                this.eff = eff;
+                this.accumulation = accumulation;
             }
 
             public override AsyncReturn Invoke(AsyncActivation<Unit> ctxt) {
-                return AsyncPrimitives.Bind(ctxt, this.eff, new EventCollectorClosures.AccumulatorSetter<TAcc>(this.value));
+                return AsyncPrimitives.Bind(ctxt, this.accumulation, new EventCollectorClosures.AccumulatorSetter<TAcc>(this.value));
             }
         }
 

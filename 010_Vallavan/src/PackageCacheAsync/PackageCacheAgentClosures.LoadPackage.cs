@@ -139,7 +139,7 @@ namespace PackageCacheAsync {
       /// </summary>
       public override global::Microsoft.FSharp.Core.FSharpOption<global::Microsoft.FSharp.Control.FSharpAsync<global::Microsoft.FSharp.Core.Unit>> Invoke(global::System.Exception ex) {
         Vallavan.Basis.Typex_OTel.SetError(handleSpan, ex);
-        global::Serilog.ILogger logger = @this.options.dbu;
+        global::Serilog.ILogger logger = @this.options.agentLogger;
         global::System.Exception ex2 = ex;
         string text = "{agent:l} failed to get or add package from {path}.";
         object[] array = new object[2];
@@ -306,12 +306,12 @@ namespace PackageCacheAsync {
           return global::Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
         }
 
-        @this.options.dbu.Debug<string>("Path to package directory to add: {path}.", pathToPackageDirectory.Name);
+        @this.options.agentLogger.Debug<string>("Path to package directory to add: {path}.", pathToPackageDirectory.Name);
         // A "temp" folder under the package directory is prepared before any manifest work.
         global::Vallavan.FileSystem.FilePath path = pathToPackageDirectory.Combine(new global::System.String[]{"temp"});
-        global::Vallavan.FileSystem.Typex_IFileProvider.EnsureDirectory(@this.options.dbr, path, ".");
+        global::Vallavan.FileSystem.Typex_IFileProvider.EnsureDirectory(@this.options.cacheFiles, path, ".");
         global::Vallavan.FileSystem.IFileProvider fileLoadingProvider;
-        global::Vallavan.FileSystem.IFileProvider dbr = @this.options.dbr;
+        global::Vallavan.FileSystem.IFileProvider dbr = @this.options.cacheFiles;
         // Files for the new agent are served through a provider restricted to the package
         // directory.
         fileLoadingProvider = (global::Vallavan.FileSystem.IFileProvider)new global::Vallavan.FileSystem.PathRestrictedFileProvider(dbr, pathToPackageDirectory);

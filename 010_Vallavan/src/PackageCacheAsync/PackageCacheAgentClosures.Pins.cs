@@ -97,12 +97,12 @@ internal static partial class PackageCacheAgentClosures
       // as degraded rather than failed.
       if (error is PackageCacheLocks.UnsupportedCacheLocationException unsupported)
       {
-        @this.options.dbu.Debug("{agent:l} skipping on-disk pin for {path} on unsupported cache location: {reason}.", @this.agentDescriptor, key.Name, unsupported.Message);
+        @this.options.agentLogger.Debug("{agent:l} skipping on-disk pin for {path} on unsupported cache location: {reason}.", @this.agentDescriptor, key.Name, unsupported.Message);
         WorkspaceMetrics.PackageCache.RecordPinAcquired("on_disk", "degraded");
       }
       else
       {
-        @this.options.dbu.Warning(error, "{agent:l} failed to acquire on-disk pin for {path}; in-memory pin still active.", @this.agentDescriptor, key.Name);
+        @this.options.agentLogger.Warning(error, "{agent:l} failed to acquire on-disk pin for {path}; in-memory pin still active.", @this.agentDescriptor, key.Name);
         WorkspaceMetrics.PackageCache.RecordPinAcquired("on_disk", "failed");
       }
       // Returning Some marks every exception as handled; none of them propagates past the disk
@@ -133,7 +133,7 @@ internal static partial class PackageCacheAgentClosures
 
     public override FSharpAsync<Unit> Invoke(Unit unit)
     {
-      IDisposable pin = PackageCacheLocks.acquirePin(@this.options.dbr, key.Name, holder);
+      IDisposable pin = PackageCacheLocks.acquirePin(@this.options.cacheFiles, key.Name, holder);
       // The handle is stored only after acquirePin returns, so a throwing acquisition leaves no
       // entry in pinHandles.
       @this.pinHandles = @this.pinHandles.SetItem(key, pin);
@@ -155,8 +155,8 @@ internal static partial class PackageCacheAgentClosures
     {
       // The handle carries the agent's own contents so that a later release can route back to this
       // agent.
-      IPackageCachePackageHandle handle = new PackageCachePackageHandle(@this.self.contents, key, holder, @this.options.dbu);
-      @this.options.dbu.Debug("{agent:l} acquired pin on {path} (count={count}).", @this.agentDescriptor, key.Name, newCount);
+      IPackageCachePackageHandle handle = new PackageCachePackageHandle(@this.self.contents, key, holder, @this.options.agentLogger);
+      @this.options.agentLogger.Debug("{agent:l} acquired pin on {path} (count={count}).", @this.agentDescriptor, key.Name, newCount);
       reply.Ok(FSharpOption<IPackageCachePackageHandle>.Some(handle));
       return DefaultAsyncBuilder.Zero();
     }
@@ -292,7 +292,7 @@ internal static partial class PackageCacheAgentClosures
       // A release with no counted pin still gets a reply, so callers never wait on an unknown key.
       if (!@this.pinCounts.TryGetValue(key, out int count))
       {
-        @this.options.dbu.Warning("{agent:l} release for package without active pin: {path}.", @this.agentDescriptor, key.Name);
+        @this.options.agentLogger.Warning("{agent:l} release for package without active pin: {path}.", @this.agentDescriptor, key.Name);
         releaseStep = DefaultAsyncBuilder.Zero();
       }
       else if (count <= 1)
@@ -329,7 +329,7 @@ internal static partial class PackageCacheAgentClosures
         // For example, a count of 3 becomes 2 and the lock file stays on disk.
         @this.pinCounts = @this.pinCounts.SetItem(key, count - 1);
         WorkspaceMetrics.PackageCache.RecordPinReleased("in_process");
-        @this.options.dbu.Debug("{agent:l} released pin on {path} (count={count}).", @this.agentDescriptor, key.Name, count - 1);
+        @this.options.agentLogger.Debug("{agent:l} released pin on {path} (count={count}).", @this.agentDescriptor, key.Name, count - 1);
         releaseStep = DefaultAsyncBuilder.Zero();
       }
 

@@ -50,7 +50,7 @@ internal static partial class PackageCacheAgentClosures
       FilePath path = key;
       return AsyncPrimitives.TryWith<Unit>(ctxt, computation, FuncConvert.FromFunc<Exception, FSharpOption<FSharpAsync<Unit>>>(error =>
       {
-        agent.options.dbu.Warning(error, "{agent:l} failed to release on-disk pin for {path}.", agent.agentDescriptor, path.Name);
+        agent.options.agentLogger.Warning(error, "{agent:l} failed to release on-disk pin for {path}.", agent.agentDescriptor, path.Name);
         return FSharpOption<FSharpAsync<Unit>>.Some(DefaultAsyncBuilder.Zero());
       }));
     }
@@ -121,7 +121,7 @@ internal static partial class PackageCacheAgentClosures
 
     public override FSharpAsync<Unit> Invoke(Unit unit)
     {
-      @this.options.dbu.Debug("{agent:l} released last pin on {path}.", @this.agentDescriptor, key.Name);
+      @this.options.agentLogger.Debug("{agent:l} released last pin on {path}.", @this.agentDescriptor, key.Name);
       return DefaultAsyncBuilder.Zero();
     }
   }

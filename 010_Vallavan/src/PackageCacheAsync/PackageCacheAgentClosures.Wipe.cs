@@ -41,23 +41,23 @@ namespace PackageCacheAsync
             public FileName commitFileName;
             public int attempt;
             public int maxAttempts;
-            public PackageCacheAgent agg;
+            public PackageCacheAgent agent;
 
-            internal CleanAttemptStep(PackageCacheAgent @this, FilePath path, FileName commitFileName, int attempt, int maxAttempts, PackageCacheAgent agg)
+            internal CleanAttemptStep(PackageCacheAgent @this, FilePath path, FileName commitFileName, int attempt, int maxAttempts, PackageCacheAgent agent)
             {
                 this.@this = @this;
                 this.path = path;
                 this.commitFileName = commitFileName;
                 this.attempt = attempt;
                 this.maxAttempts = maxAttempts;
-                this.agg = agg;
+                this.agent = agent;
             }
 
             public override FSharpAsync<Unit> Invoke(Unit unitVar)
             {
                 try
                 {
-                    App.PackageCacheMessages.PackageCacheMessageOps.DeleteCommitArtifacts(agg, path, commitFileName, null);
+                    App.PackageCacheMessages.PackageCacheMessageOps.DeleteCommitArtifacts(agent, path, commitFileName, null);
                     return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
                 }
                 catch (Exception ex) when ((ex is IOException || ex is UnauthorizedAccessException) && attempt + 1 < maxAttempts)

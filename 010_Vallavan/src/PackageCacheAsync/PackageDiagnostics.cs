@@ -38,7 +38,7 @@ namespace PackageCacheAsync
             public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar0)
             {
                 // The archive is released before its precompiled parts, and a throw here leaves
-                // cxg and cxh undisposed.
+                // OuterArchive and EmbeddedStream undisposed.
                 Archive.archive.Dispose();
                 Microsoft.FSharp.Core.FSharpOption<Vallavan.Workspace.ReadyToRunArchiveContext> contextOption =
                     Archive.readyToRunContext;
@@ -54,16 +54,16 @@ namespace PackageCacheAsync
 
                 Microsoft.FSharp.Core.FSharpOption<Vallavan.Workspace.ReadyToRunArchiveContext> someContext = contextOption;
                 Vallavan.Workspace.ReadyToRunArchiveContext context = someContext.Value;
-                // cxg is disposed before cxh, and if cxg throws, cxh stays open.
-                context.cxg.Dispose();
-                context.cxh.Dispose();
+                // OuterArchive is disposed before EmbeddedStream, and if OuterArchive throws, EmbeddedStream stays open.
+                context.OuterArchive.Dispose();
+                context.EmbeddedStream.Dispose();
                 return null;
             }
         }
 
         /// <summary>
         /// Async counterpart of PackageArchiveDisposer, releasing in the same order: archive, then
-        /// cxg, then cxh.
+        /// OuterArchive, then EmbeddedStream.
         /// </summary>
         [Serializable]
         internal sealed class DisposeArchiveAsyncFunc : Microsoft.FSharp.Core.FSharpFunc<Microsoft.FSharp.Core.Unit,
@@ -94,10 +94,10 @@ namespace PackageCacheAsync
                 if (contextOption != null)
                 {
                     Vallavan.Workspace.ReadyToRunArchiveContext readyToRunContext = contextOption.Value;
-                    // Each disposal is awaited before the next starts, so cxh is only touched once
-                    // cxg has finished.
-                    await readyToRunContext.cxg.DisposeAsync();
-                    await readyToRunContext.cxh.DisposeAsync();
+                    // Each disposal is awaited before the next starts, so EmbeddedStream is only touched once
+                    // OuterArchive has finished.
+                    await readyToRunContext.OuterArchive.DisposeAsync();
+                    await readyToRunContext.EmbeddedStream.DisposeAsync();
                 }
 
                 return null;

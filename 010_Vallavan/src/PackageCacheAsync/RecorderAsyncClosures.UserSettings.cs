@@ -287,7 +287,7 @@ namespace PackageCacheAsync
                 // unredacted contents of the settings file.
                 WorkspaceRecorderFileEntry workspaceRecorderFileEntry = this.@this.applyRedactionIfNeeded(userSettingsFileEntry);
                 this.@this.writeFileEntry(workspaceRecorderFileEntry, false);
-                FSharpOption<AlPackageCachePathSetting> cts = this.settings.cts;
+                FSharpOption<AlPackageCachePathSetting> cts = this.settings.packageCachePathSetting;
                 // When no package cache setting is present, no AlPackageCachePaths element is
                 // written at all, not even an empty one.
                 if (cts == null)
@@ -330,7 +330,7 @@ namespace PackageCacheAsync
 
             public override Unit Invoke(Unit unitVar0)
             {
-                FSharpList<string> value = this.setting.ctr;
+                FSharpList<string> value = this.setting.packageFolderPaths;
                 FSharpList<string> fSharpList = value;
                 FSharpList<string> tailOrNull = fSharpList.TailOrNull;
                 // Paths are written in list order, one Path element each. An empty list writes an

@@ -380,11 +380,11 @@ namespace PackageCacheAsync
       public WorkspaceRecorderFileContent content;
       public override Microsoft.FSharp.Core.Unit Invoke(Microsoft.FSharp.Core.Unit unitVar0)
       {
-        @this.writeAttr("sha256", content.dcy);
+        @this.writeAttr("sha256", content.contentSha256);
         @this.writeAttr("encoding", "base64");
         // Base64 grows data by 4/3, rounded up to whole 4-character groups. For example, 10 bytes
         // become 16 characters and 0 bytes become an empty string.
-        @this.writer.WriteString(System.Convert.ToBase64String(content.dcz.Span));
+        @this.writer.WriteString(System.Convert.ToBase64String(content.contentBytes.Span));
         return null;
       }
     }
@@ -407,7 +407,7 @@ namespace PackageCacheAsync
       Invoke(WorkspaceFolder _arg5)
       {
         return
-          _arg5.cve.IsAncestorOf(path, PathComparison.Platform);
+          _arg5.folderFullPath.IsAncestorOf(path, PathComparison.Platform);
       }
     }
     [Serializable]
@@ -466,7 +466,7 @@ namespace PackageCacheAsync
             WorkspaceRecorderUtils.detectFileKind(directoryPath.TryParent.Value.Name);
         files =
           DefaultAsyncBuilder.For<Tuple<WorkspaceRecorderFileKind, FilePath>>(WorkspaceRecorderUtils.scanFilesTop(directoryPath,
-                                                                                                                @this.options.ddb),
+                                                                                                                @this.options.fileKindFilter),
                                                                                new ReadFileEntryStep(@this,
                                                                                 context,
                                                                                 directoryKind));

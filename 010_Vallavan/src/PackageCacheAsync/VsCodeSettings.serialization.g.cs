@@ -8,7 +8,7 @@ namespace PackageCacheAsync
 {
     internal static class SettingsLoaderClosures
     {[System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
-internal static int UnusedCounter;static SettingsLoaderClosures(){global::Vallavan.Workspace.VsCodeSettingsSerializer.trace = new global::Vallavan.Basis.Trace<global::Vallavan.Workspace.VsCodeSettingsSerializer>(global::Vallavan.Basis.PrismActivitySources.activitySource);System.Threading.Volatile.Write(ref global::Vallavan.Workspace.VsCodeSettingsSerializer.ctt, 0);}[global::System.Runtime.CompilerServices.CompilerGenerated]
+internal static int UnusedCounter;static SettingsLoaderClosures(){global::Vallavan.Workspace.VsCodeSettingsSerializer.trace = new global::Vallavan.Basis.Trace<global::Vallavan.Workspace.VsCodeSettingsSerializer>(global::Vallavan.Basis.PrismActivitySources.activitySource);System.Threading.Volatile.Write(ref global::Vallavan.Workspace.VsCodeSettingsSerializer.initStage, 0);}[global::System.Runtime.CompilerServices.CompilerGenerated]
 [global::System.Serializable]
 internal sealed class ValidPathOrDefault:global::Microsoft.FSharp.Core.FSharpFunc<global::System.String, global::Microsoft.FSharp.Core.FSharpOption<global::System.String>>
 {

@@ -239,9 +239,9 @@ namespace Vallavan.Workspace {
             }
             
             public override bool Invoke(System.Collections.Generic.KeyValuePair<ModuleRef, RequiredModuleStatus> entry) {
-                // An entry belongs to the unresolved group only when cxx has Tag 0. Entries whose
+                // An entry belongs to the unresolved group only when moduleResolution has Tag 0. Entries whose
                 // tag is neither 0 nor 1 are logged in neither group.
-                return (entry.Value.cxx.Tag == 0);
+                return (entry.Value.moduleResolution.Tag == 0);
             }
             
             static UnresolvedFilter() {
@@ -262,9 +262,9 @@ namespace Vallavan.Workspace {
             }
             
             public override bool Invoke(System.Collections.Generic.KeyValuePair<ModuleRef, RequiredModuleStatus> entry) {
-                // An entry belongs to the resolved group only when cxx has Tag 1.
-                // ResolvedModulesLogAction depends on this when it reads cxx.Value.
-                return (entry.Value.cxx.Tag == 1);
+                // An entry belongs to the resolved group only when moduleResolution has Tag 1.
+                // ResolvedModulesLogAction depends on this when it reads moduleResolution.Value.
+                return (entry.Value.moduleResolution.Tag == 1);
             }
             
             static ResolvedFilter() {
@@ -309,7 +309,7 @@ namespace Vallavan.Workspace {
                         ((ILogWriter)writer).Var((string)"module", ((object)moduleGuid));
                     }
                     ((ILogWriter)writer).Newline();
-                    // The version constraints of an unresolved module (cxw) are written one level
+                    // The version constraints of an unresolved module (gatheredConstraints) are written one level
                     // under its id line.
                     Typex_ILogWriter.Indented((ILogWriter)writer, (FSharpFunc<Unit, Unit>)(new Typex_IWorkspaceDiscovery.ModuleStatusLogAction(writer, entry)));
                     remaining = tail;
@@ -331,7 +331,7 @@ namespace Vallavan.Workspace {
             }
             
             public override Unit Invoke(Unit unitVar0) {
-                ModuleEntry.Value.cxw.Write(writer);
+                ModuleEntry.Value.gatheredConstraints.Write(writer);
                 return null;
             }
         }
@@ -359,10 +359,10 @@ namespace Vallavan.Workspace {
                     entry = remaining.HeadOrDefault;
                     ResolvedModule resolvedModule;
                     // Reading .Value relies on this list having been filtered by ResolvedFilter
-                    // (cxx.Tag == 1), so every entry here carries a resolved module.
-                    resolvedModule = entry.Value.cxx.Value;
+                    // (moduleResolution.Tag == 1), so every entry here carries a resolved module.
+                    resolvedModule = entry.Value.moduleResolution.Value;
                     Module moduleInfo;
-                    moduleInfo = resolvedModule.cye;
+                    moduleInfo = resolvedModule.definedModule;
                     ((ILogWriter)writer).Var((string)"modulePublisher:l", ((object)moduleInfo.publisherName));
                     ((ILogWriter)writer).Text(" / ");
                     ((ILogWriter)writer).Var((string)"moduleName:l", ((object)moduleInfo.moduleName));
@@ -397,10 +397,10 @@ namespace Vallavan.Workspace {
             
             public override Unit Invoke(Unit unitVar0) {
                 ResolvableVersionConstraints constraints;
-                constraints = ModuleEntry.Value.cxw;
+                constraints = ModuleEntry.Value.gatheredConstraints;
                 constraints.Write(writer);
-                // The path is written as a name=value pair using the Name of cyc.
-                Typex_ILogWriter.WriteLine((ILogWriter)writer, new LogInstr[] { LogVar.Eq("path", ((object)this.ResolvedModule.cyc.Name)) });
+                // The path is written as a name=value pair using the Name of moduleFilePath.
+                Typex_ILogWriter.WriteLine((ILogWriter)writer, new LogInstr[] { LogVar.Eq("path", ((object)this.ResolvedModule.moduleFilePath.Name)) });
                 return null;
             }
         }

@@ -324,9 +324,9 @@ internal static class PackageCacheMessageOps {
     /// still carries a commit marker. Any exception from the accessor goes straight to the caller.
     /// </summary>
     internal static void DeleteCommitArtifacts(global::Vallavan.Workspace.PackageCacheAgent @this, global::Vallavan.FileSystem.FilePath path, global::Vallavan.FileSystem.FileName commitFileName, Microsoft.FSharp.Core.Unit unitVar0) {
-        var agg = @this;
-        agg.options.fileAccessor.Delete(commitFileName, global::Vallavan.FileSystem.PathRecursionDepth.Bottom);
-        agg.options.fileAccessor.Delete(global::Vallavan.FileSystem.FileName.NewDirectory(path), global::Vallavan.FileSystem.PathRecursionDepth.Bottom);
+        var agent = @this;
+        agent.options.fileAccessor.Delete(commitFileName, global::Vallavan.FileSystem.PathRecursionDepth.Bottom);
+        agent.options.fileAccessor.Delete(global::Vallavan.FileSystem.FileName.NewDirectory(path), global::Vallavan.FileSystem.PathRecursionDepth.Bottom);
     }
 
     /// <summary>
@@ -335,9 +335,9 @@ internal static class PackageCacheMessageOps {
     /// is repeated.
     /// </summary>
     internal static Microsoft.FSharp.Control.FSharpAsync<Microsoft.FSharp.Core.Unit> DeleteCommitWithRetry(global::Vallavan.Workspace.PackageCacheAgent @this, global::Vallavan.FileSystem.FilePath path, global::Vallavan.FileSystem.FileName commitFileName, int attempt, int maxAttempts) {
-        var agg = @this;
+        var agent = @this;
         return Microsoft.FSharp.Core.ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Microsoft.FSharp.Core.Unit>(
-            new global::PackageCacheAsync.PackageCacheAgentClosures.CleanAttemptStep(@this, path, commitFileName, attempt, maxAttempts, agg)
+            new global::PackageCacheAsync.PackageCacheAgentClosures.CleanAttemptStep(@this, path, commitFileName, attempt, maxAttempts, agent)
         );
     }
 

@@ -396,7 +396,7 @@ namespace PackageCacheAsync
                         var settings = VsCodeSettingsSerializer.Deserialize(settingsFileAccessor);
                         // The settings can deserialize successfully and still yield None if the
                         // file does not set the package cache path.
-                        result = settings.cts;
+                        result = settings.packageCachePathSetting;
                         return result;
                     }
 
@@ -410,7 +410,7 @@ namespace PackageCacheAsync
                     // The failure is logged with the resolver's name and the file name, then
                     // swallowed, so one broken settings file reads as "not set" instead of
                     // aborting resolution.
-                    @this.options.cun.Log(ex, "{resolver:l} failed trying to process {path}.", new object[] { @this.name, settingsFilePath.Name });
+                    @this.options.resolverLog.Log(ex, "{resolver:l} failed trying to process {path}.", new object[] { @this.name, settingsFilePath.Name });
                     return null;
                 }
             }

@@ -87,21 +87,21 @@ public sealed class ModuleDependency : IEquatable<ModuleDependency>, IStructural
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class BasicModuleData
 {
-    internal readonly Guid cvj;
-    internal readonly string cvk;
-    internal readonly string cvl;
-    internal readonly FSharpOption<ModuleDependency> cvm;
+    internal readonly Guid moduleId;
+    internal readonly string moduleName;
+    internal readonly string modulePublisher;
+    internal readonly FSharpOption<ModuleDependency> dependencyOnModule;
 
     public BasicModuleData(Guid id, string name, string publisher, FSharpOption<ModuleDependency> asDependency)
     {
-        cvj = id;
-        cvk = name;
-        cvl = publisher;
-        cvm = asDependency;
+        moduleId = id;
+        moduleName = name;
+        modulePublisher = publisher;
+        dependencyOnModule = asDependency;
     }
 
-    public Guid Id => cvj;
-    public string Name => cvk;
-    public string Publisher => cvl;
-    public FSharpOption<ModuleDependency> asDependency => cvm;
+    public Guid Id => moduleId;
+    public string Name => moduleName;
+    public string Publisher => modulePublisher;
+    public FSharpOption<ModuleDependency> asDependency => dependencyOnModule;
 }

@@ -118,7 +118,7 @@ public static partial class Package
                     FSharpOption<ReadyToRunArchiveEntry> readyToRun = await runAsync(tryFindReadyToRunArchiveEntryAsync(archive), cancellationToken);
                     if (readyToRun != null)
                     {
-                        ZipArchiveEntry embedded = readyToRun.Value.cxe;
+                        ZipArchiveEntry embedded = readyToRun.Value.EmbeddedEntry;
                         FSharpAsync<Stream> embeddedStream = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
                             FuncConvert.FromFunc<Unit, FSharpAsync<Stream>>(_ => FSharpAsync.AwaitTask(embedded.OpenAsync(cancellationToken))));
                         return await runAsync(openEmbeddedPackageAsync(embeddedStream, za, readyToRun.Value, progress), cancellationToken);

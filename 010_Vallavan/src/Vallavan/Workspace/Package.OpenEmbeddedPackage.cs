@@ -62,7 +62,7 @@ namespace Vallavan.Workspace
                 // context, which from then on owns them.
                 return FSharpResult<PackageArchive, Exception>.NewOk(new PackageArchive(
                     embeddedArchive.ResultValue.archive,
-                    FSharpOption<ReadyToRunArchiveContext>.Some(new ReadyToRunArchiveContext(za, embeddedStream, readyToRun.cxe))
+                    FSharpOption<ReadyToRunArchiveContext>.Some(new ReadyToRunArchiveContext(za, embeddedStream, readyToRun.EmbeddedEntry))
                 ));
             });
         }

@@ -48,40 +48,40 @@ public sealed class ReadyToRunManifest
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class ReadyToRunArchiveEntry
 {
-    internal readonly ReadyToRunManifest cxd;
-    internal readonly ZipArchiveEntry _cxe;
+    internal readonly ReadyToRunManifest readyToRunManifest;
+    internal readonly ZipArchiveEntry _embeddedEntry;
 
     public ReadyToRunArchiveEntry(ReadyToRunManifest manifest, ZipArchiveEntry entry)
     {
-        this.cxd = manifest;
-        this._cxe = entry;
+        this.readyToRunManifest = manifest;
+        this._embeddedEntry = entry;
     }
 
-    public ReadyToRunManifest manifest => cxd;
+    public ReadyToRunManifest manifest => readyToRunManifest;
 
     /// <summary>The entry that holds the embedded app.</summary>
-    public ZipArchiveEntry cxe => _cxe;
+    public ZipArchiveEntry EmbeddedEntry => _embeddedEntry;
 }
 
 /// <summary>
 /// What an opened ready-to-run package keeps open besides its inner archive: the outer archive
-/// (cxg), the stream of the embedded app (cxh) and the entry it came from.
+/// (OuterArchive), the stream of the embedded app (EmbeddedStream) and the entry it came from.
 /// </summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class ReadyToRunArchiveContext
 {
-    internal readonly ZipArchive _cxg;
-    internal readonly Stream _cxh;
-    internal readonly ZipArchiveEntry cxi;
+    internal readonly ZipArchive _outerArchive;
+    internal readonly Stream _embeddedStream;
+    internal readonly ZipArchiveEntry embeddedEntry;
 
     public ReadyToRunArchiveContext(ZipArchive outerArchive, Stream embeddedStream, ZipArchiveEntry embeddedEntry)
     {
-        this._cxg = outerArchive;
-        this._cxh = embeddedStream;
-        this.cxi = embeddedEntry;
+        this._outerArchive = outerArchive;
+        this._embeddedStream = embeddedStream;
+        this.embeddedEntry = embeddedEntry;
     }
 
-    public ZipArchive cxg => _cxg;
-    public Stream cxh => _cxh;
+    public ZipArchive OuterArchive => _outerArchive;
+    public Stream EmbeddedStream => _embeddedStream;
 }

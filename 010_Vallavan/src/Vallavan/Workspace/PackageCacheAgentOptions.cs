@@ -35,12 +35,12 @@ public sealed class PackageCacheAgentOptions
     public Serilog.ILogger Logger => logger;
 
     /// <summary>The cache's files, under the names the agent's steps read them by.</summary>
-    internal IFileProvider dbr => fileSystem;
+    internal IFileProvider cacheFiles => fileSystem;
 
     internal IFileProvider fileAccessor => fileSystem;
 
     internal IFileProvider cacheRoot => fileSystem;
 
     /// <summary>The log, under the short name the pin steps read it by.</summary>
-    internal Serilog.ILogger dbu => logger;
+    internal Serilog.ILogger agentLogger => logger;
 }

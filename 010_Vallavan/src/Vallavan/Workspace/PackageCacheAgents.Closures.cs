@@ -9,7 +9,7 @@ namespace v.q
         [Serializable]
         internal sealed class WipeOutcomeMapper : FSharpFunc<Exception, Vallavan.Workspace.PackageWipeOutcome>
         {
-            internal static readonly WipeOutcomeMapper dvl = new WipeOutcomeMapper();
+            internal static readonly WipeOutcomeMapper Instance = new WipeOutcomeMapper();
 
             public override Vallavan.Workspace.PackageWipeOutcome Invoke(Exception error) => ClassifyWipeException(error);
         }
@@ -18,7 +18,7 @@ namespace v.q
         [Serializable]
         internal sealed class FailureOutcomeFilter : FSharpFunc<Vallavan.Workspace.PackageWipeOutcome, bool>
         {
-            internal static readonly FailureOutcomeFilter dvm = new FailureOutcomeFilter();
+            internal static readonly FailureOutcomeFilter Instance = new FailureOutcomeFilter();
 
             public override bool Invoke(Vallavan.Workspace.PackageWipeOutcome outcome) => !outcome.IsFailed && !outcome.IsRemoved;
         }

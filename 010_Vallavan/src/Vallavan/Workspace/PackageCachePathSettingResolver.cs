@@ -37,7 +37,7 @@ public sealed class ALPackageCachePathSettingResolverOptions
     public Serilog.ILogger Logger => logger;
 
     /// <summary>The log, under the short name the settings-file reader writes its failures to.</summary>
-    internal ResolverLog cun => new ResolverLog(logger);
+    internal ResolverLog resolverLog => new ResolverLog(logger);
 
     internal readonly struct ResolverLog
     {

@@ -16,12 +16,12 @@ namespace Vallavan.Workspace;
 public sealed class RequiredModuleStatus : IEquatable<RequiredModuleStatus>
 {
     internal readonly ResolvableVersionConstraints versionConstraints;
-    internal readonly FSharpValueOption<ResolvedModule> cxx;
+    internal readonly FSharpValueOption<ResolvedModule> moduleResolution;
 
     public RequiredModuleStatus(ResolvableVersionConstraints versionConstraints, FSharpValueOption<ResolvedModule> resolution)
     {
         this.versionConstraints = versionConstraints;
-        cxx = resolution;
+        moduleResolution = resolution;
     }
 
     public ResolvableVersionConstraints Constraints => versionConstraints;
@@ -29,11 +29,11 @@ public sealed class RequiredModuleStatus : IEquatable<RequiredModuleStatus>
     internal ResolvableVersionConstraints constraints => versionConstraints;
 
     /// <summary>The version constraints, under their compiled name.</summary>
-    internal ResolvableVersionConstraints cxw => versionConstraints;
+    internal ResolvableVersionConstraints gatheredConstraints => versionConstraints;
 
-    public FSharpValueOption<ResolvedModule> Resolution => cxx;
+    public FSharpValueOption<ResolvedModule> Resolution => moduleResolution;
 
-    internal FSharpValueOption<ResolvedModule> resolution => cxx;
+    internal FSharpValueOption<ResolvedModule> resolution => moduleResolution;
 
     /// <summary>Whether the module is required through a dependency that another module propagated.</summary>
     public bool IsPropagatedDependency => versionConstraints.item.Any(c =>
@@ -51,11 +51,11 @@ public sealed class RequiredModuleStatus : IEquatable<RequiredModuleStatus>
         {
             throw new UnresolvableVersionConstraintException(this, versionConstraint);
         }
-        if (cxx.IsSome && !versionConstraint.Constraint.IsSatisfiedBy(cxx.Item.resolvedVersion, false))
+        if (moduleResolution.IsSome && !versionConstraint.Constraint.IsSatisfiedBy(moduleResolution.Item.resolvedVersion, false))
         {
             throw new UnsatisfiableVersionConstraintException(this, versionConstraint);
         }
-        return new RequiredModuleStatus(added, cxx);
+        return new RequiredModuleStatus(added, moduleResolution);
     }
 
     public RequiredModuleStatus AddVersionConstraints(ModuleRef moduleRef, ResolvableVersionConstraints constraints)
@@ -103,13 +103,13 @@ public sealed class RequiredModuleStatus : IEquatable<RequiredModuleStatus>
     }
 
     public bool Equals(RequiredModuleStatus other) =>
-        other is not null && versionConstraints.Equals(other.versionConstraints) && cxx.Equals(other.cxx);
+        other is not null && versionConstraints.Equals(other.versionConstraints) && moduleResolution.Equals(other.moduleResolution);
 
     public override bool Equals(object obj) => obj is RequiredModuleStatus other && Equals(other);
 
-    public override int GetHashCode() => HashCode.Combine(versionConstraints, cxx);
+    public override int GetHashCode() => HashCode.Combine(versionConstraints, moduleResolution);
 
-    public override string ToString() => versionConstraints + (cxx.IsSome ? " => " + cxx.Item : " (unresolved)");
+    public override string ToString() => versionConstraints + (moduleResolution.IsSome ? " => " + moduleResolution.Item : " (unresolved)");
 }
 
 /// <summary>
@@ -150,16 +150,16 @@ public sealed class ResolvedModule : IEquatable<ResolvedModule>, IStructuralEqua
     public uint Order => resolvedOrder;
     public FilePath Path => modulePath;
     public FilePath File => modulePath;
-    internal FilePath cyc => modulePath;
+    internal FilePath moduleFilePath => modulePath;
     public FSharpOption<FilePath> PhysicalPath => physicalPath;
     public Module Module => moduleDefinition;
-    internal Module cye => moduleDefinition;
+    internal Module definedModule => moduleDefinition;
     public FSharpOption<PackageSignature> Signature => packageSignature;
     public FSharpOption<PackageCommit> Commit => packageCommit;
     public ModuleSource Source => moduleSource;
     public ModuleSource Kind => moduleSource;
-    internal ModuleSource cyh => moduleSource;
-    internal ModuleRef cyj => requestedModuleRef;
+    internal ModuleSource sourceKind => moduleSource;
+    internal ModuleRef requestedRef => requestedModuleRef;
     public FSharpOption<WorkspaceDiscovery> Discovery => sourceDiscovery;
     public ModuleRef Ref => requestedModuleRef;
 

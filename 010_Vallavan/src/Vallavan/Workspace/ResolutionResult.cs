@@ -13,7 +13,7 @@ namespace Vallavan.Workspace
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpMap<ModuleRef, RequiredModuleStatus> RequiredModuleMap;
-        internal FSharpMap<ModuleRef, RequiredModuleStatus> dar => RequiredModuleMap;
+        internal FSharpMap<ModuleRef, RequiredModuleStatus> requiredModuleStatuses => RequiredModuleMap;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         internal FSharpList<ModuleError> ModuleErrorList;

@@ -30,7 +30,7 @@ public sealed class SourceFileInfo
 
     public Source Source => fileContent;
 
-    internal Source ctj => fileContent;
+    internal Source textSource => fileContent;
     internal Source source => fileContent;
     internal FileStamp stamp => fileNameAndExtension;
 
@@ -41,7 +41,7 @@ public sealed class SourceFileInfo
 
     public Guid ModuleId => moduleId;
 
-    internal Guid ctm => moduleId;
+    internal Guid owningModuleId => moduleId;
 
     /// <summary>The document version the parser records: files read from disk have no editor version, so 0.</summary>
     public int Version => 0;

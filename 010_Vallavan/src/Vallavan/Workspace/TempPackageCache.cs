@@ -102,7 +102,7 @@ namespace Vallavan.Workspace
         public static IEnumerable<TempPackageCacheDirectoryInfo> FindAbandonedTempPackageCacheDirectories()
         {
             return FindTempPackageCacheDirectories()
-                .Where(x => !IsAlivePrismProcess(x.dcr));
+                .Where(x => !IsAlivePrismProcess(x.ownerProcessId));
         }
     }
 }

@@ -29,5 +29,5 @@ public sealed class TempPackageCacheDirectoryInfo
     public Ulid Ulid => ulid;
 
     /// <summary>The process id, under the short name the abandoned-folder search reads it by.</summary>
-    internal int dcr => processId;
+    internal int ownerProcessId => processId;
 }

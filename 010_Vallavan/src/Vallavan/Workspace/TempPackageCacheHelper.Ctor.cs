@@ -10,7 +10,7 @@ namespace Vallavan.Workspace
     public sealed partial class TempPackageCacheOptions
     {
         /// <summary>The log, under the short name the helper reads it by.</summary>
-        internal Serilog.ILogger dcp => tempLogger;
+        internal Serilog.ILogger helperLogger => tempLogger;
     }
 
     public partial class TempPackageCacheHelper
@@ -22,7 +22,7 @@ namespace Vallavan.Workspace
         public TempPackageCacheHelper(TempPackageCacheOptions options)
         {
             this.options = options;
-            acl = options.tempAccessControl;
+            accessControlSource = options.tempAccessControl;
             fileProvider = options.tempFileProvider;
             agent = new PackageCacheAgent(new PackageCacheAgentOptions(fileProvider, MapModule.Empty<Guid, FSharpFunc<Module, bool>>(), SharedPackageCache.PackageCacheModuleAgentFactory.Instance, options.tempLogger));
             collector = FSharpAsync.RunSynchronously(Typex_IEventAgent.CollectToListAsync(agent.OnEvent), null, null);

@@ -21,7 +21,7 @@ namespace Vallavan.Workspace
                 var subscription = await FSharpAsync.StartAsTask(
                     agent.OnEvent.SubscribeAsync(
                         FuncConvert.FromAction<PackageCacheAgentEvent>(ev =>
-                            options.dcp.Verbose("TempPackageCacheHelper.OnEvent: {event}", ev))),
+                            options.helperLogger.Verbose("TempPackageCacheHelper.OnEvent: {event}", ev))),
                     null,
                     null);
 
@@ -39,11 +39,11 @@ namespace Vallavan.Workspace
 
             // If write is already allowed, the list is empty, so the later revoke cannot take away
             // access that was held before.
-            var additionalAccess = acl.Token.Allows(Vallavan.Basis.AccessControl.Write)
+            var additionalAccess = accessControlSource.Token.Allows(Vallavan.Basis.AccessControl.Write)
                 ? FSharpList<Vallavan.Basis.AccessControl>.Empty
                 : FSharpList<Vallavan.Basis.AccessControl>.Cons(Vallavan.Basis.AccessControl.Write, FSharpList<Vallavan.Basis.AccessControl>.Empty);
 
-            acl.Grant(additionalAccess);
+            accessControlSource.Grant(additionalAccess);
             try
             {
                 var packageAgent = await FSharpAsync.StartAsTask(agent.GetOrAddAsync(accessor, null, null), null, null);
@@ -56,7 +56,7 @@ namespace Vallavan.Workspace
             }
             finally
             {
-                acl.Revoke(additionalAccess);
+                accessControlSource.Revoke(additionalAccess);
             }
         }
     }

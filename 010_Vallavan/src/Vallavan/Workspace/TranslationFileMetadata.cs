@@ -24,9 +24,9 @@ public sealed class TranslationFileMetadata
 
     public Guid ModuleId { get; }
 
-    public FilePath ctn => File;
+    public FilePath TranslationFile => File;
 
-    public Guid cto => ModuleId;
+    public Guid OwnerModuleId => ModuleId;
 
     public FSharpResult<XliffDocument, Exception> DocumentMetadata { get; }
 }

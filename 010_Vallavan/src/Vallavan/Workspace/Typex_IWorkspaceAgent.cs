@@ -82,14 +82,14 @@ namespace Vallavan.Workspace
                 return null;
             }
 
-            FSharpValueOption<ResolvedModule> resolvedModule = workspaceModule.Module.cxx;
+            FSharpValueOption<ResolvedModule> resolvedModule = workspaceModule.Module.moduleResolution;
             // A module that is present but not resolved also yields None.
             if (resolvedModule.Tag != 1)
             {
                 return null;
             }
 
-            return FSharpOption<Module>.Some(resolvedModule.Item.cye);
+            return FSharpOption<Module>.Some(resolvedModule.Item.definedModule);
         }
 
         public static FSharpAsync<SourceFileInfo> GetSourceFileInfo(IWorkspaceSnapshot @this, AlObjectInfo info)
@@ -988,7 +988,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<ModuleItem<string>> Invoke(SourceFileInfo srcmi)
             {
-                FSharpAsync<string> computation = srcmi.ctj.ReadTextAsync();
+                FSharpAsync<string> computation = srcmi.textSource.ReadTextAsync();
                 return AsyncPrimitives.MakeAsync<ModuleItem<string>>(new ReadSourceTextBind(srcmi, computation));
             }
         }
@@ -1007,7 +1007,7 @@ namespace Vallavan.Workspace
 
             public override FSharpAsync<ModuleItem<string>> Invoke(string src)
             {
-                ModuleItem<string> value = new ModuleItem<string>(SourceFile.ctm, src);
+                ModuleItem<string> value = new ModuleItem<string>(SourceFile.owningModuleId, src);
                 return AsyncPrimitives.MakeAsync<ModuleItem<string>>(new ModuleItemReturn(value));
             }
         }

@@ -19,7 +19,7 @@ namespace Vallavan.Workspace;
 public sealed class VsCodeSettingsSerializer
 {
     internal static Trace<VsCodeSettingsSerializer> trace;
-    internal static int ctt;
+    internal static int initStage;
 
     private VsCodeSettingsSerializer()
     {

@@ -402,7 +402,7 @@ namespace Vallavan.Workspace
                         {
                             // The parse runs with the handler's own token, which ForEachAsync
                             // links to the options token.
-                            awaiter = WorkspaceModuleScanner.parseCompilationUnitAsync(parser, cacheFileProvider, moduleId, resolution.cye.csm, path).Invoke(ct).GetAwaiter();
+                            awaiter = WorkspaceModuleScanner.parseCompilationUnitAsync(parser, cacheFileProvider, moduleId, resolution.definedModule.preprocessorDefines, path).Invoke(ct).GetAwaiter();
                             // If the parse finishes synchronously, execution falls straight
                             // through to reading its result without suspending.
                             if (!awaiter.IsCompleted)

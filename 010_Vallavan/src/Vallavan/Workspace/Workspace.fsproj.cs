@@ -521,7 +521,7 @@ namespace Vallavan.Workspace
     {
         internal TempPackageCacheOptions options;
 
-        internal IAccessControlTokenSource acl;
+        internal IAccessControlTokenSource accessControlSource;
 
         internal IFileProvider fileProvider;
 
@@ -586,7 +586,7 @@ namespace Vallavan.Workspace
         {
             get
             {
-                return acl;
+                return accessControlSource;
             }
         }
 

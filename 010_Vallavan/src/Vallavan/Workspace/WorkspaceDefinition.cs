@@ -14,33 +14,33 @@ namespace Vallavan.Workspace;
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class WorkspaceFolder : IEquatable<WorkspaceFolder>, IStructuralEquatable
 {
-    internal readonly string cvc;
-    internal readonly string cvd;
-    internal readonly FilePath cve;
+    internal readonly string folderName;
+    internal readonly string writtenPath;
+    internal readonly FilePath folderFullPath;
 
     public WorkspaceFolder(string name, string path, FilePath fullPath)
     {
-        cvc = name;
-        cvd = path;
-        cve = fullPath;
+        folderName = name;
+        writtenPath = path;
+        folderFullPath = fullPath;
     }
 
-    public string Name => cvc;
+    public string Name => folderName;
 
-    public string Path => cvd;
+    public string Path => writtenPath;
 
-    public string WorkspaceRelativePath => cvd;
+    public string WorkspaceRelativePath => writtenPath;
 
-    public FilePath FullPath => cve;
+    public FilePath FullPath => folderFullPath;
 
-    public FilePath FileInfo => cve;
+    public FilePath FileInfo => folderFullPath;
 
-    public bool Equals(WorkspaceFolder other) => other is not null && string.Equals(cvc, other.cvc) && string.Equals(cvd, other.cvd) && cve.Equals(other.cve);
+    public bool Equals(WorkspaceFolder other) => other is not null && string.Equals(folderName, other.folderName) && string.Equals(writtenPath, other.writtenPath) && folderFullPath.Equals(other.folderFullPath);
     public override bool Equals(object obj) => obj is WorkspaceFolder other && Equals(other);
     public bool Equals(object obj, IEqualityComparer comp) => Equals(obj);
-    public override int GetHashCode() => HashCode.Combine(cvc, cvd, cve);
+    public override int GetHashCode() => HashCode.Combine(folderName, writtenPath, folderFullPath);
     public int GetHashCode(IEqualityComparer comp) => GetHashCode();
-    public override string ToString() => cvc ?? cvd;
+    public override string ToString() => folderName ?? writtenPath;
 }
 
 /// <summary>
@@ -71,19 +71,19 @@ public sealed class WorkspaceDefinition
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class AlPackageCachePathSetting : IEquatable<AlPackageCachePathSetting>
 {
-    internal readonly FSharpList<string> ctr;
+    internal readonly FSharpList<string> packageFolderPaths;
 
     public AlPackageCachePathSetting(FSharpList<string> paths)
     {
-        ctr = paths;
+        packageFolderPaths = paths;
     }
 
-    public FSharpList<string> Paths => ctr;
+    public FSharpList<string> Paths => packageFolderPaths;
 
-    public bool Equals(AlPackageCachePathSetting other) => other is not null && ctr.Equals(other.ctr);
+    public bool Equals(AlPackageCachePathSetting other) => other is not null && packageFolderPaths.Equals(other.packageFolderPaths);
     public override bool Equals(object obj) => obj is AlPackageCachePathSetting other && Equals(other);
-    public override int GetHashCode() => ctr.GetHashCode();
-    public override string ToString() => string.Join("; ", ctr);
+    public override int GetHashCode() => packageFolderPaths.GetHashCode();
+    public override string ToString() => string.Join("; ", packageFolderPaths);
 }
 
 /// <summary>The VS Code settings the program reads: the package folders setting, when present.</summary>
@@ -91,12 +91,12 @@ public sealed class AlPackageCachePathSetting : IEquatable<AlPackageCachePathSet
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class VsCodeSettings
 {
-    internal readonly FSharpOption<AlPackageCachePathSetting> cts;
+    internal readonly FSharpOption<AlPackageCachePathSetting> packageCachePathSetting;
 
     public VsCodeSettings(FSharpOption<AlPackageCachePathSetting> alPackageCachePath)
     {
-        cts = alPackageCachePath;
+        packageCachePathSetting = alPackageCachePath;
     }
 
-    public FSharpOption<AlPackageCachePathSetting> AlPackageCachePath => cts;
+    public FSharpOption<AlPackageCachePathSetting> AlPackageCachePath => packageCachePathSetting;
 }

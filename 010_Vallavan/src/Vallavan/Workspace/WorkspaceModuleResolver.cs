@@ -40,10 +40,10 @@ namespace Vallavan.Workspace
         /// so when no Random is given, discoveries with equal priority end up in the reverse of
         /// their input order.
         /// </summary>
-        public static ImmutableArray<WorkspaceDiscovery> orderDiscoveries(FSharpList<WorkspaceDiscovery> discoveries, FSharpOption<Random> rnd)
+        public static ImmutableArray<WorkspaceDiscovery> orderDiscoveries(FSharpList<WorkspaceDiscovery> discoveries, FSharpOption<Random> randomizer)
         {
             IEnumerable<WorkspaceDiscovery> reversed = SeqModule.Reverse<WorkspaceDiscovery>(discoveries);
-            return ImmutableArray.CreateRange<WorkspaceDiscovery>(SeqModule.SortWith<WorkspaceDiscovery>(new DiscoveryOrdering(rnd), reversed));
+            return ImmutableArray.CreateRange<WorkspaceDiscovery>(SeqModule.SortWith<WorkspaceDiscovery>(new DiscoveryOrdering(randomizer), reversed));
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Vallavan.Workspace
         {
             FSharpOption<VersionConstraint> systemConstraint = Typex_Module.ParseVersionConstraint(candidate);
             bool systemSatisfied = systemConstraint == null
-                || IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(Modules.System.cvj), systemConstraint.Value);
+                || IsVersionConstraintSatisfied(state, ModuleRef.NewModuleId(Modules.System.moduleId), systemConstraint.Value);
             FSharpOption<VersionConstraint> applicationConstraint = Typex_Module.ParseRequiredVersion(candidate);
             bool applicationSatisfied = applicationConstraint == null
                 || IsVersionConstraintSatisfied(state, ModuleRef.Application, applicationConstraint.Value);
@@ -399,9 +399,9 @@ namespace Vallavan.Workspace
         /// order. With a Random, a new number is drawn on every call, so the same discovery can get
         /// different tie-breakers in different comparisons.
         /// </summary>
-        internal static Tuple<bool, bool, int> DiscoveryPriorityWithRandom(FSharpOption<Random> rnd, WorkspaceDiscovery x)
+        internal static Tuple<bool, bool, int> DiscoveryPriorityWithRandom(FSharpOption<Random> randomizer, WorkspaceDiscovery x)
         {
-            int random = rnd != null ? rnd.Value.Next() : 0;
+            int random = randomizer != null ? randomizer.Value.Next() : 0;
             Tuple<bool, bool> priority = discoveryPriority(x);
             return new Tuple<bool, bool, int>(priority.Item1, priority.Item2, random);
         }
@@ -653,17 +653,17 @@ namespace Vallavan.Workspace
         /// </summary>
         internal sealed class DiscoveryOrdering : OptimizedClosures.FSharpFunc<WorkspaceDiscovery, WorkspaceDiscovery, int>
         {
-            public FSharpOption<Random> rnd;
+            public FSharpOption<Random> randomizer;
 
-            internal DiscoveryOrdering(FSharpOption<Random> rnd)
+            internal DiscoveryOrdering(FSharpOption<Random> randomizer)
             {
-                this.rnd = rnd;
+                this.randomizer = randomizer;
             }
 
             public override int Invoke(WorkspaceDiscovery a, WorkspaceDiscovery b)
             {
-                Tuple<bool, bool, int> priorityB = DiscoveryPriorityWithRandom(rnd, b);
-                Tuple<bool, bool, int> priorityA = DiscoveryPriorityWithRandom(rnd, a);
+                Tuple<bool, bool, int> priorityB = DiscoveryPriorityWithRandom(randomizer, b);
+                Tuple<bool, bool, int> priorityA = DiscoveryPriorityWithRandom(randomizer, a);
                 int propagates = (priorityB.Item1 ? 1 : 0) - (priorityA.Item1 ? 1 : 0);
                 if (propagates != 0)
                 {

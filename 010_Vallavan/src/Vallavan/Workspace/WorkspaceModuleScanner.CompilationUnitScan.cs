@@ -70,10 +70,10 @@ public static partial class WorkspaceModuleScanner
         /// </summary>
         public override FSharpAsync<ModuleScanResult> Invoke(Unit unitVar)
         {
-            Guid moduleId = resolution.cye.crl;
+            Guid moduleId = resolution.definedModule.moduleId;
             // Only a module path with a "json" extension is taken as AppJson; any other extension,
             // or none at all, falls back to NavxManifestXml.
-            ModuleFileType moduleFileType = resolution.cyc.Matches(FilePathPattern.HasExtension("json"))
+            ModuleFileType moduleFileType = resolution.moduleFilePath.Matches(FilePathPattern.HasExtension("json"))
                 ? ModuleFileType.AppJson
                 : ModuleFileType.NavxManifestXml;
             WorkspaceFile moduleFile = createModuleFile(resolution, moduleFileType, fileProvider);
@@ -325,7 +325,7 @@ public static partial class WorkspaceModuleScanner
         {
             // The parse is lazy; it only begins when Invoke gets the token for this file.
             Tuple<WorkspaceFile, FSharpList<AlObject>> parsed =
-                await parseCompilationUnitAsync(parser, fileProvider, moduleId, resolution.cye.csm, path).Invoke(ct);
+                await parseCompilationUnitAsync(parser, fileProvider, moduleId, resolution.definedModule.preprocessorDefines, path).Invoke(ct);
             WorkspaceFile file = parsed.Item1;
             FSharpList<AlObject> objects = parsed.Item2;
             // The file joins the bag before it is written to the channel, so a failed or cancelled

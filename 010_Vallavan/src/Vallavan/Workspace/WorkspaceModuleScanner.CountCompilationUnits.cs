@@ -80,7 +80,7 @@ namespace Vallavan.Workspace
             {
                 // The application module itself is removed from the map before counting, so only
                 // the modules it depends on contribute to the total.
-                var modules = ListModule.Choose(WorkspaceModuleScanner.ResolvedModuleSelector.ResolvedModuleSelectorInstance, MapModule.ToList(discovery.day.dar.Remove(ModuleRef.Application)));
+                var modules = ListModule.Choose(WorkspaceModuleScanner.ResolvedModuleSelector.ResolvedModuleSelectorInstance, MapModule.ToList(discovery.day.requiredModuleStatuses.Remove(ModuleRef.Application)));
                 // A single mutable cell is shared by every per-module step and read only after the
                 // loop finishes. The steps run one after another in the async for loop, so no two
                 // updates overlap.
@@ -151,7 +151,7 @@ namespace Vallavan.Workspace
                 var status = tupledArg.Item2;
                 // A value option marks resolution. The none case maps to null, which is how F#
                 // represents None, and Choose then drops that module.
-                var resolved = status.cxx;
+                var resolved = status.moduleResolution;
 
                 if (resolved.Tag == FSharpValueOption<ResolvedModule>.Tags.ValueSome)
                 {
@@ -349,7 +349,7 @@ namespace Vallavan.Workspace
                 // A module that was not found in the cache is counted from its local folder. A
                 // module obtained without a lock is looked up in the package cache by folder name.
                 // Every other diagnosis goes through a package lookup.
-                switch (resolution.cyh.Tag)
+                switch (resolution.sourceKind.Tag)
                 {
                     case ModuleSource.Tags.Workspace:
                         count = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(new CountModuleCompilationUnits(discovery, resolution));
@@ -416,7 +416,7 @@ namespace Vallavan.Workspace
             {
                 // The module reference points at a file inside the module, so its parent folder is
                 // the root whose compilation units get counted.
-                var moduleFolder = resolution.cyc.Parent;
+                var moduleFolder = resolution.moduleFilePath.Parent;
                 // The restricted provider keeps the enumeration inside the module folder, so files
                 // outside it are never counted for this module.
                 var restrictedProvider = (IFileProvider)new PathRestrictedFileProvider(discovery.fileProvider, moduleFolder);
@@ -461,7 +461,7 @@ namespace Vallavan.Workspace
             {
                 // The package cache is keyed by the last segment of the module path, so two
                 // modules that share a final folder name resolve to the same package.
-                var lastName = resolution.cyc.LastName;
+                var lastName = resolution.moduleFilePath.LastName;
                 var package = packageCache.TryGetPackage(FilePath.New(lastName.ToString()));
 
                 // When the cache has no package under that name, the module counts as zero instead

@@ -240,8 +240,8 @@ public static partial class WorkspaceModuleScanner
         {
             // The module id comes from the resolved module record and is reused for the
             // translation load and the scan result, so both refer to the same module.
-            Guid moduleId = resolution.cye.moduleGuid;
-            ReadOnlySpan<char> packageName = resolution.cyc.LastName;
+            Guid moduleId = resolution.definedModule.moduleGuid;
+            ReadOnlySpan<char> packageName = resolution.moduleFilePath.LastName;
             // The cache is keyed by a single-segment path built from the last name of the package,
             // not the full name; two packages sharing a last name resolve to the same cache entry.
             FSharpOption<IPackageCacheModuleAgent> foundAgent = packageCache.TryGetPackage(FilePath.New(new string[] { packageName.ToString() }));
@@ -250,7 +250,7 @@ public static partial class WorkspaceModuleScanner
             // result.
             if (foundAgent == null)
             {
-                throw new Exception($"Could not find package cache module agent for package {resolution.cyc.Name}");
+                throw new Exception($"Could not find package cache module agent for package {resolution.moduleFilePath.Name}");
             }
 
             IPackageCacheModuleAgent packageAgent = foundAgent.Value;
@@ -268,7 +268,7 @@ public static partial class WorkspaceModuleScanner
                 new ModuleFile(
                     Typex_IFileProvider.FileStampFor(cacheFileProvider, manifestPath),
                     ModuleFileType.NavxManifestXml,
-                    FSharpResult<Module, Exception>.NewOk(resolution.cye),
+                    FSharpResult<Module, Exception>.NewOk(resolution.definedModule),
                     null));
             // The unit listing is only described here; it runs when the async built below is
             // started, with the scanner name passed as the log source.

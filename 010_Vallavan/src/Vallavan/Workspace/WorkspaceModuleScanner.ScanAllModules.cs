@@ -251,7 +251,7 @@ public static partial class WorkspaceModuleScanner
             // module is removed first, so the application's own sources never go through this
             // path. If every dependency is unresolved, total is 0, the array is empty and the
             // parallel step runs over an empty list.
-            FSharpList<Tuple<RequiredModuleStatus, ResolvedModule>> resolvedModules = ListModule.Choose(ResolvedModuleFilter.Default, MapModule.ToList(discovery.day.dar.Remove(ModuleRef.Application)));
+            FSharpList<Tuple<RequiredModuleStatus, ResolvedModule>> resolvedModules = ListModule.Choose(ResolvedModuleFilter.Default, MapModule.ToList(discovery.day.requiredModuleStatuses.Remove(ModuleRef.Application)));
             int total = resolvedModules.Length;
             // One slot per resolved module, indexed by its position in resolvedModules. Each
             // parallel scan writes only its own slot, so the array needs no lock; a slot stays
@@ -368,7 +368,7 @@ public static partial class WorkspaceModuleScanner
             // Item2 is the module's required status. The resolution it may hold is a value option,
             // so an unresolved module yields no allocation beyond the None return.
             RequiredModuleStatus item2 = tupledArg.Item2;
-            FSharpValueOption<ResolvedModule> resolved = item2.cxx;
+            FSharpValueOption<ResolvedModule> resolved = item2.moduleResolution;
             if (resolved.IsSome)
             {
                 return FSharpOption<Tuple<RequiredModuleStatus, ResolvedModule>>.Some(new Tuple<RequiredModuleStatus, ResolvedModule>(item2, resolved.Value));

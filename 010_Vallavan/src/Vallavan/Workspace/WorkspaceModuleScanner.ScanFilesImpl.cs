@@ -109,7 +109,7 @@ public static partial class WorkspaceModuleScanner
                                                     // remaining ones.
                                                     var (cuFile, cu) =
                                                         await parseCompilationUnitAsync(
-                                                                parser, cacheFileProvider, moduleId, resolution.cye.csm,
+                                                                parser, cacheFileProvider, moduleId, resolution.definedModule.preprocessorDefines,
                                                                 path
                                                             )
                                                             .Invoke(ct);

@@ -301,9 +301,9 @@ namespace Vallavan.Workspace
             {
                 // The package file is read from the workspace and handed to the cache, which
                 // returns (or starts) the agent that extracts and commits it.
-                Guid moduleId = resolution.cye.moduleGuid;
-                IFileAccessor package = new FileProviderFileAccessor(workspaceFileProvider, resolution.cyc);
-                FSharpAsync<IPackageCacheModuleAgent> agentAsync = packageCache.GetOrAddAsync(package, FSharpOption<Module>.Some(resolution.cye), resolution.Signature);
+                Guid moduleId = resolution.definedModule.moduleGuid;
+                IFileAccessor package = new FileProviderFileAccessor(workspaceFileProvider, resolution.moduleFilePath);
+                FSharpAsync<IPackageCacheModuleAgent> agentAsync = packageCache.GetOrAddAsync(package, FSharpOption<Module>.Some(resolution.definedModule), resolution.Signature);
                 return AsyncPrimitives.MakeAsync<ModuleScanResult>(
                     new ResolvePackageAgent(resolution, status, packageCache, scopePath, parser, channelWriter, logger, ct, moduleId, agentAsync));
             }
@@ -413,7 +413,7 @@ namespace Vallavan.Workspace
                 // For a cached package the module value is always recorded as Ok, because it comes
                 // from the resolution that has already been made. No manifest parse error can
                 // surface here.
-                var moduleFile = WorkspaceFile.NewModuleFile(new ModuleFile(moduleFileUri, ModuleFileType.NavxManifestXml, FSharpResult<Module, Exception>.NewOk(resolution.cye), null));
+                var moduleFile = WorkspaceFile.NewModuleFile(new ModuleFile(moduleFileUri, ModuleFileType.NavxManifestXml, FSharpResult<Module, Exception>.NewOk(resolution.definedModule), null));
                 // The listing is handed to the next step as a task to await. The manifest entry is
                 // built first, so it exists even when the package contains no source files.
                 var listTask = PackageCache.listCompilationUnitFilesAsync(cacheFileProvider, packageAgent.LocalPath, nameof(WorkspaceModuleScanner), logger);

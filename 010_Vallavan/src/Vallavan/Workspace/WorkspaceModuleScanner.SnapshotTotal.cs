@@ -33,7 +33,7 @@ namespace Vallavan.Workspace
             {
                 // Only the first package found for the module is counted; any further matches are
                 // ignored.
-                FSharpOption<IPackageCacheModuleAgent> a = ListModule.TryHead<IPackageCacheModuleAgent>(this.packageCache.TryFindPackages(this.resolution.cyj));
+                FSharpOption<IPackageCacheModuleAgent> a = ListModule.TryHead<IPackageCacheModuleAgent>(this.packageCache.TryFindPackages(this.resolution.requestedRef));
                 if (a != null)
                 {
                     FSharpOption<IPackageCacheModuleAgent> package = a;

@@ -24,10 +24,10 @@ namespace Vallavan.Workspace {
             {
                 // Tags are set before the index lookup so the span carries them even when no index
                 // file exists.
-                Typex_OTel.SetTag(span, "file.name", metadata.ctn.Name);
+                Typex_OTel.SetTag(span, "file.name", metadata.TranslationFile.Name);
                 Typex_OTel.SetTag(span, "location.kind", locationKind);
-                Typex_OTel.SetTag(span, "module.id", metadata.cto);
-                global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.FileSystem.FileName> fsharpOption = global::Vallavan.Workspace.WorkspaceTranslationScanner.tryGetIndexFileName(fileProvider, metadata.ctn, locationKind);
+                Typex_OTel.SetTag(span, "module.id", metadata.OwnerModuleId);
+                global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.FileSystem.FileName> fsharpOption = global::Vallavan.Workspace.WorkspaceTranslationScanner.tryGetIndexFileName(fileProvider, metadata.TranslationFile, locationKind);
                 // An F# option's None is represented as null, so this null test is the Some check.
                 // When it fails, no stream is opened and there is nothing to release.
                 if (fsharpOption != null)

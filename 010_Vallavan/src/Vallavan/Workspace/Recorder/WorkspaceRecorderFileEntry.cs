@@ -28,20 +28,20 @@ public sealed class WorkspaceRecorderFileEntry
     public FSharpValueOption<WorkspaceFileEntryIssue> Issue { get; }
 }
 
-/// <summary>Recorded file content, stored once per SHA-256 (dcy) with its bytes (dcz).</summary>
+/// <summary>Recorded file content, stored once per SHA-256 (contentSha256) with its bytes (contentBytes).</summary>
 [Serializable]
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class WorkspaceRecorderFileContent
 {
-    internal readonly string dcy;
-    internal readonly ReadOnlyMemory<byte> dcz;
+    internal readonly string contentSha256;
+    internal readonly ReadOnlyMemory<byte> contentBytes;
 
     public WorkspaceRecorderFileContent(string sha256, ReadOnlyMemory<byte> data)
     {
-        dcy = sha256;
-        dcz = data;
+        contentSha256 = sha256;
+        contentBytes = data;
     }
 
-    public string Sha256 => dcy;
-    public ReadOnlyMemory<byte> Data => dcz;
+    public string Sha256 => contentSha256;
+    public ReadOnlyMemory<byte> Data => contentBytes;
 }

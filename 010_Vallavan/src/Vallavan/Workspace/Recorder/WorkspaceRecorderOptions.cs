@@ -26,7 +26,7 @@ public sealed class WorkspaceRecorderOptions
     /// <summary>Which recognised file kinds are recorded.</summary>
     public FSharpFunc<WorkspaceRecorderFileKind, bool> FileKinds { get; }
 
-    internal FSharpFunc<WorkspaceRecorderFileKind, bool> ddb => FileKinds;
+    internal FSharpFunc<WorkspaceRecorderFileKind, bool> fileKindFilter => FileKinds;
 
     /// <summary>Opens the stream the finished recording is copied to; called once, at the end.</summary>
     public FSharpFunc<Unit, Stream> OutputStreamFactory { get; }
