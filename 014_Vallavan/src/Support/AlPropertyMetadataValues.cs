@@ -13,22 +13,22 @@ namespace Support;
 /// the map from any spelling of a property name to its canonical spelling.
 /// </summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-internal static class xx
+internal static class AlPropertyMetadataValues
 {
     /// <summary>Properties: every AL property, in the enum's order.</summary>
-    internal static ImmutableArray<AlProperty> ats = ImmutableArray.CreateRange(Enum.GetValues<AlProperty>());
+    internal static ImmutableArray<AlProperty> Properties = ImmutableArray.CreateRange(Enum.GetValues<AlProperty>());
 
     /// <summary>ExtendedProperties: the AlProperty enum is the full list, so it is the same set.</summary>
-    internal static ImmutableArray<AlProperty> att = ats;
+    internal static ImmutableArray<AlProperty> ExtendedProperties = Properties;
 
     /// <summary>PropertyNameMap: name, in any case, to its canonical spelling.</summary>
-    internal static Dictionary<string, string> atr =
-        att.Select(p => p.ToString()).Distinct(StringComparer.OrdinalIgnoreCase)
+    internal static Dictionary<string, string> PropertyNameMap =
+        ExtendedProperties.Select(p => p.ToString()).Distinct(StringComparer.OrdinalIgnoreCase)
            .ToDictionary(n => n, n => n, StringComparer.OrdinalIgnoreCase);
 
     /// <summary>canonicalPropertyNames: the frozen form of PropertyNameMap.</summary>
-    internal static FrozenDictionary<string, string> atq = atr.ToFrozenDictionary(StringComparer.OrdinalIgnoreCase);
+    internal static FrozenDictionary<string, string> CanonicalPropertyNames = PropertyNameMap.ToFrozenDictionary(StringComparer.OrdinalIgnoreCase);
 
     /// <summary>PropertyEnumerator: an enumerator over Properties.</summary>
-    internal static ImmutableArray<AlProperty>.Enumerator atu = ats.GetEnumerator();
+    internal static ImmutableArray<AlProperty>.Enumerator PropertyEnumerator = Properties.GetEnumerator();
 }

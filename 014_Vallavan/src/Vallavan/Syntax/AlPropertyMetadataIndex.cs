@@ -14,18 +14,18 @@ public static class AlPropertyMetadataIndex
     /// <summary>
     /// Shared, immutable canonical property name index.
     /// </summary>
-    public static FrozenDictionary<string, string> canonicalPropertyNames { get => Support.xx.atq; }
+    public static FrozenDictionary<string, string> canonicalPropertyNames { get => Support.AlPropertyMetadataValues.CanonicalPropertyNames; }
 
-    internal static Dictionary<string, string> PropertyNameMap { get => Support.xx.atr; }
+    internal static Dictionary<string, string> PropertyNameMap { get => Support.AlPropertyMetadataValues.PropertyNameMap; }
 
-    internal static ImmutableArray<AlProperty> Properties { get => Support.xx.ats; }
+    internal static ImmutableArray<AlProperty> Properties { get => Support.AlPropertyMetadataValues.Properties; }
 
-    internal static ImmutableArray<AlProperty> ExtendedProperties { get => Support.xx.att; }
+    internal static ImmutableArray<AlProperty> ExtendedProperties { get => Support.AlPropertyMetadataValues.ExtendedProperties; }
 
     internal static ImmutableArray<AlProperty>.Enumerator PropertyEnumerator
     {
-        get => Support.xx.atu;
-        set => Support.xx.atu = value;
+        get => Support.AlPropertyMetadataValues.PropertyEnumerator;
+        set => Support.AlPropertyMetadataValues.PropertyEnumerator = value;
     }
 
     public static string canonicalizeName(string name)

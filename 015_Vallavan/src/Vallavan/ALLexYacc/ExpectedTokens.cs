@@ -105,7 +105,7 @@ namespace Vallavan.ALLexYacc
 
             public override bool Invoke(string x)
             {
-                return !ExpectedTokens.car(covered, x);
+                return !ExpectedTokens.IsCovered(covered, x);
             }
         }
 
@@ -208,7 +208,7 @@ namespace Vallavan.ALLexYacc
         }
 
         /// <summary>Whether the name is one of the names covered by an identifier family.</summary>
-        internal static bool car(FSharpSet<string> covered, string name) => covered.Contains(name);
+        internal static bool IsCovered(FSharpSet<string> covered, string name) => covered.Contains(name);
 
         internal static FSharpOption<string> literalPhrase(string name)
         {

@@ -561,7 +561,7 @@ namespace Vallavan.SymbolReference.Parser
         {
           JsonPositionedValue<string> name = nameOpt.Item;
           // The start index of the name in the JSON text is used as the identifier's id.
-          return jm(name.Value, name.Position.StartIndex);
+          return IdentifierAt(name.Value, name.Position.StartIndex);
         }
         else
         {
@@ -571,7 +571,7 @@ namespace Vallavan.SymbolReference.Parser
 
       internal Identifier newIdByPositionedName(JsonPositionedName name)
       {
-        return jm(name.Name, name.Position.StartIndex);
+        return IdentifierAt(name.Name, name.Position.StartIndex);
       }
 
       /// <summary>
@@ -582,7 +582,7 @@ namespace Vallavan.SymbolReference.Parser
       {
         int index;
         index = idManager.NewId(FSharpValueOption<int>.NewValueSome(id));
-        return jm(name, index);
+        return IdentifierAt(name, index);
       }
 
       /// <summary>
@@ -646,7 +646,7 @@ namespace Vallavan.SymbolReference.Parser
           summaryBuilder.Start("Context element summary:");
           // The summary is written from the element this step was given, not from the innermost
           // element that failed; the deeper context survives only in the inner exception chain.
-          jj(element, summaryBuilder);
+          WriteElementSummary(element, summaryBuilder);
           summaryBuilder.Stop();
           // The exception is always rethrown, so callers never see a partial result from a failed
           // step.

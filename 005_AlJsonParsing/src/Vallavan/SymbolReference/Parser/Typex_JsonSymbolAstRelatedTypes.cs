@@ -32,7 +32,7 @@ public static class Typex_JsonSymbolAstRelatedTypes
         public FSharpValueOption<Reference> TryReference =>
             positionedNameValue.IsSome
                 ? FSharpValueOption<Reference>.NewValueSome(Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(
-                    jm(positionedNameValue.Value.Value, positionedNameValue.Value.Position.StartIndex)))))
+                    IdentifierAt(positionedNameValue.Value.Value, positionedNameValue.Value.Position.StartIndex)))))
                 : id.IsSome
                     ? FSharpValueOption<Reference>.NewValueSome(Reference.NewIdReference(id.Value))
                     : FSharpValueOption<Reference>.ValueNone;
@@ -84,10 +84,10 @@ public static class Typex_JsonSymbolAstRelatedTypes
     }
 
     /// <summary>An identifier for a name read from the document, placed at the given id (its start index).</summary>
-    public static Identifier jm(string name, int id) => new Identifier(Typex_String.Intern(name), new Position(0, 0, id, id));
+    public static Identifier IdentifierAt(string name, int id) => new Identifier(Typex_String.Intern(name), new Position(0, 0, id, id));
 
     /// <summary>Writes a short summary of an element (its scalar properties, one a line) for an error message.</summary>
-    public static void jj(JsonPositionedElement element, PrettyTextBuilder builder)
+    public static void WriteElementSummary(JsonPositionedElement element, PrettyTextBuilder builder)
     {
         if (element is JsonPositionedElement.Object)
         {
