@@ -77,7 +77,7 @@ internal static partial class ParserClosures
                 ? global::Vallavan.Syntax.Property.NewPropertySequence(new global::System.ValueTuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.Property, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(properties, permissionProperty.Value, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>.Empty))
                 : properties;
             // Throws here when Id or Name was absent from the object.
-            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPermissionSet(id.Value, objectName.Value, allProperties, global::Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPermissionSet(id.Value, objectName.Value, allProperties, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -154,7 +154,7 @@ internal static partial class ParserClosures
                 ? global::Vallavan.Syntax.Property.NewPropertySequence(new global::System.ValueTuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.Property, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(properties, permissionProperty.Value, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>.Empty))
                 : properties;
             // Throws here when Id, Name or TargetObject was absent.
-            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPermissionSetExtension(id.Value, objectName.Value, targetObject.Value, allProperties, global::Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPermissionSetExtension(id.Value, objectName.Value, targetObject.Value, allProperties, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -242,7 +242,7 @@ internal static partial class ParserClosures
             }
             // The constructor takes properties, procedures and events as one tuple in this order.
             global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration> tuple = new global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration>(properties, procedures, events);
-            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewControlAddIn(objectName.Value, tuple, global::Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewControlAddIn(objectName.Value, tuple, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -307,7 +307,7 @@ internal static partial class ParserClosures
             }
             // Properties first, values second. The enum extension step builds the same pair.
             global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.EnumValue> body = new global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.EnumValue>(properties, enumValues);
-            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewEnum(id.Value, objectName.Value, implementedInterfaces, body, global::Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewEnum(id.Value, objectName.Value, implementedInterfaces, body, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -392,7 +392,7 @@ internal static partial class ParserClosures
             // Keeps the same body shape as the enum step, with the property part always empty.
             global::Vallavan.Syntax.Property properties = global::Vallavan.Syntax.Property.PropertyEmpty;
             global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.EnumValue> body = new global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.EnumValue>(properties, enumValues);
-            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewEnumExtension(id.Value, objectName.Value, targetObject.Value, body, global::Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewEnumExtension(id.Value, objectName.Value, targetObject.Value, body, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 

@@ -191,7 +191,7 @@ namespace AlJsonParsing
         Tuple<Vallavan.Syntax.Property, FSharpOption<DataSet>, FSharpOption<Tuple<Vallavan.Syntax.Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>> ni = new Tuple<Vallavan.Syntax.Property, FSharpOption<DataSet>, FSharpOption<Tuple<Vallavan.Syntax.Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(nb, na, nc, ne, ng, mz);
         // Id and Name must both appear in the JSON, because Value on a ValueNone option throws and
         // no report is built.
-        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReport(c.Value, d.Value, ni, Typex_Json_Al.ml(element)));
+        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReport(c.Value, d.Value, ni, Typex_Json_Al.ElementPositions(element)));
       }
     }
 

@@ -63,7 +63,7 @@ namespace AlJsonParsing
                 }
 
                 var keyName = this.@this.newId(name);
-                return Key.NewKey((true, keyName, fieldNames, properties, Typex_Json_Al.ml(element)));
+                return Key.NewKey((true, keyName, fieldNames, properties, Typex_Json_Al.ElementPositions(element)));
             }
         }
         [Serializable]
@@ -194,7 +194,7 @@ namespace AlJsonParsing
                 }
 
                 var typedef = tupleParam;
-                return Field.NewField((Tuple.Create(id2, name2, typedef), properties, Typex_Json_Al.ml(element)));
+                return Field.NewField((Tuple.Create(id2, name2, typedef), properties, Typex_Json_Al.ElementPositions(element)));
             }
         }
         /// <summary>
@@ -237,7 +237,7 @@ namespace AlJsonParsing
                     }
                     else if (string.Equals("Kind", text2, StringComparison.OrdinalIgnoreCase))
                     {
-                        kind = Typex_ControlKind.ma(property2.Value.GetInt32());
+                        kind = Typex_ControlKind.TryFromNumber(property2.Value.GetInt32());
                         // An unknown kind code is logged rather than thrown. Kind then stays
                         // empty, and the control is later built as an area.
                         if (kind.IsNone)
@@ -306,11 +306,11 @@ namespace AlJsonParsing
                 var name2 = LazyExtensions.Create(new LazyIdentifierFactory(this.@this, name));
                 {
                     var tupleParam = kind;
-                    // A missing "Kind", and a kind code that Typex_ControlKind.ma does not
+                    // A missing "Kind", and a kind code that Typex_ControlKind.TryFromNumber does not
                     // recognise, both end up here and are treated as an area.
                     if (tupleParam.IsNone || tupleParam.Value == ControlKind.Area)
                     {
-                        return ControlChoice.NewArea(PageControlArea.NewPageControlArea((name2.Value, controls, properties, Typex_Json_Al.ml(element))));
+                        return ControlChoice.NewArea(PageControlArea.NewPageControlArea((name2.Value, controls, properties, Typex_Json_Al.ElementPositions(element))));
                     }
                     else if (tupleParam.Value == ControlKind.Group || tupleParam.Value == ControlKind.CueGroup || tupleParam.Value == ControlKind.Repeater || tupleParam.Value == ControlKind.Fixed || tupleParam.Value == ControlKind.Grid)
                     {
@@ -340,7 +340,7 @@ namespace AlJsonParsing
                             }
 
                             var kind3 = kind2;
-                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewPageGroupControl(kind3, name2.Value, properties, controls, actions), Typex_Json_Al.ml(element))));
+                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewPageGroupControl(kind3, name2.Value, properties, controls, actions), Typex_Json_Al.ElementPositions(element))));
                         }
                     }
                     else if (tupleParam.Value == ControlKind.Part)
@@ -349,14 +349,14 @@ namespace AlJsonParsing
                             // A part control needs a "RelatedPagePartId" whose subtype resolves to
                             // a reference. If either is absent, reading Value fails here.
                             var tupleParam_1 = relatedPagePartId.Value.TryReference;
-                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewPagePart(name2.Value, new ObjectReference(ObjectType.Page, tupleParam_1.Value), properties), Typex_Json_Al.ml(element))));
+                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewPagePart(name2.Value, new ObjectReference(ObjectType.Page, tupleParam_1.Value), properties), Typex_Json_Al.ElementPositions(element))));
                         }
                     }
                     else if (tupleParam.Value == ControlKind.SystemPart)
                     {
                         // A system part's identifier comes from the string value of its "PartType"
                         // property.
-                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewSystemPartControl(name2.Value, this.@this.valueIdentifierByStringProperty(properties, "PartType"), properties), Typex_Json_Al.ml(element))));
+                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewSystemPartControl(name2.Value, this.@this.valueIdentifierByStringProperty(properties, "PartType"), properties), Typex_Json_Al.ElementPositions(element))));
                     }
                     else if (tupleParam.Value == ControlKind.Field)
                     {
@@ -386,7 +386,7 @@ namespace AlJsonParsing
                                         // line up with the symbol file. For example, a value
                                         // recorded at index 120 yields tokens numbered from 120.
                                         var expression = AlParser.ParseExpression(exp, startIndex);
-                                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewFieldControl(name2.Value, expression, properties, positions[0]), Typex_Json_Al.ml(element))));
+                                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewFieldControl(name2.Value, expression, properties, positions[0]), Typex_Json_Al.ElementPositions(element))));
                                     }
                                 }
                             }
@@ -394,11 +394,11 @@ namespace AlJsonParsing
 
                         // No usable source expression was found. The field still gets a node, with
                         // an empty expression and an all-zero position.
-                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewFieldControl(name2.Value, Expression.ExpressionEmpty, properties, new Position(0, 0, 0, 0)), Typex_Json_Al.ml(element))));
+                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewFieldControl(name2.Value, Expression.ExpressionEmpty, properties, new Position(0, 0, 0, 0)), Typex_Json_Al.ElementPositions(element))));
                     }
                     else if (tupleParam.Value == ControlKind.Label)
                     {
-                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewLabelControl(name2.Value, properties), Typex_Json_Al.ml(element))));
+                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewLabelControl(name2.Value, properties), Typex_Json_Al.ElementPositions(element))));
                     }
                     else if (tupleParam.Value == ControlKind.UserControl)
                     {
@@ -419,7 +419,7 @@ namespace AlJsonParsing
                             }
 
                             ref2 = refControlId;
-                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewUserControl(name2.Value, new ObjectReference(ObjectType.ControlAddIn, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(new Identifier(Typex_String.Intern(ref2), new Position(0, 0, 0, 0)))))), properties), Typex_Json_Al.ml(element))));
+                            return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewUserControl(name2.Value, new ObjectReference(ObjectType.ControlAddIn, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(new Identifier(Typex_String.Intern(ref2), new Position(0, 0, 0, 0)))))), properties), Typex_Json_Al.ElementPositions(element))));
                         }
                     }
                     else if (tupleParam.Value == ControlKind.ChartPart)
@@ -427,7 +427,7 @@ namespace AlJsonParsing
                         // A chart part's identifier comes from its "ChartPartId" property. The
                         // JSON entry with the same name is skipped in the loop above, so only the
                         // property is read.
-                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewChartPartControl(name2.Value, this.@this.valueIdentifierByStringProperty(properties, "ChartPartId"), properties), Typex_Json_Al.ml(element))));
+                        return ControlChoice.NewControl(PageControl.NewPageControl((ConcretePageControl.NewChartPartControl(name2.Value, this.@this.valueIdentifierByStringProperty(properties, "ChartPartId"), properties), Typex_Json_Al.ElementPositions(element))));
                     }
                 }
 

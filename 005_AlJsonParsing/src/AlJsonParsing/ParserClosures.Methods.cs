@@ -67,7 +67,7 @@ namespace AlJsonParsing
                             new Type[] { typeof(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser) }));
                 // The parameter's positions come from the JSON element itself; newId receives the
                 // name option even when no Name property was present.
-                return Vallavan.Syntax.ParameterDeclaration.NewParameterDeclaration(new ValueTuple<Vallavan.Syntax.ParameterEvaluation, Vallavan.Syntax.Identifier, Vallavan.Syntax.TypeDefinition, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(evaluation, @this.newId(name), parameterType, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+                return Vallavan.Syntax.ParameterDeclaration.NewParameterDeclaration(new ValueTuple<Vallavan.Syntax.ParameterEvaluation, Vallavan.Syntax.Identifier, Vallavan.Syntax.TypeDefinition, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(evaluation, @this.newId(name), parameterType, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
             }
         }
         [Serializable]
@@ -106,7 +106,7 @@ namespace AlJsonParsing
                     else if (string.Equals("ReturnTypeDefinition", propertyName, StringComparison.OrdinalIgnoreCase))
                         returnTypeDefinition.contents = @this.ParseTypeDefinition(property.Value);
                     else if (string.Equals("MethodKind", propertyName, StringComparison.OrdinalIgnoreCase))
-                        methodKind = Vallavan.SymbolReference.Typex_MethodKind.lv(property.Value.GetInt32());
+                        methodKind = Vallavan.SymbolReference.Typex_MethodKind.TryFromNumber(property.Value.GetInt32());
                     else if (string.Equals("Publisher", propertyName, StringComparison.OrdinalIgnoreCase))
                         publisher = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>.NewValueSome(property.Value.GetPositionedString());
                     else if (string.Equals("IsInternal", propertyName, StringComparison.OrdinalIgnoreCase))
@@ -168,7 +168,7 @@ namespace AlJsonParsing
                     Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Identifier> publisherId = publisher.Tag == 1
                         ? Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Identifier>.Some(@this.newId(Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>.NewValueSome(publisher.Item)))
                         : null;
-                    return new Vallavan.Syntax.Trigger(triggerAnnotations, publisherId, lazyName.Value, parameters.contents, lazyReturnType.Value, body, Vallavan.SymbolReference.Typex_Json_Al.ml(element));
+                    return new Vallavan.Syntax.Trigger(triggerAnnotations, publisherId, lazyName.Value, parameters.contents, lazyReturnType.Value, body, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element));
                 }
 
                 // Each kind maps to its own MethodChoice case. Method and DeclareMethod go through
@@ -189,7 +189,7 @@ namespace AlJsonParsing
                         Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Annotation> eventAnnotations = annotations.contents;
                         Vallavan.Syntax.Identifier eventName = lazyName.Value;
                         Vallavan.Syntax.ParameterDeclaration eventParameters = parameters.contents;
-                        System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.SymbolReference.Typex_Json_Al.ml(element);
+                        System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element);
                         System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Annotation>, Vallavan.Syntax.Identifier, Vallavan.Syntax.ParameterDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>> eventDeclaration = new System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Annotation>, Vallavan.Syntax.Identifier, Vallavan.Syntax.ParameterDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(eventAnnotations, eventName, eventParameters, positions);
                         return Vallavan.SymbolReference.MethodChoice.NewEvent(Vallavan.Syntax.EventDeclaration.NewEventDeclaration(eventDeclaration));
                     // Built-in methods, built-in operators and properties produce payload-less

@@ -117,7 +117,7 @@ internal sealed partial class ObjectThunk : FSharpFunc<Unit, FSharpValueOption<A
         // The page extension needs Id and Name; id.Value or name.Value throws on a missing member.
         // Events are always empty and the position array is always empty because the symbol format
         // gives neither here.
-        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewPageExtension(id.Value, name.Value, targetReference, Tuple.Create<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(properties, layout, actions, views, analysisViews, Tuple.Create<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>(variables, procedures, EventDeclaration.EventDeclarationEmpty, ImmutableArray<Position>.Empty)), Typex_Json_Al.ml(element)));
+        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewPageExtension(id.Value, name.Value, targetReference, Tuple.Create<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(properties, layout, actions, views, analysisViews, Tuple.Create<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>(variables, procedures, EventDeclaration.EventDeclarationEmpty, ImmutableArray<Position>.Empty)), Typex_Json_Al.ElementPositions(element)));
     }
 }
 [Serializable]
@@ -213,7 +213,7 @@ internal sealed class PageCustomizationBuilder : FSharpFunc<Unit, FSharpValueOpt
         // A page customization carries no id, variables, procedures or events, so only the name,
         // target and the five change slots are passed; name.Value throws if Name was missing,
         // though a missing Id is tolerated.
-        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewPageCustomization(name.Value, targetReference, Tuple.Create<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>(properties, layout, actions, someViews, analysisViews), Typex_Json_Al.ml(element)));
+        return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewPageCustomization(name.Value, targetReference, Tuple.Create<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, FSharpOption<PageExtensionViews>, FSharpOption<PageExtensionAnalysisViews>>(properties, layout, actions, someViews, analysisViews), Typex_Json_Al.ElementPositions(element)));
     }
 }
 [Serializable]

@@ -54,7 +54,7 @@ internal static partial class ParserClosures
         public override System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> Invoke(Microsoft.FSharp.Core.Unit unitVar)
         {
             Vallavan.Basis.JsonPosition position = positionedValue.Position;
-            return System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Position>(Vallavan.SymbolReference.Typex_Json_Al.mj(position, value));
+            return System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Position>(Vallavan.SymbolReference.Typex_Json_Al.SpanPosition(position, value));
         }
     }
 
@@ -78,7 +78,7 @@ internal static partial class ParserClosures
         public override System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> Invoke(Microsoft.FSharp.Core.Unit unitVar)
         {
             Vallavan.Basis.JsonPosition position = positionedValue.Position;
-            return System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Position>(Vallavan.SymbolReference.Typex_Json_Al.mj(position, value));
+            return System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Position>(Vallavan.SymbolReference.Typex_Json_Al.SpanPosition(position, value));
         }
     }
 
@@ -128,13 +128,13 @@ internal static partial class ParserClosures
             // in the permission and variable steps.
             if (System.String.Equals(name.Value, @this.SOURCE_EXPRESSION))
             {
-                // The capacity of 3 is only an initial size. The builder grows if ml returns more
+                // The capacity of 3 is only an initial size. The builder grows if ElementPositions returns more
                 // positions.
                 System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>.Builder builder = System.Collections.Immutable.ImmutableArray.CreateBuilder<Vallavan.Syntax.Position>(3);
                 // The value's own position, tagged "EXPRESSION", is always first, followed by the
                 // positions of the whole element.
-                builder.Add(Vallavan.SymbolReference.Typex_Json_Al.mj(value.Position, "EXPRESSION"));
-                builder.AddRange(Vallavan.SymbolReference.Typex_Json_Al.ml(element));
+                builder.Add(Vallavan.SymbolReference.Typex_Json_Al.SpanPosition(value.Position, "EXPRESSION"));
+                builder.AddRange(Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element));
                 System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> positions = Vallavan.Basis.BlockBuilder.moveOrCopyToImmutable(builder);
                 return Vallavan.Syntax.Property.NewStringProperty(new System.ValueTuple<Vallavan.Syntax.Identifier, string, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(identifier, value.Value, positions));
             }
@@ -254,7 +254,7 @@ internal static partial class ParserClosures
             // A missing "Value" gives the placeholder "?" rather than a built permission string.
             string permissions = permissionValue.IsSome ? Vallavan.SymbolReference.PermissionString.build(permissionValue.Value) : "?";
             Vallavan.Syntax.PermissionInfo permissionInfo = new Vallavan.Syntax.PermissionInfo(identifier, reference, permissions);
-            return Vallavan.Syntax.Permission.NewPermission(new System.ValueTuple<Vallavan.Syntax.PermissionInfo, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(permissionInfo, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+            return Vallavan.Syntax.Permission.NewPermission(new System.ValueTuple<Vallavan.Syntax.PermissionInfo, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(permissionInfo, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -374,7 +374,7 @@ internal static partial class ParserClosures
                     , new object[] { @this }, new [] { typeof(Vallavan.SymbolReference.Parser.JsonSymbolObjectAstParser) }));
             }
             // If "Name" was absent, newId receives ValueNone.
-            return new System.Tuple<Vallavan.Syntax.VariableDeclaration, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.VariableAccessModifier>>(Vallavan.Syntax.VariableDeclaration.NewVariableDeclaration(new System.ValueTuple<FSharpList<Vallavan.Syntax.Annotation>, Vallavan.Syntax.Identifier, Vallavan.Syntax.TypeDefinition, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(annotations, @this.newId(name), variableType, Vallavan.SymbolReference.Typex_Json_Al.ml(element))), accessModifier);
+            return new System.Tuple<Vallavan.Syntax.VariableDeclaration, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.VariableAccessModifier>>(Vallavan.Syntax.VariableDeclaration.NewVariableDeclaration(new System.ValueTuple<FSharpList<Vallavan.Syntax.Annotation>, Vallavan.Syntax.Identifier, Vallavan.Syntax.TypeDefinition, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(annotations, @this.newId(name), variableType, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element))), accessModifier);
         }
     }
 

@@ -56,7 +56,7 @@ internal static partial class ParserClosures
             var body = new Tuple<Property, QueryElements, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(
                 properties, QueryElements.NewQueryElements((elements, ImmutableArray<Position>.Empty)), Members(variables, procedures));
             // As for the other objects, a query without an Id or a Name fails here.
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewQuery(id.Value, name.Value, body, Typex_Json_Al.ml(element)));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewQuery(id.Value, name.Value, body, Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -101,7 +101,7 @@ internal static partial class ParserClosures
             }
             var body = new Tuple<Property, FSharpOption<XmlPortSchema>, FSharpOption<Tuple<Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>(
                 properties, null, requestPage, Members(variables, procedures));
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewXmlPort(id.Value, name.Value, body, Typex_Json_Al.ml(element)));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewXmlPort(id.Value, name.Value, body, Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -128,7 +128,7 @@ internal static partial class ParserClosures
                 else
                     @this.unhandledProperty("Profile", property);
             }
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewProfile(name.Value, properties, Typex_Json_Al.ml(element)));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewProfile(name.Value, properties, Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -160,7 +160,7 @@ internal static partial class ParserClosures
             }
             var targetId = new Identifier(Typex_String.Intern(target.Value), new Position(0, 0, 0, 0));
             var reference = new ObjectReference(ObjectType.Profile, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(targetId))));
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewProfileExtension(name.Value, reference, properties, Typex_Json_Al.ml(element)));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewProfileExtension(name.Value, reference, properties, Typex_Json_Al.ElementPositions(element)));
         }
     }
 }

@@ -153,7 +153,7 @@ namespace AlJsonParsing
                 }
                 // Columns read from symbols carry no source expression and a zero position; only
                 // the name, properties and the element's positions survive.
-                return new global::Vallavan.Syntax.ReportColumn(this.@this.newId(fSharpValueOption2), global::Vallavan.Syntax.Expression.ExpressionEmpty, new global::Vallavan.Syntax.Position(0, 0, 0, 0), propertyEmpty, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element));
+                return new global::Vallavan.Syntax.ReportColumn(this.@this.newId(fSharpValueOption2), global::Vallavan.Syntax.Expression.ExpressionEmpty, new global::Vallavan.Syntax.Position(0, 0, 0, 0), propertyEmpty, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element));
             }
         }
 
@@ -249,7 +249,7 @@ namespace AlJsonParsing
                 // ReportLabel by the helper before being wrapped with the positions of the whole
                 // array.
                 global::Vallavan.Syntax.ReportLabel fromValueTypes = global::Vallavan.Syntax.Extensions.ToReportLabelSequence(this.@this.ParseArray<global::Vallavan.Syntax.ReportLabel>(this.element, new global::AlJsonParsing.ParserClosures.ParseLabelFunc(this.@this)));
-                return global::Vallavan.Syntax.Labels.NewLabels(new global::System.ValueTuple<global::Vallavan.Syntax.ReportLabel, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(fromValueTypes, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
+                return global::Vallavan.Syntax.Labels.NewLabels(new global::System.ValueTuple<global::Vallavan.Syntax.ReportLabel, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(fromValueTypes, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element)));
             }
         }
 
@@ -326,13 +326,13 @@ namespace AlJsonParsing
                     // A label counts as multilingual only when IsMultilanguageReportLabel is
                     // present and true; a missing flag or an explicit false both give a plain
                     // label.
-                    result = global::Vallavan.Syntax.ReportLabel.NewMultilanguageReportLabel(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.IdentifierEqualsString>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(this.@this.newId(fSharpValueOption2), global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.IdentifierEqualsString>.Empty, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
+                    result = global::Vallavan.Syntax.ReportLabel.NewMultilanguageReportLabel(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.IdentifierEqualsString>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(this.@this.newId(fSharpValueOption2), global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.IdentifierEqualsString>.Empty, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element)));
                 }
                 else
                 {
                     // Plain labels get an empty caption and no attributes because the symbol JSON
                     // supplies neither; only the name and positions come from the data.
-                    result = global::Vallavan.Syntax.ReportLabel.NewReportLabel(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.LabelAttributes>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(this.@this.newId(fSharpValueOption2), "", null, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
+                    result = global::Vallavan.Syntax.ReportLabel.NewReportLabel(new global::System.ValueTuple<global::Vallavan.Syntax.Identifier, string, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.LabelAttributes>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>(this.@this.newId(fSharpValueOption2), "", null, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element)));
                 }
                 return result;
             }
@@ -443,7 +443,7 @@ namespace AlJsonParsing
                 }
                 // The owning data item name is passed before the column's own name, so the column
                 // can be placed under the data item it extends.
-                return new global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddColumn(this.@this.newId(fSharpValueOption3), this.@this.newId(fSharpValueOption2), propertyEmpty, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element));
+                return new global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddColumn(this.@this.newId(fSharpValueOption3), this.@this.newId(fSharpValueOption2), propertyEmpty, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element));
             }
         }
 
@@ -614,7 +614,7 @@ namespace AlJsonParsing
                 // zero position, because the symbol JSON carries no source location for this
                 // string.
                 global::Vallavan.Syntax.Identifier item = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
-                return new global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem(fSharpValueOption5, associationIdentifier, new global::Vallavan.Syntax.ObjectReference(objectType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item)))), propertyEmpty, items, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element));
+                return new global::Vallavan.SymbolReference.Parser.Typex_JsonSymbolAstRelatedTypes.AddDataItem(fSharpValueOption5, associationIdentifier, new global::Vallavan.Syntax.ObjectReference(objectType, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item)))), propertyEmpty, items, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element));
             }
         }
 

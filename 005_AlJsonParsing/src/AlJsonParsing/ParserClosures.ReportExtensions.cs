@@ -134,7 +134,7 @@ internal static partial class ParserClosures
             // Id, Name and Target are required. Reading .Value on ValueNone throws here and on the
             // next line when the JSON lacks any of them, so the object is never built half-filled.
             Identifier target = new Identifier(Typex_String.Intern(targetName.Value), new Position(0, 0, 0, 0));
-            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReportExtension(objectId.Value, objectName.Value, new Vallavan.Syntax.ObjectReference(Vallavan.Syntax.ObjectType.Report, Vallavan.Syntax.Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(target)))), reportExtension, Typex_Json_Al.ml(element)));
+            return FSharpValueOption<AlObject>.NewValueSome(AlObject.NewReportExtension(objectId.Value, objectName.Value, new Vallavan.Syntax.ObjectReference(Vallavan.Syntax.ObjectType.Report, Vallavan.Syntax.Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(target)))), reportExtension, Typex_Json_Al.ElementPositions(element)));
         }
     }
 
@@ -272,7 +272,7 @@ internal static partial class ParserClosures
             var members = new Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>(variables, procedures, EventDeclaration.EventDeclarationEmpty, ImmutableArray<Position>.Empty);
             Identifier id = name.IsSome ? @this.newId(name) : @this.newIdByNameAndIndex("RequestPage", element.Extent.StartIndex);
             return FSharpValueOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>.NewValueSome(
-                new Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>(properties, layout, actions, members, id, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+                new Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>(properties, layout, actions, members, id, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
         }
     }
 }

@@ -176,7 +176,7 @@ namespace AlJsonParsing
                 // source location for the name.
                 global::Vallavan.Syntax.Identifier item2 = new global::Vallavan.Syntax.Identifier(global::Vallavan.Basis.Typex_String.Intern(value), new global::Vallavan.Syntax.Position(0, 0, 0, 0));
                 objectReference = new global::Vallavan.Syntax.ObjectReference(ot, global::Vallavan.Syntax.Reference.NewNameReference(new global::Vallavan.Syntax.QualifiedName(global::System.Collections.Immutable.ImmutableArray.Create<global::Vallavan.Syntax.Identifier>(item2))));
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewTableExtension(id.Value, name.Value, objectReference, tupleArg14, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewTableExtension(id.Value, name.Value, objectReference, tupleArg14, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element)));
             }
         }
         /// <summary>
@@ -412,7 +412,7 @@ namespace AlJsonParsing
                 global::System.Tuple<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageActions>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageViews>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>> tupleArg19 = new global::System.Tuple<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageActions>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageViews>, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>(properties, tupleArg8, tupleArg11, tupleArg14, tupleArg17, tupleArg18);
                 // Id and Name are read with Value, so a page JSON object missing either one throws
                 // instead of returning ValueNone, even though the return type allows it.
-                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPage(id.Value, name.Value, tupleArg19, global::Vallavan.SymbolReference.Typex_Json_Al.ml(this.element)));
+                return global::Microsoft.FSharp.Core.FSharpValueOption<global::Vallavan.Syntax.AlObject>.NewValueSome(global::Vallavan.Syntax.AlObject.NewPage(id.Value, name.Value, tupleArg19, global::Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(this.element)));
             }
         }
         /// <summary>

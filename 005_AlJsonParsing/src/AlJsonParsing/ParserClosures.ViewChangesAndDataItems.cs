@@ -28,7 +28,7 @@ namespace AlJsonParsing
                     if (global::System.String.Equals("Anchor", propertyName, global::System.StringComparison.OrdinalIgnoreCase))
                         anchorId = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>.NewValueSome(property.Value.GetPositionedString());
                     else if (global::System.String.Equals("ChangeKind", propertyName, global::System.StringComparison.OrdinalIgnoreCase))
-                        changeKind = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.ChangeKind>.NewValueSome(Vallavan.SymbolReference.Typex_ChangeKind.me(property.Value.GetInt32()));
+                        changeKind = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.ChangeKind>.NewValueSome(Vallavan.SymbolReference.Typex_ChangeKind.FromNumber(property.Value.GetInt32()));
                     else if (global::System.String.Equals("Views", propertyName, global::System.StringComparison.OrdinalIgnoreCase))
                     {
                         global::Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, global::System.Tuple<Vallavan.Syntax.Identifier, Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>> arg = new ViewTupleParser(@this);
@@ -56,13 +56,13 @@ namespace AlJsonParsing
                 global::System.Lazy<Vallavan.Syntax.Identifier> getKeywordIdentifier = Microsoft.FSharp.Control.LazyExtensions.Create<Vallavan.Syntax.Identifier>(new LazyKeywordIdentifier(@this, keyword));
 
                 Vallavan.Syntax.ConcreteViewChange @in;
-                switch (Vallavan.SymbolReference.Typex_ChangeKind.mg(ckind))
+                switch (Vallavan.SymbolReference.Typex_ChangeKind.MetakindOf(ckind))
                 {
                     case Vallavan.SymbolReference.ChangeMetakind.Add:
                         // An add passes the parsed views in array order, with the anchor if one
                         // was given; the keyword identifier takes its start index from the
                         // keyword's position.
-                        @in = Vallavan.Syntax.ConcreteViewChange.NewAdd(Vallavan.SymbolReference.Typex_ChangeKind.mf(ckind).Value, id, views, getKeywordIdentifier.Value);
+                        @in = Vallavan.Syntax.ConcreteViewChange.NewAdd(Vallavan.SymbolReference.Typex_ChangeKind.PositioningOf(ckind).Value, id, views, getKeywordIdentifier.Value);
                         break;
                     case Vallavan.SymbolReference.ChangeMetakind.Modify:
                         // A view change has no modify form, so a "modify" kind is rejected here,
@@ -71,7 +71,7 @@ namespace AlJsonParsing
                     case Vallavan.SymbolReference.ChangeMetakind.Move:
                         // A move keeps the anchor and the change kind but always gets an empty
                         // identifier list; any parsed "Views" content is not passed on.
-                        @in = Vallavan.Syntax.ConcreteViewChange.NewMove(Vallavan.SymbolReference.Typex_ChangeKind.mf(ckind).Value, id, Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>.Empty, getKeywordIdentifier.Value);
+                        @in = Vallavan.Syntax.ConcreteViewChange.NewMove(Vallavan.SymbolReference.Typex_ChangeKind.PositioningOf(ckind).Value, id, Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>.Empty, getKeywordIdentifier.Value);
                         break;
                     default:
                         // Any metakind other than Add, Modify or Move ends the parse with a match
@@ -80,7 +80,7 @@ namespace AlJsonParsing
                 }
                 // The element's position array is attached to the finished change, so diagnostics
                 // can point back into the JSON source.
-                return Vallavan.Syntax.ViewChange.NewViewChange(new global::System.ValueTuple<Vallavan.Syntax.ConcreteViewChange, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(item1: @in, item2: Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+                return Vallavan.Syntax.ViewChange.NewViewChange(new global::System.ValueTuple<Vallavan.Syntax.ConcreteViewChange, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(item1: @in, item2: Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
             }
         }
 
@@ -174,7 +174,7 @@ namespace AlJsonParsing
                     if (System.String.Equals("Anchor", propertyName, System.StringComparison.OrdinalIgnoreCase))
                         anchorId = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.Basis.JsonPositionedValue<string>>.NewValueSome(property.Value.GetPositionedString());
                     else if (System.String.Equals("ChangeKind", propertyName, System.StringComparison.OrdinalIgnoreCase))
-                        changeKind = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.ChangeKind>.NewValueSome(Vallavan.SymbolReference.Typex_ChangeKind.me(property.Value.GetInt32()));
+                        changeKind = Microsoft.FSharp.Core.FSharpValueOption<Vallavan.SymbolReference.ChangeKind>.NewValueSome(Vallavan.SymbolReference.Typex_ChangeKind.FromNumber(property.Value.GetInt32()));
                     else if (System.String.Equals("AnalysisViews", propertyName, System.StringComparison.OrdinalIgnoreCase))
                     {
                         Microsoft.FSharp.Core.FSharpFunc<global::Vallavan.Basis.JsonPositionedElement, Vallavan.Syntax.AnalysisView> func1 = new AnalysisViewParser3(@this);
@@ -201,18 +201,18 @@ namespace AlJsonParsing
                 // by the Add and Move branches.
                 global::System.Lazy<Vallavan.Syntax.Identifier> getKeywordIdentifier = Microsoft.FSharp.Control.LazyExtensions.Create<Vallavan.Syntax.Identifier>(new LazyAnalysisKeywordIdentifier(@this, keyword));
 
-                switch (Vallavan.SymbolReference.Typex_ChangeKind.mg(ckind))
+                switch (Vallavan.SymbolReference.Typex_ChangeKind.MetakindOf(ckind))
                 {
                     case Vallavan.SymbolReference.ChangeMetakind.Add:
-                        return Vallavan.Syntax.AnalysisViewChange.NewAdd(Vallavan.SymbolReference.Typex_ChangeKind.mf(ckind).Value, id, views, getKeywordIdentifier.Value);
+                        return Vallavan.Syntax.AnalysisViewChange.NewAdd(Vallavan.SymbolReference.Typex_ChangeKind.PositioningOf(ckind).Value, id, views, getKeywordIdentifier.Value);
                     case Vallavan.SymbolReference.ChangeMetakind.Modify:
                         // A modify change carries no view list and an empty property set; it keeps
                         // the anchor identifier and the element's position array.
-                        return Vallavan.Syntax.AnalysisViewChange.NewModify(id.Value, Vallavan.Syntax.Property.PropertyEmpty, Vallavan.SymbolReference.Typex_Json_Al.ml(element));
+                        return Vallavan.Syntax.AnalysisViewChange.NewModify(id.Value, Vallavan.Syntax.Property.PropertyEmpty, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element));
                     case Vallavan.SymbolReference.ChangeMetakind.Move:
                         // A move always carries an empty identifier list; the parsed analysis
                         // views go only to the Add case.
-                        return Vallavan.Syntax.AnalysisViewChange.NewMove(Vallavan.SymbolReference.Typex_ChangeKind.mf(ckind).Value, id, Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>.Empty, getKeywordIdentifier.Value);
+                        return Vallavan.Syntax.AnalysisViewChange.NewMove(Vallavan.SymbolReference.Typex_ChangeKind.PositioningOf(ckind).Value, id, Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>.Empty, getKeywordIdentifier.Value);
                     default:
                         throw new global::Microsoft.FSharp.Core.MatchFailureException("C:\\workspace\\repos\\vallavan-prism\\PrismForAL\\src\\SymbolReference\\JsonSymbolObjectAstParser.fs", 2235, 18);
                 }
@@ -343,7 +343,7 @@ namespace AlJsonParsing
 
                 // The returned tuple holds, in order: properties, layout, actions, members,
                 // identifier and the element's positions.
-                return Microsoft.FSharp.Core.FSharpValueOption<global::System.Tuple<Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>.NewValueSome(new System.Tuple<Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(item1: properties, item2: layout, item3: actions, item4: args, item5: id, item6: Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+                return Microsoft.FSharp.Core.FSharpValueOption<global::System.Tuple<Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>.NewValueSome(new System.Tuple<Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageLayout>, global::Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageActions>, System.Tuple<global::Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>(item1: properties, item2: layout, item3: actions, item4: args, item5: id, item6: Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
             }
         }
 
@@ -439,7 +439,7 @@ namespace AlJsonParsing
                 var contents = new Vallavan.Syntax.ObjectReference(kind, Vallavan.Syntax.Reference.NewNameReference(new Vallavan.Syntax.QualifiedName(System.Collections.Immutable.ImmutableArray.Create<Vallavan.Syntax.Identifier>(new Vallavan.Syntax.Identifier(Vallavan.Basis.Typex_String.Intern(relatedTable.Value), new Vallavan.Syntax.Position(0, 0, 0, 0))))));
                 // The element's position array is attached so the data item maps back to its JSON
                 // object.
-                return new Vallavan.Syntax.ReportDataItem(dataItemId, contents, container, properties, Vallavan.SymbolReference.Typex_Json_Al.ml(element));
+                return new Vallavan.Syntax.ReportDataItem(dataItemId, contents, container, properties, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element));
             }
         }
 

@@ -161,7 +161,7 @@ namespace AlJsonParsing
 
         // Reading Value on a ValueNone throws, so a codeunit without an Id or a Name fails here
         // instead of getting a default id or name.
-        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewCodeunit(valueNone.Value, valueNone2.Value, empty, tuple2, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewCodeunit(valueNone.Value, valueNone2.Value, empty, tuple2, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
       }
     }
     [Serializable]
@@ -265,7 +265,7 @@ namespace AlJsonParsing
         Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.ProcedureDeclaration> tuple = new Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.ProcedureDeclaration>(propertyEmpty, empty2);
 
         // Name must be present, or reading Value on ValueNone throws.
-        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewInterface(valueNone2.Value, empty, tuple, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewInterface(valueNone2.Value, empty, tuple, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
       }
     }
     /// <summary>
@@ -398,7 +398,7 @@ namespace AlJsonParsing
         Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, FSharpOption<Vallavan.Syntax.FieldGroups>, Tuple<FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, ImmutableArray<Vallavan.Syntax.Position>>> tuple2 = new Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, FSharpOption<Vallavan.Syntax.FieldGroups>, Tuple<FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, ImmutableArray<Vallavan.Syntax.Position>>>(propertyEmpty, Vallavan.Syntax.Fields.NewFields(new ValueTuple<Vallavan.Syntax.Field, ImmutableArray<Vallavan.Syntax.Position>>(fieldEmpty, ImmutableArray<Vallavan.Syntax.Position>.Empty)), Vallavan.Syntax.Keys.NewKeys(new ValueTuple<Vallavan.Syntax.Key, ImmutableArray<Vallavan.Syntax.Position>>(keyEmpty, ImmutableArray<Vallavan.Syntax.Position>.Empty)), (fSharpValueOption.IsSome ? FSharpOption<Vallavan.Syntax.FieldGroups>.Some(fSharpValueOption.Item) : null), tuple);
 
         // Id and Name must both be present. Reading Value on ValueNone throws otherwise.
-        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewTable(valueNone.Value, valueNone2.Value, tuple2, Vallavan.SymbolReference.Typex_Json_Al.ml(element)));
+        return FSharpValueOption<Vallavan.Syntax.AlObject>.NewValueSome(Vallavan.Syntax.AlObject.NewTable(valueNone.Value, valueNone2.Value, tuple2, Vallavan.SymbolReference.Typex_Json_Al.ElementPositions(element)));
       }
     }
     /// <summary>

@@ -258,7 +258,7 @@ internal static partial class ParserClosures
           this.@this.unhandledProperty("EnumValue", property);
       }
 
-      return EnumValue.NewEnumValue((ordinal, this.@this.newId(name), properties, Typex_Json_Al.ml(this.element)));
+      return EnumValue.NewEnumValue((ordinal, this.@this.newId(name), properties, Typex_Json_Al.ElementPositions(this.element)));
     }
   }
 
@@ -299,7 +299,7 @@ internal static partial class ParserClosures
           this.@this.unhandledProperty("DotNetAssemblyDeclaration", property);
       }
 
-      return DotNetAssembly.NewDotNetAssembly(this.@this.newId(name), properties, typeDeclarations, Typex_Json_Al.ml(this.element));
+      return DotNetAssembly.NewDotNetAssembly(this.@this.newId(name), properties, typeDeclarations, Typex_Json_Al.ElementPositions(this.element));
     }
   }
 
@@ -342,7 +342,7 @@ internal static partial class ParserClosures
       // The type name serves both as the declaration's identifier and as its identifier
       // expression. No Properties key is read here, so the declaration always has empty properties
       // and such a key is reported as unhandled.
-      return DotNetTypeDeclaration.NewDotNetTypeDeclaration(typeId, Expression.NewIdentifier(typeId), alias, Vallavan.Syntax.Property.PropertyEmpty, Typex_Json_Al.ml(this.element));
+      return DotNetTypeDeclaration.NewDotNetTypeDeclaration(typeId, Expression.NewIdentifier(typeId), alias, Vallavan.Syntax.Property.PropertyEmpty, Typex_Json_Al.ElementPositions(this.element));
     }
   }
 
@@ -399,7 +399,7 @@ internal static partial class ParserClosures
           this.@this.unhandledProperty("DotNet", property);
       }
       return name.IsSome
-        ? FSharpValueOption<AlObject>.NewValueSome(AlObject.NewDotNet(name.Value, new Tuple<Vallavan.Syntax.Property, DotNetAssembly>(properties, assemblies), Typex_Json_Al.ml(this.element)))
+        ? FSharpValueOption<AlObject>.NewValueSome(AlObject.NewDotNet(name.Value, new Tuple<Vallavan.Syntax.Property, DotNetAssembly>(properties, assemblies), Typex_Json_Al.ElementPositions(this.element)))
         : FSharpValueOption<AlObject>.ValueNone;
     }
   }
@@ -431,7 +431,7 @@ internal static partial class ParserClosures
         else
           this.@this.unhandledProperty("FieldGroup", property);
       }
-      return FieldGroup.NewFieldGroup(id.IsSome ? FSharpOption<int>.Some(id.Value) : null, this.@this.newId(name), fieldNames, properties, Typex_Json_Al.ml(this.element));
+      return FieldGroup.NewFieldGroup(id.IsSome ? FSharpOption<int>.Some(id.Value) : null, this.@this.newId(name), fieldNames, properties, Typex_Json_Al.ElementPositions(this.element));
     }
   }
 }

@@ -153,7 +153,7 @@ namespace AlJsonParsing
                         // For DotNet with a subtype, the subtype's positioned name becomes a
                         // single-segment qualified name, so the subtype's name is the whole .NET
                         // type name.
-                        if (string.Equals("DotNet", token.ii, StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals("DotNet", token.typeName, StringComparison.OrdinalIgnoreCase))
                         {
                             var identifier = @this.newId(subtype.Value.positionedNameValue);
                             var qualifiedName = new QualifiedName(ImmutableArray.Create(identifier));
@@ -177,12 +177,12 @@ namespace AlJsonParsing
                                 isTemporary = false;
                             }
 
-                            result = FSharpValueOption<TypeDefinition>.NewValueSome(CommonTypes.ParseObjectReferenceType(token.ii, reference, isTemporary));
+                            result = FSharpValueOption<TypeDefinition>.NewValueSome(CommonTypes.ParseObjectReferenceType(token.typeName, reference, isTemporary));
                         }
                     }
                     else
                     {
-                        var typeName = token.ii;
+                        var typeName = token.typeName;
 
                         if (string.Equals("Option", typeName, StringComparison.OrdinalIgnoreCase))
                         {
@@ -206,7 +206,7 @@ namespace AlJsonParsing
                         }
                         else if (string.Equals("DotNet", typeName, StringComparison.OrdinalIgnoreCase))
                         {
-                            result = FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeSimpleUnspecified(token.ii, ImmutableArray<Position>.Empty));
+                            result = FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeSimpleUnspecified(token.typeName, ImmutableArray<Position>.Empty));
                         }
                         else
                         {
@@ -515,7 +515,7 @@ namespace AlJsonParsing
                 }
 
                 // A missing Name passes ValueNone to newId.
-                return new Annotation(@this.newId(name.contents), arguments, Typex_Json_Al.ml(element));
+                return new Annotation(@this.newId(name.contents), arguments, Typex_Json_Al.ElementPositions(element));
             }
         }
 

@@ -12,7 +12,7 @@ namespace SymbolParsing
         [Serializable]
         internal sealed class SpecialCharacterCheck : FSharpFunc<char, bool>
         {
-            internal static readonly SpecialCharacterCheck kw = new SpecialCharacterCheck();
+            internal static readonly SpecialCharacterCheck Instance = new SpecialCharacterCheck();
 
             public override bool Invoke(char c) => c == '\'';
         }

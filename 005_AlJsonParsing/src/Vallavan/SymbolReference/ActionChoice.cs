@@ -76,7 +76,7 @@ public enum ActionKind
 public static class Typex_ActionKind
 {
     /// <summary>The action kind a "Kind" number stands for; none for a number no kind has.</summary>
-    public static FSharpValueOption<ActionKind> ly(int value) =>
+    public static FSharpValueOption<ActionKind> TryFromNumber(int value) =>
         value >= (int)ActionKind.Area && value <= (int)ActionKind.FileUpload
             ? FSharpValueOption<ActionKind>.NewValueSome((ActionKind)value)
             : FSharpValueOption<ActionKind>.ValueNone;

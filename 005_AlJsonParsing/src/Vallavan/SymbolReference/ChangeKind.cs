@@ -30,13 +30,13 @@ public enum ChangeMetakind
 public static class Typex_ChangeKind
 {
     /// <summary>The change kind a "ChangeKind" number stands for.</summary>
-    public static ChangeKind me(int value) =>
+    public static ChangeKind FromNumber(int value) =>
         value >= (int)ChangeKind.AddFirst && value <= (int)ChangeKind.MoveAfter
             ? (ChangeKind)value
             : throw new ArgumentOutOfRangeException(nameof(value), value, "Unknown change kind.");
 
     /// <summary>Where an add or a move puts its subjects; none for a modify.</summary>
-    public static FSharpOption<Positioning> mf(ChangeKind kind) => kind switch
+    public static FSharpOption<Positioning> PositioningOf(ChangeKind kind) => kind switch
     {
         ChangeKind.AddFirst or ChangeKind.MoveFirst => FSharpOption<Positioning>.Some(Positioning.First),
         ChangeKind.AddLast or ChangeKind.MoveLast => FSharpOption<Positioning>.Some(Positioning.Last),
@@ -46,7 +46,7 @@ public static class Typex_ChangeKind
     };
 
     /// <summary>Whether the change adds, modifies or moves.</summary>
-    public static ChangeMetakind mg(ChangeKind kind) => kind switch
+    public static ChangeMetakind MetakindOf(ChangeKind kind) => kind switch
     {
         ChangeKind.Modify => ChangeMetakind.Modify,
         ChangeKind.MoveFirst or ChangeKind.MoveLast or ChangeKind.MoveBefore or ChangeKind.MoveAfter => ChangeMetakind.Move,

@@ -23,7 +23,7 @@ public enum ControlKind
 public static class Typex_ControlKind
 {
     /// <summary>The control kind a "Kind" number stands for; none for a number no kind has.</summary>
-    public static FSharpValueOption<ControlKind> ma(int value) =>
+    public static FSharpValueOption<ControlKind> TryFromNumber(int value) =>
         value >= (int)ControlKind.Area && value <= (int)ControlKind.ChartPart
             ? FSharpValueOption<ControlKind>.NewValueSome((ControlKind)value)
             : FSharpValueOption<ControlKind>.ValueNone;

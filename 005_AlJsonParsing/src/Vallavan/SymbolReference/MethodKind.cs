@@ -21,7 +21,7 @@ public enum MethodKind
 public static class Typex_MethodKind
 {
     /// <summary>The method kind a "MethodKind" number stands for; none for a number no kind has.</summary>
-    public static FSharpValueOption<MethodKind> lv(int value) =>
+    public static FSharpValueOption<MethodKind> TryFromNumber(int value) =>
         value >= (int)MethodKind.Method && value <= (int)MethodKind.Property
             ? FSharpValueOption<MethodKind>.NewValueSome((MethodKind)value)
             : FSharpValueOption<MethodKind>.ValueNone;

@@ -53,8 +53,8 @@ public static partial class Typex_Json_Al
     /// The position of a JSON text span as a syntax position: line and column stay 0, the start
     /// and stop indices are those of the JSON text. The label names what the span holds.
     /// </summary>
-    public static Position mj(Vallavan.Basis.JsonPosition position, string label) => new Position(0, 0, position.StartIndex, position.StopIndex);
+    public static Position SpanPosition(Vallavan.Basis.JsonPosition position, string label) => new Position(0, 0, position.StartIndex, position.StopIndex);
 
     /// <summary>The positions of an element: the one span its JSON text covers.</summary>
-    public static ImmutableArray<Position> ml(Vallavan.Basis.JsonPositionedElement element) => ImmutableArray.Create(mj(element.Extent, "ELEMENT"));
+    public static ImmutableArray<Position> ElementPositions(Vallavan.Basis.JsonPositionedElement element) => ImmutableArray.Create(SpanPosition(element.Extent, "ELEMENT"));
 }

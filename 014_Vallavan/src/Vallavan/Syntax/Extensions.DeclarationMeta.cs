@@ -138,7 +138,7 @@ namespace Vallavan.Syntax
         /// The variables of an object's declaration tuple: those of each global var section (with
         /// its access modifier), then the local variables of each procedure. Events have none.
         /// </summary>
-        internal static IEnumerable<VariableDeclarationMeta> beo(FSharpList<VariableDeclarations> globals, ProcedureDeclaration procedures, EventDeclaration events, ImmutableArray<Position> positions)
+        internal static IEnumerable<VariableDeclarationMeta> DeclarationTupleVariables(FSharpList<VariableDeclarations> globals, ProcedureDeclaration procedures, EventDeclaration events, ImmutableArray<Position> positions)
         {
             foreach (var section in globals)
             {
@@ -168,14 +168,14 @@ namespace Vallavan.Syntax
         }
 
         /// <summary>The arguments of an annotation (the items of its argument tree).</summary>
-        internal static IEnumerable<Expression> awn(Expression arguments) => arguments.EnumerateArguments();
+        internal static IEnumerable<Expression> AnnotationArguments(Expression arguments) => arguments.EnumerateArguments();
 
         /// <summary>
         /// The subscription of the first four EventSubscriber arguments: object type
         /// (ObjectType::Codeunit), object (Codeunit::"Name" or an id), event name and element name.
         /// None when an argument has another shape or the object type is unknown.
         /// </summary>
-        internal static FSharpOption<EventSubscriberReference> beq(FSharpList<Expression> arguments, Unit _)
+        internal static FSharpOption<EventSubscriberReference> EventSubscriberReferenceOf(FSharpList<Expression> arguments, Unit _)
         {
             var args = ListModule.ToArray(arguments);
             if (args.Length < 4)
@@ -230,10 +230,10 @@ namespace Vallavan.Syntax
             positions.IsDefaultOrEmpty ? new Position(0, 0, 0, 0) : positions[0];
 
         /// <summary>The text of the named string, label or enum property.</summary>
-        internal static FSharpOption<string> azs(Property a, string name) => a.TryStringValue(name) ?? a.TryEnumValue(name);
+        internal static FSharpOption<string> TryTextValue(Property a, string name) => a.TryStringValue(name) ?? a.TryEnumValue(name);
 
         /// <summary>The number of the named integer property (or of a string property holding one).</summary>
-        internal static FSharpOption<int> azn(Property a, string name)
+        internal static FSharpOption<int> TryNumberValue(Property a, string name)
         {
             var found = a.TryFind(name);
             switch (found?.Value)
@@ -254,7 +254,7 @@ namespace Vallavan.Syntax
         [CompilationMapping(SourceConstructFlags.Module)]
         internal static class StatementCombiner
         {
-            internal static readonly FSharpFunc<Tuple<Statement, FSharpOption<Position>>, FSharpFunc<Statement, Statement>> bgt =
+            internal static readonly FSharpFunc<Tuple<Statement, FSharpOption<Position>>, FSharpFunc<Statement, Statement>> PrependStatement =
                 FuncConvert.FromFunc<Tuple<Statement, FSharpOption<Position>>, Statement, Statement>((head, rest) =>
                     Statement.NewStmtSequence((head.Item1, rest,
                         head.Item2 == null ? ImmutableArray<Position>.Empty : ImmutableArray.Create(head.Item2.Value))));
@@ -264,7 +264,7 @@ namespace Vallavan.Syntax
         [CompilationMapping(SourceConstructFlags.Module)]
         internal static class StringArgumentPicker
         {
-            internal static readonly FSharpFunc<Expression, FSharpOption<string>> bgv =
+            internal static readonly FSharpFunc<Expression, FSharpOption<string>> StringText =
                 FuncConvert.FromFunc<Expression, FSharpOption<string>>(e => e is Expression.String s ? FSharpOption<string>.Some(s.item.Item1) : null);
         }
 

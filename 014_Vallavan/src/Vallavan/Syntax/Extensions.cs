@@ -74,7 +74,7 @@ namespace Vallavan.Syntax
 
         /// <summary>
         /// Each supported object kind keeps its declaration tuple at a different position, and that
-        /// tuple is passed through to beo. Object kinds without such a tuple give an empty sequence
+        /// tuple is passed through to DeclarationTupleVariables. Object kinds without such a tuple give an empty sequence
         /// and not an error.
         /// </summary>
         public static IEnumerable<VariableDeclarationMeta> GetVariableDeclarations(AlObject a)
@@ -84,47 +84,47 @@ namespace Vallavan.Syntax
                 case AlObject.Table table:
                 {
                     var declarations = table.Item3.Item5;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.TableExtension tableExtension:
                 {
                     var declarations = tableExtension.Item4.Item5;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.Page page:
                 {
                     var declarations = page.Item3.Item6;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.PageExtension pageExtension:
                 {
                     var declarations = pageExtension.Item4.Item6;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.Report report:
                 {
                     var declarations = report.Item3.Item6;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.ReportExtension reportExtension:
                 {
                     var declarations = reportExtension.Item4.Item6;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.Codeunit codeunit:
                 {
                     var declarations = codeunit.Item4.Item2;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.Query query:
                 {
                     var declarations = query.Item3.Item3;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 case AlObject.XmlPort xmlPort:
                 {
                     var declarations = xmlPort.Item3.Item4;
-                    return beo(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
+                    return DeclarationTupleVariables(declarations.Item1, declarations.Item2, declarations.Item3, declarations.Item4);
                 }
                 default:
                     return SeqModule.Empty<VariableDeclarationMeta>();
@@ -308,8 +308,8 @@ namespace Vallavan.Syntax
             // statements taken before it reach the combiner.
             Statement last = SeqModule.Last(statements).Item1;
             // FoldBack over the first count - 1 items nests from the end. For three statements s1,
-            // s2, s3 this is bgt(s1, bgt(s2, s3)).
-            return SeqModule.FoldBack(StatementCombiner.bgt, SeqModule.Take(count - 1, statements), last);
+            // s2, s3 this is PrependStatement(s1, PrependStatement(s2, s3)).
+            return SeqModule.FoldBack(StatementCombiner.PrependStatement, SeqModule.Take(count - 1, statements), last);
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace Vallavan.Syntax
         /// </summary>
         public static FSharpOption<string> TryGetFirstStringArgument(Annotation a)
         {
-            return SeqModule.TryPick(StringArgumentPicker.bgv, awn(a.arguments));
+            return SeqModule.TryPick(StringArgumentPicker.StringText, AnnotationArguments(a.arguments));
         }
 
         /// <summary>
@@ -372,13 +372,13 @@ namespace Vallavan.Syntax
         {
             // Truncate stops after four arguments, so a long argument list is never fully turned
             // into a list.
-            FSharpList<Expression> arguments = SeqModule.ToList(SeqModule.Truncate(4, awn(a.arguments)));
+            FSharpList<Expression> arguments = SeqModule.ToList(SeqModule.Truncate(4, AnnotationArguments(a.arguments)));
             if (arguments.Length < 4)
             {
                 // Here null is the F# None value for FSharpOption, so F# callers see this as None.
                 return null;
             }
-            return beq(arguments, null);
+            return EventSubscriberReferenceOf(arguments, null);
         }
 
         /// <summary>
@@ -387,8 +387,8 @@ namespace Vallavan.Syntax
         /// </summary>
         public static FSharpOption<ObjectReference> TryGetRunObjectReference(Property a)
         {
-            FSharpOption<string> runObjectType = azs(a, "RunObjectType");
-            FSharpOption<int> runObjectId = azn(a, "RunObjectID");
+            FSharpOption<string> runObjectType = TryTextValue(a, "RunObjectType");
+            FSharpOption<int> runObjectId = TryNumberValue(a, "RunObjectID");
             if (runObjectType == null || runObjectId == null)
             {
                 return null;

@@ -296,7 +296,7 @@ namespace Vallavan.Services.WorkspaceQuery
                             FSharpOption<bool> showMandatory = tryLiteralBoolean(properties1, "ShowMandatory");
                             // The source expression is formatted to text now, so the outline holds
                             // no syntax nodes for fields.
-                            OutlineTree card1 = OutlineTree.NewControl(new OutlineControlInfo(name1.Name, "Field", FSharpOption<string>.Some(AlCode.formatExpression(expression)), null, tryLabelText(properties1, "Caption"), global::Vallavan.Syntax.Extensions.azs(properties1, "Importance"), tryLiteralBoolean(properties1, "Visible"), showMandatory != null && showMandatory.Value, tryObsolete(properties1), FSharpList<OutlinePropertyPatch>.Empty, src, FSharpList<Tuple<int, ChangeVerb, string>>.Empty));
+                            OutlineTree card1 = OutlineTree.NewControl(new OutlineControlInfo(name1.Name, "Field", FSharpOption<string>.Some(AlCode.formatExpression(expression)), null, tryLabelText(properties1, "Caption"), global::Vallavan.Syntax.Extensions.TryTextValue(properties1, "Importance"), tryLiteralBoolean(properties1, "Visible"), showMandatory != null && showMandatory.Value, tryObsolete(properties1), FSharpList<OutlinePropertyPatch>.Empty, src, FSharpList<Tuple<int, ChangeVerb, string>>.Empty));
                             Microsoft.FSharp.Collections.FSharpList<OutlineTree> kids1 = walkTriggers(properties1, src);
                             // A field without triggers is returned as a bare control. This keeps
                             // the tree shallow for the common case.
@@ -312,7 +312,7 @@ namespace Vallavan.Services.WorkspaceQuery
                             global::Vallavan.Syntax.Identifier name = labelControl.Name;
                             // A label has no source expression and no related page, and its
                             // mandatory flag is always false.
-                            return FSharpList<OutlineTree>.Cons(OutlineTree.NewControl(new OutlineControlInfo(name.Name, "Label", null, null, tryLabelText(properties, "Caption"), global::Vallavan.Syntax.Extensions.azs(properties, "Importance"), tryLiteralBoolean(properties, "Visible"), false, tryObsolete(properties), FSharpList<OutlinePropertyPatch>.Empty, src, FSharpList<Tuple<int, ChangeVerb, string>>.Empty)), FSharpList<OutlineTree>.Empty);
+                            return FSharpList<OutlineTree>.Cons(OutlineTree.NewControl(new OutlineControlInfo(name.Name, "Label", null, null, tryLabelText(properties, "Caption"), global::Vallavan.Syntax.Extensions.TryTextValue(properties, "Importance"), tryLiteralBoolean(properties, "Visible"), false, tryObsolete(properties), FSharpList<OutlinePropertyPatch>.Empty, src, FSharpList<Tuple<int, ChangeVerb, string>>.Empty)), FSharpList<OutlineTree>.Empty);
                         case 2:
                             var chartPartControl = (global::Vallavan.Syntax.ConcretePageControl.ChartPartControl)concretePageControl;
                             properties = chartPartControl.Properties;

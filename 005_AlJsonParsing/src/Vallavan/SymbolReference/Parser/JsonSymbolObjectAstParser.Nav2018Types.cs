@@ -20,11 +20,11 @@ public sealed partial class JsonSymbolObjectAstParser
     internal TypeDefinition Nav2018TypeDefinition(TypeToken token, FSharpValueOption<string> arrayDimensions, FSharpValueOption<Typex_JsonSymbolAstRelatedTypes.Subtype> subtype, FSharpValueOption<JsonPositionedValue<string>> optionMembers)
     {
         TypeDefinition element;
-        if (subtype.IsSome && string.Equals("DotNet", token.ii, StringComparison.OrdinalIgnoreCase))
+        if (subtype.IsSome && string.Equals("DotNet", token.typeName, StringComparison.OrdinalIgnoreCase))
             element = TypeDefinition.NewTypeDotNet(new QualifiedName(ImmutableArray.Create(newId(subtype.Value.positionedNameValue))), ImmutableArray<Position>.Empty);
         else if (subtype.IsSome)
-            element = CommonTypes.ParseObjectReferenceType(token.ii, subtype.Value.TryReference.Value, false);
-        else if (string.Equals("Option", token.ii, StringComparison.OrdinalIgnoreCase))
+            element = CommonTypes.ParseObjectReferenceType(token.typeName, subtype.Value.TryReference.Value, false);
+        else if (string.Equals("Option", token.typeName, StringComparison.OrdinalIgnoreCase))
         {
             var members = optionMembers.IsSome ? optionMembers.Value : new JsonPositionedValue<string>("", new JsonPosition(0, 0));
             var factory = new ParserClosures.MemberIdentifierFactory { @this = this, optionMembers = members, stringPos = members.Position };
@@ -33,7 +33,7 @@ public sealed partial class JsonSymbolObjectAstParser
         else
         {
             var baseType = ParseBaseType(token);
-            element = baseType.IsSome ? baseType.Value : throw new Exception("Could not parse type: " + token.ii);
+            element = baseType.IsSome ? baseType.Value : throw new Exception("Could not parse type: " + token.typeName);
         }
         if (arrayDimensions.IsNone || string.IsNullOrWhiteSpace(arrayDimensions.Value))
             return element;

@@ -50,7 +50,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
         }
         // With no "name" property, newId receives none.
         return new Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, ImmutableArray<Position>>(this.newId(id),
-            properties, FSharpOption<PageExtensionLayout>.Some(PageExtensionLayout.NewPageExtensionLayout(controlChanges)), ml(element));
+            properties, FSharpOption<PageExtensionLayout>.Some(PageExtensionLayout.NewPageExtensionLayout(controlChanges)), ElementPositions(element));
     }
     
     /// <summary>
@@ -79,7 +79,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
                     break;
             }
         }
-        return new AnalysisView(this.newId(id), properties, ml(element));
+        return new AnalysisView(this.newId(id), properties, ElementPositions(element));
     }
     
     /// <summary>
@@ -109,9 +109,9 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
                 case "targetid":
                     break;
                 case "kind":
-                    // ly returns none for an integer that matches no action kind; the read
+                    // TryFromNumber returns none for an integer that matches no action kind; the read
                     // continues and the error is only logged.
-                    kind = Typex_ActionKind.ly(item.Value.GetInt32());
+                    kind = Typex_ActionKind.TryFromNumber(item.Value.GetInt32());
                     if (kind.IsNone)
                     {
                         logger.Error("Unknown action kind {kind}", item.Value);
@@ -130,7 +130,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
         }
         // Lazy so the identifier is built only for the cases that use it, and at most once.
         var fsName = new Lazy<Identifier>(()=>newId(name));
-        var ml2 = ml(element);
+        var ml2 = ElementPositions(element);
         // With no "kind" property, or an unrecognised one (already logged above), the element is
         // treated as an action area rather than stopping the read.
         switch (kind.IsSome ? kind.Value : ActionKind.Area) {
@@ -240,10 +240,10 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
                     properties = ParseProperties(item.Value);
                     break;
                 case "changekind":
-                    // The integer is mapped by me; any property before or after this one in the
+                    // The integer is mapped by FromNumber; any property before or after this one in the
                     // object may be read in any order, since the kind is only checked after the
                     // loop.
-                    kind = FSharpValueOption<ChangeKind>.NewValueSome(Typex_ChangeKind.me(item.Value.GetInt32()));
+                    kind = FSharpValueOption<ChangeKind>.NewValueSome(Typex_ChangeKind.FromNumber(item.Value.GetInt32()));
                     break;
                 case "controls":
                     controls = ParseControls(item.Value);
@@ -267,21 +267,21 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
         }
         var id3 = newId(name);
         ConcreteControlChange newStuff2;
-        // mg gives the metakind, which decides which properties are used: Add keeps the controls,
+        // MetakindOf gives the metakind, which decides which properties are used: Add keeps the controls,
         // Modify the properties, Move neither.
-        switch (Typex_ChangeKind.mg(kind2))
+        switch (Typex_ChangeKind.MetakindOf(kind2))
         {
             case ChangeMetakind.Add:
-                // For Add the positioning from mf is read with Value, so every change kind whose
+                // For Add the positioning from PositioningOf is read with Value, so every change kind whose
                 // metakind is Add is expected to carry a positioning.
-                var positioning = Typex_ChangeKind.mf(kind2);
+                var positioning = Typex_ChangeKind.PositioningOf(kind2);
                 newStuff2 = ConcreteControlChange.NewAdd((positioning.Value,id3, controls));
                 break;
             case ChangeMetakind.Modify:
                 newStuff2 = ConcreteControlChange.NewModify((id3,properties));
                 break;
             case ChangeMetakind.Move:
-                var positioning2 = Typex_ChangeKind.mf(kind2);
+                var positioning2 = Typex_ChangeKind.PositioningOf(kind2);
                 // A move built from JSON carries only the anchor and positioning; the list of
                 // moved identifiers is always empty here.
                 newStuff2 = ConcreteControlChange.NewMove((positioning2.Value, id3, FSharpList<Identifier>.Empty));
@@ -290,7 +290,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
                 throw new Exception("Unexpected default.");
         }
         var newStuff = newStuff2;
-        return ControlChange.NewControlChange((newStuff, ml(element)));
+        return ControlChange.NewControlChange((newStuff, ElementPositions(element)));
         
     }
     
@@ -317,7 +317,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
                     properties = ParseProperties(item.Value);
                     break;
                 case "changekind":
-                    kind = FSharpValueOption<ChangeKind>.NewValueSome(Typex_ChangeKind.me(item.Value.GetInt32()));
+                    kind = FSharpValueOption<ChangeKind>.NewValueSome(Typex_ChangeKind.FromNumber(item.Value.GetInt32()));
                     break;
                 case "actions":
                     actions = ParseActions(item.Value);
@@ -340,16 +340,16 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
         
         Identifier id3 = newId(name);
         ConcreteActionChange newStuff2;
-        switch (Typex_ChangeKind.mg(kind2)) {
+        switch (Typex_ChangeKind.MetakindOf(kind2)) {
             case ChangeMetakind.Add:
-                var positioning = Typex_ChangeKind.mf(kind2);
+                var positioning = Typex_ChangeKind.PositioningOf(kind2);
                 newStuff2 = ConcreteActionChange.NewAdd((positioning.Value, id3,actions));
                 break;
             case ChangeMetakind.Modify:
                 newStuff2 = ConcreteActionChange.NewModify((id3, properties));
                 break;
             case ChangeMetakind.Move:
-                var positioning2 = Typex_ChangeKind.mf(kind2);
+                var positioning2 = Typex_ChangeKind.PositioningOf(kind2);
                 // As for control changes, a move from JSON always has an empty list of moved
                 // identifiers.
                 newStuff2 = ConcreteActionChange.NewMove((positioning2.Value, id3, FSharpList<Identifier>.Empty));
@@ -359,7 +359,7 @@ public partial class JsonSymbolObjectAstParser(ILogger logger, string filePath, 
         }
         
         var newStuff = newStuff2;
-        return ActionChange.NewActionChange((newStuff, ml(element)));
+        return ActionChange.NewActionChange((newStuff, ElementPositions(element)));
     }
     
     

@@ -273,28 +273,28 @@ namespace Vallavan.SymbolReference.Parser
       /// </summary>
       public FSharpValueOption<TypeDefinition> ParseBaseType(TypeToken typeToken)
       {
-        string ii = typeToken.ii;
-        if (string.Equals("None", ii, StringComparison.OrdinalIgnoreCase))
+        string typeName = typeToken.typeName;
+        if (string.Equals("None", typeName, StringComparison.OrdinalIgnoreCase))
         {
           return FSharpValueOption<TypeDefinition>.ValueNone;
         }
-        else if (string.Equals("Code", ii, StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals("Code", typeName, StringComparison.OrdinalIgnoreCase))
         {
           // Code always carries a length here; the optional length is read without a check, so a
           // Code token without one throws.
-          return FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeCode(typeToken.ij.Value, ImmutableArray<Position>.Empty));
+          return FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeCode(typeToken.dimension.Value, ImmutableArray<Position>.Empty));
         }
-        else if (string.Equals("String", ii, StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals("String", typeName, StringComparison.OrdinalIgnoreCase))
         {
           return FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeText(typeToken.DimensionOpt, ImmutableArray<Position>.Empty));
         }
-        else if (string.Equals("Text", ii, StringComparison.OrdinalIgnoreCase))
+        else if (string.Equals("Text", typeName, StringComparison.OrdinalIgnoreCase))
         {
           return FSharpValueOption<TypeDefinition>.NewValueSome(TypeDefinition.NewTypeText(typeToken.DimensionOpt, ImmutableArray<Position>.Empty));
         }
         else
         {
-          return FSharpValueOption<TypeDefinition>.NewValueSome(CommonTypes.ParseSimpleType(typeToken.ii, ImmutableArray<Position>.Empty));
+          return FSharpValueOption<TypeDefinition>.NewValueSome(CommonTypes.ParseSimpleType(typeToken.typeName, ImmutableArray<Position>.Empty));
         }
       }
 

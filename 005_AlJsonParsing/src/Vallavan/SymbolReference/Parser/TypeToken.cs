@@ -7,17 +7,17 @@ namespace Vallavan.SymbolReference.Parser;
 [Serializable]
 public sealed class TypeToken
 {
-    internal readonly string ii;
-    internal readonly FSharpOption<int> ij;
+    internal readonly string typeName;
+    internal readonly FSharpOption<int> dimension;
 
     public TypeToken(string name, FSharpOption<int> length)
     {
-        ii = name;
-        ij = length;
+        typeName = name;
+        dimension = length;
     }
 
     /// <summary>The length given in brackets; none for a type without one.</summary>
-    public FSharpOption<int> DimensionOpt => ij;
+    public FSharpOption<int> DimensionOpt => dimension;
 }
 
 [CompilationMapping(SourceConstructFlags.Module)]
