@@ -22,7 +22,7 @@ namespace AgentRuntime
             // Type initialisation resets the id series to zero and then publishes the flag with a
             // volatile write, so readers that see the flag also see the reset.
             SuspendResumeTokenSource.idSeries = 0;
-            Volatile.Write(ref SuspendResumeTokenSource.anc, 1);
+            Volatile.Write(ref SuspendResumeTokenSource.initialized, 1);
         }
 
         [Serializable]

@@ -16,7 +16,7 @@ namespace App.Comparison
             @this.reportDataItemsByName.TryAdd(dataItem.identifier.Name, dataItem);
 
             // Recurse into children
-            foreach (ReportDataItemIndexNode<c> child in SeqModule.ToList(dataItem.bic))
+            foreach (ReportDataItemIndexNode<c> child in SeqModule.ToList(dataItem.dataItems))
             {
                 RegisterDataItems(@this, child);
                 // The parent is set after the child's own subtree is registered, so every item
@@ -51,7 +51,7 @@ namespace App.Comparison
         {
             @this.reportDataItemsByName.Unsafe.TryAdd(dataItem.identifier.Name, dataItem);
 
-            foreach (ReportDataItemIndexNode<c> child in SeqModule.ToList(dataItem.bic))
+            foreach (ReportDataItemIndexNode<c> child in SeqModule.ToList(dataItem.dataItems))
             {
                 RegisterDataItemTree(@this, child);
                 child.Parent = ReportDataItemParentRef<c>.NewDataItem(dataItem);

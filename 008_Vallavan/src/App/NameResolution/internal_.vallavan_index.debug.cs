@@ -53,7 +53,7 @@ namespace App.NameResolution
           default:
             // Each enumeration walks the parent's items from the start, so a fresh enumerator
             // always begins in state 0.
-            this.@enum = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Snapshot.ReportDataItemIndexNode<T>>)this.Parent.bic).GetEnumerator();
+            this.@enum = ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Index.Snapshot.ReportDataItemIndexNode<T>>)this.Parent.dataItems).GetEnumerator();
             this.State = 1;
             break;
         }

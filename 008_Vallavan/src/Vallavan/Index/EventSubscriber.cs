@@ -10,15 +10,15 @@ namespace Vallavan.Index;
 public sealed class EventSubscriber
 {
     /// <summary>The parameters the subscriber declares.</summary>
-    internal FSharpList<Vallavan.Syntax.Extensions.ParameterDeclarationMeta> bnb { get; }
+    internal FSharpList<Vallavan.Syntax.Extensions.ParameterDeclarationMeta> Parameters { get; }
 
     /// <summary>The safeguard the subscriber starts with, if any.</summary>
-    internal FSharpOption<TemporaryRecordSafeGuardEventSubscriberGeneratorOption> bnf { get; }
+    internal FSharpOption<TemporaryRecordSafeGuardEventSubscriberGeneratorOption> Safeguard { get; }
 
     public EventSubscriber(FSharpList<Vallavan.Syntax.Extensions.ParameterDeclarationMeta> parameters, FSharpOption<TemporaryRecordSafeGuardEventSubscriberGeneratorOption> safeguard)
     {
-        bnb = parameters;
-        bnf = safeguard;
+        Parameters = parameters;
+        Safeguard = safeguard;
     }
 }
 

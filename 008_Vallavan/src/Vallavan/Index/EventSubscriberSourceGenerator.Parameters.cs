@@ -9,7 +9,7 @@ public static partial class EventSubscriberSourceGenerator
     /// Starts the next parameter of a generated signature: every parameter after the first is
     /// separated from the one before by "; ", and paramCount counts the parameters written so far.
     /// </summary>
-    internal static void bng(StringBuilder sb, FSharpRef<int> paramCount, Unit unitVar)
+    internal static void StartParameter(StringBuilder sb, FSharpRef<int> paramCount, Unit unitVar)
     {
         if (paramCount.contents > 0)
         {

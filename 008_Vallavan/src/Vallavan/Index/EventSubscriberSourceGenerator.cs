@@ -21,18 +21,18 @@ namespace Vallavan.Index {
 public static partial class EventSubscriberSourceGenerator
 {
 /// <summary>
-/// Writes one declaration per parameter of subscriber.bnb, each preceded by a call to bng with the
+/// Writes one declaration per parameter of subscriber.Parameters, each preceded by a call to StartParameter with the
 /// shared paramCount. Nothing is written for an empty list.
 /// </summary>
 internal static void AppendParameterDeclarations(global::Vallavan.Index.EventSubscriber subscriber, global::System.Text.StringBuilder sb, global::Microsoft.FSharp.Core.FSharpRef<int> paramCount, global::Microsoft.FSharp.Core.Unit unitVar1676) {
-global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Extensions.ParameterDeclarationMeta> privateParams = subscriber.bnb;
+global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Extensions.ParameterDeclarationMeta> privateParams = subscriber.Parameters;
 global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.Extensions.ParameterDeclarationMeta> fSharpList = privateParams.TailOrNull;
 // An F# list ends in an empty node whose tail is null. Looping while the tail is non-null visits
 // exactly the non-empty nodes, and the head is read from the current node before advancing.
 while ((object)fSharpList != null)
 {
 global::Vallavan.Syntax.Extensions.ParameterDeclarationMeta headOrDefault = privateParams.HeadOrDefault;
-bng(sb, paramCount, (global::Microsoft.FSharp.Core.Unit)null);
+StartParameter(sb, paramCount, (global::Microsoft.FSharp.Core.Unit)null);
 
 // Reference parameters get the "var " prefix ahead of the name.
 if (headOrDefault.ParameterEvaluation.IsByReference)
@@ -65,7 +65,7 @@ return global::Vallavan.Syntax.AlQuoting.quotedWhenRequired(name);
 /// by a blank line, optionally preceded by a comment line pointing to the guideline.
 /// </summary>
 internal static void AppendTemporaryRecordSafeguard(global::Vallavan.Index.EventSubscriber subscriber, global::System.Text.StringBuilder sb, global::Microsoft.FSharp.Core.Unit unitVar1694) {
-global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.TemporaryRecordSafeGuardEventSubscriberGeneratorOption> some = subscriber.bnf;
+global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Index.TemporaryRecordSafeGuardEventSubscriberGeneratorOption> some = subscriber.Safeguard;
 if ((object)some == null)
 {
 return;

@@ -25,7 +25,7 @@ namespace Vallavan.Index
         /// </summary>
         [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Value)]
         public static Folder.ContextBuilder.ContextBuilder<FSharpList<Identifier>> contextBuilder {
-            get { return global::App.NameResolution.alp.cdd; }
+            get { return global::App.NameResolution.DependencyContextBuilders.TrailingMemberNamesContext; }
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Vallavan.Index
         /// </summary>
         [global::Microsoft.FSharp.Core.CompilationMapping(global::Microsoft.FSharp.Core.SourceConstructFlags.Value)]
         internal static Folder.ContextBuilder.ContextBuilder<FSharpList<Identifier>> InternalContextBuilder {
-            get { return global::App.NameResolution.alp.cde; }
+            get { return global::App.NameResolution.DependencyContextBuilders.UnchangedContext; }
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace Vallavan.Basis;
 public static class Indentation
 {
     internal static FSharpMap<int, string> indentations;
-    internal static int alp;
+    internal static int initialized;
 
     static Indentation()
     {

@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 namespace Vallavan.Basis;
 
 /// <summary>
-/// A path read as an alias and the rest: the path, the prefix the alias stands for (aod), the
+/// A path read as an alias and the rest: the path, the prefix the alias stands for (prefix), the
 /// alias, and the part after the prefix (with its leading separator).
 /// </summary>
 [Serializable]
@@ -13,7 +13,7 @@ public sealed class PathAliasAnalysis
 {
     internal readonly string path;
 
-    internal readonly string aod;
+    internal readonly string prefix;
 
     internal readonly string alias;
 
@@ -22,7 +22,7 @@ public sealed class PathAliasAnalysis
     public PathAliasAnalysis(string path, string prefix, string alias, string remainder)
     {
         this.path = path;
-        this.aod = prefix;
+        this.prefix = prefix;
         this.alias = alias;
         this.remainder = remainder;
     }

@@ -46,9 +46,9 @@ public static class PathAliasing {
     // The longest matched prefix wins, so "AppData\Local" beats "~" for a path under both; on
     // equal lengths the earlier candidate is kept.
     PathAliasAnalysis longest = matches.Head;
-    int longestLength = longest.aod.Length;
+    int longestLength = longest.prefix.Length;
     foreach (PathAliasAnalysis candidate in matches.Tail) {
-      int length = candidate.aod.Length;
+      int length = candidate.prefix.Length;
       if (length > longestLength) {
         longest = candidate;
         longestLength = length;

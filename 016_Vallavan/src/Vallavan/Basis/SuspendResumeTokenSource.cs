@@ -18,7 +18,7 @@ public sealed class SuspendResumeTokenSource : IDisposable
 {
     internal static int idSeries;
 
-    internal static int anc;
+    internal static int initialized;
 
     internal readonly int id;
 

@@ -24,7 +24,7 @@ public static partial class Typex_String
     /// The indentation common to the lines: the least count over the lines that hold more than
     /// indentation (blank lines do not count), 0 when there is none.
     /// </summary>
-    internal static int atb(FSharpFunc<string, int> indentation, IEnumerable<string> lines)
+    internal static int CommonIndentation(FSharpFunc<string, int> indentation, IEnumerable<string> lines)
     {
         int? least = null;
         foreach (var line in lines)

@@ -189,7 +189,7 @@ public static partial class Typex_String
         var canTrim = (int n, string x) => n < x.Length;
         var lines = SplitLines(a); //Split the string into lines.
         // Lines are measured only by leading ' ' characters. Tabs stop the count.
-        var lineLength = atb(LeadingSpaceCounter.Instance, lines);
+        var lineLength = CommonIndentation(LeadingSpaceCounter.Instance, lines);
 
         using var sb = ZString.CreateUtf8StringBuilder();
         foreach (var line in lines)

@@ -6,7 +6,7 @@ public static partial class ZipCompression
 {
     /// <summary>
     /// The offset of the first ZIP local file header ("PK\x03\x04") from the stream's position
-    /// on, searched no further than maxOffset (see atj); the stream is left where the search
+    /// on, searched no further than maxOffset (see withinSearchLimit); the stream is left where the search
     /// stopped.
     /// </summary>
     internal static FSharpOption<long>? findZipPosition(Stream stream, FSharpOption<long>? maxOffset)
@@ -14,7 +14,7 @@ public static partial class ZipCompression
         // The last four bytes read, the newest in the low byte.
         uint window = 0;
         int seen = 0;
-        while (atj(stream, maxOffset, null))
+        while (withinSearchLimit(stream, maxOffset, null))
         {
             int b = stream.ReadByte();
             if (b < 0) return null;

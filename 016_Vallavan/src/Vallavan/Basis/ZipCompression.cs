@@ -56,7 +56,7 @@ public static partial class ZipCompression
     }
 
 
-    internal static bool atj(Stream stream, FSharpOption<long>? maxOffset, Unit unitVar0)
+    internal static bool withinSearchLimit(Stream stream, FSharpOption<long>? maxOffset, Unit unitVar0)
     {
         // With no maxOffset the condition always holds, so the search is not limited.
         if(maxOffset is null) return true;

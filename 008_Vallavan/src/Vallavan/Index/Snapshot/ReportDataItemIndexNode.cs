@@ -17,7 +17,7 @@ public sealed class ReportDataItemIndexNode<c> : AbstractContainerIndexNode<c>
     internal ObjectReference oref;
     internal FSharpList<ReportColumnIndexNode<c>> columns;
     /// <summary>Child data items; report extensions append to it after construction.</summary>
-    internal List<ReportDataItemIndexNode<c>> bic;
+    internal List<ReportDataItemIndexNode<c>> dataItems;
     internal ImmutableArray<Position> pos;
 
     public ReportDataItemIndexNode(FSharpOption<c> context, FSharpList<PropertyIndexNode<c>> properties, FSharpList<TriggerIndexNode<c>> triggers,
@@ -26,7 +26,7 @@ public sealed class ReportDataItemIndexNode<c> : AbstractContainerIndexNode<c>
     {
         this.oref = oref;
         this.columns = columns;
-        this.bic = new List<ReportDataItemIndexNode<c>>(dataItems);
+        this.dataItems = new List<ReportDataItemIndexNode<c>>(dataItems);
         this.pos = pos;
     }
 
@@ -36,12 +36,12 @@ public sealed class ReportDataItemIndexNode<c> : AbstractContainerIndexNode<c>
 
     public FSharpList<ReportColumnIndexNode<c>> Columns => columns;
 
-    public IEnumerable<ReportDataItemIndexNode<c>> DataItems => bic;
+    public IEnumerable<ReportDataItemIndexNode<c>> DataItems => dataItems;
 
     /// <summary>Depth-first search of the nested data items for a name (ordinal, ignoring case).</summary>
     public FSharpOption<ReportDataItemIndexNode<c>> TryFindDataItem(string name)
     {
-        foreach (var child in bic)
+        foreach (var child in dataItems)
         {
             if (string.Equals(child.identifier.Name, name, StringComparison.OrdinalIgnoreCase))
                 return FSharpOption<ReportDataItemIndexNode<c>>.Some(child);

@@ -11,7 +11,7 @@ public static partial class Cleanup
     /// <summary>A failing step becomes Error with its tag; the run goes on with the next step.</summary>
     public override FSharpOption<FSharpAsync<FSharpResult<Unit, Tuple<T, Exception>>>> Invoke(Exception ex)
     {
-      FSharpResult<Unit, Tuple<T, Exception>> error = FSharpResult<Unit, Tuple<T, Exception>>.NewError(Tuple.Create(this.step.amc, ex));
+      FSharpResult<Unit, Tuple<T, Exception>> error = FSharpResult<Unit, Tuple<T, Exception>>.NewError(Tuple.Create(this.step.tag, ex));
       return FSharpOption<FSharpAsync<FSharpResult<Unit, Tuple<T, Exception>>>>.Some(AsyncPrimitives.MakeAsync(new ResultReturn<T>(error)));
     }
   }

@@ -56,7 +56,7 @@ namespace Vallavan.Basis.Cleanup {
           SynchronizationContext value = synchronizationContext.Value;
           if (value != null) {
             value = synchronizationContext.Value;
-            actions.Enqueue(new TaggedDisposeAction<T>(action.amc, action.amd, value));
+            actions.Enqueue(new TaggedDisposeAction<T>(action.tag, action.action, value));
             return;
           }
         }

@@ -12,21 +12,21 @@ namespace Vallavan.Basis.Cleanup;
 [CompilationMapping(SourceConstructFlags.RecordType)]
 public sealed class TaggedDisposeAction<T>
 {
-    internal readonly T amc;
+    internal readonly T tag;
 
-    internal readonly DisposeAction amd;
+    internal readonly DisposeAction action;
 
     internal readonly SynchronizationContext originalContext;
 
     public TaggedDisposeAction(T tag, DisposeAction action, SynchronizationContext context)
     {
-        this.amc = tag;
-        this.amd = action;
+        this.tag = tag;
+        this.action = action;
         this.originalContext = context;
     }
 
     [CompilationMapping(SourceConstructFlags.Field, 1)]
-    public DisposeAction Action => amd;
+    public DisposeAction Action => action;
 
     [CompilationMapping(SourceConstructFlags.Field, 2)]
     public SynchronizationContext Context => originalContext;

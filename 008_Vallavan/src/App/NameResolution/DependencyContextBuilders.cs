@@ -8,16 +8,16 @@ namespace App.NameResolution;
 
 /// <summary>The context builders of the object dependency indexer.</summary>
 [CompilationMapping(SourceConstructFlags.Module)]
-internal static class alp
+internal static class DependencyContextBuilders
 {
     /// <summary>
     /// The context of an expression is the list of member names that follow it (a.b.c gives [b, c]
     /// for a), as the assignment target collector builds it; other nodes keep their parent's.
     /// </summary>
-    internal static ContextBuilder<FSharpList<Identifier>> cdd { get; } = new TrailingMemberNames();
+    internal static ContextBuilder<FSharpList<Identifier>> TrailingMemberNamesContext { get; } = new TrailingMemberNames();
 
     /// <summary>Keeps the starting context everywhere.</summary>
-    internal static ContextBuilder<FSharpList<Identifier>> cde { get; } = new Unchanged();
+    internal static ContextBuilder<FSharpList<Identifier>> UnchangedContext { get; } = new Unchanged();
 
     sealed class TrailingMemberNames : ContextBuilder<FSharpList<Identifier>>
     {
