@@ -211,7 +211,7 @@ namespace App.Comparison
         /// The kinds a procedure-return chain follows: return types a caller outside the object can
         /// reach (protected, internal, global); a local procedure's return type cannot be chained.
         /// </summary>
-        internal static bool ckg(ObjectDependencyKind kind) =>
+        internal static bool IsReturnChainKind(ObjectDependencyKind kind) =>
             kind == ObjectDependencyKind.ReturnTypeProtected || kind == ObjectDependencyKind.ReturnTypeInternal || kind == ObjectDependencyKind.ReturnTypeGlobal;
 
         internal static void AddToSet(HashSet<ObjectGraphNode> set, ObjectGraphNode node) => set.Add(node);

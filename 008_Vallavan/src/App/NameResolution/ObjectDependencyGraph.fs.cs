@@ -114,7 +114,7 @@ namespace App.NameResolution
             int id = this.enum0.Current;
             // Ids whose kind fails this filter are skipped silently, so a node can have entries in
             // the graph and still yield nothing.
-            if (GraphTraversal.ckg(this.currentKind))
+            if (GraphTraversal.IsReturnChainKind(this.currentKind))
             {
               this.pc = 3;
               this.current = ObjectGraphNode.NewSymbolic(id);

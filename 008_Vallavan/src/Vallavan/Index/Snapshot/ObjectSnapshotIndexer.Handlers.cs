@@ -345,22 +345,22 @@ public static partial class ObjectSnapshotIndexer
         SeqModule.Singleton(ObjectIndexSearchResult<c>.NewAnnotationIndex(new AnnotationIndexNode<c>(FSharpOption<c>.Some(ctx), new Annotation(id, expressionacc.Source, p))));
 
     static IEnumerable<ObjectIndexSearchResult<c>> ConditionListHandlerBody<c>(c ctx, Property property, Identifier id, FSharpList<IdentifierEqualsString> identifierEqualsString, ImmutableArray<Position> p) =>
-        brq(ctx, property, id, p);
+        IndexPlainProperty(ctx, property, id, p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> ConditionSearchBody<c>(c ctx, Property property, Identifier id, Folded<Expression, IEnumerable<ObjectIndexSearchResult<c>>> expressionacc, Position pos, ImmutableArray<Position> p) =>
-        brq(ctx, property, id, p);
+        IndexPlainProperty(ctx, property, id, p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> ConditionExpressionSearchBody<c>(c ctx, Property property, Identifier id, Folded<Expression, IEnumerable<ObjectIndexSearchResult<c>>> expressionacc, Position pos, ImmutableArray<Position> p) =>
-        brq(ctx, property, id, p);
+        IndexPlainProperty(ctx, property, id, p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> OrderByHandlerBody<c>(c ctx, Property property, Identifier id, Folded<FSharpList<TableRelation>, IEnumerable<ObjectIndexSearchResult<c>>> tableRelationsacc, ImmutableArray<Position> p) =>
         ForTableRelations(ctx).Invoke(property).Invoke(findTableRelations(tableRelationsacc.Result)).Invoke(id).Invoke(p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> FilterSearchBody<c>(c ctx, Property property, Identifier id, Folded<ViewExpression, IEnumerable<ObjectIndexSearchResult<c>>> viewExpressionacc, ImmutableArray<Position> p) =>
-        brq(ctx, property, id, p);
+        IndexPlainProperty(ctx, property, id, p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> ViewSearchBody<c>(c ctx, Property property, Identifier id, Folded<FSharpList<OrderByExpression>, IEnumerable<ObjectIndexSearchResult<c>>> orderByExpressionsacc, ImmutableArray<Position> p) =>
-        brq(ctx, property, id, p);
+        IndexPlainProperty(ctx, property, id, p);
 
     static IEnumerable<ObjectIndexSearchResult<c>> OrderByExpressionSearchBody<c>(c ctx, Property property, Folded<FSharpList<Annotation>, IEnumerable<ObjectIndexSearchResult<c>>> annotationsacc, Identifier id, Folded<ParameterDeclaration, IEnumerable<ObjectIndexSearchResult<c>>> parameterDeclarationacc, Folded<FSharpOption<ReturnType>, IEnumerable<ObjectIndexSearchResult<c>>> returnTypeacc, Folded<Tuple<FSharpOption<VariableDeclarations>, Statement, ImmutableArray<Position>>, IEnumerable<ObjectIndexSearchResult<c>>> positionacc, ImmutableArray<Position> p) =>
         SeqModule.Singleton(ObjectIndexSearchResult<c>.NewTriggerIndex(new TriggerIndexNode<c>(FSharpOption<c>.Some(ctx), id, findVariables(positionacc.Result))));
@@ -469,7 +469,7 @@ public static partial class ObjectSnapshotIndexer
         });
 
     /// <summary>A property node for a property whose value holds no nested conditions or relations.</summary>
-    internal static IEnumerable<ObjectIndexSearchResult<c>> brq<c>(c ctx, Property node, Identifier k, ImmutableArray<Position> p) =>
+    internal static IEnumerable<ObjectIndexSearchResult<c>> IndexPlainProperty<c>(c ctx, Property node, Identifier k, ImmutableArray<Position> p) =>
         SeqModule.Singleton(ObjectIndexSearchResult<c>.NewPropertyIndex(new PropertyIndexNode<c>(FSharpOption<c>.Some(ctx), k, node)));
 
     /// <summary>Gives an xmlport node its name, kind, and the properties and triggers declared on it.</summary>
@@ -555,12 +555,12 @@ public static partial class ObjectSnapshotIndexer
         internal static readonly CompositeFilterHandler<TContext> Instance = new CompositeFilterHandler<TContext>();
 
         public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Property node, Identifier k, Folded<Permission, IEnumerable<ObjectIndexSearchResult<TContext>>> permissionsacc, ImmutableArray<Position> p) =>
-            brq(ctx, node, k, p);
+            IndexPlainProperty(ctx, node, k, p);
     }
 
     /// <summary>A property node for a property key whose value holds nothing else to index.</summary>
     internal static IEnumerable<ObjectIndexSearchResult<c>> IndexPropertyKey<c>(c ctx, Property node, Identifier k, ImmutableArray<Position> p) =>
-        brq(ctx, node, k, p);
+        IndexPlainProperty(ctx, node, k, p);
 
     /// <summary>
     /// Binds the context to the condition search and takes the conditions as an F# list, the

@@ -331,10 +331,10 @@ namespace Vallavan.Index.Snapshot {
     internal PropertyIndexHandler() {
     }
     /// <summary>
-    /// Only ctx, node, the key and the positions are passed to brq.
+    /// Only ctx, node, the key and the positions are passed to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier kid, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, kid, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, kid, p);
     }
     /// <summary>
     /// The closure captures nothing, so one shared instance per TContext serves every call.
@@ -373,7 +373,7 @@ namespace Vallavan.Index.Snapshot {
     /// v is not passed on. The result depends only on ctx, node, k and p.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, string v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly PermissionHandler<TContext> Instance = new PermissionHandler<TContext>();
   }
@@ -384,10 +384,10 @@ namespace Vallavan.Index.Snapshot {
     internal PermissionSequenceHandler() {
     }
     /// <summary>
-    /// As in PermissionHandler, v is not passed on to brq.
+    /// As in PermissionHandler, v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, string v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly PermissionSequenceHandler<TContext> Instance = new PermissionSequenceHandler<TContext>();
   }
@@ -398,10 +398,10 @@ namespace Vallavan.Index.Snapshot {
     internal PropertyEmptyHandler() {
     }
     /// <summary>
-    /// The string list v is not passed on. Only ctx, node, k and p reach brq.
+    /// The string list v is not passed on. Only ctx, node, k and p reach IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, FSharpList<string> v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly PropertyEmptyHandler<TContext> Instance = new PropertyEmptyHandler<TContext>();
   }
@@ -413,7 +413,7 @@ namespace Vallavan.Index.Snapshot {
     }
     /// <summary>
     /// Partial application. The first five arguments are stored in a LabelledSearchInvocation, and
-    /// brq runs only once the positions are supplied. Each call allocates a new closure.
+    /// IndexPlainProperty runs only once the positions are supplied. Each call allocates a new closure.
     /// </summary>
     [DebuggerNonUserCode]
     public override FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<ObjectIndexSearchResult<TContext>>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, string v, FSharpOption<Vallavan.Syntax.LabelAttributes> attributes) {
@@ -452,7 +452,7 @@ namespace Vallavan.Index.Snapshot {
     /// held but not read here.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq(this.ctx, this.node, this.key, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty(this.ctx, this.node, this.key, p);
     }
   }
 
@@ -462,10 +462,10 @@ namespace Vallavan.Index.Snapshot {
     internal TableRelationHandler() {
     }
     /// <summary>
-    /// The folded valuesacc is not passed on. Only ctx, node, k and p reach brq.
+    /// The folded valuesacc is not passed on. Only ctx, node, k and p reach IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, Folded<FSharpList<FSharpOption<Vallavan.Syntax.Identifier>>, IEnumerable<ObjectIndexSearchResult<TContext>>> valuesacc, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly TableRelationHandler<TContext> Instance = new TableRelationHandler<TContext>();
   }
@@ -476,10 +476,10 @@ namespace Vallavan.Index.Snapshot {
     internal ConstFilterHandler() {
     }
     /// <summary>
-    /// The integer v is not passed on to brq.
+    /// The integer v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, int v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly ConstFilterHandler<TContext> Instance = new ConstFilterHandler<TContext>();
   }
@@ -490,10 +490,10 @@ namespace Vallavan.Index.Snapshot {
     internal FilterFieldHandler() {
     }
     /// <summary>
-    /// The flag v is not passed on to brq.
+    /// The flag v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, bool v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly FilterFieldHandler<TContext> Instance = new FilterFieldHandler<TContext>();
   }
@@ -504,10 +504,10 @@ namespace Vallavan.Index.Snapshot {
     internal RangeFilterHandler() {
     }
     /// <summary>
-    /// The object reference v is not passed on to brq.
+    /// The object reference v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, Vallavan.Syntax.ObjectReference v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly RangeFilterHandler<TContext> Instance = new RangeFilterHandler<TContext>();
   }
@@ -518,10 +518,10 @@ namespace Vallavan.Index.Snapshot {
     internal BinaryFilterHandler() {
     }
     /// <summary>
-    /// The reference list v is not passed on to brq.
+    /// The reference list v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, FSharpList<Vallavan.Syntax.ObjectReference> v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly BinaryFilterHandler<TContext> Instance = new BinaryFilterHandler<TContext>();
   }
@@ -532,10 +532,10 @@ namespace Vallavan.Index.Snapshot {
     internal FilterExpressionHandler() {
     }
     /// <summary>
-    /// The list of name comparisons v is not passed on to brq.
+    /// The list of name comparisons v is not passed on to IndexPlainProperty.
     /// </summary>
     public override IEnumerable<ObjectIndexSearchResult<TContext>> Invoke(TContext ctx, Vallavan.Syntax.Property node, Vallavan.Syntax.Identifier k, FSharpList<Vallavan.Syntax.QualifiedNameEqualsQualifiedName> v, ImmutableArray<Vallavan.Syntax.Position> p) {
-      return ObjectSnapshotIndexer.brq<TContext>(ctx, node, k, p);
+      return ObjectSnapshotIndexer.IndexPlainProperty<TContext>(ctx, node, k, p);
     }
     internal static readonly FilterExpressionHandler<TContext> Instance = new FilterExpressionHandler<TContext>();
   }

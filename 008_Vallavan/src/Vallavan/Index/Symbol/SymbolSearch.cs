@@ -51,7 +51,7 @@ public static partial class SymbolSearch
                 {
                     foreach (ProcedureSymbolNode<SymbolContext> procedure in overloads)
                     {
-                        PrismPath path = cee(PrismPathStepKind.Procedure, procedure.identifier.Name);
+                        PrismPath path = SingleStepPath(PrismPathStepKind.Procedure, procedure.identifier.Name);
                         // The overload is identified by name and start index. An Overload index
                         // step is appended only when an index is found. Otherwise the path stops
                         // at the procedure name, so same-named overloads can yield identical
@@ -73,7 +73,7 @@ public static partial class SymbolSearch
                 foreach (EventSymbolNode<SymbolContext> eventNode in QueryTools.search<EventSymbolNode<SymbolContext>>(data.eventSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewEventIndex(eventNode, objectNode.TryDeclarationRangeOrDefault(eventNode));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Event, eventNode.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Event, eventNode.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.Field))
@@ -81,7 +81,7 @@ public static partial class SymbolSearch
                 foreach (FieldSymbolNode<SymbolContext> field in QueryTools.search<FieldSymbolNode<SymbolContext>>(data.fieldSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewFieldIndex(field, objectNode.TryDeclarationRangeOrDefault(field));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Field, field.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Field, field.identifier.Name));
                 }
             }
             // System fields are reported only for table objects. They come from the symbol index
@@ -96,7 +96,7 @@ public static partial class SymbolSearch
                 {
                     SymbolContext context = SymbolContext.NewObject(objectNode.options.QualifiedNameRef);
                     SystemFieldSymbolNode<SymbolContext> systemFieldNode = new SystemFieldSymbolNode<SymbolContext>(FSharpOption<SymbolContext>.Some(context), systemField);
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(ObjectIndexSearchResult<SymbolContext>.NewSystemFieldIndex(systemFieldNode), cee(PrismPathStepKind.SystemField, systemField.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(ObjectIndexSearchResult<SymbolContext>.NewSystemFieldIndex(systemFieldNode), SingleStepPath(PrismPathStepKind.SystemField, systemField.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.Key))
@@ -104,7 +104,7 @@ public static partial class SymbolSearch
                 foreach (KeySymbolNode<SymbolContext> key in QueryTools.search<KeySymbolNode<SymbolContext>>(data.keySymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewKeyIndex(key, objectNode.TryDeclarationRangeOrDefault(key));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Key, key.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Key, key.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.FieldGroup))
@@ -128,7 +128,7 @@ public static partial class SymbolSearch
                         // Area controls are placed below the request page when there is one, as
                         // described at RequestPageScopedPath. Other controls get a plain Control
                         // step.
-                        PrismPath path = (control is PageControlAreaSymbolNode<SymbolContext>) ? RequestPageScopedPath(data, control.Identifier.Name) : cee(PrismPathStepKind.Control, control.Identifier.Name);
+                        PrismPath path = (control is PageControlAreaSymbolNode<SymbolContext>) ? RequestPageScopedPath(data, control.Identifier.Name) : SingleStepPath(PrismPathStepKind.Control, control.Identifier.Name);
                         yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, path);
                     }
                 }
@@ -141,7 +141,7 @@ public static partial class SymbolSearch
                     if (action.Identifier.Position.StartIndex < 8388608)
                     {
                         ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewPageActionIndex(action, objectNode.TryDeclarationRangeOrDefault(action));
-                        PrismPath path = (action is PageActionAreaSymbolNode<SymbolContext>) ? RequestPageScopedPath(data, action.Identifier.Name) : cee(PrismPathStepKind.Action, action.Identifier.Name);
+                        PrismPath path = (action is PageActionAreaSymbolNode<SymbolContext>) ? RequestPageScopedPath(data, action.Identifier.Name) : SingleStepPath(PrismPathStepKind.Action, action.Identifier.Name);
                         yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, path);
                     }
                 }
@@ -151,7 +151,7 @@ public static partial class SymbolSearch
                 foreach (PageViewSymbolNode<SymbolContext> view in QueryTools.search<PageViewSymbolNode<SymbolContext>>(data.pageViewSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewPageViewIndex(view, objectNode.TryDeclarationRangeOrDefault(view));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.View, view.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.View, view.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.AnalysisView))
@@ -159,7 +159,7 @@ public static partial class SymbolSearch
                 foreach (AnalysisViewSymbolNode<SymbolContext> analysisView in QueryTools.search<AnalysisViewSymbolNode<SymbolContext>>(data.analysisViewSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewAnalysisViewIndex(analysisView, objectNode.TryDeclarationRangeOrDefault(analysisView));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.AnalysisView, analysisView.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.AnalysisView, analysisView.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.ReportDataItem))
@@ -167,7 +167,7 @@ public static partial class SymbolSearch
                 foreach (ReportDataItemSymbolNode<SymbolContext> dataItem in QueryTools.search<ReportDataItemSymbolNode<SymbolContext>>(data.reportDataItemSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewReportDataItemIndex(dataItem, objectNode.TryDeclarationRangeOrDefault(dataItem));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.DataItem, dataItem.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.DataItem, dataItem.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.ReportColumn))
@@ -175,7 +175,7 @@ public static partial class SymbolSearch
                 foreach (ReportColumnSymbolNode<SymbolContext> column in QueryTools.search<ReportColumnSymbolNode<SymbolContext>>(data.reportColumnSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewReportColumnIndex(column, objectNode.TryDeclarationRangeOrDefault(column));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Column, column.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Column, column.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.QueryDataItem))
@@ -185,7 +185,7 @@ public static partial class SymbolSearch
                     // Query data items, columns and filters are built without a declaration range,
                     // unlike the other kinds here.
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewQueryDataItemIndex(dataItem);
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.DataItem, dataItem.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.DataItem, dataItem.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.QueryColumn))
@@ -193,7 +193,7 @@ public static partial class SymbolSearch
                 foreach (QueryColumnSymbolNode<SymbolContext> column in QueryTools.search<QueryColumnSymbolNode<SymbolContext>>(data.queryColumnSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewQueryColumnIndex(column);
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Column, column.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Column, column.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.QueryFilter))
@@ -201,7 +201,7 @@ public static partial class SymbolSearch
                 foreach (QueryFilterSymbolNode<SymbolContext> filter in QueryTools.search<QueryFilterSymbolNode<SymbolContext>>(data.queryFilterSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewQueryFilterIndex(filter);
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Filter, filter.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Filter, filter.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.EnumValue))
@@ -209,7 +209,7 @@ public static partial class SymbolSearch
                 foreach (EnumValueSymbolNode<SymbolContext> enumValue in QueryTools.search<EnumValueSymbolNode<SymbolContext>>(data.enumValueSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewEnumValueIndex(enumValue, objectNode.TryDeclarationRangeOrDefault(enumValue));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.EnumValue, enumValue.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.EnumValue, enumValue.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.XmlPortTableElement))
@@ -217,7 +217,7 @@ public static partial class SymbolSearch
                 foreach (XmlPortTableElementSymbolNode<SymbolContext> element in QueryTools.search<XmlPortTableElementSymbolNode<SymbolContext>>(data.xmlPortTableElementSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewXmlPortTableElementIndex(element, objectNode.TryDeclarationRangeOrDefault(element));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.TableElement, element.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.TableElement, element.identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.XmlPortTextElement))
@@ -225,7 +225,7 @@ public static partial class SymbolSearch
                 foreach (XmlPortTextElementSymbolNode<SymbolContext> element in QueryTools.search<XmlPortTextElementSymbolNode<SymbolContext>>(data.xmlPortTextElementSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewXmlPortTextElementIndex(element, objectNode.TryDeclarationRangeOrDefault(element));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.TextElement, ((AbstractDeclarationSymbolNode<SymbolContext>)element).identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.TextElement, ((AbstractDeclarationSymbolNode<SymbolContext>)element).identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.XmlPortFieldElement))
@@ -233,7 +233,7 @@ public static partial class SymbolSearch
                 foreach (XmlPortFieldElementSymbolNode<SymbolContext> element in QueryTools.search<XmlPortFieldElementSymbolNode<SymbolContext>>(data.xmlPortFieldElementSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewXmlPortFieldElementIndex(element, objectNode.TryDeclarationRangeOrDefault(element));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.FieldElement, ((AbstractDeclarationSymbolNode<SymbolContext>)element).identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.FieldElement, ((AbstractDeclarationSymbolNode<SymbolContext>)element).identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.XmlPortTextAttribute))
@@ -241,7 +241,7 @@ public static partial class SymbolSearch
                 foreach (XmlPortTextAttributeSymbolNode<SymbolContext> attribute in QueryTools.search<XmlPortTextAttributeSymbolNode<SymbolContext>>(data.xmlPortTextAttributeSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewXmlPortTextAttributeIndex(attribute, objectNode.TryDeclarationRangeOrDefault(attribute));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.TextAttribute, ((AbstractDeclarationSymbolNode<SymbolContext>)attribute).identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.TextAttribute, ((AbstractDeclarationSymbolNode<SymbolContext>)attribute).identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.XmlPortFieldAttribute))
@@ -249,7 +249,7 @@ public static partial class SymbolSearch
                 foreach (XmlPortFieldAttributeSymbolNode<SymbolContext> attribute in QueryTools.search<XmlPortFieldAttributeSymbolNode<SymbolContext>>(data.xmlPortFieldAttributeSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewXmlPortFieldAttributeIndex(attribute, objectNode.TryDeclarationRangeOrDefault(attribute));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.FieldAttribute, ((AbstractDeclarationSymbolNode<SymbolContext>)attribute).identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.FieldAttribute, ((AbstractDeclarationSymbolNode<SymbolContext>)attribute).identifier.Name));
                 }
             }
             if (SymbolKindMatches(search, SymbolKind.DotNetType))
@@ -266,7 +266,7 @@ public static partial class SymbolSearch
                     }
                     Vallavan.Syntax.Identifier reference = referenceId.Value;
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewDotNetTypeIndex(dotNetType, objectNode.TryDeclarationRangeOrDefault(dotNetType));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.DotNetType, reference.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.DotNetType, reference.Name));
                 }
             }
             // Under the Trigger kind, object-level triggers are matched first. After that, every
@@ -278,7 +278,7 @@ public static partial class SymbolSearch
                 foreach (TriggerSymbolNode<SymbolContext> trigger in QueryTools.search<TriggerSymbolNode<SymbolContext>>(data.triggerSymbols, search.QueryPattern))
                 {
                     ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewTriggerIndex(trigger, objectNode.TryDeclarationRangeOrDefault(trigger));
-                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, cee(PrismPathStepKind.Trigger, trigger.identifier.Name));
+                    yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, SingleStepPath(PrismPathStepKind.Trigger, trigger.identifier.Name));
                 }
                 // Each container trigger path is the container step followed by the Trigger step,
                 // with the object step added in front later. For example: object, then Field
@@ -435,7 +435,7 @@ public static partial class SymbolSearch
             if (search.QueryPattern.IsMatch(trigger.identifier.Name))
             {
                 ObjectIndexSearchResult<SymbolContext> result = ObjectIndexSearchResult<SymbolContext>.NewTriggerIndex(trigger, objectNode.TryDeclarationRangeOrDefault(trigger));
-                PrismPath path = cee(PrismPathStepKind.Trigger, trigger.identifier.Name);
+                PrismPath path = SingleStepPath(PrismPathStepKind.Trigger, trigger.identifier.Name);
                 // The parent step goes in front of the trigger step. The object step is added
                 // later by the caller, not here.
                 yield return new Tuple<ObjectIndexSearchResult<SymbolContext>, PrismPath>(result, PrependStep(parentStep).Invoke(path));
@@ -467,10 +467,10 @@ public static partial class SymbolSearch
         // Without a request page, the area gets a single Area step directly below the object.
         if (request == null)
         {
-            return cee(PrismPathStepKind.Area, name);
+            return SingleStepPath(PrismPathStepKind.Area, name);
         }
         RequestPageSymbolNode<SymbolContext> requestPage = request.Value.Item1;
-        PrismPath areaPath = cee(PrismPathStepKind.Area, name);
+        PrismPath areaPath = SingleStepPath(PrismPathStepKind.Area, name);
         string requestPageName = requestPage.keywordId.Name;
         // With a request page, the path becomes RequestPage, keyword name, then Area, the area's
         // name.
