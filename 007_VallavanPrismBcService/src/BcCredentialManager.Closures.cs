@@ -18,7 +18,7 @@ namespace Vallavan.Prism.BcService
         /// <summary>
         /// The account id and user name that identify a signed-in account.
         /// </summary>
-        internal static Tuple<string, string> nk(AuthenticationResult authResult)
+        internal static Tuple<string, string> AccountIdAndUserName(AuthenticationResult authResult)
         {
             return Tuple.Create(authResult.Account.HomeAccountId.Identifier, authResult.Account.Username);
         }
@@ -162,7 +162,7 @@ namespace Vallavan.Prism.BcService
                 return "VallavanPrism" + ":" + address.Uri;
             }
 
-            private static Tuple<string, string> ParseLoginUsername(AuthenticationResult result) => nk(result);
+            private static Tuple<string, string> ParseLoginUsername(AuthenticationResult result) => AccountIdAndUserName(result);
 
             /// <summary>
             /// A failed cached-token lookup counts as no cached token (see CacheFailureFallback).

@@ -246,7 +246,7 @@ namespace Vallavan.Prism.BcService
       {
         // The tuple order matters: Item1 is the cache name and Item2 the client id. Swapping them
         // would build credentials against the wrong cache.
-        var t = BcCredentialManager.nk(authResult);
+        var t = BcCredentialManager.AccountIdAndUserName(authResult);
         string clientId = t.Item2;
         string cacheName = t.Item1;
         EntraIdCredentialsResult result = BcCredentialManager.BuildEntraIdCredentialsResult(Manager, cacheName, clientId, authResult);

@@ -5,41 +5,41 @@ using Reporting.Internals;
 namespace Vallavan.Prism.Reporting
 {
     /// <summary>
-    /// One row of the object dependencies CSV: the source object's type (acs), namespace (act) and
-    /// name (acu), the dependency kind (acv), and the target object's type (acw), namespace (acx)
-    /// and name (acy). Rows order ordinally by source name, kind and target, and equal rows are
+    /// One row of the object dependencies CSV: the source object's type (sourceObjectType), namespace (sourceObjectNamespace) and
+    /// name (sourceObjectName), the dependency kind (dependencyKind), and the target object's type (targetObjectType), namespace (targetObjectNamespace)
+    /// and name (targetObjectName). Rows order ordinally by source name, kind and target, and equal rows are
     /// written once.
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class CsvObjectDependency : IEquatable<CsvObjectDependency>, IComparable<CsvObjectDependency>, IComparable
     {
-        internal readonly string acs;
-        internal readonly string act;
-        internal readonly string acu;
-        internal readonly string acv;
-        internal readonly string acw;
-        internal readonly string acx;
-        internal readonly string acy;
+        internal readonly string sourceObjectType;
+        internal readonly string sourceObjectNamespace;
+        internal readonly string sourceObjectName;
+        internal readonly string dependencyKind;
+        internal readonly string targetObjectType;
+        internal readonly string targetObjectNamespace;
+        internal readonly string targetObjectName;
 
         public CsvObjectDependency(string sourceType, string sourceNamespace, string sourceName, string kind, string targetType, string targetNamespace, string targetName)
         {
-            acs = sourceType;
-            act = sourceNamespace;
-            acu = sourceName;
-            acv = kind;
-            acw = targetType;
-            acx = targetNamespace;
-            acy = targetName;
+            sourceObjectType = sourceType;
+            sourceObjectNamespace = sourceNamespace;
+            sourceObjectName = sourceName;
+            dependencyKind = kind;
+            targetObjectType = targetType;
+            targetObjectNamespace = targetNamespace;
+            targetObjectName = targetName;
         }
 
-        public string SourceType => acs;
-        public string SourceNamespace => act;
-        public string SourceName => acu;
-        public string Kind => acv;
-        public string TargetType => acw;
-        public string TargetNamespace => acx;
-        public string TargetName => acy;
+        public string SourceType => sourceObjectType;
+        public string SourceNamespace => sourceObjectNamespace;
+        public string SourceName => sourceObjectName;
+        public string Kind => dependencyKind;
+        public string TargetType => targetObjectType;
+        public string TargetNamespace => targetObjectNamespace;
+        public string TargetName => targetObjectName;
 
         public int CompareTo(CsvObjectDependency obj)
         {
@@ -48,8 +48,8 @@ namespace Vallavan.Prism.Reporting
             int result = DependencyComparers.CompareDependencies(this, obj, null);
             // Rows that differ only in the source type or namespace are still different rows.
             if (result == 0)
-                result = string.CompareOrdinal(acs, obj.acs);
-            return result != 0 ? result : string.CompareOrdinal(act, obj.act);
+                result = string.CompareOrdinal(sourceObjectType, obj.sourceObjectType);
+            return result != 0 ? result : string.CompareOrdinal(sourceObjectNamespace, obj.sourceObjectNamespace);
         }
 
         public int CompareTo(object obj) => CompareTo((CsvObjectDependency)obj);

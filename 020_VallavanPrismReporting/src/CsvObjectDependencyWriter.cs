@@ -45,13 +45,13 @@ namespace Vallavan.Prism.Reporting
             csv.NextRecord();
             foreach (CsvObjectDependency row in rows)
             {
-                csv.WriteField(row.acs);
-                csv.WriteField(row.act);
-                csv.WriteField(row.acu);
-                csv.WriteField(row.acv);
-                csv.WriteField(row.acw);
-                csv.WriteField(row.acx);
-                csv.WriteField(row.acy);
+                csv.WriteField(row.sourceObjectType);
+                csv.WriteField(row.sourceObjectNamespace);
+                csv.WriteField(row.sourceObjectName);
+                csv.WriteField(row.dependencyKind);
+                csv.WriteField(row.targetObjectType);
+                csv.WriteField(row.targetObjectNamespace);
+                csv.WriteField(row.targetObjectName);
                 csv.NextRecord();
             }
             csv.Flush();

@@ -266,11 +266,11 @@ namespace Vallavan.Prism.Reporting
             // line copies its kind and third value with the flag set to true. Only the flagged
             // copy goes into the list.
             ReportOutputSpec value2 = new ReportOutputSpec(ReportOutputKind.Csv, false, null);
-            ReportOutputSpec value3 = new ReportOutputSpec(value2.aat, true, value2.aav);
+            ReportOutputSpec value3 = new ReportOutputSpec(value2.outputKind, true, value2.requiredGraph);
             ReportOutputSpec value4 = new ReportOutputSpec(ReportOutputKind.Xml, false, null);
-            ReportOutputSpec value5 = new ReportOutputSpec(value4.aat, true, value4.aav);
+            ReportOutputSpec value5 = new ReportOutputSpec(value4.outputKind, true, value4.requiredGraph);
             ReportOutputSpec value6 = new ReportOutputSpec(ReportOutputKind.Sql, false, null);
-            ReportOutputSpec value7 = new ReportOutputSpec(value6.aat, true, value6.aav);
+            ReportOutputSpec value7 = new ReportOutputSpec(value6.outputKind, true, value6.requiredGraph);
             outputs = FSharpList<ReportOutputSpec>.Cons(value3, FSharpList<ReportOutputSpec>.Cons(value5, FSharpList<ReportOutputSpec>.Cons(value7, FSharpList<ReportOutputSpec>.Empty)));
             break;
           }
@@ -286,27 +286,27 @@ namespace Vallavan.Prism.Reporting
             ReportOutputSpec value9 = new ReportOutputSpec(ReportOutputKind.Csv, false, null);
             // Same pattern as for tags 1, 6 and 7: only the flagged copy of the Csv spec is
             // returned, so tags 2 and 5 have a single flagged Csv output.
-            ReportOutputSpec value10 = new ReportOutputSpec(value9.aat, true, value9.aav);
+            ReportOutputSpec value10 = new ReportOutputSpec(value9.outputKind, true, value9.requiredGraph);
             outputs = FSharpList<ReportOutputSpec>.Cons(value10, FSharpList<ReportOutputSpec>.Empty);
             break;
           }
           case 6:
           {
             ReportOutputSpec value14 = new ReportOutputSpec(ReportOutputKind.Csv, false, null);
-            ReportOutputSpec value15 = new ReportOutputSpec(value14.aat, true, value14.aav);
+            ReportOutputSpec value15 = new ReportOutputSpec(value14.outputKind, true, value14.requiredGraph);
             ReportOutputSpec value16 = new ReportOutputSpec(ReportOutputKind.Xml, false, null);
-            ReportOutputSpec value17 = new ReportOutputSpec(value16.aat, true, value16.aav);
+            ReportOutputSpec value17 = new ReportOutputSpec(value16.outputKind, true, value16.requiredGraph);
             ReportOutputSpec value18 = new ReportOutputSpec(ReportOutputKind.Sql, false, null);
-            ReportOutputSpec value19 = new ReportOutputSpec(value18.aat, true, value18.aav);
+            ReportOutputSpec value19 = new ReportOutputSpec(value18.outputKind, true, value18.requiredGraph);
             outputs = FSharpList<ReportOutputSpec>.Cons(value15, FSharpList<ReportOutputSpec>.Cons(value17, FSharpList<ReportOutputSpec>.Cons(value19, FSharpList<ReportOutputSpec>.Empty)));
             break;
           }
           case 7:
           {
             ReportOutputSpec value21 = new ReportOutputSpec(ReportOutputKind.Csv, false, null);
-            ReportOutputSpec value22 = new ReportOutputSpec(value21.aat, true, value21.aav);
+            ReportOutputSpec value22 = new ReportOutputSpec(value21.outputKind, true, value21.requiredGraph);
             ReportOutputSpec value23 = new ReportOutputSpec(ReportOutputKind.Xml, false, null);
-            ReportOutputSpec value24 = new ReportOutputSpec(value23.aat, true, value23.aav);
+            ReportOutputSpec value24 = new ReportOutputSpec(value23.outputKind, true, value23.requiredGraph);
             outputs = FSharpList<ReportOutputSpec>.Cons(value22, FSharpList<ReportOutputSpec>.Cons(value24, FSharpList<ReportOutputSpec>.Empty));
             break;
           }

@@ -8,24 +8,24 @@ namespace Vallavan.PrismCmd
     /// <summary>
     /// The inputs of one `report` run: the kind, the workspace, the output and log files, the log
     /// level and the strict and sorted flags. The log file, log level and strict flag are also
-    /// read under their short field names ro, rp and rq.
+    /// read under their field names logFilePath, logEventLevel and strictMode.
     /// </summary>
     [Serializable]
     [CompilationMapping(SourceConstructFlags.RecordType)]
     public sealed class GenerateReportOptions
     {
-        internal readonly string ro;
-        internal readonly LogEventLevel rp;
-        internal readonly bool rq;
+        internal readonly string logFilePath;
+        internal readonly LogEventLevel logEventLevel;
+        internal readonly bool strictMode;
 
         public GenerateReportOptions(ReportKind report, string workspace, string outputFile, string logFile, LogEventLevel logLevel, bool isStrict, bool isSorted)
         {
             Report = report;
             Workspace = workspace;
             OutputFile = outputFile;
-            ro = logFile;
-            rp = logLevel;
-            rq = isStrict;
+            logFilePath = logFile;
+            logEventLevel = logLevel;
+            strictMode = isStrict;
             IsSorted = isSorted;
         }
 
@@ -35,11 +35,11 @@ namespace Vallavan.PrismCmd
 
         public string OutputFile { get; }
 
-        public string LogFile => ro;
+        public string LogFile => logFilePath;
 
-        public LogEventLevel LogLevel => rp;
+        public LogEventLevel LogLevel => logEventLevel;
 
-        public bool IsStrict => rq;
+        public bool IsStrict => strictMode;
 
         public bool IsSorted { get; }
     }

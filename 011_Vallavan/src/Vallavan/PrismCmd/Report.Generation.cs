@@ -243,9 +243,9 @@ public static partial class Report
             // Only the index part of the loaded value goes to the report and parse-error printing;
             // the whole loaded value is kept for the continuation that follows.
             WorkspaceSymbolIndex symbols = symbolsTemp.symbolIndex;
-            // Parse errors are printed only when the rq option is off; with rq set they are not
+            // Parse errors are printed only when the strictMode option is off; with strictMode set they are not
             // printed at all, and report generation carries on in either case.
-            if (!options.rq)
+            if (!options.strictMode)
             {
                 Report.printParseErrors(symbols, logger);
             }

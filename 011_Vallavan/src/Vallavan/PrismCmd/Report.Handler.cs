@@ -45,8 +45,8 @@ namespace Vallavan.PrismCmd
                 // graph service.
                 ICodeGraphServiceSupervisor graphSupervisor = createGraphServiceSupervisor(logger);
                 // The graph load is only described here and runs when the returned async is
-                // started; options.rq is forwarded to it unchanged.
-                FSharpAsync<ICodeGraphService> graphLoad = loadGraphAsync(graphSupervisor, symbols, logger, options.rq);
+                // started; options.strictMode is forwarded to it unchanged.
+                FSharpAsync<ICodeGraphService> graphLoad = loadGraphAsync(graphSupervisor, symbols, logger, options.strictMode);
                 // The report step is bound to the graph load, so it cannot start until the graph
                 // service exists.
                 return AsyncPrimitives.MakeAsync<Unit>(new GraphBoundReportAsync(logger, outputFile, symbols, reportName, graphLoad));

@@ -402,7 +402,7 @@ public static partial class Report
         {
             PrintfModule.PrintFormatLineToTextWriter(Console.Out, new PrintfFormat<Unit, TextWriter, Unit, Unit, Unit>("Building workspace symbol index..."));
             // The final argument is passed as null. What that means is up to loadSymbolsAsync.
-            FSharpAsync<LoadedSymbolIndex> symbolsTemp = loadSymbolsAsync(wsSrcRef, logger, options.rq, null);
+            FSharpAsync<LoadedSymbolIndex> symbolsTemp = loadSymbolsAsync(wsSrcRef, logger, options.strictMode, null);
             return AsyncPrimitives.MakeAsync(new ReportGenerationActivation(options, logger, fileLockedMessage, wsSrcRef, outputFile, symbolsTemp));
         }
     }

@@ -253,7 +253,7 @@ namespace Vallavan.PrismCmd
             GenerateReportOptions options,
             CancellationToken cancellationToken)
         {
-            var logger = Common.createLogger(options.ro, options.rp);
+            var logger = Common.createLogger(options.logFilePath, options.logEventLevel);
 
             Common.logEnvironmentInfo(
                 logger,

@@ -102,7 +102,7 @@ namespace Reporting.Defaults
 			/// </summary>
 			public override ReportOutputSpec Invoke(ReportOutputSpec o)
 			{
-				return new ReportOutputSpec(o.aat, o.aau, this.@this.RequiresGraph);
+				return new ReportOutputSpec(o.outputKind, o.aau, this.@this.RequiresGraph);
 			}
 		}
 	}
@@ -113,57 +113,57 @@ namespace Reporting.Internals
 	internal static class DependencyComparers
 	{
 		/// <summary>
-		/// Ordinal order over acu, acv, acw, acx, acy in that order. The result does not depend on
+		/// Ordinal order over sourceObjectName, dependencyKind, targetObjectType, targetObjectNamespace, targetObjectName in that order. The result does not depend on
 		/// culture, so sorted output is the same on every machine.
 		/// </summary>
 		internal static int CompareDependenciesByComparer(CsvObjectDependency @this, CsvObjectDependency obj, Unit unitVar)
 		{
-			int result = string.CompareOrdinal(@this.acu, obj.acu);
+			int result = string.CompareOrdinal(@this.sourceObjectName, obj.sourceObjectName);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acv, obj.acv);
+			result = string.CompareOrdinal(@this.dependencyKind, obj.dependencyKind);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acw, obj.acw);
+			result = string.CompareOrdinal(@this.targetObjectType, obj.targetObjectType);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acx, obj.acx);
+			result = string.CompareOrdinal(@this.targetObjectNamespace, obj.targetObjectNamespace);
 			if (result != 0)
 			{
 				return result;
 			}
-			return string.CompareOrdinal(@this.acy, obj.acy);
+			return string.CompareOrdinal(@this.targetObjectName, obj.targetObjectName);
 		}
 
 		internal static int CompareDependencies(CsvObjectDependency @this, CsvObjectDependency objTemp, Unit unitVar)
 		{
-			int result = string.CompareOrdinal(@this.acu, objTemp.acu);
+			int result = string.CompareOrdinal(@this.sourceObjectName, objTemp.sourceObjectName);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acv, objTemp.acv);
+			result = string.CompareOrdinal(@this.dependencyKind, objTemp.dependencyKind);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acw, objTemp.acw);
+			result = string.CompareOrdinal(@this.targetObjectType, objTemp.targetObjectType);
 			if (result != 0)
 			{
 				return result;
 			}
-			result = string.CompareOrdinal(@this.acx, objTemp.acx);
+			result = string.CompareOrdinal(@this.targetObjectNamespace, objTemp.targetObjectNamespace);
 			if (result != 0)
 			{
 				return result;
 			}
-			return string.CompareOrdinal(@this.acy, objTemp.acy);
+			return string.CompareOrdinal(@this.targetObjectName, objTemp.targetObjectName);
 		}
 
 		/// <summary>
@@ -175,15 +175,15 @@ namespace Reporting.Internals
 		{
 			const int Seed = -1640531527;
 			int hash = 0;
-			// Fields are folded from acy back to acs. Changing this order changes every hash
+			// Fields are folded from targetObjectName back to sourceObjectType. Changing this order changes every hash
 			// value.
-			hash = Seed + (HashOf(@this.acy) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.acx) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.acw) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.acv) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.acu) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.act) + ((hash << 6) + (hash >> 2)));
-			hash = Seed + (HashOf(@this.acs) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.targetObjectName) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.targetObjectNamespace) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.targetObjectType) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.dependencyKind) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.sourceObjectName) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.sourceObjectNamespace) + ((hash << 6) + (hash >> 2)));
+			hash = Seed + (HashOf(@this.sourceObjectType) + ((hash << 6) + (hash >> 2)));
 			return hash;
 
 			static int HashOf(string text)

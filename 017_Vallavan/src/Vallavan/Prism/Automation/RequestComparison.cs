@@ -20,9 +20,9 @@ internal static class RequestComparison
 
     // WindowInfo: Width, Height, IsActive, State after Title and Type.
 
-    internal static int fo(WindowInfo a, WindowInfo b, Unit _) => fp(LanguagePrimitives.GenericComparer, a, b, null);
+    internal static int CompareWindowInfoRest(WindowInfo a, WindowInfo b, Unit _) => CompareWindowInfoRestWith(LanguagePrimitives.GenericComparer, a, b, null);
 
-    internal static int fp(IComparer comp, WindowInfo a, WindowInfo b, Unit _)
+    internal static int CompareWindowInfoRestWith(IComparer comp, WindowInfo a, WindowInfo b, Unit _)
     {
         int c = Compare(comp, a.WidthValue, b.WidthValue);
         if (c != 0) return c;
@@ -33,7 +33,7 @@ internal static class RequestComparison
         return string.CompareOrdinal(a.StateValue, b.StateValue);
     }
 
-    internal static int fq(IEqualityComparer comp, WindowInfo a, Unit _)
+    internal static int HashWindowInfo(IEqualityComparer comp, WindowInfo a, Unit _)
     {
         int hash = 0;
         hash = Hash(comp, hash, a.StateValue);
@@ -44,7 +44,7 @@ internal static class RequestComparison
         return Hash(comp, hash, a.TitleValue);
     }
 
-    internal static bool fr(WindowInfo a, WindowInfo b, Unit _) =>
+    internal static bool EqualsWindowInfo(WindowInfo a, WindowInfo b, Unit _) =>
         b != null
         && string.Equals(a.TitleValue, b.TitleValue)
         && string.Equals(a.TypeValue, b.TypeValue)

@@ -100,8 +100,8 @@ public sealed class WindowInfo : IEquatable<WindowInfo>, IStructuralEquatable, I
                     return num2;
                 }
                 // Title and Type are equal here; the rest of the ordering is left to
-                // RequestComparison.fo.
-                return RequestComparison.fo(this, obj, null);
+                // RequestComparison.CompareWindowInfoRest.
+                return RequestComparison.CompareWindowInfoRest(this, obj, null);
             }
             return 1;
         }
@@ -150,7 +150,7 @@ public sealed class WindowInfo : IEquatable<WindowInfo>, IStructuralEquatable, I
                 {
                     return num2;
                 }
-                return RequestComparison.fp(comp, this, windowInfo, null);
+                return RequestComparison.CompareWindowInfoRestWith(comp, this, windowInfo, null);
             }
             return 1;
         }
@@ -169,7 +169,7 @@ public sealed class WindowInfo : IEquatable<WindowInfo>, IStructuralEquatable, I
     {
         if (this != null)
         {
-            return RequestComparison.fq(comp, this, null);
+            return RequestComparison.HashWindowInfo(comp, this, null);
         }
         return 0;
     }
@@ -232,14 +232,14 @@ public sealed class WindowInfo : IEquatable<WindowInfo>, IStructuralEquatable, I
     }
 
     /// <summary>
-    /// The generic path goes through RequestComparison.fr rather than the field checks above; both
+    /// The generic path goes through RequestComparison.EqualsWindowInfo rather than the field checks above; both
     /// must keep the same rule for equality.
     /// </summary>
     public bool Equals(WindowInfo obj)
     {
         if (this != null)
         {
-            return RequestComparison.fr(this, obj, null);
+            return RequestComparison.EqualsWindowInfo(this, obj, null);
         }
         return obj == null;
     }
