@@ -1,4 +1,4 @@
-namespace g
+namespace Folding
 {
   using Microsoft.FSharp.Collections;
   using Microsoft.FSharp.Core;
@@ -10,7 +10,7 @@ namespace g
   using Vallavan.Semantics;
   using Vallavan.Syntax;
 
-  internal static partial class aod
+  internal static partial class PositionalFoldClosures
   {
 		    internal sealed partial class awy : OptimizedClosures.FSharpFunc<NodePath, Folded<Vallavan.Syntax.Field, IEnumerable<Vallavan.Semantics.PositionalNode>>, Folded<Vallavan.Syntax.Field, IEnumerable<Vallavan.Semantics.PositionalNode>>, IEnumerable<Vallavan.Semantics.PositionalNode>>
 		    {

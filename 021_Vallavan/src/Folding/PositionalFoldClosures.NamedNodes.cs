@@ -13,9 +13,9 @@ using Microsoft.FSharp.Reflection;
 using Vallavan;
 using Vallavan.Semantics;
 using Vallavan.Folder;
-namespace g
+namespace Folding
 {
-	internal static partial class aod
+	internal static partial class PositionalFoldClosures
 	{
 		/// <summary>
 		/// This is a four-argument function for a declaration that may be a property, procedure or
@@ -42,7 +42,7 @@ namespace g
 			/// There is one shared instance per function type. This holds only because the class
 			/// has no fields.
 			/// </summary>
-			internal static readonly aod.NamedProcedureEventNodes Instance = new aod.NamedProcedureEventNodes();
+			internal static readonly PositionalFoldClosures.NamedProcedureEventNodes Instance = new PositionalFoldClosures.NamedProcedureEventNodes();
 		}
 		
 		/// <summary>
@@ -65,9 +65,9 @@ namespace g
 			/// </summary>
 			[DebuggerNonUserCode]
 			public override FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>> Invoke(NodePath ctx, int id, string name, FSharpList<Vallavan.Syntax.ObjectReference> interfaces, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
-			{ return new aod.EnumInterfaceNodesAtPositions(this, ctx, id, name, interfaces, bacc); }
+			{ return new PositionalFoldClosures.EnumInterfaceNodesAtPositions(this, ctx, id, name, interfaces, bacc); }
 			 
-			internal static readonly aod.EnumInterfaceNodes Instance = new aod.EnumInterfaceNodes();
+			internal static readonly PositionalFoldClosures.EnumInterfaceNodes Instance = new PositionalFoldClosures.EnumInterfaceNodes();
 		}
 		
 		/// <summary>
@@ -83,14 +83,14 @@ namespace g
 			/// debugger, and Invoke does not read it.
 			/// </summary>
 			[DebuggerBrowsable( DebuggerBrowsableState.Never)]
-			public aod.EnumInterfaceNodes owner;
+			public PositionalFoldClosures.EnumInterfaceNodes owner;
 			 public NodePath ctx;
 			 public int id;
 			 public string name;
 			 public FSharpList<Vallavan.Syntax.ObjectReference> interfaces;
 			 public Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc;
 			 [DebuggerNonUserCode]
-			internal EnumInterfaceNodesAtPositions(aod.EnumInterfaceNodes owner, NodePath ctx, int id, string name, FSharpList<Vallavan.Syntax.ObjectReference> interfaces, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
+			internal EnumInterfaceNodesAtPositions(PositionalFoldClosures.EnumInterfaceNodes owner, NodePath ctx, int id, string name, FSharpList<Vallavan.Syntax.ObjectReference> interfaces, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
 			{ this.owner = owner;
 			this.ctx = ctx;
 			this.id = id;
@@ -131,9 +131,9 @@ namespace g
 			/// </summary>
 			[DebuggerNonUserCode]
 			public override FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>> Invoke(NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
-			{ return new aod.EnumReferenceNodesAtPositions(this, ctx, id, name, oref, bacc); }
+			{ return new PositionalFoldClosures.EnumReferenceNodesAtPositions(this, ctx, id, name, oref, bacc); }
 			 
-			internal static readonly aod.EnumReferenceNodes Instance = new aod.EnumReferenceNodes();
+			internal static readonly PositionalFoldClosures.EnumReferenceNodes Instance = new PositionalFoldClosures.EnumReferenceNodes();
 		}
 		
 		/// <summary>
@@ -144,14 +144,14 @@ namespace g
 		internal sealed class EnumReferenceNodesAtPositions : FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>>
 		{
 			[DebuggerBrowsable( DebuggerBrowsableState.Never)]
-			public aod.EnumReferenceNodes owner;
+			public PositionalFoldClosures.EnumReferenceNodes owner;
 			 public NodePath ctx;
 			 public int id;
 			 public string name;
 			 public Vallavan.Syntax.ObjectReference oref;
 			 public Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc;
 			 [DebuggerNonUserCode]
-			internal EnumReferenceNodesAtPositions(aod.EnumReferenceNodes owner, NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
+			internal EnumReferenceNodesAtPositions(PositionalFoldClosures.EnumReferenceNodes owner, NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> bacc)
 			{ this.owner = owner;
 			this.ctx = ctx;
 			this.id = id;
@@ -188,7 +188,7 @@ namespace g
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
 			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
-			internal static readonly aod.NamedPropertyNodes Instance = new aod.NamedPropertyNodes();
+			internal static readonly PositionalFoldClosures.NamedPropertyNodes Instance = new PositionalFoldClosures.NamedPropertyNodes();
 		}
 		
 		/// <summary>
@@ -208,7 +208,7 @@ namespace g
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
 			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
-			internal static readonly aod.NamedReferencePropertyNodes Instance = new aod.NamedReferencePropertyNodes();
+			internal static readonly PositionalFoldClosures.NamedReferencePropertyNodes Instance = new PositionalFoldClosures.NamedReferencePropertyNodes();
 		}
 		
 		/// <summary>
@@ -228,7 +228,7 @@ namespace g
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
 			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
-			internal static readonly aod.IdentifiedPropertyNodes Instance = new aod.IdentifiedPropertyNodes();
+			internal static readonly PositionalFoldClosures.IdentifiedPropertyNodes Instance = new PositionalFoldClosures.IdentifiedPropertyNodes();
 		}
 		
 		/// <summary>
@@ -251,9 +251,9 @@ namespace g
 			/// </summary>
 			[DebuggerNonUserCode]
 			public override FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>> Invoke(NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc)
-			{ return new aod.IdentifiedReferencePropertyNodesAtPositions(this, ctx, id, name, oref, pracc); }
+			{ return new PositionalFoldClosures.IdentifiedReferencePropertyNodesAtPositions(this, ctx, id, name, oref, pracc); }
 			 
-			internal static readonly aod.IdentifiedReferencePropertyNodes Instance = new aod.IdentifiedReferencePropertyNodes();
+			internal static readonly PositionalFoldClosures.IdentifiedReferencePropertyNodes Instance = new PositionalFoldClosures.IdentifiedReferencePropertyNodes();
 		}
 		
 		/// <summary>
@@ -264,14 +264,14 @@ namespace g
 		internal sealed class IdentifiedReferencePropertyNodesAtPositions : FSharpFunc<ImmutableArray<Vallavan.Syntax.Position>, IEnumerable<PositionalNode>>
 		{
 			[DebuggerBrowsable( DebuggerBrowsableState.Never)]
-			public aod.IdentifiedReferencePropertyNodes owner;
+			public PositionalFoldClosures.IdentifiedReferencePropertyNodes owner;
 			 public NodePath ctx;
 			 public int id;
 			 public string name;
 			 public Vallavan.Syntax.ObjectReference oref;
 			 public Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc;
 			 [DebuggerNonUserCode]
-			internal IdentifiedReferencePropertyNodesAtPositions(aod.IdentifiedReferencePropertyNodes owner, NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc)
+			internal IdentifiedReferencePropertyNodesAtPositions(PositionalFoldClosures.IdentifiedReferencePropertyNodes owner, NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc)
 			{ this.owner = owner;
 			this.ctx = ctx;
 			this.id = id;
@@ -307,7 +307,7 @@ namespace g
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
 			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
-			internal static readonly aod.NamedMemberPropertyNodes Instance = new aod.NamedMemberPropertyNodes();
+			internal static readonly PositionalFoldClosures.NamedMemberPropertyNodes Instance = new PositionalFoldClosures.NamedMemberPropertyNodes();
 		}
 		
 		/// <summary>
@@ -331,7 +331,7 @@ namespace g
 			{ IEnumerable<PositionalNode> nodes = bacc.Result;
 			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
-			internal static readonly aod.NamedAssemblyNodes Instance = new aod.NamedAssemblyNodes();
+			internal static readonly PositionalFoldClosures.NamedAssemblyNodes Instance = new PositionalFoldClosures.NamedAssemblyNodes();
 		}
 	}
 }

@@ -1,4 +1,4 @@
-namespace g
+namespace Folding
 {
   using System;
   using System.CodeDom.Compiler;
@@ -8,7 +8,7 @@ namespace g
   using System.Diagnostics.CodeAnalysis;
   using System.Linq;
 
-  internal static partial class aod
+  internal static partial class PositionalFoldClosures
   {
     internal sealed partial class asz : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.CalcMethod, bool, Vallavan.Folder.Folded<Vallavan.Syntax.QualifiedName, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
@@ -48,7 +48,7 @@ namespace g
       /// <summary>
       /// These steps capture no state, so one shared instance is enough for every fold.
       /// </summary>
-      internal static readonly ata dpc = new aod.ata();
+      internal static readonly ata dpc = new PositionalFoldClosures.ata();
     }
 
 
@@ -67,7 +67,7 @@ namespace g
       {
         return fieldsacc.Result;
       }
-      internal static readonly atb dpd = new aod.atb();
+      internal static readonly atb dpd = new PositionalFoldClosures.atb();
     }
 
 
@@ -87,7 +87,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(fieldsacc.Result, conditionsacc.Result);
       }
-      internal static readonly atc dpe = new aod.atc();
+      internal static readonly atc dpe = new PositionalFoldClosures.atc();
     }
 
 
@@ -127,7 +127,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pc1acc.Result, pc2acc.Result);
       }
-      internal static readonly ate dpf = new aod.ate();
+      internal static readonly ate dpf = new PositionalFoldClosures.ate();
     }
 
 
@@ -146,7 +146,7 @@ namespace g
       {
         return cpcacc.Result;
       }
-      internal static readonly atf dpg = new aod.atf();
+      internal static readonly atf dpg = new PositionalFoldClosures.atf();
     }
 
 
@@ -165,7 +165,7 @@ namespace g
       {
         return pcacc.Result;
       }
-      internal static readonly atg dph = new aod.atg();
+      internal static readonly atg dph = new PositionalFoldClosures.atg();
     }
 
 
@@ -183,7 +183,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly ath dpi = new aod.ath();
+      internal static readonly ath dpi = new PositionalFoldClosures.ath();
     }
 
 
@@ -203,7 +203,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(eacc.Result, pacc.Result);
       }
-      internal static readonly ati dpj = new aod.ati();
+      internal static readonly ati dpj = new PositionalFoldClosures.ati();
     }
 
 
@@ -221,7 +221,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly atj dpk = new aod.atj();
+      internal static readonly atj dpk = new PositionalFoldClosures.atj();
     }
 
 
@@ -236,7 +236,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly atk dpl = new aod.atk();
+      internal static readonly atk dpl = new PositionalFoldClosures.atk();
     }
 
 
@@ -255,7 +255,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly atl dpm = new aod.atl();
+      internal static readonly atl dpm = new PositionalFoldClosures.atl();
     }
 
 
@@ -274,7 +274,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly atm dpn = new aod.atm();
+      internal static readonly atm dpn = new PositionalFoldClosures.atm();
     }
 
 
@@ -296,9 +296,9 @@ namespace g
         // A page group needs a sixth folded argument, the page actions. That is one more than this
         // closure base takes, so the remaining argument is taken by a separate closure, ato,
         // instead of being folded here.
-        return new aod.ato(this, ctx, kind, id, pacc, pcacc);
+        return new PositionalFoldClosures.ato(this, ctx, kind, id, pacc, pcacc);
       }
-      internal static readonly atn dpo = new aod.atn();
+      internal static readonly atn dpo = new PositionalFoldClosures.atn();
     }
 
 
@@ -312,14 +312,14 @@ namespace g
     internal sealed class ato : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-      public aod.atn owner;
+      public PositionalFoldClosures.atn owner;
       public Vallavan.Semantics.NodePath ctx;
       public Vallavan.Syntax.PageGroupKind kind;
       public Vallavan.Syntax.Identifier id;
       public Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc;
       public Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc;
       [DebuggerNonUserCode]
-      internal ato(aod.atn owner, Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
+      internal ato(PositionalFoldClosures.atn owner, Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
       {
         this.owner = owner;
         this.ctx = ctx;
@@ -377,7 +377,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pca1acc.Result, pca2acc.Result);
       }
-      internal static readonly atq dpq = new aod.atq();
+      internal static readonly atq dpq = new PositionalFoldClosures.atq();
     }
 
 
@@ -396,7 +396,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pcacc.Result, pacc.Result);
       }
-      internal static readonly atr dpr = new aod.atr();
+      internal static readonly atr dpr = new PositionalFoldClosures.atr();
     }
 
 
@@ -435,7 +435,7 @@ namespace g
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pa1cc.Result, pa2cc.Result);
       }
-      internal static readonly att dps = new aod.att();
+      internal static readonly att dps = new PositionalFoldClosures.att();
     }
 
 
@@ -454,7 +454,7 @@ namespace g
       {
         return pacc.Result;
       }
-      internal static readonly atu dpt = new aod.atu();
+      internal static readonly atu dpt = new PositionalFoldClosures.atu();
     }
 
 

@@ -1,6 +1,6 @@
-namespace g;
+namespace Folding;
 
-static partial class aod {
+static partial class PositionalFoldClosures {
 	/// <summary>
 	/// Positional nodes for a label: a label contributes no nested nodes, so only the label's own
 	/// positions are passed to global::q.aoc.dlu with an empty sequence. The identifier, text and

@@ -3,9 +3,9 @@ using System.Collections.Immutable;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 
-namespace g {
+namespace Folding {
 
-    internal static partial class aod {
+    internal static partial class PositionalFoldClosures {
 
         /// <summary>
         /// This is a query-element closure. OptimizedClosures lets the folder call it with all
@@ -31,7 +31,7 @@ namespace g {
             /// <summary>
             /// The closure keeps no state, so one shared instance is enough for every node.
             /// </summary>
-            internal static readonly global::g.aod.bcw dxu = new global::g.aod.bcw();
+            internal static readonly global::Folding.PositionalFoldClosures.bcw dxu = new global::Folding.PositionalFoldClosures.bcw();
         }
         
         /// <summary>
@@ -55,7 +55,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance, like the other static fields.
             /// </summary>
-            internal static readonly global::g.aod.bcx dxv = new global::g.aod.bcx();
+            internal static readonly global::Folding.PositionalFoldClosures.bcx dxv = new global::Folding.PositionalFoldClosures.bcx();
         }
 
         /// <summary>
@@ -79,7 +79,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::g.aod.bcy dxw = new global::g.aod.bcy();
+            internal static readonly global::Folding.PositionalFoldClosures.bcy dxw = new global::Folding.PositionalFoldClosures.bcy();
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::g.aod.bcz dxx = new global::g.aod.bcz();
+            internal static readonly global::Folding.PositionalFoldClosures.bcz dxx = new global::Folding.PositionalFoldClosures.bcz();
         }
 
         /// <summary>
@@ -128,13 +128,13 @@ namespace g {
                 // Every argument is captured here, but the later call to bdb only reads ctx and
                 // pacc. Changing id, exp or @alias in bdb afterwards does not alter the nodes it
                 // yields.
-                return new global::g.aod.bdb(this, ctx, id, exp, @alias, pacc);
+                return new global::Folding.PositionalFoldClosures.bdb(this, ctx, id, exp, @alias, pacc);
             }
 
             /// <summary>
             /// This is a shared stateless instance, and each call still yields a new bdb.
             /// </summary>
-            internal static readonly global::g.aod.bda dxy = new global::g.aod.bda();
+            internal static readonly global::Folding.PositionalFoldClosures.bda dxy = new global::Folding.PositionalFoldClosures.bda();
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace g {
             /// view.
             /// </summary>
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::g.aod.bda owner;
+            public global::Folding.PositionalFoldClosures.bda owner;
             public global::Vallavan.Semantics.NodePath ctx;
             public global::Vallavan.Syntax.Identifier id;
             public global::Vallavan.Syntax.Expression exp;
@@ -160,7 +160,7 @@ namespace g {
             /// The fields are assigned once here and are not changed anywhere in this class.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdb(global::g.aod.bda owner, global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Syntax.Identifier id, global::Vallavan.Syntax.Expression exp, FSharpOption<global::Vallavan.Syntax.Identifier> @alias, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pacc) {
+            internal bdb(global::Folding.PositionalFoldClosures.bda owner, global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Syntax.Identifier id, global::Vallavan.Syntax.Expression exp, FSharpOption<global::Vallavan.Syntax.Identifier> @alias, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pacc) {
                 this.owner = owner;
                 this.ctx = ctx;
                 this.id = id;
@@ -204,13 +204,13 @@ namespace g {
             public override FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
                 // ctx, id, name, interfaces and cbacc are stored on bdd. Only ctx and cbacc feed
                 // the result.
-                return new global::g.aod.bdd(this, ctx, id, name, interfaces, cbacc);
+                return new global::Folding.PositionalFoldClosures.bdd(this, ctx, id, name, interfaces, cbacc);
             }
 
             /// <summary>
             /// This is a shared stateless instance, and each call still yields a new bdd.
             /// </summary>
-            internal static readonly global::g.aod.bdc dya = new global::g.aod.bdc();
+            internal static readonly global::Folding.PositionalFoldClosures.bdc dya = new global::Folding.PositionalFoldClosures.bdc();
         }
 
         /// <summary>
@@ -221,7 +221,7 @@ namespace g {
         internal sealed class bdd : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
 
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::g.aod.bdc owner;
+            public global::Folding.PositionalFoldClosures.bdc owner;
             public global::Vallavan.Semantics.NodePath ctx;
             public int id;
             public string name;
@@ -233,7 +233,7 @@ namespace g {
             /// is left to the helper call.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdd(global::g.aod.bdc owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
+            internal bdd(global::Folding.PositionalFoldClosures.bdc owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
                 this.owner = owner;
                 this.ctx = ctx;
                 this.id = id;
@@ -279,7 +279,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::g.aod.bde dyc = new global::g.aod.bde();
+            internal static readonly global::Folding.PositionalFoldClosures.bde dyc = new global::Folding.PositionalFoldClosures.bde();
         }
 
         /// <summary>
@@ -304,7 +304,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::g.aod.bdf dyd = new global::g.aod.bdf();
+            internal static readonly global::Folding.PositionalFoldClosures.bdf dyd = new global::Folding.PositionalFoldClosures.bdf();
         }
 
         /// <summary>
@@ -321,13 +321,13 @@ namespace g {
             public override FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
                 // A new bdh is built on every call, so each node path keeps its own captured
                 // folded children.
-                return new global::g.aod.bdh(this, ctx, id, name, oref, pebacc);
+                return new global::Folding.PositionalFoldClosures.bdh(this, ctx, id, name, oref, pebacc);
             }
 
             /// <summary>
             /// This is a shared stateless instance, and each call still yields a new bdh.
             /// </summary>
-            internal static readonly global::g.aod.bdg dye = new global::g.aod.bdg();
+            internal static readonly global::Folding.PositionalFoldClosures.bdg dye = new global::Folding.PositionalFoldClosures.bdg();
         }
 
         /// <summary>
@@ -337,7 +337,7 @@ namespace g {
         internal sealed class bdh : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::g.aod.bdg owner;
+            public global::Folding.PositionalFoldClosures.bdg owner;
             public global::Vallavan.Semantics.NodePath ctx;
             public int id;
             public string name;
@@ -348,7 +348,7 @@ namespace g {
             /// As with bdb and bdd, this stores the arguments and performs no checks.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdh(global::g.aod.bdg owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
+            internal bdh(global::Folding.PositionalFoldClosures.bdg owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
                 this.owner = owner;
                 this.ctx = ctx;
                 this.id = id;
@@ -386,7 +386,7 @@ namespace g {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::g.aod.bdi dyg = new global::g.aod.bdi();
+            internal static readonly global::Folding.PositionalFoldClosures.bdi dyg = new global::Folding.PositionalFoldClosures.bdi();
         }
 
         [global::System.Serializable]

@@ -1,9 +1,9 @@
 #pragma warning disable 1591
 
-namespace g
+namespace Folding
 {
     internal static partial 
-  class aod
+  class PositionalFoldClosures
   {
 
 

@@ -1,5 +1,5 @@
-namespace g {
-    internal static partial class aod {
+namespace Folding {
+    internal static partial class PositionalFoldClosures {
         internal sealed partial class azg : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.Labels, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>>, Vallavan.Folder.Folded<System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
             /// <summary>
             /// Builds the node sequence for a report body in a fixed order: properties, then
@@ -63,7 +63,7 @@ namespace g {
             /// Single shared instance; the closure holds no state of its own, so one instance
             /// serves every call.
             /// </summary>
-            internal static readonly aod.azh duk = new aod.azh();
+            internal static readonly PositionalFoldClosures.azh duk = new PositionalFoldClosures.azh();
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
             internal azh() {}
@@ -72,7 +72,7 @@ namespace g {
             public override Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> Invoke(Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.DataSetChanges>, Microsoft.FSharp.Core.FSharpOption<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionActions>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Rendering>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Labels>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> rebacc) {
                 // Captures all arguments into a new closure so that the position array can be
                 // supplied later as a separate application.
-                return new aod.azi(this, ctx, id, name, oref, rebacc);
+                return new PositionalFoldClosures.azi(this, ctx, id, name, oref, rebacc);
             }
         }
 
@@ -82,7 +82,7 @@ namespace g {
         [System.Serializable]
         internal sealed class azi : Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-            public aod.azh owner;
+            public PositionalFoldClosures.azh owner;
 
             /// <summary>
             /// The context, id, name and object reference are kept on the closure but are not read
@@ -99,7 +99,7 @@ namespace g {
             public Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.DataSetChanges>, Microsoft.FSharp.Core.FSharpOption<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionActions>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Rendering>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Labels>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> rebacc;
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal azi(aod.azh a, Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.DataSetChanges>, Microsoft.FSharp.Core.FSharpOption<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionActions>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Rendering>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Labels>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> rebacc) {
+            internal azi(PositionalFoldClosures.azh a, Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.DataSetChanges>, Microsoft.FSharp.Core.FSharpOption<System.Tuple<Vallavan.Syntax.Property, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionLayout>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.PageExtensionActions>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, Vallavan.Syntax.Identifier, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Rendering>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.Labels>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> rebacc) {
                 this.owner = a;
                 this.ctx = ctx;
                 this.id = id;
@@ -127,7 +127,7 @@ namespace g {
             /// <summary>
             /// Single shared instance, as the closure carries no per-call state.
             /// </summary>
-            internal static readonly aod.azj dum = new aod.azj();
+            internal static readonly PositionalFoldClosures.azj dum = new PositionalFoldClosures.azj();
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
             internal azj() {}
@@ -136,7 +136,7 @@ namespace g {
             public override Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.Fields, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> facc, Vallavan.Folder.Folded<Vallavan.Syntax.Keys, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> kacc, Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.FieldGroups, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>> gacc) {
                 // Captures the parts that are already folded so the code-section accumulator can
                 // be applied separately afterwards.
-                return new aod.azk(this, ctx, pacc, facc, kacc, gacc);
+                return new PositionalFoldClosures.azk(this, ctx, pacc, facc, kacc, gacc);
             }
         }
 
@@ -146,7 +146,7 @@ namespace g {
         [System.Serializable]
         internal sealed class azk : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-            public aod.azj owner;
+            public PositionalFoldClosures.azj owner;
 
             public Vallavan.Semantics.NodePath ctx;
 
@@ -162,7 +162,7 @@ namespace g {
             public Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.FieldGroups, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>> gacc;
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal azk(aod.azj a, Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.Fields, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> facc, Vallavan.Folder.Folded<Vallavan.Syntax.Keys, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> kacc, Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.FieldGroups, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>> gacc) {
+            internal azk(PositionalFoldClosures.azj a, Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.Fields, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> facc, Vallavan.Folder.Folded<Vallavan.Syntax.Keys, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> kacc, Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.FieldGroups, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>> gacc) {
                 this.owner = a;
                 this.ctx = ctx;
                 this.pacc = pacc;
@@ -205,7 +205,7 @@ namespace g {
             /// <summary>
             /// Single shared instance of a stateless closure.
             /// </summary>
-            internal static readonly aod.azl duo = new aod.azl();
+            internal static readonly PositionalFoldClosures.azl duo = new PositionalFoldClosures.azl();
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
             internal azl() {}
@@ -214,7 +214,7 @@ namespace g {
             public override Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> Invoke(Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.FieldGroups>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tbacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc) {
                 // Defers the rest of the work until a position array is supplied, by capturing
                 // every argument in a new closure.
-                return new aod.azm(this, ctx, id, name, tbacc, sfsacc);
+                return new PositionalFoldClosures.azm(this, ctx, id, name, tbacc, sfsacc);
             }
         }
 
@@ -226,7 +226,7 @@ namespace g {
     }
 
             [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-            public aod.azl dup;
+            public PositionalFoldClosures.azl dup;
 
             public Vallavan.Semantics.NodePath ctx;
 
@@ -246,7 +246,7 @@ namespace g {
             public Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc;
 
             [System.Diagnostics.DebuggerNonUserCodeAttribute]
-            internal azm(aod.azl dup, Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.FieldGroups>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tbacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc)
+            internal azm(PositionalFoldClosures.azl dup, Vallavan.Semantics.NodePath ctx, int id, string name, Vallavan.Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.Fields, Vallavan.Syntax.Keys, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.FieldGroups>, System.Tuple<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tbacc, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.SystemField>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> sfsacc)
             {
                 this.dup = dup;
                 this.ctx = ctx;

@@ -12,7 +12,7 @@ namespace Vallavan.Semantics
   {
     internal sealed partial class _ctxToPositionalNodesFromPageDeclarationAcc1 : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Syntax.Identifier, ImmutableArray<Syntax.Position>, IEnumerable<Semantics.PositionalNode>>
     {
-      internal global::g.aod.aun dql;
+      internal global::Folding.PositionalFoldClosures.aun dql;
       internal Semantics.NodePath ctx;
       internal Folder.Folded<Syntax.Property, IEnumerable<Semantics.PositionalNode>> pacc;
       internal Microsoft.FSharp.Core.FSharpOption<Folder.Folded<Syntax.PageLayout, IEnumerable<Semantics.PositionalNode>>> placc;

@@ -134,7 +134,7 @@ namespace Vallavan.Semantics {
         /// first argument names the codeunit.
         /// </summary>
         internal static void FindRunFunctionUsage(global::Vallavan.Semantics.FindUsages.FindUsageOptions options, int targetSymbol, global::Vallavan.Workspace.QualifiedObjectReference sourceObjectRef, global::System.Collections.Generic.List<global::Vallavan.Semantics.Link> results, global::Vallavan.Syntax.Identifier potentialUsage, global::Vallavan.Semantics.NodePath nodePath, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.Expression> argsOpt, global::Microsoft.FSharp.Core.Unit unitVar){
-            global::Vallavan.Semantics.DeclarationReference reference = global::Vallavan.Semantics.SemanticAnalysis.eyv(nodePath, potentialUsage, options.eaq);
+            global::Vallavan.Semantics.DeclarationReference reference = global::Vallavan.Semantics.SemanticAnalysis.DeclarationOfIdentifier(nodePath, potentialUsage, options.eaq);
             // Tag 15 is the built-in function reference case; calls to user-declared functions are
             // not matched here.
             if (15 == reference.Tag) {
@@ -242,7 +242,7 @@ namespace Vallavan.Semantics {
                 return;
                 
             } else {
-                global::Vallavan.Semantics.DeclarationReference reference = global::Vallavan.Semantics.SemanticAnalysis.eyv(nodePath, potentialUsage, options.eaq);
+                global::Vallavan.Semantics.DeclarationReference reference = global::Vallavan.Semantics.SemanticAnalysis.DeclarationOfIdentifier(nodePath, potentialUsage, options.eaq);
                 if (15 == reference.Tag) {
                     global::Vallavan.Semantics.DeclarationReference.BuiltInFunctionDeclarationReference builtIn = (global::Vallavan.Semantics.DeclarationReference.BuiltInFunctionDeclarationReference)(object)reference;
                     global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Semantics.ScopeModule.Scope> scopeOpt = builtIn.item2;

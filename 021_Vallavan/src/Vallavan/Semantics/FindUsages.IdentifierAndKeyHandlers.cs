@@ -88,7 +88,7 @@ namespace Vallavan.Semantics
 
       public override Unit Invoke(NodePath nodePath, Identifier usage)
       {
-        FindUsages.dzc(options, isQueryObject, targetDeclRef, results, sourceObjectRef, isDotNetUsages, targetLinkName, nodePath, usage, null);
+        FindUsages.AddUsageWhenResolved(options, isQueryObject, targetDeclRef, results, sourceObjectRef, isDotNetUsages, targetLinkName, nodePath, usage, null);
         return null;
       }
     }
@@ -127,7 +127,7 @@ namespace Vallavan.Semantics
           var procName = proc.Name;
           if (string.Equals("TRANSFERFIELDS", procName, StringComparison.OrdinalIgnoreCase))
           {
-            var expr = SemanticAnalysis.eyv(nodePath, proc, options.eaq);
+            var expr = SemanticAnalysis.DeclarationOfIdentifier(nodePath, proc, options.eaq);
             // The name check is repeated on the resolved declaration because the text
             // "TRANSFERFIELDS" may be bound to something other than the built-in. Here a missing
             // scope simply falls through to return with no link.
@@ -144,7 +144,7 @@ namespace Vallavan.Semantics
           }
           else if (string.Equals("CLEAR", procName, StringComparison.OrdinalIgnoreCase))
           {
-            var expr = SemanticAnalysis.eyv(nodePath, proc, options.eaq);
+            var expr = SemanticAnalysis.DeclarationOfIdentifier(nodePath, proc, options.eaq);
             if (expr.Tag == 15)
             {
               var expr2 = (DeclarationReference.BuiltInFunctionDeclarationReference)expr;
@@ -164,7 +164,7 @@ namespace Vallavan.Semantics
         // Without a field search the call name goes to the shared identifier check, with the whole
         // argument expression passed as Some.
         var expression = eacc.Source;
-        FindUsages.dzc(options, isQueryObject, targetDeclRef, results, sourceObjectRef, isDotNetUsages, targetLinkName, nodePath, proc, FSharpOption<Vallavan.Syntax.Expression>.Some(expression));
+        FindUsages.AddUsageWhenResolved(options, isQueryObject, targetDeclRef, results, sourceObjectRef, isDotNetUsages, targetLinkName, nodePath, proc, FSharpOption<Vallavan.Syntax.Expression>.Some(expression));
         return null;
       }
     }
@@ -224,7 +224,7 @@ namespace Vallavan.Semantics
       {
         if (string.Equals(id.Name, "SETCURRENTKEY", StringComparison.OrdinalIgnoreCase))
         {
-          var setCurrentKeyDecl = SemanticAnalysis.eyv(nodePath, id, options.eaq);
+          var setCurrentKeyDecl = SemanticAnalysis.DeclarationOfIdentifier(nodePath, id, options.eaq);
           if (setCurrentKeyDecl.Tag == 15 /* BuiltInFunctionDeclarationReference */)
           {
             var expr2 = (DeclarationReference.BuiltInFunctionDeclarationReference)setCurrentKeyDecl;
@@ -278,7 +278,7 @@ namespace Vallavan.Semantics
       {
         // The property is looked up by name as a table-linked sort property. A null result means
         // the property carries no table, and nothing is recorded.
-        var sortProp = SemanticAnalysis.ezv(nodePath, id.Name, options.eaq);
+        var sortProp = SemanticAnalysis.ViewPropertyTable(nodePath, id.Name, options.eaq);
         if ((object)sortProp != null)
         {
           var tableSymbol = sortProp.Value;

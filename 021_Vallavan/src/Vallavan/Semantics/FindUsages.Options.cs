@@ -132,7 +132,7 @@ public static partial class FindUsages
     {
         // The identifier is resolved in the scope at nodePath; only built-in function references
         // are considered further, others add nothing.
-        DeclarationReference potentialUsageDeclarationReference = SemanticAnalysis.eyv(nodePath, potentialUsageFunction, options.symbolIndex);
+        DeclarationReference potentialUsageDeclarationReference = SemanticAnalysis.DeclarationOfIdentifier(nodePath, potentialUsageFunction, options.symbolIndex);
         if (potentialUsageDeclarationReference is DeclarationReference.BuiltInFunctionDeclarationReference builtInFunctionDeclarationRef)
         {
             // A built-in function with no scope cannot be tied to an object, so it is skipped.

@@ -39,12 +39,12 @@ public static partial class FindUsages
     static FSharpValueOption<int> DeclaringTable(DeclarationReference target, WorkspaceSymbolIndex index) => Basis(index, target.TryObjectSymbol(index));
 
     /// <summary>A usage of the target when the name at the node path resolves to it.</summary>
-    internal static void dzc(FindUsageOptions options, bool isQueryObject, DeclarationReference targetDeclRef, List<Link> results, QualifiedObjectReference sourceObjectRef, bool isDotNetUsages, string targetLinkName, NodePath nodePath, Identifier usage, FSharpOption<Expression> argsOpt)
+    internal static void AddUsageWhenResolved(FindUsageOptions options, bool isQueryObject, DeclarationReference targetDeclRef, List<Link> results, QualifiedObjectReference sourceObjectRef, bool isDotNetUsages, string targetLinkName, NodePath nodePath, Identifier usage, FSharpOption<Expression> argsOpt)
     {
         // Only names spelled like the target can resolve to it: the rest are skipped unresolved.
         if (targetLinkName != null && !string.Equals(usage.Name, targetLinkName, StringComparison.OrdinalIgnoreCase))
             return;
-        DeclarationReference resolved = SemanticAnalysis.eyv(nodePath, usage, options.eaq).Globalize(sourceObjectRef);
+        DeclarationReference resolved = SemanticAnalysis.DeclarationOfIdentifier(nodePath, usage, options.eaq).Globalize(sourceObjectRef);
         if (!resolved.IsEquivalentTo(targetDeclRef, options.eaq))
             return;
         // A write: the target of an assignment (Name, Rec.Name), the first argument of a built-in Validate,
@@ -52,7 +52,7 @@ public static partial class FindUsages
         NodePath at = nodePath is NodePath.DotStep dot && dot.Item.Node.Rhs.Equals(usage) ? dot.Item.Up : nodePath;
         var call = at as NodePath.CallStep;
         int argument = call == null ? -1 : call.Item.Node.Arguments.ToList().FindIndex(a => Names(a, usage));
-        var callee = argument < 0 ? null : SemanticAnalysis.eyv(call, call.Item.Node.Function, options.eaq).Localize;
+        var callee = argument < 0 ? null : SemanticAnalysis.DeclarationOfIdentifier(call, call.Item.Node.Function, options.eaq).Localize;
         CodeUsageFlags flags = at is NodePath.AssignStep assign && Names(assign.Item.Node, usage)
             ? CodeUsageFlags.AssignmentTarget
             : argument == 0 && callee is DeclarationReference.BuiltInFunctionDeclarationReference && FirstArgumentWriters.TryGetValue(call.Item.Node.Function.Name, out var written)
@@ -141,7 +141,7 @@ public static partial class FindUsages
     internal static void dzn(FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, NodePath ctx, Expression e1, Unit unitVar)
     {
         var id = ((Expression.Identifier)e1).Item;
-        if (SemanticAnalysis.eyv(ctx, id, options.eaq).IsResolvable)
+        if (SemanticAnalysis.DeclarationOfIdentifier(ctx, id, options.eaq).IsResolvable)
             return;
         var type = options.eaq.Type(targetSymbol);
         var symbol = options.eaq.TryObjectSymbol(ctx.ObjectSymbol, new ObjectReference(type, Reference.NewNameReference(new QualifiedName(ImmutableArray.Create(id)))));

@@ -65,7 +65,7 @@ public static class SemanticAnalysis
         return ResolveUnqualified(path, id, isCall, index, called);
     }
 
-    internal static DeclarationReference eyv(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) => EvaluateIdentifier(nodePath, id, index);
+    internal static DeclarationReference DeclarationOfIdentifier(NodePath nodePath, Identifier id, WorkspaceSymbolIndex index) => EvaluateIdentifier(nodePath, id, index);
 
     static bool Same(Identifier a, Identifier b) => ReferenceEquals(a, b) || (a != null && b != null && a.Equals(b));
 
@@ -713,7 +713,7 @@ public static class SemanticAnalysis
     /// The table a view property sorts: a data item's table for DataItemTableView, a page part's
     /// source table for SubPageView, the run page's for RunPageView, the object's own (source) table otherwise.
     /// </summary>
-    internal static FSharpOption<int> ezv(NodePath nodePath, string propertyName, WorkspaceSymbolIndex index)
+    internal static FSharpOption<int> ViewPropertyTable(NodePath nodePath, string propertyName, WorkspaceSymbolIndex index)
     {
         FSharpValueOption<int> table = FSharpValueOption<int>.ValueNone;
         for (NodePath p = nodePath; p != null && table.IsNone; p = p.TryUp.IsSome ? p.TryUp.Item : null)

@@ -343,7 +343,7 @@ public static partial class PrismPathResolution {
     [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Auto, CharSet = System.Runtime.InteropServices.CharSet.Auto)]
     [System.Runtime.CompilerServices.SpecialName]
     [CompilationMapping(SourceConstructFlags.Closure)]
-    internal sealed partial class amk(
+    internal sealed partial class SubpathStepSequence(
         NodePath nodePath,
         QNaming qnaming,
         Index.Symbol.WorkspaceSymbolIndex symbols,

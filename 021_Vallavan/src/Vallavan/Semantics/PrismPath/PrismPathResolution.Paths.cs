@@ -34,7 +34,7 @@ public static partial class PrismPathResolution
         for (FSharpValueOption<NodePath> p = FSharpValueOption<NodePath>.NewValueSome(nodePath); p.IsSome; p = p.Value.TryUp)
             subpaths.Add(p.Value);
         subpaths.Reverse();
-        return new PrismStep(ListModule.OfSeq(subpaths.SelectMany(subpath => new amk(nodePath, qnaming, symbols, subpath, null, 0, default))));
+        return new PrismStep(ListModule.OfSeq(subpaths.SelectMany(subpath => new SubpathStepSequence(nodePath, qnaming, symbols, subpath, null, 0, default))));
     }
 
     /// <summary>

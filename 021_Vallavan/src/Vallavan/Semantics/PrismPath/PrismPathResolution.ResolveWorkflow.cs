@@ -18,7 +18,7 @@ using static Vallavan.Syntax.PrismPath.PrismPathModule;
 namespace Vallavan.Semantics.PrismPath;
 public static partial class PrismPathResolution
 {
-	internal sealed partial class amk : GeneratedSequenceBase<PrismPathStep>
+	internal sealed partial class SubpathStepSequence : GeneratedSequenceBase<PrismPathStep>
 	{
 		public override void Close()
 		{
@@ -176,7 +176,7 @@ public static partial class PrismPathResolution
 			// position.
 			int pc = 0;
 			PrismPathStep current = default(PrismPathStep);
-			return new amk(nodePath, qnaming, symbols, subpath, null, pc, current);
+			return new SubpathStepSequence(nodePath, qnaming, symbols, subpath, null, pc, current);
 		}
 	}
 

@@ -13,7 +13,7 @@ namespace Vallavan.Semantics.PrismPath;
 
 public static partial class PrismPathResolution
 {
-    internal sealed partial class amk : GeneratedSequenceBase<PrismPathStep>
+    internal sealed partial class SubpathStepSequence : GeneratedSequenceBase<PrismPathStep>
     {
         /// <summary>
         /// Advances this sequence by one step. It returns 1 after storing the step in current, and
