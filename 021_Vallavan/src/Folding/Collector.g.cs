@@ -16,7 +16,7 @@ namespace Folding {
             public override IEnumerable<PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, int id, string name, Folded<Tuple<Vallavan.Syntax.Property, FSharpOption<DataSet>, FSharpOption<Tuple<Vallavan.Syntax.Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, IEnumerable<PositionalNode>> rbacc, ImmutableArray<Position> p)
             {
                 var i = rbacc.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, i);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, i);
             }
             internal static readonly PageResultProjector PageResultProjectorInstance = new PageResultProjector();
         }
@@ -65,7 +65,7 @@ namespace Folding {
                 var ctx = this.ctx;
                 var i = this.rebacc;
                 x = i.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, x);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, x);
             }
         }
 
@@ -113,7 +113,7 @@ namespace Folding {
                 var ctx = this.ctx;
                 var i = this.tbacc;
                 x = i.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, x);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, x);
             }
         }
 
@@ -161,7 +161,7 @@ namespace Folding {
                 var ctx = this.ctx;
                 var i = this.tbacc;
                 x = i.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, x);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, x);
             }
         }
 
@@ -176,7 +176,7 @@ namespace Folding {
             public override IEnumerable<PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, int id, string name, Folded<Tuple<Vallavan.Syntax.Property, QueryElements, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, IEnumerable<PositionalNode>> qbacc, ImmutableArray<Position> p)
             {
                 var i = qbacc.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, i);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, i);
             }
             internal static readonly QueryResultProjector QueryResultProjectorInstance = new QueryResultProjector();
         }
@@ -192,7 +192,7 @@ namespace Folding {
             public override IEnumerable<PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, int id, string name, Folded<Tuple<Vallavan.Syntax.Property, FSharpOption<XmlPortSchema>, FSharpOption<Tuple<Vallavan.Syntax.Property, FSharpOption<PageLayout>, FSharpOption<PageActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, IEnumerable<PositionalNode>> xbacc, ImmutableArray<Position> p)
             {
                 var i = xbacc.Result;
-                return Helpers.PositionFolder.dlu(ctx, (IEnumerable<Position>)p, i);
+                return Helpers.PositionFolder.SpanningNodes(ctx, (IEnumerable<Position>)p, i);
             }
             internal static readonly XmlPortResultProjector XmlPortResultProjectorInstance = new XmlPortResultProjector();
         }

@@ -59,7 +59,7 @@ namespace Folding
             }
 
             /// <summary>
-            /// Starts PositionFolder.dlu from an empty node sequence, with ctx and the positions p.
+            /// Starts PositionFolder.SpanningNodes from an empty node sequence, with ctx and the positions p.
             /// </summary>
             public override IEnumerable<Semantics.PositionalNode> Invoke(ImmutableArray<Syntax.Position> p)
             {
@@ -71,12 +71,12 @@ namespace Folding
                 Folder.Folded<Syntax.Expression, IEnumerable<Semantics.PositionalNode>> e = this.eacc;
                 Syntax.Position f = this.epos;
                 a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
         }
 
         /// <summary>
-        /// Folds a property whose value is a table-relation list. It starts PositionFolder.dlu from
+        /// Folds a property whose value is a table-relation list. It starts PositionFolder.SpanningNodes from
         /// an empty node sequence with ctx and p. It holds no state, so one shared Instance serves
         /// every call, as in the sibling Func classes below.
         /// </summary>
@@ -91,7 +91,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier k, Folder.Folded<FSharpList<Syntax.TableRelation>, IEnumerable<Semantics.PositionalNode>> trsacc, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly TableRelationsPositionsFunc Instance = new TableRelationsPositionsFunc();
@@ -111,7 +111,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier s, Folder.Folded<Syntax.ViewExpression, IEnumerable<Semantics.PositionalNode>> ve, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly ViewExpressionPositionsFunc Instance = new ViewExpressionPositionsFunc();
@@ -131,7 +131,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier s, Folder.Folded<FSharpList<Syntax.OrderByExpression>, IEnumerable<Semantics.PositionalNode>> obes, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly OrderByPositionsFunc Instance = new OrderByPositionsFunc();
@@ -151,7 +151,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier s, Folder.Folded<FSharpList<Syntax.Condition>, IEnumerable<Semantics.PositionalNode>> leacc, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly ConditionsPositionsFunc Instance = new ConditionsPositionsFunc();
@@ -171,7 +171,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier k, Folder.Folded<Syntax.CalcFormula, IEnumerable<Semantics.PositionalNode>> cfacc, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly CalcFormulaPositionsFunc Instance = new CalcFormulaPositionsFunc();
@@ -191,7 +191,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier s, Folder.Folded<FSharpList<Syntax.Identifier>, IEnumerable<Semantics.PositionalNode>> ids, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly IdentifierListPositionsFunc Instance = new IdentifierListPositionsFunc();
@@ -211,7 +211,7 @@ namespace Folding
             public override IEnumerable<Semantics.PositionalNode> Invoke(Semantics.NodePath ctx, Syntax.Property node, Syntax.Identifier s, Folder.Folded<Syntax.Identifier, IEnumerable<Semantics.PositionalNode>> idacc, ImmutableArray<Syntax.Position> p)
             {
                 IEnumerable<Semantics.PositionalNode> a = SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, p, a);
+                return PositionFolder.SpanningNodes(ctx, p, a);
             }
 
             internal static readonly IdentifierPositionsFunc Instance = new IdentifierPositionsFunc();
@@ -293,7 +293,7 @@ namespace Folding
                 // body accumulator reaching this point must hold at least one node. Only the cny
                 // list of that first node is passed on.
                 a = SeqModule.Head<Semantics.PositionalNode>(pbacc.Result).cny;
-                return PositionFolder.dlu(ctx, positions, a);
+                return PositionFolder.SpanningNodes(ctx, positions, a);
             }
         }
 

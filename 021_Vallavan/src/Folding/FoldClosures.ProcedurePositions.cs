@@ -40,7 +40,7 @@ namespace Folding {
         // A new sequence in state 0 is built on each call, so every invocation starts again from
         // the first annotation. pdacc.Result is passed alongside; the sequence itself never reads
         // pdacc.
-        return global::Helpers.PositionFolder.dlu(c, new FoldClosures.AnnotationPositionSequence(annotations, procedureScope, returnType, p, null, null, null, null, num, position), this.pdacc.Result);
+        return global::Helpers.PositionFolder.SpanningNodes(c, new FoldClosures.AnnotationPositionSequence(annotations, procedureScope, returnType, p, null, null, null, null, num, position), this.pdacc.Result);
       }
     }
     
@@ -356,7 +356,7 @@ namespace Folding {
         }
         // phacc.Result is read both through this Append and by the header step of
         // BodyPositionSequence, so it must be enumerable more than once.
-        return global::Helpers.PositionFolder.dlu(ctx, positions, global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(phacc.Result, ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>)(bodyNodes))));
+        return global::Helpers.PositionFolder.SpanningNodes(ctx, positions, global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(phacc.Result, ((global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>)(bodyNodes))));
       }
       
       static ProcedurePositionCollector() {
@@ -565,7 +565,7 @@ namespace Folding {
         int pc = 0;
         global::System.Collections.Generic.IEnumerable<global::Vallavan.Syntax.Position> positions = new FoldClosures.AnnotationPositionSequence2(annos, p, null, null, pc, default(global::Vallavan.Syntax.Position));
         // The nodes folded from the nested parameter declaration are passed on as child nodes.
-        return global::Helpers.PositionFolder.dlu(context, positions, pdacc.Result);
+        return global::Helpers.PositionFolder.SpanningNodes(context, positions, pdacc.Result);
       }
       
       static ParameterPositionCollector() {

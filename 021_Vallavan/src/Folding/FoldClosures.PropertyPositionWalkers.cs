@@ -231,7 +231,7 @@ namespace Folding
 
         /// <summary>
         /// Turns a property's positions into positional nodes by passing ctx and p to
-        /// PositionFolder.dlu. The result depends only on ctx and p.
+        /// PositionFolder.SpanningNodes. The result depends only on ctx and p.
         /// </summary>
         [global::System.Serializable]
         internal sealed class PropertyPositionWalker : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath,Syntax.Property,Syntax.Identifier,global::System.Collections.Immutable.ImmutableArray<Syntax.Position>,global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode>>
@@ -243,9 +243,9 @@ namespace Folding
 
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
-                // An empty sequence is always passed as the third argument of dlu.
+                // An empty sequence is always passed as the third argument of SpanningNodes.
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             /// <summary>
@@ -268,7 +268,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,string v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.StringPositionWalker Instance = new FoldClosures.StringPositionWalker();
@@ -289,7 +289,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,string v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.StringFallbackPositionWalker Instance = new FoldClosures.StringFallbackPositionWalker();
@@ -310,7 +310,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Microsoft.FSharp.Collections.FSharpList<string> v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.StringListPositionWalker Instance = new FoldClosures.StringListPositionWalker();
@@ -375,7 +375,7 @@ namespace Folding
                 // attributes gives the same nodes.
                 global::Vallavan.Semantics.NodePath ctx = this.ctx;
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Microsoft.FSharp.Core.FSharpOption<Syntax.Identifier>>,global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode>> valuesacc,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.FoldedIdentifierWalker Instance = new FoldClosures.FoldedIdentifierWalker();
@@ -415,7 +415,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Microsoft.FSharp.Collections.FSharpList<Syntax.IdentifierEqualsString> iess,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.IdentifierEqualsWalker Instance = new FoldClosures.IdentifierEqualsWalker();
@@ -436,7 +436,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Microsoft.FSharp.Collections.FSharpList<Syntax.QualifiedNameEqualsQualifiedName> v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.QualifiedNameWalker Instance = new FoldClosures.QualifiedNameWalker();
@@ -457,7 +457,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Vallavan.Folder.Folded<Syntax.Permission,global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode>> permacc,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.PermissionFoldWalker Instance = new FoldClosures.PermissionFoldWalker();
@@ -477,7 +477,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,int v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.IntPositionWalker Instance = new FoldClosures.IntPositionWalker();
@@ -497,7 +497,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,bool v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.BoolPositionWalker Instance = new FoldClosures.BoolPositionWalker();
@@ -517,7 +517,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,Syntax.ObjectReference v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.ObjectReferencePositionWalker Instance = new FoldClosures.ObjectReferencePositionWalker();
@@ -537,7 +537,7 @@ namespace Folding
             public override global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx,Syntax.Property node,Syntax.Identifier k,global::Microsoft.FSharp.Collections.FSharpList<Syntax.ObjectReference> v,global::System.Collections.Immutable.ImmutableArray<Syntax.Position> p)
             {
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
 
             internal static readonly FoldClosures.ObjectReferenceListWalker Instance = new FoldClosures.ObjectReferenceListWalker();
@@ -601,7 +601,7 @@ namespace Folding
                 // output.
                 global::Vallavan.Semantics.NodePath ctx = this.ctx;
                 global::System.Collections.Generic.IEnumerable<Semantics.PositionalNode> empty = global::Microsoft.FSharp.Collections.SeqModule.Empty<Semantics.PositionalNode>();
-                return PositionFolder.dlu(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
+                return PositionFolder.SpanningNodes(ctx, (global::System.Collections.Generic.IEnumerable<Syntax.Position>)p, empty);
             }
         }
 

@@ -75,7 +75,7 @@ namespace Folding
             }
 
             public override Nodes Invoke(Unit _) =>
-                global::Helpers.PositionFolder.dlu(ctx, p, SeqModule.Append(SeqModule.Append(annos.Result, pdacc.Result), rtoacc.Result));
+                global::Helpers.PositionFolder.SpanningNodes(ctx, p, SeqModule.Append(SeqModule.Append(annos.Result, pdacc.Result), rtoacc.Result));
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Folding
 			// Every function here ends in this same call: the folded child result is placed
 			// against the declaration's positions under ctx. The only thing that changes from
 			// class to class is how the arguments arrive.
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			/// <summary>
 			/// There is one shared instance per function type. This holds only because the class
@@ -109,7 +109,7 @@ namespace Folding
 			IEnumerable<PositionalNode> nodes = folded.Result;
 			// The cast boxes the ImmutableArray struct. Enumerating a default (uninitialised)
 			// ImmutableArray throws, so p must be a real array, even an empty one.
-			return global::q.aoc.dlu(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 		}
 		
 		/// <summary>
@@ -168,7 +168,7 @@ namespace Folding
 			{ NodePath path = ctx;
 			Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.EnumValue>, IEnumerable<PositionalNode>> folded = bacc;
 			IEnumerable<PositionalNode> nodes = folded.Result;
-			return global::q.aoc.dlu(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 		}
 		
 		/// <summary>
@@ -186,7 +186,7 @@ namespace Folding
 			
 			public override IEnumerable<PositionalNode> Invoke(NodePath ctx, String name, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc, ImmutableArray<Vallavan.Syntax.Position> p)
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			internal static readonly PositionalFoldClosures.NamedPropertyNodes Instance = new PositionalFoldClosures.NamedPropertyNodes();
 		}
@@ -206,7 +206,7 @@ namespace Folding
 			
 			public override IEnumerable<PositionalNode> Invoke(NodePath ctx, String name, Vallavan.Syntax.ObjectReference oref, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc, ImmutableArray<Vallavan.Syntax.Position> p)
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			internal static readonly PositionalFoldClosures.NamedReferencePropertyNodes Instance = new PositionalFoldClosures.NamedReferencePropertyNodes();
 		}
@@ -226,7 +226,7 @@ namespace Folding
 			
 			public override IEnumerable<PositionalNode> Invoke(NodePath ctx, int id, string name, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc, ImmutableArray<Vallavan.Syntax.Position> p)
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			internal static readonly PositionalFoldClosures.IdentifiedPropertyNodes Instance = new PositionalFoldClosures.IdentifiedPropertyNodes();
 		}
@@ -287,7 +287,7 @@ namespace Folding
 			{ NodePath path = ctx;
 			Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> folded = pracc;
 			IEnumerable<PositionalNode> nodes = folded.Result;
-			return global::q.aoc.dlu(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(path, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 		}
 		
 		/// <summary>
@@ -305,7 +305,7 @@ namespace Folding
 			
 			public override IEnumerable<PositionalNode> Invoke(NodePath ctx, String name, Vallavan.Folder.Folded<Vallavan.Syntax.Property, IEnumerable<PositionalNode>> pracc, ImmutableArray<Vallavan.Syntax.Position> p)
 			{ IEnumerable<PositionalNode> nodes = pracc.Result;
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			internal static readonly PositionalFoldClosures.NamedMemberPropertyNodes Instance = new PositionalFoldClosures.NamedMemberPropertyNodes();
 		}
@@ -329,7 +329,7 @@ namespace Folding
 			/// </summary>
 			public override IEnumerable<PositionalNode> Invoke(NodePath ctx, String name, Vallavan.Folder.Folded<Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.DotNetAssembly>, IEnumerable<PositionalNode>> bacc, ImmutableArray<Vallavan.Syntax.Position> p)
 			{ IEnumerable<PositionalNode> nodes = bacc.Result;
-			return global::q.aoc.dlu(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, (IEnumerable<Vallavan.Syntax.Position>)p, nodes); }
 			 
 			internal static readonly PositionalFoldClosures.NamedAssemblyNodes Instance = new PositionalFoldClosures.NamedAssemblyNodes();
 		}

@@ -1,7 +1,7 @@
 namespace Folding {
     internal static partial class PositionalFoldClosures {
         [global::System.Serializable]
-        internal sealed partial class atw : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageAction, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed partial class PropertyAndActionNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageAction, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             /// <summary>
             /// Folds an action-like element from its folded properties and folded page actions. The
             /// result depends only on the two accumulators; the path and the identifier do not
@@ -18,10 +18,10 @@ namespace Folding {
             /// One shared instance is enough because the closure holds no state; callers reuse this
             /// field instead of allocating.
             /// </summary>
-            internal static readonly atw dpu;
+            internal static readonly PropertyAndActionNodes dpu;
             
-            static atw() {
-                dpu = new atw();
+            static PropertyAndActionNodes() {
+                dpu = new PropertyAndActionNodes();
             }
         }
         

@@ -3,7 +3,7 @@ namespace Folding;
 static partial class PositionalFoldClosures {
 	/// <summary>
 	/// Positional nodes for a label: a label contributes no nested nodes, so only the label's own
-	/// positions are passed to global::q.aoc.dlu with an empty sequence. The identifier, text and
+	/// positions are passed to global::Folding.PositionalFoldHelpers.SpanningNodes with an empty sequence. The identifier, text and
 	/// attributes are accepted so the signature matches the fold, but they add nothing here.
 	/// </summary>
 	[System.Serializable]
@@ -18,13 +18,13 @@ static partial class PositionalFoldClosures {
 			// are not folded into positional nodes here.
 			var l = Microsoft.FSharp.Collections.SeqModule.Empty<Vallavan.Semantics.PositionalNode>();
 
-			return global::q.aoc.dlu(ctx, pos, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, pos, l);
 		}
 	}
 
 	/// <summary>
 	/// Positional nodes for an identifier followed by a list of identifier-equals-string pairs. The
-	/// pairs add no nested nodes, so only the element's positions reach global::q.aoc.dlu. An empty list
+	/// pairs add no nested nodes, so only the element's positions reach global::Folding.PositionalFoldHelpers.SpanningNodes. An empty list
 	/// gives the same result as a full one.
 	/// </summary>
 	[System.Serializable]
@@ -34,7 +34,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, global::Vallavan.Syntax.Identifier lid, Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.IdentifierEqualsString> idss, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> pos) {
 			var l = Microsoft.FSharp.Collections.SeqModule.Empty<Vallavan.Semantics.PositionalNode>();
 
-			return global::q.aoc.dlu(ctx, pos, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, pos, l);
 		}
 	}
 
@@ -51,7 +51,7 @@ static partial class PositionalFoldClosures {
 			// change again.
 			var l = cdscacc.Result;
 
-			return global::q.aoc.dlu(ctx, pos, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, pos, l);
 		}
 	}
 
@@ -67,7 +67,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, System.Tuple<int, global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.TypeDefinition> fh, Vallavan.Folder.Folded<global::Vallavan.Syntax.TypeDefinition, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tdacc, Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
 			var l = pacc.Result;
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -82,7 +82,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> id, Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
 			var l = pacc.Result;
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -132,7 +132,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
 			var l = pacc.Result;
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -177,7 +177,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
 			var l = pacc.Result;
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -220,7 +220,7 @@ static partial class PositionalFoldClosures {
 		public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
 			var l = pacc.Result;
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -263,7 +263,7 @@ static partial class PositionalFoldClosures {
 			// enumerated.
 			var l = Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(eltacc.Result, pacc.Result);
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 
@@ -282,7 +282,7 @@ static partial class PositionalFoldClosures {
 
 	/// <summary>
 	/// Closure that holds an expression column until its positions arrive. epos is stored but not
-	/// passed to global::q.aoc.dlu; only the array p is.
+	/// passed to global::Folding.PositionalFoldHelpers.SpanningNodes; only the array p is.
 	/// </summary>
 	[System.Serializable]
 	internal sealed class ExpressionColumnPositionalsAt : Microsoft.FSharp.Core.FSharpFunc<System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
@@ -305,7 +305,7 @@ static partial class PositionalFoldClosures {
 			// the order here would change the order downstream.
 			var l = Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(eacc.Result, pacc.Result);
 
-			return global::q.aoc.dlu(ctx, p, l);
+			return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, l);
 		}
 	}
 }

@@ -12,10 +12,10 @@ namespace Folding {
         /// three arguments at once instead of applying them one at a time.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bcw : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractQueryElement, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class QueryElementNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractQueryElement, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bcw() {}
+            internal QueryElementNodes() {}
             
             /// <summary>
             /// aqeacc already contains the nodes built for the children, so no child is visited
@@ -25,17 +25,17 @@ namespace Folding {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = aqeacc.Result;
                 // Every closure in this class ends in this same helper, with the node path, the
                 // positions and the child nodes in that argument order.
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
             /// The closure keeps no state, so one shared instance is enough for every node.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bcw dxu = new global::Folding.PositionalFoldClosures.bcw();
+            internal static readonly global::Folding.PositionalFoldClosures.QueryElementNodes dxu = new global::Folding.PositionalFoldClosures.QueryElementNodes();
         }
         
         /// <summary>
-        /// This is the xmlport-node case. It is the same shape as bcw, but the child results come
+        /// This is the xmlport-node case. It is the same shape as QueryElementNodes, but the child results come
         /// from xmlport nodes.
         /// </summary>
         [global::System.Serializable]
@@ -49,7 +49,7 @@ namespace Folding {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractXmlPortNode, IEnumerable<global::Vallavan.Semantics.PositionalNode>> nacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = nacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -73,7 +73,7 @@ namespace Folding {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, global::Vallavan.Syntax.Identifier name, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = pacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -100,7 +100,7 @@ namespace Folding {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(pacc.Result, tacc.Result);
                 // The property and type-declaration nodes go to the same helper as one sequence,
                 // so the helper cannot tell which child produced a node.
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -183,7 +183,7 @@ namespace Folding {
                 demand = pacc.Result;
                 // This is the same helper call as in the single-stage closures, so the output
                 // matches theirs once the positions are known.
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
         }
         
@@ -253,7 +253,7 @@ namespace Folding {
                 // All the child kinds in the folded tuple arrive already merged in one Result
                 // sequence. This method does no extra ordering.
                 demand = cbacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
         }
         
@@ -273,7 +273,7 @@ namespace Folding {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> extends, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> ibacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = ibacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -298,7 +298,7 @@ namespace Folding {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageLayout>, FSharpOption<global::Vallavan.Syntax.PageActions>, FSharpOption<global::Vallavan.Syntax.PageViews>, FSharpOption<global::Vallavan.Syntax.AnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pbacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = pbacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -364,7 +364,7 @@ namespace Folding {
                 // The extension layout, actions, views and member results are already gathered in
                 // pebacc.Result.
                 demand = pebacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
         }
         
@@ -380,7 +380,7 @@ namespace Folding {
             /// </summary>
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, string name, global::Vallavan.Syntax.ObjectReference @ref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 IEnumerable<global::Vallavan.Semantics.PositionalNode> demand = cbacc.Result;
-                return global::q.aoc.dlu(ctx, p, demand);
+                return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, demand);
             }
 
             /// <summary>
@@ -393,7 +393,7 @@ namespace Folding {
         internal sealed partial class bdj : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, int, string, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.DataSet>, FSharpOption<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageLayout>, FSharpOption<global::Vallavan.Syntax.PageActions>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>, global::Vallavan.Syntax.Identifier, ImmutableArray<global::Vallavan.Syntax.Position>>>, FSharpOption<global::Vallavan.Syntax.Rendering>, FSharpOption<global::Vallavan.Syntax.Labels>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
     public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.DataSet>, FSharpOption<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageLayout>, FSharpOption<global::Vallavan.Syntax.PageActions>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>, global::Vallavan.Syntax.Identifier, ImmutableArray<global::Vallavan.Syntax.Position>>>, FSharpOption<global::Vallavan.Syntax.Rendering>, FSharpOption<global::Vallavan.Syntax.Labels>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> rbacc, ImmutableArray<global::Vallavan.Syntax.Position> p)
     {
-        return global::q.aoc.dlu(ctx, p, rbacc.Result);
+        return global::Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, rbacc.Result);
     }
 
 

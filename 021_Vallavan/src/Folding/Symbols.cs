@@ -249,17 +249,17 @@ Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.A
 Vallavan.Syntax.Identifier id = this.id;
 Vallavan.Folder.Folded<Vallavan.Syntax.TypeDefinition,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> tdacc = this.tdacc;
 Vallavan.Syntax.VariableScope globl = this.globl;
-// Starting from an empty sequence means PositionFolder.dlu sees no child nodes. The output
+// Starting from an empty sequence means PositionFolder.SpanningNodes sees no child nodes. The output
 // therefore depends only on ctx and p.
 xs = Microsoft.FSharp.Collections.SeqModule.Empty<Vallavan.Semantics.PositionalNode>();
 // The ImmutableArray is passed through its IEnumerable interface, which boxes the struct. Make
 // receives the positions in their original array order.
-return Helpers.PositionFolder.dlu(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs);
+return Helpers.PositionFolder.SpanningNodes(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs);
 }
 }
 /// <summary>
 /// Produces nodes for a parameter evaluation from its own positions only. The evaluation kind,
-/// identifier and type-definition accumulator do not reach PositionFolder.dlu.
+/// identifier and type-definition accumulator do not reach PositionFolder.SpanningNodes.
 /// </summary>
 [System.Serializable]
 internal sealed class ParameterEvaluationFolder : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath,Vallavan.Syntax.ParameterEvaluation,Vallavan.Syntax.Identifier,Vallavan.Folder.Folded<Vallavan.Syntax.TypeDefinition,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>,System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
@@ -271,13 +271,13 @@ System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> xs;
 // An empty child sequence is used, so nodes from the parameter's type are not included in the
 // result.
 xs = Microsoft.FSharp.Collections.SeqModule.Empty<Vallavan.Semantics.PositionalNode>();
-return Helpers.PositionFolder.dlu(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs);
+return Helpers.PositionFolder.SpanningNodes(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs);
 }
 internal static readonly FoldClosures.ParameterEvaluationFolder ParameterEvaluationSingleton = new FoldClosures.ParameterEvaluationFolder();
 }
 /// <summary>
 /// Folds a variable statement. The optional declarations fold supplies the child nodes, and the
-/// statement's own positions are added through PositionFolder.dlu.
+/// statement's own positions are added through PositionFolder.SpanningNodes.
 /// </summary>
 [System.Serializable]
 internal sealed class VariableStatementFolder : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath,Microsoft.FSharp.Core.FSharpOption<Vallavan.Folder.Folded<Vallavan.Syntax.VariableDeclarations,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>>,Vallavan.Folder.Folded<Vallavan.Syntax.Statement,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>,System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>,System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> {
@@ -308,7 +308,7 @@ System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> xs_1;
 // Concat flattens the per-declaration sequences lazily. With an empty list it yields an empty
 // sequence rather than failing.
 xs_1 = Microsoft.FSharp.Collections.SeqModule.Concat<System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>,Vallavan.Semantics.PositionalNode>((System.Collections.Generic.IEnumerable<System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>)vars);
-return Helpers.PositionFolder.dlu(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs_1);
+return Helpers.PositionFolder.SpanningNodes(ctx, (System.Collections.Generic.IEnumerable<Vallavan.Syntax.Position>)p, xs_1);
 }
 internal static readonly FoldClosures.VariableStatementFolder VariableStatementSingleton = new FoldClosures.VariableStatementFolder();
 }

@@ -178,7 +178,7 @@ namespace Vallavan.Semantics {
     /// resolved directly; a type written as a qualified name is checked through dzk with the target
     /// object type. A type that is neither adds nothing.
     /// </summary>
-    internal sealed class bqs : FSharpFunc<NodePath, Vallavan.Syntax.ParameterEvaluation, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.TypeDefinition, Unit>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, Unit> {
+    internal sealed class ParameterTypeVisitor : FSharpFunc<NodePath, Vallavan.Syntax.ParameterEvaluation, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.TypeDefinition, Unit>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, Unit> {
       public FindUsageOptions options;
 
       public List<Link> results;
@@ -188,7 +188,7 @@ namespace Vallavan.Semantics {
       public Vallavan.Syntax.ObjectType targetObjectType;
 
       public int targetSymbol;
-      internal bqs(FindUsageOptions options, List<Link> results, Vallavan.Workspace.QualifiedObjectReference sourceObjectRef, Vallavan.Syntax.ObjectType targetObjectType, int targetSymbol) {
+      internal ParameterTypeVisitor(FindUsageOptions options, List<Link> results, Vallavan.Workspace.QualifiedObjectReference sourceObjectRef, Vallavan.Syntax.ObjectType targetObjectType, int targetSymbol) {
         this.options = options;
         this.results = results;
         this.sourceObjectRef = sourceObjectRef;
@@ -219,7 +219,7 @@ namespace Vallavan.Semantics {
     }
     /// <summary>
     /// Curried visitor for procedure declarations. The name and parameters are captured here and
-    /// the return type is handled by bqu; parameters themselves are reported by bqs, not by this
+    /// the return type is handled by bqu; parameters themselves are reported by ParameterTypeVisitor, not by this
     /// visitor.
     /// </summary>
     internal sealed class bqt : FSharpFunc<NodePath, Vallavan.Folder.Folded<FSharpList<Vallavan.Syntax.Annotation>, Unit>, Vallavan.Syntax.ProcedureScope, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.ParameterDeclaration, Unit>, FSharpFunc<Vallavan.Folder.Folded<FSharpOption<Vallavan.Syntax.ReturnType>, Unit>, FSharpFunc<System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, Unit>>> {

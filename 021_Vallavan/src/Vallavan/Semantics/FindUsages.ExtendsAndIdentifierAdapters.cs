@@ -13,10 +13,10 @@ namespace Vallavan.Semantics;
 
 public static partial class FindUsages
 {
-    internal sealed partial class brt : FSharpFunc<ImmutableArray<Position>, Unit>
+    internal sealed partial class ReportExtensionExtendsFinder : FSharpFunc<ImmutableArray<Position>, Unit>
     {
         [DebuggerNonUserCode]
-        internal brt(FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, brs parent, NodePath ctx, int id, string name, ObjectReference baseOref, Folded<Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> bacc)
+        internal ReportExtensionExtendsFinder(FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol, ReportExtensionFinder parent, NodePath ctx, int id, string name, ObjectReference baseOref, Folded<Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> bacc)
         {
             this.options = options;
             this.results = results;

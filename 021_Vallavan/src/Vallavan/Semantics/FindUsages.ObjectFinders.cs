@@ -469,7 +469,7 @@ public static partial class FindUsages
     }
 
     [System.Serializable]
-    internal sealed partial class bri : OptimizedClosures.FSharpFunc<NodePath, int, string, FSharpList<ObjectReference>, Folded<Tuple<Property, EnumValue>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
+    internal sealed partial class EnumFinder : OptimizedClosures.FSharpFunc<NodePath, int, string, FSharpList<ObjectReference>, Folded<Tuple<Property, EnumValue>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
     {
         public FindUsages.FindUsageOptions options;
         public List<Link> results;
@@ -477,7 +477,7 @@ public static partial class FindUsages
         public int targetSymbol;
 
         [global::System.Diagnostics.DebuggerNonUserCode]
-        internal bri(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol)
+        internal EnumFinder(FindUsages.FindUsageOptions options, List<Link> results, QualifiedObjectReference sourceObjectRef, int targetSymbol)
         {
             this.options = options;
             this.results = results;

@@ -9,7 +9,7 @@ namespace Vallavan.Semantics
 
     public static partial class FindUsages
     {
-        internal sealed partial class bpb
+        internal sealed partial class ReportExtensionBodyCallback
             : OptimizedClosures.FSharpFunc<NodePath, Folder.Folded<Property, Unit>, FSharpOption<Folder.Folded<DataSetChanges, Unit>>, FSharpOption<Folder.Folded<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>, Unit>>, FSharpOption<Folder.Folded<Rendering, Unit>>, FSharpFunc<FSharpOption<Folder.Folded<Labels, Unit>>, FSharpFunc<Folder.Folded<System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Unit>, Unit>>>
         {
             [DebuggerNonUserCode()]
@@ -19,13 +19,13 @@ namespace Vallavan.Semantics
                 // the returned step waits for the labels and code accumulators. Every call creates
                 // a new step holding these five values, so the shared instance below never keeps
                 // per-call state.
-                return new FindUsages.bpc(this, ctx, pacc, dscacc, rpeacc, reacc);
+                return new FindUsages.ReportExtensionBodyRest(this, ctx, pacc, dscacc, rpeacc, reacc);
             }
 
             /// <summary>
             /// This class has no fields, so one shared instance serves every walk.
             /// </summary>
-            internal static readonly FindUsages.bpb eln = new FindUsages.bpb();
+            internal static readonly FindUsages.ReportExtensionBodyCallback eln = new FindUsages.ReportExtensionBodyCallback();
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ namespace Vallavan.Semantics
         /// accumulators and returns Unit.
         /// </summary>
         [Serializable]
-        internal sealed class bpc
+        internal sealed class ReportExtensionBodyRest
             : OptimizedClosures.FSharpFunc<FSharpOption<Folder.Folded<Labels, Unit>>, Folder.Folded<System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Unit>, Unit>
         {
             /// <summary>
@@ -41,7 +41,7 @@ namespace Vallavan.Semantics
             /// inspection short.
             /// </summary>
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FindUsages.bpb outer;
+            public FindUsages.ReportExtensionBodyCallback outer;
             public NodePath ctx;
             public Folder.Folded<Property, Unit> pacc;
             /// <summary>
@@ -57,7 +57,7 @@ namespace Vallavan.Semantics
             public FSharpOption<Folder.Folded<Rendering, Unit>> reacc;
 
             [DebuggerNonUserCode()]
-            internal bpc(FindUsages.bpb a, NodePath ctx, Folder.Folded<Property, Unit> pacc, FSharpOption<Folder.Folded<DataSetChanges, Unit>> dscacc, FSharpOption<Folder.Folded<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>, Unit>> rpeacc, FSharpOption<Folder.Folded<Rendering, Unit>> reacc)
+            internal ReportExtensionBodyRest(FindUsages.ReportExtensionBodyCallback a, NodePath ctx, Folder.Folded<Property, Unit> pacc, FSharpOption<Folder.Folded<DataSetChanges, Unit>> dscacc, FSharpOption<Folder.Folded<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>, Unit>> rpeacc, FSharpOption<Folder.Folded<Rendering, Unit>> reacc)
             {
                 // Copies every applied argument so the final call sees the values given at the
                 // earlier call.

@@ -30,7 +30,7 @@ namespace Vallavan.Semantics
 			var identifier = FuncConvert.FromFunc<NodePath, Identifier, IEnumerable<PositionalNode>>((ctx, id) =>
 				id.Position == null ? Enumerable.Empty<PositionalNode>() : new[] { new PositionalNode(ctx, id.Position, null, id.Position, FSharpList<PositionalNode>.Empty) });
 			var call = FuncConvert.FromFunc<NodePath, Identifier, Folded<Expression, IEnumerable<PositionalNode>>, System.Collections.Immutable.ImmutableArray<Position>, IEnumerable<PositionalNode>>((ctx, id, argsacc, p) =>
-				q.aoc.dlu(ctx, p, SeqModule.Append(identifier.Invoke(ctx).Invoke(id), argsacc.Result)));
+				Folding.PositionalFoldHelpers.SpanningNodes(ctx, p, SeqModule.Append(identifier.Invoke(ctx).Invoke(id), argsacc.Result)));
 			var combiners = new Combiners<NodePath, IEnumerable<PositionalNode>>(d.StmtCombiners,
 				new ExpCombiners<NodePath, IEnumerable<PositionalNode>>(e.fExpressionEmpty, e.fIdentifierSequence, e.fExpressionSequence, identifier, e.fQualifiedName, e.fBigInt, e.fBracketedExp, call, e.fDate, e.fDateTime, e.fFalse, e.fInt, e.fUnaryOp, e.fBinaryOp, e.fConditional, e.fArrayRef, e.fIn, e.fReal, e.fString, e.fTime, e.fTrue),
 				d.CodeCombiners, d.PropertyCombiners, d.PageCombiners, d.ReportCombiners, d.TableCombiners, d.QueryCombiners, d.XmlPortCombiners, d.EnumCombiners, d.DotNetCombiners, d.ObjectCombiners);

@@ -167,9 +167,9 @@ namespace Vallavan.Semantics
 			FSharpOption<Position> fSharpOption = codeStartPosition;
 			// Without a code start, the code segment is dropped from the label rather than printed
 			// as empty.
-			string arg = (fSharpOption == null) ? "" : " - " + q.aoc.dlt("code", fSharpOption.Value);
+			string arg = (fSharpOption == null) ? "" : " - " + Folding.PositionalFoldHelpers.PositionLabel("code", fSharpOption.Value);
 			Position position = stopPosition;
-			string text = q.aoc.dlt("start", startPosition) + arg + " - " + q.aoc.dlt("stop", position);
+			string text = Folding.PositionalFoldHelpers.PositionLabel("start", startPosition) + arg + " - " + Folding.PositionalFoldHelpers.PositionLabel("stop", position);
 			NodePath path = context;
 			FSharpList<PositionalNode> fSharpList = children;
 			return path.PathLabel(false, true, null) + " @ " + text + " | " + fSharpList.Length.ToString(null, CultureInfo.InvariantCulture) + " children";

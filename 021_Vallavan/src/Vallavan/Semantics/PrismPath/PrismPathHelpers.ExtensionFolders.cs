@@ -53,7 +53,7 @@ namespace Vallavan.Semantics.PrismPath {
       return found.IsSome ? found : next;
     }
 
-    internal sealed partial class vf : OptimizedClosures.FSharpFunc<NodePath, int, string, ReportAcc, Positions, Found> {
+    internal sealed partial class ReportBodyPassThrough : OptimizedClosures.FSharpFunc<NodePath, int, string, ReportAcc, Positions, Found> {
       /// <summary>
       /// The report's path comes only from its folded body. Context, id, name and positions do not
       /// affect the result.
@@ -62,7 +62,7 @@ namespace Vallavan.Semantics.PrismPath {
         return rbacc.Result;
       }
 
-      internal static readonly vf Instance = new vf();
+      internal static readonly ReportBodyPassThrough Instance = new ReportBodyPassThrough();
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ namespace Vallavan.Semantics.PrismPath
 {
 	public static partial class PrismPathHelpers
 	{
-		internal sealed partial class uq : OptimizedClosures.FSharpFunc<
+		internal sealed partial class InterfaceBodyPassThrough : OptimizedClosures.FSharpFunc<
 			NodePath,
 			string,
 			FSharpList<ObjectReference>,
@@ -17,7 +17,7 @@ namespace Vallavan.Semantics.PrismPath
 			ImmutableArray<Position>,
 			FSharpValueOption<NodePath>>
 		{
-			internal static readonly uq Instance = new uq();
+			internal static readonly InterfaceBodyPassThrough Instance = new InterfaceBodyPassThrough();
 
 			/// <summary>
 			/// The object reference list, extends name and positions do not affect the result. Only

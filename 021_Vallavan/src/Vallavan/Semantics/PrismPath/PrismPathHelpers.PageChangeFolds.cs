@@ -238,11 +238,11 @@ public static partial class PrismPathHelpers
     }
 
     [Serializable]
-    internal sealed class yz : OptimizedClosures.FSharpFunc<NodePath, Positioning, Folder.Folded<FSharpOption<Identifier>, FSharpValueOption<NodePath>>, Folder.Folded<FSharpList<Identifier>, FSharpValueOption<NodePath>>, Identifier, FSharpValueOption<NodePath>>
+    internal sealed class ViewChangeNameMatch : OptimizedClosures.FSharpFunc<NodePath, Positioning, Folder.Folded<FSharpOption<Identifier>, FSharpValueOption<NodePath>>, Folder.Folded<FSharpList<Identifier>, FSharpValueOption<NodePath>>, Identifier, FSharpValueOption<NodePath>>
     {
         public int localKey;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal yz(int localKey)
+        internal ViewChangeNameMatch(int localKey)
         {
             this.localKey = localKey;
         }
@@ -261,11 +261,11 @@ public static partial class PrismPathHelpers
     /// applied after the item is fully folded.
     /// </summary>
     [Serializable]
-    internal sealed class za : OptimizedClosures.FSharpFunc<NodePath, Identifier, ObjectReference, Folder.Folded<ReportDataItemElement, FSharpValueOption<NodePath>>, Folder.Folded<Property, FSharpValueOption<NodePath>>, FSharpFunc<ImmutableArray<Position>, FSharpValueOption<NodePath>>>
+    internal sealed class ReportDataItemMatch : OptimizedClosures.FSharpFunc<NodePath, Identifier, ObjectReference, Folder.Folded<ReportDataItemElement, FSharpValueOption<NodePath>>, Folder.Folded<Property, FSharpValueOption<NodePath>>, FSharpFunc<ImmutableArray<Position>, FSharpValueOption<NodePath>>>
     {
         public int localKey;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal za(int localKey)
+        internal ReportDataItemMatch(int localKey)
         {
             this.localKey = localKey;
         }
@@ -274,23 +274,23 @@ public static partial class PrismPathHelpers
         {
             // The positions are supplied later through the returned single-argument function. They
             // do not take part in the match.
-            return new zb(localKey, this, ctx, id, tref, eltacc, pacc);
+            return new ReportDataItemPositionsMatch(localKey, this, ctx, id, tref, eltacc, pacc);
         }
     }
 
     [Serializable]
-    internal sealed class zb : FSharpFunc<ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed class ReportDataItemPositionsMatch : FSharpFunc<ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
         public int localKey;
         [global::System.Diagnostics.DebuggerBrowsableAttribute(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-        public za parent;
+        public ReportDataItemMatch parent;
         public NodePath ctx;
         public Identifier id;
         public ObjectReference tref;
         public Folder.Folded<ReportDataItemElement, FSharpValueOption<NodePath>> eltacc;
         public Folder.Folded<Property, FSharpValueOption<NodePath>> pacc;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal zb(int localKey, za a, NodePath ctx, Identifier id, ObjectReference tref, Folder.Folded<ReportDataItemElement, FSharpValueOption<NodePath>> eltacc, Folder.Folded<Property, FSharpValueOption<NodePath>> pacc)
+        internal ReportDataItemPositionsMatch(int localKey, ReportDataItemMatch a, NodePath ctx, Identifier id, ObjectReference tref, Folder.Folded<ReportDataItemElement, FSharpValueOption<NodePath>> eltacc, Folder.Folded<Property, FSharpValueOption<NodePath>> pacc)
         {
             this.localKey = localKey;
             this.parent = a;

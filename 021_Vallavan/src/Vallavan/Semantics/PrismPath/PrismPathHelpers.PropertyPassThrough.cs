@@ -13,19 +13,19 @@ namespace Vallavan.Semantics.PrismPath
         /// nothing to the path.
         /// </summary>
         [Serializable]
-        internal sealed class pm : OptimizedClosures.FSharpFunc<NodePath, Identifier, Folded<Property, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class NamedPropertyPassThrough : OptimizedClosures.FSharpFunc<NodePath, Identifier, Folded<Property, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal pm() { }
+            internal NamedPropertyPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Identifier aid, Folded<Property, FSharpValueOption<NodePath>> pacc) => pacc.Result;
             /// <summary>
             /// Shared instance; the closure holds no state, so a single object can be reused for
             /// every call.
             /// </summary>
-            internal static readonly pm csm = new pm();
+            internal static readonly NamedPropertyPassThrough csm = new NamedPropertyPassThrough();
         }
 
         /// <summary>
-        /// Passes the property result through, like pm, for another node shape with the same
+        /// Passes the property result through, like NamedPropertyPassThrough, for another node shape with the same
         /// signature.
         /// </summary>
         [Serializable]
@@ -37,7 +37,7 @@ namespace Vallavan.Semantics.PrismPath
         }
 
         /// <summary>
-        /// Passes the property result through, like pm and pn.
+        /// Passes the property result through, like NamedPropertyPassThrough and pn.
         /// </summary>
         [Serializable]
         internal sealed class po : OptimizedClosures.FSharpFunc<NodePath, Identifier, Folded<Property, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>

@@ -6,11 +6,11 @@ using Vallavan.Folder;
 using Vallavan.Syntax;
 
 public static partial class PrismPathHelpers {
-  internal sealed partial class rz : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
+  internal sealed partial class FirstReportLayoutPath : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
     /// <summary>
     /// One shared instance serves every call.
     /// </summary>
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.rz cum = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.rz();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath cum = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath();
 
     /// <summary>The first path found, the earlier layout first.</summary>
     public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l1acc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l2acc) {
@@ -19,9 +19,9 @@ public static partial class PrismPathHelpers {
     }
   }
   [global::System.Serializable]
-  internal sealed class sa : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
+  internal sealed class ReportLayoutPassThrough : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
     [global::System.Diagnostics.DebuggerNonUserCode()]
-    internal sa() : base() {
+    internal ReportLayoutPassThrough() : base() {
     }
 
     /// <summary>
@@ -36,7 +36,7 @@ public static partial class PrismPathHelpers {
     /// The shared instance can be reused because the class has no fields. Every call depends only
     /// on its arguments.
     /// </summary>
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sa cun = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sa();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLayoutPassThrough cun = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLayoutPassThrough();
   }
   [global::System.Serializable]
   internal sealed class sc : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLabel, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {

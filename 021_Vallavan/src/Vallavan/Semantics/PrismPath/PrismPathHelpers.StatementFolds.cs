@@ -9,7 +9,7 @@ namespace Vallavan.Semantics.PrismPath;
 
 public static partial class PrismPathHelpers
 {
-    internal sealed partial class kc : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed partial class FirstOfExpressionsAndStatement : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
       /// <summary>
       /// Merges a node with two expression children and a statement child. Each child is tried in
@@ -36,7 +36,7 @@ public static partial class PrismPathHelpers
       /// <summary>
       /// Shared instance: this step has no state, so one object serves every node of this shape.
       /// </summary>
-      internal static readonly kc coz = new PrismPathHelpers.kc();
+      internal static readonly FirstOfExpressionsAndStatement coz = new PrismPathHelpers.FirstOfExpressionsAndStatement();
     }
 
     [System.Serializable]

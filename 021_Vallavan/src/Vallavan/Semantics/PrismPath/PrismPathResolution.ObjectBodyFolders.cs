@@ -7,7 +7,7 @@ using Microsoft.FSharp.Core.CompilerServices;
 namespace Vallavan.Semantics.PrismPath;
 
 public static partial class PrismPathResolution {
-    internal sealed partial class alr : OptimizedClosures.FSharpFunc<NodePath, int, string, Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.QueryElements, System.Tuple<FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, ImmutableArray<Vallavan.Syntax.Position>>>, Unit>, ImmutableArray<Vallavan.Syntax.Position>, Unit> {
+    internal sealed partial class QueryBodyPassThrough : OptimizedClosures.FSharpFunc<NodePath, int, string, Folder.Folded<System.Tuple<Vallavan.Syntax.Property, Vallavan.Syntax.QueryElements, System.Tuple<FSharpList<Vallavan.Syntax.VariableDeclarations>, Vallavan.Syntax.ProcedureDeclaration, Vallavan.Syntax.EventDeclaration, ImmutableArray<Vallavan.Syntax.Position>>>, Unit>, ImmutableArray<Vallavan.Syntax.Position>, Unit> {
         /// <summary>
         /// Pass-through body callback for a query: the tree location and the id and name are not
         /// read, and the result already folded from the body elements is returned unchanged.
@@ -16,7 +16,7 @@ public static partial class PrismPathResolution {
         {
             return qbacc.Result;
         }
-        internal static readonly alr Instance = new alr();
+        internal static readonly QueryBodyPassThrough Instance = new QueryBodyPassThrough();
     }
     
     [Serializable]
