@@ -4,7 +4,7 @@ using Microsoft.FSharp.Core;
 
 namespace Vallavan.Syntax
 {
-    // The parts of the token, tokenId and nonTerminalId unions that no other Parser.N.cs file holds.
+    // The parts of the token, tokenId and nonTerminalId unions that no other Parser piece holds.
     public static partial class Parser
     {
         public partial class token

@@ -21,7 +21,7 @@ internal EnumImplementsFinder(FindUsageOptions options,List<Link> results,Vallav
 internal sealed class EnumExtensionFinder:OptimizedClosures.FSharpFunc<NodePath,int,string,global::Vallavan.Syntax.ObjectReference,global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property,global::Vallavan.Syntax.EnumValue>,Unit>,FSharpFunc<global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>,Unit>>{public FindUsages.FindUsageOptions options;public Vallavan.Workspace.QualifiedObjectReference sourceObjectRef;public int targetSymbol;
 /// <summary>
 /// EnumExtensionFinder handles a node with one base reference (baseEnumOref). It is curried like EnumFinder: the first
-/// five arguments are captured in a EnumExtensionExtendsFinder, and the check runs only when that EnumExtensionExtendsFinder gets the positions.
+/// five arguments are captured in an EnumExtensionExtendsFinder, and the check runs only when that EnumExtensionExtendsFinder gets the positions.
 /// Nothing is recorded until then.
 /// </summary>
 public List<Link> results;[global::System.Diagnostics.DebuggerNonUserCode()]

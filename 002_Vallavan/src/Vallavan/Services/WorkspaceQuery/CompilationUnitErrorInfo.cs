@@ -18,8 +18,8 @@ public sealed class CompilationUnitErrorInfo : IEquatable<CompilationUnitErrorIn
     IComparable<CompilationUnitErrorInfo>, IComparable, IStructuralComparable
 {
     /// <summary>
-    /// The DynamicDependency keeps every field and property of this type through trimming, since
-    /// the "%+A" formatting in ToString reads them by reflection.
+    /// The DynamicDependency keeps every field and property of this type through trimming, for
+    /// readers that reach them by reflection.
     /// </summary>
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields
         | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties,

@@ -17,8 +17,7 @@ namespace Vallavan.Services.WorkspaceQuery;
 [NoComparison]
 public sealed class SymbolsQueryOptions {
     /// <summary>
-    /// Keeps fields and properties through trimming because ToString formats them by reflection
-    /// with "%+A".
+    /// Keeps fields and properties through trimming for readers that reach them by reflection.
     /// </summary>
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields
         | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties,
@@ -72,8 +71,7 @@ public sealed class SymbolsQueryOptions {
 [NoComparison]
 public sealed class SymbolsQueryResult {
     /// <summary>
-    /// Keeps every field and property available to the reflective "%+A" ToString when trimming is
-    /// on.
+    /// Keeps every field and property available to reflective readers when trimming is on.
     /// </summary>
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields
         | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties,

@@ -19,7 +19,7 @@ public sealed class WorkspaceDiagnosticsSummary : IEquatable<WorkspaceDiagnostic
     IComparable<WorkspaceDiagnosticsSummary>, IComparable, IStructuralComparable
 {
     /// <summary>
-    /// Keeps fields and properties through trimming for the reflective "%+A" ToString.
+    /// Keeps fields and properties through trimming for reflective readers.
     /// </summary>
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields
         | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties,

@@ -352,7 +352,7 @@ public sealed class ObjectSymbolIndexNodeBuilderData
 
     /// <summary>
     /// Keeps all fields and properties of this type when trimming, so reflection-based readers
-    /// still see them. One such reader is the %+A formatting in ToString.
+    /// still see them.
     /// </summary>
     [DynamicDependency(DynamicallyAccessedMemberTypes.PublicFields | DynamicallyAccessedMemberTypes.NonPublicFields | DynamicallyAccessedMemberTypes.PublicProperties | DynamicallyAccessedMemberTypes.NonPublicProperties, typeof(ObjectSymbolIndexNodeBuilderData))]
     public ObjectSymbolIndexNodeBuilderData(

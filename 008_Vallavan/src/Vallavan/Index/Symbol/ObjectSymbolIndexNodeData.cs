@@ -461,7 +461,7 @@ namespace Vallavan.Index.Symbol
 
         /// <summary>
         /// DynamicDependency keeps all public and non-public fields and properties of this type
-        /// when the assembly is trimmed. Serializers and the "%+A" printer in ToString reach these
+        /// when the assembly is trimmed. Serializers reach these
         /// members by reflection, so without the attribute trimming could strip them and leave
         /// records empty or failing at run time.
         /// </summary>

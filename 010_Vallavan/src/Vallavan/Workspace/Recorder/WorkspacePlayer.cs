@@ -82,7 +82,6 @@ public static partial class WorkspacePlayer
         // workspace with no packages.
         // Keep the recorded directory whole. Truncating to the first separator yields only the
         // first segment - e.g. a filesystem root - as the cache root, which then finds nothing again.
-        var firstSeparator = Array.FindIndex(recording.PackageCacheDir.ToCharArray(), PathTools.isDirectorySeparatorOrAlternativeChar);
         var packageCacheDir = recording.PackageCacheDir;
 
         var fileDataBySha256 = new Dictionary<string, FileData>();
