@@ -275,7 +275,7 @@ this._reason = _reason; }
         // virtual call never does; hashing itself is delegated to HashEvent with the given
         // comparer.
         if (this == null) { return 0; }
-        return v.q.PackageCacheAgents.HashEvent(comp, this, null);
+        return Vallavan.Workspace.PackageCacheAgents.HashEvent(comp, this, null);
     }
 
     public sealed override int GetHashCode()
@@ -298,7 +298,7 @@ this._reason = _reason; }
         // fields; AreEventsEqualWith is only reached when both cases match.
         if (a == b)
         {
-            return v.q.PackageCacheAgents.AreEventsEqualWith(this, obj, comp, null);
+            return Vallavan.Workspace.PackageCacheAgents.AreEventsEqualWith(this, obj, comp, null);
         }
         return false;
     }
@@ -318,7 +318,7 @@ this._reason = _reason; }
     {
         if (this == null) { return obj == null; }
         if (obj == null) { return false; }
-        return v.q.PackageCacheAgents.AreEventsEqual(this, obj, null);
+        return Vallavan.Workspace.PackageCacheAgents.AreEventsEqual(this, obj, null);
     }
 
     public sealed override bool Equals(object obj)

@@ -1,7 +1,7 @@
 using System;
 using Microsoft.FSharp.Core;
 
-namespace v.q
+namespace Vallavan.Workspace
 {
     internal static partial class PackageCacheAgents
     {

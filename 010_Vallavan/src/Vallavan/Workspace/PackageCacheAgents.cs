@@ -15,7 +15,7 @@ using Microsoft.FSharp.Core.CompilerServices;
 using Serilog;
 using Vallavan.FileSystem;
 
-namespace j.q
+namespace Vallavan.Workspace
 {
     internal static class WorkspaceAgents
     {
@@ -367,7 +367,7 @@ namespace Vallavan.Workspace
     }
 }
 
-namespace v.q
+namespace Vallavan.Workspace
 {
     internal static partial class PackageCacheAgents
     {
@@ -553,7 +553,7 @@ namespace v.q
         /// </summary>
         internal static Vallavan.Workspace.PackageWipeOutcome ClassifyWipeException(global::System.Exception error)
         {
-            FSharpFunc<global::System.Exception, Vallavan.Workspace.PackageWipeOutcome> blocking = global::v.q.PackageCacheAgents.WipeOutcomeMapper.Instance;
+            FSharpFunc<global::System.Exception, Vallavan.Workspace.PackageWipeOutcome> blocking = global::Vallavan.Workspace.PackageCacheAgents.WipeOutcomeMapper.Instance;
             // This is built before the type checks, but only the AggregateException branch returns
             // it.
             Vallavan.Workspace.PackageWipeOutcome thisException = Vallavan.Workspace.PackageWipeOutcome.NewFailed(error);
@@ -579,7 +579,7 @@ namespace v.q
                 // Each inner exception is mapped through the same blocking mapper, and the first
                 // mapped outcome the filter accepts wins. The sequence is lazy, so mapping stops
                 // at that match.
-                FSharpOption<Vallavan.Workspace.PackageWipeOutcome> outcome = SeqModule.TryFind<Vallavan.Workspace.PackageWipeOutcome>(global::v.q.PackageCacheAgents.FailureOutcomeFilter.Instance, SeqModule.Map<global::System.Exception, Vallavan.Workspace.PackageWipeOutcome>(blocking, (IEnumerable<global::System.Exception>)ex.InnerExceptions));
+                FSharpOption<Vallavan.Workspace.PackageWipeOutcome> outcome = SeqModule.TryFind<Vallavan.Workspace.PackageWipeOutcome>(global::Vallavan.Workspace.PackageCacheAgents.FailureOutcomeFilter.Instance, SeqModule.Map<global::System.Exception, Vallavan.Workspace.PackageWipeOutcome>(blocking, (IEnumerable<global::System.Exception>)ex.InnerExceptions));
                 // When no inner outcome passes the filter, including when InnerExceptions is
                 // empty, the whole AggregateException is reported as Failed, not its first inner
                 // error.

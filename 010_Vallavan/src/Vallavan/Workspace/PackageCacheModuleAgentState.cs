@@ -255,7 +255,7 @@ public abstract partial class PackageCacheModuleAgentFailure : IEquatable<Packag
     public bool Equals(PackageCacheModuleAgentFailure obj) => Equals(obj, LanguagePrimitives.GenericEqualityERComparer);
     public override bool Equals(object obj) => obj is PackageCacheModuleAgentFailure other && Equals(other);
     public bool Equals(object obj, IEqualityComparer comp) => obj is PackageCacheModuleAgentFailure other && Equals(other, comp);
-    public int GetHashCode(IEqualityComparer comp) => global::v.q.PackageCacheAgents.HashModuleFailure(comp, this, null);
+    public int GetHashCode(IEqualityComparer comp) => global::Vallavan.Workspace.PackageCacheAgents.HashModuleFailure(comp, this, null);
     public override int GetHashCode() => GetHashCode(LanguagePrimitives.GenericEqualityComparer);
 
     public string Descriptor => caseNames[_tag] + ": " + ((Exception)Payload[0]).Message;

@@ -114,6 +114,6 @@ public abstract partial class PackageWipeOutcome
     public static PackageWipeOutcome Extracting => SkippedConcurrentlyExtracting;
 
     /// <summary>The outcome a failed wipe stands for (pins held here or elsewhere, or a failure).</summary>
-    public static PackageWipeOutcome OfException(Exception error) => global::v.q.PackageCacheAgents.ClassifyWipeException(error);
+    public static PackageWipeOutcome OfException(Exception error) => global::Vallavan.Workspace.PackageCacheAgents.ClassifyWipeException(error);
 
 }

@@ -1,6 +1,6 @@
 using System.Text.Json;
 
-namespace g.q
+namespace Vallavan.Graph.CodeGraphServiceStatics
 {
     internal static class ICodeGraphService
     {
