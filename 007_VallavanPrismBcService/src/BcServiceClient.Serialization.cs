@@ -429,7 +429,7 @@ namespace Vallavan.Prism.BcService {
         public int GetHashCode(IEqualityComparer comp) {
           int num = 0;
           num = (-1640531527 + ((this.publishedAsValue == null) ? 0 : this.publishedAsValue.GetHashCode()) + ((num << 6) + (num >> 2)));
-          num = (-1640531527 + ((this.isInstalledValue ? (int)1 : 0) + ((num << 6) + (num >> 2))));
+          num = (-1640531527 + ((this.isInstalledValue ? 1 : 0) + ((num << 6) + (num >> 2))));
           num = (-1640531527 + (this.versionRevisionValue + ((num << 6) + (num >> 2))));
           num = (-1640531527 + (this.versionBuildValue + ((num << 6) + (num >> 2))));
           num = (-1640531527 + (this.versionMinorValue + ((num << 6) + (num >> 2))));

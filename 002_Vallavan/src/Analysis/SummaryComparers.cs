@@ -52,9 +52,9 @@ namespace Analysis
                 Microsoft.FSharp.Core.
                     LanguagePrimitives.
                     GenericComparer;
-            int countOrder = (int)0;
-            int thisCount = (int)0;
-            int otherCount = (int)0;
+            int countOrder = 0;
+            int thisCount = 0;
+            int otherCount = 0;
             thisCount =
                 @this.nestedProjectCount;
             otherCount =
@@ -131,9 +131,9 @@ namespace Analysis
                 Microsoft.FSharp.Core.
                     LanguagePrimitives.
                     GenericComparer;
-            int fileOrder = (int)0;
-            int first = (int)0;
-            int second = (int)0;
+            int fileOrder = 0;
+            int first = 0;
+            int second = 0;
             first =
                 @this.fileCount;
             second =
@@ -286,9 +286,9 @@ namespace Analysis
             {
                 return issueOrder;
             }
-            int countOrder = (int)0;
-            int thisCount = (int)0;
-            int otherCount = (int)0;
+            int countOrder = 0;
+            int thisCount = 0;
+            int otherCount = 0;
             thisCount =
                 @this.nestedProjectCount;
             otherCount =
@@ -356,9 +356,9 @@ namespace Analysis
         {
             // Each step reuses earlier locals under shifted names; whichever variable was last
             // assigned holds the current field's -1, 0 or 1.
-            int order = (int)0;
-            int first = (int)0;
-            int second = (int)0;
+            int order = 0;
+            int first = 0;
+            int second = 0;
             first =
                 @this.errorCount;
             second =
@@ -475,9 +475,9 @@ namespace Analysis
                 unitVar)
         {
             int hash =
-                (int)0;
+                0;
             int value =
-                (int)0;
+                0;
             // Each step computes hash = -1640531527 + (v + (hash << 6) + (hash >> 2)) in unchecked
             // int arithmetic. Starting from 0 with v = 3, the first step gives -1640531524, and
             // each later step mixes in the previous hash.
@@ -492,7 +492,7 @@ namespace Analysis
                 (
                 ((@this.hasNestedProjectIssues ? 1 : 0) +
                      ((hash << 6) + (hash >> 2))));
-            value = (int)0;
+            value = 0;
             value =
                 @this.nestedProjectCount;
             hash =
@@ -507,28 +507,28 @@ namespace Analysis
                 (
                 ((@this.hasCodeGraphTranslationIssues ? 1 : 0) +
                      ((hash << 6) + (hash >> 2))));
-            value = (int)0;
+            value = 0;
             value =
                 @this.runtimePackageDiscoveryCount;
             hash =
             -1640531527 +
                 (value + ((hash << 6) +
                          (hash >> 2)));
-            value = (int)0;
+            value = 0;
             value =
                 @this.unresolvedModuleCount;
             hash =
             -1640531527 +
                 (value + ((hash << 6) +
                          (hash >> 2)));
-            value = (int)0;
+            value = 0;
             value =
                 @this.fileCount;
             hash =
             -1640531527 +
                 (value + ((hash << 6) +
                          (hash >> 2)));
-            value = (int)0;
+            value = 0;
             value =
                 @this.errorCount;
             hash =

@@ -24,9 +24,9 @@ namespace Analysis
                 Microsoft.FSharp.Core.
                     LanguagePrimitives.
                     GenericComparer;
-            int order = (int)0;
-            int first = (int)0;
-            int second = (int)0;
+            int order = 0;
+            int first = 0;
+            int second = 0;
             first =
                 @this.objectCount;
             second =
@@ -135,11 +135,11 @@ namespace Analysis
                 return n;
             }
             int order =
-                (int)0;
+                0;
             int first =
-                (int)0;
+                0;
             int second =
-                (int)0;
+                0;
             first =
                 @this.objectCount;
             second =

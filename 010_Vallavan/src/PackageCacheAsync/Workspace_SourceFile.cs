@@ -161,7 +161,7 @@ namespace Vallavan.Workspace {
             public IWorkspaceDiscovery @this;
             
             public override Unit Invoke(ILogCommitter writer) {
-                Typex_ILogWriter.WriteLine((ILogWriter)writer, new LogInstr[] { LogVar.Of((string)"agent:l", ((object)@this.Descriptor)) });
+                Typex_ILogWriter.WriteLine((ILogWriter)writer, new LogInstr[] { LogVar.Of("agent:l", ((object)@this.Descriptor)) });
                 // Everything under the descriptor line is written inside one indentation level.
                 Typex_ILogWriter.Indented((ILogWriter)writer, (FSharpFunc<Unit, Unit>)(new Typex_IWorkspaceDiscovery.DiscoveriesLogAction(this.@this, writer)));
                 return null;
@@ -218,7 +218,7 @@ namespace Vallavan.Workspace {
                 while (tail != null) {
                     WorkspaceDiscovery discovery;
                     discovery = remaining.HeadOrDefault;
-                    ((ILogWriter)writer).Var((string)"discovery", ((object)discovery.Descriptor));
+                    ((ILogWriter)writer).Var("discovery", ((object)discovery.Descriptor));
                     ((ILogWriter)writer).Newline();
                     remaining = tail;
                     tail = remaining.TailOrNull;
@@ -298,7 +298,7 @@ namespace Vallavan.Workspace {
                     // The application reference has no id, so a fixed label is logged in place of
                     // a Guid.
                     if (moduleRef is ModuleRef._Application) {
-                        ((ILogWriter)writer).Var((string)"application:l", ((object)"application"));
+                        ((ILogWriter)writer).Var("application:l", ((object)"application"));
                     } else {
                         ModuleRef.ModuleId moduleId;
                         // Every ModuleRef other than _Application is cast to ModuleId. Any further
@@ -306,7 +306,7 @@ namespace Vallavan.Workspace {
                         moduleId = (ModuleRef.ModuleId)moduleRef;
                         System.Guid moduleGuid;
                         moduleGuid = moduleId.item;
-                        ((ILogWriter)writer).Var((string)"module", ((object)moduleGuid));
+                        ((ILogWriter)writer).Var("module", ((object)moduleGuid));
                     }
                     ((ILogWriter)writer).Newline();
                     // The version constraints of an unresolved module (gatheredConstraints) are written one level
@@ -363,13 +363,13 @@ namespace Vallavan.Workspace {
                     resolvedModule = entry.Value.moduleResolution.Value;
                     Module moduleInfo;
                     moduleInfo = resolvedModule.definedModule;
-                    ((ILogWriter)writer).Var((string)"modulePublisher:l", ((object)moduleInfo.publisherName));
+                    ((ILogWriter)writer).Var("modulePublisher:l", ((object)moduleInfo.publisherName));
                     ((ILogWriter)writer).Text(" / ");
-                    ((ILogWriter)writer).Var((string)"moduleName:l", ((object)moduleInfo.moduleName));
+                    ((ILogWriter)writer).Var("moduleName:l", ((object)moduleInfo.moduleName));
                     ((ILogWriter)writer).Text(" / ");
-                    ((ILogWriter)writer).Var((string)"moduleVersion:l", ((object)moduleInfo.versionText));
+                    ((ILogWriter)writer).Var("moduleVersion:l", ((object)moduleInfo.versionText));
                     ((ILogWriter)writer).Text(" (");
-                    ((ILogWriter)writer).Var((string)"moduleId", ((object)moduleInfo.moduleGuid));
+                    ((ILogWriter)writer).Var("moduleId", ((object)moduleInfo.moduleGuid));
                     ((ILogWriter)writer).Text(")");
                     ((ILogWriter)writer).Newline();
                     // The constraints and the resolved path go one level under the publisher /

@@ -10,7 +10,7 @@ internal static class PackageCacheMessageOps {
     /// dropped from the equality check has to be added to or dropped from the hash as well.
     /// </summary>
     internal static int GetMessageHashCode(System.Collections.IEqualityComparer comp, global::Vallavan.Workspace.PackageCacheAgentMessage @this, Microsoft.FSharp.Core.Unit unitVar) {
-        var h = (int)0;
+        var h = 0;
         switch (@this.Tag) {
         case 1:
         {
@@ -20,7 +20,7 @@ internal static class PackageCacheMessageOps {
                 // unchecked, so overflow wraps silently and never throws. Worked example: with h =
                 // 1 and a field hash of 0, the shift part is 64 + 0 = 64, and h becomes
                 // -1640531463.
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -28,7 +28,7 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.Stop)@this;
                 h = 2;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -36,7 +36,7 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.Rescan)@this;
                 h = 3;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -48,10 +48,10 @@ internal static class PackageCacheMessageOps {
                 // Reordering these lines changes every hash value. That breaks nothing that relies
                 // only on equal messages hashing equally, but it does change any stored or
                 // compared hash values.
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<global::Vallavan.Workspace.IPackageCacheModuleAgent>>(comp, obj.item4) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.PackageSignature>>(comp, obj.item3) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.Module>>(comp, obj.item2) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.FileSystem.IFileAccessor>(comp, obj.item1) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<global::Vallavan.Workspace.IPackageCacheModuleAgent>>(comp, obj.item4) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.PackageSignature>>(comp, obj.item3) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.Module>>(comp, obj.item2) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.FileSystem.IFileAccessor>(comp, obj.item1) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -59,12 +59,12 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.AcquirePackage)@this;
                 h = 5;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.IPackageCachePackageHandle>>>(comp, obj.item3) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<string>>(comp, obj._holder) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.IPackageCachePackageHandle>>>(comp, obj.item3) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<string>>(comp, obj._holder) + ((h << 6) + (h >> 2))));
                 // item1 hashes itself with the comparer rather than through the generic intrinsic.
                 // Its equality in MessagesEqualWithComparer also goes through item1.Equals with
                 // the same comparer, which keeps the two in step.
-                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -72,9 +72,9 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.ReleasePackage)@this;
                 h = 6;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item3) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<string>>(comp, obj._holder) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item3) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Microsoft.FSharp.Core.FSharpOption<string>>(comp, obj._holder) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -82,8 +82,8 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.WipeCleanPackage)@this;
                 h = 7;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item2) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item2) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -91,7 +91,7 @@ internal static class PackageCacheMessageOps {
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.WipeClean)@this;
                 h = 8;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << (int)6) + (h >> (int)2))));
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.Unit>>(comp, obj.item) + ((h << 6) + (h >> 2))));
                 break;
             }
 
@@ -100,9 +100,9 @@ internal static class PackageCacheMessageOps {
         default:
         {
                 var obj = (global::Vallavan.Workspace.PackageCacheAgentMessage.TryGetPackage)@this;
-                h = (int)0;
-                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.IPackageCacheModuleAgent>>>(comp, obj.item2) + ((h << (int)6) + (h >> (int)2))));
-                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << (int)6) + (h >> (int)2))));
+                h = 0;
+                h = (-1640531527 + (Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<global::Vallavan.Basis.Agent.Reply<Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Workspace.IPackageCacheModuleAgent>>>(comp, obj.item2) + ((h << 6) + (h >> 2))));
+                h = (-1640531527 + (obj.item1.GetHashCode(comp) + ((h << 6) + (h >> 2))));
                 break;
             }
 

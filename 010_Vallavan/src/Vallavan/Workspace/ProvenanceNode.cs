@@ -604,7 +604,7 @@ namespace Vallavan.Workspace
                     // For a Literal the seed is 0, and both shifts of 0 give 0, so the hash is
                     // −1640531527 plus the string's hash. Arithmetic wraps on overflow because the
                     // code runs unchecked.
-                    h = -1640531527 + ((_value == null ? (int)0 : _value.GetHashCode()) + (h << 6) + (h >> 2));
+                    h = -1640531527 + ((_value == null ? 0 : _value.GetHashCode()) + (h << 6) + (h >> 2));
                 }
 
                 else
@@ -621,7 +621,7 @@ namespace Vallavan.Workspace
                         h = -1640531527 + (x._resolved.GetHashCode(comp) + (h << 6) + (h >> 2));
                         h = -1640531527 + (x._source.GetHashCode(comp) + (h << 6) + (h >> 2));
                         string _name = x._name;
-                        h = -1640531527 + ((_name == null ? (int)0 : _name.GetHashCode()) + (h << 6) + (h >> 2));
+                        h = -1640531527 + ((_name == null ? 0 : _name.GetHashCode()) + (h << 6) + (h >> 2));
                     }
 
                     else
@@ -632,9 +632,9 @@ namespace Vallavan.Workspace
                         // field order.
                         h = -1640531527 + (x._parts.GetHashCode(comp) + (h << 6) + (h >> 2));
                         string _evaluatedValue = x._evaluatedValue;
-                        h = -1640531527 + ((_evaluatedValue == null ? (int)0 : _evaluatedValue.GetHashCode()) + (h << 6) + (h >> 2));
+                        h = -1640531527 + ((_evaluatedValue == null ? 0 : _evaluatedValue.GetHashCode()) + (h << 6) + (h >> 2));
                         string _expression = x._expression;
-                        h = -1640531527 + ((_expression == null ? (int)0 : _expression.GetHashCode()) + (h << 6) + (h >> 2));
+                        h = -1640531527 + ((_expression == null ? 0 : _expression.GetHashCode()) + (h << 6) + (h >> 2));
                         h = -1640531527 + (x._source.GetHashCode(comp) + (h << 6) + (h >> 2));
                     }
                 }

@@ -386,7 +386,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       /// <summary>
       /// The source code of the fragment.
       /// </summary>
-      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)0)]
+      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 0)]
       public string Source {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         get {
@@ -397,7 +397,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       /// <summary>
       /// The range of the fragment.
       /// </summary>
-      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)1)]
+      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 1)]
       public StringRange Range {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         get {
@@ -408,7 +408,7 @@ namespace Vallavan.Services.WorkspaceQuery {
       /// <summary>
       /// The line number of the first line of the fragment in the source.
       /// </summary>
-      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, (int)2)]
+      [global::Microsoft.FSharp.Core.CompilationMappingAttribute(global::Microsoft.FSharp.Core.SourceConstructFlags.Field, 2)]
       public int StartLineNo {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         get {

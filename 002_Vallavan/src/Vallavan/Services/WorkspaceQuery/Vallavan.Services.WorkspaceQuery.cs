@@ -202,7 +202,7 @@ public sealed class OutlineReportColumnInfo : IEquatable<OutlineReportColumnInfo
     {
         if (((object)(this)) != null)
         {
-            int x = (int)0;
+            int x = 0;
 
             x = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Microsoft.FSharp.Core.FSharpOption<int>>(comp, this.SourceIndex) + ((x << 6) + (x >> 2)));
             // string.GetHashCode is randomized per process. This hash must therefore not be stored
@@ -668,7 +668,7 @@ public sealed class OutlinePermissionInfo : IEquatable<OutlinePermissionInfo>, I
     {
         if (((object)(this)) != null)
         {
-            int x = (int)0;
+            int x = 0;
 
             x = -1640531527 + (global::Microsoft.FSharp.Core.LanguagePrimitives.HashCompare.GenericHashWithComparerIntrinsic<Microsoft.FSharp.Core.FSharpOption<int>>(comp, this.SourceIndex) + ((x << 6) + (x >> 2)));
             x = -1640531527 + (((this.PermissionText) == null ? 0 : ((this.PermissionText).GetHashCode())) + ((x << 6) + (x >> 2)));

@@ -296,7 +296,7 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
         // A null section name hashes as 0 and does not throw. string.GetHashCode is randomized per
         // process, so these hashes must not be persisted or compared across runs.
         int stringHashThen =
-          ((!((object)text == null)) ? ((object)text).GetHashCode() : (int)0)
+          ((!((object)text == null)) ? ((object)text).GetHashCode() : 0)
         ;
         num = num2 + (stringHashThen + ((num << 6) + (num >> 2)));
         return num;
@@ -694,13 +694,13 @@ namespace Vallavan.Services.ModelContextProtocol.Resources
         string text = obj.objectName;
         // A null name or kind contributes 0 instead of throwing.
         int stringHashThen =
-          ((!((object)text == null)) ? ((object)text).GetHashCode() : (int)0)
+          ((!((object)text == null)) ? ((object)text).GetHashCode() : 0)
         ;
         num = num1 + (stringHashThen + ((num << 6) + (num >> 2)));
         int num2 = -1640531527;
         text = obj.objectKind;
         int stringHashThen1 =
-          ((!((object)text == null)) ? ((object)text).GetHashCode() : (int)0)
+          ((!((object)text == null)) ? ((object)text).GetHashCode() : 0)
         ;
         num = num2 + (stringHashThen1 + ((num << 6) + (num >> 2)));
         return num;
