@@ -18,10 +18,10 @@ namespace Folding {
             /// One shared instance is enough because the closure holds no state; callers reuse this
             /// field instead of allocating.
             /// </summary>
-            internal static readonly PropertyAndActionNodes dpu;
+            internal static readonly PropertyAndActionNodes Instance;
             
             static PropertyAndActionNodes() {
-                dpu = new PropertyAndActionNodes();
+                Instance = new PropertyAndActionNodes();
             }
         }
         

@@ -31,7 +31,7 @@ namespace Folding {
             /// <summary>
             /// The closure keeps no state, so one shared instance is enough for every node.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.QueryElementNodes dxu = new global::Folding.PositionalFoldClosures.QueryElementNodes();
+            internal static readonly global::Folding.PositionalFoldClosures.QueryElementNodes Instance = new global::Folding.PositionalFoldClosures.QueryElementNodes();
         }
         
         /// <summary>

@@ -25,7 +25,7 @@ namespace Vallavan.Semantics
             /// <summary>
             /// This class has no fields, so one shared instance serves every walk.
             /// </summary>
-            internal static readonly FindUsages.ReportExtensionBodyCallback eln = new FindUsages.ReportExtensionBodyCallback();
+            internal static readonly FindUsages.ReportExtensionBodyCallback Instance = new FindUsages.ReportExtensionBodyCallback();
         }
 
         /// <summary>

@@ -60,13 +60,13 @@ public static partial class PrismPathHelpers
   /// Leaf with no children. It returns the captured incoming result.
   /// </summary>
   [Serializable]
-  internal sealed class ld : FSharpFunc<NodePath, FSharpValueOption<NodePath>>
+  internal sealed class InitialResultLeaf : FSharpFunc<NodePath, FSharpValueOption<NodePath>>
   {
     [DebuggerBrowsable(DebuggerBrowsableState.Never)]
     public FSharpValueOption<NodePath> initial;
 
     [DebuggerNonUserCode]
-    internal ld(FSharpValueOption<NodePath> initial)
+    internal InitialResultLeaf(FSharpValueOption<NodePath> initial)
     {
       this.initial = initial;
     }
@@ -238,10 +238,10 @@ public static partial class PrismPathHelpers
   /// Parameter pair. The left parameter's match is preferred over the right one's.
   /// </summary>
   [Serializable]
-  internal sealed class lk : FSharpFunc<NodePath, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>>, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>>, ImmutableArray<Ast.Position>, FSharpValueOption<NodePath>>
+  internal sealed class FirstOfParameterPair : FSharpFunc<NodePath, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>>, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>>, ImmutableArray<Ast.Position>, FSharpValueOption<NodePath>>
   {
     [DebuggerNonUserCode]
-    internal lk() {}
+    internal FirstOfParameterPair() {}
 
     public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>> d1acc, Folder.Folded<Ast.ParameterDeclaration, FSharpValueOption<NodePath>> d2acc, ImmutableArray<Ast.Position> p)
     {
@@ -256,8 +256,8 @@ public static partial class PrismPathHelpers
       return first;
     }
 
-    internal static readonly PrismPathHelpers.lk cpu =
-      new PrismPathHelpers.lk();
+    internal static readonly PrismPathHelpers.FirstOfParameterPair Instance =
+      new PrismPathHelpers.FirstOfParameterPair();
   }
 
   /// <summary>

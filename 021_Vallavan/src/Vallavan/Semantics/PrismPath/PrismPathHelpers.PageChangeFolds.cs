@@ -102,11 +102,11 @@ public static partial class PrismPathHelpers
     /// properties.
     /// </summary>
     [Serializable]
-    internal sealed class ys : OptimizedClosures.FSharpFunc<NodePath, Folder.Folded<Identifier, FSharpValueOption<NodePath>>, Folder.Folded<Property, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+    internal sealed class NameThenPropertiesMatch : OptimizedClosures.FSharpFunc<NodePath, Folder.Folded<Identifier, FSharpValueOption<NodePath>>, Folder.Folded<Property, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
     {
         public int localKey;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal ys(int localKey)
+        internal NameThenPropertiesMatch(int localKey)
         {
             this.localKey = localKey;
         }
@@ -123,11 +123,11 @@ public static partial class PrismPathHelpers
     /// of that identifier list.
     /// </summary>
     [Serializable]
-    internal sealed class yt : OptimizedClosures.FSharpFunc<NodePath, Positioning, Folder.Folded<Identifier, FSharpValueOption<NodePath>>, Folder.Folded<FSharpList<Identifier>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+    internal sealed class NameThenIdentifierListMatch : OptimizedClosures.FSharpFunc<NodePath, Positioning, Folder.Folded<Identifier, FSharpValueOption<NodePath>>, Folder.Folded<FSharpList<Identifier>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
     {
         public int localKey;
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        internal yt(int localKey)
+        internal NameThenIdentifierListMatch(int localKey)
         {
             this.localKey = localKey;
         }

@@ -10,7 +10,7 @@ public static partial class PrismPathHelpers {
     /// <summary>
     /// One shared instance serves every call.
     /// </summary>
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath cum = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath Instance = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.FirstReportLayoutPath();
 
     /// <summary>The first path found, the earlier layout first.</summary>
     public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l1acc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLayout, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> l2acc) {
@@ -39,9 +39,9 @@ public static partial class PrismPathHelpers {
     internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLayoutPassThrough cun = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLayoutPassThrough();
   }
   [global::System.Serializable]
-  internal sealed class sc : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLabel, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
+  internal sealed class ReportLabelPassThrough : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ReportLabel, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
     [global::System.Diagnostics.DebuggerNonUserCode()]
-    internal sc() : base() {
+    internal ReportLabelPassThrough() : base() {
     }
 
     /// <summary>
@@ -54,7 +54,7 @@ public static partial class PrismPathHelpers {
     /// <summary>
     /// Stateless, so a single static instance is enough.
     /// </summary>
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sc cuo = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sc();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLabelPassThrough Instance = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.ReportLabelPassThrough();
   }
   [global::System.Serializable]
   internal sealed class se : global::Microsoft.FSharp.Core.FSharpFunc<NodePath, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
@@ -183,9 +183,9 @@ public static partial class PrismPathHelpers {
     internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sk cur = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sk();
   }
   [global::System.Serializable]
-  internal sealed class sl : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
+  internal sealed class IdentifierBeforeProperty : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
     [global::System.Diagnostics.DebuggerNonUserCode()]
-    internal sl() : base() {
+    internal IdentifierBeforeProperty() : base() {
     }
 
     /// <summary>
@@ -202,7 +202,7 @@ public static partial class PrismPathHelpers {
       }
     }
 
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sl cus = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sl();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.IdentifierBeforeProperty Instance = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.IdentifierBeforeProperty();
   }
   [global::System.Serializable]
   internal sealed class sm : global::Microsoft.FSharp.Core.FSharpFunc<NodePath, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
@@ -462,13 +462,13 @@ public static partial class PrismPathHelpers {
     internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sx cvb = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sx();
   }
   [global::System.Serializable]
-  internal sealed class sy : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
+  internal sealed class PositionedIdentifierBeforeProperty : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {
     [global::System.Diagnostics.DebuggerNonUserCode()]
-    internal sy() : base() {
+    internal PositionedIdentifierBeforeProperty() : base() {
     }
 
     /// <summary>
-    /// Same preference as sl: identifier first, then property. The extra positions argument p is
+    /// Same preference as IdentifierBeforeProperty: identifier first, then property. The extra positions argument p is
     /// ignored.
     /// </summary>
     public override global::Microsoft.FSharp.Core.FSharpValueOption<NodePath> Invoke(NodePath ctx, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> idacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> pacc, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position> p) {
@@ -481,7 +481,7 @@ public static partial class PrismPathHelpers {
       }
     }
 
-    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sy cvd = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.sy();
+    internal static readonly global::Vallavan.Semantics.PrismPath.PrismPathHelpers.PositionedIdentifierBeforeProperty Instance = new global::Vallavan.Semantics.PrismPath.PrismPathHelpers.PositionedIdentifierBeforeProperty();
   }
   [global::System.Serializable]
   internal sealed class sz : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Field, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::Microsoft.FSharp.Core.FSharpValueOption<NodePath>> {

@@ -36,11 +36,11 @@ public static partial class PrismPathHelpers
       /// <summary>
       /// Shared instance: this step has no state, so one object serves every node of this shape.
       /// </summary>
-      internal static readonly FirstOfExpressionsAndStatement coz = new PrismPathHelpers.FirstOfExpressionsAndStatement();
+      internal static readonly FirstOfExpressionsAndStatement Instance = new PrismPathHelpers.FirstOfExpressionsAndStatement();
     }
 
     [System.Serializable]
-    internal sealed class kd : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed class ExpressionBeforeStatement : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
       /// <summary>
       /// Merges an expression child and a statement child. The expression is preferred, so swapping
@@ -55,18 +55,18 @@ public static partial class PrismPathHelpers
           : b);
       }
 
-      internal static readonly kd cpb = new PrismPathHelpers.kd();
+      internal static readonly ExpressionBeforeStatement Instance = new PrismPathHelpers.ExpressionBeforeStatement();
     }
 
     [System.Serializable]
-    internal sealed class ke : OptimizedClosures.FSharpFunc<NodePath, ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed class PositionedInitialResultLeaf : OptimizedClosures.FSharpFunc<NodePath, ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
       /// <summary>
       /// Leaf steps like this one return the stored value whatever node they get. Leaves add no
       /// location of their own, so whatever the caller passes as initial is what parents will
       /// merge.
       /// </summary>
-      internal ke(FSharpValueOption<NodePath> initial) =>
+      internal PositionedInitialResultLeaf(FSharpValueOption<NodePath> initial) =>
         this.initial = initial;
       [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
       public FSharpValueOption<NodePath> initial;
@@ -107,7 +107,7 @@ public static partial class PrismPathHelpers
     }
 
     [System.Serializable]
-    internal sealed class kh : OptimizedClosures.FSharpFunc<NodePath, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed class StatementResultPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<Statement, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
       /// <summary>
       /// A single statement child passes its result through unchanged.
@@ -117,7 +117,7 @@ public static partial class PrismPathHelpers
         return sacc.Result;
       }
 
-      internal static readonly kh cpe = new PrismPathHelpers.kh();
+      internal static readonly StatementResultPassThrough Instance = new PrismPathHelpers.StatementResultPassThrough();
     }
 
     [System.Serializable]
@@ -156,7 +156,7 @@ public static partial class PrismPathHelpers
     }
 
     [System.Serializable]
-    internal sealed class kk : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Expression, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
+    internal sealed class FirstOfTwoExpressions : OptimizedClosures.FSharpFunc<NodePath, Folded<Expression, FSharpValueOption<NodePath>>, Folded<Expression, FSharpValueOption<NodePath>>, ImmutableArray<Position>, FSharpValueOption<NodePath>>
     {
       public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<Expression, FSharpValueOption<NodePath>> e1acc, Folded<Expression, FSharpValueOption<NodePath>> e2acc, ImmutableArray<Position> p)
       {
@@ -166,7 +166,7 @@ public static partial class PrismPathHelpers
           : e2acc.Result);
       }
 
-      internal static readonly kk cpg = new PrismPathHelpers.kk();
+      internal static readonly FirstOfTwoExpressions Instance = new PrismPathHelpers.FirstOfTwoExpressions();
     }
 
     [System.Serializable]
