@@ -32,10 +32,10 @@ namespace Folding
     /// list's nodes. That keeps the source order of the sort expressions.
     /// </summary>
     [System.Serializable]
-    internal sealed class ata : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.OrderByExpression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.OrderByExpression>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class OrderByListNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.OrderByExpression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.OrderByExpression>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal ata() { }
+      internal OrderByListNodes() { }
 
       /// <summary>
       /// If either result is empty, the output is simply the other result. Append neither copies
@@ -48,7 +48,7 @@ namespace Folding
       /// <summary>
       /// These steps capture no state, so one shared instance is enough for every fold.
       /// </summary>
-      internal static readonly ata dpc = new PositionalFoldClosures.ata();
+      internal static readonly OrderByListNodes Instance = new PositionalFoldClosures.OrderByListNodes();
     }
 
 
@@ -58,16 +58,16 @@ namespace Folding
     /// nodes. The sort direction is ignored because it carries no reference.
     /// </summary>
     [System.Serializable]
-    internal sealed class atb : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.SortDirection, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class SortedFieldsNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.SortDirection, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atb() { }
+      internal SortedFieldsNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.SortDirection sd, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> fieldsacc)
       {
         return fieldsacc.Result;
       }
-      internal static readonly atb dpd = new PositionalFoldClosures.atb();
+      internal static readonly SortedFieldsNodes Instance = new PositionalFoldClosures.SortedFieldsNodes();
     }
 
 
@@ -78,16 +78,16 @@ namespace Folding
     /// it adds nothing whether it is present or absent.
     /// </summary>
     [System.Serializable]
-    internal sealed class atc : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.SortDirection>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class SortFieldsAndConditionsNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.SortDirection>, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atc() { }
+      internal SortFieldsAndConditionsNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Identifier>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> fieldsacc, Microsoft.FSharp.Core.FSharpOption<Vallavan.Syntax.SortDirection> sd, Vallavan.Folder.Folded<Microsoft.FSharp.Collections.FSharpList<Vallavan.Syntax.Condition>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> conditionsacc)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(fieldsacc.Result, conditionsacc.Result);
       }
-      internal static readonly atc dpe = new PositionalFoldClosures.atc();
+      internal static readonly SortFieldsAndConditionsNodes Instance = new PositionalFoldClosures.SortFieldsAndConditionsNodes();
     }
 
 
@@ -118,16 +118,16 @@ namespace Folding
     /// the second control's nodes.
     /// </summary>
     [System.Serializable]
-    internal sealed class ate : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PageControlPairNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal ate() { }
+      internal PageControlPairNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pc1acc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pc2acc)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pc1acc.Result, pc2acc.Result);
       }
-      internal static readonly ate dpf = new PositionalFoldClosures.ate();
+      internal static readonly PageControlPairNodes Instance = new PositionalFoldClosures.PageControlPairNodes();
     }
 
 
@@ -137,16 +137,16 @@ namespace Folding
     /// positioned node; only the nested control's nodes are passed on.
     /// </summary>
     [System.Serializable]
-    internal sealed class atf : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.ConcretePageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class ConcretePageControlNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.ConcretePageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atf() { }
+      internal ConcretePageControlNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.ConcretePageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> cpcacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
       {
         return cpcacc.Result;
       }
-      internal static readonly atf dpg = new PositionalFoldClosures.atf();
+      internal static readonly ConcretePageControlNodes Instance = new PositionalFoldClosures.ConcretePageControlNodes();
     }
 
 
@@ -156,16 +156,16 @@ namespace Folding
     /// only the nested control's nodes pass through.
     /// </summary>
     [System.Serializable]
-    internal sealed class atg : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PositionedPageControlNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atg() { }
+      internal PositionedPageControlNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> p)
       {
         return pcacc.Result;
       }
-      internal static readonly atg dph = new PositionalFoldClosures.atg();
+      internal static readonly PositionedPageControlNodes Instance = new PositionalFoldClosures.PositionedPageControlNodes();
     }
 
 
@@ -194,16 +194,16 @@ namespace Folding
     /// emitted here.
     /// </summary>
     [System.Serializable]
-    internal sealed class ati : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Expression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Syntax.Position, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class FieldExpressionNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Expression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Syntax.Position, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal ati() { }
+      internal FieldExpressionNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier fid, Vallavan.Folder.Folded<Vallavan.Syntax.Expression, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> eacc, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Syntax.Position epos)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(eacc.Result, pacc.Result);
       }
-      internal static readonly ati dpj = new PositionalFoldClosures.ati();
+      internal static readonly FieldExpressionNodes Instance = new PositionalFoldClosures.FieldExpressionNodes();
     }
 
 
@@ -285,41 +285,41 @@ namespace Folding
     /// only carried along; they add no nodes themselves.
     /// </summary>
     [System.Serializable]
-    internal sealed class atn : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.PageGroupKind, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>>
+    internal sealed class PageGroupNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.PageGroupKind, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>>
     {
       [DebuggerNonUserCode]
-      internal atn() { }
+      internal PageGroupNodes() { }
 
       [DebuggerNonUserCode]
       public override Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
       {
         // A page group needs a sixth folded argument, the page actions. That is one more than this
-        // closure base takes, so the remaining argument is taken by a separate closure, ato,
+        // closure base takes, so the remaining argument is taken by a separate closure, PageGroupNodesRest,
         // instead of being folded here.
-        return new PositionalFoldClosures.ato(this, ctx, kind, id, pacc, pcacc);
+        return new PositionalFoldClosures.PageGroupNodesRest(this, ctx, kind, id, pacc, pcacc);
       }
-      internal static readonly atn dpo = new PositionalFoldClosures.atn();
+      internal static readonly PageGroupNodes Instance = new PositionalFoldClosures.PageGroupNodes();
     }
 
 
 
     /// <summary>
     /// This is the second stage of the curried fold for a page group. It holds the five arguments
-    /// that atn received until the page-action result arrives. Each call to atn creates a new
+    /// that PageGroupNodes received until the page-action result arrives. Each call to PageGroupNodes creates a new
     /// instance, so these captured fields belong to that single group visit.
     /// </summary>
     [System.Serializable]
-    internal sealed class ato : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PageGroupNodesRest : Microsoft.FSharp.Core.FSharpFunc<Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [System.Diagnostics.DebuggerBrowsableAttribute(System.Diagnostics.DebuggerBrowsableState.Never)]
-      public PositionalFoldClosures.atn owner;
+      public PositionalFoldClosures.PageGroupNodes owner;
       public Vallavan.Semantics.NodePath ctx;
       public Vallavan.Syntax.PageGroupKind kind;
       public Vallavan.Syntax.Identifier id;
       public Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc;
       public Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc;
       [DebuggerNonUserCode]
-      internal ato(PositionalFoldClosures.atn owner, Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
+      internal PageGroupNodesRest(PositionalFoldClosures.PageGroupNodes owner, Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.PageGroupKind kind, Vallavan.Syntax.Identifier id, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc)
       {
         this.owner = owner;
         this.ctx = ctx;
@@ -368,16 +368,16 @@ namespace Folding
     /// This combines two page-control area results in source order.
     /// </summary>
     [System.Serializable]
-    internal sealed class atq : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PageControlAreaPairNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atq() { }
+      internal PageControlAreaPairNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pca1acc, Vallavan.Folder.Folded<Vallavan.Syntax.PageControlArea, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pca2acc)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pca1acc.Result, pca2acc.Result);
       }
-      internal static readonly atq dpq = new PositionalFoldClosures.atq();
+      internal static readonly PageControlAreaPairNodes Instance = new PositionalFoldClosures.PageControlAreaPairNodes();
     }
 
 
@@ -387,16 +387,16 @@ namespace Folding
     /// nodes. The area identifier and the positions are discarded.
     /// </summary>
     [System.Serializable]
-    internal sealed class atr : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PageControlAreaNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atr() { }
+      internal PageControlAreaNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier aid, Vallavan.Folder.Folded<Vallavan.Syntax.PageControl, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pcacc, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc, System.Collections.Immutable.ImmutableArray<Vallavan.Syntax.Position> _p)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pcacc.Result, pacc.Result);
       }
-      internal static readonly atr dpr = new PositionalFoldClosures.atr();
+      internal static readonly PageControlAreaNodes Instance = new PositionalFoldClosures.PageControlAreaNodes();
     }
 
 
@@ -426,16 +426,16 @@ namespace Folding
     /// second action's nodes.
     /// </summary>
     [System.Serializable]
-    internal sealed class att : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class PageActionPairNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal att() { }
+      internal PageActionPairNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pa1cc, Vallavan.Folder.Folded<Vallavan.Syntax.PageAction, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pa2cc)
       {
         return Microsoft.FSharp.Collections.SeqModule.Append<Vallavan.Semantics.PositionalNode>(pa1cc.Result, pa2cc.Result);
       }
-      internal static readonly att dps = new PositionalFoldClosures.att();
+      internal static readonly PageActionPairNodes Instance = new PositionalFoldClosures.PageActionPairNodes();
     }
 
 
@@ -445,16 +445,16 @@ namespace Folding
     /// nodes are returned.
     /// </summary>
     [System.Serializable]
-    internal sealed class atu : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
+    internal sealed class ActionPropertyNodes : Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<Vallavan.Semantics.NodePath, Vallavan.Syntax.Identifier, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>>
     {
       [DebuggerNonUserCode]
-      internal atu() { }
+      internal ActionPropertyNodes() { }
 
       public override System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode> Invoke(Vallavan.Semantics.NodePath ctx, Vallavan.Syntax.Identifier aid, Vallavan.Folder.Folded<Vallavan.Syntax.Property, System.Collections.Generic.IEnumerable<Vallavan.Semantics.PositionalNode>> pacc)
       {
         return pacc.Result;
       }
-      internal static readonly atu dpt = new PositionalFoldClosures.atu();
+      internal static readonly ActionPropertyNodes Instance = new PositionalFoldClosures.ActionPropertyNodes();
     }
 
 

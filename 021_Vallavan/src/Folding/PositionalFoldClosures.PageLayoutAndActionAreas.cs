@@ -26,9 +26,9 @@ namespace Folding {
         }
         
         [global::System.Serializable]
-        internal sealed class atx : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class IdentifierThenPropertyNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Identifier, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal atx() {
+            internal IdentifierThenPropertyNodes() {
             }
             
             /// <summary>
@@ -40,10 +40,10 @@ namespace Folding {
                 return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(ridacc.Result, pacc.Result);
             }
             
-            internal static readonly atx dpv;
+            internal static readonly IdentifierThenPropertyNodes Instance;
             
-            static atx() {
-                dpv = new atx();
+            static IdentifierThenPropertyNodes() {
+                Instance = new IdentifierThenPropertyNodes();
             }
         }
         
@@ -110,9 +110,9 @@ namespace Folding {
         }
         
         [global::System.Serializable]
-        internal sealed class aub : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ConcretePageAction, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class ConcretePageActionNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.ConcretePageAction, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aub() {
+            internal ConcretePageActionNodes() {
             }
             
             /// <summary>
@@ -123,10 +123,10 @@ namespace Folding {
                 return cpaacc.Result;
             }
             
-            internal static readonly aub dpz;
+            internal static readonly ConcretePageActionNodes Instance;
             
-            static aub() {
-                dpz = new aub();
+            static ConcretePageActionNodes() {
+                Instance = new ConcretePageActionNodes();
             }
         }
         
@@ -149,9 +149,9 @@ namespace Folding {
         }
         
         [global::System.Serializable]
-        internal sealed class aud : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PageActionAreaPairNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aud() {
+            internal PageActionAreaPairNodes() {
             }
             
             /// <summary>
@@ -162,10 +162,10 @@ namespace Folding {
                 return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(paa1cc.Result, paa2cc.Result);
             }
             
-            internal static readonly aud dqa;
+            internal static readonly PageActionAreaPairNodes Instance;
             
-            static aud() {
-                dqa = new aud();
+            static PageActionAreaPairNodes() {
+                Instance = new PageActionAreaPairNodes();
             }
         }
         
@@ -225,9 +225,9 @@ namespace Folding {
         }
         
         [global::System.Serializable]
-        internal sealed class aug : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PageViewListNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aug() {
+            internal PageViewListNodes() {
             }
             
             /// <summary>
@@ -238,10 +238,10 @@ namespace Folding {
                 return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(pv1acc.Result, pv2acc.Result);
             }
             
-            internal static readonly aug dqd;
+            internal static readonly PageViewListNodes Instance;
             
-            static aug() {
-                dqd = new aug();
+            static PageViewListNodes() {
+                Instance = new PageViewListNodes();
             }
         }
         
@@ -267,9 +267,9 @@ namespace Folding {
         }
         
         [global::System.Serializable]
-        internal sealed class aui : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AnalysisView, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.AnalysisView>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class AnalysisViewListNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AnalysisView, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.AnalysisView>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aui() {
+            internal AnalysisViewListNodes() {
             }
             
             /// <summary>
@@ -280,17 +280,17 @@ namespace Folding {
                 return global::Microsoft.FSharp.Collections.SeqModule.Append<global::Vallavan.Semantics.PositionalNode>(av1acc.Result, av2acc.Result);
             }
             
-            internal static readonly aui dqf;
+            internal static readonly AnalysisViewListNodes Instance;
             
-            static aui() {
-                dqf = new aui();
+            static AnalysisViewListNodes() {
+                Instance = new AnalysisViewListNodes();
             }
         }
         
         [global::System.Serializable]
-        internal sealed class auj : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PositionedPageActionAreaNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageActionArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal auj() {
+            internal PositionedPageActionAreaNodes() {
             }
             
             /// <summary>
@@ -301,17 +301,17 @@ namespace Folding {
                 return paaacc.Result;
             }
             
-            internal static readonly auj dqg;
+            internal static readonly PositionedPageActionAreaNodes Instance;
             
-            static auj() {
-                dqg = new auj();
+            static PositionedPageActionAreaNodes() {
+                Instance = new PositionedPageActionAreaNodes();
             }
         }
         
         [global::System.Serializable]
-        internal sealed class auk : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageControlArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PositionedPageControlAreaNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.PageControlArea, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal auk() {
+            internal PositionedPageControlAreaNodes() {
             }
             
             /// <summary>
@@ -321,17 +321,17 @@ namespace Folding {
                 return pcaacc.Result;
             }
             
-            internal static readonly auk dqh;
+            internal static readonly PositionedPageControlAreaNodes Instance;
             
-            static auk() {
-                dqh = new auk();
+            static PositionedPageControlAreaNodes() {
+                Instance = new PositionedPageControlAreaNodes();
             }
         }
         
         [global::System.Serializable]
-        internal sealed class aul : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PageViewsPassThrough : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::System.Tuple<global::Vallavan.Syntax.Identifier, global::Vallavan.Syntax.Property, global::Microsoft.FSharp.Core.FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, global::System.Collections.Immutable.ImmutableArray<global::Vallavan.Syntax.Position>>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aul() {
+            internal PageViewsPassThrough() {
             }
             
             /// <summary>
@@ -341,17 +341,17 @@ namespace Folding {
                 return pvlacc.Result;
             }
             
-            internal static readonly aul dqi;
+            internal static readonly PageViewsPassThrough Instance;
             
-            static aul() {
-                dqi = new aul();
+            static PageViewsPassThrough() {
+                Instance = new PageViewsPassThrough();
             }
         }
         
         [global::System.Serializable]
-        internal sealed class aum : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.AnalysisView>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class AnalysisViewsPassThrough : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Microsoft.FSharp.Collections.FSharpList<global::Vallavan.Syntax.AnalysisView>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::System.Collections.Generic.IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             [global::System.Diagnostics.DebuggerNonUserCode()]
-            internal aum() {
+            internal AnalysisViewsPassThrough() {
             }
             
             /// <summary>
@@ -361,10 +361,10 @@ namespace Folding {
                 return avlacc.Result;
             }
             
-            internal static readonly aum dqj;
+            internal static readonly AnalysisViewsPassThrough Instance;
             
-            static aum() {
-                dqj = new aum();
+            static AnalysisViewsPassThrough() {
+                Instance = new AnalysisViewsPassThrough();
             }
         }
         

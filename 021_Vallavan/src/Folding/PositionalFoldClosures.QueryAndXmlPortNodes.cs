@@ -39,10 +39,10 @@ namespace Folding {
         /// from xmlport nodes.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bcx : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractXmlPortNode, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class XmlPortNodeNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.AbstractXmlPortNode, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
 
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bcx() {}
+            internal XmlPortNodeNodes() {}
 
             /// <summary>
             /// nacc.Result is passed through unchanged as the child nodes.
@@ -55,7 +55,7 @@ namespace Folding {
             /// <summary>
             /// This is a shared stateless instance, like the other static fields.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bcx dxv = new global::Folding.PositionalFoldClosures.bcx();
+            internal static readonly global::Folding.PositionalFoldClosures.XmlPortNodeNodes Instance = new global::Folding.PositionalFoldClosures.XmlPortNodeNodes();
         }
 
         /// <summary>
@@ -87,10 +87,10 @@ namespace Folding {
         /// inputs before calling the helper.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bcz : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.DotNetTypeDeclaration, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class DotNetTypeDeclarationNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, global::Vallavan.Syntax.Identifier, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.DotNetTypeDeclaration, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
 
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bcz() {}
+            internal DotNetTypeDeclarationNodes() {}
 
             public override IEnumerable<global::Vallavan.Semantics.PositionalNode> Invoke(global::Vallavan.Semantics.NodePath ctx, global::Vallavan.Syntax.Identifier id, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.Property, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pacc, global::Vallavan.Folder.Folded<global::Vallavan.Syntax.DotNetTypeDeclaration, IEnumerable<global::Vallavan.Semantics.PositionalNode>> tacc, ImmutableArray<global::Vallavan.Syntax.Position> p) {
                 // The property results come first and the type-declaration results follow, so
@@ -106,7 +106,7 @@ namespace Folding {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bcz dxx = new global::Folding.PositionalFoldClosures.bcz();
+            internal static readonly global::Folding.PositionalFoldClosures.DotNetTypeDeclarationNodes Instance = new global::Folding.PositionalFoldClosures.DotNetTypeDeclarationNodes();
         }
 
         /// <summary>
@@ -189,39 +189,39 @@ namespace Folding {
         
         /// <summary>
         /// This is the codeunit-style case, with an integer id, a name, implemented interfaces and
-        /// one folded child tuple. Like bda, it defers the position array to a second closure, bdd.
+        /// one folded child tuple. Like bda, it defers the position array to a second closure, CodeunitNodesRest.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bdc : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, int, string, FSharpList<global::Vallavan.Syntax.ObjectReference>, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>> {
+        internal sealed class CodeunitNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, int, string, FSharpList<global::Vallavan.Syntax.ObjectReference>, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>> {
 
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdc() {}
+            internal CodeunitNodes() {}
 
             /// <summary>
             /// The interfaces list is captured but does not affect which nodes are produced.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
             public override FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
-                // ctx, id, name, interfaces and cbacc are stored on bdd. Only ctx and cbacc feed
+                // ctx, id, name, interfaces and cbacc are stored on CodeunitNodesRest. Only ctx and cbacc feed
                 // the result.
-                return new global::Folding.PositionalFoldClosures.bdd(this, ctx, id, name, interfaces, cbacc);
+                return new global::Folding.PositionalFoldClosures.CodeunitNodesRest(this, ctx, id, name, interfaces, cbacc);
             }
 
             /// <summary>
-            /// This is a shared stateless instance, and each call still yields a new bdd.
+            /// This is a shared stateless instance, and each call still yields a new CodeunitNodesRest.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bdc dya = new global::Folding.PositionalFoldClosures.bdc();
+            internal static readonly global::Folding.PositionalFoldClosures.CodeunitNodes Instance = new global::Folding.PositionalFoldClosures.CodeunitNodes();
         }
 
         /// <summary>
-        /// This holds the arguments from bdc until the position array is supplied. A new instance
-        /// is made for each call to bdc.Invoke, so captured state is never shared between nodes.
+        /// This holds the arguments from CodeunitNodes until the position array is supplied. A new instance
+        /// is made for each call to CodeunitNodes.Invoke, so captured state is never shared between nodes.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bdd : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class CodeunitNodesRest : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
 
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::Folding.PositionalFoldClosures.bdc owner;
+            public global::Folding.PositionalFoldClosures.CodeunitNodes owner;
             public global::Vallavan.Semantics.NodePath ctx;
             public int id;
             public string name;
@@ -233,7 +233,7 @@ namespace Folding {
             /// is left to the helper call.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdd(global::Folding.PositionalFoldClosures.bdc owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
+            internal CodeunitNodesRest(global::Folding.PositionalFoldClosures.CodeunitNodes owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, FSharpList<global::Vallavan.Syntax.ObjectReference> interfaces, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> cbacc) {
                 this.owner = owner;
                 this.ctx = ctx;
                 this.id = id;
@@ -262,10 +262,10 @@ namespace Folding {
         /// the result.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bde : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, string, FSharpList<global::Vallavan.Syntax.ObjectReference>, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class InterfaceNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, string, FSharpList<global::Vallavan.Syntax.ObjectReference>, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, global::Vallavan.Syntax.ProcedureDeclaration>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
 
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bde() {}
+            internal InterfaceNodes() {}
 
             /// <summary>
             /// ibacc.Result holds the nodes already built for the interface's properties and
@@ -279,7 +279,7 @@ namespace Folding {
             /// <summary>
             /// This is a shared stateless instance.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bde dyc = new global::Folding.PositionalFoldClosures.bde();
+            internal static readonly global::Folding.PositionalFoldClosures.InterfaceNodes Instance = new global::Folding.PositionalFoldClosures.InterfaceNodes();
         }
 
         /// <summary>
@@ -309,35 +309,35 @@ namespace Folding {
 
         /// <summary>
         /// This is the page-extension form, which also carries the extended object reference. Like
-        /// bda and bdc, it returns a function that waits for the positions.
+        /// bda and CodeunitNodes, it returns a function that waits for the positions.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bdg : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, int, string, global::Vallavan.Syntax.ObjectReference, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>> {
+        internal sealed class PageExtensionNodes : global::Microsoft.FSharp.Core.OptimizedClosures.FSharpFunc<global::Vallavan.Semantics.NodePath, int, string, global::Vallavan.Syntax.ObjectReference, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>, FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>>> {
 
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdg() {}
+            internal PageExtensionNodes() {}
 
             [global::System.Diagnostics.DebuggerNonUserCode]
             public override FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> Invoke(global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
-                // A new bdh is built on every call, so each node path keeps its own captured
+                // A new PageExtensionNodesRest is built on every call, so each node path keeps its own captured
                 // folded children.
-                return new global::Folding.PositionalFoldClosures.bdh(this, ctx, id, name, oref, pebacc);
+                return new global::Folding.PositionalFoldClosures.PageExtensionNodesRest(this, ctx, id, name, oref, pebacc);
             }
 
             /// <summary>
-            /// This is a shared stateless instance, and each call still yields a new bdh.
+            /// This is a shared stateless instance, and each call still yields a new PageExtensionNodesRest.
             /// </summary>
-            internal static readonly global::Folding.PositionalFoldClosures.bdg dye = new global::Folding.PositionalFoldClosures.bdg();
+            internal static readonly global::Folding.PositionalFoldClosures.PageExtensionNodes Instance = new global::Folding.PositionalFoldClosures.PageExtensionNodes();
         }
 
         /// <summary>
-        /// This is the second stage of bdg. Only ctx and pebacc are read when the positions arrive.
+        /// This is the second stage of PageExtensionNodes. Only ctx and pebacc are read when the positions arrive.
         /// </summary>
         [global::System.Serializable]
-        internal sealed class bdh : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
+        internal sealed class PageExtensionNodesRest : FSharpFunc<ImmutableArray<global::Vallavan.Syntax.Position>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> {
             
             [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
-            public global::Folding.PositionalFoldClosures.bdg owner;
+            public global::Folding.PositionalFoldClosures.PageExtensionNodes owner;
             public global::Vallavan.Semantics.NodePath ctx;
             public int id;
             public string name;
@@ -345,10 +345,10 @@ namespace Folding {
             public global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc;
             
             /// <summary>
-            /// As with bdb and bdd, this stores the arguments and performs no checks.
+            /// As with bdb and CodeunitNodesRest, this stores the arguments and performs no checks.
             /// </summary>
             [global::System.Diagnostics.DebuggerNonUserCode]
-            internal bdh(global::Folding.PositionalFoldClosures.bdg owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
+            internal PageExtensionNodesRest(global::Folding.PositionalFoldClosures.PageExtensionNodes owner, global::Vallavan.Semantics.NodePath ctx, int id, string name, global::Vallavan.Syntax.ObjectReference oref, global::Vallavan.Folder.Folded<global::System.Tuple<global::Vallavan.Syntax.Property, FSharpOption<global::Vallavan.Syntax.PageExtensionLayout>, FSharpOption<global::Vallavan.Syntax.PageExtensionActions>, FSharpOption<global::Vallavan.Syntax.PageExtensionViews>, FSharpOption<global::Vallavan.Syntax.PageExtensionAnalysisViews>, global::System.Tuple<FSharpList<global::Vallavan.Syntax.VariableDeclarations>, global::Vallavan.Syntax.ProcedureDeclaration, global::Vallavan.Syntax.EventDeclaration, ImmutableArray<global::Vallavan.Syntax.Position>>>, IEnumerable<global::Vallavan.Semantics.PositionalNode>> pebacc) {
                 this.owner = owner;
                 this.ctx = ctx;
                 this.id = id;
