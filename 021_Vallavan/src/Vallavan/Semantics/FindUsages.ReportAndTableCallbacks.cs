@@ -82,11 +82,11 @@ namespace Vallavan.Semantics
         /// and body accumulator, then waits for positions.
         /// </summary>
         [Serializable]
-        internal sealed class bpd
+        internal sealed class ReportExtensionCallback
             : OptimizedClosures.FSharpFunc<NodePath, int, string, ObjectReference, Folder.Folded<System.Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
         {
             [DebuggerNonUserCode()]
-            internal bpd()
+            internal ReportExtensionCallback()
             {
             }
 
@@ -96,24 +96,24 @@ namespace Vallavan.Semantics
                 // Applies the first five arguments and returns a step that waits for the
                 // positions. The body accumulator travels with that step, because the final call
                 // returns its result.
-                return new FindUsages.bpe(this, ctx, id, name, oref, rebacc);
+                return new FindUsages.ReportExtensionCallbackRest(this, ctx, id, name, oref, rebacc);
             }
 
             /// <summary>
             /// This class has no fields, so one shared instance serves every walk.
             /// </summary>
-            internal static readonly FindUsages.bpd elp = new FindUsages.bpd();
+            internal static readonly FindUsages.ReportExtensionCallback Instance = new FindUsages.ReportExtensionCallback();
         }
 
         [Serializable]
-        internal sealed class bpe
+        internal sealed class ReportExtensionCallbackRest
             : FSharpFunc<ImmutableArray<Position>, Unit>
         {
             /// <summary>
             /// Keeps the step that created this one. It is hidden from the debugger view.
             /// </summary>
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FindUsages.bpd outer;
+            public FindUsages.ReportExtensionCallback outer;
             public NodePath ctx;
             public int id;
             public string name;
@@ -125,7 +125,7 @@ namespace Vallavan.Semantics
             public Folder.Folded<System.Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> rebacc;
 
             [DebuggerNonUserCode()]
-            internal bpe(FindUsages.bpd a, NodePath ctx, int id, string name, ObjectReference oref, Folder.Folded<System.Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> rebacc)
+            internal ReportExtensionCallbackRest(FindUsages.ReportExtensionCallback a, NodePath ctx, int id, string name, ObjectReference oref, Folder.Folded<System.Tuple<Property, FSharpOption<DataSetChanges>, FSharpOption<System.Tuple<Property, FSharpOption<PageExtensionLayout>, FSharpOption<PageExtensionActions>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Identifier, ImmutableArray<Position>>>, FSharpOption<Rendering>, FSharpOption<Labels>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> rebacc)
             {
                 // Copies every applied argument so the final call sees the values given at the
                 // earlier call.
@@ -151,11 +151,11 @@ namespace Vallavan.Semantics
         /// field-group accumulators, then waits for the code accumulator.
         /// </summary>
         [Serializable]
-        internal sealed class bpf
+        internal sealed class TableBodyCallback
             : OptimizedClosures.FSharpFunc<NodePath, Folder.Folded<Property, Unit>, Folder.Folded<Fields, Unit>, Folder.Folded<Keys, Unit>, FSharpOption<Folder.Folded<FieldGroups, Unit>>, FSharpFunc<Folder.Folded<System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Unit>, Unit>>
         {
             [DebuggerNonUserCode()]
-            internal bpf()
+            internal TableBodyCallback()
             {
             }
 
@@ -164,24 +164,24 @@ namespace Vallavan.Semantics
             {
                 // Applies the five table arguments and returns a step that waits for the code
                 // accumulator.
-                return new FindUsages.bpg(this, ctx, pacc, facc, kacc, gacc);
+                return new FindUsages.TableBodyCallbackRest(this, ctx, pacc, facc, kacc, gacc);
             }
 
             /// <summary>
             /// This class has no fields, so one shared instance serves every walk.
             /// </summary>
-            internal static readonly FindUsages.bpf elr = new FindUsages.bpf();
+            internal static readonly FindUsages.TableBodyCallback Instance = new FindUsages.TableBodyCallback();
         }
 
         [Serializable]
-        internal sealed class bpg
+        internal sealed class TableBodyCallbackRest
             : FSharpFunc<Folder.Folded<System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>, Unit>, Unit>
         {
             /// <summary>
             /// Keeps the step that created this one. It is hidden from the debugger view.
             /// </summary>
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FindUsages.bpf outer;
+            public FindUsages.TableBodyCallback outer;
             public NodePath ctx;
             public Folder.Folded<Property, Unit> pacc;
             public Folder.Folded<Fields, Unit> facc;
@@ -192,7 +192,7 @@ namespace Vallavan.Semantics
             public FSharpOption<Folder.Folded<FieldGroups, Unit>> gacc;
 
             [DebuggerNonUserCode()]
-            internal bpg(FindUsages.bpf a, NodePath ctx, Folder.Folded<Property, Unit> pacc, Folder.Folded<Fields, Unit> facc, Folder.Folded<Keys, Unit> kacc, FSharpOption<Folder.Folded<FieldGroups, Unit>> gacc)
+            internal TableBodyCallbackRest(FindUsages.TableBodyCallback a, NodePath ctx, Folder.Folded<Property, Unit> pacc, Folder.Folded<Fields, Unit> facc, Folder.Folded<Keys, Unit> kacc, FSharpOption<Folder.Folded<FieldGroups, Unit>> gacc)
             {
                 // Copies every applied argument so the final call sees the values given at the
                 // earlier call.
@@ -217,11 +217,11 @@ namespace Vallavan.Semantics
         /// accumulators, then waits for positions.
         /// </summary>
         [Serializable]
-        internal sealed class bph
+        internal sealed class TableObjectCallback
             : OptimizedClosures.FSharpFunc<NodePath, int, string, Folder.Folded<System.Tuple<Property, Fields, Keys, FSharpOption<FieldGroups>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit>, Folder.Folded<FSharpList<SystemField>, Unit>, FSharpFunc<ImmutableArray<Position>, Unit>>
         {
             [DebuggerNonUserCode()]
-            internal bph()
+            internal TableObjectCallback()
             {
             }
 
@@ -229,24 +229,24 @@ namespace Vallavan.Semantics
             public override FSharpFunc<ImmutableArray<Position>, Unit> Invoke(NodePath ctx, int id, string name, Folder.Folded<System.Tuple<Property, Fields, Keys, FSharpOption<FieldGroups>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> tbacc, Folder.Folded<FSharpList<SystemField>, Unit> sfsacc)
             {
                 // Applies the table arguments and returns a step that waits for the positions.
-                return new FindUsages.bpi(this, ctx, id, name, tbacc, sfsacc);
+                return new FindUsages.TableObjectCallbackRest(this, ctx, id, name, tbacc, sfsacc);
             }
 
             /// <summary>
             /// This class has no fields, so one shared instance serves every walk.
             /// </summary>
-            internal static readonly FindUsages.bph elt = new FindUsages.bph();
+            internal static readonly FindUsages.TableObjectCallback Instance = new FindUsages.TableObjectCallback();
         }
 
         [Serializable]
-        internal sealed class bpi
+        internal sealed class TableObjectCallbackRest
             : FSharpFunc<ImmutableArray<Position>, Unit>
         {
             /// <summary>
             /// Keeps the step that created this one. It is hidden from the debugger view.
             /// </summary>
             [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-            public FindUsages.bph outer;
+            public FindUsages.TableObjectCallback outer;
             public NodePath ctx;
             public int id;
             public string name;
@@ -254,7 +254,7 @@ namespace Vallavan.Semantics
             public Folder.Folded<FSharpList<SystemField>, Unit> sfsacc;
 
             [DebuggerNonUserCode()]
-            internal bpi(FindUsages.bph a, NodePath ctx, int id, string name, Folder.Folded<System.Tuple<Property, Fields, Keys, FSharpOption<FieldGroups>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> tbacc, Folder.Folded<FSharpList<SystemField>, Unit> sfsacc)
+            internal TableObjectCallbackRest(FindUsages.TableObjectCallback a, NodePath ctx, int id, string name, Folder.Folded<System.Tuple<Property, Fields, Keys, FSharpOption<FieldGroups>, System.Tuple<FSharpList<VariableDeclarations>, ProcedureDeclaration, EventDeclaration, ImmutableArray<Position>>>, Unit> tbacc, Folder.Folded<FSharpList<SystemField>, Unit> sfsacc)
             {
                 // Copies every applied argument so the final call sees the values given at the
                 // earlier call.

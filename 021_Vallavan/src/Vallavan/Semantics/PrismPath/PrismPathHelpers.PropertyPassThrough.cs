@@ -51,11 +51,11 @@ namespace Vallavan.Semantics.PrismPath
         /// A concrete action contributes only its folded result; its positions are ignored.
         /// </summary>
         [Serializable]
-        internal sealed class pp : OptimizedClosures.FSharpFunc<NodePath, Folded<ConcretePageAction, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
+        internal sealed class ConcretePageActionPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<ConcretePageAction, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
         {
-            internal pp() { }
+            internal ConcretePageActionPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<ConcretePageAction, FSharpValueOption<NodePath>> cpaacc, System.Collections.Immutable.ImmutableArray<Position> p) => cpaacc.Result;
-            internal static readonly pp csp = new pp();
+            internal static readonly ConcretePageActionPassThrough Instance = new ConcretePageActionPassThrough();
         }
 
         /// <summary>
@@ -74,9 +74,9 @@ namespace Vallavan.Semantics.PrismPath
         /// Combines two folded action areas by taking the first path found, in left-to-right order.
         /// </summary>
         [Serializable]
-        internal sealed class pr : OptimizedClosures.FSharpFunc<NodePath, Folded<PageActionArea, FSharpValueOption<NodePath>>, Folded<PageActionArea, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class FirstOfActionAreaPair : OptimizedClosures.FSharpFunc<NodePath, Folded<PageActionArea, FSharpValueOption<NodePath>>, Folded<PageActionArea, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal pr() { }
+            internal FirstOfActionAreaPair() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<PageActionArea, FSharpValueOption<NodePath>> paa1cc, Folded<PageActionArea, FSharpValueOption<NodePath>> paa2cc)
             {
                 var paa1 = paa1cc.Result;
@@ -92,7 +92,7 @@ namespace Vallavan.Semantics.PrismPath
                         return paa2;
                 }
             }
-            internal static readonly pr csq = new pr();
+            internal static readonly FirstOfActionAreaPair Instance = new FirstOfActionAreaPair();
         }
 
         [Serializable]
@@ -146,9 +146,9 @@ namespace Vallavan.Semantics.PrismPath
         /// match.
         /// </summary>
         [Serializable]
-        internal sealed class pw : OptimizedClosures.FSharpFunc<NodePath, Folded<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>, FSharpValueOption<NodePath>>, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class FirstOfPageViewList : OptimizedClosures.FSharpFunc<NodePath, Folded<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>, FSharpValueOption<NodePath>>, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal pw() { }
+            internal FirstOfPageViewList() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>, FSharpValueOption<NodePath>> pv1acc, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pv2acc)
             {
                 var pv1 = pv1acc.Result;
@@ -163,27 +163,27 @@ namespace Vallavan.Semantics.PrismPath
                         return pv2;
                 }
             }
-            internal static readonly pw cst = new pw();
+            internal static readonly FirstOfPageViewList Instance = new FirstOfPageViewList();
         }
 
         /// <summary>
         /// A view that carries no layout contributes just its properties' result.
         /// </summary>
         [Serializable]
-        internal sealed class px : OptimizedClosures.FSharpFunc<NodePath, Identifier, Folded<Property, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
+        internal sealed class PropertyOnlyViewPassThrough : OptimizedClosures.FSharpFunc<NodePath, Identifier, Folded<Property, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
         {
-            internal px() { }
+            internal PropertyOnlyViewPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Identifier vid, Folded<Property, FSharpValueOption<NodePath>> pacc, System.Collections.Immutable.ImmutableArray<Position> p)
             {
                 return pacc.Result;
             }
-            internal static readonly px csu = new px();
+            internal static readonly PropertyOnlyViewPassThrough Instance = new PropertyOnlyViewPassThrough();
         }
 
         [Serializable]
-        internal sealed class py : OptimizedClosures.FSharpFunc<NodePath, Folded<AnalysisView, FSharpValueOption<NodePath>>, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class FirstOfAnalysisViewList : OptimizedClosures.FSharpFunc<NodePath, Folded<AnalysisView, FSharpValueOption<NodePath>>, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal py() { }
+            internal FirstOfAnalysisViewList() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<AnalysisView, FSharpValueOption<NodePath>> av1acc, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>> av2acc)
             {
                 var av1 = av1acc.Result;
@@ -198,63 +198,63 @@ namespace Vallavan.Semantics.PrismPath
                         return av2;
                 }
             }
-            internal static readonly py csv = new py();
+            internal static readonly FirstOfAnalysisViewList Instance = new FirstOfAnalysisViewList();
         }
 
         /// <summary>
         /// An action area node forwards its folded result without change.
         /// </summary>
         [Serializable]
-        internal sealed class pz : OptimizedClosures.FSharpFunc<NodePath, Folded<PageActionArea, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
+        internal sealed class ActionAreaPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<PageActionArea, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
         {
-            internal pz() { }
+            internal ActionAreaPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<PageActionArea, FSharpValueOption<NodePath>> paaacc, System.Collections.Immutable.ImmutableArray<Position> p)
             {
                 return paaacc.Result;
             }
-            internal static readonly pz csw = new pz();
+            internal static readonly ActionAreaPassThrough Instance = new ActionAreaPassThrough();
         }
 
         /// <summary>
         /// A control area node forwards its folded result without change.
         /// </summary>
         [Serializable]
-        internal sealed class qa : OptimizedClosures.FSharpFunc<NodePath, Folded<PageControlArea, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
+        internal sealed class ControlAreaPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<PageControlArea, FSharpValueOption<NodePath>>, System.Collections.Immutable.ImmutableArray<Position>, FSharpValueOption<NodePath>>
         {
-            internal qa() { }
+            internal ControlAreaPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<PageControlArea, FSharpValueOption<NodePath>> pcaacc, System.Collections.Immutable.ImmutableArray<Position> p)
             {
                 return pcaacc.Result;
             }
-            internal static readonly qa csx = new qa();
+            internal static readonly ControlAreaPassThrough Instance = new ControlAreaPassThrough();
         }
 
         /// <summary>
         /// A wrapper around a view list returns the list's result as it is.
         /// </summary>
         [Serializable]
-        internal sealed class qb : OptimizedClosures.FSharpFunc<NodePath, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class PageViewListPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal qb() { }
+            internal PageViewListPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<FSharpList<Tuple<Identifier, Property, FSharpOption<PageExtensionLayout>, System.Collections.Immutable.ImmutableArray<Position>>>, FSharpValueOption<NodePath>> pvlacc)
             {
                 return pvlacc.Result;
             }
-            internal static readonly qb csy = new qb();
+            internal static readonly PageViewListPassThrough Instance = new PageViewListPassThrough();
         }
 
         /// <summary>
         /// A wrapper around an analysis view list returns the list's result as it is.
         /// </summary>
         [Serializable]
-        internal sealed class qc : OptimizedClosures.FSharpFunc<NodePath, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
+        internal sealed class AnalysisViewListPassThrough : OptimizedClosures.FSharpFunc<NodePath, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>>, FSharpValueOption<NodePath>>
         {
-            internal qc() { }
+            internal AnalysisViewListPassThrough() { }
             public override FSharpValueOption<NodePath> Invoke(NodePath ctx, Folded<FSharpList<AnalysisView>, FSharpValueOption<NodePath>> avlacc)
             {
                 return avlacc.Result;
             }
-            internal static readonly qc csz = new qc();
+            internal static readonly AnalysisViewListPassThrough Instance = new AnalysisViewListPassThrough();
         }
 
         /// <summary>
