@@ -5,10 +5,10 @@ using Vallavan.Graph;
 namespace App.Comparison;
 
 /// <summary>Text of a graph node path, for GraphNodePath.ToString.</summary>
-internal static class aix
+internal static class GraphNodePathText
 {
     /// <summary>Appends the path's nodes in order, one indented line each.</summary>
-    internal static void cld(StringBuilder builder, ImmutableArray<GraphNode> nodes)
+    internal static void AppendNodeLines(StringBuilder builder, ImmutableArray<GraphNode> nodes)
     {
         foreach (var node in nodes)
         {

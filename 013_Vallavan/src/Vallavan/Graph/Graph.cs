@@ -106,11 +106,11 @@ public abstract class GraphNodePath : IEquatable<GraphNodePath>, IStructuralEqua
             builder.AppendLine(nameof(BottomUp));
             // The node list is written after the case name by the same helper for both directions;
             // only the heading differs.
-            App.Comparison.aix.cld(builder, item);
+            App.Comparison.GraphNodePathText.AppendNodeLines(builder, item);
             break;
         case TopDown { item: var item }:
             builder.AppendLine(nameof(TopDown));
-            App.Comparison.aix.cld(builder, item);
+            App.Comparison.GraphNodePathText.AppendNodeLines(builder, item);
             break;
         }
         return builder.ToString();
