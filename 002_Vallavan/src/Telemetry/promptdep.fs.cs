@@ -33,10 +33,9 @@ namespace Telemetry
         ".git", ".hg", ".svn", ".vs", ".idea", ".vscode-test", "bin", "obj", "out", "dist",
         "build", "node_modules", "packages", "TestResults", "_testresults"
       });
-      // Skip checks use this set, taken from ProvenanceCollector's denied segment list, not the
-      // fifteen names above. An FSharpSet compares strings ordinally, so "Bin" does not match
-      // "bin".
-      IgnoredFolders.IgnoredFolderSet = SetModule.OfSeq<string>((IEnumerable<string>) Vallavan.Services.Dump.Canonical.Provenance.ProvenanceCollector.DeniedDirSegmentList);
+      // Skip checks use this set of the fifteen names above. An FSharpSet compares strings
+      // ordinally, so "Bin" does not match "bin".
+      IgnoredFolders.IgnoredFolderSet = SetModule.OfSeq<string>((IEnumerable<string>) IgnoredFolders.IgnoredFolderNames);
       JsonDocumentOptions documentOptions = default;
       // Start from default options so only the two lenient settings below differ from plain
       // System.Text.Json parsing. The field is assigned first and then mutated in place, because
