@@ -160,4 +160,16 @@ public sealed class McpHostTests : IDisposable
         var (_, graph) = await call("get_module_graph", new { format = "json-ld" });
         Assert.Matches("\"jsonLdData\":\\s*\\{.*\"@graph\":.*\"name\":\\s*\"Hello\"", graph);
     }
+
+    sealed class AddressConverterOfDefaultKey : Vallavan.Services.ModelContextProtocol.Data.McpDuConverter<Vallavan.Services.ModelContextProtocol.Data.McpObjectAddress> { }
+
+    /// A union converter that names no discriminator writes the case under the key the tool schema
+    /// requires.
+    [Fact]
+    public void Union_converter_naming_no_discriminator_writes_the_schemas_kind()
+    {
+        var options = new JsonSerializerOptions { Converters = { new AddressConverterOfDefaultKey() } };
+        Assert.Equal("""{"kind":"prismPath","prismPathUri":"prism:codeunit/Greeter"}""",
+            JsonSerializer.Serialize(Vallavan.Services.ModelContextProtocol.Data.McpObjectAddress.NewPrismPath("prism:codeunit/Greeter"), options));
+    }
 }

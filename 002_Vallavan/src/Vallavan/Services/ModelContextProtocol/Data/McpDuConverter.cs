@@ -11,7 +11,7 @@ namespace Vallavan.Services.ModelContextProtocol.Data;
 /// MCP JSON for discriminated unions: object form with a discriminator property holding the camelCase case name,
 /// followed by the case's fields.
 /// </summary>
-public abstract class McpDuConverter<T>(string? discriminatorName = "type") : JsonConverter<T> {
+public abstract class McpDuConverter<T>(string? discriminatorName = McpDuConverter.DefaultDiscriminator) : JsonConverter<T> {
 
     internal UnionCaseInfo[]? cases;
 
