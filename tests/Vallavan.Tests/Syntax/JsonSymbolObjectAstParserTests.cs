@@ -54,4 +54,15 @@ public class JsonSymbolObjectAstParserTests
         Assert.Equal("Book Kind", enumType.Item2);
         Assert.Equal(new[] { "Novel", "Poem" }, Values(enumType.Item4.Item2));
     }
+
+    [Fact]
+    public void IntegerPropertyZeroOrOneStaysAnInteger()
+    {
+        var (parser, _) = Parser();
+        foreach (var value in new[] { "0", "1" })
+        {
+            var element = JsonPositionedElement.Parse(Encoding.UTF8.GetBytes($$"""{ "Name": "MaxLength", "Value": "{{value}}" }"""));
+            Assert.IsType<Property.IntProperty>(parser.ParseProperty(element));
+        }
+    }
 }
