@@ -71,4 +71,17 @@ public class ObjectSnapshotIndexerTests
         Assert.Equal("Check", Assert.Single(validate.Variables).Identifier.Name);
         Assert.Single(results, r => r.Matches(ObjectIndexSearch.NewKeySearch(ListModule.OfSeq(new[] { new Identifier("Line No.", new Position(1, 0, 0, 0)) }))));
     }
+
+    [Fact]
+    public void Key_search_does_not_match_a_longer_key_that_begins_with_the_searched_fields()
+    {
+        var parsed = AlParser.Parse(Table.Replace("key(PK; \"Line No.\")", "key(PK; \"Line No.\", Amount)"), FSharpOption<string>.Some("t.al"),
+            FSharpOption<int>.None, new ParserHelper.AlParseState(0, SetModule.Empty<PreprocessorSymbol>()));
+        var results = ObjectSnapshotIndexer.index(new ObjectSnapshotIndexer.Options<string>(
+            Assert.Single(((ParseResult.Success)parsed).Item.Objects), FSharpList<SystemField>.Empty, "Sales Line Buffer", new NoContext())).ToList();
+
+        ObjectIndexSearch Key(params string[] names) => ObjectIndexSearch.NewKeySearch(ListModule.OfSeq(names.Select(n => new Identifier(n, new Position(1, 0, 0, 0)))));
+        Assert.Single(results, r => r.Matches(Key("Line No.", "Amount")));
+        Assert.DoesNotContain(results, r => r.Matches(Key("Line No.")));
+    }
 }

@@ -35,8 +35,8 @@ namespace App.Comparison {
     }
 
     /// <summary>
-    /// Returns true once xs runs out even if ys has more items, so [1] against [1; 2] is true; it
-    /// is a prefix test, not symmetric.
+    /// Returns true only when both lists run out together with every pair of items equal, so [1]
+    /// against [1; 2] is false.
     /// </summary>
     internal static bool ListsEqual<T>(Microsoft.FSharp.Collections.FSharpList<T> xs, Microsoft.FSharp.Collections.FSharpList<T> ys) {
       while (true) {
@@ -57,7 +57,7 @@ namespace App.Comparison {
             return false;
           }
         } else {
-          return true;
+          return ys.TailOrNull == null;
         }
       }
     }
