@@ -360,9 +360,9 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent
 
     internal void destroyKeysUnsafe(ImmutableArray<ObjectLanguageTranslationKey> keys)
     {
-        // Scheduled removals run concurrently on the thread pool, so the shared counter starts at
-        // the key count and is read and changed by each of them without a lock.
-        var elementsTriggered = new FSharpRef<int>(keys.Length);
+        // Scheduled removals run concurrently on the thread pool. The shared counter starts at the
+        // number of keys that have an agent, and each removal counts it down once, atomically.
+        var elementsTriggered = new System.Runtime.CompilerServices.StrongBox<int>(keys.Count(this.objectAgentsUnsafe.ContainsKey));
         foreach (var key in keys)
         {
             var value = default(FSharpOption<ObjectLanguageTranslationIndexAgent>);
@@ -378,29 +378,20 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent
                 await sourceAgent.StopAsync();
                 bool removed = this.objectAgentsUnsafe.Remove(key);
                 Debug.Assert(removed);
-                // With the counter at zero, a removal drops only its own entry from the dictionary
-                // and leaves the snapshot and the destroyed event alone.
-                if (elementsTriggered.Value == 0)
-                    return;
-                var oldSnapshot = objectsAgentsSnapshot;
-                var mutableSnapshot = oldSnapshot.ToBuilder();
-                removed = mutableSnapshot.Remove(key);
+                // The key leaves the snapshot atomically, so concurrent removals do not undo
+                // each other.
+                removed = ImmutableInterlocked.TryRemove(ref objectsAgentsSnapshot, key, out _);
                 Debug.Assert(removed);
-                // The new snapshot is published only if no other writer replaced it since it was
-                // read; if one did, this removal is not reflected in the snapshot.
-                Interlocked.CompareExchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable(), oldSnapshot);
+                // Only the last removal of the batch to finish goes on to raise the destroyed
+                // event, once, for the whole batch.
+                if (Interlocked.Decrement(ref elementsTriggered.Value) != 0)
+                    return;
                 var affectedKeys = ImmutableArray.CreateBuilder<ObjectLanguageTranslationKey>();
                 foreach (var key in keys)
                 {
-                    // The loop stops as soon as the counter exceeds the number of keys gathered so
-                    // far, so how many keys are reported depends on how far earlier removals have
-                    // moved the counter.
-                    if (elementsTriggered.Value > affectedKeys.Count)
-                        break;
-                    elementsTriggered.Value++;
-                    // Keys still present in this snapshot are skipped; only keys already missing
-                    // from it are reported as destroyed.
-                    if (mutableSnapshot.ContainsKey(key))
+                    // Keys still present in the snapshot are skipped; only keys missing from it
+                    // are reported as destroyed.
+                    if (objectsAgentsSnapshot.ContainsKey(key))
                         continue;
                     affectedKeys.Add(key);
                 }
