@@ -29,27 +29,26 @@ namespace PackageCacheAsync
             ConfigFileName =
               Vallavan.FileSystem.FileName.NewFile(Vallavan.FileSystem.FilePath.New(new string[2] { ".prism-al", "config.json" }));
             ConfigOptions = new System.Text.Json.JsonSerializerOptions();
-            // The settings below go to the options owned by AlFolderConfigSerialization, not to
-            // the ConfigOptions instance created just above.
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.PropertyNamingPolicy =
+            // The settings below go to the ConfigOptions instance created just above.
+            ConfigOptions.PropertyNamingPolicy =
               System.Text.Json.JsonNamingPolicy.CamelCase;
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.AllowTrailingCommas = true;
+            ConfigOptions.AllowTrailingCommas = true;
             // When a property repeats, reading does not fail. Together with trailing commas and
             // case-insensitive names, hand-edited files still load.
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.AllowDuplicateProperties = true;
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.PropertyNameCaseInsensitive = true;
+            ConfigOptions.AllowDuplicateProperties = true;
+            ConfigOptions.PropertyNameCaseInsensitive = true;
             // Lets numbers written as JSON strings, such as "3", bind to numeric properties.
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.NumberHandling =
+            ConfigOptions.NumberHandling =
               System.Text.Json.Serialization.JsonNumberHandling.AllowReadingFromString;
             // Null members are left out when writing, so saved files contain only values that are
             // set.
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.DefaultIgnoreCondition =
+            ConfigOptions.DefaultIgnoreCondition =
               System.Text.Json.Serialization.JsonIgnoreCondition.WhenWritingNull;
             // Adding a converter must happen before the options are first used for serialization,
             // because System.Text.Json locks options after that.
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.Converters.Add(new
+            ConfigOptions.Converters.Add(new
             Vallavan.Workspace.AlFolderConfigSerialization.JsonAlFolderConfigConverter());
-            Vallavan.Workspace.AlFolderConfigSerialization.serializerOptions.WriteIndented = true;
+            ConfigOptions.WriteIndented = true;
         }
     }
 }
