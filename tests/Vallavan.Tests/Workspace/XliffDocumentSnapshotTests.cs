@@ -45,4 +45,15 @@ public class XliffDocumentSnapshotTests
             FSharpAsync.StartAsTask(XliffDocumentSnapshot.verifiedSaveAsync(stream, Metadata(Guid.Empty)), null, null));
         Assert.Equal(0, stream.Length);
     }
+
+    [Fact]
+    public async Task VerifiedSaveThatFailsLeavesTheOldSnapshotInPlace()
+    {
+        using var stream = new MemoryStream();
+        await FSharpAsync.StartAsTask(XliffDocumentSnapshot.verifiedSaveAsync(stream, Metadata(Guid.NewGuid())), null, null);
+        var old = stream.ToArray();
+        await Assert.ThrowsAnyAsync<Exception>(() =>
+            FSharpAsync.StartAsTask(XliffDocumentSnapshot.verifiedSaveAsync(stream, Metadata(Guid.Empty)), null, null));
+        Assert.Equal(old, stream.ToArray());
+    }
 }

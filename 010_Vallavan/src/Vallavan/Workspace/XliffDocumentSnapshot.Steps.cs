@@ -62,8 +62,8 @@ public static partial class XliffDocumentSnapshot
     {
         /// <summary>
         /// Compares the metadata read back from memory with what was saved. Any difference fails
-        /// the save with the differences listed, and the target stream stays empty; otherwise the
-        /// snapshot bytes are copied to the stream.
+        /// the save with the differences listed, and the target stream is left as it was;
+        /// otherwise the snapshot bytes are copied to the stream.
         /// </summary>
         public override FSharpAsync<Unit> Invoke(TranslationFileMetadata loaded)
         {

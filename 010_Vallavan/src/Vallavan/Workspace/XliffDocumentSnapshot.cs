@@ -940,9 +940,6 @@ public static partial class XliffDocumentSnapshot
         /// </summary>
         public override FSharpAsync<Unit> Invoke(CancellationToken cancellationToken)
         {
-            // The target is emptied first, so the copied snapshot replaces the old content instead
-            // of overlaying it. A shorter snapshot would otherwise leave old trailing bytes.
-            stream.SetLength(0L);
             var memory = new MemoryStream();
             // saveAsync targets the memory stream, so its span is nested inside the verified-save
             // span.
@@ -1373,6 +1370,10 @@ public static partial class XliffDocumentSnapshot
         public override FSharpAsync<Unit> Invoke(Unit unitVar)
         {
             memory.Position = 0L;
+            // The target is emptied only now, once the snapshot has read back as saved, so the
+            // copy replaces the old content instead of overlaying it. A shorter snapshot would
+            // otherwise leave old trailing bytes.
+            stream.SetLength(0L);
             // The copy honours the token captured when the verified save began.
             FSharpAsync<Unit> copy = FSharpAsync.AwaitTask(memory.CopyToAsync(stream, cancellationToken));
             return AsyncPrimitives.MakeAsync<Unit>(new AwaitCopyCompletion(copy));
