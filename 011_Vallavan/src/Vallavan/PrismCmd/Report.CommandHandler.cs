@@ -54,8 +54,7 @@ namespace Vallavan.PrismCmd.Support
   internal static class ReportOptionsComparison
   {
     /// <summary>
-    /// Workspace and Report are not compared, so options differing only in those compare as equal
-    /// here.
+    /// Report and Workspace are compared first, as the hash also mixes them in.
     /// </summary>
     internal static int CompareWithGenericComparer(
       Vallavan.PrismCmd.GenerateReportOptions @this,
@@ -63,7 +62,13 @@ namespace Vallavan.PrismCmd.Support
       global::Microsoft.FSharp.Core.Unit unitVar
     )
     {
+      int reportOrder = global::System.Collections.Generic.Comparer<ReportKind>.Default.Compare(@this.Report, obj.Report);
+      if (reportOrder != 0)
+        return reportOrder;
       // Ordinal comparison, so case matters and culture rules do not apply.
+      int workspaceOrder = string.CompareOrdinal(@this.Workspace, obj.Workspace);
+      if (workspaceOrder != 0)
+        return workspaceOrder;
       int outputFileOrder = string.CompareOrdinal(@this.OutputFile, obj.OutputFile);
       if (outputFileOrder < 0)
         return outputFileOrder;
@@ -104,6 +109,12 @@ namespace Vallavan.PrismCmd.Support
       global::Microsoft.FSharp.Core.Unit unitVar
     )
     {
+      int reportOrder = global::System.Collections.Generic.Comparer<ReportKind>.Default.Compare(@this.Report, other.Report);
+      if (reportOrder != 0)
+        return reportOrder;
+      int workspaceOrder = string.CompareOrdinal(@this.Workspace, other.Workspace);
+      if (workspaceOrder != 0)
+        return workspaceOrder;
       int outputFileOrder = string.CompareOrdinal(@this.OutputFile, other.OutputFile);
       if (outputFileOrder < 0)
         return outputFileOrder;
@@ -143,7 +154,7 @@ namespace Vallavan.PrismCmd.Support
       global::Microsoft.FSharp.Core.Unit unitVar
     )
     {
-      // Unlike the comparisons, Workspace and Report are mixed in here too.
+      // Workspace and Report are mixed in here too, as the comparisons also compare them.
       int hash = 0;
       hash = -1640531527 + ((@this.IsSorted ? 1 : 0) + (hash << 6) + (hash >> 2));
       hash = -1640531527 + ((@this.IsStrict ? 1 : 0) + (hash << 6) + (hash >> 2));
