@@ -28,6 +28,8 @@ public class FileProviderTests
         Assert.Equal("codeunit", Text(provider.OpenRead(FileName.NewFile(FilePath.New("src/a.al")))));
         Assert.True(provider.Exists(FileName.NewDirectory(FilePath.New("src"))));
         Assert.Null(provider.TryGet(FileName.NewFile(FilePath.New("src"))));
+        Assert.NotNull(provider.TryAlias(FileName.NewDirectory(FilePath.New("src"))));
+        Assert.Null(provider.TryAlias(FileName.NewDirectory(FilePath.New("missing"))));
         Assert.Throws<NotSupportedException>(() => provider.Create(FileName.NewFile(FilePath.New("b.al"))));
     }
 

@@ -144,11 +144,9 @@ namespace Vallavan.FileSystem
     {
       usage.Guard(FSharpOption<string>.Some(descriptor));
       var entry = rootDir.Resolve(fileName.Path);
-      // A path that does not resolve gives an empty directory provider, not none; a path that
-      // resolves to a file gives none.
+      // A path that does not resolve, or that resolves to a file, gives none.
       if (entry == null)
-        return FSharpOption<IFileProvider>.Some(
-          new MemoryFileProvider(new MemoryDirectory("", created, comparison), comparison));
+        return default;
       return entry.Value switch
       {
         MemoryEntry.Directory dir => FSharpOption<IFileProvider>.Some(new MemoryFileProvider(dir._dir, comparison)),
