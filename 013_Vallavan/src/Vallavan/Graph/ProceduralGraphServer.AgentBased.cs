@@ -168,9 +168,17 @@ public sealed class ProceduralGraphServer : IDisposable
                     cancellationToken: cancellationToken
                 ));
 
-                // Await graph translation
+                // Await graph translation, then keep the index, build the procedural graph from
+                // the captured model and set Active before the caller is answered.
                 return asyncBuilder.Bind(AsyncEx.AwaitTask(graphIndex.startDataflowLazy.Value),
-                    FuncConvert.FromFunc<WorkspaceCodeGraphIndex, FSharpAsync<Unit>>((agent) => asyncBuilder.Zero()));
+                    FuncConvert.FromFunc<WorkspaceCodeGraphIndex, FSharpAsync<Unit>>((index) =>
+                    {
+                        this.codeGraphIndex = index;
+                        this.proceduralGraph = FSharpOption<ProceduralGraph>.Some(new ProceduralGraph(builder.ToModel(), index.DeclarationIndices));
+                        this.status.Set(CodeGraphStatus.Active, null, null);
+                        reply.Ok(null);
+                        return asyncBuilder.Zero();
+                    }));
             }))))))))));
     }
 
