@@ -289,6 +289,19 @@ public class AlParserTests
     }
 
     [Fact]
+    public void PermissionSetExtensionTargetsAPermissionSet()
+    {
+        var extension = Assert.IsType<AlObject.PermissionSetExtension>(Unit("""
+            permissionsetextension 50110 "Sales Ext" extends "Sales Basic"
+            {
+                Permissions = tabledata Customer = R;
+            }
+            """).Objects.Single());
+        Assert.Equal(ObjectType.PermissionSet, extension.Item3.Type);
+        Assert.Equal("Sales Basic", extension.Item3.Reference.qname.Identifiers.Single().Name);
+    }
+
+    [Fact]
     public void SyntaxErrorFailsAtTheUnexpectedToken()
     {
         const string source = "codeunit 1 X\n{\n    trigger OnRun()\n    begin\n        Total := 1\n        Counter := 2;\n    end;\n}\n";
