@@ -182,9 +182,9 @@ namespace Helpers
         {
             switch (symbols.Object(currentObject).ObjectType)
             {
-                case ObjectType.Report:
+                case ObjectType.Page:
                 {
-                    // Reports read both properties directly from the basis object
+                    // Pages read both properties directly from the basis object
                     // rather than from a request page.
                     FSharpValueOption<int> basis = symbols.TryBasisObjectSymbol(currentObject);
                     if (basis.IsNone)
@@ -210,7 +210,7 @@ namespace Helpers
                 // Other object types declare the source table on the request page
                 case ObjectType.Codeunit:
                 case ObjectType.XmlPort:
-                case ObjectType.Page:
+                case ObjectType.Report:
                     return ReferencesBasisSourceTable(oref, objectReferrer, symbols, currentObject, null);
 
                 default:

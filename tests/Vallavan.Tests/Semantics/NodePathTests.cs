@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Microsoft.FSharp.Collections;
 using Microsoft.FSharp.Core;
 using Vallavan.ALParser;
 using Vallavan.ALParser.Common;
 using Vallavan.Folder;
+using Vallavan.Index.Symbol;
 using Vallavan.Semantics;
 using Vallavan.Syntax;
 
@@ -51,5 +54,30 @@ public class NodePathTests
         Assert.DoesNotContain("Procedure", PathOf("Variable[Counter]"));
         Assert.StartsWith("Top", PathOf("Variable[Counter]"));
         Assert.Equal(7, paths.Single(p => p.Label(true) == "Variable[Total]").ObjectSymbol);
+    }
+
+    [Fact]
+    public async Task APageWithATemporarySourceTableTypesItsTableAsATemporaryRecord()
+    {
+        string root = Directory.CreateTempSubdirectory("nodepath-").FullName;
+        try
+        {
+            File.WriteAllText(Path.Combine(root, "app.json"),
+                """{ "id": "11111111-0000-0000-0000-000000000003", "name": "Buf", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(root, "Buffer.al"), """
+                table 50300 "Buffer Line" { fields { field(1; "No."; Code[20]) { } } }
+                page 50301 "Buffer Lines" { SourceTable = "Buffer Line"; SourceTableTemporary = true; }
+                """);
+            WorkspaceSymbolIndex index = await FindUsagesTests.LoadAsync(root);
+            int Symbol(string name) => index.ObjectSymbols.Single(s => index.Object(s).Name == name);
+            int page = Symbol("Buffer Lines");
+            // Seen from the page, its source table's record (Rec) is the temporary one the page declares.
+            NodePath top = NodePath.NewTop(new ObjectMetadataStep(index.ModuleId(page), page));
+            Assert.IsType<TypeDefinition.TypeTemporaryRecord>(top.TryTypeDefinition(Symbol("Buffer Line"), index).Value);
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
     }
 }
