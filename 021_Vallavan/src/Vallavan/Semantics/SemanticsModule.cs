@@ -48,19 +48,18 @@ internal static partial class SemanticsModule
         FuncConvert.FromFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Nodes>>, Folded<CodeDeclarations, Nodes>, Nodes>(
             (peavaccOpt, cacc) =>
             {
-                // Joined order is properties, layout, views, actions, analysis views, then code
-                // declarations. Callers that read positions in sequence see views before actions
-                // here. Append is lazy, so no section result is enumerated until the joined
+                // Joined order is properties, layout, actions, views, analysis views, then code
+                // declarations. Append is lazy, so no section result is enumerated until the joined
                 // sequence is.
                 Nodes nodes = pacc.Result;
                 // F# represents None as null, so each null check skips an absent section and
                 // appends nothing for it.
                 if (pelaccOpt != null)
                     nodes = SeqModule.Append(nodes, pelaccOpt.Value.Result);
-                if (pvaccOpt != null)
-                    nodes = SeqModule.Append(nodes, pvaccOpt.Value.Result);
                 if (peaaccOpt != null)
                     nodes = SeqModule.Append(nodes, peaaccOpt.Value.Result);
+                if (pvaccOpt != null)
+                    nodes = SeqModule.Append(nodes, pvaccOpt.Value.Result);
                 if (peavaccOpt != null)
                     nodes = SeqModule.Append(nodes, peavaccOpt.Value.Result);
                 return SeqModule.Append(nodes, cacc.Result);
@@ -78,8 +77,8 @@ internal static partial class SemanticsModule
         FSharpOption<Folded<PageExtensionViews, Nodes>> pvaccOpt) =>
         FuncConvert.FromFunc<FSharpOption<Folded<PageExtensionAnalysisViews, Nodes>>, Nodes>(avsaccOpt =>
         {
-            // Joined order is properties, layout, actions, views, then analysis views. Unlike the
-            // body that also takes code declarations, actions come before views here.
+            // Joined order is properties, layout, actions, views, then analysis views, as in the
+            // body that also takes code declarations.
             Nodes nodes = pacc.Result;
             if (pelaccOpt != null)
                 nodes = SeqModule.Append(nodes, pelaccOpt.Value.Result);
