@@ -80,4 +80,13 @@ public class NodePathTests
             Directory.Delete(root, true);
         }
     }
+
+    [Fact]
+    public void AReportColumnPathHasTheReportColumnTranslationNodeKindOnly()
+    {
+        NodePath column = NodePath.NewReportColumnStep(new Step<Identifier>(new Identifier("Amount", new Position(0, 0, 0, 0)),
+            NodePath.NewTop(new ObjectMetadataStep(Guid.Empty, 7))));
+        Assert.True(Vallavan.Semantics.Xliff.XliffId.hasTranslationNodeKind(column, Vallavan.Syntax.Xliff.TranslationNodeKind.ReportColumn));
+        Assert.False(Vallavan.Semantics.Xliff.XliffId.hasTranslationNodeKind(column, Vallavan.Syntax.Xliff.TranslationNodeKind.Field));
+    }
 }

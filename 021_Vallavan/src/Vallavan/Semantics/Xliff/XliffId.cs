@@ -20,23 +20,22 @@ namespace Vallavan.Semantics.Xliff
     public static partial class XliffId
     {
         /// <summary>
-        /// Returns true exactly when the lookup on the path yields a value. The kind argument does
-        /// not take part in the result.
+        /// Returns true exactly when the last step of the path is a translation node of the given
+        /// kind.
         /// </summary>
         [CompilationArgumentCounts(new int[] { 1, 1 })]
         public static bool hasTranslationNodeKind(
             NodePath @this,
-            TranslationNodeKind _arg1
+            TranslationNodeKind kind
         )
         {
-            // Only whether this result is Some is used; the value inside it is discarded.
             var matchValue =
                 XliffId.dkz(
                     @this
                 );
 
             return
-                matchValue.IsSome;
+                matchValue.IsSome && matchValue.Value.Kind == kind;
         }
 
         /// <summary>
