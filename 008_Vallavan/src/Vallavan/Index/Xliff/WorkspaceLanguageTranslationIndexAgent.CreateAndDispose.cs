@@ -70,11 +70,12 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent : IAsyncDispo
                         trace.Debug("HandleMessage.DestroyAll"),
                         FuncConvert.FromFunc<Activity, FSharpAsync<Unit>>(activity =>
                         {
-                            // The keys are copied first because destroying them changes the
-                            // dictionary being read.
-                            this.destroyKeysUnsafe(
-                                ImmutableArray.CreateRange(
-                                    this.objectAgentsUnsafe.Keys));
+                            // The keys are copied first, under the dictionary's lock, because
+                            // destroying them changes the dictionary being read.
+                            ImmutableArray<ObjectLanguageTranslationKey> all;
+                            lock (this.objectAgentsUnsafe)
+                                all = ImmutableArray.CreateRange(this.objectAgentsUnsafe.Keys);
+                            this.destroyKeysUnsafe(all);
                             return builder.Zero();
                         }));
 
@@ -124,11 +125,15 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent : IAsyncDispo
                 this.logger)) is { } temp)
             {
                 agent = temp.Value;
-                this.objectAgentsUnsafe[key] = agent;
                 // A fresh snapshot is taken after every insert so that readers outside the agent
-                // loop see a consistent copy of the agents.
-                this.objectsAgentsSnapshot =
-                    this.objectAgentsUnsafe.ToImmutableDictionary();
+                // loop see a consistent copy of the agents; both change under the dictionary's
+                // lock, as removals run alongside on the thread pool.
+                lock (this.objectAgentsUnsafe)
+                {
+                    this.objectAgentsUnsafe[key] = agent;
+                    this.objectsAgentsSnapshot =
+                        this.objectAgentsUnsafe.ToImmutableDictionary();
+                }
                 TranslationIndexOperations.StartTranslationIndexCreation(this, reply, keys, pending, agent);
             }
             else
@@ -153,14 +158,18 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent : IAsyncDispo
         /// <summary>
         /// Temporary holder of object language translation index agents to dispose.
         /// </summary>
-        var temp = this.objectAgentsUnsafe.ToImmutableDictionary();
+        ImmutableDictionary<ObjectLanguageTranslationKey, ObjectLanguageTranslationIndexAgent> temp;
+        lock (this.objectAgentsUnsafe)
+        {
+            temp = this.objectAgentsUnsafe.ToImmutableDictionary();
 
-        // Clear the cache.
-        this.objectsAgentsSnapshot =
-            ImmutableDictionary<ObjectLanguageTranslationKey, ObjectLanguageTranslationIndexAgent>.Empty;
-        // Both dictionaries are emptied before any agent is disposed, so no lookup during disposal
-        // finds an agent that is being torn down.
-        this.objectAgentsUnsafe.Clear();
+            // Clear the cache.
+            this.objectsAgentsSnapshot =
+                ImmutableDictionary<ObjectLanguageTranslationKey, ObjectLanguageTranslationIndexAgent>.Empty;
+            // Both dictionaries are emptied before any agent is disposed, so no lookup during disposal
+            // finds an agent that is being torn down.
+            this.objectAgentsUnsafe.Clear();
+        }
 
         var disposalTasks =
             (from kv in temp select kv)

@@ -225,22 +225,25 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent
             if (results.Count < 1)
                 return;
 
-            // The dictionary and the snapshot are updated together, one key at a time, so they
-            // hold the same keys after this step.
-            var mutableSnapshot = objectsAgentsSnapshot.ToBuilder();
-            var mutableAgents = objectAgentsUnsafe;
-            foreach (var pair in results)
+            // The dictionary and the snapshot are updated together, one key at a time, under the
+            // dictionary's lock, so they hold the same keys after this step.
+            lock (objectAgentsUnsafe)
             {
-                // A key that another run added while indexes were being built is kept as it was;
-                // the new agent is not stored in the dictionary or the snapshot.
-                if (mutableAgents.TryAdd(pair.Key, pair.Value) == false)
-                    continue;
-                mutableSnapshot.Add(pair.Key, pair.Value);
-            }
+                var mutableSnapshot = objectsAgentsSnapshot.ToBuilder();
+                var mutableAgents = objectAgentsUnsafe;
+                foreach (var pair in results)
+                {
+                    // A key that another run added while indexes were being built is kept as it was;
+                    // the new agent is not stored in the dictionary or the snapshot.
+                    if (mutableAgents.TryAdd(pair.Key, pair.Value) == false)
+                        continue;
+                    mutableSnapshot.Add(pair.Key, pair.Value);
+                }
 
-            // Readers only ever use the immutable snapshot, so swapping in a whole new one gives
-            // them either the old set or the new set, never a half-updated one.
-            Interlocked.Exchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable());
+                // Readers only ever use the immutable snapshot, so swapping in a whole new one gives
+                // them either the old set or the new set, never a half-updated one.
+                Interlocked.Exchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable());
+            }
             // The created event lists every key that was built in this run, including any that the
             // step above did not store.
             objectTranslationIndexCreated.Trigger(results.Select(static key => key.Key).ToImmutableArray());
@@ -302,25 +305,28 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent
             }
             else
             {
-                // Destroy names its keys; DestroyAll takes every key.
-                var keys = msg is WorkspaceLanguageTranslationIndexAgentMessage.Destroy instance
-                    ? instance.Item
-                    : ImmutableArray.CreateRange(this.objectAgentsUnsafe.Keys);
-                // Eviction removes each key from both the snapshot and the dictionary, then
-                // publishes the snapshot once after the loop.
-                var mutableSnapshot = objectsAgentsSnapshot.ToBuilder();
-                foreach (var key in keys)
+                lock (this.objectAgentsUnsafe)
                 {
-                    if (mutableSnapshot.TryGetValue(key, out var value) == false)
-                        continue;
-                    bool removed = mutableSnapshot.Remove(key);
-                    Debug.Assert(removed);
-                    this.objectAgentsUnsafe.Remove(key);
-                    // Stopping is not awaited, and evicted keys raise no destroyed event.
-                    _ = value.StopAsync();
-                }
+                    // Destroy names its keys; DestroyAll takes every key.
+                    var keys = msg is WorkspaceLanguageTranslationIndexAgentMessage.Destroy instance
+                        ? instance.Item
+                        : ImmutableArray.CreateRange(this.objectAgentsUnsafe.Keys);
+                    // Eviction removes each key from both the snapshot and the dictionary, then
+                    // publishes the snapshot once after the loop.
+                    var mutableSnapshot = objectsAgentsSnapshot.ToBuilder();
+                    foreach (var key in keys)
+                    {
+                        if (mutableSnapshot.TryGetValue(key, out var value) == false)
+                            continue;
+                        bool removed = mutableSnapshot.Remove(key);
+                        Debug.Assert(removed);
+                        this.objectAgentsUnsafe.Remove(key);
+                        // Stopping is not awaited, and evicted keys raise no destroyed event.
+                        _ = value.StopAsync();
+                    }
 
-                Interlocked.Exchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable());
+                    Interlocked.Exchange(ref objectsAgentsSnapshot, mutableSnapshot.ToImmutable());
+                }
             }
         };
         return ExtraTopLevelOperators.DefaultAsyncBuilder.Delay(
@@ -376,12 +382,15 @@ public sealed partial class WorkspaceLanguageTranslationIndexAgent
             Func<Task> destroy = async () =>
             {
                 await sourceAgent.StopAsync();
-                bool removed = this.objectAgentsUnsafe.Remove(key);
-                Debug.Assert(removed);
-                // The key leaves the snapshot atomically, so concurrent removals do not undo
-                // each other.
-                removed = ImmutableInterlocked.TryRemove(ref objectsAgentsSnapshot, key, out _);
-                Debug.Assert(removed);
+                // Removals run on the thread pool, alongside each other and the agent loop, so the
+                // dictionary and the snapshot are changed only under the dictionary's lock.
+                lock (this.objectAgentsUnsafe)
+                {
+                    bool removed = this.objectAgentsUnsafe.Remove(key);
+                    Debug.Assert(removed);
+                    removed = ImmutableInterlocked.TryRemove(ref objectsAgentsSnapshot, key, out _);
+                    Debug.Assert(removed);
+                }
                 // Only the last removal of the batch to finish goes on to raise the destroyed
                 // event, once, for the whole batch.
                 if (Interlocked.Decrement(ref elementsTriggered.Value) != 0)
