@@ -107,4 +107,50 @@ public class TranslationIndexTests
             Directory.Delete(root, true);
         }
     }
+
+    [Fact]
+    public async Task AFailedLoadAnswersTheCreateWithItsError()
+    {
+        string root = Directory.CreateTempSubdirectory("xlf-").FullName;
+        try
+        {
+            string app = Directory.CreateDirectory(Path.Combine(root, "Hello")).FullName;
+            File.WriteAllText(Path.Combine(app, "app.json"),
+                """{ "id": "11111111-2222-3333-4444-555555555555", "name": "Hello", "publisher": "Me", "version": "1.0.0.0" }""");
+            File.WriteAllText(Path.Combine(app, "Note.al"), "table 50100 \"Customer Note\" { Caption = 'Customer Note'; fields { field(1; Code; Code[20]) { } } }");
+            string xlf = Path.Combine(Directory.CreateDirectory(Path.Combine(app, "Translations")).FullName, "Hello.de-DE.xlf");
+            string unitId = $"Table {TranslationNodeHash.ofSpan("Customer Note")} - Property {TranslationNodeHash.ofSpan("Caption")}";
+            string text = $"""
+                <?xml version="1.0" encoding="utf-8"?>
+                <xliff version="1.2" xmlns="urn:oasis:names:tc:xliff:document:1.2">
+                  <file datatype="xml" source-language="en-US" target-language="de-DE" original="Hello"><body><group id="body">
+                    <trans-unit id="{unitId}" translate="yes"><source>Customer Note</source><target>Kundennotiz</target></trans-unit>
+                  </group></body></file>
+                </xliff>
+                """;
+            File.WriteAllText(xlf, text);
+
+            WorkspaceSymbolIndex index = await Vallavan.Tests.Semantics.FindUsagesTests.LoadAsync(root);
+            var workspaceAgent = new WorkspaceLanguageTranslationIndexAgent(index, Serilog.Core.Logger.None);
+            var mapping = Assert.Single(workspaceAgent.LanguageMappings);
+            var key = Assert.Single(workspaceAgent.CreateObjectKeys(Assert.Single(index.ObjectSymbols), mapping, false));
+            var agent = new ObjectLanguageTranslationIndexAgent(new ObjectLanguageTranslationIndexAgentOptions(mapping, key.TargetObject, index, Serilog.Core.Logger.None));
+            // The file matched when the agent was made is gone when its index is built.
+            File.Delete(xlf);
+
+            var create = FSharpAsync.StartAsTask(agent.CreateAsync(null), null, null);
+            Assert.Same(create, await Task.WhenAny(create, Task.Delay(TimeSpan.FromSeconds(10))));
+            Assert.True(create.IsFaulted);
+            // The status has left Indexing: once the file is back, a new Create builds the index.
+            File.WriteAllText(xlf, text);
+            await FSharpAsync.StartAsTask(agent.CreateAsync(FSharpOption<TimeSpan>.Some(TimeSpan.FromSeconds(10))), null, null);
+            Assert.True(agent.IsReady);
+            await agent.StopAsync();
+            await workspaceAgent.DisposeAsync();
+        }
+        finally
+        {
+            Directory.Delete(root, true);
+        }
+    }
 }

@@ -92,7 +92,8 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
 
     /// <summary>
     /// Loads the translation units of the matching translation files into a new index and
-    /// posts the index back to this agent.
+    /// posts the index back to this agent. A failed load fails the reply with its error and
+    /// posts a Destroy instead, so the status returns to Empty.
     /// </summary>
     FSharpAsync<Unit> BuildIndex(Agent.Reply<Unit> reply)
     {
@@ -107,7 +108,7 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
                 this.options.languageMapping,
                 this.matchTranslationFiles,
                 this.logger);
-        return builder.Bind(
+        return builder.TryWith(builder.Bind(
             loading,
             FuncConvert.FromFunc<ImmutableArray<ContextualizedXliffTranslationUnit>, FSharpAsync<Unit>>(translations =>
             {
@@ -129,6 +130,13 @@ public sealed partial class ObjectLanguageTranslationIndexAgent : IAsyncDisposab
                 this.Post(
                     ObjectLanguageTranslationIndexAgentMessage.NewCreateCompleted(indexBuilder.ToFMultiValueDictionary(), reply),
                     null);
+                return builder.Zero();
+            })),
+            FuncConvert.FromFunc<Exception, FSharpAsync<Unit>>(ex =>
+            {
+                // The creator gets the error first, so the Destroy's cancel and reply leave it as it is.
+                reply.Fail(ex);
+                this.Post(ObjectLanguageTranslationIndexAgentMessage.NewDestroy(reply), null);
                 return builder.Zero();
             }));
     }
