@@ -14,9 +14,8 @@ static class SemanticComparers
     /// </summary>
     internal static int CompareLiteralInfoGeneric<T>(Vallavan.Graph.SemanticLiteralInfo<T> @this, Vallavan.Graph.SemanticLiteralInfo<T> obj, int n, Unit unitVar)
     {
-        // Only a positive incoming n short-circuits. A negative n falls through and is overwritten
-        // by the field comparisons.
-        if (n > 0)
+        // Any nonzero incoming n (the value comparison) short-circuits, whatever its sign.
+        if (n != 0)
         {
             return n;
         }
