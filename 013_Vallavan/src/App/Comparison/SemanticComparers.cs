@@ -58,7 +58,7 @@ static class SemanticComparers
     /// </summary>
     internal static int CompareLiteralInfo<T>(Vallavan.Graph.SemanticLiteralInfo<T> @this, Vallavan.Graph.SemanticLiteralInfo<T> objTemp, int n, Unit unitVar)
     {
-        if (n > 0)
+        if (n != 0)
         {
             return n;
         }
