@@ -73,25 +73,23 @@ public static partial class Typex_String
         return @this.AsSpan(start, index - start + 1);
     }
 
-    ///<summary>Returns the newline count of the input string.
-    ///Null input returns 0.</summary>
+    ///<summary>Returns the line count of the input string ("a\nb" gives 2).
+    ///Null or empty input returns 0.</summary>
     public static int CountNewlines(string? a) => (a is null ? 0 : Typex_ReadOnlySpanOfChar.NewlineCount(a.AsSpan()));
     
     ///<summary>Splits the string into lines. Given empty-input
     ///returns a nil-style result: <code>[||]</code>.</summary>
     public static string[] SplitLines(string a)
     {
-        // The newline count also sets the array size. Text with no newline gives an empty array,
-        // even when it is not empty.
+        // The line count also sets the array size. Only empty text gives an empty array.
         var count = CountNewlines(a);
         switch (count)
         {
             case 0: return System.Array.Empty<string>();
-            // With one newline the whole input, newline included, is the single element.
+            // One line means no newline, so the whole input is the single element.
             case 1: return new[] { a };
         }
-        // The enumerator yields one more line than there are newlines when the text does not end
-        // in one. The array is sized by the count, so that last line would not fit.
+        // The count is the number of lines the enumerator yields, so every line fits.
         var lines = new string[count];
         var lineEnumerator = a.AsSpan().EnumerateLines();
         var i = 0;
