@@ -111,15 +111,20 @@ namespace AgentRuntime
                         FSharpAsync<Unit> waitForResume = ExtraTopLevelOperators.DefaultAsyncBuilder.Delay<Unit>(new AwaitResumedClosure(@this, replyChannel));
                         // Started immediately on this thread, so it subscribes to Resumed before
                         // the next message is taken. The reply happens whenever Resumed next
-                        // fires. If the source is disposed while suspended and never resumed,
-                        // the caller stays blocked.
+                        // fires, which disposal also does while suspended.
                         FSharpAsync.StartImmediate(waitForResume, null);
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                     case 3:
-                        // Disposal only marks the tracker. The loop predicate sees the nonzero
+                        // Disposal marks the tracker. The loop predicate sees the nonzero
                         // state on its next check and ends after this message.
                         @this.usage.TryDispose();
+                        // Checkpoints waiting while suspended are released as a resume would.
+                        if (@this.state.Tag != 0)
+                        {
+                            @this.state = SuspendResumeTokenState.Active;
+                            @this.resumed.Trigger(null);
+                        }
                         return ExtraTopLevelOperators.DefaultAsyncBuilder.Zero();
 
                     default:

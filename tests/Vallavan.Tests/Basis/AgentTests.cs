@@ -103,4 +103,15 @@ public class AgentTests
             source.Dispose();
         }
     }
+
+    [Fact]
+    public async Task A_checkpoint_waiting_while_suspended_goes_on_when_disposed()
+    {
+        var source = new SuspendResumeTokenSource();
+        source.Suspend();
+        while (!source.IsSuspended) await Task.Delay(1);
+        var checkpoint = FSharpAsync.StartImmediateAsTask(source.Token, null);
+        source.Dispose();
+        Assert.Same(checkpoint, await Task.WhenAny(checkpoint, Task.Delay(5_000)));
+    }
 }
