@@ -114,4 +114,12 @@ public class AgentTests
         source.Dispose();
         Assert.Same(checkpoint, await Task.WhenAny(checkpoint, Task.Delay(5_000)));
     }
+
+    [Fact]
+    public void A_repeating_handle_can_be_disposed_again_once_its_loop_ended()
+    {
+        var handle = Typex_Async.StartRepeating(TimeSpan.FromHours(1), ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(), null);
+        handle.Dispose();
+        handle.Dispose();
+    }
 }

@@ -401,7 +401,8 @@ namespace Vallavan.Basis
          void IDisposable.Dispose()
          {
             // Cancel comes before Dispose because a disposed source can no longer be cancelled.
-            tokenSource.Cancel();
+            // A loop that already ended has disposed it, and then there is nothing to cancel.
+            try { tokenSource.Cancel(); } catch (ObjectDisposedException) { }
             tokenSource.Dispose();
          }
       }
