@@ -103,4 +103,23 @@ public class AgentTests
             source.Dispose();
         }
     }
+
+    [Fact]
+    public async Task A_checkpoint_waiting_while_suspended_goes_on_when_disposed()
+    {
+        var source = new SuspendResumeTokenSource();
+        source.Suspend();
+        while (!source.IsSuspended) await Task.Delay(1);
+        var checkpoint = FSharpAsync.StartImmediateAsTask(source.Token, null);
+        source.Dispose();
+        Assert.Same(checkpoint, await Task.WhenAny(checkpoint, Task.Delay(5_000)));
+    }
+
+    [Fact]
+    public void A_repeating_handle_can_be_disposed_again_once_its_loop_ended()
+    {
+        var handle = Typex_Async.StartRepeating(TimeSpan.FromHours(1), ExtraTopLevelOperators.DefaultAsyncBuilder.Zero(), null);
+        handle.Dispose();
+        handle.Dispose();
+    }
 }
